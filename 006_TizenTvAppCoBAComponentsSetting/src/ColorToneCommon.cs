@@ -1,0 +1,31 @@
+using static Tizen.TV.Service.CoBA.Common.FSLogger;
+
+using Tizen.TV.Service.CoBA.Common;
+
+namespace Tizen.Tv.App.CoBA.Components.Setting
+{
+    public sealed class ColorToneCommon
+    {
+        /// <summary>
+        /// Returns true only when the disabled notice was shown.
+        /// </summary>
+        public static bool ShowDisableInfomation()
+        {
+            bool flag;
+            // If the enable state cannot be read, no notice is shown.
+            if (false == Singleton<CompSettingEnableChecker>.GetInstance().FlagMenuEnable(CompSettingEnableChecker.COLOR_TONE, out flag))
+            {
+                ErrorC("CompSettingEnableChecker.FlagMenuEnable return false");
+                return false;
+            }
+
+            if (flag)
+            {
+                return false;
+            }
+
+            CompSettingCommon.ShowDisableMessage();
+            return true;
+        }
+    }
+}

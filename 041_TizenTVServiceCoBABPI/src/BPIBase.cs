@@ -1,0 +1,170 @@
+using System;
+using static Tizen.TV.Service.CoBA.Common.FSEventManager;
+using static Tizen.TV.Service.CoBA.Common.FSLogger;
+
+using Tizen.TV.Service.CoBA.Common;
+using Tizen.Applications;
+
+
+using Tizen.TV.Service.CoBA.BPI.Library;
+
+namespace Tizen.TV.Service.CoBA.BPI
+{
+    public enum BPIEvent
+    {
+        Unknown = 0,
+        KeyBack,
+        KeyHome,
+        KeySource,
+        KeyExit,
+        Show,
+        ShowFinished,
+        Hide,
+        HideTimeOut,
+        ShowPopup,
+        HidePopup,
+        ShowContentBrowser,
+        HideContentBrowser,
+        KeyMultiView,
+        PageLoadingCompleted,
+        SideBarOpen,
+        SidebarClose,
+        ShowMenuByLongPress,
+        WindowVisibilityOn,
+        ShowMenuByArrow,
+        ProcessTerminated
+    }
+
+    public delegate void BPIEventDelegate(BPIEvent e);
+
+    public enum RemoteType
+    {
+        IR = 0,
+        Bluetooth,
+        Mouse
+    };
+
+    public interface OnBPIListener
+    {
+        void OnBPIEvent(BPIEvent e);
+    }
+
+    public enum DimType
+    {
+        Transparent,
+        Gray,
+        Dim,
+    };
+
+    public enum EntityEventType
+    {
+        Focused,
+        Unfocused,
+        Selected,
+        MenuSet,
+        Show,
+        Hide
+    }
+
+    public enum VisibleType
+    {
+        Window,
+        View,
+        All,
+    }
+
+    public delegate string GetPathHandler(string url, bool requestNotify);
+    public delegate bool CheckShowStatusHandler();
+    public delegate void UseDoneImageHandler(string url);
+
+    public interface IEntityListenter
+    {
+        bool OnEntityPreCondition(EntityEventType eventType, object obj);
+        void OnEntityPostCondition(EntityEventType eventType, object obj);
+    }
+
+    /// <summary>
+    /// Contract that the dynamically loaded UI implementation provides to the service.
+    /// </summary>
+    public interface BPIBase
+    {
+        void RegisterEvent(OnBPIListener listener);
+        void UnregisterEvent(OnBPIListener listener);
+
+        object AddItem(object parent, Entity entity);
+        object InsertItem(object parent, object previous, Entity entity);
+        bool UpdateItem(object curr, Entity entity);
+        bool RemoveItem(object curr);
+        bool MoveItem(object parentObj, object previous, object curr);
+
+        /// <summary>
+        /// The timeout argument defaults to false.
+        /// </summary>
+        bool RequestMove(object obj, bool timeout = false);
+        bool SetFocus(object curr);
+
+        bool IsOnScreen(object curr);
+        bool IsVisible(object curr);
+        bool ShowMenu();
+
+        Entity FocusedEntity();
+
+        void Create();
+        void Destroy();
+
+        void Start();
+        void Stop();
+        void Pause();
+
+        void SetWindowVisible(bool visible, bool keepVisible);
+
+        DirectoryInfo DirInfo();
+        ApplicationInfo AppInfo();
+        void SetResourceRootDir(string dir);
+        void SetGetURLHandler(GetPathHandler handler);
+        void SetCheckShowStatusHandler(CheckShowStatusHandler handler);
+        void SetUseDoneImageHandler(UseDoneImageHandler handler);
+        void NotifyDownloadDone(string url);
+
+        void RegisterApp(BPIMain app);
+        void RunApplication(string[] args);
+
+        // Message box
+        void ShowMessageBox(MessageBox msgBox);
+
+        // Show Toast Popup
+        void ShowToastPopup(ToastPopup toastPopup);
+
+        // Show Toast Debug Popup
+        void ShowToastDebugPopup(ToastPopup toastPopup);
+
+        // Register/Unregister external widget
+        void RegisterWidget(ExternalWidget widget);
+        void UnregisterWidget(ExternalWidget widget);
+
+        // Menu visibility
+        void VisibleChange(bool visible, bool ani = true, DimType type = DimType.Gray, bool keepVisible = false);
+
+        // Menu Visible/MessageBox Visible/moving mode
+        bool IsMenuVisible();
+        bool IsMessageBoxVisible();
+        bool IsMovingMode();
+
+        // View factory
+        bool RegisterViewFactory(object viewFactory);
+        bool UnregisterViewFactory(object viewFactory);
+
+        // Bulk operator
+        IDisposable NewBulkOperation();
+
+        // Property
+        RemoteType RemoteType();
+        int MainThreadID();
+
+        LibraryBase GetLibrary();
+        void Show(VisibleType type);
+        void Hide(VisibleType type);
+
+        int WindowID();
+    }
+}

@@ -1,0 +1,18 @@
+using Tizen.TV.Service.CoBA.BPI;
+using System.Collections.Generic;
+
+namespace Tizen.Tv.App.CoBA.ViewDB
+{
+    /// <summary>
+    /// Node of an entity tree. The root has a null Parent, and Children stays null until it is
+    /// assigned.
+    /// </summary>
+    class ImplEntity
+    {
+        public ImplEntity Parent = null;
+        public List<ImplEntity> Children = null;
+        public Entity entity = null;
+        public int UID;
+        public EntityStatus Status;
+    }
+}

@@ -1,0 +1,54 @@
+using System.Collections.Concurrent;
+using static Tizen.TV.Broadcast.Hybridcast.TVPlus.FCTVPlus;
+using Tizen.TV.Broadcast.Hybridcast.Utility;
+
+namespace Tizen.TV.Broadcast.Hybridcast
+{
+    /// <summary>
+    /// Process-wide subscriber that forwards event registration to the native library. Constructing
+    /// it runs the privilege check, which throws when the check fails.
+    /// </summary>
+    internal class EventSubscriber : IEventSubscriber
+    {
+        private static EventSubscriber _instance;
+        /// <summary>
+        /// A static field keeps the delegate reachable while native code holds its function
+        /// pointer; dropping it could let the collector free a callback still in use.
+        /// </summary>
+        private static EventHandleFunc myCallback;
+        public EventSubscriber()
+        {
+            Privileage.PrivileageUtil.IsAllowed();
+        }
+        public static EventSubscriber Instance()
+        {
+            // Lazy creation without a lock; two threads calling at once can each build an instance
+            // and run the privilege check twice.
+            if (_instance == null)
+            {
+                _instance = new EventSubscriber();
+            }
+
+            return _instance;
+        }
+
+        public void SetEventHandler(EventHandleFunc handler)
+        {
+            myCallback = handler;
+            // Passing null registers a zero pointer with the native library.
+            Interop.FIIPCConnection_Bridge.RegisterSliveCallBack(handler);
+        }
+
+        public void SubscribeEvent(HybridcastEvent eventType)
+        {
+            // The native status code is discarded, so a failed subscription is not reported to the
+            // caller.
+            Interop.FIIPCConnection_Bridge.SubscribeSliveEvent((int)eventType);
+        }
+
+        public void UnsubscribeEvent(HybridcastEvent eventType)
+        {
+            Interop.FIIPCConnection_Bridge.UnSubsribeSliveEvent((int)eventType);
+        }
+    }
+}    // namespace Tizen.TV.Broadcast.Hybridcast

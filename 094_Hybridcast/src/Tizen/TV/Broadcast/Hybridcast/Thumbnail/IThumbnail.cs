@@ -1,0 +1,46 @@
+using Tizen.TV.Broadcast.Hybridcast.Utility;
+
+namespace Tizen.TV.Broadcast.Hybridcast.Thumbnail
+{
+	/// <summary>
+	/// LocationMax marks the end of the range and is not a real location.
+	/// </summary>
+	public enum DownloadLocation
+	{
+		LocationUndef = -1,
+		LocationPerm,
+		LocationTemp,
+		LocationPermTVPlus,
+		LocationPermRF,
+		LocationPermATSC30,
+		LocationMax,
+	};
+
+	/// <summary>
+	/// These values must match the service's result codes, since codes are cast directly to this
+	/// type.
+	/// </summary>
+	public enum DownloadStatus
+	{
+		DownloadStatusUndef = -1,
+		DownloadStatusWait,
+		DownloadStatusProgress,
+		DownloadStatusFail,
+		DownloadStatusSuccess,
+		DownloadStatusMax,
+	};
+
+	public interface IThumbnail
+	{
+		/// <summary>
+		/// id is -1 when the call fails or the request is refused.
+		/// </summary>
+		DownloadStatus RequestDownloadItem(string url, DownloadLocation location, out int id, out string filePath);
+
+		DownloadStatus GetDownloadedItem(int id, out string filePath);
+
+		DownloadStatus GetDownloadedItem(string url, out string filePath);
+
+		bool DeleteAllImages(DownloadLocation location);
+	}
+}

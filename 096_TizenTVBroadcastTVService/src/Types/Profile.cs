@@ -1,0 +1,24 @@
+namespace Tizen.TV.Broadcast.TVService.Types
+{
+    /// <summary>
+    /// Profile
+    /// </summary>
+    public enum Profile
+    {
+        /// <summary>
+        /// Values are explicit with gaps of 100, and Max is 65535, the unsigned 16-bit ceiling.
+        /// </summary>
+        Unknown = 0,
+        Main = 1,
+        PIP = 101,
+        Dual = 201,
+        Record = 301,
+        Analysis = 401,
+        Media = 601,
+        Background = 701,
+        Thumbnail = 801,
+        ExtAnalysis = 901,
+        Clone = 1001,
+        Max = 65535,
+    }
+}

@@ -1,0 +1,16 @@
+namespace Tizen.TV.Broadcast.TVService.Types
+{
+    public enum TextType
+    {
+        Title,
+        ExtendedText,
+        DescriptorRawData,
+        SourceName,
+        GuidanceDesc,
+        /// <summary>
+        /// MaxTextType is 5, the count of the five kinds above it. A new kind needs both an entry
+        /// before it and a larger bound.
+        /// </summary>
+        MaxTextType = 5
+    }
+}

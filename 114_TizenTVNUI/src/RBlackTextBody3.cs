@@ -1,0 +1,32 @@
+namespace Tizen.TV.NUI
+{
+    /// <summary>
+    /// Defines RBlackTextBody3 Color Preset
+    /// Text : 24 pt 400 weight
+    /// FocusOutStroke : 0 inch, CC_basic_210
+    /// FocusInStroke : 0 pt, CC_basic_200
+    /// </summary>
+    public class RBlackTextBody3 : ColorPreset
+    {
+        /// <summary>
+        /// RBlackTextBody3 constructor
+        /// </summary>
+        public RBlackTextBody3()
+        {
+            // Every value is the same as in RBlackTextBody2. The two are separate types, so
+            // editing one leaves the other unchanged and they will then render differently.
+            ColorPresetSet[Utility.Normal] = "CC_Basic180";
+            ColorPresetSet[Utility.Focused] = "CC_Basic280";
+            ColorPresetSet[Utility.Selected] = "CC_Point390";
+            ColorPresetSet[Utility.Disabled] = "CC_Basic120";
+            ColorPresetSet[Utility.DisableFocused] = "CC_Basic240";
+            OutStrokeColorPresetSet[Utility.Normal] = "CC_Basic210";
+            OutStrokeColorPresetSet[Utility.Focused] = "CC_Basic200";
+            OutStrokeColorPresetSet[Utility.Selected] = "CC_Basic210";
+            OutStrokeColorPresetSet[Utility.Disabled] = "CC_Basic210";
+            OutStrokeColorPresetSet[Utility.DisableFocused] = "CC_Basic200";
+            FontFamily = "QuavilorOneUI_400";
+            PointSize = 24;
+        }
+    }
+}

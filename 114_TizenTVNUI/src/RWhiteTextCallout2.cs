@@ -1,0 +1,32 @@
+namespace Tizen.TV.NUI
+{
+    /// <summary>
+    /// Defines RWhiteTextCallout2 Color Preset
+    /// Text : 22 pt 400 weight
+    /// FocusOutStroke : 0 inch, CC_basic_210
+    /// FocusInStroke : 0 pt, CC_basic_200
+    /// </summary>
+    public class RWhiteTextCallout2 : ColorPreset
+    {
+        /// <summary>
+        /// RWhiteTextCallout2 constructor
+        /// </summary>
+        public RWhiteTextCallout2()
+        {
+            // Uses the same tokens, 400 font and 22 pt size as RBlackTextCallout2. The stroke is
+            // CC_Basic200 only in Focused and DisableFocused.
+            ColorPresetSet[Utility.Normal] = "CC_Basic180";
+            ColorPresetSet[Utility.Focused] = "CC_Basic280";
+            ColorPresetSet[Utility.Selected] = "CC_Point390";
+            ColorPresetSet[Utility.Disabled] = "CC_Basic120";
+            ColorPresetSet[Utility.DisableFocused] = "CC_Basic240";
+            OutStrokeColorPresetSet[Utility.Normal] = "CC_Basic210";
+            OutStrokeColorPresetSet[Utility.Focused] = "CC_Basic200";
+            OutStrokeColorPresetSet[Utility.Selected] = "CC_Basic210";
+            OutStrokeColorPresetSet[Utility.Disabled] = "CC_Basic210";
+            OutStrokeColorPresetSet[Utility.DisableFocused] = "CC_Basic200";
+            FontFamily = "QuavilorOneUI_400";
+            PointSize = 22;
+        }
+    }
+}

@@ -1,0 +1,32 @@
+namespace Tizen.TV.NUI
+{
+    /// <summary>
+    /// Defines RWhiteTextTitle2 Color Preset
+    /// Text : 30 pt 600 weight
+    /// FocusOutStroke : 0 inch, CC_basic_210
+    /// FocusInStroke : 0 pt, CC_basic_200
+    /// </summary>
+    public class RWhiteTextTitle2 : ColorPreset
+    {
+        /// <summary>
+        /// RWhiteTextTitle2 constructor
+        /// </summary>
+        public RWhiteTextTitle2()
+        {
+            // Uses the same tokens, 600 font and 30 pt size as RBlackTextTitle2. The stroke is
+            // CC_Basic200 only in Focused and DisableFocused.
+            ColorPresetSet[Utility.Normal] = "CC_Basic1100";
+            ColorPresetSet[Utility.Focused] = "CC_Basic2100";
+            ColorPresetSet[Utility.Selected] = "CC_Point3100";
+            ColorPresetSet[Utility.Disabled] = "CC_Basic120";
+            ColorPresetSet[Utility.DisableFocused] = "CC_Basic240";
+            OutStrokeColorPresetSet[Utility.Normal] = "CC_Basic210";
+            OutStrokeColorPresetSet[Utility.Focused] = "CC_Basic200";
+            OutStrokeColorPresetSet[Utility.Selected] = "CC_Basic210";
+            OutStrokeColorPresetSet[Utility.Disabled] = "CC_Basic210";
+            OutStrokeColorPresetSet[Utility.DisableFocused] = "CC_Basic200";
+            FontFamily = "QuavilorOneUI_600";
+            PointSize = 30;
+        }
+    }
+}

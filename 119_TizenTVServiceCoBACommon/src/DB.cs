@@ -1,0 +1,37 @@
+using SQLite;
+using System;
+using System.Diagnostics.CodeAnalysis;
+using System.Runtime.Versioning;
+using System.Collections.Concurrent;
+
+namespace Tizen.TV.Service.CoBA.Common
+{
+    public static class DBRetry
+    {
+        /// <summary>
+        /// Retry count and wait in milliseconds. Five waits of 500 ms add up to 2.5 s.
+        /// </summary>
+        public const int COUNT = 5;
+        public const int SLEEP_TIME = 500;
+        /// <summary>
+        /// Sizes are in bytes, for example 5 * 1024 * 1024 = 5,242,880.
+        /// </summary>
+        public const int DEVELOP_MAX_DB_SIZE = 5 * 1024 * 1024;        //5MB for developement
+        public const int DEVELOP_AOT_MAX_DB_SIZE = 20 * 1024 * 1024;   //20MB for developement on AOT binary
+        public const int MAX_DB_SIZE = 20 * 1024 * 1024;
+    }
+
+    /// <summary>
+    /// An enumeration of DB Batch Processing Item Type
+    /// </summary>
+    public enum DBBPIType
+    {
+        None = 0,
+        AddItem = 1,
+        InsertItem = 2,
+        UpdateItem = 3,
+        RemoveItem = 4,
+        MoveItem = 5,
+        UpdateChild = 6,
+    }
+}

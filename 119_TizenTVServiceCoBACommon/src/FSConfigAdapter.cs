@@ -1,0 +1,908 @@
+using System;
+
+namespace Tizen.TV.Service.CoBA.Common
+{
+    /// <summary>
+    /// Provides to access, modify and subscribe the setting and system configurations.
+    /// </summary>
+    public sealed class FSConfigAdapter : IConfigTarget
+    {
+        /// <summary>
+        /// The single instance is built when the class is first used, so the privilege check and
+        /// all four adaptees run once at that point, before any caller gets the instance.
+        /// </summary>
+        private static readonly FSConfigAdapter instance = new FSConfigAdapter();
+        /// <summary>
+        /// Gets the singleton instance
+        /// </summary>
+        public static FSConfigAdapter GetInstance()
+        {
+            return instance;
+        }
+
+        private CommonConfig commonConfigAdaptee = null;
+        private SettingConfig settingConfigAdaptee = null;
+        private SystemConfig systemConfigAdaptee = null;
+        private FMSConfig fmsConfigAdaptee = null;
+
+        /// <summary>
+        /// FSConfigAdapter Constructor
+        /// </summary>
+        public FSConfigAdapter()
+        {
+            // The privilege check runs before any adaptee exists, so a check that throws stops
+            // construction before any storage is reached.
+            FSPrivilegeUtil.PrivilegeChecker();
+            // CommonConfig is the only adaptee that receives this adapter, and it is created first
+            // so the string-keyed wrappers below always have a target.
+            commonConfigAdaptee = new CommonConfig(this);
+            settingConfigAdaptee = new SettingConfig();
+            systemConfigAdaptee = new SystemConfig();
+            fmsConfigAdaptee = new FMSConfig();
+        }
+
+        /// <summary>
+        /// Define BoolKey enum
+        /// </summary>
+        public enum BoolKey
+        {
+            /// <summary>
+            /// CommonKeyStart is 0 and every range test below is strictly greater than the start
+            /// marker and strictly less than the end marker, so the marker values themselves always
+            /// route to Invalid and fail.
+            /// </summary>
+            CommonKeyStart,
+            PartnerRelease = 1,
+            Tts = 2,
+            BrowserRecentUpdate = 3,
+            ChannelSearchActivate = 4,
+            MemoryLack = 5,
+            BtSmartRcConnected = 6,
+            AppsPanelSupport = 7,
+            ModifyChannelInfo = 8,
+            ValsalinVodRunning = 9,
+            AITechEnable = 10,
+            ChannelLock = 11,
+            RatingLock = 12,
+            ParentalLock = 13,
+            AdultContentLock = 14,
+            /// <summary>
+            /// Values 1001 and 1002 still lie below CommonKeyEnd (2000), so they are routed to
+            /// common storage and can be set and watched like 1 to 14.
+            /// </summary>
+            AutoInitializeDone = 1001,
+            HotelFactoryMode = 1002,
+            CommonKeyEnd = 2000,
+            /// <summary>
+            /// The range 2001 to 4999 is checked against the FMS adaptee first, so a key here may
+            /// be served by FMS storage instead of system information.
+            /// </summary>
+            SystemInfoKeyStart = 2001,
+            SpdifSupport = 2003,
+            OneConnectMiniSupport = 2004,
+            MultiTaskingSupport = 2005,
+            MbrSupport = 2006,
+            HotPlugAutoDetectSupport = 2007,
+            HdrSupport = 2008,
+            FrameTv = 2009,
+            AmbientScreenSupport = 2010,
+            CxCoreIrBlasting = 2011,
+            BtProfileBtSmartRc = 2012,
+            TheWallSupport = 2014,
+            AutoMotionPlusSupport = 2015,
+            CxCoreIrOneRemote = 2016,
+            ColorSpaceSupport = 2017,
+            AnimationSupport = 2018,
+            /// <summary>
+            /// Keys from 3001 to 4004 are routed exactly like 2002 to 2018, because the only
+            /// boundary tested is SystemInfoKeyEnd (5000).
+            /// </summary>
+            B2bOptionSupport = 3001,
+            HotelDataReset = 3002,
+            HotelMenuDisplay = 3003,
+            AppsDownloadable = 3004,
+            UsbEnable = 3005,
+            HotelAmbientEditable = 3006,
+            HotelClockTimerType = 4001,
+            HotelGenreTVOnOff = 4002,
+            HotelSecurityModeHdmiEnable = 4003,
+            HotelPictureMenuLock = 4004,
+            SystemInfoKeyEnd = 5000,
+            /// <summary>
+            /// Only keys strictly between 5001 and 8000 fall in the FMS range, so FMSKeyStart
+            /// itself returns Invalid.
+            /// </summary>
+            FMSKeyStart = 5001,
+            VoiceRecognitionSupported = 5002,
+            PvrSupported = 5003,
+            ConnectionGuideIconSupport = 5004,
+            FMSKeyEnd = 8000
+        }
+
+        /// <summary>
+        /// Invalid makes every public method return false; it also makes the get methods set their
+        /// out value to false, 0 or an empty string.
+        /// </summary>
+        private enum ConfigType
+        {
+            Invalid = 0,
+            Common = 1,
+            SystemInfo = 2,
+            SystemSetting = 3,
+            FMS = 4
+        }
+
+        /// <summary>
+        /// Enum of Integer Setting Id
+        /// </summary>
+        public enum IntKey 
+        {
+            /// <summary>
+            /// Unlike BoolKey, IntKey has a SystemSettingKeyStart/End pair, and system setting is
+            /// the only range that adds a read-only route for integers.
+            /// </summary>
+            CommonKeyStart,
+            FirstScreenState = 1,
+            OcmState = 2,
+            Hdmi4 = 3,
+            Hdmi3 = 4,
+            Hdmi2 = 5,
+            Hdmi1 = 6,
+            ScheduleManagerState = 7,
+            SleepTimerSaveTime = 8,
+            SmsrcStatus = 9,
+            SmStatus = 10,
+            HotplugStatus = 11,
+            FsWindowId = 12,
+            ExtSpkHandShaking = 13,
+            CoreAppStatus = 14,
+            CurrentSbtLanguage = 15,
+            CurrentAudioLanguage = 16,
+            BrowserState = 17,
+            MultiRoomId = 18,
+            MultiRoomChange = 19,
+            Country = 20,
+            AnalogCountry = 21,
+            SsoActivate = 22,
+            FirstScreenResetReady = 23,
+            FirstScreenReset = 24,
+            SdkEmulator = 25,
+            NetflixAccShow = 26,
+            NumOfVirtualService = 27,
+            HighContrast = 28,
+            FocusZoom = 29,
+            UseMode = 30,
+            SubtitleLanguage = 31,
+            SubtitleMode = 32,
+            SubtitleStatus = 33,
+            SoundMirroring = 34,
+            SmartHubAutoStart = 35,
+            DefaultDisclaimerAgree = 36,
+            PipSource = 37,
+            PipOnOff = 38,
+            Caption = 39,
+            AppBooting = 40,
+            MbrPnpSource = 41,
+            RevisedListNum = 42,
+            DisclaimerRevise = 43,
+            WizardAutoDetectStart = 44,
+            AppDrmInstaller = 45,
+            CisBlock = 46,
+            NeedSetupWizard = 47,
+            WebAppChanged = 48,
+            ValsalinVodRunning = 49,
+            GuideShow = 50,
+            NotiCount = 51,
+            /// <summary>
+            /// Integer keys must stay below 2000 to be writable; 52 is skipped here, so no IntKey
+            /// member has that value.
+            /// </summary>
+            SmartHubResetEvent = 53,
+            Sso = 54,
+            SsoLoginStatus = 55,
+            AngelConsole = 56,
+            PmState = 57,
+            SubscalerStatus = 58,
+            LastInputKeyCode = 59,
+            GameClassifierEnable = 60,
+            MMCurrentPictureSize = 61,
+            RatingLockDvb = 62,
+            SupportAtmos = 63,
+            IotThingStatus = 64,
+            RotationState = 65,
+            AodReset = 66,
+            VoiceControlNumber = 67,
+            Hdmi5 = 68,
+            Hdmi6 = 69,
+            FirstBootAfterOTM = 70,
+            AppSyncState = 71,
+            Graphiczoom = 72,
+            ProgramRatingLockTVY = 73,
+            ProgramRatingLockTVY7 = 74,
+            ProgramRatingLockTVG = 75,
+            ProgramRatingLockTVPG = 76,
+            ProgramRatingLockTV14 = 77,
+            ProgramRatingLockTVMA = 78,
+            ProgramRatingLockMovie = 79,
+            ProgramRatingLockMovieNR = 80,
+            LowMemory = 81,
+            FsdmMemoryFull = 82,
+            FactoryResetCount = 83,
+            ServiceResetCount = 84,
+            SmartHubResetCount = 85,
+            Hdmi7 = 86,
+            Hdmi8 = 87,
+            DeletePrivateInfo = 1001,
+            CheckInStatus = 1002,
+            AlarmMode = 1003,
+            OntimerManual = 1004,
+            OntimerId = 1005,
+            CommonKeyEnd = 2000,
+            SystemInfoKeyStart = 2001,
+            InfoLinkServerType = 2002,
+            RegionKind = 2003,
+            NumberOfTuner = 2004,
+            NumberOfDtv = 2005,
+            NumberOfAtv = 2006,
+            EdenQuickSetting = 2007,
+            ErrorPopupOnOff = 2008,
+            PvrSupported = 2009,
+            PanelResolutionHeight = 2010,
+            RegionKindEnum = 2011,
+            VirtualChannelSupport = 2012,
+            DdrMemorySize = 2013,
+            NumberOfPreloading = 2014,
+            NumberOfDisplay = 2015,
+            PlatformSmartType = 2016,
+            VoiceRecognitionSupported = 2018,
+            TvModelType = 2019,
+            GameMode = 2020,
+            DtvType = 2021,
+            TizenYear = 2022,
+            MrtHpLine = 2023,
+            PerfMode = 2024,
+            NumberOfHdmi = 2025,
+            HotelMode = 2026,
+            /// <summary>
+            /// SystemInfoKeyEnd is 4000 but SystemSettingKeyStart is 4001, so 4000 and 4001 are
+            /// both markers and both route to Invalid.
+            /// </summary>
+            SystemInfoKeyEnd = 4000,
+            /// <summary>
+            /// The system-setting range is exclusive on both ends, so 4002 (CountrySetting) is the
+            /// only value that can ever reach SettingConfig.
+            /// </summary>
+            SystemSettingKeyStart = 4001,
+            CountrySetting = 4002,
+            SystemSettingKeyEnd = 4003,
+            /// <summary>
+            /// Values from 4003 to 5001 match no range, so any key placed there routes to Invalid.
+            /// </summary>
+            FMSKeyStart = 5001,
+            TheWallVersion = 5002,
+            FMSKeyEnd = 7000
+        }
+
+        /// <summary>
+        /// Enum of string setting id
+        /// </summary>
+        public enum StrKey 
+        {
+            CommonKeyStart,
+            YoutubeUrl = 1,
+            MostRecentFg = 2,
+            WizardMode = 3,
+            ReceiverDevice = 4,
+            BtDevice = 5,
+            LastServiceAppBooting = 6,
+            LastServiceAppResume = 7,
+            LastService = 8,
+            TvviewerStatus = 9, 
+            CurrentSource = 10,
+            SourceType = 11,
+            AtokenState = 12,
+            MakeYourSmartHub = 13,
+            AnalogCountry = 14,
+            Hdmi4DetectState = 15,
+            Hdmi3DetectState = 16,
+            Hdmi2DetectState = 17,
+            Hdmi1DetectState = 18,
+            OnTvSupport = 19,
+            MsoConfig = 20,
+            SelectedMvpd = 21,
+            LineupId = 22,
+            IpControl = 23,
+            SmarthubVersion = 24,
+            MenuLanguage = 25,
+            SleepTimerTime = 26,
+            OnTimerTime = 27,
+            PnpMsoName = 28,
+            RevisedList = 29,
+            HdmiEditState = 30,
+            LauncherList = 31,
+            LastUsedLiveTv = 32,
+            ModelId = 33,
+            InfoLinkVersion = 34,
+            Duid = 35,
+            CountryCode = 36,
+            Atoken = 37,
+            BrowserRecent = 38,
+            AdMoniker = 39,
+            DevelopeIp = 40,
+            SupportAutoDetect = 41,
+            DisclaimerAgree = 42,
+            BtMessage = 43,
+            AppInstall = 44,
+            AppUnInstall = 45,
+            FirstScreenType = 46,
+            AppRecentChanged = 47,
+            KindOfTVPlus = 48,
+            MusicInfo = 49,
+            SpeakerID = 50,
+            TvPlusCaller = 51,
+            FirstScreenStatus = 52,
+            WallScreenState = 54,
+            WallScreenSwitchMode = 55,
+            WallScreenDim = 56,
+            TizenApiPath = 57,
+            MMPictureSizeList = 58,
+            MMPictureSizeControl = 59,
+            MMPlayerStatus = 60,
+            EdenOnSelect = 61,
+            EdenOnFocus = 62,
+            PortlandStatus = 63,
+            BrowserDeletedRecentInfo = 64,
+            IotSigninInfo = 65,
+            AutoConnectMobileList = 66,
+            VoiceControlAction = 67,
+            AssistantAppID = 68,
+            MultiScreenInfo = 69,
+            MultiScreenStateInfo = 70,
+            EdenShowStatus = 71,
+            Hdmi5DetectState = 72,
+            Hdmi6DetectState = 73,
+            ServiceProviderInfo = 74,
+            CommlibPolicyDatetime = 75,
+            MledMultiViewStatus = 76,
+            MultiViewSetupStatus = 77,
+            MultiViewEntryPoint = 78,
+            EdenSystemLayer = 79,
+            CurrentPage = 80,
+            GameLauncherList = 81,
+            ProviderSetupStatus = 82,
+            NetworkType = 83,
+            FullscreenAppId = 84,
+            Hdmi7DetectState = 85,
+            Hdmi8DetectState = 86,
+            PartialscreenAppId = 87,
+            CloneResult = 1001,
+            CommonKeyEnd = 2000,
+            SystemInfoKeyStart = 2001,
+            LocalSet = 2002,
+            SwVersion = 2003,
+            SwVersionModel = 2004,
+            BuildString = 2005,
+            TizenVersion = 2006,
+            Manufacturer = 2007,
+            ThemeType = 2008,
+            /// <summary>
+            /// For strings the FMS range begins right after SystemInfoKeyEnd (4000); 4001 is its
+            /// start marker, so ChipSet at 4002 is the first FMS key.
+            /// </summary>
+            SystemInfoKeyEnd = 4000,
+            FMSKeyStart = 4001,
+            ChipSet = 4002,
+            FMSKeyEnd = 6000
+        }
+
+        /// <summary>
+        /// Gets the value of BoolKey
+        /// </summary>
+        /// <param name="key">Enum type BoolKey</param>
+        /// <param name="value">[out] Value of BoolKey</param>
+        /// <returns>Returns true on success, otherwise false</returns>
+        public bool GetConfigBool(BoolKey key, out bool value)
+        {
+            // Reads are routed by numeric range; system-information keys go only to the system
+            // adaptee, since StrKey and BoolKey have no system-setting storage.
+            var type = GetConfigType(key);
+            switch (type)
+            {
+                case ConfigType.Common:
+                    return commonConfigAdaptee.GetConfigBool(key, out value);
+                case ConfigType.SystemInfo:
+                    return systemConfigAdaptee.GetConfigBool(key, out value);
+                case ConfigType.FMS:
+                    return fmsConfigAdaptee.GetConfigBool(key, out value);
+                default:
+                    // An unroutable key sets the out value to false and returns false, so callers
+                    // must check the return value instead of trusting the value.
+                    value = false;
+                    return false;
+            }
+        }
+
+        /// <summary>
+        /// Sets the value of given BoolKey
+        /// Only common config is able to set
+        /// </summary>
+        /// <param name="key">Enum type BoolKey</param>
+        /// <param name="value">New Value of BoolKey</param>
+        /// <returns>Return true on success, otherwise false</returns>
+        public bool SetConfigBool(BoolKey key, bool value)
+        {
+            // Writes reach only common storage; keys in the system-information or FMS ranges
+            // return false without touching any store.
+            var type = GetConfigType(key);
+            switch (type)
+            {
+                case ConfigType.Common:
+                    return commonConfigAdaptee.SetConfigBool(key, value);
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// Register IConfigBoolListener to get change event of BookKey
+        /// </summary>
+        /// <param name="key">Enum type BoolKey</param>
+        /// <param name="handler">Implemented IConfigBoolListener</param>
+        /// <returns>Return true on success, otherwise false</returns>
+        public bool RegisterConfigBoolChanged(BoolKey key, IConfigBoolListener handler)
+        {
+            // Change listeners can only be attached to common keys; for any other range this
+            // returns false and no handler is stored.
+            var type = GetConfigType(key);
+            switch (type)
+            {
+                case ConfigType.Common:
+                    return commonConfigAdaptee.RegisterConfigBoolChanged(key, handler);
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// Unregister IConfigBoolListener to stop to get change event of BookKey
+        /// </summary>
+        /// <param name="key">Enum type of BoolKey</param>
+        /// <param name="handler">Implemented IConfigBoolListener</param>
+        /// <returns>Return true on success, otherwise false</returns>
+        public bool UnregisterConfigBoolChanged(BoolKey key, IConfigBoolListener handler)
+        {
+            var type = GetConfigType(key);
+            switch (type)
+            {
+                case ConfigType.Common:
+                    return commonConfigAdaptee.UnregisterConfigBoolChanged(key, handler);
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// Gets the vlaue of given IntKey
+        /// </summary>
+        /// <param name="key">Enum type IntKey</param>
+        /// <param name="value">[out] Value of IntKey</param>
+        /// <returns>Return true on success, otherwise false</returns>
+        public bool GetConfigInt(IntKey key, out int value)
+        {
+            // Integers are the only kind with four routes, and SystemSetting reads go through
+            // SettingConfig's key map.
+            var type = GetConfigType(key);
+            switch (type)
+            {
+                case ConfigType.Common:
+                    return commonConfigAdaptee.GetConfigInt(key, out value);
+                case ConfigType.SystemInfo:
+                    return systemConfigAdaptee.GetConfigInt(key, out value);
+                case ConfigType.SystemSetting:
+                    return settingConfigAdaptee.GetConfigInt(key, out value);
+                case ConfigType.FMS:
+                    return fmsConfigAdaptee.GetConfigInt(key, out value);
+                default:
+                    // An unroutable key gives 0 with a false return, and 0 can also be a real
+                    // stored value, so the return value is what tells the two apart.
+                    value = 0;
+                    return false;
+            }
+        }
+
+        /// <summary>
+        /// Sets the value of given IntKey
+        /// Only common config is able to set
+        /// </summary>
+        /// <param name="key">Enum type IntKey</param>
+        /// <param name="value">New value of IntKey</param>
+        /// <returns>Return true on success, otherwise false</returns>
+        public bool SetConfigInt(IntKey key, int value)
+        {
+            var type = GetConfigType(key);
+            switch (type)
+            {
+                case ConfigType.Common:
+                    return commonConfigAdaptee.SetConfigInt(key, value);
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// Register IConfigIntListener to get chagne event of IntKey
+        /// </summary>
+        /// <param name="key">Enum type IntKey</param>
+        /// <param name="handler">Implemented IConfigIntListener</param>
+        /// <returns>Return true on success, otherwise false</returns>
+        public bool RegisterConfigIntChanged(IntKey key, IConfigIntListener handler)
+        {
+            var type = GetConfigType(key);
+            switch (type)
+            {
+                case ConfigType.Common:
+                    return commonConfigAdaptee.RegisterConfigIntChanged(key, handler);
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// Unregister IConfigIntListener to stop to get change event of IntKey
+        /// </summary>
+        /// <param name="key">Enum type IntKey</param>
+        /// <param name="handler">Implemented IConfigIntListener</param>
+        /// <returns>Return true on success, otherwise false</returns>
+        public bool UnregisterConfigIntChanged(IntKey key, IConfigIntListener handler)
+        {
+            var type = GetConfigType(key);
+            switch (type)
+            {
+                case ConfigType.Common:
+                    return commonConfigAdaptee.UnregisterConfigIntChanged(key, handler);
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// Gets the value of given StrKey
+        /// </summary>
+        /// <param name="key">Enum type StrKey</param>
+        /// <param name="value">[out] Value of StrKey</param>
+        /// <returns>Return true on success, otherwise false</returns>
+        public bool GetConfigStr(StrKey key, out string value)
+        {
+            var type = GetConfigType(key);
+            switch (type)
+            {
+                case ConfigType.Common:
+                    return commonConfigAdaptee.GetConfigStr(key, out value);
+                case ConfigType.SystemInfo:
+                    return systemConfigAdaptee.GetConfigStr(key, out value);
+                case ConfigType.FMS:
+                    return fmsConfigAdaptee.GetConfigStr(key, out value);
+                default:
+                    // An unroutable key gives an empty string, not null, so code that only checks
+                    // for null sees a value even though the call failed.
+                    value = "";
+                    return false;
+            }
+        }
+
+        /// <summary>
+        /// Sets the value of given StrKey
+        /// Only common config is able to set
+        /// </summary>
+        /// <param name="key">Enum type StrKey</param>
+        /// <param name="value">New Value of StrKey</param>
+        /// <returns>Return ture on success, otherwise false</returns>
+        public bool SetConfigStr(StrKey key, string value)
+        {
+            var type = GetConfigType(key);
+            switch (type)
+            {
+                case ConfigType.Common:
+                    return commonConfigAdaptee.SetConfigStr(key, value);
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// Register IConfigStrListener to get change event of StrKey
+        /// </summary>
+        /// <param name="key">Enum type StrKey</param>
+        /// <param name="handler">Implemented IConfigStrListener</param>
+        /// <returns>Return true on success, otherwise false</returns>
+        public bool RegisterConfigStrChanged(StrKey key, IConfigStrListener handler)
+        {
+            var type = GetConfigType(key);
+            switch (type)
+            {
+                case ConfigType.Common:
+                    return commonConfigAdaptee.RegisterConfigStrChanged(key, handler);
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// Unregister IConfigStrListener to stop to get change event of StrKey
+        /// </summary>
+        /// <param name="key">Enum type StrKey</param>
+        /// <param name="handler">Implemented IConfigStrListener</param>
+        /// <returns>Return true on success, otherwise false</returns>
+        public bool UnregisterConfigStrChanged(StrKey key, IConfigStrListener handler)
+        {
+            var type = GetConfigType(key);
+            switch (type)
+            {
+                case ConfigType.Common:
+                    return commonConfigAdaptee.UnregisterConfigStrChanged(key, handler);
+            }
+            return false;
+        }
+
+        private ConfigType GetConfigType(BoolKey key)
+        {
+            // Strict comparisons leave the marker values outside every range, and anything above
+            // FMSKeyEnd also falls through to Invalid.
+            if (key > BoolKey.CommonKeyStart && key < BoolKey.CommonKeyEnd)
+            {
+                return ConfigType.Common;
+            }
+            if (key > BoolKey.SystemInfoKeyStart && key < BoolKey.SystemInfoKeyEnd)
+            {
+                // The FMS adaptee is asked before the system-information route is taken, so FMS
+                // takes precedence for keys it claims inside this range.
+                if (fmsConfigAdaptee.IsFMSKey(key))
+                {
+                    return ConfigType.FMS;
+                }
+                else
+                {
+                    return ConfigType.SystemInfo;
+                }
+            }
+            // Keys in the dedicated FMS range skip the IsFMSKey check and always go to FMS.
+            if (key > BoolKey.FMSKeyStart && key < BoolKey.FMSKeyEnd)
+            {
+                return ConfigType.FMS;
+            }
+            return ConfigType.Invalid;
+        }
+
+        private ConfigType GetConfigType(IntKey key)
+        {
+            if (key > IntKey.CommonKeyStart && key < IntKey.CommonKeyEnd)
+            {
+                return ConfigType.Common;
+            }
+            // This test must stay before the system-setting test; the ranges do not overlap today,
+            // but moving the bounds would change which route wins.
+            if (key > IntKey.SystemInfoKeyStart && key < IntKey.SystemInfoKeyEnd)
+            {
+                if (fmsConfigAdaptee.IsFMSKey(key))
+                {
+                    return ConfigType.FMS;
+                }
+                else
+                {
+                    return ConfigType.SystemInfo;
+                }
+            }
+            // This route exists only for IntKey; BoolKey and StrKey have no system-setting range.
+            if (key > IntKey.SystemSettingKeyStart && key < IntKey.SystemSettingKeyEnd)
+            {
+                return ConfigType.SystemSetting;
+            }
+            if (key > IntKey.FMSKeyStart && key < IntKey.FMSKeyEnd)
+            {
+                return ConfigType.FMS;
+            }
+            return ConfigType.Invalid;
+        }
+
+        private ConfigType GetConfigType(StrKey key)
+        {
+            if (key > StrKey.CommonKeyStart && key < StrKey.CommonKeyEnd)
+            {
+                return ConfigType.Common;
+            }
+            // For strings the FMS range starts at 4001, right after SystemInfoKeyEnd (4000), so
+            // 4000 is the only value between the two ranges and it routes to Invalid.
+            if (key > StrKey.SystemInfoKeyStart && key < StrKey.SystemInfoKeyEnd)
+            {
+                if (fmsConfigAdaptee.IsFMSKey(key))
+                {
+                    return ConfigType.FMS;
+                }
+                else
+                {
+                    return ConfigType.SystemInfo;
+                }
+            }
+            if (key > StrKey.FMSKeyStart && key < StrKey.FMSKeyEnd)
+            {
+                return ConfigType.FMS;
+            }
+            return ConfigType.Invalid;
+        }
+
+        /****************************************************/
+        /***************** Wrapper methods ******************/
+        /****************************************************/
+        /// <summary>
+        /// Gets the value of given BoolKey
+        /// </summary>
+        /// <param name="key">Name of BoolKey</param>
+        /// <param name="value">[out] Value of BoolKey</param>
+        /// <returns>Returns true on success, otherwise false</returns>
+        public bool GetConfigBool(string key, out bool value)
+        {
+            // The string-keyed wrappers lock on the instance and always go to common storage, with
+            // no range routing; the enum-keyed overloads above take no lock.
+            lock (this)
+            {
+                // A name that common storage does not recognise is answered there; nothing here
+                // retries in the system-information or FMS adaptees.
+                return commonConfigAdaptee.GetConfigBool(key, out value);
+            }
+        }
+
+        /// <summary>
+        /// Sets the value of given BoolKey
+        /// Only common config is able to set
+        /// </summary>
+        /// <param name="key">Name or ALIAS of BoolKey</param>
+        /// <param name="value">New Value of BoolKey</param>
+        /// <returns>Return true on success, otherwise false</returns>
+        public bool SetConfigBool(string key, bool value)
+        {
+            lock (this)
+            {
+                // Writes by name can only reach common storage, matching the rule for typed keys.
+                return commonConfigAdaptee.SetConfigBool(key, value);
+            }
+        }
+
+        /// <summary>
+        /// Register IAdditionalConfigBoolListener to get change event of BookKey
+        /// </summary>
+        /// <param name="key">Name or ALIAS of BoolKey</param>
+        /// <param name="handler">Implemented IAdditionalConfigBoolListener</param>
+        /// <returns>Return true on success, otherwise false</returns>
+        public bool RegisterConfigBoolChanged(string key, IAdditionalConfigBoolListener handler)
+        {
+            lock (this)
+            {
+                // The typed and by-name register paths use different listener interfaces, so each
+                // unregister call has to use the same overload that registered the handler.
+                return commonConfigAdaptee.RegisterConfigBoolChanged(key, handler);
+            }
+        }
+
+        /// <summary>
+        /// Unregister IAdditionalConfigBoolListener to stop to get change event of BookKey
+        /// </summary>
+        /// <param name="key">Name or ALIAS of BoolKey</param>
+        /// <param name="handler">Implemented IAdditionalConfigBoolListener</param>
+        /// <returns>Return true on success, otherwise false</returns>
+        public bool UnregisterConfigBoolChanged(string key, IAdditionalConfigBoolListener handler)
+        {
+            lock (this)
+            {
+                return commonConfigAdaptee.UnregisterConfigBoolChanged(key, handler);
+            }
+        }
+
+        /// <summary>
+        /// Gets the vlaue of given IntKey
+        /// </summary>
+        /// <param name="key">Name or ALIAS of IntKey</param>
+        /// <param name="value">[out] Value of IntKey</param>
+        /// <returns>Return true on success, otherwise false</returns>
+        public bool GetConfigInt(string key, out int value)
+        {
+            lock (this)
+            {
+                return commonConfigAdaptee.GetConfigInt(key, out value);
+            }
+        }
+
+        /// <summary>
+        /// Sets the value of given IntKey
+        /// Only common config is able to set
+        /// </summary>
+        /// <param name="key">Name or ALIAS of IntKey</param>
+        /// <param name="value">New value of IntKey</param>
+        /// <returns>Return true on success, otherwise false</returns>
+        public bool SetConfigInt(string key, int value)
+        {
+            lock (this)
+            {
+                return commonConfigAdaptee.SetConfigInt(key, value);
+            }
+        }
+
+        /// <summary>
+        /// Register IAdditionalConfigIntListener to get chagne event of IntKey
+        /// </summary>
+        /// <param name="key">Name or ALIAS of IntKey</param>
+        /// <param name="handler">Implemented IAdditionalConfigIntListener</param>
+        /// <returns>Return true on success, otherwise false</returns>
+        public bool RegisterConfigIntChanged(string key, IAdditionalConfigIntListener handler)
+        {
+            lock (this)
+            {
+                return commonConfigAdaptee.RegisterConfigIntChanged(key, handler);
+            }
+        }
+
+        /// <summary>
+        /// Unregister IAdditionalConfigIntListener to stop to get change event of IntKey
+        /// </summary>
+        /// <param name="key">Name or ALIAS of IntKey</param>
+        /// <param name="handler">Implemented IAdditionalConfigIntListener</param>
+        /// <returns>Return true on success, otherwise false</returns>
+        public bool UnregisterConfigIntChanged(string key, IAdditionalConfigIntListener handler)
+        {
+            lock (this)
+            {
+                return commonConfigAdaptee.UnregisterConfigIntChanged(key, handler);
+            }
+        }
+
+        /// <summary>
+        /// Gets the value of given StrKey
+        /// </summary>
+        /// <param name="key">Name of StrKey</param>
+        /// <param name="value">[out] Value of StrKey</param>
+        /// <returns>Return true on success, otherwise false</returns>
+        public bool GetConfigStr(string key, out string value)
+        {
+            // The string overload of GetConfigStr is held under the same lock as the setters, so a
+            // read here cannot interleave with a string-keyed write made through this adapter.
+            lock (this)
+            {
+                return commonConfigAdaptee.GetConfigStr(key, out value);
+            }
+        }
+
+        /// <summary>
+        /// Sets the value of given StrKey
+        /// Only common config is able to set
+        /// </summary>
+        /// <param name="key">Name or ALIAS of StrKey</param>
+        /// <param name="value">New Value of StrKey</param>
+        /// <returns>Return ture on success, otherwise false</returns>
+        public bool SetConfigStr(string key, string value)
+        {
+            lock (this)
+            {
+                return commonConfigAdaptee.SetConfigStr(key, value);
+            }
+        }
+
+        /// <summary>
+        /// Register IAdditionalConfigStrListener to get change event of StrKey
+        /// </summary>
+        /// <param name="key">Name or ALIAS of StrKey</param>
+        /// <param name="handler">Implemented IAdditionalConfigStrListener</param>
+        /// <returns>Return true on success, otherwise false</returns>
+        public bool RegisterConfigStrChanged(string key, IAdditionalConfigStrListener handler)
+        {
+            lock (this)
+            {
+                return commonConfigAdaptee.RegisterConfigStrChanged(key, handler);
+            }
+        }
+
+        /// <summary>
+        /// Unregister IAdditionalConfigStrListener to stop to get change event of StrKey
+        /// </summary>
+        /// <param name="key">Name or ALIAS of StrKey</param>
+        /// <param name="handler">Implemented IAdditionalConfigStrListener</param>
+        /// <returns>Return true on success, otherwise false</returns>
+        public bool UnregisterConfigStrChanged(string key, IAdditionalConfigStrListener handler)
+        {
+            lock (this)
+            {
+                return commonConfigAdaptee.UnregisterConfigStrChanged(key, handler);
+            }
+        }
+    }
+}

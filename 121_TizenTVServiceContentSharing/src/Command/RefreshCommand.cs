@@ -1,0 +1,36 @@
+using System;
+
+namespace Tizen.TV.Service.ContentSharing.Command
+{
+    internal class RefreshCommand : CommandBase
+    {
+        public RefreshCommand(CommandBasicInfo info) : base(info)
+        {
+            CoBA.Common.FSLogger.Info("[CoSS]");
+        }
+
+        #region Public Methods
+        public override bool Execute(ActionType action)
+        {
+            // The base check runs with Execute whatever action came in. A refusal returns true, so
+            // false only follows a provider exception.
+            if (base.Execute(ActionType.Execute) == false)
+            {
+                return true;
+            }
+
+            try
+            {
+                Info.Provider.Refresh(Info.Sql as SqlRefresh, this, Info.RequestInfo);
+
+                return true;
+            }
+            catch (Exception e)
+            {
+                SendException(ref e);
+            }
+            return false;
+        }
+        #endregion Public Methods
+    }
+}

@@ -1,0 +1,12 @@
+namespace Tizen.TV.Service.ViewPlugin.Page
+{
+    /// <summary>
+    /// None is the last member, not the default value 0.
+    /// </summary>
+    public enum FocusMoveDirection
+    {
+        Left,
+        Right,
+        None
+    }
+}

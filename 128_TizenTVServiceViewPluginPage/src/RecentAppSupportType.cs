@@ -1,0 +1,21 @@
+namespace Tizen.TV.Service.ViewPlugin.Page
+{
+    /// <summary>
+    /// Defines the type of the app list displayed on the Recent window.
+    /// </summary>
+    public enum RecentAppSupportType
+    {
+        /// <summary>
+        /// No app list will be displayed.
+        /// </summary>
+        None,
+        /// <summary>
+        /// An app list will be displayed with the AUTOPLAY_REQUEST_PREVIEW value.
+        /// </summary>
+        WithAutoPlay,
+        /// <summary>
+        /// An app list will be displayed with the AUTOPLAY_REQUEST_DISMISS value.
+        /// </summary>
+        WithoutAutoPlay
+    }
+}

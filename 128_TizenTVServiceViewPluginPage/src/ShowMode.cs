@@ -1,0 +1,33 @@
+namespace Tizen.TV.Service.ViewPlugin.Page
+{
+    /// <summary>
+    /// Defines the different window show modes of the UI.
+    /// </summary>
+    public enum ShowMode
+    {
+        /// <summary>
+        /// Defines invalid state mode.
+        /// </summary>
+        None,
+        /// <summary>
+        /// Defines the window to be shown in the home state mode.
+        /// </summary>
+        Home,
+        /// <summary>
+        /// Defines the window to be shown in the system state mode.
+        /// </summary>
+        System,
+        /// <summary>
+        /// Defines the window to be shown in the system launcher state mode.
+        /// </summary>
+        SystemLauncher,
+        /// <summary>
+        /// Defines the window to be shown in the partial user interface state mode with home state.
+        /// </summary>
+        PartialUIWithHome,
+        /// <summary>
+        /// Defines the window to be shown in the partial user interface state mode.
+        /// </summary>
+        PartialUI,
+    }
+}

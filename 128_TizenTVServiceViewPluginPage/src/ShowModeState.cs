@@ -1,0 +1,12 @@
+namespace Tizen.TV.Service.ViewPlugin.Page
+{
+    /// <summary>
+    /// None is the default value 0.
+    /// </summary>
+    public enum ShowModeState
+    {
+        None,
+        Full,
+        Partial
+    }
+}
