@@ -1,0 +1,47 @@
+// Stand-in for the TV's native libraries: every library name the process can't find is pointed at
+// libtvnative.so, built from stubs/native/*.c beside this assembly.
+using System;
+using System.IO;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+using System.Runtime.Loader;
+
+namespace Tizen.Internals
+{
+    public static class NativeLibraryResolver
+    {
+        private static IntPtr handle;
+        private static bool registered;
+
+        [ModuleInitializer]
+        internal static void Initialize() => Register();
+
+        public static void Register()
+        {
+            lock (typeof(NativeLibraryResolver))
+            {
+                if (registered)
+                {
+                    return;
+                }
+                registered = true;
+                AssemblyLoadContext.Default.ResolvingUnmanagedDll += Resolve;
+            }
+        }
+
+        private static IntPtr Resolve(Assembly assembly, string name)
+        {
+            if (handle == IntPtr.Zero)
+            {
+                string path = Path.Combine(AppContext.BaseDirectory, "libtvnative.so");
+                if (!File.Exists(path))
+                {
+                    path = Path.Combine(Path.GetDirectoryName(typeof(NativeLibraryResolver).Assembly.Location), "libtvnative.so");
+                }
+                handle = NativeLibrary.Load(path);
+            }
+            return handle;
+        }
+    }
+}
