@@ -83,6 +83,12 @@ namespace VirtualRemoteTextResources {
             }
         }
         
+        public static string BDP_SID_ONSCREEN_REMOTE_VOLUME_CONTROL_METHOD_MSG {
+            get {
+                return ResourceManager.GetString("BDP_SID_ONSCREEN_REMOTE_VOLUME_CONTROL_METHOD_MSG", resourceCulture);
+            }
+        }
+        
         /// <summary>
         /// Each property below follows one pattern: the key passed to GetString is the same text as
         /// the property name. Renaming a property without renaming the resource entry in the .resx,
@@ -1069,6 +1075,12 @@ namespace VirtualRemoteTextResources {
         public static string TV_SID_POPUP_INDEX_ONE {
             get {
                 return ResourceManager.GetString("TV_SID_POPUP_INDEX_ONE", resourceCulture);
+            }
+        }
+        
+        public static string TV_SID_POPUP_INDEX_SIX {
+            get {
+                return ResourceManager.GetString("TV_SID_POPUP_INDEX_SIX", resourceCulture);
             }
         }
         

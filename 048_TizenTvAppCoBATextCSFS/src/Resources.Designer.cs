@@ -83,6 +83,12 @@ namespace Tizen.Tv.App.CoBA.Text.CSFS {
             }
         }
         
+        public static string COM_SID_ACCESSIBILITY_CAFEB_MENU {
+            get {
+                return ResourceManager.GetString("COM_SID_ACCESSIBILITY_CAFEB_MENU", resourceCulture);
+            }
+        }
+        
         public static string COM_SID_CLOSE {
             get {
                 return ResourceManager.GetString("COM_SID_CLOSE", resourceCulture);
@@ -119,9 +125,21 @@ namespace Tizen.Tv.App.CoBA.Text.CSFS {
             }
         }
         
+        public static string COM_STR_SETUP {
+            get {
+                return ResourceManager.GetString("COM_STR_SETUP", resourceCulture);
+            }
+        }
+        
         public static string COM_TV_SID_BUTTON {
             get {
                 return ResourceManager.GetString("COM_TV_SID_BUTTON", resourceCulture);
+            }
+        }
+        
+        public static string COM_TV_SID_EDEN_TERMS_AND_POLISH_SETUP {
+            get {
+                return ResourceManager.GetString("COM_TV_SID_EDEN_TERMS_AND_POLISH_SETUP", resourceCulture);
             }
         }
         
@@ -140,6 +158,12 @@ namespace Tizen.Tv.App.CoBA.Text.CSFS {
         public static string COM_TV_SID_UB_MIX_SEASONS {
             get {
                 return ResourceManager.GetString("COM_TV_SID_UB_MIX_SEASONS", resourceCulture);
+            }
+        }
+        
+        public static string SID_MEDIA {
+            get {
+                return ResourceManager.GetString("SID_MEDIA", resourceCulture);
             }
         }
         
@@ -239,15 +263,75 @@ namespace Tizen.Tv.App.CoBA.Text.CSFS {
             }
         }
         
+        public static string TV_SID_HOME_CBAUG_LIST_EIDT {
+            get {
+                return ResourceManager.GetString("TV_SID_HOME_CBAUG_LIST_EIDT", resourceCulture);
+            }
+        }
+        
         public static string TV_SID_HOME_CBAUG_SIDE_BAR {
             get {
                 return ResourceManager.GetString("TV_SID_HOME_CBAUG_SIDE_BAR", resourceCulture);
             }
         }
         
+        public static string TV_SID_HOME_CBNOV_EVERYTHING_HERE_ENJOY_MSG {
+            get {
+                return ResourceManager.GetString("TV_SID_HOME_CBNOV_EVERYTHING_HERE_ENJOY_MSG", resourceCulture);
+            }
+        }
+        
+        public static string TV_SID_HOME_CBNOV_EXPLORE_FAVORITE_CONTENT_QUICKLY_EASILY {
+            get {
+                return ResourceManager.GetString("TV_SID_HOME_CBNOV_EXPLORE_FAVORITE_CONTENT_QUICKLY_EASILY", resourceCulture);
+            }
+        }
+        
+        public static string TV_SID_HOME_CBOCT_AGREEING_TNC_DO_THINGS_LIKE {
+            get {
+                return ResourceManager.GetString("TV_SID_HOME_CBOCT_AGREEING_TNC_DO_THINGS_LIKE", resourceCulture);
+            }
+        }
+        
+        public static string TV_SID_HOME_CBOCT_CONNECT_MULTIPLE_DEVICES_HOME_IOT_HUB {
+            get {
+                return ResourceManager.GetString("TV_SID_HOME_CBOCT_CONNECT_MULTIPLE_DEVICES_HOME_IOT_HUB", resourceCulture);
+            }
+        }
+        
+        public static string TV_SID_HOME_CBOCT_DISCOVER_DIFF_APPS_SUCH_AS {
+            get {
+                return ResourceManager.GetString("TV_SID_HOME_CBOCT_DISCOVER_DIFF_APPS_SUCH_AS", resourceCulture);
+            }
+        }
+        
+        public static string TV_SID_HOME_CBOCT_DOWNLOAD_VARIOUS_APP_SUCH_AS_CONTENT_ABBR_IMG {
+            get {
+                return ResourceManager.GetString("TV_SID_HOME_CBOCT_DOWNLOAD_VARIOUS_APP_SUCH_AS_CONTENT_ABBR_IMG", resourceCulture);
+            }
+        }
+        
+        public static string TV_SID_HOME_CBOCT_ENJOY_VARIOUS_CONTETN_FROM_FAVORITE_CONTETN {
+            get {
+                return ResourceManager.GetString("TV_SID_HOME_CBOCT_ENJOY_VARIOUS_CONTETN_FROM_FAVORITE_CONTETN", resourceCulture);
+            }
+        }
+        
         public static string TV_SID_HOME_CBOCT_ON_NOW_CONTENT_PREVIES_NOT_SUPPORTED {
             get {
                 return ResourceManager.GetString("TV_SID_HOME_CBOCT_ON_NOW_CONTENT_PREVIES_NOT_SUPPORTED", resourceCulture);
+            }
+        }
+        
+        public static string TV_SID_HOME_CBOCT_SEARCH_CONTROL_SCREEN_EFFORTLESS_VA {
+            get {
+                return ResourceManager.GetString("TV_SID_HOME_CBOCT_SEARCH_CONTROL_SCREEN_EFFORTLESS_VA", resourceCulture);
+            }
+        }
+        
+        public static string TV_SID_HOME_CBOCT_WELCOME_EVERYTHING_ORGANIZED_FOR_YOU {
+            get {
+                return ResourceManager.GetString("TV_SID_HOME_CBOCT_WELCOME_EVERYTHING_ORGANIZED_FOR_YOU", resourceCulture);
             }
         }
         

@@ -653,6 +653,12 @@ namespace Tizen.Tv.App.CoBA.Text.LiveTV {
             }
         }
         
+        public static string TV_SID_UNIVERSAL_RECENT_KR_USE {
+            get {
+                return ResourceManager.GetString("TV_SID_UNIVERSAL_RECENT_KR_USE", resourceCulture);
+            }
+        }
+        
         public static string UID_CANCEL {
             get {
                 return ResourceManager.GetString("UID_CANCEL", resourceCulture);

@@ -239,6 +239,12 @@ namespace Tizen.Tv.App.CoBA.Text.Edenview {
             }
         }
         
+        public static string TV_SID_HOME_CBAUG_SIDE_BAR {
+            get {
+                return ResourceManager.GetString("TV_SID_HOME_CBAUG_SIDE_BAR", resourceCulture);
+            }
+        }
+        
         public static string TV_SID_HOME_CBSEP_PRESS_DOWN_FOR_MORE_OPTIONS {
             get {
                 return ResourceManager.GetString("TV_SID_HOME_CBSEP_PRESS_DOWN_FOR_MORE_OPTIONS", resourceCulture);

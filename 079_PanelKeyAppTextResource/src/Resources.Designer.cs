@@ -57,6 +57,12 @@ namespace PanelKeyAppTextResource {
             }
         }
         
+        public static string COM_SID_SMNT_CAJUL_EYE_SAVER_MODE {
+            get {
+                return ResourceManager.GetString("COM_SID_SMNT_CAJUL_EYE_SAVER_MODE", resourceCulture);
+            }
+        }
+        
         public static string COM_SID_TV {
             get {
                 return ResourceManager.GetString("COM_SID_TV", resourceCulture);
@@ -132,6 +138,12 @@ namespace PanelKeyAppTextResource {
         public static string SID_DVI {
             get {
                 return ResourceManager.GetString("SID_DVI", resourceCulture);
+            }
+        }
+        
+        public static string SID_NOT_AVAILABLE {
+            get {
+                return ResourceManager.GetString("SID_NOT_AVAILABLE", resourceCulture);
             }
         }
         
@@ -267,9 +279,51 @@ namespace PanelKeyAppTextResource {
             }
         }
         
+        public static string TV_SID_ONEWAY_ONEWAYPANELKEY_PATH {
+            get {
+                return ResourceManager.GetString("TV_SID_ONEWAY_ONEWAYPANELKEY_PATH", resourceCulture);
+            }
+        }
+        
         public static string TV_SID_ONEWAY_PANEL_KEY_GUIDE {
             get {
                 return ResourceManager.GetString("TV_SID_ONEWAY_PANEL_KEY_GUIDE", resourceCulture);
+            }
+        }
+        
+        public static string TV_SID_PANELKEY_CBOCT_PANEL_BUTTON_GUIDE {
+            get {
+                return ResourceManager.GetString("TV_SID_PANELKEY_CBOCT_PANEL_BUTTON_GUIDE", resourceCulture);
+            }
+        }
+        
+        public static string TV_SID_PANELKEY_CBOCT_PANEL_BUTTON_LOCKED {
+            get {
+                return ResourceManager.GetString("TV_SID_PANELKEY_CBOCT_PANEL_BUTTON_LOCKED", resourceCulture);
+            }
+        }
+        
+        public static string TV_SID_PANELKEY_CBOCT_PANEL_BUTTONS_BLOCKED {
+            get {
+                return ResourceManager.GetString("TV_SID_PANELKEY_CBOCT_PANEL_BUTTONS_BLOCKED", resourceCulture);
+            }
+        }
+        
+        public static string TV_SID_PANELKEY_CBOCT_PANEL_BUTTONS_GUIDE {
+            get {
+                return ResourceManager.GetString("TV_SID_PANELKEY_CBOCT_PANEL_BUTTONS_GUIDE", resourceCulture);
+            }
+        }
+        
+        public static string TV_SID_PANELKEY_CBOCT_PRESS_PANEL_BUTTONS_ACCESS_CONTROL_MENU {
+            get {
+                return ResourceManager.GetString("TV_SID_PANELKEY_CBOCT_PRESS_PANEL_BUTTONS_ACCESS_CONTROL_MENU", resourceCulture);
+            }
+        }
+        
+        public static string TV_SID_PANELKEY_CBOCT_TO_UNLOCK_GO_TO_SELELCT_OFF {
+            get {
+                return ResourceManager.GetString("TV_SID_PANELKEY_CBOCT_TO_UNLOCK_GO_TO_SELELCT_OFF", resourceCulture);
             }
         }
         
@@ -342,6 +396,12 @@ namespace PanelKeyAppTextResource {
         public static string TV_SID_PRESS_TO_SELECT {
             get {
                 return ResourceManager.GetString("TV_SID_PRESS_TO_SELECT", resourceCulture);
+            }
+        }
+        
+        public static string TV_SID_REMOTEKEY_MIX_CBSEP_PRESS_AND_HOLD_COLON {
+            get {
+                return ResourceManager.GetString("TV_SID_REMOTEKEY_MIX_CBSEP_PRESS_AND_HOLD_COLON", resourceCulture);
             }
         }
         

@@ -521,6 +521,24 @@ namespace Tizen.Tv.App.CoBA.Text.Source {
             }
         }
         
+        public static string UID_SOURCE_NETWORK {
+            get {
+                return ResourceManager.GetString("UID_SOURCE_NETWORK", resourceCulture);
+            }
+        }
+        
+        public static string UID_SOURCE_RVU {
+            get {
+                return ResourceManager.GetString("UID_SOURCE_RVU", resourceCulture);
+            }
+        }
+        
+        public static string UID_SOURCE_SCREEN_MIRRORING {
+            get {
+                return ResourceManager.GetString("UID_SOURCE_SCREEN_MIRRORING", resourceCulture);
+            }
+        }
+        
         public static string UID_SOURCE_USB {
             get {
                 return ResourceManager.GetString("UID_SOURCE_USB", resourceCulture);
