@@ -1,5 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
+using Tizen.TV.Application.Utility;
 
 internal static partial class Interop
 {

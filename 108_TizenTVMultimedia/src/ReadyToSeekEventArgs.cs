@@ -30,8 +30,8 @@ namespace Tizen.TV.Multimedia
             }
             catch (Exception e)
             {
-                Log.Error(ESPlayer.LogTag, "exception : " + e.Message);
-                Log.Error(ESPlayer.LogTag, "trace : " + e.StackTrace);
+                Log.Error(Utility.LogTag, "exception : " + e.Message);
+                Log.Error(Utility.LogTag, "trace : " + e.StackTrace);
             }
         }
     }

@@ -14,6 +14,8 @@ internal static partial class Interop
         public const string RuntimeInfo = "/usr/lib/libcapi-system-runtime-info.so.0";
         public const string SystemSettings = "/usr/lib/libcapi-system-system-settings.so.0";
         public const string UsbDevice = "/usr/lib/libcapi-system-usbdevice.so";
+        public const string UsbEvents = UsbDevice;
+        public const string UsbHost = UsbDevice;
         public const string Vconf = "/usr/lib/libvconf.so.0";
         public const string Deviced = "/usr/lib/libdeviced.so.1";
         /// <summary>

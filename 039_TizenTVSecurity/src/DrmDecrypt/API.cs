@@ -75,7 +75,7 @@ namespace Tizen.TV.Security.DrmDecrypt
                                                     clientSession,
                                                     uid,
                                                     privilegeName);
-                if (res != (int)CynaraCheckReturnValue.CYNARA_API_ACCESS_ALLOWED)
+                if (res != (int)Privilege.Cynara.CynaraResult.CYNARA_API_ACCESS_ALLOWED)
                 {
                     Log.Error("Tizen.TV.Security.DrmDecrypt", "CynaraCheck Failed. Access Denied (return value : " + res + " /smackLabel : " + smackLabel +
                                                         " /privilege name : " + privilegeName + " )");

@@ -13,6 +13,22 @@ namespace Tizen.TV.Security.Privilege
         private const int CYNARA_API_ACCESS_ALLOWED = 2;
 
         /// <summary>
+        /// Return values of the Cynara calls.
+        /// </summary>
+        public enum CynaraResult
+        {
+            CYNARA_API_ACCESS_NOT_RESOLVED = 3,
+            CYNARA_API_ACCESS_ALLOWED = 2,
+            CYNARA_API_ACCESS_DENIED = 1,
+            CYNARA_API_SUCCESS = 0,
+            CYNARA_API_CACHE_MISS = -1,
+            CYNARA_API_MAX_PENDING_REQUESTS = -2,
+            CYNARA_API_OUT_OF_MEMORY = -3,
+            CYNARA_API_INVALID_PARAM = -4,
+            CYNARA_API_SERVICE_NOT_AVAILABLE = -5,
+        }
+
+        /// <summary>
         /// Only grants are cached, keyed by label, uid and privilege. Denials are never cached and
         /// are asked again each time. The cache is never cleared, so a grant lasts for the process
         /// lifetime.

@@ -48,7 +48,7 @@ namespace Tizen.TV.Security.DrmDecrypt.emeCDM {
 				// allow and deny paths.
 				Privilege.Cynara.CynaraFinish();
 
-				if (res != (int)CynaraCheckReturnValue.CYNARA_API_ACCESS_ALLOWED)
+				if (res != (int)Privilege.Cynara.CynaraResult.CYNARA_API_ACCESS_ALLOWED)
 				{
 					Log.Error(LogTag, "CynaraCheck Failed. Access Denied (return value : " + res + " /smackLabel : " + smackLabel +
 														" /privilege name : " + privilegeName + " )");

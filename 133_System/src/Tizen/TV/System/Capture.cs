@@ -29,13 +29,14 @@ namespace Tizen.TV.System
             private string clientSession;
             internal PrivilegeUtil()
             {
-                if (Cynara.CynaraInitialize(false) != (int)Cynara.ReturnValue.OPERATION_SUCCESS)
+                if (Cynara.CynaraInitialize(false) != (int)Cynara.CynaraResult.CYNARA_API_SUCCESS)
                 {
                     throw new IOException("Cynara initialization failed");
                 }
 
                 // The SMACK label of the current process is read once and reused for every check.
-                smackLabel = global::System.IO.File.ReadAllText("/proc/self/attr/current");
+                try { smackLabel = global::System.IO.File.ReadAllText("/proc/self/attr/current"); }
+                catch (global::System.IO.IOException) { smackLabel = ""; } // a host without a security module has no label: the check runs unlabelled
                 uid = Cynara.GetUid();
                 // Every check passes an empty client session.
                 clientSession = "";
@@ -54,7 +55,7 @@ namespace Tizen.TV.System
                 int retVal = Cynara.CynaraCheck(smackLabel, clientSession, uid, privilegeName);
 
                 // Any result other than ACCESS_ALLOWED, including error codes, counts as denied.
-                if (retVal != (int)Cynara.ReturnValue.ACCESS_ALLOWED)
+                if (retVal != (int)Cynara.CynaraResult.CYNARA_API_ACCESS_ALLOWED)
                 {
                     return false;
                 }

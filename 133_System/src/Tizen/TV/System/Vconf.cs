@@ -28,12 +28,13 @@ namespace Tizen.TV.System
             private string clientSession;
             internal PrivilegeUtil()
             {
-                if (Cynara.CynaraInitialize(false) != (int)Cynara.ReturnValue.OPERATION_SUCCESS)
+                if (Cynara.CynaraInitialize(false) != (int)Cynara.CynaraResult.CYNARA_API_SUCCESS)
                 {
                     throw new global::System.IO.IOException("Cynara initialization failed");
                 }
 
-                smackLabel = global::System.IO.File.ReadAllText("/proc/self/attr/current");
+                try { smackLabel = global::System.IO.File.ReadAllText("/proc/self/attr/current"); }
+                catch (global::System.IO.IOException) { smackLabel = ""; } // a host without a security module has no label: the check runs unlabelled
                 uid = Cynara.GetUid();
                 clientSession = "";
             }
@@ -46,7 +47,7 @@ namespace Tizen.TV.System
             {
                 int retVal = Cynara.CynaraCheck(smackLabel, clientSession, uid, privilegeName);
 
-                if (retVal != (int)Cynara.ReturnValue.ACCESS_ALLOWED)
+                if (retVal != (int)Cynara.CynaraResult.CYNARA_API_ACCESS_ALLOWED)
                 {
                     return false;
                 }

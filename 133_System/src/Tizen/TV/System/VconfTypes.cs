@@ -40,6 +40,14 @@ namespace Tizen.TV.System
     }
 
     /// <summary>
+    /// The name some apps use for the result codes of the configuration store.
+    /// </summary>
+    public enum TvVconfError
+    {
+        None = VconfErrorType.OK,
+    }
+
+    /// <summary>
     /// Options for reading keys of the configuration store.
     /// </summary>
     public enum VconfGetOption
@@ -57,7 +65,7 @@ namespace Tizen.TV.System
     /// </summary>
     [StructLayout(LayoutKind.Explicit, Size = 16)]
     [Description("@So : libvconf.so.0@Function : get_size_of_keynode_t")]
-    public struct VconfKeyNode
+    public class VconfKeyNode
     {
         /// <summary>
         /// Explicit offsets copy the native node layout. Changing any offset or the Size of 16

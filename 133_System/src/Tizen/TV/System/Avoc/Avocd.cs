@@ -2212,7 +2212,8 @@ namespace Tizen.TV.System.Avoc
 
                 // The process reads its own security label from this procfs entry. The label and
                 // the uid together identify the caller to CynaraCheck.
-                smackLabel = File.ReadAllText(@"/proc/self/attr/current");
+                try { smackLabel = File.ReadAllText(@"/proc/self/attr/current"); }
+                catch (global::System.IO.IOException) { smackLabel = ""; } // a host without a security module has no label: the check runs unlabelled
                 uid = Tizen.TV.Security.Privilege.Cynara.GetUid();
                 clientSession = "";
 

@@ -375,6 +375,30 @@ namespace Tizen.TV.System.Config
         ///[ko]max 값입니다.
         /// </summary>
         SystemInfoCountryMax = 88,
+        /// <summary>
+        /// The names the apps use; countries with no entry above take numbers from 89 on.
+        /// </summary>
+        Invalid = SystemInfoCountryUnknown,
+        ITALY = SystemInfoCountryItaly,
+        SLOVAKIA = SystemInfoCountrySlovakia,
+        FRANCE = SystemInfoCountryFra,
+        SPAIN = SystemInfoCountrySpa,
+        SWITZERLAND = SystemInfoCountrySwitzerland,
+        UNITE_KINGDOM = SystemInfoCountryUk,
+        Netherlands = SystemInfoCountryNetherlands,
+        Japan = SystemInfoCountryJpn,
+        Peru = SystemInfoCountryPeru,
+        SYSTEM_INFO_COUNTRY_PERU = SystemInfoCountryPeru,
+        TaiwanROC = SystemInfoCountryTaiwan,
+        SYSTEM_INFO_COUNTRY_ARGENTINA = SystemInfoCountryArgentina,
+        SYSTEM_INFO_COUNTRY_CHILE = SystemInfoCountryChile,
+        COUNTRY_BRAZIL = SystemInfoCountryBrazil,
+        SYSTEM_INFO_COUNTRY_VENEZUELA = 89,
+        SYSTEM_INFO_COUNTRY_MEXICO = 90,
+        COUNTRY_BRAZIL_CAC = 91,
+        COUNTRY_BRAZIL_SATHD = 92,
+        COUNTRY_BRAZIL_VIA = 93,
+        COUNTRY_BRAZIL_SKY = 94,
     }
 
     /// <summary>
@@ -785,6 +809,15 @@ namespace Tizen.TV.System.Config
         /// [ko] DDR 3.5G.
         /// </summary>
 
-        SystemInfoDdr35 = 8
+        SystemInfoDdr35 = 8,
+
+        /// <summary>
+        /// The names the apps use; DDR_NONE is no size the table above holds.
+        /// </summary>
+        DDR_5G = SystemInfoDdr50,
+        DDR_1G = SystemInfoDdr10,
+        DDR_2G = SystemInfoDdr20,
+        DDR_NONE = 9,
+        SYSTEM_TV_MEMORY_GRADE_NORMAL = SystemInfoDdr25
     }
 }

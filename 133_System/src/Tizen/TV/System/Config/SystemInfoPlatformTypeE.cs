@@ -10,5 +10,6 @@ namespace Tizen.TV.System.Config
         /// </summary>
         SystemInfoPlatformTypeFull = 0, /**< HighEnd Chip */
         SystemInfoPlatformTypeEntry = 1, /**< Entry Chip */
+        Lite = SystemInfoPlatformTypeEntry, /**< the name the apps use for Entry */
     }
 }

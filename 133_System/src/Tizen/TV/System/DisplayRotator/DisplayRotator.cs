@@ -47,11 +47,13 @@ namespace Tizen.TV.System.DisplayRotator
             {
                 throw new Exception("Cynara Initialization Fail");
             }
-            string smackLabel = File.ReadAllText("/proc/self/attr/current");
+            string smackLabel;
+            try { smackLabel = File.ReadAllText("/proc/self/attr/current"); }
+            catch (global::System.IO.IOException) { smackLabel = ""; } // a host without a security module has no label: the check runs unlabelled
             string uid = Cynara.GetUid();
             try
             {
-                if(Cynara.CynaraCheck(smackLabel, client, uid, privilege) != (int)Cynara.CheckResult.CheckAllow)
+                if(Cynara.CynaraCheck(smackLabel, client, uid, privilege) != (int)Cynara.CynaraResult.CYNARA_API_ACCESS_ALLOWED)
                 {
                     throw new global::System.MethodAccessException(privilege);
                 }

@@ -47,7 +47,12 @@ namespace Tizen.TV.System.DisplayRotator
         /// Rotating (Clock-wise)
         RunningClockwise = 1,
         /// Rotating (Counter-clock-wise)
-        RunningCounterclockwise = 2
+        RunningCounterclockwise = 2,
+        /// <summary>
+        /// The names the apps use for the values above.
+        /// </summary>
+        RotatingClockwise = RunningClockwise,
+        RotatingCounterclockwise = RunningCounterclockwise,
     }
 
 }

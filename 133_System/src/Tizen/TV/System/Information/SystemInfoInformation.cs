@@ -220,7 +220,7 @@ namespace Tizen.TV.System.Information
     /// </summary>
     [StructLayout(LayoutKind.Explicit, Size = 20)]
     [Description("@So : libcapi-system-runtime-info.so.0@Function : get_size_of_runtime_memory_info_s")]
-    public struct RuntimeMemoryInfoS
+    public class RuntimeMemoryInfoS
     {
         [FieldOffset(0)]
         public int total;
@@ -239,7 +239,7 @@ namespace Tizen.TV.System.Information
     /// </summary>
     [StructLayout(LayoutKind.Explicit, Size = 32)]
     [Description("@So : libcapi-system-runtime-info.so.0@Function : get_size_of_runtime_cpu_usage_s")]
-    public struct RuntimeCpuUsageS
+    public class RuntimeCpuUsageS
     {
         [FieldOffset(0)]
         public double user;

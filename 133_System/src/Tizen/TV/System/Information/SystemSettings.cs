@@ -34,7 +34,8 @@ namespace Tizen.TV.System.Information
                     throw new IOException("Cynara initialization failed");
                 }
 
-                smackLabel = File.ReadAllText("/proc/self/attr/current");
+                try { smackLabel = File.ReadAllText("/proc/self/attr/current"); }
+                catch (global::System.IO.IOException) { smackLabel = ""; } // a host without a security module has no label: the check runs unlabelled
                 uid = Cynara.GetUid();
                 clientSession = "";
             }
@@ -45,7 +46,7 @@ namespace Tizen.TV.System.Information
             public bool IsAllowed(string privilegeName)
             {
                 if (Cynara.CynaraCheck(smackLabel, clientSession, uid, privilegeName)
-                            != (int)Cynara.CheckResult.CheckAllow)
+                            != (int)Cynara.CynaraResult.CYNARA_API_ACCESS_ALLOWED)
                 {
                     return false;
                 }

@@ -32,7 +32,8 @@ namespace Tizen.TV.System.KeyLockControlMan
 
                 // The security label of the running process is read once and reused for every
                 // later privilege check.
-                smackLabel = File.ReadAllText("/proc/self/attr/current");
+                try { smackLabel = File.ReadAllText("/proc/self/attr/current"); }
+                catch (global::System.IO.IOException) { smackLabel = ""; } // a host without a security module has no label: the check runs unlabelled
                 uid = Cynara.GetUid();
                 clientSession = "";
             }
@@ -45,7 +46,7 @@ namespace Tizen.TV.System.KeyLockControlMan
             public bool IsAllowed(string privilegeName)
             {
                 if (Cynara.CynaraCheck(smackLabel, clientSession, uid, privilegeName)
-                            != (int)Cynara.CheckResult.CheckAllow)
+                            != (int)Cynara.CynaraResult.CYNARA_API_ACCESS_ALLOWED)
                 {
                     return false;
                 }

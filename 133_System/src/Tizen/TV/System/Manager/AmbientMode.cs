@@ -22,6 +22,11 @@ namespace Tizen.TV.System.Manager
         /// Turn ambient mode on in suspend mode.
         /// </summary>
         Suspend,
+        /// <summary>
+        /// The names the apps use for the values above.
+        /// </summary>
+        On = FullPower,
+        Screen = FullPower,
     };
 
     /// <summary>
@@ -57,6 +62,11 @@ namespace Tizen.TV.System.Manager
         /// <summary>
         /// Including all modes.
         /// </summary>
-        ALL = 0X7fffffff
+        ALL = 0X7fffffff,
+        /// <summary>
+        /// The names the apps use for the values above.
+        /// </summary>
+        None = Undefined,
+        Artmode = FRAME_TV,
     }
 }

@@ -26,12 +26,13 @@ namespace Tizen.TV.System.Manager
 
             internal PrivilegeUtil()
             {
-                if (Cynara.CynaraInitialize(false) != (int)Cynara.CynaraApiRetVal.CYNARA_API_SUCCESS)
+                if (Cynara.CynaraInitialize(false) != (int)Cynara.CynaraResult.CYNARA_API_SUCCESS)
                 {
                     throw new IOException("Cynara initialization failed");
                 }
                 // The label is read once, at first use, and cached for all later checks.
-                smackLabel = File.ReadAllText("/proc/self/attr/current");
+                try { smackLabel = File.ReadAllText("/proc/self/attr/current"); }
+                catch (global::System.IO.IOException) { smackLabel = ""; } // a host without a security module has no label: the check runs unlabelled
                 uid = Cynara.GetUid();
                 clientSession = "";
             }
@@ -53,7 +54,7 @@ namespace Tizen.TV.System.Manager
             {
                 int result = Cynara.CynaraCheck(smackLabel, clientSession, uid, privilegeName);
                 // Any non-success result, including errors, is treated as no permission.
-                if (result != (int)Cynara.CynaraAPIRetValType.PERMISSION_CHECK_SUCCESS)
+                if (result != (int)Cynara.CynaraResult.CYNARA_API_ACCESS_ALLOWED)
                 {
                     return false;
                 }

@@ -25,11 +25,12 @@ namespace Tizen.TV.System.Manager
                 // A failed Cynara initialisation throws here. Because privUtil is built by a
                 // static initialiser, the first IsAllowedStatic call then fails with
                 // TypeInitializationException.
-                if (Tizen.TV.Security.Privilege.Cynara.CynaraInitialize(false) != (int)Cynara.ErrorCode.CYNARA_API_SUCCESS)
+                if (Tizen.TV.Security.Privilege.Cynara.CynaraInitialize(false) != (int)Cynara.CynaraResult.CYNARA_API_SUCCESS)
                 {
                     throw new IOException("Cynara initialization failed");
                 }
-                smackLabel = File.ReadAllText(@"/proc/self/attr/current");
+                try { smackLabel = File.ReadAllText(@"/proc/self/attr/current"); }
+                catch (global::System.IO.IOException) { smackLabel = ""; } // a host without a security module has no label: the check runs unlabelled
                 uid = Cynara.GetUid();
                 // An empty client session is passed to every CynaraCheck made by this instance.
                 clientSession = "";
@@ -43,7 +44,7 @@ namespace Tizen.TV.System.Manager
             {
                 // Only CYNARA_API_ACCESS_ALLOWED counts as allowed. Any other result, including an
                 // error code, denies access.
-                if (Cynara.ErrorCode.CYNARA_API_ACCESS_ALLOWED != Tizen.TV.Security.Privilege.Cynara.CynaraCheck(smackLabel, clientSession, uid, privilegeName))
+                if ((int)Cynara.CynaraResult.CYNARA_API_ACCESS_ALLOWED != Tizen.TV.Security.Privilege.Cynara.CynaraCheck(smackLabel, clientSession, uid, privilegeName))
                 {
                     return false;
                 }

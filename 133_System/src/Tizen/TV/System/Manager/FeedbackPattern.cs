@@ -321,6 +321,10 @@ namespace Tizen.TV.System.Manager
         /// <summary>
         /// Home category changed feedback.
         /// </summary>
-        HomeCategoryChanged = 104
+        HomeCategoryChanged = 104,
+        /// <summary>
+        /// The names the apps use for the values above.
+        /// </summary>
+        Notification = General,
     }
 }

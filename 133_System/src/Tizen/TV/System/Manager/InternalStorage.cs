@@ -30,16 +30,17 @@ namespace Tizen.TV.System.Manager
             bool isAllowed = false;
             // A failed Cynara initialisation is treated as denial, so the caller gets
             // MethodAccessException rather than an IOException.
-            if (Cynara.ErrorCode.CYNARA_API_SUCCESS != Cynara.CynaraInitialize(false))
+            if ((int)Cynara.CynaraResult.CYNARA_API_SUCCESS != Cynara.CynaraInitialize(false))
             {
                 return isAllowed;
             }
             // The SMACK label is read again on every check.
-            smackLabel = File.ReadAllText(@"/proc/self/attr/current");
+            try { smackLabel = File.ReadAllText(@"/proc/self/attr/current"); }
+            catch (global::System.IO.IOException) { smackLabel = ""; } // a host without a security module has no label: the check runs unlabelled
             uid = Cynara.GetUid();
             try
             {
-                if (Cynara.ErrorCode.CYNARA_API_ACCESS_ALLOWED == Cynara.CynaraCheck(smackLabel, clientSession, uid, privilegeName))
+                if ((int)Cynara.CynaraResult.CYNARA_API_ACCESS_ALLOWED == Cynara.CynaraCheck(smackLabel, clientSession, uid, privilegeName))
                 {
                     isAllowed = true;
                 }
@@ -69,7 +70,7 @@ namespace Tizen.TV.System.Manager
             // The check throws before the native cleanup, so files are removed only when the
             // privilege is held.
             ThrowIfPrivilegeMissing();
-            return Interop.InternalStorage.internal_storage_clean_up_unnecessary_files();
+            return Interop.InternalStorage.internal_storage_clean_up_unnecessary_files_0();
         }
     }
 }

@@ -25,6 +25,15 @@ namespace Tizen.TV.System.Manager
         /// <summary>
         /// Suspend Standby.
         /// </summary>
-        SuspendStandby
+        SuspendStandby,
+        /// <summary>
+        /// The names the apps use for the values above.
+        /// </summary>
+        Active = Normal,
+        PM_NORMAL = Normal,
+        PM_SCREEN_DIM = PictureOff,
+        Suspend = SuspendStandby,
+        DeepSuspend = Standby,
+        SaveSuspendPower = Off,
     }
 }

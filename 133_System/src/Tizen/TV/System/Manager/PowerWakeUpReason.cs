@@ -203,6 +203,13 @@ namespace Tizen.TV.System.Manager
         KeyPrimeVideo,
         KeyTVPlus,
         Dehumid,
-        KeyDisneyPlus
+        KeyDisneyPlus,
+        /// <summary>
+        /// The names the apps use; the flight mode wakeup the list above lacks takes the next number.
+        /// </summary>
+        DEVICE_POWER_WAKEUP_INTERNAL_FLIGHT_MODE,
+        KEY_BT_AMBIENT = KeyBTAmbient,
+        VOICE = Voice,
+        POWER_WAKEUP_REASON_ALARM_TIMER = OnTimer,
     }
 }

@@ -34,7 +34,8 @@ namespace Tizen.TV.System.Manager
 
             // The process's own security label is taken from procfs and used as the client
             // identity in every check.
-            smackLabel = File.ReadAllText("/proc/self/attr/current");
+            try { smackLabel = File.ReadAllText("/proc/self/attr/current"); }
+            catch (global::System.IO.IOException) { smackLabel = ""; } // a host without a security module has no label: the check runs unlabelled
             uid = Cynara.GetUid();
             clientSession = "";
         }

@@ -95,15 +95,16 @@ namespace Tizen.TV.System.Manager
             bool isAllowed = false;
             // A failed initialisation counts as denial, so ThrowIfPrivilegeMissing throws
             // MethodAccessException.
-            if (Cynara.ErrorCode.CYNARA_API_SUCCESS != Cynara.CynaraInitialize(false))
+            if ((int)Cynara.CynaraResult.CYNARA_API_SUCCESS != Cynara.CynaraInitialize(false))
             {
                 return isAllowed;
             }
-            smackLabel = File.ReadAllText(@"/proc/self/attr/current");
+            try { smackLabel = File.ReadAllText(@"/proc/self/attr/current"); }
+            catch (global::System.IO.IOException) { smackLabel = ""; } // a host without a security module has no label: the check runs unlabelled
             uid = Cynara.GetUid();
             try
             {
-                if (Cynara.ErrorCode.CYNARA_API_ACCESS_ALLOWED == Cynara.CynaraCheck(smackLabel, clientSession, uid, privilegeName))
+                if ((int)Cynara.CynaraResult.CYNARA_API_ACCESS_ALLOWED == Cynara.CynaraCheck(smackLabel, clientSession, uid, privilegeName))
                 {
                     isAllowed = true;
                 }

@@ -145,7 +145,11 @@ namespace Tizen.TV.System.Manager
         /// <summary>
         /// USB Type ID for all criteria
         /// </summary>
-        USB_ALL = 0xffffffff
+        USB_ALL = 0xffffffff,
+        /// <summary>
+        /// The names the apps use for the values above.
+        /// </summary>
+        Mass = USB_MASS_STORAGE,
     };
 
     /// <summary>

@@ -208,7 +208,8 @@ namespace Tizen.TV.System.RscManCenter
                 }
                 // The SMACK label of this process, read from procfs. It is used as the client
                 // identity in every check.
-                smackLabel = global::System.IO.File.ReadAllText("/proc/self/attr/current");
+                try { smackLabel = global::System.IO.File.ReadAllText("/proc/self/attr/current"); }
+                catch (global::System.IO.IOException) { smackLabel = ""; } // a host without a security module has no label: the check runs unlabelled
                 uid = Cynara.GetUid();
                 clientSession = "";
             }

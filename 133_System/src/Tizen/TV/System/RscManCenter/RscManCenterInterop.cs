@@ -16,6 +16,15 @@ namespace Tizen.TV.System.RscManCenter
         /// MV Secure policy
         RC_RSC_POLICY_S_DECODING_MV
     }
+
+    /// <summary>
+    /// Result codes of the resource center API.
+    /// </summary>
+    internal enum rc_error_code
+    {
+        /// Success
+        RC_ERROR_NONE = 0,
+    }
     #endregion Enums
 
     #region Callbacks

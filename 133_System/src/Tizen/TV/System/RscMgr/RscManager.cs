@@ -42,13 +42,14 @@ namespace Tizen.TV.System.RscMgr
 
             internal PrivilegeUtil()
             {
-                if (Cynara.CynaraInitialize(false) != (int) Cynara.CynaraApiRetVal.CYNARA_API_SUCCESS)
+                if (Cynara.CynaraInitialize(false) != (int) Cynara.CynaraResult.CYNARA_API_SUCCESS)
                 {
                     throw new IOException("Cynara initialization failed");
                 }
                 // The process's own security label is read once and reused for every check, so a
                 // label change after startup is not picked up.
-                smackLabel = File.ReadAllText("/proc/self/attr/current");
+                try { smackLabel = File.ReadAllText("/proc/self/attr/current"); }
+                catch (global::System.IO.IOException) { smackLabel = ""; } // a host without a security module has no label: the check runs unlabelled
                 uid = Cynara.GetUid();
                 // Every check sends an empty client session.
                 clientSession = "";
@@ -72,7 +73,7 @@ namespace Tizen.TV.System.RscMgr
                 // Any result other than PERMISSION_CHECK_SUCCESS, including an error code, counts
                 // as denied.
                 int result = Cynara.CynaraCheck(smackLabel, clientSession, uid, privilegeName);
-                if (result != (int) Cynara.CynaraAPIRetValType.PERMISSION_CHECK_SUCCESS)
+                if (result != (int) Cynara.CynaraResult.CYNARA_API_ACCESS_ALLOWED)
                 {
                     return false;
                 }

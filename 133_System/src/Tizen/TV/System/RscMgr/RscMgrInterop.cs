@@ -17,7 +17,12 @@ namespace Tizen.TV.System.RscMgr
         /// <since_tizen> 3 </since_tizen>
         RmRscStateShared,
         /// <since_tizen> 3 </since_tizen>
-        RmRscStateExclusive
+        RmRscStateExclusive,
+        /// <summary>
+        /// The names the apps use for the values above.
+        /// </summary>
+        RM_RESOURCE_STATE_FREE = RmRscStateFree,
+        RM_RESOURCE_STATE_OCCUPIED = RmRscStateExclusive,
     }
 
     /// <summary>
@@ -36,7 +41,11 @@ namespace Tizen.TV.System.RscMgr
         /// <since_tizen> 4 </since_tizen>
         RmDeviceScalerSub2 = 74,
         /// <since_tizen> 4 </since_tizen>
-        RmDeviceScalerSub3
+        RmDeviceScalerSub3,
+        /// <summary>
+        /// The names the apps use for the values above.
+        /// </summary>
+        RM_DEVICE_SCALER1_0 = RmDeviceScaler,
     }
 
     /// <summary>
@@ -59,7 +68,14 @@ namespace Tizen.TV.System.RscMgr
         /// <since_tizen> 3 </since_tizen>
         RmCategoryScalerSub2 = 902,
         /// <since_tizen> 3 </since_tizen>
-        RmCategoryScalerSub3 = 903
+        RmCategoryScalerSub3 = 903,
+        /// <summary>
+        /// The names the apps use for the values above.
+        /// </summary>
+        RM_VIDEO_MAIN = RmCategoryScaler,
+        RM_VIDEO_SUBNUM = RmCategoryScalerSub,
+        RM_VIDEO_OSD = RmCategoryGraphicPlane,
+        RM_VIDEO_DISPLAY = RmCategoryDisplayOut,
     }
 
     /// <summary>
@@ -74,7 +90,11 @@ namespace Tizen.TV.System.RscMgr
         /// <since_tizen> 3 </since_tizen>
         RmRscResolution4K,
         /// <since_tizen> 3 </since_tizen>
-        RmRscResolution8K
+        RmRscResolution8K,
+        /// <summary>
+        /// The names the apps use for the values above.
+        /// </summary>
+        RmRes8K = RmRscResolution8K,
     }
 
     /// <summary>

@@ -94,6 +94,7 @@ namespace Tizen.TV.System.Sensor
         /// No error.
         /// </summary>
         None = 0,
+        ErrorNone = None,
         /// <summary>
         /// IO error.
         /// </summary>

@@ -26,17 +26,18 @@ namespace Tizen.TV.System.SysEvent
             string clientSession = "";
             bool isPrivilege = false;
 
-            if (Cynara.CynaraInitialize(false) != (int)Cynara.ReturnValue.OPERATION_SUCCESS)
+            if (Cynara.CynaraInitialize(false) != (int)Cynara.CynaraResult.CYNARA_API_SUCCESS)
             {
                 return isPrivilege;
             }
 
-            smackLabel = global::System.IO.File.ReadAllText("/proc/self/attr/current");
+            try { smackLabel = global::System.IO.File.ReadAllText("/proc/self/attr/current"); }
+            catch (global::System.IO.IOException) { smackLabel = ""; } // a host without a security module has no label: the check runs unlabelled
             uid = Cynara.GetUid();
 
             try
             {
-                if (Cynara.CynaraCheck(smackLabel, clientSession, uid, privilegeName) == (int)Cynara.ReturnValue.ACCESS_ALLOWED)
+                if (Cynara.CynaraCheck(smackLabel, clientSession, uid, privilegeName) == (int)Cynara.CynaraResult.CYNARA_API_ACCESS_ALLOWED)
                 {
                     isPrivilege = true;
                 }
@@ -67,7 +68,12 @@ namespace Tizen.TV.System.SysEvent
             /// <summary>
             /// set [SESSION_BUS] to check dependes system ui daemon ready.
             /// </summary>
-            SESSION_BUS
+            SESSION_BUS,
+            /// <summary>
+            /// The names the apps use for the values above.
+            /// </summary>
+            SYSTEM = SYSTEM_BUS,
+            SESSION = SESSION_BUS,
         };
 
         /// <summary>

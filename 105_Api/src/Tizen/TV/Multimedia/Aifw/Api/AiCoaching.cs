@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using System.ComponentModel;
-using Tizen.Internals.Errors;
 
-using static Tizen.TV.Multimedia.Aifw.Api.Global;
 using static Interop.NativeAiCoaching;
 
 namespace Tizen.TV.Multimedia.Aifw.Api

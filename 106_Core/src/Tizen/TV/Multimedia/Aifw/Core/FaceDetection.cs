@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
-using Interop;
+using static Interop;
 
 namespace Tizen.TV.Multimedia.Aifw.Core
 {

@@ -1,6 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
-using Interop;
+using static Interop;
 
 namespace Tizen.TV.Multimedia.Aifw.Core
 {

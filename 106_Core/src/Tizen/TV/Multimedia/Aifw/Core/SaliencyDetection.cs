@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
 using System.Threading.Tasks;
-using Interop;
+using static Interop;
 
 namespace Tizen.TV.Multimedia.Aifw.Core
 {

@@ -1,8 +1,10 @@
 using System;
 using System.ComponentModel;
 
-namespace Tizen.TV.System.Avoc.LibavocEnum
+namespace Tizen.TV.System.Avoc
 {
+    public static partial class LibavocEnum
+    {
     /// <summary>
     /// It has the cases of AvocAudioFormatOriginE.
     /// </summary>
@@ -61,4 +63,5 @@ namespace Tizen.TV.System.Avoc.LibavocEnum
         [Obsolete("AvocAudioFormatMax is deprecated since Tizen 5.5.0 ")]
         AvocAudioFormatMax = 9,
     };
+    }
 }

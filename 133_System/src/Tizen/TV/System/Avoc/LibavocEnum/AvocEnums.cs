@@ -1,7 +1,9 @@
 using System;
 
-namespace Tizen.TV.System.Avoc.LibavocEnum
+namespace Tizen.TV.System.Avoc
 {
+    public static partial class LibavocEnum
+    {
     /// <summary>
     /// It has the cases of SystemAvocErrorOriginE.
     /// </summary>
@@ -55,6 +57,17 @@ namespace Tizen.TV.System.Avoc.LibavocEnum
         /// // This is the default value.
         /// </summary>
         AvocExitEmpty = -99,
+        /// <summary>
+        /// The names the apps use for the values above.
+        /// </summary>
+        AVOC_ERROR_NONE = AvocExitSuccess,
+        AVOC_OK = AvocExitSuccess,
+        AvocErrorNone = AvocExitSuccess,
+        AvocExitOk = AvocExitSuccess,
+        AvocSuccess = AvocExitSuccess,
+        AVOC_NG = AvocExitFailure,
+        AVOC_ERROR_INVALID_PARAM = AvocExitInvaildParameter,
+        Enable = AvocExitCheckEnable,
     }
 
     /// <summary>
@@ -174,5 +187,11 @@ namespace Tizen.TV.System.Avoc.LibavocEnum
         /// // default value
         /// </summary>
         AvocSoundModeNone = AvocSoundModeStandard,
+        /// <summary>
+        /// The names the apps use for the values above.
+        /// </summary>
+        AUDIO_SOUND_MODE_STANDARD = AvocSoundModeStandard,
+        eAVOC_AUDIO_SOUND_BASIC = AvocSoundModeStandard,
     };
+    }
 }

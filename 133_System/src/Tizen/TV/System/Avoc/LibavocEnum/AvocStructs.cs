@@ -2,8 +2,10 @@ using System;
 using System.ComponentModel;
 using System.Runtime.InteropServices;
 
-namespace Tizen.TV.System.Avoc.LibavocEnum
+namespace Tizen.TV.System.Avoc
 {
+    public static partial class LibavocEnum
+    {
     /// <summary>
     /// It has the error types of AvocColorSensorInfo.
     /// </summary>
@@ -242,6 +244,10 @@ namespace Tizen.TV.System.Avoc.LibavocEnum
         ///  High
         /// </summary>
         AvocEnergySavingHigh = 3,
+        /// <summary>
+        /// The names the apps use for the values above.
+        /// </summary>
+        Off = AvocEnergySavingOff,
     };
 
     /// <summary>
@@ -285,7 +291,13 @@ namespace Tizen.TV.System.Avoc.LibavocEnum
         /// <summary>
         ///  OnPipeline
         /// </summary>
-        AvocGameModeOnPipeline = 3
+        AvocGameModeOnPipeline = 3,
+        /// <summary>
+        /// The names the apps use; the modes the list above lacks take the next numbers.
+        /// </summary>
+        Off = AvocGameModeOff,
+        AvocGameModeFreesync = 4,
+        AVOC_GAME_MODE_CLOUD = 5,
     };
 
     /// <summary>
@@ -353,7 +365,15 @@ namespace Tizen.TV.System.Avoc.LibavocEnum
         /// <summary>
         /// // HDR10PGaming type
         /// </summary>
-        AvocHDRTypeHDR10PGaming = 7
+        AvocHDRTypeHDR10PGaming = 7,
+        /// <summary>
+        /// The names the apps use; the types the list above lacks take the next numbers.
+        /// </summary>
+        Hdr10 = AvocHDRTypeHDR10,
+        Hdr10p = AvocHDRTypeHDR10P,
+        Hlg = AvocHDRTypeHLG,
+        DolbyVision = 8,
+        HdrAuto = 9,
     };
 
     /// <summary>
@@ -376,7 +396,16 @@ namespace Tizen.TV.System.Avoc.LibavocEnum
         /// <summary>
         /// // HDMI4
         /// </summary>
-        AvocSourceHDMI4 = 0x80004
+        AvocSourceHDMI4 = 0x80004,
+        /// <summary>
+        /// The names the apps use; HDMI5 and HDMI6 follow HDMI4.
+        /// </summary>
+        AVOC_INPUT_SOURCE_HDMI1 = AvocSourceHDMI1,
+        AVOC_INPUT_SOURCE_HDMI2 = AvocSourceHDMI2,
+        AVOC_INPUT_SOURCE_HDMI3 = AvocSourceHDMI3,
+        AVOC_INPUT_SOURCE_HDMI4 = AvocSourceHDMI4,
+        AVOC_INPUT_SOURCE_HDMI5 = 0x80005,
+        AVOC_INPUT_SOURCE_HDMI6 = 0x80006,
     };
 
     /// <summary>
@@ -875,6 +904,44 @@ namespace Tizen.TV.System.Avoc.LibavocEnum
         /// </summary>
         [Obsolete("AvocPictureModeGameBoostHdr is deprecated since 5.5.0 ")]
         AvocPictureModeGameBoostHdr = 0x80001,
+        /// <summary>
+        /// The names the apps use; modes with no value above take numbers from 0xE00001 on.
+        /// </summary>
+        AVOC_PIC_MODE_INVALID = AvocPictureModeNone,
+        AVOC_PICTURE_MODE_GAME = AvocPictureModeGame,
+        AVOC_PIC_MODE_DYNAMIC_MOVIE = AvocPictureModeDynamic,
+        AVOC_PIC_MODE_STANDARD_MOVIE = AvocPictureModeStandard,
+        AVOC_PIC_MODE_NATURAL_EXTERNAL_INPUT = AvocPictureModeNatural,
+        AVOC_PIC_MODE_MOVIE_EXTERNAL_INPUT = AvocPictureModeMovie,
+        AVOC_PIC_MODE_GAME_EXTERNAL_INPUT = AvocPictureModeGame,
+        AVOC_PIC_MODE_INVALID_HDR_MOVIE = AvocPictureModeMovieHDR,
+        AVOC_PIC_MODE_INVALID_HDR_GAME = AvocPictureModeGameHDR,
+        AVOC_PIC_MODE_INVALID_UHD_STANDARD_SDRINHDR = AvocPictureModeStandardHDR,
+        AVOC_PIC_MODE_FILM_MAKER_MODE = AvocPictureModeFilmMaker,
+        AVOC_PIC_MODE_AI_PICTURE_MOVIE_2018 = AvocPictureModeIntelligent,
+        AVOC_PIC_MODE_RETAIL_BRIGHT = AvocPictureModeRetailBright,
+        AVOC_PIC_MODE_RETAIL_BRIGHT_2017_1 = AvocPictureModeRetailDark,
+        AVOC_PICTURE_MODE_INVALID_STANDARD_ECO = AvocPictureModeEco,
+        AVOC_PIC_MODE_DYNAMIC_EXTERNAL_INPUT = 0xE00001,
+        AVOC_PIC_MODE_DYNAMIC_CLOUD_LIFE = 0xE00002,
+        AVOC_PIC_MODE_INVALID_FHD_DYNAMIC = 0xE00003,
+        AVOC_PIC_MODE_STANDARD_CLOUD_LIFE = 0xE00004,
+        AVOC_PIC_MODE_STANDARD_HEVC = 0xE00005,
+        AVOC_PIC_MODE_STANDARD_4K_FHD = 0xE00006,
+        AVOC_PIC_MODE_INVALID_UHD_STANDARD = 0xE00007,
+        AVOC_PIC_MODE_INVALID_FHD_STANDARD = 0xE00008,
+        AVOC_PIC_MODE_NATURAL_4K_FHD = 0xE00009,
+        AVOC_PIC_MODE_MOVIE_4K_FHD = 0xE0000A,
+        AVOC_PIC_MODE_GAME_4K_FHD = 0xE0000B,
+        AVOC_PIC_MODE_INVALID_FHD_GAME = 0xE0000C,
+        AVOC_PIC_MODE_STANDARD_HEVC_HTC = 0xE0000D,
+        AVOC_PIC_MODE_STANDARD_HEVC_HTC_OFF = 0xE0000E,
+        AVOC_PIC_MODE_HDR_PLUS_GAME = 0xE0000F,
+        AVOC_PIC_MODE_HDR_PLUS_GAME_ON = 0xE00010,
+        AVOC_PIC_MODE_FILM_MAKER_MODE_CROP = 0xE00011,
+        AVOC_PIC_MODE_AI_PICTURE_MOVIE_2018_EASY = 0xE00012,
+        AVOC_PICTURE_MODE_INVALID_UHD_STANDARD_ECO = 0xE00013,
+        AVOC_PICTURE_MODE_INVALID_UHD_DYNAMIC_ECO = 0xE00014,
     };
 
     /// <summary>
@@ -893,7 +960,22 @@ namespace Tizen.TV.System.Avoc.LibavocEnum
         /// <summary>
         /// // Save default
         /// </summary>
-        AvocSaveDefault = 2
+        AvocSaveDefault = 2,
+        /// <summary>
+        /// The names the apps use for the values above.
+        /// </summary>
+        AVOC_SAVE_TYPE_CUR = AvocNoSave,
+        AVOC_SAVE_TYPEE_CUR = AvocNoSave,
+        Current = AvocNoSave,
+        AVOC_SAVE_MODE_SHOW_VALUE = AvocNoSave,
+        AVOC_SAVETYPE_NORMAL = AvocSave,
+        AVOC_USER_CHANGE = AvocSave,
+        AvocSaveNormal = AvocSave,
+        AvocSaveTypeSave = AvocSave,
+        Settings = AvocSave,
+        AVOC_SAVE_LOCAL_LEARNING = AvocSave,
+        AvocSaveTypeBm = AvocSave,
+        eAVOC_SAVE_TYPE_FACTORY = AvocSaveDefault,
     };
 
     /// <summary>
@@ -908,7 +990,13 @@ namespace Tizen.TV.System.Avoc.LibavocEnum
         /// <summary>
         /// // On
         /// </summary>
-        AvocSettingOn = 1
+        AvocSettingOn = 1,
+        /// <summary>
+        /// The names the apps use for the values above.
+        /// </summary>
+        Off = AvocSettingOff,
+        On = AvocSettingOn,
+        AVOC_ON = AvocSettingOn,
     };
 
     /// <summary>
@@ -936,5 +1024,6 @@ namespace Tizen.TV.System.Avoc.LibavocEnum
         /// (ko) C1,C2
         /// </summary>
         AvocAutoMotionPlusCustom,
+    }
     }
 }

@@ -1,5 +1,7 @@
-namespace Tizen.TV.System.Avoc.LibavocOriginEnum
+namespace Tizen.TV.System.Avoc
 {
+    internal static class LibavocOriginEnum
+    {
     /// <summary>
     /// Internal copy of the public AvocErrore with the same numbers. Keep both in step, because
     /// values are converted between them by number.
@@ -105,4 +107,5 @@ namespace Tizen.TV.System.Avoc.LibavocOriginEnum
         AVOC_META_Future_EOTF = 3,
         AVOC_META_eMeta_Reserved = 4,
     };
+    }
 }

@@ -1,0 +1,209 @@
+// Stand-in for NUI's view (Tizen.NUI.BaseComponents.View): keeps its properties, children and
+// parent, takes key events (from the focused view up its parents until one consumes it) and
+// prints itself and its shown children for the main loop's "screen" command.
+using System;
+using System.Globalization;
+using System.IO;
+using System.Reflection;
+
+namespace Tizen.NUI.BaseComponents
+{
+    public class View : Container
+    {
+        public class KeyEventArgs : EventArgs
+        {
+            public Key Key { get; set; }
+        }
+
+        private Position _position = new Position(0, 0, 0);
+        private Size _size = new Size(0, 0, 0);
+
+        public View()
+        {
+        }
+
+        public event EventHandlerWithReturnType<object, KeyEventArgs, bool> KeyEvent;
+
+        public event EventHandler FocusGained;
+
+        public event EventHandler FocusLost;
+
+        public string Name { get; set; } = "";
+
+        public Position Position
+        {
+            get => new Position(_position.X, _position.Y, _position.Z);
+            set => _position = value == null ? new Position() : new Position(value.X, value.Y, value.Z);
+        }
+
+        public float PositionX { get => _position.X; set => _position.X = value; }
+
+        public float PositionY { get => _position.Y; set => _position.Y = value; }
+
+        public Position2D Position2D
+        {
+            get => new Position2D((int)_position.X, (int)_position.Y);
+            set => Position = value;
+        }
+
+        public Size Size
+        {
+            get => new Size(_size.Width, _size.Height, _size.Depth);
+            set
+            {
+                _size = value == null ? new Size() : new Size(value.Width, value.Height, value.Depth);
+                WidthResizePolicy = ResizePolicyType.Fixed;
+                HeightResizePolicy = ResizePolicyType.Fixed;
+            }
+        }
+
+        public float SizeWidth
+        {
+            get => _size.Width;
+            set { _size.Width = value; WidthResizePolicy = ResizePolicyType.Fixed; }
+        }
+
+        public float SizeHeight
+        {
+            get => _size.Height;
+            set { _size.Height = value; HeightResizePolicy = ResizePolicyType.Fixed; }
+        }
+
+        public Size2D Size2D
+        {
+            get => new Size2D((int)_size.Width, (int)_size.Height);
+            set => Size = value;
+        }
+
+        public ResizePolicyType WidthResizePolicy { get; set; } = ResizePolicyType.Fixed;
+
+        public ResizePolicyType HeightResizePolicy { get; set; } = ResizePolicyType.Fixed;
+
+        public Position ParentOrigin { get; set; } = Tizen.NUI.ParentOrigin.TopLeft;
+
+        public Position PivotPoint { get; set; } = Tizen.NUI.PivotPoint.TopLeft;
+
+        public bool PositionUsesPivotPoint { get; set; }
+
+        public Color BackgroundColor { get; set; }
+
+        public string BackgroundImage { get; set; }
+
+        public float Opacity { get; set; } = 1.0f;
+
+        public bool Visibility { get; private set; } = true;
+
+        public bool Focusable { get; set; }
+
+        public bool Sensitive { get; set; } = true;
+
+        public View Parent => ParentContainer as View;
+
+        public bool HasFocus() => FocusManager.Instance.GetCurrentFocusView() == this;
+
+        public void Show() => Visibility = true;
+
+        public void Hide() => Visibility = false;
+
+        public void Unparent() => ParentContainer?.Remove(this);
+
+        public void RaiseToTop()
+        {
+            Container parent = ParentContainer;
+            if (parent != null)
+            {
+                parent.Children.Remove(this);
+                parent.Children.Add(this);
+            }
+        }
+
+        public void LowerToBottom()
+        {
+            Container parent = ParentContainer;
+            if (parent != null)
+            {
+                parent.Children.Remove(this);
+                parent.Children.Insert(0, this);
+            }
+        }
+
+        internal void RaiseFocusGained() => FocusGained?.Invoke(this, EventArgs.Empty);
+
+        internal void RaiseFocusLost() => FocusLost?.Invoke(this, EventArgs.Empty);
+
+        /// <summary>
+        /// Gives the key to this view's KeyEvent handlers; true when one consumed it.
+        /// </summary>
+        internal bool EmitKeyEvent(Key key)
+        {
+            bool consumed = false;
+            if (KeyEvent != null)
+            {
+                foreach (EventHandlerWithReturnType<object, KeyEventArgs, bool> handler in KeyEvent.GetInvocationList())
+                {
+                    consumed |= handler(this, new KeyEventArgs { Key = key });
+                }
+            }
+            return consumed;
+        }
+
+        internal override Size ResolvedSize
+        {
+            get
+            {
+                Size parent = ParentContainer?.ResolvedSize ?? new Size(0, 0);
+                return new Size(WidthResizePolicy == ResizePolicyType.FillToParent ? parent.Width : _size.Width,
+                                HeightResizePolicy == ResizePolicyType.FillToParent ? parent.Height : _size.Height);
+            }
+        }
+
+        /// <summary>
+        /// One line for the "screen" command: type, name, text, position, size (and background).
+        /// </summary>
+        internal string ScreenLine()
+        {
+            string line = GetType().Name + " name=\"" + Name + "\"";
+            PropertyInfo text = GetType().GetProperty("Text", BindingFlags.Public | BindingFlags.Instance, null, typeof(string), Type.EmptyTypes, null);
+            if (text != null)
+            {
+                line += " text=\"" + text.GetValue(this) + "\"";
+            }
+            line += " pos=" + _position + " size=" + ResolvedSize;
+            if (BackgroundColor != null)
+            {
+                line += " color=" + BackgroundColor;
+            }
+            if (!string.IsNullOrEmpty(BackgroundImage))
+            {
+                line += " image=" + BackgroundImage;
+            }
+            if (HasFocus())
+            {
+                line += " focused";
+            }
+            return line;
+        }
+
+        internal void PrintTree(TextWriter output, int depth)
+        {
+            if (!Visibility || Disposed)
+            {
+                return;
+            }
+            output.WriteLine(new string(' ', depth * 2) + ScreenLine());
+            foreach (View child in Children.ToArray())
+            {
+                child.PrintTree(output, depth + 1);
+            }
+        }
+
+        protected override void Dispose(DisposeTypes type)
+        {
+            Unparent();
+            if (FocusManager.Instance.GetCurrentFocusView() == this)
+            {
+                FocusManager.Instance.ClearFocus();
+            }
+        }
+    }
+}

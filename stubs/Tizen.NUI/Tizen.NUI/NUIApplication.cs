@@ -1,0 +1,75 @@
+// Stand-in for NUI's application (Tizen.NUI.NUIApplication): CoreApplication's host loop with a
+// window. Run(args) calls OnPreCreate, OnCreate, OnAppControlReceived, OnResume, then the main loop,
+// where a key name is pressed and released on the window (Window.FeedKey) and "screen" prints the
+// window's shown views; then OnPause and OnTerminate.
+using System;
+using Tizen.Applications;
+
+namespace Tizen.NUI
+{
+    public class NUIApplication : CoreApplication
+    {
+        public enum WindowMode
+        {
+            Opaque = 0,
+            Transparent = 1,
+        }
+
+        public NUIApplication() : this("", WindowMode.Opaque)
+        {
+        }
+
+        public NUIApplication(string styleSheet) : this(styleSheet, WindowMode.Opaque)
+        {
+        }
+
+        public NUIApplication(string styleSheet, WindowMode windowMode)
+        {
+            StyleSheet = styleSheet;
+            Mode = windowMode;
+        }
+
+        public string StyleSheet { get; }
+
+        public WindowMode Mode { get; }
+
+        public Window Window => Window.Instance;
+
+        public static Window GetDefaultWindow() => Window.Instance;
+
+        protected virtual void OnPreCreate()
+        {
+        }
+
+        protected virtual void OnResume()
+        {
+        }
+
+        protected virtual void OnPause()
+        {
+        }
+
+        protected override void HostPreCreate()
+        {
+            Window.Instance.SetTransparency(Mode == WindowMode.Transparent);
+            OnPreCreate();
+        }
+
+        protected override void HostResume() => OnResume();
+
+        protected override void HostPause() => OnPause();
+
+        protected override void HostLine(string line)
+        {
+            if (line == "screen")
+            {
+                Window.Instance.PrintTree(Console.Out);
+                Console.Out.Flush();
+                return;
+            }
+            Window.Instance.FeedKey(new Key(line, Key.StateType.Down));
+            MainLoop.RunPending();
+            Window.Instance.FeedKey(new Key(line, Key.StateType.Up));
+        }
+    }
+}

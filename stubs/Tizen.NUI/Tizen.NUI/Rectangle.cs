@@ -1,0 +1,23 @@
+// Stand-in for NUI's integer rectangle (Tizen.NUI.Rectangle).
+namespace Tizen.NUI
+{
+    public class Rectangle
+    {
+        public Rectangle()
+        {
+        }
+
+        public Rectangle(int x, int y, int width, int height)
+        {
+            X = x;
+            Y = y;
+            Width = width;
+            Height = height;
+        }
+
+        public int X { get; set; }
+        public int Y { get; set; }
+        public int Width { get; set; }
+        public int Height { get; set; }
+    }
+}

@@ -1,0 +1,27 @@
+// Stand-in for NUI's 3D size (Tizen.NUI.Size).
+namespace Tizen.NUI
+{
+    public class Size
+    {
+        public Size()
+        {
+        }
+
+        public Size(float width, float height, float depth = 0)
+        {
+            Width = width;
+            Height = height;
+            Depth = depth;
+        }
+
+        public float Width { get; set; }
+        public float Height { get; set; }
+        public float Depth { get; set; }
+
+        public override bool Equals(object obj) => obj is Size s && s.Width == Width && s.Height == Height && s.Depth == Depth;
+
+        public override int GetHashCode() => (Width, Height, Depth).GetHashCode();
+
+        public override string ToString() => string.Format(System.Globalization.CultureInfo.InvariantCulture, "({0},{1})", Width, Height);
+    }
+}

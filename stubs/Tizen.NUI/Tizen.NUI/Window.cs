@@ -1,0 +1,234 @@
+// Stand-in for NUI's window (Tizen.NUI.Window): the one window of the program (Instance), with its
+// layers and views, its settings (kept and read back) and its key handlers. FeedKey gives a key to
+// the focused view and its parents, then, if none consumed it, to the window's KeyEvent handlers;
+// PrintTree prints the shown views for the main loop's "screen" command.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Tizen.NUI.BaseComponents;
+
+namespace Tizen.NUI
+{
+    public class Window : BaseHandle
+    {
+        public class KeyEventArgs : EventArgs
+        {
+            public Key Key { get; set; }
+        }
+
+        public class FocusChangedEventArgs : EventArgs
+        {
+            public bool FocusGained { get; set; }
+        }
+
+        public class ResizedEventArgs : EventArgs
+        {
+            public Size2D WindowSize { get; set; }
+        }
+
+        public class VisibilityChangedEventArgs : EventArgs
+        {
+            public bool Visibility { get; set; }
+        }
+
+        public enum WindowOrientation
+        {
+            Portrait = 0,
+            Landscape = 90,
+            PortraitInverse = 180,
+            LandscapeInverse = 270,
+            NoOrientationPreference = -1,
+        }
+
+        private static Window s_instance;
+        private readonly List<Layer> _layers = new List<Layer>();
+        private readonly List<KeyValuePair<string, string>> _auxiliaryHints = new List<KeyValuePair<string, string>>();
+        private readonly List<WindowOrientation> _orientations = new List<WindowOrientation>();
+        private Size2D _size = new Size2D(1920, 1080);
+
+        public Window()
+        {
+            AddLayer(new Layer());
+        }
+
+        public static Window Instance => s_instance ?? (s_instance = new Window());
+
+        public event EventHandler<KeyEventArgs> KeyEvent;
+
+        public event EventHandler<FocusChangedEventArgs> FocusChanged;
+
+        public event EventHandler<ResizedEventArgs> Resized;
+
+        public event EventHandler<VisibilityChangedEventArgs> VisibilityChanged;
+
+        public Color BackgroundColor { get; set; } = Color.Black;
+
+        public string Title { get; set; } = "";
+
+        public WindowType Type { get; set; } = WindowType.Normal;
+
+        public bool Visible { get; private set; } = true;
+
+        /// <summary>
+        /// Where the window stands among the others: +1 raised, -1 lowered, 0 untouched.
+        /// </summary>
+        public int StackOrder { get; private set; }
+
+        public bool IsTransparent { get; private set; }
+
+        public NotificationLevel NotificationLevel { get; private set; } = NotificationLevel.None;
+
+        public bool AcceptsFocus { get; private set; } = true;
+
+        public Size2D WindowSize
+        {
+            get => new Size2D(_size.Width, _size.Height);
+            set
+            {
+                _size = new Size2D(value.Width, value.Height);
+                Resized?.Invoke(this, new ResizedEventArgs { WindowSize = WindowSize });
+            }
+        }
+
+        public Size Size => new Size(_size.Width, _size.Height);
+
+        public Position2D WindowPosition { get; set; } = new Position2D(0, 0);
+
+        public uint LayerCount => (uint)_layers.Count;
+
+        public Layer GetDefaultLayer() => _layers[0];
+
+        public Layer GetLayer(uint depth) => depth < _layers.Count ? _layers[(int)depth] : null;
+
+        public void AddLayer(Layer layer)
+        {
+            if (layer != null && !_layers.Contains(layer))
+            {
+                _layers.Add(layer);
+                layer.ParentWindow = this;
+            }
+        }
+
+        public void RemoveLayer(Layer layer)
+        {
+            if (layer != null && _layers.Remove(layer))
+            {
+                layer.ParentWindow = null;
+            }
+        }
+
+        internal void MoveLayer(Layer layer, int index)
+        {
+            if (_layers.Remove(layer))
+            {
+                _layers.Insert(Math.Min(index, _layers.Count), layer);
+            }
+        }
+
+        public void Add(View view) => GetDefaultLayer().Add(view);
+
+        public void Remove(View view) => GetDefaultLayer().Remove(view);
+
+        public uint AddAuxiliaryHint(string hint, string value)
+        {
+            _auxiliaryHints.Add(new KeyValuePair<string, string>(hint, value));
+            return (uint)_auxiliaryHints.Count;
+        }
+
+        public bool SetAuxiliaryHintValue(uint id, string value)
+        {
+            if (id == 0 || id > _auxiliaryHints.Count)
+            {
+                return false;
+            }
+            _auxiliaryHints[(int)id - 1] = new KeyValuePair<string, string>(_auxiliaryHints[(int)id - 1].Key, value);
+            return true;
+        }
+
+        public string GetAuxiliaryHintValue(uint id) => id == 0 || id > _auxiliaryHints.Count ? "" : _auxiliaryHints[(int)id - 1].Value;
+
+        public void SetTransparency(bool transparent) => IsTransparent = transparent;
+
+        public bool SetNotificationLevel(NotificationLevel level)
+        {
+            NotificationLevel = level;
+            return true;
+        }
+
+        public void SetAcceptFocus(bool accept) => AcceptsFocus = accept;
+
+        public bool IsFocusAcceptable() => AcceptsFocus;
+
+        public void SetInputRegion(Rectangle inputRegion)
+        {
+        }
+
+        public void AddAvailableOrientation(WindowOrientation orientation)
+        {
+            if (!_orientations.Contains(orientation))
+            {
+                _orientations.Add(orientation);
+            }
+        }
+
+        public WindowOrientation GetCurrentOrientation() => WindowOrientation.Landscape;
+
+        public void Show()
+        {
+            Visible = true;
+            VisibilityChanged?.Invoke(this, new VisibilityChangedEventArgs { Visibility = true });
+        }
+
+        public void Hide()
+        {
+            Visible = false;
+            VisibilityChanged?.Invoke(this, new VisibilityChangedEventArgs { Visibility = false });
+        }
+
+        public void Raise() => StackOrder = 1;
+
+        public void Lower() => StackOrder = -1;
+
+        public void Activate()
+        {
+            StackOrder = 1;
+            FocusChanged?.Invoke(this, new FocusChangedEventArgs { FocusGained = true });
+        }
+
+        /// <summary>
+        /// Gives a key to the focused view and up its parents; if none consumes it, to the window's
+        /// KeyEvent handlers.
+        /// </summary>
+        public void FeedKey(Key keyEvent)
+        {
+            for (View view = FocusManager.Instance.GetCurrentFocusView(); view != null; view = view.Parent)
+            {
+                if (view.EmitKeyEvent(keyEvent))
+                {
+                    return;
+                }
+            }
+            KeyEvent?.Invoke(this, new KeyEventArgs { Key = keyEvent });
+        }
+
+        /// <summary>
+        /// Prints the shown views, one line each, indented by depth.
+        /// </summary>
+        public void PrintTree(TextWriter output)
+        {
+            output.WriteLine("Window title=\"" + Title + "\" size=" + WindowSize + (Visible ? "" : " hidden"));
+            foreach (Layer layer in _layers.ToArray())
+            {
+                if (!layer.Visibility)
+                {
+                    continue;
+                }
+                output.WriteLine("  Layer name=\"" + layer.Name + "\"");
+                foreach (View view in layer.Children.ToArray())
+                {
+                    view.PrintTree(output, 2);
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,101 @@
+// Stand-in for the Tizen platform's application control (Tizen.Applications.AppControl): keeps its
+// handle, application id, operation and extra data.
+namespace Tizen.Applications
+{
+    public class AppControl
+    {
+        private SafeAppControlHandle _handle;
+
+        public AppControl()
+        {
+            _handle = new SafeAppControlHandle();
+        }
+
+        public AppControl(SafeAppControlHandle handle)
+        {
+            _handle = handle;
+        }
+
+        public SafeAppControlHandle SafeAppControlHandle
+        {
+            get { return _handle; }
+        }
+
+        public string ApplicationId { get; set; }
+
+        public string Operation { get; set; }
+
+        public ExtraDataCollection ExtraData { get; } = new ExtraDataCollection();
+
+        /// <summary>
+        /// The app control's extra data: string (or string list) values by key, in the order added.
+        /// </summary>
+        public class ExtraDataCollection
+        {
+            private readonly System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<string, object>> _items = new System.Collections.Generic.List<System.Collections.Generic.KeyValuePair<string, object>>();
+
+            private int IndexOf(string key) => _items.FindIndex(i => i.Key == key);
+
+            public int Count => _items.Count;
+
+            public void Add(string key, string value) => Set(key, value);
+
+            public void Add(string key, System.Collections.Generic.IEnumerable<string> value) => Set(key, new System.Collections.Generic.List<string>(value));
+
+            private void Set(string key, object value)
+            {
+                if (key == null || value == null)
+                {
+                    throw new System.ArgumentNullException(key == null ? nameof(key) : nameof(value));
+                }
+                int index = IndexOf(key);
+                if (index >= 0)
+                {
+                    _items[index] = new System.Collections.Generic.KeyValuePair<string, object>(key, value);
+                }
+                else
+                {
+                    _items.Add(new System.Collections.Generic.KeyValuePair<string, object>(key, value));
+                }
+            }
+
+            public object Get(string key)
+            {
+                int index = IndexOf(key);
+                if (index < 0)
+                {
+                    throw new System.Collections.Generic.KeyNotFoundException(key);
+                }
+                return _items[index].Value;
+            }
+
+            public T Get<T>(string key) where T : class => Get(key) as T;
+
+            public System.Collections.Generic.IEnumerable<string> GetKeys() => _items.ConvertAll(i => i.Key);
+
+            public bool TryGet(string key, out string value)
+            {
+                int index = IndexOf(key);
+                value = index >= 0 ? _items[index].Value as string : null;
+                return value != null;
+            }
+
+            public bool TryGet(string key, out System.Collections.Generic.IEnumerable<string> value)
+            {
+                int index = IndexOf(key);
+                value = index >= 0 ? _items[index].Value as System.Collections.Generic.IEnumerable<string> : null;
+                return value != null && !(_items[index].Value is string);
+            }
+
+            public bool Remove(string key)
+            {
+                int index = IndexOf(key);
+                if (index >= 0)
+                {
+                    _items.RemoveAt(index);
+                }
+                return index >= 0;
+            }
+        }
+    }
+}

@@ -1,0 +1,35 @@
+// Stand-in for the Tizen platform's running-application context (Tizen.Applications.ApplicationRunningContext):
+// only this process runs, so a context for another application id cannot be made.
+using System;
+
+namespace Tizen.Applications
+{
+    public class ApplicationRunningContext : IDisposable
+    {
+        public enum AppState
+        {
+            Undefined = 0,
+            Foreground,
+            Background,
+            Service,
+            Terminated,
+        }
+
+        public ApplicationRunningContext(string applicationId)
+        {
+            if (string.IsNullOrEmpty(applicationId))
+            {
+                throw new ArgumentException("applicationId is null or empty");
+            }
+            throw new InvalidOperationException("The application is not running: " + applicationId);
+        }
+
+        public string ApplicationId { get; private set; }
+
+        public AppState State { get; private set; }
+
+        public void Dispose()
+        {
+        }
+    }
+}

@@ -1,0 +1,119 @@
+// Stand-in for the Tizen platform's core application (Tizen.Applications.CoreApplication) and the
+// host of every program: Run(args) calls OnCreate, then OnAppControlReceived with an app control
+// whose extra data are the key=value arguments ("operation=" sets its operation, "appid=" the
+// caller), then runs the main loop (MainLoop) until "quit", the end of input or Exit(); then
+// OnTerminate. HostPreCreate/HostResume/HostLine/HostPause are where the UI application
+// (NUIApplication) adds its steps.
+using System;
+using System.Globalization;
+
+namespace Tizen.Applications
+{
+    public class CoreApplication : Application
+    {
+        public event EventHandler Created;
+        public event EventHandler Terminated;
+        public event EventHandler<AppControlReceivedEventArgs> AppControlReceived;
+        public event EventHandler<LowMemoryEventArgs> LowMemory;
+        public event EventHandler<LocaleChangedEventArgs> LocaleChanged;
+
+        /// <summary>
+        /// The launch request made from the key=value arguments.
+        /// </summary>
+        public static ReceivedAppControl LaunchAppControl(string[] args)
+        {
+            var appControl = new ReceivedAppControl(ApplicationRegistry.CurrentApplicationId);
+            foreach (string arg in args)
+            {
+                int eq = arg.IndexOf('=');
+                string key = eq < 0 ? arg : arg.Substring(0, eq);
+                string value = eq < 0 ? "" : arg.Substring(eq + 1);
+                if (key == "operation")
+                {
+                    appControl.Operation = value;
+                }
+                else if (key == "appid")
+                {
+                    appControl.CallerApplicationId = value;
+                }
+                else if (key.Length > 0)
+                {
+                    appControl.ExtraData.Add(key, value);
+                }
+            }
+            return appControl;
+        }
+
+        public override void Run(string[] args)
+        {
+            base.Run(args);
+            TizenSynchronizationContext.Initialize();
+            HostPreCreate();
+            OnCreate();
+            OnAppControlReceived(new AppControlReceivedEventArgs(LaunchAppControl(args)));
+            HostResume();
+            MainLoop.Run(HostLine);
+            HostPause();
+            OnTerminate();
+        }
+
+        public override void Exit()
+        {
+            MainLoop.Quit();
+        }
+
+        /// <summary>
+        /// Before OnCreate (the UI application's OnPreCreate).
+        /// </summary>
+        protected virtual void HostPreCreate()
+        {
+        }
+
+        /// <summary>
+        /// After the launch request, before the main loop (the UI application's OnResume).
+        /// </summary>
+        protected virtual void HostResume()
+        {
+        }
+
+        /// <summary>
+        /// After the main loop, before OnTerminate (the UI application's OnPause).
+        /// </summary>
+        protected virtual void HostPause()
+        {
+        }
+
+        /// <summary>
+        /// An input line of the main loop other than "quit"; a service has no keys or screen.
+        /// </summary>
+        protected virtual void HostLine(string line)
+        {
+            Console.Error.WriteLine("(no window: '{0}' ignored)", line);
+        }
+
+        protected virtual void OnCreate()
+        {
+            Created?.Invoke(this, EventArgs.Empty);
+        }
+
+        protected virtual void OnTerminate()
+        {
+            Terminated?.Invoke(this, EventArgs.Empty);
+        }
+
+        protected virtual void OnAppControlReceived(AppControlReceivedEventArgs e)
+        {
+            AppControlReceived?.Invoke(this, e);
+        }
+
+        protected virtual void OnLowMemory(LowMemoryEventArgs e)
+        {
+            LowMemory?.Invoke(this, e);
+        }
+
+        protected virtual void OnLocaleChanged(LocaleChangedEventArgs e)
+        {
+            LocaleChanged?.Invoke(this, e);
+        }
+    }
+}

@@ -1,0 +1,22 @@
+// Stand-in for the Tizen platform's package manager (Tizen.Applications.PackageManager): looks
+// packages up in the application registry (applications.json).
+using System;
+
+namespace Tizen.Applications
+{
+    public static class PackageManager
+    {
+        /// <summary>
+        /// The package with this id; throws ArgumentException when the registry lists no app of it.
+        /// </summary>
+        public static Package GetPackage(string packageId)
+        {
+            var entry = ApplicationRegistry.Load().Find(e => e.Package == packageId);
+            if (entry == null)
+            {
+                throw new ArgumentException("Package not found: " + packageId, nameof(packageId));
+            }
+            return new Package(entry.Package, entry.Version);
+        }
+    }
+}

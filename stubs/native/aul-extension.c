@@ -1,0 +1,198 @@
+/* Stand-in for the TV's libaul-extension (app context, app control, app manager and app info
+ * extensions): keeps the virtual geometries, UI type and listeners the jobs set, and calls the
+ * registered callbacks when a request changes them. Knows no other running or installed app. */
+#include <stdlib.h>
+#include <string.h>
+#include <stdbool.h>
+
+char *tvnative_strdup(const char *s);
+
+#define AULX_MAX_GEOMETRY 32
+#define AULX_EINVAL (-22)
+#define AULX_ENOENT (-2)
+
+typedef void (*aulx_geometry_requested_cb)(int type, const char *appid, int x, int y, int w, int h, void *data);
+typedef void (*aulx_reply_cb)(void *request, void *reply, int result, void *data);
+typedef void (*aulx_ui_type_cb)(const char *appid, int type, void *data);
+typedef void (*aulx_fullscreen_cb)(const char *appid, void *data);
+typedef void (*aulx_status_cb)(int pid, int status, void *data);
+
+static struct { char *appid; int x, y, w, h; } aulx_geometry[AULX_MAX_GEOMETRY];
+static aulx_geometry_requested_cb aulx_requested_cb[4];
+static void *aulx_requested_data[4];
+static aulx_reply_cb aulx_result_cb;
+static int aulx_ui_type = -1;
+static aulx_ui_type_cb aulx_ui_cb;
+static void *aulx_ui_data;
+static aulx_fullscreen_cb aulx_fs_cb;
+static aulx_status_cb aulx_st_cb;
+static int aulx_st_sid;
+
+static int aulx_find_geometry(const char *appid)
+{
+    for (int i = 0; i < AULX_MAX_GEOMETRY; i++)
+        if (aulx_geometry[i].appid && strcmp(aulx_geometry[i].appid, appid) == 0)
+            return i;
+    return -1;
+}
+
+static void aulx_requested(int type, const char *appid, int x, int y, int w, int h)
+{
+    if (aulx_requested_cb[type])
+        aulx_requested_cb[type](type, appid, x, y, w, h, aulx_requested_data[type]);
+}
+
+int app_control_extension_set_virtual_geometry(const char *appid, int x, int y, int w, int h)
+{
+    if (!appid || !*appid)
+        return AULX_EINVAL;
+    int i = aulx_find_geometry(appid);
+    for (int j = 0; i < 0 && j < AULX_MAX_GEOMETRY; j++)
+        if (!aulx_geometry[j].appid)
+            i = j;
+    if (i < 0)
+        return -12;
+    aulx_requested(0, appid, x, y, w, h);
+    if (!aulx_geometry[i].appid)
+        aulx_geometry[i].appid = strdup(appid);
+    aulx_geometry[i].x = x; aulx_geometry[i].y = y; aulx_geometry[i].w = w; aulx_geometry[i].h = h;
+    aulx_requested(1, appid, x, y, w, h);
+    return 0;
+}
+
+int app_control_extension_unset_virtual_geometry(const char *appid)
+{
+    if (!appid || !*appid)
+        return AULX_EINVAL;
+    int i = aulx_find_geometry(appid);
+    if (i < 0)
+        return AULX_ENOENT;
+    aulx_requested(2, appid, aulx_geometry[i].x, aulx_geometry[i].y, aulx_geometry[i].w, aulx_geometry[i].h);
+    free(aulx_geometry[i].appid);
+    aulx_geometry[i].appid = NULL;
+    aulx_requested(3, appid, 0, 0, 0, 0);
+    return 0;
+}
+
+int app_control_extension_register_virtual_geometry_result_callback(aulx_reply_cb cb, void *data)
+{
+    if (!cb)
+        return AULX_EINVAL;
+    aulx_result_cb = cb;
+    return 0;
+}
+
+void app_control_extension_deregister_virtual_geometry_result_callback(void)
+{
+    aulx_result_cb = NULL;
+}
+
+int app_control_extension_register_virtual_geometry_requested_callback(int type, aulx_geometry_requested_cb cb, void *data)
+{
+    if (type < 0 || type > 3 || !cb)
+        return AULX_EINVAL;
+    aulx_requested_cb[type] = cb;
+    aulx_requested_data[type] = data;
+    return 0;
+}
+
+int app_control_extension_deregister_virtual_geometry_requested_callback(int type, aulx_geometry_requested_cb cb)
+{
+    if (type < 0 || type > 3)
+        return AULX_EINVAL;
+    aulx_requested_cb[type] = NULL;
+    return 0;
+}
+
+int appmanager_extension_get_geometry(const char *appid, int *x, int *y, int *w, int *h)
+{
+    int i = appid ? aulx_find_geometry(appid) : -1;
+    if (i < 0)
+        return AULX_ENOENT;
+    *x = aulx_geometry[i].x; *y = aulx_geometry[i].y; *w = aulx_geometry[i].w; *h = aulx_geometry[i].h;
+    return 0;
+}
+
+int app_context_extension_set_ui_type(int type)
+{
+    if (type < 0 || type > 4)
+        return AULX_EINVAL;
+    aulx_ui_type = type;
+    if (aulx_ui_cb)
+        aulx_ui_cb(NULL, type, aulx_ui_data);
+    return 0;
+}
+
+int app_context_extension_get_ui_type_by_appid(const char *appid)
+{
+    return -1;
+}
+
+int app_context_extension_register_ui_type_changed_cb(aulx_ui_type_cb cb, void *data)
+{
+    aulx_ui_cb = cb;
+    aulx_ui_data = data;
+    return 0;
+}
+
+int app_context_extension_unregister_ui_type_changed_cb(aulx_ui_type_cb cb)
+{
+    aulx_ui_cb = NULL;
+    return 0;
+}
+
+char *app_context_extension_get_current_fullscreen_appid(void)
+{
+    return NULL;
+}
+
+int app_context_extension_register_current_fullscreen_appid_cb(aulx_fullscreen_cb cb, void *data)
+{
+    aulx_fs_cb = cb;
+    return 0;
+}
+
+int app_context_extension_unregister_current_fullscreen_appid_cb(aulx_fullscreen_cb cb)
+{
+    aulx_fs_cb = NULL;
+    return 0;
+}
+
+int appmanager_extension_listen_app_status(aulx_status_cb cb, void *data)
+{
+    aulx_st_cb = cb;
+    return ++aulx_st_sid;
+}
+
+void appmanager_extension_stop_listening_app_status(int sid)
+{
+    if (sid == aulx_st_sid)
+        aulx_st_cb = NULL;
+}
+
+char *appmanager_extension_get_focused_appid(void)
+{
+    return NULL;
+}
+
+int aul_extension_application_is_installed(const char *appid, bool *installed)
+{
+    *installed = false;
+    return AULX_ENOENT;
+}
+
+int aul_extension_app_group_relocate_below_base_appid(const char *base, const char *below)
+{
+    return AULX_ENOENT;
+}
+
+char *aul_extension_app_get_original_caller_appid(const char *appid)
+{
+    return NULL;
+}
+
+int appinfo_extension_get_appid_by_runtitle(const char *runtitle, char **appid)
+{
+    *appid = NULL;
+    return AULX_ENOENT;
+}

@@ -1,0 +1,49 @@
+/* Stand-in for the platform's libcapi-system-info (the TV's model and feature information): this
+ * machine is no TV and holds no such information, so every key answers
+ * SYSTEM_INFO_ERROR_NOT_SUPPORTED with the value left 0, false or NULL, save the custom int keys
+ * that TV_SYSTEM_INFO sets. */
+#include <stddef.h>
+#include <stdlib.h>
+#include <string.h>
+
+#define SYSTEM_INFO_ERROR_NOT_SUPPORTED -1073741822
+
+typedef struct {
+    int value_num;
+    int *value_list;
+} system_info_value_array;
+
+static int system_info_none(void *value, size_t size)
+{
+    char *p = value;
+    while (p && size--)
+        *p++ = 0;
+    return SYSTEM_INFO_ERROR_NOT_SUPPORTED;
+}
+
+int system_info_get_platform_bool(const char *key, int *value) { return system_info_none(value, sizeof(*value)); }
+int system_info_get_platform_int(const char *key, int *value) { return system_info_none(value, sizeof(*value)); }
+int system_info_get_platform_double(const char *key, double *value) { return system_info_none(value, sizeof(*value)); }
+int system_info_get_platform_string(const char *key, char **value) { return system_info_none(value, sizeof(*value)); }
+int system_info_get_custom_bool(const char *key, int *value) { return system_info_none(value, sizeof(*value)); }
+/* A custom (FMS) int key set for this machine in TV_SYSTEM_INFO ("key=value;key=value...") is
+ * answered with its value. */
+int system_info_get_custom_int(const char *key, int *value)
+{
+    const char *set = getenv("TV_SYSTEM_INFO");
+    size_t len = key ? strlen(key) : 0;
+    for (const char *p = set; p && *p && len; p = strchr(p, ';') ? strchr(p, ';') + 1 : NULL) {
+        if (strncmp(p, key, len) == 0 && p[len] == '=') {
+            *value = atoi(p + len + 1);
+            return 0;
+        }
+    }
+    return system_info_none(value, sizeof(*value));
+}
+int system_info_get_custom_double(const char *key, double *value) { return system_info_none(value, sizeof(*value)); }
+int system_info_get_custom_string(const char *key, char **value) { return system_info_none(value, sizeof(*value)); }
+int system_info_get_value_int(unsigned int key, int *value) { return system_info_none(value, sizeof(*value)); }
+int system_info_get_value_bool(unsigned int key, int *value) { return system_info_none(value, sizeof(*value)); }
+int system_info_get_value_double(unsigned int key, double *value) { return system_info_none(value, sizeof(*value)); }
+int system_info_get_value_string(unsigned int key, char **value) { return system_info_none(value, sizeof(*value)); }
+int system_info_get_value_int_array(unsigned int key, system_info_value_array *value) { return system_info_none(value, sizeof(*value)); }

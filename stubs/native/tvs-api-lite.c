@@ -1,0 +1,168 @@
+/* Stand-in for the TV service client library libtvs-api-lite (the IPC connection to the TV
+ * service and its sessions). No TV service runs: every call and wait fails. Match rules and
+ * callbacks are kept; tvnative_tvs_emit_signal raises a signal the way the service would, to
+ * the connections whose rule matches it. */
+#include <stdlib.h>
+#include <string.h>
+
+#define TC_IPC_MESSAGE_MAX 14
+#define TC_IPC_MAX_RULES 256
+#define TC_IPC_MAX_CONNECTIONS 16
+
+typedef void (*tc_ipc_callback)(int message_id, void *data);
+
+struct tc_ipc_rule {
+    int type;
+    int message_id;
+    int profile_id;
+    unsigned short screen_id;
+};
+
+struct tc_ipc_connection {
+    tc_ipc_callback callbacks[TC_IPC_MESSAGE_MAX];
+    struct tc_ipc_rule rules[TC_IPC_MAX_RULES];
+    int rule_count;
+};
+
+static struct tc_ipc_connection *tc_ipc_connections[TC_IPC_MAX_CONNECTIONS];
+static int tc_sessions;
+
+void *TCMessageBuffer_Create(void);
+void TCMessageBuffer_Destroy(void *buf);
+int TCMessageBuffer_PushConcatenated(void *buf, unsigned int size, const unsigned char *data);
+
+void *TCIPCConnection_Create(const char *signal_interface, const char *signal_object, int setup_with_main_loop)
+{
+    struct tc_ipc_connection *conn = calloc(1, sizeof(struct tc_ipc_connection));
+    for (int i = 0; conn && i < TC_IPC_MAX_CONNECTIONS; i++) {
+        if (!tc_ipc_connections[i]) {
+            tc_ipc_connections[i] = conn;
+            break;
+        }
+    }
+    return conn;
+}
+
+void TCIPCConnection_Destroy(struct tc_ipc_connection *conn)
+{
+    for (int i = 0; i < TC_IPC_MAX_CONNECTIONS; i++)
+        if (tc_ipc_connections[i] == conn)
+            tc_ipc_connections[i] = NULL;
+    free(conn);
+}
+
+int TCIPCConnection_AddMatchRule(struct tc_ipc_connection *conn, int type, int message_id, int profile_id, unsigned short screen_id)
+{
+    struct tc_ipc_rule *rule;
+    if (!conn || conn->rule_count >= TC_IPC_MAX_RULES)
+        return 0;
+    rule = &conn->rules[conn->rule_count++];
+    rule->type = type;
+    rule->message_id = message_id;
+    rule->profile_id = profile_id;
+    rule->screen_id = screen_id;
+    return 1;
+}
+
+int TCIPCConnection_RemoveMatchRule(struct tc_ipc_connection *conn, int type, int message_id, int profile_id, unsigned short screen_id)
+{
+    if (!conn)
+        return 0;
+    for (int i = 0; i < conn->rule_count; i++) {
+        struct tc_ipc_rule *rule = &conn->rules[i];
+        if (rule->type == type && rule->message_id == message_id && rule->profile_id == profile_id && rule->screen_id == screen_id) {
+            conn->rules[i] = conn->rules[--conn->rule_count];
+            return 1;
+        }
+    }
+    return 0;
+}
+
+int TCIPCConnection_Call(void *conn, const char *interface_name, short function_code, void *input, void *output)
+{
+    return 0;
+}
+
+int TCIPCConnection_CallAsync(void *conn, const char *interface_name, short function_code, void *input)
+{
+    return 0;
+}
+
+int TCIPCConnection_WaitForCreateInterface(void *conn, const char *interface_name)
+{
+    return 0;
+}
+
+void TCPIConnection_SetCallbackFunction(struct tc_ipc_connection *conn, int type, tc_ipc_callback cb)
+{
+    if (conn && type >= 0 && type < TC_IPC_MESSAGE_MAX)
+        conn->callbacks[type] = cb;
+}
+
+void TCPIConnection_UnsetCallbackFunction(struct tc_ipc_connection *conn, int type, tc_ipc_callback cb)
+{
+    if (conn && type >= 0 && type < TC_IPC_MESSAGE_MAX)
+        conn->callbacks[type] = NULL;
+}
+
+int SessionControl__Open(void)
+{
+    tc_sessions++;
+    return 0;
+}
+
+int SessionControl__Close(void)
+{
+    if (tc_sessions > 0)
+        tc_sessions--;
+    return 0;
+}
+
+int SessionControl__OpenDebugTrace(long long trace_id, void *info)
+{
+    return 0;
+}
+
+int SessionControl__CloseDebugTrace(long long trace_id)
+{
+    return 0;
+}
+
+/* A leaf of the serialized tree: header (node type "leaf variable", no tag), length, bytes. */
+static void tc_push_leaf(void *buf, const void *value, int size)
+{
+    unsigned char header[2] = { 0x00, 0x04 };
+    TCMessageBuffer_PushConcatenated(buf, 2, header);
+    TCMessageBuffer_PushConcatenated(buf, 4, (const unsigned char *)&size);
+    TCMessageBuffer_PushConcatenated(buf, (unsigned int)size, value);
+}
+
+/* Raises signal message_id of profile/screen with its 8 bytes of data: the message is the list
+ * (profile, screen, data). Answers the number of connections it reached. */
+int tvnative_tvs_emit_signal(int message_id, int profile_id, int screen_id, unsigned long long data)
+{
+    int reached = 0;
+    for (int i = 0; i < TC_IPC_MAX_CONNECTIONS; i++) {
+        struct tc_ipc_connection *conn = tc_ipc_connections[i];
+        if (!conn || !conn->callbacks[0])
+            continue;
+        for (int r = 0; r < conn->rule_count; r++) {
+            struct tc_ipc_rule *rule = &conn->rules[r];
+            if (rule->type == 0 && rule->message_id == message_id && rule->profile_id == profile_id && rule->screen_id == screen_id) {
+                void *buf = TCMessageBuffer_Create();
+                unsigned char header[2] = { 0x00, 0x08 };
+                int length = 3 * 6 + 4 + 4 + 8;
+                TCMessageBuffer_PushConcatenated(buf, 2, header);
+                TCMessageBuffer_PushConcatenated(buf, 4, (const unsigned char *)&length);
+                tc_push_leaf(buf, &profile_id, 4);
+                tc_push_leaf(buf, &screen_id, 4);
+                tc_push_leaf(buf, &data, 8);
+                conn->callbacks[0](message_id, buf);
+                TCMessageBuffer_Destroy(buf);
+                reached++;
+                break;
+            }
+        }
+    }
+    return reached;
+}
