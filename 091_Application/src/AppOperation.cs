@@ -5,6 +5,15 @@ internal static partial class Interop
 {
     internal static partial class AppOperation
     {
+        // app status values of aul.h, as app_operation_get_status returns them
+        internal enum AppStatus
+        {
+            APP_LAUNCH_ING = 0,
+            APP_FOCUS = 2,
+            APP_VISUAL = 3,
+            APP_BACKGROUND = 4,
+        }
+
         //app_operation_get_status
         [DllImport(Libraries.AppOperation, EntryPoint = "app_operation_get_status", CallingConvention = CallingConvention.Cdecl)]
         internal static extern int GetStatus(string operation);

@@ -36,4 +36,11 @@ internal static partial class Interop
         [DllImport(Libraries.Aul, EntryPoint = "aul_window_deregister_event_cb", CallingConvention = CallingConvention.Cdecl)]
         internal static extern ErrorCode AulWindowDeregisterEvent();
     }
+
+    internal static partial class PkgmgrExtension
+    {
+        //Query the referenced version of DPC package from application
+        [DllImport(Libraries.PkgmgrExtension, EntryPoint = "pkgmgr_extension_get_referenced_dpc_version", CallingConvention = CallingConvention.Cdecl)]
+        internal static extern int GetReferencedDpcVersion(string appid, string dpcid, out string version);
+    }
 }

@@ -1,7 +1,8 @@
 /* Stand-in for the TV service client library libtvs-api-lite (the IPC connection to the TV
  * service and its sessions). No TV service runs: every call and wait fails. Match rules and
  * callbacks are kept; tvnative_tvs_emit_signal raises a signal the way the service would, to
- * the connections whose rule matches it. */
+ * the connections whose rule matches it. The last request of each interface and function is
+ * kept too, and tvnative_tvs_last_call reads it back. */
 #include <stdlib.h>
 #include <string.h>
 
@@ -30,6 +31,56 @@ static int tc_sessions;
 void *TCMessageBuffer_Create(void);
 void TCMessageBuffer_Destroy(void *buf);
 int TCMessageBuffer_PushConcatenated(void *buf, unsigned int size, const unsigned char *data);
+unsigned int TCMessageBuffer_GetFullBufferSize(void *buf);
+void TCMessageBuffer_ReadConcatenated(void *buf, unsigned int size, unsigned char *data, int offset);
+
+#define TC_IPC_MAX_CALLS 64
+
+struct tc_ipc_call {
+    char interface_name[128];
+    short function_code;
+    unsigned char *input;
+    unsigned int size;
+};
+
+static struct tc_ipc_call tc_ipc_calls[TC_IPC_MAX_CALLS];
+
+static void tc_ipc_record(const char *interface_name, short function_code, void *input)
+{
+    struct tc_ipc_call *slot = NULL;
+    if (!interface_name)
+        return;
+    for (int i = 0; i < TC_IPC_MAX_CALLS && !slot; i++)
+        if (tc_ipc_calls[i].input && tc_ipc_calls[i].function_code == function_code && strcmp(tc_ipc_calls[i].interface_name, interface_name) == 0)
+            slot = &tc_ipc_calls[i];
+    for (int i = 0; i < TC_IPC_MAX_CALLS && !slot; i++)
+        if (!tc_ipc_calls[i].input)
+            slot = &tc_ipc_calls[i];
+    if (!slot)
+        slot = &tc_ipc_calls[0];
+    free(slot->input);
+    strncpy(slot->interface_name, interface_name, sizeof(slot->interface_name) - 1);
+    slot->function_code = function_code;
+    slot->size = input ? TCMessageBuffer_GetFullBufferSize(input) : 0;
+    slot->input = malloc(slot->size ? slot->size : 1);
+    if (slot->size)
+        TCMessageBuffer_ReadConcatenated(input, slot->size, slot->input, 0);
+}
+
+/* Copies the last request sent to interface_name with function_code into data (at most size
+ * bytes); answers its full length, or -1 when there was none. */
+int tvnative_tvs_last_call(const char *interface_name, short function_code, unsigned char *data, int size)
+{
+    for (int i = 0; i < TC_IPC_MAX_CALLS; i++) {
+        struct tc_ipc_call *call = &tc_ipc_calls[i];
+        if (call->input && call->function_code == function_code && strcmp(call->interface_name, interface_name) == 0) {
+            if (data && size > 0)
+                memcpy(data, call->input, (unsigned int)size < call->size ? (unsigned int)size : call->size);
+            return (int)call->size;
+        }
+    }
+    return -1;
+}
 
 void *TCIPCConnection_Create(const char *signal_interface, const char *signal_object, int setup_with_main_loop)
 {
@@ -80,11 +131,13 @@ int TCIPCConnection_RemoveMatchRule(struct tc_ipc_connection *conn, int type, in
 
 int TCIPCConnection_Call(void *conn, const char *interface_name, short function_code, void *input, void *output)
 {
+    tc_ipc_record(interface_name, function_code, input);
     return 0;
 }
 
 int TCIPCConnection_CallAsync(void *conn, const char *interface_name, short function_code, void *input)
 {
+    tc_ipc_record(interface_name, function_code, input);
     return 0;
 }
 

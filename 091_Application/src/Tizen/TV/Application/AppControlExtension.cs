@@ -235,17 +235,20 @@ namespace Tizen.TV.Application
             }
         }
 
+        // One delegate, kept for as long as native code may call it and handed again to deregister.
+        private static readonly VirtualGeometryRequestedCallback virtualGeometryRequestedCallback = VirtualGeometryRequested;
+
         static void RegisterVirtualGeometryRequestedCallback(
             VirtualGeometryRequestedCallbackType callbackType)
         {
-            RegisterVirtualGeometryRequestedCb((int)callbackType, VirtualGeometryRequested,
+            RegisterVirtualGeometryRequestedCb((int)callbackType, virtualGeometryRequestedCallback,
                 IntPtr.Zero);
         }
 
         static void DeregisterVirtualGeometryRequestedCallback(
             VirtualGeometryRequestedCallbackType callbackType)
         {
-            DeregisterVirtualGeometryRequestedCb((int)callbackType, VirtualGeometryRequested);
+            DeregisterVirtualGeometryRequestedCb((int)callbackType, virtualGeometryRequestedCallback);
         }
 
         /// <summary>

@@ -35,7 +35,8 @@ namespace Tizen.TV.Application
             {
                 throw new Exception("Cynara Initialization Fail");
             }
-            smackLabel = System.IO.File.ReadAllText("/proc/self/attr/current");
+            try { smackLabel = System.IO.File.ReadAllText("/proc/self/attr/current"); }
+            catch (IOException) { smackLabel = ""; } // a host without a security module has no label: the check runs unlabelled
             privilegeName = "http://tizen.org/privilege/internal/default/platform";
             // An empty client session is passed to the check.
             clientSession = "";

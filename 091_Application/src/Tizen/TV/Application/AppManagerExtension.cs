@@ -170,7 +170,7 @@ namespace Tizen.TV.Application
                 throw new ArgumentNullException(nameof(applicationId));
             }
             int width, x, y, height;
-            int ret = AppManagerExtensionGetGeometry(applicationId, out width, out x, out y, out height);
+            int ret = AppManagerExtensionGetGeometry(applicationId, out x, out y, out width, out height);
             if (ret < 0)
             {
                 throw new InvalidOperationException("failed to get geometry of " + applicationId);

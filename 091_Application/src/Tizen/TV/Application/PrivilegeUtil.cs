@@ -27,7 +27,8 @@ namespace Tizen.TV.Application
                 throw new Exception("Cynara Initialization Fail");
             }
             // The process Smack label identifies this client to Cynara for every later check.
-            smackLabel = File.ReadAllText("/proc/self/attr/current");
+            try { smackLabel = File.ReadAllText("/proc/self/attr/current"); }
+            catch (IOException) { smackLabel = ""; } // a host without a security module has no label: the check runs unlabelled
             uid = Tizen.TV.Security.Privilege.Cynara.GetUid();
             clientSession = "";
         }

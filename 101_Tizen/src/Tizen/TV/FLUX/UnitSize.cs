@@ -1,0 +1,32 @@
+namespace Tizen.TV.FLUX
+{
+    /// <summary>
+    /// A size in FLUX units (see DisplayMetrics).
+    /// </summary>
+    public class UnitSize
+    {
+        public UnitSize()
+        {
+        }
+
+        public UnitSize(int width, int height)
+        {
+            Width = width;
+            Height = height;
+        }
+
+        public int Width { get; set; }
+
+        public int Height { get; set; }
+
+        public static bool operator ==(UnitSize a, UnitSize b) => ReferenceEquals(a, b) || (a is object && a.Equals(b));
+
+        public static bool operator !=(UnitSize a, UnitSize b) => !(a == b);
+
+        public override bool Equals(object obj) => obj is UnitSize s && s.Width == Width && s.Height == Height;
+
+        public override int GetHashCode() => (Width, Height).GetHashCode();
+
+        public override string ToString() => Width + ", " + Height;
+    }
+}
