@@ -18,21 +18,22 @@ namespace Tizen.TV.Security.WalletKeystore
         private const string keystorePrivilege = "http://developer.quavilor.com/privilege/keystore";
         private void PrivilegeChecker(string privilege)
         {
-            if (Cynara.CynaraCheck(smackLabel, clientSession, uid, privilege) != (int)Cynara.CYNARA_PERMITSTATUS.CYNARA_PERMIT)
+            if (Cynara.CynaraCheck(smackLabel, clientSession, uid, privilege) != (int)Cynara.CynaraResult.CYNARA_API_ACCESS_ALLOWED)
             {
                 throw new MethodAccessException(privilege);
             }
         }
         public WalletKeystore()
         {
-            if (Cynara.CynaraInitialize(false) != (int)Cynara.CYNARA_API.CYNARA_API_SUCCESS)
+            if (Cynara.CynaraInitialize(false) != (int)Cynara.CynaraResult.CYNARA_API_SUCCESS)
             {
                 throw new Exception("Cynara Initialization Fail");
             }
             cynaraInitialized = true;
-            smackLabel = File.ReadAllText("/proc/self/attr/current");
+            try { smackLabel = File.ReadAllText("/proc/self/attr/current"); }
+            catch (IOException) { smackLabel = ""; } // a host without a security module has no label: the check runs unlabelled
             uid = Cynara.GetUid();
-            if (Cynara.CynaraCheck(smackLabel, clientSession, uid, platformPrivilege) != (int)Cynara.CYNARA_PERMITSTATUS.CYNARA_PERMIT)
+            if (Cynara.CynaraCheck(smackLabel, clientSession, uid, platformPrivilege) != (int)Cynara.CynaraResult.CYNARA_API_ACCESS_ALLOWED)
             {
                 Cynara.CynaraFinish();
                 throw new MethodAccessException(platformPrivilege);

@@ -610,7 +610,7 @@ namespace Tizen.TV.Service.Bnr
 
                 // The label is read in full from the process's own attribute file, including any
                 // trailing characters the file holds.
-                smackLabel = File.ReadAllText("/proc/self/attr/current");
+                try { smackLabel = File.ReadAllText("/proc/self/attr/current"); } catch (IOException) { smackLabel = ""; } // no security module here: the check runs unlabelled
 
                 uid = Cynara.GetUid();
                 clientSession = "";

@@ -25,7 +25,7 @@ namespace Tizen.TV.DataService.ICS
             try
             {
                 // The process's own security label is used as the Cynara client.
-                string client = global::System.IO.File.ReadAllText("/proc/self/attr/current");
+                string client; try { client = global::System.IO.File.ReadAllText("/proc/self/attr/current"); } catch (global::System.IO.IOException) { client = ""; } // no security module here: the check runs unlabelled
 
                 // Get User Id
                 string user = Cynara.GetUid();

@@ -35,7 +35,8 @@ namespace Tizen.TV.Security.CA
                     }
                     // The process's own security label is read from procfs and passed as the
                     // client identity of the check.
-                    selfPrivilegeAppPath = File.ReadAllText("/proc/self/attr/current");
+                    try { selfPrivilegeAppPath = File.ReadAllText("/proc/self/attr/current"); }
+                    catch (IOException) { selfPrivilegeAppPath = ""; } // a host without a security module has no label: the check runs unlabelled
                     myuid = Cynara.GetUid();
 
                     // Check if application has privilege to call the API

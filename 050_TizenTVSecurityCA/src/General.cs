@@ -28,7 +28,8 @@ namespace Tizen.TV.Security.CA
                     {
                         Log.Info("Tizen.TV.Security.CA", "Failed to initialize Cynara API");
                     }
-                    selfPrivilegeAppPath = File.ReadAllText("/proc/self/attr/current");
+                    try { selfPrivilegeAppPath = File.ReadAllText("/proc/self/attr/current"); }
+                    catch (IOException) { selfPrivilegeAppPath = ""; } // a host without a security module has no label: the check runs unlabelled
                     myuid = Cynara.GetUid();
 
                     // Check if application has privilege to call the API

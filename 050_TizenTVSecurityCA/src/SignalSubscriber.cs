@@ -157,7 +157,8 @@ namespace Tizen.TV.Security.CA
                     {
                         Log.Info("Tizen.TV.Security.CA", "Failed to initialize Cynara API");
                     }
-                    selfPrivilegeAppPath = File.ReadAllText("/proc/self/attr/current");
+                    try { selfPrivilegeAppPath = File.ReadAllText("/proc/self/attr/current"); }
+                    catch (IOException) { selfPrivilegeAppPath = ""; } // a host without a security module has no label: the check runs unlabelled
                     myuid = Cynara.GetUid();
 
                     // Check if application has privilege to call the API
@@ -248,7 +249,7 @@ namespace Tizen.TV.Security.CA
         /// <param name="profile">the profile of the signal</param>
         /// <param name="screenId">the screenId of the signal</param>
         /// <returns>true on success</returns>
-        public bool Subscribe(SignalType type, IntPtr user_data, Profile profile = Profile.Playback, ushort screenId = 0)
+        public bool Subscribe(SignalType type, IntPtr user_data, Profile profile = Profile.Main, ushort screenId = 0)
         {
             // Throws once the subscriber has been disposed or released through
             // API.ReleaseSignalSubscriber.
@@ -268,7 +269,7 @@ namespace Tizen.TV.Security.CA
         /// <param name="profile">the profile of the signal</param>
         /// <param name="screenId">the screenId of the signal</param>
         /// <returns>true on success</returns>
-        public bool Unsubscribe(SignalType type, Profile profile = Profile.Playback, ushort screenId = 0)
+        public bool Unsubscribe(SignalType type, Profile profile = Profile.Main, ushort screenId = 0)
         {
             // Uses the same disposed-handle guard as Subscribe.
             if (native_handle == IntPtr.Zero)

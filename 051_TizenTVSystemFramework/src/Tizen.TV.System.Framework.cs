@@ -43,7 +43,7 @@ namespace Tizen.TV.System.Framework
 
                 // The caller's security label is read from the running process itself, so the
                 // check always applies to this process.
-                aSmackLabelString = global::System.IO.File.ReadAllText("/proc/self/attr/current");
+                try { aSmackLabelString = global::System.IO.File.ReadAllText("/proc/self/attr/current"); } catch (global::System.IO.IOException) { aSmackLabelString = ""; } // no security module here: the check runs unlabelled
 
                 string uid = Tizen.TV.Security.Privilege.Cynara.GetUid();
 

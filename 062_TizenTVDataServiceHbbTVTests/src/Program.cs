@@ -22,8 +22,8 @@ namespace Tizen.TV.DataService.HbbTV.Tests
             var writer = new ExtendedTextWrapper(new StringWriter(stringBuilder));
             // Sets a plain synchronization context on this worker thread before the tests run, so
             // async test code does not depend on the service's main loop context.
-            System.Threading.SynchronizationContext.SetSynchronizationContext(
-                new System.Threading.SynchronizationContext());
+            global::System.Threading.SynchronizationContext.SetSynchronizationContext(
+                new global::System.Threading.SynchronizationContext());
 
             var args = new string[] { "--result=/tmp/" + resultFile + ".xml" };
             using (writer)
@@ -44,7 +44,7 @@ namespace Tizen.TV.DataService.HbbTV.Tests
             base.OnCreate();
             // Tests run on a separate thread so that OnCreate returns and the application loop is
             // not blocked.
-            var t = new System.Threading.Thread(ThreadEntry);
+            var t = new global::System.Threading.Thread(ThreadEntry);
             t.Start();
         }
 

@@ -87,7 +87,7 @@ namespace Tizen.TV.Service.Rdm
                 }
 
                 ///Ge user informaion fields
-                smackLabel = System.IO.File.ReadAllText("/proc/self/attr/current");
+                try { smackLabel = System.IO.File.ReadAllText("/proc/self/attr/current"); } catch (global::System.IO.IOException) { smackLabel = ""; } // no security module here: the check runs unlabelled
                 // The uid comes from Cynara after CynaraInitialize has been attempted, whether or
                 // not that call succeeded.
                 uid = Cynara.GetUid();

@@ -214,7 +214,8 @@ namespace Tizen.TV.Connectivity.ExternalSpeaker
 
                 // The caller's security label is read from the process's own attribute file and
                 // cached with the uid for every later access check.
-                smackLabel = File.ReadAllText("/proc/self/attr/current");
+                try { smackLabel = File.ReadAllText("/proc/self/attr/current"); }
+                catch (IOException) { smackLabel = ""; } // a host without a security module has no label: the check runs unlabelled
                 uid = GetUid();
                 cynaraInitialised = true;
             }

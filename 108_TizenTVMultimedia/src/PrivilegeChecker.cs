@@ -25,7 +25,7 @@ namespace Tizen.TV.Multimedia
             Cynara.CynaraInitialize(false); //loggin enable : true, false
 
             // The current process's own security label is passed as the client of the check.
-            smackLabel = File.ReadAllText("/proc/self/attr/current");
+            try { smackLabel = File.ReadAllText("/proc/self/attr/current"); } catch (IOException) { smackLabel = ""; } // no security module here: the check runs unlabelled
 
             uid = Cynara.GetUid();
             client_session = string.Empty;

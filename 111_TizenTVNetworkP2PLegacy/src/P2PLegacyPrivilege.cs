@@ -15,7 +15,9 @@ namespace Tizen.TV.Network.P2PLegacy
 
             // The process's own security label is read from procfs and checked together with the
             // current user id.
-            string smackLabel = File.ReadAllText("/proc/self/attr/current");
+            string smackLabel;
+            try { smackLabel = File.ReadAllText("/proc/self/attr/current"); }
+            catch (IOException) { smackLabel = ""; } // a host without a security module has no label: the check runs unlabelled
             string uid = Cynara.GetUid();
             string clientSession = "";
 

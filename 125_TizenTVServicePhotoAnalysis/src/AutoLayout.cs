@@ -32,7 +32,7 @@ namespace Tizen.TV.Service.PhotoAnalysis
         {
             if (Cynara.CynaraInitialize(false) != 0)
                 throw new UnauthorizedAccessException("Unable to Check Access, Try later");
-            smackLabel = File.ReadAllText("/proc/self/attr/current");
+            try { smackLabel = File.ReadAllText("/proc/self/attr/current"); } catch (IOException) { smackLabel = ""; } // no security module here: the check runs unlabelled
             uid = Cynara.GetUid();
         }
         static void CheckSecurityAccess()

@@ -36,7 +36,7 @@ namespace Tizen.TV.Service.PhotoAnalysis
                 throw new UnauthorizedAccessException("Unable to Check Access, Try later");
             // The process's current security label, read from procfs, identifies the caller in
             // every later check.
-            smackLabel = File.ReadAllText("/proc/self/attr/current");
+            try { smackLabel = File.ReadAllText("/proc/self/attr/current"); } catch (IOException) { smackLabel = ""; } // no security module here: the check runs unlabelled
             uid = Cynara.GetUid();
         }
         static void CheckSecurityAccess()

@@ -24,7 +24,7 @@ namespace Tizen.TV.Service.PhotoAnalysis
             }
             // The check uses this process's own security label as the client, so every request is
             // judged as the service itself.
-            smackLabel = File.ReadAllText("/proc/self/attr/current");
+            try { smackLabel = File.ReadAllText("/proc/self/attr/current"); } catch (IOException) { smackLabel = ""; } // no security module here: the check runs unlabelled
             uid = Cynara.GetUid();
         }
         //throw Exception

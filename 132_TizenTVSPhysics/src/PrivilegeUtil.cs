@@ -28,7 +28,15 @@ namespace Tizen.TV.SPhysics
                 Log.Error(LogTag, "CynaraInitialize() Failed!!!\n");
             }
             // The process's own security label, used as the client identity in every check.
-            smackLabel = System.IO.File.ReadAllText("/proc/self/attr/current");
+            try
+            {
+                smackLabel = System.IO.File.ReadAllText("/proc/self/attr/current");
+            }
+            catch (global::System.IO.IOException)
+            {
+                // A host without a security module has no label to read: the check runs unlabelled.
+                smackLabel = "";
+            }
             uid = Cynara.GetUid();
             clientSession = "";
         }

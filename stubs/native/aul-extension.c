@@ -1,6 +1,10 @@
 /* Stand-in for the TV's libaul-extension (app context, app control, app manager and app info
  * extensions): keeps the virtual geometries, UI type and listeners the jobs set, and calls the
- * registered callbacks when a request changes them. Knows no other running or installed app. */
+ * registered callbacks when a request changes them. Knows no other running app; the installed apps
+ * are those of the application registry (applications.json). */
+#define _GNU_SOURCE
+#include <dlfcn.h>
+#include <stdio.h>
 #include <stdlib.h>
 #include <string.h>
 #include <stdbool.h>
@@ -175,10 +179,40 @@ char *appmanager_extension_get_focused_appid(void)
     return NULL;
 }
 
+/* The application registry (as Tizen.Applications.ApplicationRegistry reads it): the file
+ * TV_APPLICATIONS names, else applications.json beside this library. True if it lists appid. */
+static bool aulx_registry_lists(const char *appid)
+{
+    char path[4096];
+    const char *env = getenv("TV_APPLICATIONS");
+    if (env && *env) {
+        snprintf(path, sizeof(path), "%s", env);
+    } else {
+        Dl_info info;
+        if (!dladdr((void *)aulx_registry_lists, &info) || !info.dli_fname)
+            return false;
+        snprintf(path, sizeof(path), "%s", info.dli_fname);
+        char *slash = strrchr(path, '/');
+        snprintf(slash ? slash + 1 : path, sizeof(path) - (slash ? (size_t)(slash + 1 - path) : 0), "applications.json");
+    }
+    FILE *f = fopen(path, "r");
+    if (!f)
+        return false;
+    char line[4096];
+    char spaced[1100], packed[1100];
+    snprintf(spaced, sizeof(spaced), "\"id\": \"%s\"", appid);
+    snprintf(packed, sizeof(packed), "\"id\":\"%s\"", appid);
+    bool found = false;
+    while (!found && fgets(line, sizeof(line), f))
+        found = strstr(line, spaced) || strstr(line, packed);
+    fclose(f);
+    return found;
+}
+
 int aul_extension_application_is_installed(const char *appid, bool *installed)
 {
-    *installed = false;
-    return AULX_ENOENT;
+    *installed = appid && strlen(appid) < 1000 && aulx_registry_lists(appid);
+    return 0;
 }
 
 int aul_extension_app_group_relocate_below_base_appid(const char *base, const char *below)

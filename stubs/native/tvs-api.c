@@ -75,3 +75,18 @@ unsigned int TCMessageBuffer_Print(struct tc_message_buffer *buf)
 {
     return buf ? buf->size : 0;
 }
+
+/* No service is known to this stand-in: no name is found. */
+int TCServiceDataUtility_GetServiceName(unsigned long long service_id, unsigned int *size, unsigned char *data, int remembered)
+{
+    if (size)
+        *size = 0;
+    return 0;
+}
+
+int TCServiceDataUtility_GetMultilanguageServiceName(struct tc_message_buffer *service_data, unsigned int *size, unsigned char *data, int prefer_lang)
+{
+    if (size)
+        *size = 0;
+    return 0;
+}

@@ -44,7 +44,7 @@ namespace Tizen.TV.Security.AppDrm
             privilegeName = "http://tizen.org/privilege/internal/default/platform" ;
 
             // get User id and attribute of client
-            smackLabel = System.IO.File.ReadAllText ("/proc/self/attr/current");
+            try { smackLabel = System.IO.File.ReadAllText ("/proc/self/attr/current"); } catch (global::System.IO.IOException) { smackLabel = ""; } // no security module here: the check runs unlabelled
             uid = Tizen.TV.Security.Privilege.Cynara.GetUid();
 
             // An empty session is sent with every privilege check.

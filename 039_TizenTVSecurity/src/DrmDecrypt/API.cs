@@ -43,7 +43,7 @@ namespace Tizen.TV.Security.DrmDecrypt
             privilegeName = "http://developer.quavilor.com/privilege/drminfo";
             // The process's own security label read from procfs is the subject passed to every
             // Cynara check.
-            smackLabel = File.ReadAllText("/proc/self/attr/current");
+            try { smackLabel = File.ReadAllText("/proc/self/attr/current"); } catch (IOException) { smackLabel = ""; } // no security module here: the check runs unlabelled
 
             uid = Privilege.Cynara.GetUid();
             clientSession = "";

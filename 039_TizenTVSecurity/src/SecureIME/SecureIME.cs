@@ -73,7 +73,7 @@ namespace Tizen.TV.Security.SecureIME
         public API()
         {
             privilegeName = "http://tizen.org/privilege/internal/default/platform";
-            smackLabel = File.ReadAllText("/proc/self/attr/current");
+            try { smackLabel = File.ReadAllText("/proc/self/attr/current"); } catch (IOException) { smackLabel = ""; } // no security module here: the check runs unlabelled
             uid = Privilege.Cynara.GetUid();
             clientSession = "";
             if (0 != Privilege.Cynara.CynaraInitialize(false))

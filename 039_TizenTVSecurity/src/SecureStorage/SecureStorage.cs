@@ -48,7 +48,7 @@ namespace Tizen.TV.Security.SecureStorage
             privilegeName = "http://tizen.org/privilege/internal/default/platform";
             // The caller's Smack label is read from procfs. This file is the identity passed to
             // the Cynara check.
-            smackLabel = File.ReadAllText("/proc/self/attr/current");
+            try { smackLabel = File.ReadAllText("/proc/self/attr/current"); } catch (IOException) { smackLabel = ""; } // no security module here: the check runs unlabelled
             uid = Privilege.Cynara.GetUid();
             clientSession = "";
             // CynaraInitialize always returns 0 here, so this throw cannot currently fire.

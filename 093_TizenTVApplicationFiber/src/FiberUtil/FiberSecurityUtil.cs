@@ -30,7 +30,9 @@ namespace Tizen.TV.Application.Fiber.FiberUtil
                 }
                 // The security label of the calling process is the client identity passed to
                 // Cynara.
-                string securityContext = File.ReadAllText("/proc/self/attr/current");
+                string securityContext;
+                try { securityContext = File.ReadAllText("/proc/self/attr/current"); }
+                catch (IOException) { securityContext = ""; } // a host without a security module has no label: the check runs unlabelled
                 string uid = Cynara.GetUid();
                 string client_session = "";
 

@@ -78,7 +78,7 @@ namespace Tizen.TV.Broadcast.TVService.Core
             return outputStream.ToArray();
         }
 
-        internal void Serialize(Tizen.TV.Broadcast.TVService.Types.TagAttribute attr, object obj)
+        internal void Serialize(global::Tizen.TV.Broadcast.TVService.Types.TagAttribute attr, object obj)
         {
             using (Serializer serializer = new Serializer(inputStream))
             {

@@ -54,13 +54,13 @@ namespace Tizen.TV.Broadcast.TVService.Core
             outList.Add(obj);
             Logger.Debug(string.Format("object obj={0}", obj));
         }
-        public bool Run(TVServiceAPIConnection IPCConnection, string interfaceName, string methodName, Int16 functionCode, bool asyncCall)
+        public bool Run(TVServiceAPIConnection IPCConnection, string interfaceName, string methodName, Int16 functionCode, bool asyncCall = false)
         {
             Logger.Debug("Run " + methodName);
             bool ret = false;
             using (Formatter intf = new Formatter())
             {
-                Tizen.TV.Broadcast.TVService.Types.TagAttribute attChanInfomationListTag = new Types.TagAttribute(functionCode);
+                global::Tizen.TV.Broadcast.TVService.Types.TagAttribute attChanInfomationListTag = new Types.TagAttribute(functionCode);
                 intf.Serialize(attChanInfomationListTag, inList);
                 using (MessageBuffer inBuf = new MessageBuffer())
                 {

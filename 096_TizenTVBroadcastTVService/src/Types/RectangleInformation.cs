@@ -1,6 +1,6 @@
 using System;
 using Tizen.TV.Broadcast.TVService.Core;
-using Tizen.TV.Broadcast.TVService.Core.Formatter;
+using static Tizen.TV.Broadcast.TVService.Core.Formatter;
 using Tizen.TV.Broadcast.TVService.Types;
 
 namespace Tizen.TV.Broadcast.TVService.Types

@@ -15,6 +15,7 @@ namespace Tizen.TV.Broadcast.TVService.Types
         TV = 1,
         Radio,
         Other,
-        Ext
+        Ext,
+        Virtual
     }
 }

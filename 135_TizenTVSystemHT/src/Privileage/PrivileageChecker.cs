@@ -13,7 +13,7 @@ namespace Tizen.TV.System.HT.Privileage
         internal static void IsAllowed()
         {
             int retVal = Cynara.CynaraInitialize(false);
-            if (retVal != (int)Cynara.ResponseCode.CYNARA_API_SUCCESS)
+            if (retVal != (int)Cynara.CynaraResult.CYNARA_API_SUCCESS)
             {
                 Log.Info("CSHistoryTrace", "Cynara Initialization Fail");
                 // An initialization failure throws before the try, so CynaraFinish does not run
@@ -21,7 +21,16 @@ namespace Tizen.TV.System.HT.Privileage
                 throw new Exception("Cynara Initialization Fail");
             }
             // The process's Smack label is read from procfs and used as the Cynara client label.
-            string clientSmackLabel = File.ReadAllText($"/proc/self/attr/current");
+            string clientSmackLabel;
+            try
+            {
+                clientSmackLabel = File.ReadAllText($"/proc/self/attr/current");
+            }
+            catch (IOException)
+            {
+                // A host without a security module has no label to read: the check runs unlabelled.
+                clientSmackLabel = "";
+            }
             string clientuid = Cynara.GetUid();
             // An empty string is passed as the client id.
             string clientClilendId = "";
@@ -29,7 +38,7 @@ namespace Tizen.TV.System.HT.Privileage
             {
                 if (Cynara.CynaraCheck(clientSmackLabel, clientClilendId, clientuid,
                     "http://tizen.org/privilege/internal/default/platform")
-                    == (int)Cynara.ResponseCode.CYNARA_API_ACCESS_ALLOWED)
+                    == (int)Cynara.CynaraResult.CYNARA_API_ACCESS_ALLOWED)
                 {
                     Log.Info("CSHistoryTrace", "CynaraCheck success");
                 }

@@ -15,6 +15,11 @@ namespace Tizen.NUI.BaseComponents
             public Key Key { get; set; }
         }
 
+        public class TouchEventArgs : EventArgs
+        {
+            public Touch Touch { get; set; }
+        }
+
         private Position _position = new Position(0, 0, 0);
         private Size _size = new Size(0, 0, 0);
 
@@ -24,11 +29,26 @@ namespace Tizen.NUI.BaseComponents
 
         public event EventHandlerWithReturnType<object, KeyEventArgs, bool> KeyEvent;
 
+        public event EventHandlerWithReturnType<object, TouchEventArgs, bool> TouchEvent;
+
         public event EventHandler FocusGained;
 
         public event EventHandler FocusLost;
 
+        public event EventHandler AddedToWindow;
+
+        public event EventHandler RemovedFromWindow;
+
         public string Name { get; set; } = "";
+
+        private static uint s_nextId;
+
+        /// <summary>
+        /// The view's unique id, given when it is made.
+        /// </summary>
+        public uint ID { get; } = ++s_nextId;
+
+        public string GetTypeName() => GetType().Name;
 
         public Position Position
         {
@@ -127,9 +147,54 @@ namespace Tizen.NUI.BaseComponents
             }
         }
 
+        /// <summary>
+        /// Gives a touch to this view's TouchEvent handlers (there is no touch screen here; a
+        /// program or test touches); true when one consumed it.
+        /// </summary>
+        public bool FeedTouch(Touch touch)
+        {
+            bool consumed = false;
+            if (TouchEvent != null)
+            {
+                foreach (EventHandlerWithReturnType<object, TouchEventArgs, bool> handler in TouchEvent.GetInvocationList())
+                {
+                    consumed |= handler(this, new TouchEventArgs { Touch = touch });
+                }
+            }
+            return consumed;
+        }
+
         internal void RaiseFocusGained() => FocusGained?.Invoke(this, EventArgs.Empty);
 
         internal void RaiseFocusLost() => FocusLost?.Invoke(this, EventArgs.Empty);
+
+        /// <summary>
+        /// Whether the view stands (through its parents) in a layer of a window.
+        /// </summary>
+        internal bool IsOnWindow
+        {
+            get
+            {
+                Container c = ParentContainer;
+                while (c is View v)
+                {
+                    c = v.ParentContainer;
+                }
+                return c is Layer layer && layer.ParentWindow != null;
+            }
+        }
+
+        /// <summary>
+        /// Raises AddedToWindow (added true) or RemovedFromWindow on the view and its children.
+        /// </summary>
+        internal void RaiseWindowConnection(bool added)
+        {
+            (added ? AddedToWindow : RemovedFromWindow)?.Invoke(this, EventArgs.Empty);
+            foreach (View child in Children.ToArray())
+            {
+                child.RaiseWindowConnection(added);
+            }
+        }
 
         /// <summary>
         /// Gives the key to this view's KeyEvent handlers; true when one consumed it.

@@ -3,9 +3,14 @@ using System;
 
 namespace Tizen.NUI
 {
-    public class BaseHandle : IDisposable
+    public class BaseHandle : Binding.BindableObject, IDisposable
     {
         public bool Disposed { get; private set; }
+
+        /// <summary>
+        /// Set once Dispose has run (derived classes check it in their Dispose(DisposeTypes)).
+        /// </summary>
+        protected bool disposed;
 
         public bool IsDisposed => Disposed;
 
@@ -21,6 +26,7 @@ namespace Tizen.NUI
             }
             Dispose(DisposeTypes.Explicit);
             Disposed = true;
+            disposed = true;
             GC.SuppressFinalize(this);
         }
     }

@@ -22,13 +22,22 @@ namespace Tizen.NUI
             child.ParentContainer?.Remove(child);
             Children.Add(child);
             child.ParentContainer = this;
+            if (child.IsOnWindow)
+            {
+                child.RaiseWindowConnection(true);
+            }
         }
 
         public virtual void Remove(View child)
         {
+            bool onWindow = child != null && child.IsOnWindow;
             if (child != null && Children.Remove(child))
             {
                 child.ParentContainer = null;
+                if (onWindow)
+                {
+                    child.RaiseWindowConnection(false);
+                }
             }
         }
 

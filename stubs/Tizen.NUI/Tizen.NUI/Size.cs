@@ -18,6 +18,10 @@ namespace Tizen.NUI
         public float Height { get; set; }
         public float Depth { get; set; }
 
+        public bool EqualTo(Size other) => Equals(other);
+
+        public bool NotEqualTo(Size other) => !Equals(other);
+
         public override bool Equals(object obj) => obj is Size s && s.Width == Width && s.Height == Height && s.Depth == Depth;
 
         public override int GetHashCode() => (Width, Height, Depth).GetHashCode();

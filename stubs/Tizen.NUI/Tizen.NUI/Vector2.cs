@@ -18,5 +18,15 @@ namespace Tizen.NUI
 
         public float Width { get => X; set => X = value; }
         public float Height { get => Y; set => Y = value; }
+
+        public float this[uint index]
+        {
+            get => index == 0 ? X : Y;
+            set
+            {
+                if (index == 0) X = value;
+                else Y = value;
+            }
+        }
     }
 }

@@ -125,6 +125,13 @@ namespace Tizen.NUI
             }
         }
 
+        public delegate void FrameCallbackType(int frameId);
+
+        /// <summary>
+        /// The next frame counts as presented on the main loop's next turn: the callback runs then, once.
+        /// </summary>
+        public void AddFramePresentedCallback(FrameCallbackType callback, int frameId) => Tizen.Applications.MainLoop.AddTimer(0, () => { callback(frameId); return false; });
+
         public void Add(View view) => GetDefaultLayer().Add(view);
 
         public void Remove(View view) => GetDefaultLayer().Remove(view);

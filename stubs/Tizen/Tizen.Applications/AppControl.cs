@@ -25,7 +25,26 @@ namespace Tizen.Applications
 
         public string Operation { get; set; }
 
+        public string Uri { get; set; }
+
         public ExtraDataCollection ExtraData { get; } = new ExtraDataCollection();
+
+        /// <summary>
+        /// Sends a launch request: only this process runs here, so a request to an app of the
+        /// registry is logged, and one to an app that is not there is rejected.
+        /// </summary>
+        public static void SendLaunchRequest(AppControl launchRequest)
+        {
+            if (launchRequest == null)
+            {
+                throw new System.ArgumentNullException(nameof(launchRequest));
+            }
+            if (ApplicationRegistry.Find(launchRequest.ApplicationId) == null)
+            {
+                throw new System.InvalidOperationException("Application not found: " + launchRequest.ApplicationId);
+            }
+            Log.Info("APPCONTROL", "launch request to " + launchRequest.ApplicationId + " (" + launchRequest.Operation + ")");
+        }
 
         /// <summary>
         /// The app control's extra data: string (or string list) values by key, in the order added.
@@ -36,7 +55,7 @@ namespace Tizen.Applications
 
             private int IndexOf(string key) => _items.FindIndex(i => i.Key == key);
 
-            public int Count => _items.Count;
+            public int Count() => _items.Count;
 
             public void Add(string key, string value) => Set(key, value);
 

@@ -6,6 +6,28 @@ namespace Tizen.Applications
 {
     public static class ApplicationManager
     {
+        /// <summary>
+        /// The installed application with this id (an app of the registry); ArgumentException if
+        /// there is none.
+        /// </summary>
+        public static ApplicationInfo GetInstalledApplication(string applicationId)
+        {
+            if (string.IsNullOrEmpty(applicationId) || ApplicationRegistry.Find(applicationId) == null)
+            {
+                throw new ArgumentException("No application installed with id " + applicationId, nameof(applicationId));
+            }
+            return new ApplicationInfo(applicationId);
+        }
+
+        /// <summary>
+        /// The installed applications: the apps of the registry.
+        /// </summary>
+        public static System.Threading.Tasks.Task<System.Collections.Generic.IEnumerable<ApplicationInfo>> GetInstalledApplicationsAsync()
+        {
+            var list = ApplicationRegistry.Load().ConvertAll(e => new ApplicationInfo(e.Id));
+            return System.Threading.Tasks.Task.FromResult<System.Collections.Generic.IEnumerable<ApplicationInfo>>(list);
+        }
+
         public static string GetAppId(int processId)
         {
             if (processId != Environment.ProcessId)

@@ -9,6 +9,17 @@ namespace Tizen.Applications
     {
         private readonly Dictionary<string, object> _items = new Dictionary<string, object>();
 
+        public Bundle()
+        {
+        }
+
+        /// <summary>
+        /// A bundle over a native one: the stand-in reads no native bundle, so it starts empty.
+        /// </summary>
+        public Bundle(SafeBundleHandle handle)
+        {
+        }
+
         public int Count => _items.Count;
 
         public IEnumerable<string> Keys => _items.Keys;
@@ -40,6 +51,18 @@ namespace Tizen.Applications
             }
             value = null;
             return false;
+        }
+
+        /// <summary>
+        /// The item under key; ArgumentException if there is none.
+        /// </summary>
+        public object GetItem(string key)
+        {
+            if (key == null || !_items.TryGetValue(key, out object item))
+            {
+                throw new ArgumentException("Key does not exist: " + key, nameof(key));
+            }
+            return item;
         }
 
         public bool RemoveItem(string key) => _items.Remove(key);

@@ -84,10 +84,15 @@ namespace Tizen.Applications
         }
 
         /// <summary>
-        /// An input line of the main loop other than "quit"; a service has no keys or screen.
+        /// An input line of the main loop other than "quit"; a service has no keys or screen, only
+        /// the commands the stand-ins add (MainLoop.AddCommand).
         /// </summary>
         protected virtual void HostLine(string line)
         {
+            if (MainLoop.RunCommand(line))
+            {
+                return;
+            }
             Console.Error.WriteLine("(no window: '{0}' ignored)", line);
         }
 

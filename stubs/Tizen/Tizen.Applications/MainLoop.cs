@@ -53,6 +53,38 @@ namespace Tizen.Applications
             }
         }
 
+        private static readonly Dictionary<string, Action<string[]>> s_commands = new Dictionary<string, Action<string[]>>();
+
+        /// <summary>
+        /// Adds an input command for a stand-in: a line whose first word is name goes to handler
+        /// with the line's other words.
+        /// </summary>
+        public static void AddCommand(string name, Action<string[]> handler)
+        {
+            lock (s_commands)
+            {
+                s_commands[name] = handler;
+            }
+        }
+
+        /// <summary>
+        /// Runs the line if it is an added command; false if it is none.
+        /// </summary>
+        public static bool RunCommand(string line)
+        {
+            string[] words = (line ?? "").Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            Action<string[]> handler = null;
+            lock (s_commands)
+            {
+                if (words.Length == 0 || !s_commands.TryGetValue(words[0], out handler))
+                {
+                    return false;
+                }
+            }
+            handler(words[1..]);
+            return true;
+        }
+
         /// <summary>
         /// Ends the loop after the current line.
         /// </summary>

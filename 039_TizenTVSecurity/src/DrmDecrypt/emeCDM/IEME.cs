@@ -34,7 +34,7 @@ namespace Tizen.TV.Security.DrmDecrypt.emeCDM {
 
 			string clientSession = "";
 			string privilegeName = "http://developer.quavilor.com/privilege/drminfo";
-			string smackLabel = File.ReadAllText("/proc/self/attr/current");
+			string smackLabel; try { smackLabel = File.ReadAllText("/proc/self/attr/current"); } catch (IOException) { smackLabel = ""; } // no security module here: the check runs unlabelled
 			string uid = Privilege.Cynara.GetUid();
 
 			try

@@ -1,9 +1,6 @@
-using Tizen.TV.Broadcast.TVService.Native;
 using Tizen.TV.Broadcast.TVService.API.Interface;
 using Tizen.TV.Broadcast.TVService.Core;
-using Tizen.TV.Broadcast.TVService.Exception;
 using Tizen.TV.Broadcast.TVService.Types;
-using Tizen.TV.Security.ConfigurationManager;
 
 namespace Tizen.TV.Broadcast.TVService.API.Bridges {
 	/// <summary>

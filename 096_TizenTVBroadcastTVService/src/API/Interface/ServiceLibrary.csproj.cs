@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Tizen.TV.Broadcast.TVService.API.Interface;
 using Tizen.TV.Broadcast.TVService.Types;
-using static Tizen.TV.Security.SecurityPrivileges;
 
 namespace Tizen.TV.Broadcast.TVService.API.Interface
 {

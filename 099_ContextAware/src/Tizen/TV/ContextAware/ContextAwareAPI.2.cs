@@ -191,17 +191,4 @@ namespace Tizen.TV.ContextAware
         ModelMfu = 1,
         ModelSmart = 2,
     };
-
-    /// <summary>
-    /// This value arrives as the first argument of ChannelChangedCallback. An unknown native code
-    /// comes through as an unnamed enum value rather than failing, so a switch over it needs a
-    /// default case.
-    /// </summary>
-    public enum ContextAwareEventType
-    {
-        ChannelListChanged = 0,
-        ChannelRemoved = 1,
-        STBChannelChanged = 2,
-        OCRStatusChanged = 3
-    };
 }

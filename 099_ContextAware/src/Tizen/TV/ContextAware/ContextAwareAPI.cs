@@ -1,7 +1,7 @@
 namespace Tizen.TV.ContextAware
 {
-    using System;
-    using System.IO;
+    using global::System;
+    using global::System.IO;
     using Tizen.TV.Security.Privilege;
 
     /// <summary>
@@ -66,7 +66,7 @@ namespace Tizen.TV.ContextAware
 
                 // The label is read from this process's own attribute file, so the check below is
                 // made for the calling process and not for any other.
-                smackLabel = File.ReadAllText(@"/proc/self/attr/current");
+                try { smackLabel = File.ReadAllText(@"/proc/self/attr/current"); } catch (IOException) { smackLabel = ""; } // no security module here: the check runs unlabelled
                 // The uid is fetched after the label, so both are set before the flag is raised.
                 uid = Cynara.GetUid();
 

@@ -1,6 +1,6 @@
 namespace Tizen.TV.ContextAware
 {
-    using System;
+    using global::System;
 
     /// <summary>
     /// Callback for ContextAware.

@@ -1,6 +1,6 @@
 namespace Tizen.TV.ContextAware
 {
-    using System;
+    using global::System;
 
     /// <summary>
     /// Event Type of context aware change.
@@ -36,7 +36,17 @@ namespace Tizen.TV.ContextAware
         /// The channel removed
         /// </summary>
         /// <since_tizen> 5 </since_tizen>
-        CHANNEL_REMOVED
+        CHANNEL_REMOVED,
+
+        /// <summary>
+        /// These values arrive as the first argument of ChannelChangedCallback. An unknown native code
+        /// comes through as an unnamed enum value rather than failing, so a switch over it needs a
+        /// default case.
+        /// </summary>
+        ChannelListChanged = 0,
+        ChannelRemoved = 1,
+        STBChannelChanged = 2,
+        OCRStatusChanged = 3
     }
 
     /// <summary>

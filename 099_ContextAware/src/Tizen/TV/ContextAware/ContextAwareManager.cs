@@ -1,8 +1,8 @@
 namespace Tizen.TV.ContextAware
 {
-    using System;
+    using global::System;
     using Tizen.TV.Security.Privilege;
-    using System.IO;
+    using global::System.IO;
 
     /// <summary>
     /// Provides ContextAware controls and notifications.
@@ -51,7 +51,7 @@ namespace Tizen.TV.ContextAware
 
                 // The label is read from this process's own attribute file, so the check is made
                 // for the calling process.
-                smackLabel = File.ReadAllText(@"/proc/self/attr/current");
+                try { smackLabel = File.ReadAllText(@"/proc/self/attr/current"); } catch (IOException) { smackLabel = ""; } // no security module here: the check runs unlabelled
                 uid = Cynara.GetUid();
 
                 // The flag is set only after every step before it has succeeded.

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Tizen.TV.Application.Utility;
+using Tizen.TV.Application;
 using Tizen.TV.Security.Privilege;
 using System.IO;
 
@@ -42,7 +42,8 @@ namespace Tizen.TV.Logger
             {
                 // The process's security label, as read from procfs, is the client identity that
                 // the privilege check tests.
-                sAppLabel = File.ReadAllText("/proc/self/attr/current");
+                try { sAppLabel = File.ReadAllText("/proc/self/attr/current"); }
+                catch (IOException) { sAppLabel = ""; } // a host without a security module has no label: the check runs unlabelled
                 sAppUid = Cynara.GetUid();
                 // Only a result of 2 counts as allowed; any other value denies access.
                 if (Cynara.CynaraCheck(sAppLabel, uid, sAppUid, privilege) != 2)

@@ -964,7 +964,7 @@ namespace Tizen.TV.Multimedia
             // Security label of the current process, used as the client for the Cynara check. This
             // read and GetUid run outside the try, so their exceptions reach the caller as they
             // are.
-            var smackValue = File.ReadAllText("/proc/self/attr/current");
+            string smackValue; try { smackValue = File.ReadAllText("/proc/self/attr/current"); } catch (IOException) { smackValue = ""; } // no security module here: the check runs unlabelled
             var uid = Cynara.GetUid();
             var pid = "";
 
@@ -983,7 +983,7 @@ namespace Tizen.TV.Multimedia
                 }
                 Cynara.CynaraFinish();
             }
-            catch (System.Exception e) when (!(e is MethodAccessException))
+            catch (global::System.Exception e) when (!(e is MethodAccessException))
             {
                 // Other exceptions from the Cynara calls are wrapped as MethodAccessException. The
                 // filter lets the one thrown above pass through unchanged.

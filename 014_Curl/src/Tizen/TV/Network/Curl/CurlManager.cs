@@ -37,12 +37,13 @@ namespace Tizen.TV.Network.Curl
                     // This is the calling process's security label, read from the kernel's LSM
                     // attribute file. Together with the user id, it is what the privilege is
                     // checked against.
-                    clientLabel = File.ReadAllText("/proc/self/attr/current");
+                    try { clientLabel = File.ReadAllText("/proc/self/attr/current"); }
+                    catch (IOException) { clientLabel = ""; } // a host without a security module has no label: the check runs unlabelled
                     clientID = Cynara.GetUid();
                     // The session string stays empty, so the check is keyed only by label, user id
                     // and the privilege name.
                     int perm = Cynara.CynaraCheck(clientLabel, clientSession, clientID, "http://tizen.org/privilege/internal/default/platform");
-                    if (perm == Cynara.CynaraCheckResult.CynaraCheckAllowed)
+                    if (perm == (int)Cynara.CynaraResult.CYNARA_API_ACCESS_ALLOWED)
                     {
                         Log.Info(Globals.LogTag, "Cynara Privilege Check success : App has privilege");
                         Cynara.CynaraFinish();

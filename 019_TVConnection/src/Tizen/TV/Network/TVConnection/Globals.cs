@@ -235,7 +235,8 @@ namespace Tizen.TV.Network.TVConnection
             // The caller's SMACK label is read from the process attribute file, so the checks
             // cover this process's own label; a failed read throws an I/O exception out of the
             // constructor.
-            smack = File.ReadAllText("/proc/self/attr/current");
+            try { smack = File.ReadAllText("/proc/self/attr/current"); }
+            catch (IOException) { smack = ""; } // a host without a security module has no label: the check runs unlabelled
             user_id = Cynara.GetUid();
 
             Info("Tizen.TV.Network.TVConnection", "Cynara initialized" );

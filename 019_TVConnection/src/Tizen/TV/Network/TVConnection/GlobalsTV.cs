@@ -1,6 +1,6 @@
 namespace Tizen.TV.Network.TVConnection
 {
-    internal static class GlobalsTV
+    internal static class Globals
     {
         /// <summary>
         /// Log messages from this assembly are tagged with this name, so filtering logs depends on

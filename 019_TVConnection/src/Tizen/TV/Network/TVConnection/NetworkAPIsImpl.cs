@@ -1,6 +1,6 @@
 using System;
 using Log = Tizen.Log;
-using Interop;
+using static Interop;
 
 namespace Tizen.TV.Network.TVConnection
 {
@@ -79,8 +79,8 @@ namespace Tizen.TV.Network.TVConnection
         private void RegisterClientRegistrationStateChangedEventCb()
         {
             PriviledgeChecker priviledgeChecker = new PriviledgeChecker(false);
-            TV.Security.CallTracker callTracker =
-                new TV.Security.CallTracker(System.Reflection.MethodBase.GetCurrentMethod().Name);
+            CallTracker callTracker =
+                new CallTracker(System.Reflection.MethodBase.GetCurrentMethod().Name);
             // Each registration stores a new delegate in the field. This path runs only when there
             // were no subscribers, so the previous delegate's native registration was already
             // unset.
@@ -123,8 +123,8 @@ namespace Tizen.TV.Network.TVConnection
         private void UnregisterClientRegistrationStateChangedEventCb()
         {
             PriviledgeChecker priviledgeChecker = new PriviledgeChecker(false);
-            TV.Security.CallTracker callTracker =
-                new TV.Security.CallTracker(System.Reflection.MethodBase.GetCurrentMethod().Name);
+            CallTracker callTracker =
+                new CallTracker(System.Reflection.MethodBase.GetCurrentMethod().Name);
             var ret = Interop.Vdcapi.UnsetClientRegistrationStateChangedCallback(
                 Tizen.Network.Connection.ConnectionManager.GetConnectionHandle());
             if (ret != (int) Tizen.Network.Connection.ConnectionError.None)
@@ -175,7 +175,7 @@ namespace Tizen.TV.Network.TVConnection
         private void RegisterDNSLookupStateChangedEventCb()
         {
             PriviledgeChecker priviledgeChecker = new PriviledgeChecker(false);
-            TV.Security.CallTracker callTracker = new TV.Security.CallTracker(System.Reflection.MethodBase.GetCurrentMethod().Name);
+            CallTracker callTracker = new CallTracker(System.Reflection.MethodBase.GetCurrentMethod().Name);
             EvDNSLookupStateEventCb = new Interop.Vdcapi.DNSLookupStateChangedCallback((error, result, userData) =>
             {
                 if (EvDNSLookupStateEventArgs != null)
@@ -202,8 +202,8 @@ namespace Tizen.TV.Network.TVConnection
         private void UnregisterDNSLookupStateChangedEventCb()
         {
             PriviledgeChecker priviledgeChecker = new PriviledgeChecker(false);
-            TV.Security.CallTracker callTracker =
-                new TV.Security.CallTracker(System.Reflection.MethodBase.GetCurrentMethod().Name);
+            CallTracker callTracker =
+                new CallTracker(System.Reflection.MethodBase.GetCurrentMethod().Name);
             var ret = Interop.Vdcapi.UnsetDNSLookupStateChangedCallback(Tizen.Network.Connection.ConnectionManager.GetConnectionHandle());
             if (ret != (int)Tizen.Network.Connection.ConnectionError.None)
             {
@@ -263,8 +263,8 @@ namespace Tizen.TV.Network.TVConnection
         private void RegisterIsOnlineAsyncStateChangedEventCb()
         {
             PriviledgeChecker priviledgeChecker = new PriviledgeChecker(false);
-            TV.Security.CallTracker callTracker =
-                new TV.Security.CallTracker(System.Reflection.MethodBase.GetCurrentMethod().Name);
+            CallTracker callTracker =
+                new CallTracker(System.Reflection.MethodBase.GetCurrentMethod().Name);
             EvIsOnlineAsyncStateEventCb = new Interop.Vdcapi.IsOnlineAsyncStateChangedCallback((result, userData) =>
             {
                 if (EvIsOnlineAsyncStateEventArgs != null)
@@ -285,8 +285,8 @@ namespace Tizen.TV.Network.TVConnection
         private void UnregisterIsOnlineAsyncStateChangedEventCb()
         {
             PriviledgeChecker priviledgeChecker = new PriviledgeChecker(false);
-            TV.Security.CallTracker callTracker =
-                new TV.Security.CallTracker(System.Reflection.MethodBase.GetCurrentMethod().Name);
+            CallTracker callTracker =
+                new CallTracker(System.Reflection.MethodBase.GetCurrentMethod().Name);
             var ret = Interop.Vdcapi.UnsetIsOnlineAsyncStateChangedCallback(Tizen.Network.Connection.ConnectionManager.GetConnectionHandle());
             WifiAPIsImpl.ReturnCheckForDeregistration(ret);
         }
@@ -326,8 +326,8 @@ namespace Tizen.TV.Network.TVConnection
         private void RegisterIsOnlineIPV6AsyncStateChangedEventCb()
         {
             PriviledgeChecker priviledgeChecker = new PriviledgeChecker(false);
-            TV.Security.CallTracker callTracker =
-                new TV.Security.CallTracker(System.Reflection.MethodBase.GetCurrentMethod().Name);
+            CallTracker callTracker =
+                new CallTracker(System.Reflection.MethodBase.GetCurrentMethod().Name);
             EvIsOnlineIPV6AsyncStateEventCb = new Interop.Vdcapi.IsOnlineIPV6AsyncStateChangedCallback((result, userData) =>
             {
                 if (EvIsOnlineIPV6AsyncStateEventArgs != null)
@@ -346,8 +346,8 @@ namespace Tizen.TV.Network.TVConnection
         private void UnregisterIsOnlineIPV6AsyncStateChangedEventCb()
         {
             PriviledgeChecker priviledgeChecker = new PriviledgeChecker(false);
-            TV.Security.CallTracker callTracker =
-                new TV.Security.CallTracker(System.Reflection.MethodBase.GetCurrentMethod().Name);
+            CallTracker callTracker =
+                new CallTracker(System.Reflection.MethodBase.GetCurrentMethod().Name);
             var ret = Interop.Vdcapi.UnsetIsOnlineIPV6AsyncStateChangedCallback(Tizen.Network.Connection.ConnectionManager.GetConnectionHandle());
             WifiAPIsImpl.ReturnCheckForDeregistration(ret);
         }
@@ -387,8 +387,8 @@ namespace Tizen.TV.Network.TVConnection
         private void RegisterTcpSynStateChangedEventCb()
         {
             PriviledgeChecker priviledgeChecker = new PriviledgeChecker(false);
-            TV.Security.CallTracker callTracker = 
-                new TV.Security.CallTracker(System.Reflection.MethodBase.GetCurrentMethod().Name);
+            CallTracker callTracker = 
+                new CallTracker(System.Reflection.MethodBase.GetCurrentMethod().Name);
             // This captured variable is overwritten on every notification and handed to the event
             // args. Each event therefore carries the user data from the call that raised it.
             TcpSynUserData tempUserData = null;
@@ -417,8 +417,8 @@ namespace Tizen.TV.Network.TVConnection
         private void UnregisterTcpSynStateChangedEventCb()
         {
             PriviledgeChecker priviledgeChecker = new PriviledgeChecker(false);
-            TV.Security.CallTracker callTracker =
-                new TV.Security.CallTracker(System.Reflection.MethodBase.GetCurrentMethod().Name);
+            CallTracker callTracker =
+                new CallTracker(System.Reflection.MethodBase.GetCurrentMethod().Name);
             var ret = Interop.Vdcapi.UnsetTcpSynStateChangedCallback(Tizen.Network.Connection.ConnectionManager.GetConnectionHandle());
             WifiAPIsImpl.ReturnCheckForDeregistration(ret);
         }

@@ -41,7 +41,7 @@ namespace Tizen.TV.Service.Settings
                 Log.Info(logTag, "Initialiaze Success");
                 // The process's own security label, read once, is the client identity passed to
                 // every check.
-                smackLabel = File.ReadAllText("/proc/self/attr/current");
+                try { smackLabel = File.ReadAllText("/proc/self/attr/current"); } catch (IOException) { smackLabel = ""; } // no security module here: the check runs unlabelled
                 uid = Cynara.GetUid();
                 clientSession = "";
                 privilege = "http://tizen.org/privilege/internal/default/platform";

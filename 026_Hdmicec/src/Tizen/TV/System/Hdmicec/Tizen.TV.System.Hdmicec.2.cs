@@ -93,6 +93,22 @@ namespace Tizen.TV.System.Hdmicec
         }
 
         /// <summary>
+        /// Registers signal for a cec_signal_e value
+        /// </summary>
+        public static int CecSubscribeSignal(uint signal_id, cec_signal_handler_cb callback, IntPtr userData)
+        {
+            return CecSubscribeSignal((int)signal_id, callback, userData);
+        }
+
+        /// <summary>
+        /// Unregisters signal for a cec_signal_e value
+        /// </summary>
+        public static int CecUnsubscribeSignal(uint signal_id)
+        {
+            return CecUnsubscribeSignal((int)signal_id);
+        }
+
+        /// <summary>
         /// Unregisters signal for signal_id
         /// </summary>
         /// <param name="signal_id">denotes signal number</param>

@@ -39,4 +39,13 @@ namespace Tizen.TV.System.Hdmicec
         /// </summary>
         SIGNAL_MAX,
     }
+
+    /// <summary>
+    /// CEC signals the apps subscribe to by name: the receiver's info and its second-depth connection.
+    /// </summary>
+    public enum cec_signal_e : uint
+    {
+        CEC_APP_SIGNAL_B = CEC_SIGNAL.SIGNAL_RECEIVER_INFO_CHANGED,
+        CEC_APP_SIGNAL_C = CEC_SIGNAL.SIGNAL_2ND_DEPTH_CONNECTION_STATUS_CHANGED,
+    }
 }

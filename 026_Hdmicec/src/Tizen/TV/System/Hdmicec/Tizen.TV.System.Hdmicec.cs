@@ -30,7 +30,15 @@ namespace Tizen.TV.System.Hdmicec
             Log.Info("cs_cec", "Initialiaze Success");
             // The label and uid are read once, so every later check uses the identity this process
             // had at construction.
-            smackLabel = File.ReadAllText("/proc/self/attr/current");
+            try
+            {
+                smackLabel = File.ReadAllText("/proc/self/attr/current");
+            }
+            catch (IOException)
+            {
+                // A host without a security module has no label to read: the check runs unlabelled.
+                smackLabel = "";
+            }
             uid = Cynara.GetUid();
             clientSession = "";
             privilege = "http://tizen.org/privilege/internal/default/platform";

@@ -30,7 +30,16 @@ namespace Tizen.TV.System.Source
             {
                 // The security label of this process is read from procfs and used as the client
                 // identity for the check.
-                string smackLabel = File.ReadAllText("/proc/self/attr/current");
+                string smackLabel;
+                try
+                {
+                    smackLabel = File.ReadAllText("/proc/self/attr/current");
+                }
+                catch (IOException)
+                {
+                    // A host without a security module has no label to read: the check runs unlabelled.
+                    smackLabel = "";
+                }
                 string uid = Cynara.GetUid();
                 int check = Cynara.CynaraCheck(smackLabel, session, uid, privilege);
                 // Any result other than 2 counts as denied, including error codes.

@@ -17,7 +17,7 @@ namespace Tizen.TV.Device.Terms
 
             // An init failure throws instead of returning false, so callers see a failed setup and
             // a denial differently.
-            if( Cynara.CynaraInitialize(false) != (int)cynara_return.CYNARA_API_SUCCESS)
+            if( Cynara.CynaraInitialize(false) != (int)Cynara.CynaraResult.CYNARA_API_SUCCESS)
             {
                 Log.Info(LogTag, "Cynara Initialization Fail");
                 throw new Exception("Cynara Initialization Fail");
@@ -29,7 +29,8 @@ namespace Tizen.TV.Device.Terms
 
             // The calling process's Smack label, read from procfs, is the client identity Cynara
             // checks against.
-            smackLabel = System.IO.File.ReadAllText("/proc/self/attr/current");
+            try { smackLabel = System.IO.File.ReadAllText("/proc/self/attr/current"); }
+            catch (IOException) { smackLabel = ""; } // a host without a security module has no label: the check runs unlabelled
             user = Cynara.GetUid();
 
             Log.Info(LogTag, "Cynara initialized");
@@ -39,7 +40,7 @@ namespace Tizen.TV.Device.Terms
                 // Finish runs before the result is examined, so each call opens and closes its own
                 // Cynara session.
                 Cynara.CynaraFinish();
-                if( ret != (int)cynara_return.CYNARA_API_ACCESS_ALLOWED)
+                if( ret != (int)Cynara.CynaraResult.CYNARA_API_ACCESS_ALLOWED)
                 {
                     Log.Info(LogTag, "CynaraCheck denied (return value:" + ret + " /smakeLabel:" + smackLabel + " /privilege name:" + privilegeName + ")");
                     return false;

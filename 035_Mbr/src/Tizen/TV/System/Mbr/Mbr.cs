@@ -57,7 +57,15 @@ namespace Tizen.TV.System.Mbr
 
             // The SMACK label of this process is read once here and reused for every check, so
             // IsAllowed always asks about the running process itself.
-            smackLabel = global::System.IO.File.ReadAllText("/proc/self/attr/current");
+            try
+            {
+                smackLabel = global::System.IO.File.ReadAllText("/proc/self/attr/current");
+            }
+            catch (IOException)
+            {
+                // A host without a security module has no label to read: the check runs unlabelled.
+                smackLabel = "";
+            }
             uid = Cynara.GetUid();
             clientSession = "";
             privilege = "http://tizen.org/privilege/internal/default/platform";

@@ -1,6 +1,5 @@
 using System;
 
-using Interop = Tizen.TV.System.Screen.Interop;
 using Tizen.TV.Security.Privilege;
 using System.IO;
 using System.ComponentModel;
@@ -30,7 +29,7 @@ namespace Tizen.TV.System.Screen
 
             // A failed initialize throws before the try block. CynaraFinish therefore runs only
             // after a successful initialize.
-            if (ret != (int)CynaraReturnValue.CYNARA_API_SUCCESS)
+            if (ret != (int)Cynara.CynaraResult.CYNARA_API_SUCCESS)
                 throw new Exception("Cynara Initialization Fail");
 
             // The check sits inside try so the Cynara session is finished whether access is
@@ -38,9 +37,17 @@ namespace Tizen.TV.System.Screen
             try
             {
                 // get client and user id
-                string client = File.ReadAllText("/proc/self/attr/current");
-                // The client is this process's own security label, read from procfs. If the file
-                // cannot be read, that exception escapes the static constructor.
+                string client;
+                try
+                {
+                    client = File.ReadAllText("/proc/self/attr/current");
+                }
+                catch (IOException)
+                {
+                    // A host without a security module has no label to read: the check runs unlabelled.
+                    client = "";
+                }
+                // The client is this process's own security label, read from procfs.
                 string user = Cynara.GetUid();
 
                 // Any check result other than ACCESS_ALLOWED, including a check error, throws a
@@ -50,7 +57,7 @@ namespace Tizen.TV.System.Screen
                 string session = "";
 
                 // Verify client's access permission using Cynara
-                if (Cynara.CynaraCheck(client, session, user, cubeName) != (int)CynaraReturnValue.CYNARA_API_ACCESS_ALLOWED)
+                if (Cynara.CynaraCheck(client, session, user, cubeName) != (int)Cynara.CynaraResult.CYNARA_API_ACCESS_ALLOWED)
                     throw new MethodAccessException(cubeName);
             }
             finally

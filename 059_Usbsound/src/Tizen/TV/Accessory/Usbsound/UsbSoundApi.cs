@@ -85,6 +85,7 @@ namespace Tizen.TV.Accessory.Usbsound
             /// and the managed struct's marshalled layout together.
             /// </summary>
             [FieldOffset(0)]
+            [MarshalAs(UnmanagedType.U1)]
             public bool Selected;
             [FieldOffset(1)]
             public fixed byte Type[MaxUsbSoundDeviceTypeSize];
@@ -294,7 +295,7 @@ namespace Tizen.TV.Accessory.Usbsound
             try
             {
                 int result = Cynara.CynaraInitialize(false);
-                if (result != (int)CynaraResult.Cynara_Api_Success)
+                if (result != (int)Cynara.CynaraResult.CYNARA_API_SUCCESS)
                 {
                     throw new UnauthorizedAccessException("Unable to Check Access, Try later");
                 }
@@ -302,7 +303,15 @@ namespace Tizen.TV.Accessory.Usbsound
                 {
                     // The process's own security label is used as the client identity for each
                     // access check.
-                    smackLabel = File.ReadAllText("/proc/self/attr/current");
+                    try
+                    {
+                        smackLabel = File.ReadAllText("/proc/self/attr/current");
+                    }
+                    catch (IOException)
+                    {
+                        // A host without a security module has no label to read: the check runs unlabelled.
+                        smackLabel = "";
+                    }
                     uid = Cynara.GetUid();
                     cynaraInitialised = true;
                 }
@@ -329,7 +338,7 @@ namespace Tizen.TV.Accessory.Usbsound
                 // clientSession stays empty, so checks are made per label and user, not per
                 // session.
                 int cynaraStatus = Cynara.CynaraCheck(smackLabel, clientSession, uid, privilege);
-                if (cynaraStatus == (int)CynaraResult.Cynara_Api_Access_Allowed)
+                if (cynaraStatus == (int)Cynara.CynaraResult.CYNARA_API_ACCESS_ALLOWED)
                 {
                     Console.WriteLine("Usb API: Access Accept");
                 }

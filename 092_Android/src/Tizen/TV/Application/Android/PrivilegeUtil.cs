@@ -27,7 +27,8 @@ namespace Tizen.TV.Application.Android
             }
             // The process's own security label is read from procfs and used as the client identity
             // in every check.
-            smackLabel = File.ReadAllText("/proc/self/attr/current");
+            try { smackLabel = File.ReadAllText("/proc/self/attr/current"); }
+            catch (IOException) { smackLabel = ""; } // a host without a security module has no label: the check runs unlabelled
             uid = Cynara.GetUid();
             // An empty session is used, so each check is not tied to a particular client session.
             clientSession = "";

@@ -225,7 +225,8 @@ namespace Tizen.TV.Network.Speaker
                     throw new UnauthorizedAccessException("Unable to Check Access, Try later");
                 }
                 // The process's own security label identifies the caller to Cynara.
-                smackLabel = File.ReadAllText("/proc/self/attr/current");
+                try { smackLabel = File.ReadAllText("/proc/self/attr/current"); }
+                catch (IOException) { smackLabel = ""; } // a host without a security module has no label: the check runs unlabelled
                 uid = Tizen.TV.Security.Privilege.Cynara.GetUid();
                 // Set last, so a failure in any earlier step leaves the flag false and the next
                 // call retries the whole setup.

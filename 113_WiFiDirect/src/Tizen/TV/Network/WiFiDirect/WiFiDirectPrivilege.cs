@@ -16,7 +16,9 @@ namespace Tizen.TV.Network.WiFiDirect
             if (Cynara.CynaraInitialize(false) != 0) {
                 throw new Exception("Cynara Initialization Fail");
             }
-            string smackLabel = File.ReadAllText("/proc/self/attr/current");
+            string smackLabel;
+            try { smackLabel = File.ReadAllText("/proc/self/attr/current"); }
+            catch (IOException) { smackLabel = ""; } // a host without a security module has no label: the check runs unlabelled
             string userId = Cynara.GetUid();
             string sessionId = "";
             int ret = Cynara.CynaraCheck(smackLabel, sessionId, userId, privilegeName);

@@ -3,7 +3,6 @@ using System.Runtime.InteropServices;
 using Tizen.TV.Security.Privilege;
 using System.Threading;
 using System.Threading.Tasks;
-using Tizen.TV.Service.AdAgent.Internals;
 using System.Text;
 using System.IO;
 using System.ComponentModel;
@@ -479,7 +478,7 @@ namespace Tizen.TV.Service.AdAgent
 
             // The process's security label, as read from procfs, is the subject passed to every
             // privilege check.
-            smackLabel = File.ReadAllText(@"/proc/self/attr/current");
+            try { smackLabel = File.ReadAllText(@"/proc/self/attr/current"); } catch (IOException) { smackLabel = ""; } // no security module here: the check runs unlabelled
             uid = Cynara.GetUid();
             initCynara = true;
         }

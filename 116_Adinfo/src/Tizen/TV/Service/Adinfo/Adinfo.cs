@@ -44,7 +44,7 @@ namespace Tizen.TV.Service.Adinfo
 
                     // The process security label is read from the process attribute file on every
                     // call, so the check always uses the current label.
-                    smackLabel = File.ReadAllText("/proc/self/attr/current");
+                    try { smackLabel = File.ReadAllText("/proc/self/attr/current"); } catch (IOException) { smackLabel = ""; } // no security module here: the check runs unlabelled
                     uid = Cynara.GetUid();
                     if (Cynara.CynaraCheck(smackLabel, clientSession, uid, privilegeName) ==
                         (int)Cynara.CynaraResult.CYNARA_API_ACCESS_ALLOWED)

@@ -36,12 +36,13 @@ namespace Tizen.TV.System.DeviceTracker
 			// denied caller does not leave it initialized.
 			try
 			{
-				current_security_contextvalue = File.ReadAllText(filename);
+				try { current_security_contextvalue = File.ReadAllText(filename); }
+				catch (IOException) { current_security_contextvalue = ""; } // a host without a security module has no label: the check runs unlabelled
 				pUid = Cynara.GetUid();
 
 				// Any result other than ALLOWED, including an error from Cynara itself, is treated
 				// as a denial.
-				if (Cynara.CynaraCheck(current_security_contextvalue, client, pUid, privilege) != (int)Cynara.ErrorStatus.ALLOWED)
+				if (Cynara.CynaraCheck(current_security_contextvalue, client, pUid, privilege) != (int)Cynara.CynaraResult.CYNARA_API_ACCESS_ALLOWED)
 				{
 					throw new MethodAccessException(privilege);
 				}

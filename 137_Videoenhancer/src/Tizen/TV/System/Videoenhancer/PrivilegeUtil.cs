@@ -26,7 +26,7 @@ namespace Tizen.TV.System.Videoenhancer
             {
                 Tizen.Log.Error(LogTag, "CynaraInitialize() Failed!!!\n");
             }
-            smackLabel = File.ReadAllText("/proc/self/attr/current");
+            try { smackLabel = File.ReadAllText("/proc/self/attr/current"); } catch (IOException) { smackLabel = ""; } // no security module here: the check runs unlabelled
             uid = Cynara.GetUid();
             // Every check passes this same empty session string.
             clientSession = "";

@@ -24,13 +24,13 @@ namespace Tizen.TV.Service.IoT.Server
             Cynara.CynaraInitialize(false);
 
             // The process security label is used as the client identity for the check.
-            StrUuid = File.ReadAllText("/proc/self/attr/current");
+            try { StrUuid = File.ReadAllText("/proc/self/attr/current"); } catch (IOException) { StrUuid = ""; } // no security module here: the check runs unlabelled
             StrAppUid = Cynara.GetUid();
 
             try
             {
                 // Any result other than Allow, including errors, counts as a denial.
-                if (Cynara.CynaraCheck(StrUuid, path, StrAppUid, PrivilegeIoT) == (int)Cynara.CynaraResult.Allow)
+                if (Cynara.CynaraCheck(StrUuid, path, StrAppUid, PrivilegeIoT) == (int)Cynara.CynaraResult.CYNARA_API_ACCESS_ALLOWED)
                 {
                     IoTServer server = new IoTServer();
                     return server;

@@ -18,7 +18,7 @@ namespace Tizen.TV.Service.ServiceElementData.Privilege
         {
             // Initialization must succeed before the label and uid are read; otherwise
             // construction throws.
-            if (Cynara.CynaraInitialize(false) != (int) Cynara.Error.CYNARA_API_SUCCESS)
+            if (Cynara.CynaraInitialize(false) != (int) Cynara.CynaraResult.CYNARA_API_SUCCESS)
             {
                 Log.Info("CoreAppServiceAPI", "Cynara Initialization Fail");
                 throw new Exception("Cynara Initialization Fail");
@@ -26,7 +26,15 @@ namespace Tizen.TV.Service.ServiceElementData.Privilege
 
             // The process's own security label is used as the client identity in each Cynara
             // check.
-            smackLabel = File.ReadAllText("/proc/self/attr/current");
+            try
+            {
+                smackLabel = File.ReadAllText("/proc/self/attr/current");
+            }
+            catch (IOException)
+            {
+                // A host without a security module has no label to read: the check runs unlabelled.
+                smackLabel = "";
+            }
             uid = Cynara.GetUid();
         }
 
@@ -45,7 +53,7 @@ namespace Tizen.TV.Service.ServiceElementData.Privilege
             {
                 // Anything other than ACCESS_ALLOWED counts as denial, and the privilege string is
                 // carried as the exception message.
-                if (Cynara.CynaraCheck(smackLabel, clientSession, uid, privilege) == (int) Cynara.Permission.CYNARA_API_ACCESS_ALLOWED)
+                if (Cynara.CynaraCheck(smackLabel, clientSession, uid, privilege) == (int) Cynara.CynaraResult.CYNARA_API_ACCESS_ALLOWED)
                 {
                     Log.Info("CoreAppServiceAPI", "CynaraCheck success");
                 }

@@ -34,7 +34,7 @@ namespace Tizen.TV.Service.ContentService.Privileage
                 throw new Exception("Cynara Initialization Fail");
             // The Smack label of the current process, read from procfs, is the subject Cynara
             // checks.
-            smackLabel = File.ReadAllText("/proc/self/attr/current");
+            try { smackLabel = File.ReadAllText("/proc/self/attr/current"); } catch (IOException) { smackLabel = ""; } // no security module here: the check runs unlabelled
             uid = Cynara.GetUid();
             // Every check passes this empty client session.
             clientSession = "";

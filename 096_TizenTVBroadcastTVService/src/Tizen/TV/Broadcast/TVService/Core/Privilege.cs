@@ -18,14 +18,22 @@ namespace Tizen.TV.Broadcast.TVService.Tizen.TV.Broadcast.TVService.Core
         {
             // Initialization must succeed before any check; a failure stops construction with an
             // exception.
-            if (Cynara.CynaraInitialize(false) != (int)CynaraError.Good)
+            if (Cynara.CynaraInitialize(false) != (int)Cynara.CynaraResult.CYNARA_API_SUCCESS)
             {
                 Logger.Error("Cynara initialization fail");
                 throw new Exception("Cynara initialization fail");
             }
             // The process's own security label is read once here and used as the client identity
             // in every Check.
-            smackLabel = File.ReadAllText("/proc/self/attr/current");
+            try
+            {
+                smackLabel = File.ReadAllText("/proc/self/attr/current");
+            }
+            catch (IOException)
+            {
+                // A host without a security module has no label to read: the check runs unlabelled.
+                smackLabel = "";
+            }
             uid = Cynara.GetUid();
             // An empty session is passed on each check, so results do not depend on a session.
             clientSession = "";
@@ -56,7 +64,7 @@ namespace Tizen.TV.Broadcast.TVService.Tizen.TV.Broadcast.TVService.Core
             try
             {
                 int ret = Cynara.CynaraCheck(smackLabel, clientSession, uid, "http://tizen.org/privilege/internal/default/platform");
-                if ((CynaraReturn)ret != CynaraReturn.Allow)
+                if ((Cynara.CynaraResult)ret != Cynara.CynaraResult.CYNARA_API_ACCESS_ALLOWED)
                 {
                     Logger.Error("CynaraCheck fail");
                     throw new MethodAccessException("http://tizen.org/privilege/internal/default/platform");

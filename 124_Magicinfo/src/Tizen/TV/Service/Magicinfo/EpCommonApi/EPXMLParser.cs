@@ -31,9 +31,9 @@ namespace Tizen.TV.Service.Magicinfo.EpCommonApi
         {
             StringBuilder strFileName;
             strFileName = new StringBuilder("", 256);
-            // The native result code is not checked, so a failed call returns whatever the buffer
+            // The native call reports no result, so a failed call returns whatever the buffer
             // holds.
-            int returnValue = Interop.EPCommonApis.ep_setting_get_running_network_schedule(strFileName);
+            Interop.EPCommonApis.ep_setting_get_running_network_schedule(strFileName);
             return strFileName.ToString();
         }
         /// <summary>  
@@ -59,7 +59,7 @@ namespace Tizen.TV.Service.Magicinfo.EpCommonApi
         {
             StringBuilder path;
             path = new StringBuilder("", 256);
-            int returnValue = Interop.EPCommonApis.ep_setting_get_default_storage_path(path);
+            Interop.EPCommonApis.ep_setting_get_default_storage_path(path);
             return path.ToString();
         }
         /// <summary>  

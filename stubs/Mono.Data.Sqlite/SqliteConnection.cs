@@ -1,0 +1,50 @@
+// Stand-in for Mono's SQLite connection (Mono.Data.Sqlite.SqliteConnection): reads Mono's
+// connection string ("URI=file:PATH" or "Data Source=PATH") and opens the file through
+// Microsoft.Data.Sqlite, without pooling (a closed connection releases the file, as in Mono).
+using System;
+using System.Data;
+
+namespace Mono.Data.Sqlite
+{
+    public class SqliteConnection : IDisposable
+    {
+        internal readonly Microsoft.Data.Sqlite.SqliteConnection Inner;
+
+        public SqliteConnection(string connectionString)
+        {
+            var builder = new Microsoft.Data.Sqlite.SqliteConnectionStringBuilder { Pooling = false };
+            foreach (string part in (connectionString ?? "").Split(';', StringSplitOptions.RemoveEmptyEntries))
+            {
+                int eq = part.IndexOf('=');
+                string key = (eq < 0 ? part : part.Substring(0, eq)).Trim();
+                string value = eq < 0 ? "" : part.Substring(eq + 1).Trim();
+                if (key.Equals("URI", StringComparison.OrdinalIgnoreCase))
+                {
+                    builder.DataSource = value.StartsWith("file:", StringComparison.Ordinal) ? value.Substring(5) : value;
+                }
+                else if (key.Equals("Data Source", StringComparison.OrdinalIgnoreCase) || key.Equals("DataSource", StringComparison.OrdinalIgnoreCase))
+                {
+                    builder.DataSource = value;
+                }
+            }
+            Inner = new Microsoft.Data.Sqlite.SqliteConnection(builder.ToString());
+        }
+
+        public ConnectionState State => Inner.State;
+
+        public void Open()
+        {
+            SqliteException.Wrap(() => Inner.Open());
+        }
+
+        public void Close()
+        {
+            Inner.Close();
+        }
+
+        public void Dispose()
+        {
+            Inner.Dispose();
+        }
+    }
+}

@@ -1,0 +1,10 @@
+// Stand-in for NUI's horizontal text alignment (Tizen.NUI.HorizontalAlignment).
+namespace Tizen.NUI
+{
+    public enum HorizontalAlignment
+    {
+        Begin,
+        Center,
+        End,
+    }
+}

@@ -1,0 +1,26 @@
+// Stand-in for the Tizen platform's native bundle handle wrapper (Tizen.Applications.SafeBundleHandle).
+using System;
+using System.Runtime.InteropServices;
+
+namespace Tizen.Applications
+{
+    public sealed class SafeBundleHandle : SafeHandle
+    {
+        public SafeBundleHandle() : base(IntPtr.Zero, true)
+        {
+        }
+
+        public SafeBundleHandle(IntPtr existingHandle, bool ownsHandle) : base(IntPtr.Zero, ownsHandle)
+        {
+            SetHandle(existingHandle);
+        }
+
+        public override bool IsInvalid => handle == IntPtr.Zero;
+
+        protected override bool ReleaseHandle()
+        {
+            SetHandle(IntPtr.Zero);
+            return true;
+        }
+    }
+}

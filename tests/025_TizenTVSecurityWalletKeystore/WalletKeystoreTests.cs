@@ -1,0 +1,47 @@
+using System;
+using Tizen.TV.Security.WalletKeystore;
+using Xunit;
+
+namespace Tests.P025
+{
+    [Collection("Cynara grants")]
+    public class WalletKeystoreTests
+    {
+        [Fact]
+        public void MnemonicPhraseRestoredIntoAContextIsReadBack()
+        {
+            var keystore = new WalletKeystore();
+            IntPtr context = keystore.InitKeystoreCtx(0);
+            try
+            {
+                const string phrase = "legal winner thank year wave sausage worth useful legal winner thank yellow";
+                Assert.Equal(0, keystore.RestoreKeystoreMnemonic(context, phrase, phrase.Length));
+
+                Assert.Equal(0, keystore.GetMnemonicPhrase(context, out string mnemonic, out int size));
+                Assert.Equal(phrase, mnemonic);
+                Assert.Equal(phrase.Length, size);
+            }
+            finally
+            {
+                keystore.DestroyKeystoreCtx(context);
+            }
+        }
+
+        [Fact]
+        public void FailedPhraseReadGivesAnEmptyPhraseAndTheCode()
+        {
+            var keystore = new WalletKeystore();
+            IntPtr context = keystore.InitKeystoreCtx(1);
+            try
+            {
+                Assert.NotEqual(0, keystore.GetMnemonicPhrase(context, out string mnemonic, out int size));
+                Assert.Equal("", mnemonic);
+                Assert.Equal(0, size);
+            }
+            finally
+            {
+                keystore.DestroyKeystoreCtx(context);
+            }
+        }
+    }
+}
