@@ -7,11 +7,17 @@ namespace Tizen.Applications
     public static class PackageManager
     {
         /// <summary>
-        /// The package with this id; throws ArgumentException when the registry lists no app of it.
+        /// The package with this id; throws ArgumentException when the registry lists no app of it
+        /// (the running application's own package always exists).
         /// </summary>
         public static Package GetPackage(string packageId)
         {
             var entry = ApplicationRegistry.Load().Find(e => e.Package == packageId);
+            if (entry == null && packageId == ApplicationRegistry.CurrentApplicationId)
+            {
+                // The running application's own package is always installed, listed or not.
+                return new Package(packageId, null);
+            }
             if (entry == null)
             {
                 throw new ArgumentException("Package not found: " + packageId, nameof(packageId));
