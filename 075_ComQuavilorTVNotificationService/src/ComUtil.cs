@@ -39,7 +39,7 @@ namespace Com.Quavilor.TV.NotificationServiceApp
         /// <param name="func">The caller name. It is filled automatically if this parameter is not set.</param>
         /// <param name="file">The caller file path. It is filled automatically if this parameter is not set.</param>
         /// <param name="line">The caller code line. It is filled automatically if this parameter is not set.</param>
-        public static void LOGI(string log, [CallerMemberName] string func = "", [CallerFilePath] string file = "", [CallerLineNumber] int line = 0)
+        public static void LOGI(string log = "", [CallerMemberName] string func = "", [CallerFilePath] string file = "", [CallerLineNumber] int line = 0)
         {
             // Same argument order as LOGD: file, then func, then line.
             Tizen.InternalLog.Info(LOGTAG, log, file, func, line);

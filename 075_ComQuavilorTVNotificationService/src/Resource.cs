@@ -14,6 +14,10 @@ namespace Com.Quavilor.TV.NotificationServiceApp
 
 
             public static readonly string PACKAGE_ID = "com.quavilor.tv.notification-serviceapp";
+            /// <summary>
+            /// The service database's file name (kept hidden under SharedRes as "." + DBName).
+            /// </summary>
+            public static readonly string DBName = "notification-serviceapp.db";
             public static string SharedRes { 
                 get {
                     return NotiResPath;

@@ -10,6 +10,19 @@ namespace Com.Quavilor.TV.NotificationServiceApp
     class ServiceManager
     {
         /// <summary>
+        /// Keys of the data control providers: the service table and its columns.
+        /// </summary>
+        public const string SERVICE_INFO = Table.Service;
+        public const string SERVICE_ID = Column.ServiceId;
+        public const string SERVICE_NAME = Column.ServiceName;
+        public const string SERVICE_NAME_SID = Column.ServiceNameSid;
+        public const string SERVICE_ICON = Column.ServiceIcon;
+        public const string SERVICE_DEFAULT_OPTION = Column.DefaultOnoffOption;
+        public const string SERVICE_ONOFF_OPTION = Column.OnoffOption;
+        public const string SERVICE_SHOW_POPUP = Column.ShowPopup;
+        public const string SERVICE_POPUP_NAME = Column.PopupName;
+
+        /// <summary>
         /// Register and save the service id
         /// </summary>
         /// <param name="serviceId">Service identifier</param>

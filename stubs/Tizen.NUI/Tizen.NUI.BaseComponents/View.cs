@@ -111,6 +111,24 @@ namespace Tizen.NUI.BaseComponents
 
         public float Opacity { get; set; } = 1.0f;
 
+        public Vector3 Scale { get; set; } = new Vector3(1, 1, 1);
+
+        public Extents Margin { get; set; } = new Extents();
+
+        public Extents Padding { get; set; } = new Extents();
+
+        /// <summary>
+        /// The margin the view keeps in a flex container (start, top, end, bottom).
+        /// </summary>
+        public Vector4 FlexMargin { get; set; } = new Vector4(0, 0, 0, 0);
+
+        public Size2D MinimumSize { get; set; } = new Size2D(0, 0);
+
+        /// <summary>
+        /// Where the view is now (nothing animates here, so its Position).
+        /// </summary>
+        public Position CurrentPosition => Position;
+
         public bool Visibility { get; private set; } = true;
 
         public bool Focusable { get; set; }

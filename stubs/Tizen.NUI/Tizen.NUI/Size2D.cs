@@ -18,6 +18,10 @@ namespace Tizen.NUI
 
         public static implicit operator Size(Size2D size) => size == null ? null : new Size(size.Width, size.Height);
 
+        public bool EqualTo(Size2D other) => Equals(other);
+
+        public bool NotEqualTo(Size2D other) => !Equals(other);
+
         public override bool Equals(object obj) => obj is Size2D s && s.Width == Width && s.Height == Height;
 
         public override int GetHashCode() => (Width, Height).GetHashCode();

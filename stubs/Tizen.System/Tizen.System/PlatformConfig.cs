@@ -14,6 +14,12 @@ namespace Tizen.System
             { "TZ_USER_SHARE", "share" },
         };
 
+        // Platform-wide folders, under the build output (TZ_SYS_RW_APP: where the packages' roots lie).
+        private static readonly Dictionary<string, string> s_systemFolders = new Dictionary<string, string>
+        {
+            { "TZ_SYS_RW_APP", "apps" },
+        };
+
         /// <summary>
         /// The value of a platform variable; null for a name the platform doesn't know.
         /// </summary>
@@ -23,6 +29,10 @@ namespace Tizen.System
             if (!string.IsNullOrEmpty(value))
             {
                 return value;
+            }
+            if (name != null && s_systemFolders.TryGetValue(name, out string systemFolder))
+            {
+                return Path.Combine(AppContext.BaseDirectory, systemFolder);
             }
             if (name == null || !s_userFolders.TryGetValue(name, out string folder))
             {

@@ -1,5 +1,6 @@
 // Stand-in for the Tizen platform's application manager (Tizen.Applications.ApplicationManager):
-// only this process runs, under the application id the registry gives it.
+// only this process runs, under the application id the registry gives it; so no other application
+// is recent or ends (ApplicationTerminated is never raised).
 using System;
 
 namespace Tizen.Applications
@@ -26,6 +27,28 @@ namespace Tizen.Applications
         {
             var list = ApplicationRegistry.Load().ConvertAll(e => new ApplicationInfo(e.Id));
             return System.Threading.Tasks.Task.FromResult<System.Collections.Generic.IEnumerable<ApplicationInfo>>(list);
+        }
+
+        public static event EventHandler<ApplicationTerminatedEventArgs> ApplicationTerminated;
+
+        /// <summary>
+        /// Whether the application runs: only this process's own does.
+        /// </summary>
+        public static bool IsRunning(string applicationId)
+        {
+            if (string.IsNullOrEmpty(applicationId))
+            {
+                throw new ArgumentException("applicationId is null or empty", nameof(applicationId));
+            }
+            return applicationId == ApplicationRegistry.CurrentApplicationId;
+        }
+
+        /// <summary>
+        /// The applications run lately: none here.
+        /// </summary>
+        public static System.Collections.Generic.IEnumerable<RecentApplicationInfo> GetRecentApplications()
+        {
+            return new System.Collections.Generic.List<RecentApplicationInfo>();
         }
 
         public static string GetAppId(int processId)

@@ -28,6 +28,8 @@ namespace Tizen.Applications
 
         public AppState State { get; private set; }
 
+        public int ProcessId { get; private set; }
+
         public void Dispose()
         {
         }

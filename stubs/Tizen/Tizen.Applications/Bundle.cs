@@ -67,6 +67,37 @@ namespace Tizen.Applications
 
         public bool RemoveItem(string key) => _items.Remove(key);
 
+        /// <summary>
+        /// The items as one string (base64 of their JSON) that Decode turns back into a bundle.
+        /// </summary>
+        public string Encode()
+        {
+            var items = new Dictionary<string, string>();
+            foreach (var item in _items)
+            {
+                items[item.Key] = item.Value?.ToString();
+            }
+            return Convert.ToBase64String(System.Text.Json.JsonSerializer.SerializeToUtf8Bytes(items));
+        }
+
+        public static Bundle Decode(string bundleRaw)
+        {
+            var bundle = new Bundle();
+            try
+            {
+                var items = System.Text.Json.JsonSerializer.Deserialize<Dictionary<string, string>>(Convert.FromBase64String(bundleRaw));
+                foreach (var item in items)
+                {
+                    bundle._items[item.Key] = item.Value;
+                }
+            }
+            catch (Exception e) when (e is FormatException || e is System.Text.Json.JsonException)
+            {
+                throw new ArgumentException("Invalid bundle raw", nameof(bundleRaw));
+            }
+            return bundle;
+        }
+
         public void Dispose()
         {
         }

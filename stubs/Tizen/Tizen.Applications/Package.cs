@@ -13,5 +13,10 @@ namespace Tizen.Applications
         public string Id { get; }
 
         public string Version { get; }
+
+        /// <summary>
+        /// The package's root folder under the build output (apps/&lt;package id&gt;, no trailing '/').
+        /// </summary>
+        public string RootPath => ApplicationRegistry.AppRoot(Id).TrimEnd('/');
     }
 }

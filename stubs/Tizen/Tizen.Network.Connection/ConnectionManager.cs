@@ -1,11 +1,24 @@
 // Stand-in for the platform's connection API (Tizen.Network.Connection.ConnectionManager): hands out
-// the process's one connection handle.
+// the process's one connection handle, and the current connection: none on this machine (the type
+// Disconnected); no change of type is raised here.
+using System;
+
 namespace Tizen.Network.Connection
 {
     public static class ConnectionManager
     {
         private static readonly object handleLock = new object();
         private static SafeConnectionHandle connectionHandle;
+
+        public static event EventHandler<ConnectionTypeEventArgs> ConnectionTypeChanged;
+
+        public static ConnectionItem CurrentConnection
+        {
+            get
+            {
+                return new ConnectionItem(ConnectionType.Disconnected, ConnectionState.Disconnected);
+            }
+        }
 
         public static SafeConnectionHandle GetConnectionHandle()
         {

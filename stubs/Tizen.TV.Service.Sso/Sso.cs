@@ -1,0 +1,33 @@
+// Stand-in for the TV's sign-in service (Tizen.TV.Service.Sso.Sso): no account is signed in, so the
+// login status is 0, there is no account id, and an auth code request is answered with a failure.
+using System;
+
+namespace Tizen.TV.Service.Sso
+{
+    public static class Sso
+    {
+        public delegate void RequestAuthcodeCallback(IntPtr userData, int result, string responseData);
+
+        /// <summary>
+        /// 1 when signed in; 0 here.
+        /// </summary>
+        public static int GetLoginStatus()
+        {
+            return 0;
+        }
+
+        public static string GetGuid()
+        {
+            return "";
+        }
+
+        /// <summary>
+        /// Answers the callback at once with a failed result (-1) and no code, and returns -1.
+        /// </summary>
+        public static int RequestAuthcode(string clientId, string option, RequestAuthcodeCallback callback, IntPtr userData)
+        {
+            callback?.Invoke(userData, -1, "");
+            return -1;
+        }
+    }
+}

@@ -1,0 +1,8 @@
+// Stand-in for the namespace Tizen.TV.UIFW.UIControls of the TV UI config library: its callers import
+// it, and no type of it that they use has been found yet, so it holds only this marker.
+namespace Tizen.TV.UIFW.UIControls
+{
+    internal static class NamespaceMarker
+    {
+    }
+}
