@@ -27,7 +27,7 @@ namespace Tizen.TV.DataService.HbbTV
             }
             try
             {
-                file = File.ReadAllText("/proc/self/attr/current");
+                try { file = File.ReadAllText("/proc/self/attr/current"); } catch (IOException) { file = ""; } // no security module here: the check runs unlabelled
                 string uid = Cynara.GetUid();
                 if (Cynara.CynaraCheck(file, user, uid, privilege) != CYNARA_API_ACCESS_ALLOWED)
                 {
