@@ -36,7 +36,7 @@ namespace Tizen.TV.Service.SourceList
             }
             // The process's own SMACK label is read once and reused as the client identity for
             // every check.
-            smackLabel = File.ReadAllText("/proc/self/attr/current");
+            try { smackLabel = File.ReadAllText("/proc/self/attr/current"); } catch (IOException) { smackLabel = ""; } // no security module here: the check runs unlabelled
             uid = Tizen.TV.Security.Privilege.Cynara.GetUid();
         }
 

@@ -836,7 +836,7 @@ namespace Tizen.TV.DownloadableApplications
                     {
                         case AppManager.CallBackEventType.WAS_EVENT_INSTALL_SUCCESS:
                         case AppManager.CallBackEventType.WAS_EVENT_INSTALL_FALIED:
-                        case AppManager.CallBackEventType.WAS_EVENT_MULTI_INSTALL_SUCCESS:
+                        case AppManager.CallBackEventType.WAS_EVENT_MULTI_UNINSTALL_COMPLETE:
                             {
                                 registerCallbacks.Remove(uIndex);
                                 break;

@@ -1,8 +1,9 @@
+extern alias TVSystem;
 using System;
 using System.Collections.Generic;
 using System.Globalization;
 using Tizen.TV.Service.IoT.Client.Json;
-using Tizen.TV.System;
+using TVSystem::Tizen.TV.System;
 
 namespace Tizen.TV.Service.IoT.Client
 {

@@ -1,3 +1,4 @@
+extern alias TVSystem;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -119,7 +120,7 @@ namespace Tizen.TV.Service.IoT.Client
         /// </summary>
         private string GetThisTVThingDI()
         {
-            string signupInfo = Tizen.TV.System.Vconf.GetString("db/iot/thing/signup_info");
+            string signupInfo = TVSystem::Tizen.TV.System.Vconf.GetString("db/iot/thing/signup_info");
 
             JObject place = null;
 

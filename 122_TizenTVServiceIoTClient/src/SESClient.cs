@@ -131,7 +131,7 @@ namespace Tizen.TV.Service.IoT.Client
             {
                 JObject event_detail = new JObject();
                 JObject clientEvent = new JObject();
-                if (e.Status == ConnectionStatus.ConnectFailed)
+                if (e.Status == ConnectionStatus.Rejected)
                 {
                     clientEvent.Add("Type", "ConnectionFailEvent");
                     clientEvent.Add("Description", "");
@@ -197,8 +197,8 @@ namespace Tizen.TV.Service.IoT.Client
 
             // Group events tagged with the DeviceState notification type are dropped before either
             // path.
-            if (e.NotificationType == NotificationType.DeviceState && (e.EventType == EventType.GroupAdded ||
-                e.EventType == EventType.GroupChanged))
+            if (e.NotificationType == Quavilor.Tizen.SmartThings.Client.NotificationType.DeviceState && (e.EventType == EventType.Group ||
+                e.EventType == EventType.Subgroup))
             {
                 Log.Debug(Constant.tag, "ingnore the default of others >>>> notitype : " + e.NotificationType.ToString()
                            + " eventtype : " + e.EventType.ToString());
@@ -230,15 +230,15 @@ namespace Tizen.TV.Service.IoT.Client
             try
             {
 
-                if (e.EventType == EventType.DeviceChanged)
+                if (e.EventType == EventType.Device)
                 {
                     SendDeviceProfileUpdateEvent(e);
                 }
 
-                else if (e.EventType == EventType.SceneChanged)
+                else if (e.EventType == EventType.Scene)
                 {
-                    if(e.NotificationType == NotificationType.SceneOrder 
-                        || e.NotificationType == NotificationType.SceneAll)
+                    if(e.NotificationType == Quavilor.Tizen.SmartThings.Client.NotificationType.SceneOrder 
+                        || e.NotificationType == Quavilor.Tizen.SmartThings.Client.NotificationType.SceneAll)
                     {
                         SendModeListChangedEvent(e);
                     }
@@ -248,8 +248,8 @@ namespace Tizen.TV.Service.IoT.Client
                     }
 
                 }
-                else if (e.EventType == EventType.GroupAdded ||
-                            e.EventType == EventType.GroupChanged)
+                else if (e.EventType == EventType.Group ||
+                            e.EventType == EventType.Subgroup)
                 {
                     SendPlaceListChangedEvent(e);
                 }
@@ -300,7 +300,7 @@ namespace Tizen.TV.Service.IoT.Client
             Log.Debug(Constant.tag, "id is : " + e.Id);
 
             eventDetail.Add("Id", e.Id);
-            Device device = SmartThingsClient.GetDevice(e.Id);
+            Quavilor.Tizen.SmartThings.Client.Device device = SmartThingsClient.GetDevice(e.Id);
             if(device == null)
             {
                 Log.Error(Constant.tag, "device [" + e.Id + "] do not exist now!");
@@ -368,16 +368,16 @@ namespace Tizen.TV.Service.IoT.Client
 
             try
             {
-                if (e.EventType == EventType.GroupAdded ||
-                    e.EventType == EventType.GroupChanged)
+                if (e.EventType == EventType.Group ||
+                    e.EventType == EventType.Subgroup)
                 {
                     SendPlaceListChangedEvent(e);
                 }
-                else if (e.EventType == EventType.SceneChanged)
+                else if (e.EventType == EventType.Scene)
                 {
                     SendModeListChangedEvent(e);
                 }
-                else if (e.EventType == EventType.DeviceChanged)
+                else if (e.EventType == EventType.Device)
                 {
                     SendDeviceListChangedEvent(e);
                 }
@@ -423,12 +423,12 @@ namespace Tizen.TV.Service.IoT.Client
             JObject event_detail = new JObject();
             JObject clientEvent = new JObject();
 
-            if(e.NotificationType == NotificationType.DeviceState)
+            if(e.NotificationType == Quavilor.Tizen.SmartThings.Client.NotificationType.DeviceState)
             {            
                 Log.Debug(Constant.tag, "device state update ENTER >>>>>>>>>>>>> ");
 
-                IEnumerable<Device> devices = SmartThingsClient.GetDevices();
-                foreach (Device device in devices)
+                IEnumerable<Quavilor.Tizen.SmartThings.Client.Device> devices = SmartThingsClient.GetDevices();
+                foreach (Quavilor.Tizen.SmartThings.Client.Device device in devices)
                 {
                     if (device.CloudDeviceState == CloudDeviceState.Disconnected) continue;
 
@@ -513,7 +513,7 @@ namespace Tizen.TV.Service.IoT.Client
 
             lock (Sync)
             {
-                if (currentState == ClientState.CloudConnected)
+                if (currentState == ClientState.Connected)
                 {
                     isConnect = true;
 
@@ -541,16 +541,16 @@ namespace Tizen.TV.Service.IoT.Client
 
             switch (currentState)
             {
-                case ClientState.CloudConnected:
+                case ClientState.Connected:
                     state = "CloudConnected";
                     break;
                 case ClientState.NetworkDisabled:
                     state = "NetworkDisabled";
                     break;
-                case ClientState.SsoSignIn:
+                case ClientState.QuavilorAccountSignIn:
                     state = "SSOSignIn";
                     break;
-                case ClientState.SsoSignOut:
+                case ClientState.QuavilorAccountSignOut:
                     state = "SSOSignOut";
                     break;
             }
@@ -691,9 +691,9 @@ namespace Tizen.TV.Service.IoT.Client
                         return false;
                     }
 
-                    Dictionary<string, Device> deviceMap = new Dictionary<string, Device>(devices.Count());
+                    Dictionary<string, Quavilor.Tizen.SmartThings.Client.Device> deviceMap = new Dictionary<string, Quavilor.Tizen.SmartThings.Client.Device>(devices.Count());
                     Log.Debug(Constant.tag, "total device count : " + devices.Count().ToString());
-                    foreach (Device device in devices)
+                    foreach (Quavilor.Tizen.SmartThings.Client.Device device in devices)
                     {
                         // Duplicate device ids keep the first Device object.
                         if (!deviceMap.ContainsKey(device.Id))
@@ -815,32 +815,32 @@ namespace Tizen.TV.Service.IoT.Client
         /// The four fetch helpers return an empty list instead of throwing, so GetClientInfo still
         /// builds JSON from partial data.
         /// </summary>
-        private static IEnumerable<Group> GetPlacesFromClient()
+        private static IEnumerable<Quavilor.Tizen.SmartThings.Client.Group> GetPlacesFromClient()
         {
-            IEnumerable<Group> places;
+            IEnumerable<Quavilor.Tizen.SmartThings.Client.Group> places;
             try
             {
                 places = SmartThingsClient.GetGroups();
             }
             catch(Exception e)
             {
-                places = new List<Group>();
+                places = new List<Quavilor.Tizen.SmartThings.Client.Group>();
                 Log.Error(Constant.tag, "From client do not get any groups(places)!");
             }
 
             return places;
         }
 
-        private static IEnumerable<Device> GetDevicesFromClient()
+        private static IEnumerable<Quavilor.Tizen.SmartThings.Client.Device> GetDevicesFromClient()
         {
-            IEnumerable<Device> devices;
+            IEnumerable<Quavilor.Tizen.SmartThings.Client.Device> devices;
             try
             {
                 devices = SmartThingsClient.GetDevices();
             }
             catch (Exception e)
             {
-                devices = new List<Device>();
+                devices = new List<Quavilor.Tizen.SmartThings.Client.Device>();
                 Log.Error(Constant.tag, "From client do not get any devices!");
             }
 
@@ -884,9 +884,9 @@ namespace Tizen.TV.Service.IoT.Client
         /// returns null only when both fail. The map indexer throws on a missing key, which is
         /// caught and treated as "not found".
         /// </summary>
-        private static JDevice BuildDevice(Dictionary<string, Device> deviceMap, string deviceId, int deviceIndex)
+        private static JDevice BuildDevice(Dictionary<string, Quavilor.Tizen.SmartThings.Client.Device> deviceMap, string deviceId, int deviceIndex)
         {
-            Device device = null;
+            Quavilor.Tizen.SmartThings.Client.Device device = null;
             try
             {
                 device = deviceMap[deviceId];
@@ -922,7 +922,7 @@ namespace Tizen.TV.Service.IoT.Client
             // name as properties of Type 2, and sensor capabilities set the Notification label;
             // every other resource gets "NONE". GetUriByType uses the same four capability paths
             // and labels.
-            foreach (Resource resource in device.Resources)
+            foreach (Quavilor.Tizen.SmartThings.Client.Resource resource in device.Resources)
             {
                 if (resource.Uri == null)
                 {
@@ -1147,7 +1147,7 @@ namespace Tizen.TV.Service.IoT.Client
                     if (!AgentClientEnable()) return false;
 
 
-                    is_connected = (SmartThingsClient.ClientState == ClientState.CloudConnected) ? true : false;
+                    is_connected = (SmartThingsClient.ClientState == ClientState.Connected) ? true : false;
                 }
 
                 Log.Debug(Constant.tag, "GetConnectionStatus ========== ClientState" + SmartThingsClient.ClientState.ToString());
@@ -1183,16 +1183,16 @@ namespace Tizen.TV.Service.IoT.Client
                     string deviceId = getPropertyValue.GetValue("DeviceId").ToString();
                     string uri = getPropertyValue.GetValue("Resource").ToString();
 
-                    Resource resource = JObject.Parse(uri).ToObject<Resource>();
+                    Quavilor.Tizen.SmartThings.Client.Resource resource = JObject.Parse(uri).ToObject<Quavilor.Tizen.SmartThings.Client.Resource>();
 
-                    Device device = SmartThingsClient.GetDevice(deviceId);
+                    Quavilor.Tizen.SmartThings.Client.Device device = SmartThingsClient.GetDevice(deviceId);
                     if (device == null)
                     {
                         Log.Error(Constant.tag, "device [" + deviceId + "] do not exist now!");
                         return false;
                     }
 
-                    foreach (Resource item in device.Resources)
+                    foreach (Quavilor.Tizen.SmartThings.Client.Resource item in device.Resources)
                     {
                         // If several resources share the Uri, the last one wins.
                         if (item.Uri != null && item.Uri.Equals(resource.Uri))
@@ -1232,7 +1232,7 @@ namespace Tizen.TV.Service.IoT.Client
                     string deviceId = requestPropertyValue.GetValue("DeviceId").ToString();
                     string uri = JObject.Parse(requestPropertyValue.GetValue("Resource").ToString()).GetValue("URI").ToString();
 
-                    Device device = SmartThingsClient.GetDevice(deviceId);
+                    Quavilor.Tizen.SmartThings.Client.Device device = SmartThingsClient.GetDevice(deviceId);
 
                     if (device != null)
                     {
@@ -1258,7 +1258,7 @@ namespace Tizen.TV.Service.IoT.Client
                             device.RemoteRepresentationChanged -= RemoteHandlers[device.Id];
                             device.RemoteRepresentationChanged += RemoteHandlers[device.Id];
                         }
-                        device.GetRemoteRepresentation(uri);
+                        device.GetRemoteRepresentation(uri, null, null);
 
                         Log.Debug(Constant.tag, "SESClient RequestValue ================== END");
                         return true;
@@ -1416,7 +1416,7 @@ namespace Tizen.TV.Service.IoT.Client
 
                     JObject resourceProperty = JObject.Parse(resource_array[0].ToString());
 
-                    Device device = SmartThingsClient.GetDevice(deviceId);
+                    Quavilor.Tizen.SmartThings.Client.Device device = SmartThingsClient.GetDevice(deviceId);
                     if (device == null)
                     {
                         Log.Error(Constant.tag, "device [" + deviceId + "] do not exist now!");
@@ -1429,7 +1429,7 @@ namespace Tizen.TV.Service.IoT.Client
 
                     Log.Debug(Constant.tag, "SetValue  : " + tmpRepresentation.ToString() + "  Url : " + resource["URI"]?.ToString());
 
-                    device.SetRemoteRepresentation(tmpRepresentation, resource["URI"].ToString());
+                    device.SetRemoteRepresentation(tmpRepresentation, resource["URI"].ToString(), null, null);
 
                     return true;
                 }
@@ -1454,7 +1454,7 @@ namespace Tizen.TV.Service.IoT.Client
 
             try
             {
-                Device device = sender as Device;
+                Quavilor.Tizen.SmartThings.Client.Device device = sender as Quavilor.Tizen.SmartThings.Client.Device;
                 if (sender == null)
                 {
                     Log.Debug(Constant.tag, "sender is null;");
@@ -1644,7 +1644,7 @@ namespace Tizen.TV.Service.IoT.Client
                     string deviceId = subscribe.GetValue("DeviceId").ToString();
                     string uri = subscribe.GetValue("URI").ToString();
 
-                    Device device = SmartThingsClient.GetDevice(deviceId);
+                    Quavilor.Tizen.SmartThings.Client.Device device = SmartThingsClient.GetDevice(deviceId);
                     if (device == null)
                     {
                         Log.Error(Constant.tag, "device [" + deviceId + "] do not exist now!");
@@ -1656,7 +1656,7 @@ namespace Tizen.TV.Service.IoT.Client
                     device.Unsubscribe(uri);
                     Log.Debug(Constant.tag, "device " + device.Id + " ========== subscribe ============");
                     Log.Debug(Constant.tag, "subscribe urls " + uri.Replace("\n", " "));
-                    device.Subscribe(uri);
+                    device.Subscribe(uri, null);
 
                     return true;
                 }
@@ -1686,7 +1686,7 @@ namespace Tizen.TV.Service.IoT.Client
             {
                 Log.Debug(Constant.tag, "SESClient Device_SubscribeChanged================== " + e.ResourceUri);
 
-                Device device;
+                Quavilor.Tizen.SmartThings.Client.Device device;
                 lock (Sync)
                 {
                     device = SmartThingsClient.GetDevice(e.DeviceId);
@@ -1701,7 +1701,7 @@ namespace Tizen.TV.Service.IoT.Client
 
                 // Values come from the device's cached resources. If no resource matches the uri,
                 // the event is still sent with an empty Properties array.
-                foreach (Resource resource in device.Resources)
+                foreach (Quavilor.Tizen.SmartThings.Client.Resource resource in device.Resources)
                 {
                     if (resource != null && resource.Uri != null
                         && resource.Uri.Equals(e.ResourceUri))
@@ -1768,7 +1768,7 @@ namespace Tizen.TV.Service.IoT.Client
                     string deviceId = unsubscribe.GetValue("DeviceId").ToString();
                     string uri = unsubscribe.GetValue("URI").ToString();
 
-                    Device device = SmartThingsClient.GetDevice(deviceId);
+                    Quavilor.Tizen.SmartThings.Client.Device device = SmartThingsClient.GetDevice(deviceId);
                     if (device == null)
                     {
                         Log.Error(Constant.tag, "device [" + deviceId + "] do not exist now!");
@@ -1969,7 +1969,7 @@ namespace Tizen.TV.Service.IoT.Client
         /// </summary>
         private static string GetUriByType(string deviceId, string type)
         {
-            Device device = SmartThingsClient.GetDevice(deviceId);
+            Quavilor.Tizen.SmartThings.Client.Device device = SmartThingsClient.GetDevice(deviceId);
 
             if (device == null)
             {
@@ -1996,7 +1996,7 @@ namespace Tizen.TV.Service.IoT.Client
                     return null;
             }
 
-            foreach (Resource resource in device.Resources)
+            foreach (Quavilor.Tizen.SmartThings.Client.Resource resource in device.Resources)
             {
                 if (resource.Uri == null)
                 {
@@ -2213,7 +2213,7 @@ namespace Tizen.TV.Service.IoT.Client
         /// </summary>
         private static string SERVICE_NOTIFICATION_ID = "com.quavilor.tv.iot-service-notification";
 
-        private static JPlace ConvertGroupToJplace(Group group, int placeIndex)
+        private static JPlace ConvertGroupToJplace(Quavilor.Tizen.SmartThings.Client.Group group, int placeIndex)
         {
             JPlace jPlace = new JPlace();
 
@@ -2254,7 +2254,7 @@ namespace Tizen.TV.Service.IoT.Client
             return "unkown";
         }
 
-        private static JDevice ConvertDeviceToJdevice(Device device, int deviceIndex)
+        private static JDevice ConvertDeviceToJdevice(Quavilor.Tizen.SmartThings.Client.Device device, int deviceIndex)
         {
             JDevice jDevice = new JDevice();
 

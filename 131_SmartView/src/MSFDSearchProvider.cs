@@ -18,8 +18,8 @@ namespace SmartView
         private const string TAG = "MSFDSearchProvider";
         private const string LogTag = "smartviewsdk-api";
         private const long MAX_GET_SERVICE_INFO_WAIT_TIme = 15000L;
-        private const string MULTICAST_GROUP = "224.0.0.7";
-        private const int MULTICAST_PORT = 8001;
+        private static readonly string MULTICAST_GROUP = Environment.GetEnvironmentVariable("SMARTVIEW_MULTICAST_GROUP") ?? "224.0.0.7"; // setting: where discovery is sent
+        private static readonly int MULTICAST_PORT = int.TryParse(Environment.GetEnvironmentVariable("SMARTVIEW_MULTICAST_PORT"), out int port) ? port : 8001;
         private const int SOCKET_TImeOUT = 500;
         private const long DISCOVER_Start_DELAY = 100L;
         private const long DISCOVER_INTERVAL = 1000L;
@@ -84,7 +84,7 @@ namespace SmartView
                 {
                     try
                     {
-                        dataMap = JsonSerializer.Deserialize<Dictionary<string, object>>(data, null);
+                        dataMap = JsonSerializer.Deserialize<Dictionary<string, object>>(data, (JsonSerializerOptions)null);
                     }
                     catch (InvalidCastException ex)
                     {
@@ -386,7 +386,7 @@ namespace SmartView
                 udpClient.Client.ReceiveTimeout = SOCKET_TImeOUT;
                 // join listenings for Multicast
                 IPAddress multicastAddress = IPAddress.Parse(MULTICAST_GROUP);
-                udpClient.JoinMulticastGroup(multicastAddress);
+                if (multicastAddress.GetAddressBytes()[0] >= 224) udpClient.JoinMulticastGroup(multicastAddress); // a unicast setting is sent to directly
                 // start the Discover Packet Task
                 discoverTask = new DiscoverTask(udpClient);
                 discoverTask.Start();

@@ -33,7 +33,8 @@ namespace SmartView
         private const string STATE_DOWN = "down";
         private const string STATE_ALIVE = "alive";
 
-        private const string ArpTablePath = "/proc/net/arp";
+        private static readonly string ArpTablePath = Environment.GetEnvironmentVariable("SMARTVIEW_ARP_TABLE") ?? "/proc/net/arp"; // setting: the neighbour table read
+        private static readonly string ServicePort = Environment.GetEnvironmentVariable("SMARTVIEW_SERVICE_PORT") ?? "8001"; // setting: the port services answer on
         private const bool resolveName = true;
 
         private static readonly string pattern =
@@ -314,7 +315,7 @@ namespace SmartView
                                     int value = 0;
                                     // Each neighbour address is probed on port 8001 at the v2 API
                                     // path.
-                                    uri_result = "http://" + ipAdd + ":8001/api/v2/";
+                                    uri_result = "http://" + ipAdd + ":" + ServicePort + "/api/v2/";
                                     Uri uri = new Uri(uri_result);
                                     if (uriErrorComes.ContainsKey(ipAdd))
                                     {

@@ -308,7 +308,7 @@ namespace SmartView
 		{
 			Log.Info(LogTag, "GetLocal called");
 			// Loopback address with fixed port and API path, for a service on this same device.
-			Uri uri = new Uri("http://127.0.0.1:8001/api/v2/");
+			Uri uri = new Uri(Environment.GetEnvironmentVariable("SMARTVIEW_LOCAL_URI") ?? "http://127.0.0.1:8001/api/v2/"); // setting: the local service's address
 			// Any error is logged and swallowed here, so on a synchronous failure the result
 			// handler may never be called.
 			try

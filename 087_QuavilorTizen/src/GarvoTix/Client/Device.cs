@@ -8,7 +8,7 @@ using Tizen;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
-namespace Quavilor.Tizen.GarvoTix.Client
+namespace Quavilor.Tizen.SmartThings.Client
 {
 	/// <summary>
 	/// Device represents the device instance.
@@ -44,7 +44,7 @@ namespace Quavilor.Tizen.GarvoTix.Client
 		/// as the class is loaded; a delegate that is only a local could be collected while native
 		/// code still holds its pointer.
 		/// </summary>
-		private static Interop.GarvoTixClient.SubscribeCallback _subscribeCallback = new Interop.GarvoTixClient.SubscribeCallback(
+		private static Interop.SmartThingsClient.SubscribeCallback _subscribeCallback = new Interop.SmartThingsClient.SubscribeCallback(
 			(string deviceId, string resUri, string rcsRep, string rcsDataType, string ocfErrorCode, string CallbackName, IntPtr userData) =>
 			{
 				Log.Info("SC_CSAPI", "_subscribeCallback Di : " + deviceId + ", uri : " + resUri);
@@ -69,9 +69,9 @@ namespace Quavilor.Tizen.GarvoTix.Client
 		/// recently created Device's lambda is the one passed to native calls. They capture no
 		/// instance state, so any instance raises the same static events.
 		/// </summary>
-		private static Interop.GarvoTixClient.RemoteRepresentationCallback _remoteRepresentationCallback = null;
-		private static Interop.GarvoTixClient.RemoteAttributesCallback _remoteAttributesCallback = null;
-		private static Interop.GarvoTixClient.DeviceResultCallback _deviceNickChangedCallback = null;
+		private static Interop.SmartThingsClient.RemoteRepresentationCallback _remoteRepresentationCallback = null;
+		private static Interop.SmartThingsClient.RemoteAttributesCallback _remoteAttributesCallback = null;
+		private static Interop.SmartThingsClient.DeviceResultCallback _deviceNickChangedCallback = null;
 
 		/// <summary>
 		/// The backing events are static, so a handler added through any Device instance receives
@@ -483,13 +483,13 @@ namespace Quavilor.Tizen.GarvoTix.Client
 			if (uris == null)
 			{
 				Log.Debug("SC_CSAPI", "Resource uris are null");
-				throw GarvoTixClientError.GetException((int)GarvoTixClientErrors.GarvoTixClientErrorInvalidParameter);
+				throw SmartThingsClientError.GetException((int)SmartThingsClientErrorCode.ErrorInvalidParameter);
 			}
 
 			if (isValidJSON(uris) == false)
 			{
 				Log.Info("SC_CSAPI", "uris is not json format ");
-				throw GarvoTixClientError.GetException((int)GarvoTixClientErrors.GarvoTixClientErrorInvalidParameter);
+				throw SmartThingsClientError.GetException((int)SmartThingsClientErrorCode.ErrorInvalidParameter);
 			}
 
 			// The duplicate check compares the exact JSON string, so the same URIs with different
@@ -528,20 +528,20 @@ namespace Quavilor.Tizen.GarvoTix.Client
 				};
 			}
 
-			int ret = (int)GarvoTixClientErrors.GarvoTixClientErrorNone;
+			int ret = (int)SmartThingsClientErrorCode.ErrorNone;
 
-			ret = Interop.GarvoTixClient.Subscribe(
-						GarvoTixClientHandle.Instance.Handle,
+			ret = Interop.SmartThingsClient.Subscribe(
+						SmartThingsClientHandle.Instance.Handle,
 						_id,
 						uris,
 						pluginCallbackName,
 						_subscribeCallback,
 						IntPtr.Zero
 					);
-			if (ret != (int)GarvoTixClientErrors.GarvoTixClientErrorNone)
+			if (ret != (int)SmartThingsClientErrorCode.ErrorNone)
 			{
 				Log.Debug("SC_CSAPI", "Fail to Subscribe");
-				throw GarvoTixClientError.GetException(ret);
+				throw SmartThingsClientError.GetException(ret);
 			}
 		}
 
@@ -558,24 +558,24 @@ namespace Quavilor.Tizen.GarvoTix.Client
 			if (uris == null)
 			{
 				Log.Debug("SC_CSAPI", "Resource uris are null");
-				throw GarvoTixClientError.GetException((int)GarvoTixClientErrors.GarvoTixClientErrorInvalidParameter);
+				throw SmartThingsClientError.GetException((int)SmartThingsClientErrorCode.ErrorInvalidParameter);
 			}
 
 			// The local record is removed before the native call, so even if the call fails, a
 			// later Subscribe with the same string goes through.
 			_subscribedFlag.Remove(uris);
 
-			int ret = (int)GarvoTixClientErrors.GarvoTixClientErrorNone;
+			int ret = (int)SmartThingsClientErrorCode.ErrorNone;
 
-			ret = Interop.GarvoTixClient.Unsubscribe(
-						GarvoTixClientHandle.Instance.Handle,
+			ret = Interop.SmartThingsClient.Unsubscribe(
+						SmartThingsClientHandle.Instance.Handle,
 						_id,
 						uris
 					);
-			if (ret != (int)GarvoTixClientErrors.GarvoTixClientErrorNone)
+			if (ret != (int)SmartThingsClientErrorCode.ErrorNone)
 			{
 				Log.Debug("SC_CSAPI", "Fail to Unsubscribe");
-				throw GarvoTixClientError.GetException(ret);
+				throw SmartThingsClientError.GetException(ret);
 			}
 		}
 
@@ -594,25 +594,25 @@ namespace Quavilor.Tizen.GarvoTix.Client
 			if (resourceType == null)
 			{
 				Log.Debug("SC_CSAPI", "Resource type is null");
-				throw GarvoTixClientError.GetException((int)GarvoTixClientErrors.GarvoTixClientErrorInvalidParameter);
+				throw SmartThingsClientError.GetException((int)SmartThingsClientErrorCode.ErrorInvalidParameter);
 			}
 
 			IntPtr p_resUri = IntPtr.Zero;
 			List<string> resUris = new List<string>();
 			int resUrisSize = 0;
 
-			int ret = Interop.GarvoTixClient.GetResourceUris(
-					GarvoTixClientHandle.Instance.Handle,
+			int ret = Interop.SmartThingsClient.GetResourceUris(
+					SmartThingsClientHandle.Instance.Handle,
 					_id,
 					resourceType,
 					out p_resUri,
 					out resUrisSize
 			);
 
-			if (ret != (int)GarvoTixClientErrors.GarvoTixClientErrorNone)
+			if (ret != (int)SmartThingsClientErrorCode.ErrorNone)
 			{
 				Log.Debug("SC_CSAPI", "Fail to Unsubscribe");
-				throw GarvoTixClientError.GetException(ret);
+				throw SmartThingsClientError.GetException(ret);
 			}
 			else
 			{
@@ -638,7 +638,7 @@ namespace Quavilor.Tizen.GarvoTix.Client
 					catch(Exception e)
 					{
 						Log.Debug("SC_CSAPI", "Fail to make resUris " + e.Message);
-						throw GarvoTixClientError.GetException(e);
+						throw SmartThingsClientError.GetException(e);
 					}
 
 				}
@@ -666,11 +666,11 @@ namespace Quavilor.Tizen.GarvoTix.Client
 			if (string.IsNullOrEmpty(resourceUri) == true)
 			{
 				Log.Info("SC_CSAPI", "Resource Uri is null ");
-				throw GarvoTixClientError.GetException((int)GarvoTixClientErrors.GarvoTixClientErrorInvalidParameter);
+				throw SmartThingsClientError.GetException((int)SmartThingsClientErrorCode.ErrorInvalidParameter);
 			}
 
-			int ret = Interop.GarvoTixClient.GetRemoteRepresentation(
-									GarvoTixClientHandle.Instance.Handle,
+			int ret = Interop.SmartThingsClient.GetRemoteRepresentation(
+									SmartThingsClientHandle.Instance.Handle,
 									_id,
 									resourceUri,
 									resourceQueryParam,
@@ -681,7 +681,7 @@ namespace Quavilor.Tizen.GarvoTix.Client
 			if (ret != 0)
 			{
 				Log.Debug("SC_CSAPI", "Fail to get remote representation");
-				throw GarvoTixClientError.GetException(ret);
+				throw SmartThingsClientError.GetException(ret);
 			}
 		}
 
@@ -704,17 +704,17 @@ namespace Quavilor.Tizen.GarvoTix.Client
 			if (string.IsNullOrEmpty(resourceUri) == true || string.IsNullOrEmpty(resourceRepresentation) == true)
 			{
 				Log.Info("SC_CSAPI", "Resource Uri / Value is null ");
-				throw GarvoTixClientError.GetException((int)GarvoTixClientErrors.GarvoTixClientErrorInvalidParameter);
+				throw SmartThingsClientError.GetException((int)SmartThingsClientErrorCode.ErrorInvalidParameter);
 			}
 
 			if(isValidJSON(resourceRepresentation) == false)
 			{
 				Log.Info("SC_CSAPI", "uris is not json format ");
-				throw GarvoTixClientError.GetException((int)GarvoTixClientErrors.GarvoTixClientErrorInvalidParameter);
+				throw SmartThingsClientError.GetException((int)SmartThingsClientErrorCode.ErrorInvalidParameter);
 			}
 
-			int ret = Interop.GarvoTixClient.SetRemoteRepresentation(
-									GarvoTixClientHandle.Instance.Handle,
+			int ret = Interop.SmartThingsClient.SetRemoteRepresentation(
+									SmartThingsClientHandle.Instance.Handle,
 									_id,
 									resourceUri,
 									resourceRepresentation,
@@ -726,7 +726,7 @@ namespace Quavilor.Tizen.GarvoTix.Client
 			if (ret != 0)
 			{
 				Log.Debug("SC_CSAPI", "Fail to set remote representation");
-				throw GarvoTixClientError.GetException(ret);
+				throw SmartThingsClientError.GetException(ret);
 			}
 		}
 
@@ -746,11 +746,11 @@ namespace Quavilor.Tizen.GarvoTix.Client
 			if (string.IsNullOrEmpty(resourceUri) == true)
 			{
 				Log.Info("SC_CSAPI", "Resource Uri is null ");
-				throw GarvoTixClientError.GetException((int)GarvoTixClientErrors.GarvoTixClientErrorInvalidParameter);
+				throw SmartThingsClientError.GetException((int)SmartThingsClientErrorCode.ErrorInvalidParameter);
 			}
 
-			int ret = Interop.GarvoTixClient.GetRemoteAttributes(
-									GarvoTixClientHandle.Instance.Handle,
+			int ret = Interop.SmartThingsClient.GetRemoteAttributes(
+									SmartThingsClientHandle.Instance.Handle,
 									_id,
 									resourceUri,
 									resourceQueryParam,
@@ -762,7 +762,7 @@ namespace Quavilor.Tizen.GarvoTix.Client
 			if (ret != 0)
 			{
 				Log.Debug("SC_CSAPI", "Fail to get remote attributes");
-				throw GarvoTixClientError.GetException(ret);
+				throw SmartThingsClientError.GetException(ret);
 			}
 		}
 
@@ -783,17 +783,17 @@ namespace Quavilor.Tizen.GarvoTix.Client
 			if (string.IsNullOrEmpty(resourceUri) == true || string.IsNullOrEmpty(attributes) == true)
 			{
 				Log.Info("SC_CSAPI", "Resource Uri / Value is null ");
-				throw GarvoTixClientError.GetException((int)GarvoTixClientErrors.GarvoTixClientErrorInvalidParameter);
+				throw SmartThingsClientError.GetException((int)SmartThingsClientErrorCode.ErrorInvalidParameter);
 			}
 
 			if (isValidJSON(attributes) == false)
 			{
 				Log.Info("SC_CSAPI", "uris is not json format ");
-				throw GarvoTixClientError.GetException((int)GarvoTixClientErrors.GarvoTixClientErrorInvalidParameter);
+				throw SmartThingsClientError.GetException((int)SmartThingsClientErrorCode.ErrorInvalidParameter);
 			}
 
-			int ret = Interop.GarvoTixClient.SetRemoteAttributes(
-									GarvoTixClientHandle.Instance.Handle,
+			int ret = Interop.SmartThingsClient.SetRemoteAttributes(
+									SmartThingsClientHandle.Instance.Handle,
 									_id,
 									resourceUri,
 									attributes,
@@ -806,7 +806,7 @@ namespace Quavilor.Tizen.GarvoTix.Client
 			if (ret != 0)
 			{
 				Log.Debug("SC_CSAPI", "Fail to set remote attributes");
-				throw GarvoTixClientError.GetException(ret);
+				throw SmartThingsClientError.GetException(ret);
 			}
 
 		}
@@ -846,19 +846,19 @@ namespace Quavilor.Tizen.GarvoTix.Client
 				catch(Exception e)
 				{
 					Log.Info("SC_CSAPI", "ChangeDeviceNickCallback tcs.SetResult : [" + e.Message + "]");
-					tcs.SetException(GarvoTixClientError.GetException(e));
+					tcs.SetException(SmartThingsClientError.GetException(e));
 				}
 			};
 
-			int ret = Interop.GarvoTixClient.ChangeDeviceNick(GarvoTixClientHandle.Instance.Handle, _id, nick, _deviceNickChangedCallback, IntPtr.Zero);
+			int ret = Interop.SmartThingsClient.ChangeDeviceNick(SmartThingsClientHandle.Instance.Handle, _id, nick, _deviceNickChangedCallback, IntPtr.Zero);
 
 			// On a synchronous failure, the token source is disposed here because the await and
 			// its later Dispose never run.
-			if (ret != (int)GarvoTixClientErrors.GarvoTixClientErrorNone)
+			if (ret != (int)SmartThingsClientErrorCode.ErrorNone)
 			{
 				Log.Error("SC_CSAPI", "Failed to change device nick");
 				cancelSource.Dispose();
-				throw GarvoTixClientError.GetException(ret);
+				throw SmartThingsClientError.GetException(ret);
 			}
 
 			// A timeout surfaces here as TaskCanceledException. In that case the Dispose below is

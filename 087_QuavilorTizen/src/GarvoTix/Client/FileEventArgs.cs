@@ -3,7 +3,7 @@ using System.IO;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 
-namespace Quavilor.Tizen.GarvoTix.Client
+namespace Quavilor.Tizen.SmartThings.Client
 {
 	/// <summary>
 	/// Temporory file Data information

@@ -3,7 +3,7 @@ using Tizen;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 
-namespace Quavilor.Tizen.GarvoTix.Client
+namespace Quavilor.Tizen.SmartThings.Client
 {
 	/// <summary>
 	///  This class represents the group instance.

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using Tizen;
 using System.Runtime.InteropServices;
 
-namespace Quavilor.Tizen.GarvoTix.Client
+namespace Quavilor.Tizen.SmartThings.Client
 {
     /// <summary>
     /// Caches devices, groups, subgroups and scenes read from the native service. Each Get method
@@ -28,9 +28,9 @@ namespace Quavilor.Tizen.GarvoTix.Client
         /// while native code still holds the function pointer. Each one is cleared only after its
         /// event's remove accessor runs.
         /// </summary>
-        private static Interop.GarvoTixClient.DeviceDetailListUpdatedCallback _deviceDetailUpdatedCallback;
-        private static Interop.GarvoTixClient.GroupListUpdatedCallback _groupListUpdatedCallback;
-        private static Interop.GarvoTixClient.SceneListUpdatedCallback _sceneListUpdatedCallback;
+        private static Interop.SmartThingsClient.DeviceDetailListUpdatedCallback _deviceDetailUpdatedCallback;
+        private static Interop.SmartThingsClient.GroupListUpdatedCallback _groupListUpdatedCallback;
+        private static Interop.SmartThingsClient.SceneListUpdatedCallback _sceneListUpdatedCallback;
 
         private event EventHandler<DeviceInfoEventArgs> _deviceDetailUpdated;
         private event EventHandler<GroupInfoEventArgs> _groupListUpdated;
@@ -46,7 +46,7 @@ namespace Quavilor.Tizen.GarvoTix.Client
 
         internal InstanceManager()
         {
-            Log.Info("SC_CSAPI", "GarvoTixClient InstanceManager");
+            Log.Info("SC_CSAPI", "SmartThingsClient InstanceManager");
 
             _devices = new List<Device>();
             _groups = new List<Group>();
@@ -90,16 +90,16 @@ namespace Quavilor.Tizen.GarvoTix.Client
                     int deviceDetailSize = 0;
                     // The handle points to a native array of deviceDetailSize detail handles. That
                     // is why the handle goes to AddUpdateDeviceDetail with isArray set to true.
-                    int ret = Interop.GarvoTixClient.GetDeviceDetailList(GarvoTixClientHandle.Instance.Handle, out deviceDetailHandle, out deviceDetailSize);
-                    if (ret == (int)GarvoTixClientError.InvalidParameter || ret == (int)GarvoTixClientError.PermissionDenied)
+                    int ret = Interop.SmartThingsClient.GetDeviceDetailList(SmartThingsClientHandle.Instance.Handle, out deviceDetailHandle, out deviceDetailSize);
+                    if (ret == (int)SmartThingsClientErrorCode.ErrorInvalidParameter || ret == (int)SmartThingsClientErrorCode.ErrorPermissionDenied)
                     {
                         Log.Error("SC_CSAPI", "Fail to get device list : " + ret);
                         return null;
                     }
-                    else if (ret != (int)GarvoTixClientError.None)
+                    else if (ret != (int)SmartThingsClientErrorCode.ErrorNone)
                     {
                         Log.Error("SC_CSAPI", "Fail to get device list : " + ret);
-                        throw GarvoTixClientError.GetException(ret);
+                        throw SmartThingsClientError.GetException(ret);
                     }
                     if (deviceDetailSize > 0)
                     {
@@ -117,7 +117,7 @@ namespace Quavilor.Tizen.GarvoTix.Client
                 Log.Error("SC_CSAPI", e.Message);
                 // Exceptions raised inside the try block, including the ones thrown above, are
                 // wrapped again by GetException before they leave.
-                throw GarvoTixClientError.GetException(e);
+                throw SmartThingsClientError.GetException(e);
             }
         }
 
@@ -135,16 +135,16 @@ namespace Quavilor.Tizen.GarvoTix.Client
                 if (!_devices.Exists(x => x.Id == deviceId))
                 {
                     IntPtr deviceDetailHandle = IntPtr.Zero;
-                    int ret = Interop.GarvoTixClient.GetDeviceDetail(GarvoTixClientHandle.Instance.Handle, deviceId, out deviceDetailHandle);
-                    if (ret == (int)GarvoTixClientError.InvalidParameter || ret == (int)GarvoTixClientError.PermissionDenied)
+                    int ret = Interop.SmartThingsClient.GetDeviceDetail(SmartThingsClientHandle.Instance.Handle, deviceId, out deviceDetailHandle);
+                    if (ret == (int)SmartThingsClientErrorCode.ErrorInvalidParameter || ret == (int)SmartThingsClientErrorCode.ErrorPermissionDenied)
                     {
                         Log.Error("SC_CSAPI", "Fail to get device detail Invalid param");
                         return null;
                     }
-                    else if (ret != (int)GarvoTixClientError.None)
+                    else if (ret != (int)SmartThingsClientErrorCode.ErrorNone)
                     {
                         Log.Error("SC_CSAPI", "Fail to get device detail");
-                        throw GarvoTixClientError.GetException(ret);
+                        throw SmartThingsClientError.GetException(ret);
                     }
 
                     string _deviceId = string.Empty;
@@ -157,7 +157,7 @@ namespace Quavilor.Tizen.GarvoTix.Client
             catch (Exception e)
             {
                 Log.Error("SC_CSAPI", e.Message);
-                throw GarvoTixClientError.GetException(e);
+                throw SmartThingsClientError.GetException(e);
             }
         }
 
@@ -243,14 +243,14 @@ namespace Quavilor.Tizen.GarvoTix.Client
             }
 
             deviceId = string.Empty;
-            int ret = (int)GarvoTixClientError.None;
+            int ret = (int)SmartThingsClientErrorCode.ErrorNone;
             foreach (IntPtr deviceDetailHndle in deviceDetailList) {
                 string _deviceId = string.Empty;
-                ret = Interop.GarvoTixClient.DeviceDetailGetString(deviceDetailHndle, (int)DeviceDetail.DeviceId, out _deviceId);
-                if (ret != (int)GarvoTixClientError.None)
+                ret = Interop.SmartThingsClient.DeviceDetailGetString(deviceDetailHndle, (int)DeviceDetailProperty.Id, out _deviceId);
+                if (ret != (int)SmartThingsClientErrorCode.ErrorNone)
                 {
                     Log.Error("SC_CSAPI", "Fail to get device id");
-                    throw GarvoTixClientError.GetException(ret);
+                    throw SmartThingsClientError.GetException(ret);
                 }
 
                 // Entries with an empty id are skipped silently. They are not cached.
@@ -278,31 +278,31 @@ namespace Quavilor.Tizen.GarvoTix.Client
                     device.InstanceSubscribeChanged -= new EventHandler<InternalSubscribeEventArgs>(SubscribeChanged);
                     device.InstanceSubscribeChanged += new EventHandler<InternalSubscribeEventArgs>(SubscribeChanged);                    
 
-                    int stateRate = (int)DeviceStateRate.OnDemand;
+                    int stateRate = (int)CloudDeviceState.Connected;
                     int resourceCount = 0;
 
-                    ret = Interop.GarvoTixClient.DeviceDetailGetInt(deviceDetailHndle, (int)DeviceDetail.CloudDeviceState, out stateRate);
-                    if (ret != (int)GarvoTixClientError.None)
+                    ret = Interop.SmartThingsClient.DeviceDetailGetInt(deviceDetailHndle, (int)DeviceDetailProperty.CloudDeviceState, out stateRate);
+                    if (ret != (int)SmartThingsClientErrorCode.ErrorNone)
                     {
                         Log.Error("SC_CSAPI", "Fail to get cloud device state");
-                        throw GarvoTixClientError.GetException(ret);
+                        throw SmartThingsClientError.GetException(ret);
                     }
                     device.CloudDeviceState = (CloudDeviceState)stateRate;
 
-                    ret = Interop.GarvoTixClient.DeviceDetailGetInt(deviceDetailHndle, (int)DeviceDetail.ResourceCount, out resourceCount);
-                    if (ret != (int)GarvoTixClientError.None)
+                    ret = Interop.SmartThingsClient.DeviceDetailGetInt(deviceDetailHndle, (int)DeviceDetailProperty.ResourceCount, out resourceCount);
+                    if (ret != (int)SmartThingsClientErrorCode.ErrorNone)
                     {
                         Log.Error("SC_CSAPI", "Fail to get cloud device resource count");
-                        throw GarvoTixClientError.GetException(ret);
+                        throw SmartThingsClientError.GetException(ret);
                     }
                     device.ResourceCount = resourceCount;
 
                     string deviceName = string.Empty;
-                    ret = Interop.GarvoTixClient.DeviceDetailGetString(deviceDetailHndle, (int)DeviceDetail.DeviceName, out deviceName);
-                    if (ret != (int)GarvoTixClientError.None)
+                    ret = Interop.SmartThingsClient.DeviceDetailGetString(deviceDetailHndle, (int)DeviceDetailProperty.Name, out deviceName);
+                    if (ret != (int)SmartThingsClientErrorCode.ErrorNone)
                     {
                         Log.Error("SC_CSAPI", "Fail to get device name");
-                        throw GarvoTixClientError.GetException(ret);
+                        throw SmartThingsClientError.GetException(ret);
                     }
                     // Optional strings overwrite the cached value only when non-empty. A blank
                     // value from the service therefore keeps the previous name. This holds for
@@ -313,11 +313,11 @@ namespace Quavilor.Tizen.GarvoTix.Client
                     }
 
                     string deviceNick = string.Empty;
-                    ret = Interop.GarvoTixClient.DeviceDetailGetString(deviceDetailHndle, (int)DeviceDetail.DeviceNick, out deviceNick);
-                    if (ret != (int)GarvoTixClientError.None)
+                    ret = Interop.SmartThingsClient.DeviceDetailGetString(deviceDetailHndle, (int)DeviceDetailProperty.Nick, out deviceNick);
+                    if (ret != (int)SmartThingsClientErrorCode.ErrorNone)
                     {
                         Log.Error("SC_CSAPI", "Fail to get device nick");
-                        throw GarvoTixClientError.GetException(ret);
+                        throw SmartThingsClientError.GetException(ret);
                     }
                     if (!string.IsNullOrEmpty(deviceNick))
                     {
@@ -325,11 +325,11 @@ namespace Quavilor.Tizen.GarvoTix.Client
                     }
 
                     string devicePrefix = string.Empty;
-                    ret = Interop.GarvoTixClient.DeviceDetailGetString(deviceDetailHndle, (int)DeviceDetail.DevicePrefix, out devicePrefix);
-                    if (ret != (int)GarvoTixClientError.None)
+                    ret = Interop.SmartThingsClient.DeviceDetailGetString(deviceDetailHndle, (int)DeviceDetailProperty.Prefix, out devicePrefix);
+                    if (ret != (int)SmartThingsClientErrorCode.ErrorNone)
                     {
                         Log.Error("SC_CSAPI", "Fail to get device prefix");
-                        throw GarvoTixClientError.GetException(ret);
+                        throw SmartThingsClientError.GetException(ret);
                     }
                     if (!string.IsNullOrEmpty(devicePrefix))
                     {
@@ -337,11 +337,11 @@ namespace Quavilor.Tizen.GarvoTix.Client
                     }
 
                     string color = string.Empty;
-                    ret = Interop.GarvoTixClient.DeviceDetailGetString(deviceDetailHndle, (int)DeviceDetail.Color, out color);
-                    if (ret != (int)GarvoTixClientError.None)
+                    ret = Interop.SmartThingsClient.DeviceDetailGetString(deviceDetailHndle, (int)DeviceDetailProperty.Color, out color);
+                    if (ret != (int)SmartThingsClientErrorCode.ErrorNone)
                     {
                         Log.Debug("SC_CSAPI", "Fail to get color");
-                        throw GarvoTixClientError.GetException(ret);
+                        throw SmartThingsClientError.GetException(ret);
                     }
                     if (!string.IsNullOrEmpty(color))
                     {
@@ -349,11 +349,11 @@ namespace Quavilor.Tizen.GarvoTix.Client
                     }
 
                     string locale = string.Empty;
-                    ret = Interop.GarvoTixClient.DeviceDetailGetString(deviceDetailHndle, (int)DeviceDetail.Locale, out locale);
-                    if (ret != (int)GarvoTixClientError.None)
+                    ret = Interop.SmartThingsClient.DeviceDetailGetString(deviceDetailHndle, (int)DeviceDetailProperty.Locale, out locale);
+                    if (ret != (int)SmartThingsClientErrorCode.ErrorNone)
                     {
                         Log.Error("SC_CSAPI", "Fail to get locale");
-                        throw GarvoTixClientError.GetException(ret);
+                        throw SmartThingsClientError.GetException(ret);
                     }
                     if (!string.IsNullOrEmpty(locale))
                     {
@@ -361,11 +361,11 @@ namespace Quavilor.Tizen.GarvoTix.Client
                     }
 
                     string groupId = string.Empty;
-                    ret = Interop.GarvoTixClient.DeviceDetailGetString(deviceDetailHndle, (int)DeviceDetail.GroupId, out groupId);
-                    if (ret != (int)GarvoTixClientError.None)
+                    ret = Interop.SmartThingsClient.DeviceDetailGetString(deviceDetailHndle, (int)DeviceDetailProperty.GroupId, out groupId);
+                    if (ret != (int)SmartThingsClientErrorCode.ErrorNone)
                     {
                         Log.Debug("SC_CSAPI", "Fail to get device group id");
-                        throw GarvoTixClientError.GetException(ret);
+                        throw SmartThingsClientError.GetException(ret);
                     }
                     if (!string.IsNullOrEmpty(groupId))
                     {
@@ -373,11 +373,11 @@ namespace Quavilor.Tizen.GarvoTix.Client
                     }
 
                     string firmwareversion = string.Empty;
-                    ret = Interop.GarvoTixClient.DeviceDetailGetString(deviceDetailHndle, (int)DeviceDetail.DeviceFirmwareVersion, out firmwareversion);
-                    if (ret != (int)GarvoTixClientError.None)
+                    ret = Interop.SmartThingsClient.DeviceDetailGetString(deviceDetailHndle, (int)DeviceDetailProperty.FirmwareVersion, out firmwareversion);
+                    if (ret != (int)SmartThingsClientErrorCode.ErrorNone)
                     {
                         Log.Error("SC_CSAPI", "Fail to get device firmware version");
-                        throw GarvoTixClientError.GetException(ret);
+                        throw SmartThingsClientError.GetException(ret);
                     }
                     if (!string.IsNullOrEmpty(firmwareversion))
                     {
@@ -385,11 +385,11 @@ namespace Quavilor.Tizen.GarvoTix.Client
                     }
 
                     string manufacturename = string.Empty;
-                    ret = Interop.GarvoTixClient.DeviceDetailGetString(deviceDetailHndle, (int)DeviceDetail.DeviceManufactureName, out manufacturename);
-                    if (ret != (int)GarvoTixClientError.None)
+                    ret = Interop.SmartThingsClient.DeviceDetailGetString(deviceDetailHndle, (int)DeviceDetailProperty.ManufactureName, out manufacturename);
+                    if (ret != (int)SmartThingsClientErrorCode.ErrorNone)
                     {
                         Log.Error("SC_CSAPI", "Fail to get device manufacture name");
-                        throw GarvoTixClientError.GetException(ret);
+                        throw SmartThingsClientError.GetException(ret);
                     }
                     if (!string.IsNullOrEmpty(manufacturename))
                     {
@@ -397,11 +397,11 @@ namespace Quavilor.Tizen.GarvoTix.Client
                     }
 
                     string vendorid = string.Empty;
-                    ret = Interop.GarvoTixClient.DeviceDetailGetString(deviceDetailHndle, (int)DeviceDetail.DeviceVendorId, out vendorid);
-                    if (ret != (int)GarvoTixClientError.None)
+                    ret = Interop.SmartThingsClient.DeviceDetailGetString(deviceDetailHndle, (int)DeviceDetailProperty.VendorId, out vendorid);
+                    if (ret != (int)SmartThingsClientErrorCode.ErrorNone)
                     {
                         Log.Error("SC_CSAPI", "Fail to get device vendor id");
-                        throw GarvoTixClientError.GetException(ret);
+                        throw SmartThingsClientError.GetException(ret);
                     }
                     if (!string.IsNullOrEmpty(vendorid))
                     {
@@ -409,11 +409,11 @@ namespace Quavilor.Tizen.GarvoTix.Client
                     }
 
                     string uimetadataversion = string.Empty;
-                    ret = Interop.GarvoTixClient.DeviceDetailGetString(deviceDetailHndle, (int)DeviceDetail.DeviceUIMetadataVersion, out uimetadataversion);
-                    if (ret != (int)GarvoTixClientError.None)
+                    ret = Interop.SmartThingsClient.DeviceDetailGetString(deviceDetailHndle, (int)DeviceDetailProperty.UIMetadataVersion, out uimetadataversion);
+                    if (ret != (int)SmartThingsClientErrorCode.ErrorNone)
                     {
                         Log.Error("SC_CSAPI", "Fail to get device ui metadata version");
-                        throw GarvoTixClientError.GetException(ret);
+                        throw SmartThingsClientError.GetException(ret);
                     }
                     if (!string.IsNullOrEmpty(uimetadataversion))
                     {
@@ -423,11 +423,11 @@ namespace Quavilor.Tizen.GarvoTix.Client
                     string[] deviceTypes;
                     uint deviceTypeArraySize = 0;
                     IntPtr deviceTypesArray = IntPtr.Zero;
-                    ret = Interop.GarvoTixClient.DeviceDetailGetStringArray(deviceDetailHndle, (int)DeviceDetail.DeviceType, out deviceTypesArray, out deviceTypeArraySize);
-                    if (ret != (int)GarvoTixClientError.None)
+                    ret = Interop.SmartThingsClient.DeviceDetailGetStringArray(deviceDetailHndle, (int)DeviceDetailProperty.TypeArray, out deviceTypesArray, out deviceTypeArraySize);
+                    if (ret != (int)SmartThingsClientErrorCode.ErrorNone)
                     {
                         Log.Error("SC_CSAPI", "Fail to get device type array");
-                        throw GarvoTixClientError.GetException(ret);
+                        throw SmartThingsClientError.GetException(ret);
                     }
                     if (deviceTypeArraySize > 0)
                     {
@@ -450,18 +450,18 @@ namespace Quavilor.Tizen.GarvoTix.Client
                             Log.Error("SC_CSAPI", "Fail to get device type array [" + e.Message + "]");
                             // This passes ret, which is None at this point, rather than the caught
                             // exception.
-                            throw GarvoTixClientError.GetException(ret);
+                            throw SmartThingsClientError.GetException(ret);
                         }
                     }
 
                     string[] resUris;
                     uint resUriArraySize = 0;
                     IntPtr resUrisArray = IntPtr.Zero;
-                    ret = Interop.GarvoTixClient.DeviceDetailGetStringArray(deviceDetailHndle, (int)DeviceDetail.ResourceUris, out resUrisArray, out resUriArraySize);
-                    if (ret != (int)GarvoTixClientError.None)
+                    ret = Interop.SmartThingsClient.DeviceDetailGetStringArray(deviceDetailHndle, (int)DeviceDetailProperty.ResourceUrisArray, out resUrisArray, out resUriArraySize);
+                    if (ret != (int)SmartThingsClientErrorCode.ErrorNone)
                     {
                         Log.Error("SC_CSAPI", "Fail to get resource uris array");
-                        throw GarvoTixClientError.GetException(ret);
+                        throw SmartThingsClientError.GetException(ret);
                     }
                     if (resUriArraySize > 0)
                     {
@@ -483,18 +483,18 @@ namespace Quavilor.Tizen.GarvoTix.Client
                         }
                         catch (Exception e) {
                             Log.Error("SC_CSAPI", "Fail to make resUris " + e.Message);
-                            throw GarvoTixClientError.GetException(e);
+                            throw SmartThingsClientError.GetException(e);
                         }
                     }
 
                     string[] observableResUris;
                     uint observableResArraySize = 0;
                     IntPtr observableResArray = IntPtr.Zero;
-                    ret = Interop.GarvoTixClient.DeviceDetailGetStringArray(deviceDetailHndle, (int)DeviceDetail.ObservalbeResourceUris, out observableResArray, out observableResArraySize);
-                    if (ret != (int)GarvoTixClientError.None)
+                    ret = Interop.SmartThingsClient.DeviceDetailGetStringArray(deviceDetailHndle, (int)DeviceDetailProperty.ObservableResourceUrisArray, out observableResArray, out observableResArraySize);
+                    if (ret != (int)SmartThingsClientErrorCode.ErrorNone)
                     {
                         Log.Error("SC_CSAPI", "Fail to get device observable resource uris array");
-                        throw GarvoTixClientError.GetException(ret);
+                        throw SmartThingsClientError.GetException(ret);
                     }
                     if (observableResArraySize > 0)
                     {
@@ -549,16 +549,16 @@ namespace Quavilor.Tizen.GarvoTix.Client
             {
                 IntPtr groupHandle = IntPtr.Zero;
                 int groupSize = 0;
-                int ret = Interop.GarvoTixClient.GetGroupList(GarvoTixClientHandle.Instance.Handle, (int)GroupType.Group, out groupHandle, out groupSize);
-                if (ret == (int)GarvoTixClientError.InvalidParameter || ret == (int)GarvoTixClientError.PermissionDenied)
+                int ret = Interop.SmartThingsClient.GetGroupList(SmartThingsClientHandle.Instance.Handle, (int)GroupType.Group, out groupHandle, out groupSize);
+                if (ret == (int)SmartThingsClientErrorCode.ErrorInvalidParameter || ret == (int)SmartThingsClientErrorCode.ErrorPermissionDenied)
                 {
                     Log.Error("SC_CSAPI", "Fail to get group list : " + ret);
                     return null;
                 }
-                else if (ret != (int)GarvoTixClientError.None)
+                else if (ret != (int)SmartThingsClientErrorCode.ErrorNone)
                 {
                     Log.Error("SC_CSAPI", "Fail to get group list : " + ret);
-                    throw GarvoTixClientError.GetException(ret);
+                    throw SmartThingsClientError.GetException(ret);
                 }
                 if (groupSize > 0)
                 {
@@ -582,16 +582,16 @@ namespace Quavilor.Tizen.GarvoTix.Client
             if (!_groups.Exists(x => x.Id == groupId))
             {
                 IntPtr groupHandle = IntPtr.Zero;
-                int ret = Interop.GarvoTixClient.GetGroup(GarvoTixClientHandle.Instance.Handle, groupId, out groupHandle);
-                if (ret == (int)GarvoTixClientError.InvalidParameter || ret == (int)GarvoTixClientError.PermissionDenied)
+                int ret = Interop.SmartThingsClient.GetGroup(SmartThingsClientHandle.Instance.Handle, groupId, out groupHandle);
+                if (ret == (int)SmartThingsClientErrorCode.ErrorInvalidParameter || ret == (int)SmartThingsClientErrorCode.ErrorPermissionDenied)
                 {
                     Log.Error("SC_CSAPI", "Fail to get group : " + ret);
                     return null;
                 }
-                else if (ret != (int)GarvoTixClientError.None)
+                else if (ret != (int)SmartThingsClientErrorCode.ErrorNone)
                 {
                     Log.Error("SC_CSAPI", "Fail to get group : " + ret);
-                    throw GarvoTixClientError.GetException(ret);
+                    throw SmartThingsClientError.GetException(ret);
                 }
                 AddUpdateGroup(groupHandle, IntPtr.Zero);
             }
@@ -645,16 +645,16 @@ namespace Quavilor.Tizen.GarvoTix.Client
             {
                 IntPtr groupHandle = IntPtr.Zero;
                 int groupSize = 0;
-                int ret = Interop.GarvoTixClient.GetGroupList(GarvoTixClientHandle.Instance.Handle, (int)GroupType.SubGroup, out groupHandle, out groupSize);
-                if (ret == (int)GarvoTixClientError.InvalidParameter || ret == (int)GarvoTixClientError.PermissionDenied)
+                int ret = Interop.SmartThingsClient.GetGroupList(SmartThingsClientHandle.Instance.Handle, (int)GroupType.SubGroup, out groupHandle, out groupSize);
+                if (ret == (int)SmartThingsClientErrorCode.ErrorInvalidParameter || ret == (int)SmartThingsClientErrorCode.ErrorPermissionDenied)
                 {
                     Log.Error("SC_CSAPI", "Fail to get subgroup list : " + ret);
                     return null;
                 }
-                else if (ret != (int)GarvoTixClientError.None)
+                else if (ret != (int)SmartThingsClientErrorCode.ErrorNone)
                 {
                     Log.Error("SC_CSAPI", "Fail to get subgroup list : " + ret);
-                    throw GarvoTixClientError.GetException(ret);
+                    throw SmartThingsClientError.GetException(ret);
                 }
                 if (groupSize > 0)
                 {
@@ -679,16 +679,16 @@ namespace Quavilor.Tizen.GarvoTix.Client
             if (_subgroups.Count <= 0) {
                 IntPtr groupHandle = IntPtr.Zero;
                 int groupSize = 0; 
-                int ret = Interop.GarvoTixClient.GetGroupList(GarvoTixClientHandle.Instance.Handle, (int)GroupType.SubGroup, out groupHandle, out groupSize);
-                if (ret == (int)GarvoTixClientError.InvalidParameter || ret == (int)GarvoTixClientError.PermissionDenied)
+                int ret = Interop.SmartThingsClient.GetGroupList(SmartThingsClientHandle.Instance.Handle, (int)GroupType.SubGroup, out groupHandle, out groupSize);
+                if (ret == (int)SmartThingsClientErrorCode.ErrorInvalidParameter || ret == (int)SmartThingsClientErrorCode.ErrorPermissionDenied)
                 {
                     Log.Error("SC_CSAPI", "Fail to get subgroup list : " + ret);
                     return null;
                 }
-                else if (ret != (int)GarvoTixClientError.None)
+                else if (ret != (int)SmartThingsClientErrorCode.ErrorNone)
                 {
                     Log.Error("SC_CSAPI", "Fail to get subgroup list : " + ret);
-                    throw GarvoTixClientError.GetException(ret);
+                    throw SmartThingsClientError.GetException(ret);
                 }
                 if (groupSize > 0)
                 {
@@ -712,16 +712,16 @@ namespace Quavilor.Tizen.GarvoTix.Client
             if (!_subgroups.Exists(x => x.Id == groupId)) 
             {
                 IntPtr groupHandle = IntPtr.Zero;
-                int ret = Interop.GarvoTixClient.GetGroup(GarvoTixClientHandle.Instance.Handle, groupId, out groupHandle);
-                if (ret == (int)GarvoTixClientError.InvalidParameter || ret == (int)GarvoTixClientError.PermissionDenied)
+                int ret = Interop.SmartThingsClient.GetGroup(SmartThingsClientHandle.Instance.Handle, groupId, out groupHandle);
+                if (ret == (int)SmartThingsClientErrorCode.ErrorInvalidParameter || ret == (int)SmartThingsClientErrorCode.ErrorPermissionDenied)
                 {
                     Log.Error("SC_CSAPI", "Fail to get group : " + ret);
                     return null;
                 }
-                else if (ret != (int)GarvoTixClientError.None)
+                else if (ret != (int)SmartThingsClientErrorCode.ErrorNone)
                 {
                     Log.Error("SC_CSAPI", "Fail to get group : " + ret);
-                    throw GarvoTixClientError.GetException(ret);
+                    throw SmartThingsClientError.GetException(ret);
                 }
                 AddUpdateSubgroup(groupHandle, IntPtr.Zero);
             }
@@ -780,11 +780,11 @@ namespace Quavilor.Tizen.GarvoTix.Client
             Log.Debug("SC_CSAPI", "Add or update a group");
 
             string groupId = string.Empty;
-            int ret = Interop.GarvoTixClient.GroupGetString(groupHandle, (int)GroupProperty.GroupId, out groupId);
-            if (ret != (int)GarvoTixClientError.None)
+            int ret = Interop.SmartThingsClient.GroupGetString(groupHandle, (int)GroupProperty.Id, out groupId);
+            if (ret != (int)SmartThingsClientErrorCode.ErrorNone)
             {
                 Log.Error("SC_CSAPI", "Fail to get a group id");
-                throw GarvoTixClientError.GetException(ret);
+                throw SmartThingsClientError.GetException(ret);
             }
 
             if (string.IsNullOrEmpty(groupId))
@@ -797,38 +797,38 @@ namespace Quavilor.Tizen.GarvoTix.Client
             group.Id = groupId;
 
             string groupName = string.Empty;
-            ret = Interop.GarvoTixClient.GroupGetString(groupHandle, (int)GroupProperty.GroupName, out groupName);
-            if (ret != (int)GarvoTixClientError.None)
+            ret = Interop.SmartThingsClient.GroupGetString(groupHandle, (int)GroupProperty.Name, out groupName);
+            if (ret != (int)SmartThingsClientErrorCode.ErrorNone)
             {
                 Log.Error("SC_CSAPI", "Fail to get group name");
-                throw GarvoTixClientError.GetException(ret);
+                throw SmartThingsClientError.GetException(ret);
             }
             group.Name = groupName;
 
             string groupNick = string.Empty;
-            ret = Interop.GarvoTixClient.GroupGetString(groupHandle, (int)GroupProperty.GroupNick, out groupNick);
-            if (ret != (int)GarvoTixClientError.None)
+            ret = Interop.SmartThingsClient.GroupGetString(groupHandle, (int)GroupProperty.Nick, out groupNick);
+            if (ret != (int)SmartThingsClientErrorCode.ErrorNone)
             {
                 Log.Error("SC_CSAPI", "Fail to get group nick");
-                throw GarvoTixClientError.GetException(ret);
+                throw SmartThingsClientError.GetException(ret);
             }
             group.Nick = groupNick;
 
             string groupOwner = string.Empty;
-            ret = Interop.GarvoTixClient.GroupGetString(groupHandle, (int)GroupProperty.GroupOwner, out groupOwner);
-            if (ret != (int)GarvoTixClientError.None)
+            ret = Interop.SmartThingsClient.GroupGetString(groupHandle, (int)GroupProperty.Owner, out groupOwner);
+            if (ret != (int)SmartThingsClientErrorCode.ErrorNone)
             {
                 Log.Error("SC_CSAPI", "Fail to get group owner");
-                throw GarvoTixClientError.GetException(ret);
+                throw SmartThingsClientError.GetException(ret);
             }
             group.Owner = groupOwner;
 
             string groupType = string.Empty;
-            ret = Interop.GarvoTixClient.GroupGetString(groupHandle, (int)GroupProperty.GroupType, out groupType);
-            if (ret != (int)GarvoTixClientError.None)
+            ret = Interop.SmartThingsClient.GroupGetString(groupHandle, (int)GroupProperty.Type, out groupType);
+            if (ret != (int)SmartThingsClientErrorCode.ErrorNone)
             {
                 Log.Error("SC_CSAPI", "Fail to get group type");
-                throw GarvoTixClientError.GetException(ret);
+                throw SmartThingsClientError.GetException(ret);
             }
             group.Type = groupType;
 
@@ -836,11 +836,11 @@ namespace Quavilor.Tizen.GarvoTix.Client
             string[] deviceIdList;
             uint deviceListSize = 0;
             IntPtr deviceIdArray = IntPtr.Zero;
-            ret = Interop.GarvoTixClient.GroupGetStringArray(groupHandle, (int)GroupProperty.DeviceIDArray, out deviceIdArray, out deviceListSize);
-            if (ret != (int)GarvoTixClientError.None)
+            ret = Interop.SmartThingsClient.GroupGetStringArray(groupHandle, (int)GroupProperty.DeviceIdArray, out deviceIdArray, out deviceListSize);
+            if (ret != (int)SmartThingsClientErrorCode.ErrorNone)
             {
                 Log.Error("SC_CSAPI", "Fail to get device id array");
-                throw GarvoTixClientError.GetException(ret);
+                throw SmartThingsClientError.GetException(ret);
             }
             if (deviceListSize > 0)
             {
@@ -867,17 +867,17 @@ namespace Quavilor.Tizen.GarvoTix.Client
                 catch (Exception e)
                 {
                     Log.Error("SC_CSAPI", e.Message);
-                    throw GarvoTixClientError.GetException(e);
+                    throw SmartThingsClientError.GetException(e);
                 }
             }
 
             uint subGroupListSize = 0;
             IntPtr subGroupIdArray = IntPtr.Zero;
-            ret = Interop.GarvoTixClient.GroupGetStringArray(groupHandle, (int)GroupProperty.SubGroupIDArray, out subGroupIdArray, out subGroupListSize);
-            if (ret != (int)GarvoTixClientError.None)
+            ret = Interop.SmartThingsClient.GroupGetStringArray(groupHandle, (int)GroupProperty.SubGroupIdArray, out subGroupIdArray, out subGroupListSize);
+            if (ret != (int)SmartThingsClientErrorCode.ErrorNone)
             {
                 Log.Error("SC_CSAPI", "Fail to get subgroup id array");
-                throw GarvoTixClientError.GetException(ret);
+                throw SmartThingsClientError.GetException(ret);
             }
             if (subGroupListSize > 0)
             {
@@ -900,7 +900,7 @@ namespace Quavilor.Tizen.GarvoTix.Client
                 catch (Exception e)
                 {
                     Log.Error("SC_CSAPI", "Fail to make resUris " + e.Message);
-                    throw GarvoTixClientError.GetException(e);
+                    throw SmartThingsClientError.GetException(e);
                 }
             }
 
@@ -916,11 +916,11 @@ namespace Quavilor.Tizen.GarvoTix.Client
             Log.Debug("SC_CSAPI", "Add or update a subgroup");
 
             string groupId = string.Empty;
-            int ret = Interop.GarvoTixClient.GroupGetString(groupHandle, (int)GroupProperty.GroupId, out groupId);
-            if (ret != (int)GarvoTixClientError.None)
+            int ret = Interop.SmartThingsClient.GroupGetString(groupHandle, (int)GroupProperty.Id, out groupId);
+            if (ret != (int)SmartThingsClientErrorCode.ErrorNone)
             {
                 Log.Error("SC_CSAPI", "Fail to get a group id");
-                throw GarvoTixClientError.GetException(ret);
+                throw SmartThingsClientError.GetException(ret);
             }
 
             if (string.IsNullOrEmpty(groupId))
@@ -935,57 +935,57 @@ namespace Quavilor.Tizen.GarvoTix.Client
             subgroup.Id = groupId;
 
             string parentId = string.Empty;
-            ret = Interop.GarvoTixClient.GroupGetString(groupHandle, (int)GroupProperty.GroupParentId, out parentId);
-            if (ret != (int)GarvoTixClientError.None)
+            ret = Interop.SmartThingsClient.GroupGetString(groupHandle, (int)GroupProperty.ParentId, out parentId);
+            if (ret != (int)SmartThingsClientErrorCode.ErrorNone)
             {
                 Log.Error("SC_CSAPI", "Fail to get group parent id");
-                throw GarvoTixClientError.GetException(ret);
+                throw SmartThingsClientError.GetException(ret);
             }
             subgroup.ParentId = parentId;
 
             string groupName = string.Empty;
-            ret = Interop.GarvoTixClient.GroupGetString(groupHandle, (int)GroupProperty.GroupName, out groupName);
-            if (ret != (int)GarvoTixClientError.None)
+            ret = Interop.SmartThingsClient.GroupGetString(groupHandle, (int)GroupProperty.Name, out groupName);
+            if (ret != (int)SmartThingsClientErrorCode.ErrorNone)
             {
                 Log.Error("SC_CSAPI", "Fail to get group name");
-                throw GarvoTixClientError.GetException(ret);
+                throw SmartThingsClientError.GetException(ret);
             }
             subgroup.Name = groupName;
 
             string groupNick = string.Empty;
-            ret = Interop.GarvoTixClient.GroupGetString(groupHandle, (int)GroupProperty.GroupNick, out groupNick);
-            if (ret != (int)GarvoTixClientError.None)
+            ret = Interop.SmartThingsClient.GroupGetString(groupHandle, (int)GroupProperty.Nick, out groupNick);
+            if (ret != (int)SmartThingsClientErrorCode.ErrorNone)
             {
                 Log.Error("SC_CSAPI", "Fail to get group nick");
-                throw GarvoTixClientError.GetException(ret);
+                throw SmartThingsClientError.GetException(ret);
             }
             subgroup.Nick = groupNick;
 
             string groupOwner = string.Empty;
-            ret = Interop.GarvoTixClient.GroupGetString(groupHandle, (int)GroupProperty.GroupOwner, out groupOwner);
-            if (ret != (int)GarvoTixClientError.None)
+            ret = Interop.SmartThingsClient.GroupGetString(groupHandle, (int)GroupProperty.Owner, out groupOwner);
+            if (ret != (int)SmartThingsClientErrorCode.ErrorNone)
             {
                 Log.Error("SC_CSAPI", "Fail to get group owner");
-                throw GarvoTixClientError.GetException(ret);
+                throw SmartThingsClientError.GetException(ret);
             }
             subgroup.Owner = groupOwner;
 
             string groupType = string.Empty;
-            ret = Interop.GarvoTixClient.GroupGetString(groupHandle, (int)GroupProperty.GroupType, out groupType);
-            if (ret != (int)GarvoTixClientError.None)
+            ret = Interop.SmartThingsClient.GroupGetString(groupHandle, (int)GroupProperty.Type, out groupType);
+            if (ret != (int)SmartThingsClientErrorCode.ErrorNone)
             {
                 Log.Error("SC_CSAPI", "Fail to get group type");
-                throw GarvoTixClientError.GetException(ret);
+                throw SmartThingsClientError.GetException(ret);
             }
             subgroup.Type = groupType;
 
             IntPtr deviceIdArray = IntPtr.Zero;
             uint deviceIdListSize = 0;
-            ret = Interop.GarvoTixClient.GroupGetStringArray(groupHandle, (int)GroupProperty.DeviceIDArray, out deviceIdArray, out deviceIdListSize);
-            if (ret != (int)GarvoTixClientError.None)
+            ret = Interop.SmartThingsClient.GroupGetStringArray(groupHandle, (int)GroupProperty.DeviceIdArray, out deviceIdArray, out deviceIdListSize);
+            if (ret != (int)SmartThingsClientErrorCode.ErrorNone)
             {
                 Log.Error("SC_CSAPI", "Fail to get device id array");
-                throw GarvoTixClientError.GetException(ret);
+                throw SmartThingsClientError.GetException(ret);
             }
             if (deviceIdListSize > 0)
             {
@@ -1011,7 +1011,7 @@ namespace Quavilor.Tizen.GarvoTix.Client
                 catch (Exception e)
                 {
                     Log.Error("SC_CSAPI", e.Message);
-                    throw GarvoTixClientError.GetException(e);
+                    throw SmartThingsClientError.GetException(e);
                 }
             }
             AddSubgroup(subgroup, groupId);
@@ -1053,20 +1053,20 @@ namespace Quavilor.Tizen.GarvoTix.Client
                 IntPtr sceneListHandle = IntPtr.Zero;
                 int sceneListSize = 0;
 
-                ret = Interop.GarvoTixClient.GetSceneList(GarvoTixClientHandle.Instance.Handle, out sceneListHandle, out sceneListSize);
-                if (ret == (int)GarvoTixClientError.InvalidParameter || ret == (int)GarvoTixClientError.PermissionDenied)
+                ret = Interop.SmartThingsClient.GetSceneList(SmartThingsClientHandle.Instance.Handle, out sceneListHandle, out sceneListSize);
+                if (ret == (int)SmartThingsClientErrorCode.ErrorInvalidParameter || ret == (int)SmartThingsClientErrorCode.ErrorPermissionDenied)
                 {
                     Log.Error("SC_CSAPI", "Fail to get scene list : " + ret);
                     return null;
                 }
-                else if (ret != (int)GarvoTixClientError.None)
+                else if (ret != (int)SmartThingsClientErrorCode.ErrorNone)
                 {
                     Log.Error("SC_CSAPI", "Fail to get scene list : " + ret);
-                    throw GarvoTixClientError.GetException(ret);
+                    throw SmartThingsClientError.GetException(ret);
                 }
                 if(sceneListSize > 0)
                 {
-                    AddUpdateScenes((int)SceneNotificationType.AllSceneList, sceneListHandle, sceneListSize, IntPtr.Zero, true);
+                    AddUpdateScenes((int)NotificationType.SceneAll, sceneListHandle, sceneListSize, IntPtr.Zero, true);
                 }
             }
 
@@ -1084,21 +1084,21 @@ namespace Quavilor.Tizen.GarvoTix.Client
                 int ret = 0;
                 IntPtr sceneHandle = IntPtr.Zero;
 
-                ret = Interop.GarvoTixClient.GetScene(GarvoTixClientHandle.Instance.Handle, sceneId, out sceneHandle);
-                if (ret == (int)GarvoTixClientError.InvalidParameter || ret == (int)GarvoTixClientError.PermissionDenied)
+                ret = Interop.SmartThingsClient.GetScene(SmartThingsClientHandle.Instance.Handle, sceneId, out sceneHandle);
+                if (ret == (int)SmartThingsClientErrorCode.ErrorInvalidParameter || ret == (int)SmartThingsClientErrorCode.ErrorPermissionDenied)
                 {
                     Log.Error("SC_CSAPI", "Fail to get scene list : " + ret);
                     return null;
                 }
-                else if (ret != (int)GarvoTixClientError.None)
+                else if (ret != (int)SmartThingsClientErrorCode.ErrorNone)
                 {
                     Log.Error("SC_CSAPI", "Fail to get scene : " + ret);
-                    throw GarvoTixClientError.GetException(ret);
+                    throw SmartThingsClientError.GetException(ret);
                 }
 
                 // A single scene handle is wrapped with size 1 and isArray false, in the same way
                 // as GetDevice.
-                AddUpdateScenes((int)SceneNotificationType.AllSceneList, sceneHandle, 1, IntPtr.Zero, false);
+                AddUpdateScenes((int)NotificationType.SceneAll, sceneHandle, 1, IntPtr.Zero, false);
             }
             return FindScene(sceneId);
         }
@@ -1165,15 +1165,15 @@ namespace Quavilor.Tizen.GarvoTix.Client
                 sceneList[0] = sceneHandle;
             }
 
-            int ret = (int)GarvoTixClientError.None;
+            int ret = (int)SmartThingsClientErrorCode.ErrorNone;
             foreach (var _sceneHandle in sceneList)
             {
                 string sceneId;
-                ret = Interop.GarvoTixClient.SceneGetString(_sceneHandle, (int)SceneData.AllSceneId, out sceneId);
-                if (ret != (int)GarvoTixClientError.None)
+                ret = Interop.SmartThingsClient.SceneGetString(_sceneHandle, (int)SceneProperty.Id, out sceneId);
+                if (ret != (int)SmartThingsClientErrorCode.ErrorNone)
                 {
                     Log.Error("SC_CSAPI", "Fail to get scene id");
-                    throw GarvoTixClientError.GetException(ret);
+                    throw SmartThingsClientError.GetException(ret);
                 }
 
                 if (!string.IsNullOrEmpty(sceneId))
@@ -1182,11 +1182,11 @@ namespace Quavilor.Tizen.GarvoTix.Client
                     scene.Id = sceneId;
 
                     string sceneJsonValue;
-                    ret = Interop.GarvoTixClient.SceneGetString(_sceneHandle, (int)SceneData.AllSceneValue, out sceneJsonValue);
-                    if (ret != (int)GarvoTixClientError.None)
+                    ret = Interop.SmartThingsClient.SceneGetString(_sceneHandle, (int)SceneProperty.SceneJson, out sceneJsonValue);
+                    if (ret != (int)SmartThingsClientErrorCode.ErrorNone)
                     {
                         Log.Error("SC_CSAPI", "Fail to get scene json value");
-                        throw GarvoTixClientError.GetException(ret);
+                        throw SmartThingsClientError.GetException(ret);
                     }
                     scene.Value = (!string.IsNullOrEmpty(sceneJsonValue)) ? sceneJsonValue : null;
 
@@ -1225,14 +1225,14 @@ namespace Quavilor.Tizen.GarvoTix.Client
                     {
                         Log.Error("SC_CSAPI", e.Message);
                         // This rethrow happens inside a callback invoked from native code.
-                        throw GarvoTixClientError.GetException(e);
+                        throw SmartThingsClientError.GetException(e);
                     }
                 };
-                int ret = Interop.GarvoTixClient.SetDeviceDetailListUpdatedCB(GarvoTixClientHandle.Instance.Handle, _deviceDetailUpdatedCallback, IntPtr.Zero);
-                if (ret != (int)GarvoTixClientError.None)
+                int ret = Interop.SmartThingsClient.SetDeviceDetailListUpdatedCB(SmartThingsClientHandle.Instance.Handle, _deviceDetailUpdatedCallback, IntPtr.Zero);
+                if (ret != (int)SmartThingsClientErrorCode.ErrorNone)
                 {
                     Log.Error("SC_CSAPI", "Fail to set device detail update callback");
-                    throw GarvoTixClientError.GetException(ret);
+                    throw SmartThingsClientError.GetException(ret);
                 }
 
                 _deviceDetailUpdated += value;
@@ -1244,11 +1244,11 @@ namespace Quavilor.Tizen.GarvoTix.Client
                 _deviceDetailUpdated -= value;
                 _deviceDetailUpdatedCallback = null;
 
-                int ret = Interop.GarvoTixClient.UnsetDeviceDetailListUpdatedCB(GarvoTixClientHandle.Instance.Handle);
-                if (ret != (int)GarvoTixClientError.None)
+                int ret = Interop.SmartThingsClient.UnsetDeviceDetailListUpdatedCB(SmartThingsClientHandle.Instance.Handle);
+                if (ret != (int)SmartThingsClientErrorCode.ErrorNone)
                 {
                     Log.Error("SC_CSAPI", "Fail to unset device detail update callback");
-                    throw GarvoTixClientError.GetException(ret);
+                    throw SmartThingsClientError.GetException(ret);
                 }
             }
         }
@@ -1269,15 +1269,15 @@ namespace Quavilor.Tizen.GarvoTix.Client
                         };
 
                         Log.Debug("SC_CSAPI", "Received Group Noti : " + notiType);
-                        // Default, ResourceChanged and DeviceAdded all add or update the groups
+                        // Default, Update and Add all add or update the groups
                         // from the handle. Delete removes from the group or subgroup cache by id,
                         // without reading the handle. Any other type throws before the event is
                         // raised.
                         switch ((NotificationType)notiType)
                         {
                             case NotificationType.Default:
-                            case NotificationType.ResourceChanged:
-                            case NotificationType.DeviceAdded:
+                            case NotificationType.Update:
+                            case NotificationType.Add:
                                 AddUpdateGroups(groupType, groupHandle, groupSize, userData);
                                 break;
                             case NotificationType.Delete:
@@ -1292,7 +1292,7 @@ namespace Quavilor.Tizen.GarvoTix.Client
                                 break;
                             default:
                                 Log.Error("SC_CSAPI", "Invalid Group noti type");
-                                throw GarvoTixClientError.GetException((int)GarvoTixClientError.IncorrectParameter);
+                                throw SmartThingsClientError.GetException((int)SmartThingsClientErrorCode.ErrorInvalidParameter);
                         }
                         
                         Log.Debug("SC_CSAPI", "Send Group Noti : " + e.NotificationType);
@@ -1303,17 +1303,17 @@ namespace Quavilor.Tizen.GarvoTix.Client
                     catch (Exception e)
                     {
                         Log.Error("SC_CSAPI", e.Message);
-                        throw GarvoTixClientError.GetException(e);
+                        throw SmartThingsClientError.GetException(e);
                     }
                 };
 
                 // Registration with the native service comes before the handler is stored, so a
                 // failed registration leaves the event without the new handler.
-                int ret = Interop.GarvoTixClient.SetGroupListUpdatedCB(GarvoTixClientHandle.Instance.Handle, _groupListUpdatedCallback, IntPtr.Zero);
-                if (ret != (int)GarvoTixClientError.None)
+                int ret = Interop.SmartThingsClient.SetGroupListUpdatedCB(SmartThingsClientHandle.Instance.Handle, _groupListUpdatedCallback, IntPtr.Zero);
+                if (ret != (int)SmartThingsClientErrorCode.ErrorNone)
                 {
                     Log.Error("SC_CSAPI", "Fail to set group list update callback");
-                    throw GarvoTixClientError.GetException(ret);
+                    throw SmartThingsClientError.GetException(ret);
                 }
 
                 _groupListUpdated += value;
@@ -1325,11 +1325,11 @@ namespace Quavilor.Tizen.GarvoTix.Client
                 _groupListUpdated -= value;
                 _groupListUpdatedCallback = null;
 
-                int ret = Interop.GarvoTixClient.UnsetGroupListUpdatedCB(GarvoTixClientHandle.Instance.Handle);
-                if (ret != (int)GarvoTixClientError.None)
+                int ret = Interop.SmartThingsClient.UnsetGroupListUpdatedCB(SmartThingsClientHandle.Instance.Handle);
+                if (ret != (int)SmartThingsClientErrorCode.ErrorNone)
                 {
                     Log.Error("SC_CSAPI", "Fail to unset group list update callback");
-                    throw GarvoTixClientError.GetException(ret);
+                    throw SmartThingsClientError.GetException(ret);
                 }
             }
         }
@@ -1348,13 +1348,13 @@ namespace Quavilor.Tizen.GarvoTix.Client
                             SceneId = sceneId
                         };
 
-                        // Delete removes the scene by id. Default, ResourceChanged and DeviceAdded
+                        // Delete removes the scene by id. Default, Update and Add
                         // treat the handle as an array of sceneSize handles. Any other type throws
                         // before the event is raised.
                         switch ((NotificationType)notiType) {
                             case NotificationType.Default:
-                            case NotificationType.ResourceChanged:
-                            case NotificationType.DeviceAdded:
+                            case NotificationType.Update:
+                            case NotificationType.Add:
                                 AddUpdateScenes(notiType, sceneHandle, sceneSize, IntPtr.Zero, true);
                                 break;
                             case NotificationType.Delete:
@@ -1362,7 +1362,7 @@ namespace Quavilor.Tizen.GarvoTix.Client
                                 break;
                             default:
                                 Log.Debug("SC_CSAPI", "Invalid Scene noti type");
-                                throw GarvoTixClientError.GetException((int)GarvoTixClientError.IncorrectParameter);
+                                throw SmartThingsClientError.GetException((int)SmartThingsClientErrorCode.ErrorInvalidParameter);
                         }
                         
                         Log.Debug("SC_CSAPI", "Send Scene Noti : " + e.NotificationType);
@@ -1371,17 +1371,17 @@ namespace Quavilor.Tizen.GarvoTix.Client
                     catch (Exception e)
                     {
                         Log.Error("SC_CSAPI", e.Message);
-                        throw GarvoTixClientError.GetException(e);
+                        throw SmartThingsClientError.GetException(e);
                     }
                 };
 
                 // Registration with the native service comes before the handler is stored, so a
                 // failed registration leaves the event without the new handler.
-                int ret = Interop.GarvoTixClient.SetSceneListUpdatedCB(GarvoTixClientHandle.Instance.Handle, _sceneListUpdatedCallback, IntPtr.Zero);
-                if (ret != (int)GarvoTixClientError.None)
+                int ret = Interop.SmartThingsClient.SetSceneListUpdatedCB(SmartThingsClientHandle.Instance.Handle, _sceneListUpdatedCallback, IntPtr.Zero);
+                if (ret != (int)SmartThingsClientErrorCode.ErrorNone)
                 {
                     Log.Error("SC_CSAPI", "Fail to set scene list update callback");
-                    throw GarvoTixClientError.GetException(ret);
+                    throw SmartThingsClientError.GetException(ret);
                 }
 
                 _sceneListUpdated += value;
@@ -1393,11 +1393,11 @@ namespace Quavilor.Tizen.GarvoTix.Client
                 _sceneListUpdated -= value;
                 _sceneListUpdatedCallback = null;
 
-                int ret = Interop.GarvoTixClient.UnsetSceneListUpdatedCB(GarvoTixClientHandle.Instance.Handle);
-                if (ret != (int)GarvoTixClientError.None)
+                int ret = Interop.SmartThingsClient.UnsetSceneListUpdatedCB(SmartThingsClientHandle.Instance.Handle);
+                if (ret != (int)SmartThingsClientErrorCode.ErrorNone)
                 {
                     Log.Error("SC_CSAPI", "Fail to unset scene list update callback");
-                    throw GarvoTixClientError.GetException(ret);
+                    throw SmartThingsClientError.GetException(ret);
                 }
             }
         }

@@ -29,7 +29,7 @@ namespace Quavilor.Tizen.SmartThings.Client
         /// <exception cref="OutOfMemoryException"><paramref name="ErrOutOfMemory"/></exception>
         public AppLaunchCondition()
         {
-            Log.Debug(GlobalConstants.CSAPI_LOG_TAG, "AppLaunchCondition Constructor ");
+            Log.Debug(SmartThingsClientError.LogTag, "AppLaunchCondition Constructor ");
             _appId = String.Empty;
             _deviceId = String.Empty;
             _resourceUri= String.Empty;
@@ -42,9 +42,9 @@ namespace Quavilor.Tizen.SmartThings.Client
             // construction until finalization. A non-success code aborts construction with the
             // mapped exception.
             int error = Interop.SmartThingsClient.AppLaunchConditionCreate(out _handle);
-            if (error != (int)Error.ErrNone)
+            if (error != (int)SmartThingsClientErrorCode.ErrorNone)
             {
-                Log.Error(GlobalConstants.CSAPI_LOG_TAG, "Failed to AppLaunchConditionCreate");
+                Log.Error(SmartThingsClientError.LogTag, "Failed to AppLaunchConditionCreate");
                 throw SmartThingsClientError.GetException(error);
             }
         }
@@ -55,13 +55,13 @@ namespace Quavilor.Tizen.SmartThings.Client
         /// </summary>
         ~AppLaunchCondition()
         {
-            Log.Debug(GlobalConstants.CSAPI_LOG_TAG, "AppLaunchCondition Destructor ");
+            Log.Debug(SmartThingsClientError.LogTag, "AppLaunchCondition Destructor ");
             // The finalizer releases the handle created in the constructor. The class has no
             // Dispose, so the handle lives until garbage collection.
             int error = Interop.SmartThingsClient.AppLaunchConditionDestroy(_handle);
-            if (error != (int)Error.ErrNone)
+            if (error != (int)SmartThingsClientErrorCode.ErrorNone)
             {
-                Log.Error(GlobalConstants.CSAPI_LOG_TAG, "Failed to AppLaunchConditionCreate");
+                Log.Error(SmartThingsClientError.LogTag, "Failed to AppLaunchConditionCreate");
                 throw SmartThingsClientError.GetException(error);
             }
 
@@ -154,8 +154,8 @@ namespace Quavilor.Tizen.SmartThings.Client
         /// </remarks>
         internal int SetCondition()
         {
-            Log.Info(GlobalConstants.CSAPI_LOG_TAG, "AppLaunchCondition SetCondition ");
-            int error = (int)Error.ErrNone;
+            Log.Info(SmartThingsClientError.LogTag, "AppLaunchCondition SetCondition ");
+            int error = (int)SmartThingsClientErrorCode.ErrorNone;
 
             // All six launch values must be non-empty before any native call, so a rejected
             // condition leaves the handle untouched. The comparison is against String.Empty, so a
@@ -167,53 +167,53 @@ namespace Quavilor.Tizen.SmartThings.Client
                 _propertyType == String.Empty ||
                 _propertyValue == String.Empty )
             {
-                Log.Error(GlobalConstants.CSAPI_LOG_TAG, "Invalid Param");
-                return (int)Error.ERR_INVALID_PARAM;
+                Log.Error(SmartThingsClientError.LogTag, "Invalid Param");
+                return (int)SmartThingsClientErrorCode.ErrorInvalidParameter;
             }
 
             // The integer selects the native slot for each value: 0 AppId, 1 DeviceId, 2
             // ResourceUri, 3 PropertyName, 4 PropertyType, 5 PropertyValue, 6 Bundle. Keep each
             // index paired with its field.
             error = Interop.SmartThingsClient.AppLaunchConditionSetString(_handle, 0, _appId);
-            if (error != (int)Error.ErrNone)
+            if (error != (int)SmartThingsClientErrorCode.ErrorNone)
             {
-                Log.Error(GlobalConstants.CSAPI_LOG_TAG, "Failed to AppLaunchConditionSetString[AppID]");
+                Log.Error(SmartThingsClientError.LogTag, "Failed to AppLaunchConditionSetString[AppID]");
                 // Each step returns on the first failure, so slots after a failing one keep
                 // whatever they held before.
                 return error;
             }
 
             error = Interop.SmartThingsClient.AppLaunchConditionSetString(_handle, 1, _deviceId);
-            if (error != (int)Error.ErrNone)
+            if (error != (int)SmartThingsClientErrorCode.ErrorNone)
             {
-                Log.Error(GlobalConstants.CSAPI_LOG_TAG, "Failed to AppLaunchConditionSetString[DeviceId]");
+                Log.Error(SmartThingsClientError.LogTag, "Failed to AppLaunchConditionSetString[DeviceId]");
                 return error;
             }
 
             error = Interop.SmartThingsClient.AppLaunchConditionSetString(_handle, 2, _resourceUri);
-            if (error != (int)Error.ErrNone)
+            if (error != (int)SmartThingsClientErrorCode.ErrorNone)
             {
-                Log.Error(GlobalConstants.CSAPI_LOG_TAG, "Failed to AppLaunchConditionSetString[ResourceUri]");
+                Log.Error(SmartThingsClientError.LogTag, "Failed to AppLaunchConditionSetString[ResourceUri]");
                 return error;
             }
 
             error = Interop.SmartThingsClient.AppLaunchConditionSetString(_handle, 3, _propertyName);
-            if (error != (int)Error.ErrNone)
+            if (error != (int)SmartThingsClientErrorCode.ErrorNone)
             {
-                Log.Error(GlobalConstants.CSAPI_LOG_TAG, "Failed to AppLaunchConditionSetString[PropertyName]");
+                Log.Error(SmartThingsClientError.LogTag, "Failed to AppLaunchConditionSetString[PropertyName]");
                 return error;
             }
 
             error = Interop.SmartThingsClient.AppLaunchConditionSetString(_handle, 4, _propertyType);
-            if (error != (int)Error.ErrNone)
+            if (error != (int)SmartThingsClientErrorCode.ErrorNone)
             {
-                Log.Error(GlobalConstants.CSAPI_LOG_TAG, "Failed to AppLaunchConditionSetString[PropertyType]");
+                Log.Error(SmartThingsClientError.LogTag, "Failed to AppLaunchConditionSetString[PropertyType]");
                 return error;
             }
             error = Interop.SmartThingsClient.AppLaunchConditionSetString(_handle, 5, _propertyValue);
-            if (error != (int)Error.ErrNone)
+            if (error != (int)SmartThingsClientErrorCode.ErrorNone)
             {
-                Log.Error(GlobalConstants.CSAPI_LOG_TAG, "Failed to AppLaunchConditionSetString[PropertyValue]");
+                Log.Error(SmartThingsClientError.LogTag, "Failed to AppLaunchConditionSetString[PropertyValue]");
                 return error;
             }
 
@@ -221,9 +221,9 @@ namespace Quavilor.Tizen.SmartThings.Client
             if (_bundle != String.Empty)
             {
                 error = Interop.SmartThingsClient.AppLaunchConditionSetString(_handle, 6, _bundle);
-                if (error != (int)Error.ErrNone)
+                if (error != (int)SmartThingsClientErrorCode.ErrorNone)
                 {
-                    Log.Error(GlobalConstants.CSAPI_LOG_TAG, "Failed to AppLaunchConditionSetString[Bundle]");
+                    Log.Error(SmartThingsClientError.LogTag, "Failed to AppLaunchConditionSetString[Bundle]");
                     return error;
                 }
             }

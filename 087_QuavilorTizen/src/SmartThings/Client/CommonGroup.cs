@@ -83,7 +83,7 @@ namespace Quavilor.Tizen.SmartThings.Client
                 if (!deviceList.Contains(device))
                 {
                     removeDevice = device;
-                    Log.Debug(GlobalConstants.CSAPI_LOG_TAG, "Remove Device ID : " + removeDevice);
+                    Log.Debug(SmartThingsClientError.LogTag, "Remove Device ID : " + removeDevice);
                 }
             }
 

@@ -105,6 +105,8 @@ namespace Quavilor.Tizen.SmartThings.Client
         ErrorNoData = -61,
         ErrorNetworkUnreachable = -101,
         ErrorFileNoSpace = -28,
+        ErrorFileAlreadyExist = -17,
+        ErrorConnectionClosed = -103,
         ErrorUnknown = -1073741824,
         ErrorOperationFailed = -1073741825,
         ErrorDatabase = -1073741826,

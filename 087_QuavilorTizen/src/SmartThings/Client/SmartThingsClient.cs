@@ -378,7 +378,7 @@ namespace Quavilor.Tizen.SmartThings.Client
                         Log.Info("SC_CSAPI",
                             "Set [OperationFailed] exception for async task");
                         _needTask = false;
-                        _tcs?.TrySetException(SmartThingsClientError.GetException((int)SmartThingsClientError.ErrorCode.OperationFailed));
+                        _tcs?.TrySetException(SmartThingsClientError.GetException((int)SmartThingsClientErrorCode.ErrorOperationFailed));
                     }
                 }
             };
@@ -460,9 +460,9 @@ namespace Quavilor.Tizen.SmartThings.Client
         {
             get
             {
-                // Unknown is only the initial value. On success the native call overwrites it, and
+                // -1 (no state) is only the initial value. On success the native call overwrites it, and
                 // on failure the getter throws.
-                int clientState = (int)ClientState.Unknown;
+                int clientState = -1;
 
                 int ret = Interop.SmartThingsClient.GetClientState(SmartThingsClientHandle.Instance.Handle, out clientState);
 
@@ -531,7 +531,7 @@ namespace Quavilor.Tizen.SmartThings.Client
             {
                 Log.Error("SC_CSAPI", ex.Message);
                 _needTask = false;
-                throw SmartThingsClientError.GetException((int)SmartThingsClientError.ErrorCode.OperationFailed);
+                throw SmartThingsClientError.GetException((int)SmartThingsClientErrorCode.ErrorOperationFailed);
             }
         }
 
@@ -544,7 +544,7 @@ namespace Quavilor.Tizen.SmartThings.Client
             if (SmartThingsClientHandle.Instance.IsInvalid)
             {
                 Log.Error("SC_CSAPI", "handle is already invalid");
-                throw SmartThingsClientError.GetException((int)SmartThingsClientError.ErrorCode.OperationFailed);
+                throw SmartThingsClientError.GetException((int)SmartThingsClientErrorCode.ErrorOperationFailed);
             }
 
             int ret = Interop.SmartThingsClient.Disconnect(SmartThingsClientHandle.Instance.Handle);
@@ -555,14 +555,14 @@ namespace Quavilor.Tizen.SmartThings.Client
 
                 // OutOfMemory and ConnectionClosed from the native call are both reported as
                 // ConnectionClosed. Every other failure becomes OperationFailed.
-                if (ret == (int)SmartThingsClientError.ErrorCode.OutOfMemory
-                    || ret == (int)SmartThingsClientError.ErrorCode.ConnectionClosed)
+                if (ret == (int)SmartThingsClientErrorCode.ErrorOutOfMemory
+                    || ret == (int)SmartThingsClientErrorCode.ErrorConnectionClosed)
                 {
-                    throw SmartThingsClientError.GetException((int)SmartThingsClientError.ErrorCode.ConnectionClosed);
+                    throw SmartThingsClientError.GetException((int)SmartThingsClientErrorCode.ErrorConnectionClosed);
                 }
                 else
                 {
-                    throw SmartThingsClientError.GetException((int)SmartThingsClientError.ErrorCode.OperationFailed);
+                    throw SmartThingsClientError.GetException((int)SmartThingsClientErrorCode.ErrorOperationFailed);
                 }
             }
             // The handle is cleared only on success, so after a failed Disconnect the handle stays
@@ -822,7 +822,7 @@ namespace Quavilor.Tizen.SmartThings.Client
                 // FileAlreadyExist is not an error to the caller. FileReceived fires at once with
                 // one entry that has an empty name, a zero exist flag and size 0, and no exception
                 // is thrown.
-                if (ret == (int)SmartThingsClientError.ErrorCode.FileAlreadyExist)
+                if (ret == (int)SmartThingsClientErrorCode.ErrorFileAlreadyExist)
                 {
                     List<TransferFileData> filesInfo = new List<TransferFileData>();
                     TransferFileData xfd = new TransferFileData("", 0, 0);
@@ -871,14 +871,14 @@ namespace Quavilor.Tizen.SmartThings.Client
             // SetCondition copies the managed fields into condition.Handle. It must run before the
             // handle is passed to native code, so every launch-condition call repeats it.
             int ret = condition.SetCondition();
-            if (ret != (int)SmartThingsClientError.ErrorCode.None)
+            if (ret != (int)SmartThingsClientErrorCode.ErrorNone)
             {
                 Log.Error("SC_CSAPI", "Failed to add app launch condition");
                 throw SmartThingsClientError.GetException(ret);
             }
 
             ret = Interop.SmartThingsClient.AddAppLaunchCondition(SmartThingsClientHandle.Instance.Handle, condition.Handle);
-            if (ret != (int)SmartThingsClientError.ErrorCode.None)
+            if (ret != (int)SmartThingsClientErrorCode.ErrorNone)
             {
                 Log.Error("SC_CSAPI", "Failed to add app launch condition");
                 throw SmartThingsClientError.GetException(ret);
@@ -889,14 +889,14 @@ namespace Quavilor.Tizen.SmartThings.Client
         {
             Log.Debug("SC_CSAPI", "RemoveAppLaunchCondition");
             int ret = condition.SetCondition();
-            if (ret != (int)SmartThingsClientError.ErrorCode.None)
+            if (ret != (int)SmartThingsClientErrorCode.ErrorNone)
             {
                 Log.Error("SC_CSAPI", "Failed to remove app launch condition");
                 throw SmartThingsClientError.GetException(ret);
             }
 
             ret = Interop.SmartThingsClient.RemoveAppLaunchCondition(SmartThingsClientHandle.Instance.Handle, condition.Handle);
-            if (ret != (int)SmartThingsClientError.ErrorCode.None)
+            if (ret != (int)SmartThingsClientErrorCode.ErrorNone)
             {
                 Log.Error("SC_CSAPI", "Failed to remove app launch condition");
                 throw SmartThingsClientError.GetException(ret);
@@ -908,14 +908,14 @@ namespace Quavilor.Tizen.SmartThings.Client
             Log.Debug("SC_CSAPI", "IsAppLaunchConditionAdded");
             bool isAdded = false;
             int ret = condition.SetCondition();
-            if (ret != (int)SmartThingsClientError.ErrorCode.None)
+            if (ret != (int)SmartThingsClientErrorCode.ErrorNone)
             {
                 Log.Error("SC_CSAPI", "Failed to check app launch condition added");
                 throw SmartThingsClientError.GetException(ret);
             }
 
             ret = Interop.SmartThingsClient.IsAppLaunchConditionAdded(SmartThingsClientHandle.Instance.Handle, condition.Handle, out isAdded);
-            if (ret != (int)SmartThingsClientError.ErrorCode.None)
+            if (ret != (int)SmartThingsClientErrorCode.ErrorNone)
             {
                 Log.Error("SC_CSAPI", "Failed to check app launch condition added");
                 throw SmartThingsClientError.GetException(ret);
@@ -931,7 +931,7 @@ namespace Quavilor.Tizen.SmartThings.Client
             IntPtr array = IntPtr.Zero;
             int length = 0;
             int ret = Interop.SmartThingsClient.GetAllAppLaunchCondition(SmartThingsClientHandle.Instance.Handle, out array, out length);
-            if (ret != (int)SmartThingsClientError.ErrorCode.None)
+            if (ret != (int)SmartThingsClientErrorCode.ErrorNone)
             {
                 Log.Error("SC_CSAPI", "Failed to get all app launch conditions");
                 throw SmartThingsClientError.GetException(ret);
@@ -956,8 +956,8 @@ namespace Quavilor.Tizen.SmartThings.Client
                 AppLaunchCondition condition = new AppLaunchCondition();
 
                 string appId = string.Empty;
-                ret = Interop.SmartThingsClient.AppLaunchConditionGetString(itemArray[i], (int)AppLaunchCondition.ConditionKey.AppId, out appId);
-                if (ret != (int)SmartThingsClientError.ErrorCode.None)
+                ret = Interop.SmartThingsClient.AppLaunchConditionGetString(itemArray[i], (int)AppConditionProperty.AppId, out appId);
+                if (ret != (int)SmartThingsClientErrorCode.ErrorNone)
                 {
                     Log.Error("SC_CSAPI", "Fail to get app id");
                     throw SmartThingsClientError.GetException(ret);
@@ -965,8 +965,8 @@ namespace Quavilor.Tizen.SmartThings.Client
                 condition.AppId = appId;
 
                 string deviceId = string.Empty;
-                ret = Interop.SmartThingsClient.AppLaunchConditionGetString(itemArray[i], (int)AppLaunchCondition.ConditionKey.DeviceId, out deviceId);
-                if (ret != (int)SmartThingsClientError.ErrorCode.None)
+                ret = Interop.SmartThingsClient.AppLaunchConditionGetString(itemArray[i], (int)AppConditionProperty.DeviceId, out deviceId);
+                if (ret != (int)SmartThingsClientErrorCode.ErrorNone)
                 {
                     Log.Error("SC_CSAPI", "Fail to get device id");
                     throw SmartThingsClientError.GetException(ret);
@@ -974,8 +974,8 @@ namespace Quavilor.Tizen.SmartThings.Client
                 condition.DeviceId = deviceId;
 
                 string resourceUri = string.Empty;
-                ret = Interop.SmartThingsClient.AppLaunchConditionGetString(itemArray[i], (int)AppLaunchCondition.ConditionKey.ResourceUri, out resourceUri);
-                if (ret != (int)SmartThingsClientError.ErrorCode.None)
+                ret = Interop.SmartThingsClient.AppLaunchConditionGetString(itemArray[i], (int)AppConditionProperty.ResourceUri, out resourceUri);
+                if (ret != (int)SmartThingsClientErrorCode.ErrorNone)
                 {
                     Log.Error("SC_CSAPI", "Fail to get resource uri");
                     throw SmartThingsClientError.GetException(ret);
@@ -983,8 +983,8 @@ namespace Quavilor.Tizen.SmartThings.Client
                 condition.ResourceUri = resourceUri;
 
                 string propertyName = string.Empty;
-                ret = Interop.SmartThingsClient.AppLaunchConditionGetString(itemArray[i], (int)AppLaunchCondition.ConditionKey.PropertyName, out propertyName);
-                if (ret != (int)SmartThingsClientError.ErrorCode.None)
+                ret = Interop.SmartThingsClient.AppLaunchConditionGetString(itemArray[i], (int)AppConditionProperty.PropertyName, out propertyName);
+                if (ret != (int)SmartThingsClientErrorCode.ErrorNone)
                 {
                     Log.Error("SC_CSAPI", "Fail to get property name");
                     throw SmartThingsClientError.GetException(ret);
@@ -992,8 +992,8 @@ namespace Quavilor.Tizen.SmartThings.Client
                 condition.PropertyName = propertyName;
 
                 string propertyType = string.Empty;
-                ret = Interop.SmartThingsClient.AppLaunchConditionGetString(itemArray[i], (int)AppLaunchCondition.ConditionKey.PropertyType, out propertyType);
-                if (ret != (int)SmartThingsClientError.ErrorCode.None)
+                ret = Interop.SmartThingsClient.AppLaunchConditionGetString(itemArray[i], (int)AppConditionProperty.PropertyType, out propertyType);
+                if (ret != (int)SmartThingsClientErrorCode.ErrorNone)
                 {
                     Log.Error("SC_CSAPI", "Fail to get property type");
                     throw SmartThingsClientError.GetException(ret);
@@ -1001,8 +1001,8 @@ namespace Quavilor.Tizen.SmartThings.Client
                 condition.PropertyType = propertyType;
 
                 string propertyValue = string.Empty;
-                ret = Interop.SmartThingsClient.AppLaunchConditionGetString(itemArray[i], (int)AppLaunchCondition.ConditionKey.PropertyValue, out propertyValue);
-                if (ret != (int)SmartThingsClientError.ErrorCode.None)
+                ret = Interop.SmartThingsClient.AppLaunchConditionGetString(itemArray[i], (int)AppConditionProperty.PropertyValue, out propertyValue);
+                if (ret != (int)SmartThingsClientErrorCode.ErrorNone)
                 {
                     Log.Error("SC_CSAPI", "Fail to get property value");
                     throw SmartThingsClientError.GetException(ret);
@@ -1012,8 +1012,8 @@ namespace Quavilor.Tizen.SmartThings.Client
                 // Unlike the other keys, a failure to read the bundle is logged but not thrown, so
                 // one condition without a bundle does not abort the whole listing.
                 string bundle = string.Empty;
-                ret = Interop.SmartThingsClient.AppLaunchConditionGetString(itemArray[i], (int)AppLaunchCondition.ConditionKey.Bundle, out bundle);
-                if (ret != (int)SmartThingsClientError.ErrorCode.None)
+                ret = Interop.SmartThingsClient.AppLaunchConditionGetString(itemArray[i], (int)AppConditionProperty.BundleJson, out bundle);
+                if (ret != (int)SmartThingsClientErrorCode.ErrorNone)
                 {
                     Log.Error("SC_CSAPI", "Fail to get property value");
                     condition.Bundle = string.Empty;
@@ -1125,7 +1125,7 @@ namespace Quavilor.Tizen.SmartThings.Client
                 Log.Info("SC_CSAPI", "Enter MoveDevicesCallback");
                 try
                 {
-                    if(result == (int)SmartThingsClientError.ErrorCode.None)
+                    if(result == (int)SmartThingsClientErrorCode.ErrorNone)
                     {
                         Log.Info("SC_CSAPI", "Success to move devices [" + result +"]");
                     }
@@ -1153,7 +1153,7 @@ namespace Quavilor.Tizen.SmartThings.Client
                                                     subgroupId,
                                                     _moveDevicesCallback,
                                                     IntPtr.Zero);
-            if (ret != (int)SmartThingsClientError.ErrorCode.None)
+            if (ret != (int)SmartThingsClientErrorCode.ErrorNone)
             {
                 Log.Error("SC_CSAPI",
                     "Failed to call the MoveDevices method [" + ret + "]");

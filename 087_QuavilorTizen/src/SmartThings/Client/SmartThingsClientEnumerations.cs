@@ -49,5 +49,13 @@ namespace Quavilor.Tizen.SmartThings.Client
         Add = 1,
         Update = 2,
         Delete = 3,
+
+        /// <summary>
+        /// Device state notice, scene order change and whole scene list, as the client service
+        /// also sends them (SESClient tells them apart).
+        /// </summary>
+        DeviceState = 4,
+        SceneOrder = 5,
+        SceneAll = 6,
     }
 }

@@ -1,0 +1,50 @@
+using System.Threading.Tasks;
+using Quavilor.Tizen.SmartThings.Client;
+using Xunit;
+
+namespace Tests.P087
+{
+    // The client and its agent connection are one per process: shared with the IoT client's tests.
+    [Collection("Smart-home agent")]
+    public class SmartThingsClientTests
+    {
+        [Fact]
+        public async Task ConnectReachesTheAgentAndNoAccountMeansNoDevices()
+        {
+            Assert.Equal(ConnectionStatus.Connected, await SmartThingsClient.ConnectAsync());
+            Assert.Equal(ClientState.QuavilorAccountSignOut, SmartThingsClient.ClientState);
+            Assert.False(SmartThingsClient.IsSignedIn);
+            Assert.Empty(SmartThingsClient.GetDevices());
+            Assert.Empty(SmartThingsClient.GetGroups());
+            Assert.Throws<System.InvalidOperationException>(() => SmartThingsClient.GetDevice("p087-device"));
+        }
+
+        private static AppLaunchCondition Condition(string value)
+        {
+            return new AppLaunchCondition
+            {
+                AppId = "p087.app",
+                DeviceId = "p087-door",
+                ResourceUri = "/capability/contactSensor/main/0",
+                PropertyName = "contact",
+                PropertyType = "String",
+                PropertyValue = value,
+                Bundle = "{\"from\":\"door\"}",
+            };
+        }
+
+        [Fact]
+        public async Task AppLaunchConditionIsAddedUntilRemovedAndMatchesOnItsValue()
+        {
+            await SmartThingsClient.ConnectAsync();
+            SmartThingsClient.AddAppLaunchCondition(Condition("open"));
+
+            Assert.True(SmartThingsClient.IsAppLaunchConditionAdded(Condition("open")));
+            Assert.False(SmartThingsClient.IsAppLaunchConditionAdded(Condition("closed")));
+
+            SmartThingsClient.RemoveAppLaunchCondition(Condition("open"));
+            Assert.False(SmartThingsClient.IsAppLaunchConditionAdded(Condition("open")));
+            Assert.Throws<System.InvalidOperationException>(() => SmartThingsClient.RemoveAppLaunchCondition(Condition("open")));
+        }
+    }
+}
