@@ -7,6 +7,7 @@ using System.Threading.Tasks;
 
 namespace Tizen.TV.Service.CoBA.Common
 {
+    using System = global::System;
     /// <summary>
     /// Maps fixed enum keys to vconf key paths, and also watches arbitrary raw key paths. Each
     /// watched key gets one native callback, which fans change events out to weakly held listeners.

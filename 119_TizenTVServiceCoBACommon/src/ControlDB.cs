@@ -5,6 +5,7 @@ using SQLite;
 
 namespace Tizen.TV.Service.CoBA.Common
 {
+    using System = global::System;
     public class ControlDB<T> where T : TableBase, new()
     {
         private static bool initialize = false;

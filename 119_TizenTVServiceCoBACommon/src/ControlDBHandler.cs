@@ -2,6 +2,7 @@ using SQLite;
 
 namespace Tizen.TV.Service.CoBA.Common
 {
+    using System = global::System;
     /// <summary>
     /// Each instance opens its own connection and transaction, which are committed or rolled back
     /// on Dispose according to the last reported status.

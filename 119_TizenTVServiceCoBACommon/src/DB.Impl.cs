@@ -4,6 +4,7 @@ using Tizen.Applications;
 
 namespace Tizen.TV.Service.CoBA.Common
 {
+    using System = global::System;
     /// <summary>
     /// Holds process-wide paths that stay unset until Initialize has run once.
     /// </summary>

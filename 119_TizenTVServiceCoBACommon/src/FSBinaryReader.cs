@@ -2,6 +2,7 @@ using System.IO;
 
 namespace Tizen.TV.Service.CoBA.Common
 {
+    using System = global::System;
     /// <summary>
     /// Concurrency support for file read.
     /// </summary>

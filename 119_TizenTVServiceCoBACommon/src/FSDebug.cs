@@ -6,6 +6,7 @@ using Tizen.Applications;
 
 namespace Tizen.TV.Service.CoBA.Common
 {
+    using System = global::System;
     /// <summary>
     /// Interface delegate for managing unhandled exception
     /// </summary>

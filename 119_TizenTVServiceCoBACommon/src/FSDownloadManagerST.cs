@@ -7,6 +7,7 @@ using Newtonsoft.Json;
 
 namespace Tizen.TV.Service.CoBA.Common
 {
+    using System = global::System;
     /// <summary>
     /// this class is used to download file from web.
     /// </summary>

@@ -4,6 +4,7 @@ using System.IO;
 
 namespace Tizen.TV.Service.CoBA.Common
 {
+    using System = global::System;
 	public class FSFile
 	{
 		public static bool Exists(string filename)

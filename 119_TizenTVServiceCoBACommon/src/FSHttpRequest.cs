@@ -5,6 +5,7 @@ using System.Threading.Tasks;
 
 namespace Tizen.TV.Service.CoBA.Common
 {
+    using System = global::System;
     /// <summary>
     /// HTTP web request utility of FOS
     /// </summary>

@@ -3,6 +3,7 @@ using Tizen.TV.DownloadableApplications;
 
 namespace Tizen.TV.Service.CoBA.Common
 {
+    using System = global::System;
     /// <summary>
     /// The FSPackageInstaller class provides interface to install an application.
     /// </summary>

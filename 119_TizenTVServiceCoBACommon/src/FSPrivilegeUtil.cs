@@ -5,6 +5,7 @@ using Tizen.TV.Security.Privilege;
 
 namespace Tizen.TV.Service.CoBA.Common
 {
+    using System = global::System;
 	/// <summary>
 	/// FacSimulator privilege TV app.
 	/// </summary>
@@ -89,10 +90,10 @@ namespace Tizen.TV.Service.CoBA.Common
 
 				// Denied maps to SecurityException; every other non-allowed result, including
 				// Cynara errors, maps to ObjectDisposedException.
-				if (cr == (int)Cynara.CynaraCheckResult.CYNARA_API_ACCESS_DENIED) {
+				if (cr == (int)Cynara.CynaraResult.CYNARA_API_ACCESS_DENIED) {
 					FSLogger.Error ("PrivilegeChecker : {0} pid = {1}, uid = {2}, cr = {3}", priv, Process.GetCurrentProcess ().Id, uid, cr);
 					throw new SecurityException ("Has no " + priv + " privilege. Please ask the authorization");
-				} else if (cr != (int)Cynara.CynaraCheckResult.CYNARA_API_ACCESS_ALLOWED) {
+				} else if (cr != (int)Cynara.CynaraResult.CYNARA_API_ACCESS_ALLOWED) {
 					string message = "Cynara client check result : " + cr;
 					FSLogger.Error (message);
 					throw new ObjectDisposedException (message);

@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 namespace Tizen.TV.Service.CoBA.Common
 {
+    using System = global::System;
 	/// <summary>
 	/// Fail safe을 수행하는 리더 클래스
 	/// </summary>

@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 namespace Tizen.TV.Service.CoBA.Common
 {
+    using System = global::System;
 	/// <summary>
 	/// Fail Safe을 보장하는 Writer 클래스
 	/// </summary>

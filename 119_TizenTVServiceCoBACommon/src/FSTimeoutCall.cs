@@ -100,5 +100,14 @@ namespace Tizen.TV.Service.CoBA.Common
 			// Same as Run with force false, so Tizen Lite runs func inline.
 			return Run (func, obj, timeout, false, memberName, sourceFilePath, sourceLineNumber);
 		}
+
+		/// <summary>
+		/// Run the specified func with an object argument (e.g. null), and timeout.
+		/// </summary>
+		public static bool Run (FunctionCall<object> func, object obj, int timeout, [CallerMemberName]string memberName = "",
+			[CallerFilePath]string sourceFilePath = "", [CallerLineNumber]int sourceLineNumber = 0)
+		{
+			return Run<object> (func, obj, timeout, false, memberName, sourceFilePath, sourceLineNumber);
+		}
     }
 }

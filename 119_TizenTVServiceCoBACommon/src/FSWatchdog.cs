@@ -7,6 +7,7 @@ using Tizen.TV.Service.CoBA.Common;
 
 namespace Tizen.TV.Service.CoBA.Common
 {
+    using System = global::System;
 	/// <summary>
 	/// Check dead lock.
 	/// </summary>
@@ -105,7 +106,7 @@ namespace Tizen.TV.Service.CoBA.Common
 		/// <param name="memberName">Member name.</param>
 		/// <param name="sourceFilePath">Source file path.</param>
 		/// <param name="sourceLineNumber">Source line number.</param>
-		public CheckTime( string name, [CallerMemberName]string memberName = "",
+		public CheckTime( string name = "", [CallerMemberName]string memberName = "",
 			[CallerFilePath]string sourceFilePath = "", [CallerLineNumber]int sourceLineNumber = 0 )
 		{
 			FSPrivilegeUtil.PrivilegeChecker ();

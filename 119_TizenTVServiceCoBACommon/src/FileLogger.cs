@@ -4,6 +4,7 @@ using System.Linq;
 using System.Threading;
 namespace Tizen.TV.Service.CoBA.Common
 {
+    using System = global::System;
     /// <summary>
     /// File Logger
     /// </summary>

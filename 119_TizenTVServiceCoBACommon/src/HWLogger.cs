@@ -2,6 +2,7 @@ using System;
 using Tizen.TV.Service.CoBA.Common;
 namespace Tizen.TV.Service.CoBA.Common
 {
+    using System = global::System;
     internal class HWLogger : FSLogger.IInternalLogger
     {
         bool enable = false;

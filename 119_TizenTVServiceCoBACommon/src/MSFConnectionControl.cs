@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
 using Newtonsoft.Json.Linq;
-using Tizen.TV.SmartView;
+using SmartView;
 
 
 namespace Tizen.TV.Service.CoBA.Common

@@ -37,6 +37,17 @@ namespace Mono.Data.Sqlite
             SqliteException.Wrap(() => Inner.Open());
         }
 
+        /// <summary>
+        /// The open transaction, which the commands of this connection join.
+        /// </summary>
+        internal SqliteTransaction Transaction { get; set; }
+
+        public SqliteTransaction BeginTransaction()
+        {
+            Transaction = new SqliteTransaction(this);
+            return Transaction;
+        }
+
         public void Close()
         {
             Inner.Close();

@@ -188,6 +188,41 @@ namespace Tizen.TV.Security.Privilege
         }
       
         /// <summary>
+        /// A new client session id.
+        /// </summary>
+        public static string NewSessionId()
+        {
+            return Guid.NewGuid().ToString("N");
+        }
+
+        /// <summary>
+        /// Does nothing and returns 0, as CynaraInitialize: cynara is initialized on each check.
+        /// </summary>
+        public static int CynaraInitializeWithName(string socketPath, string name, string sessionId)
+        {
+            return 0;
+        }
+
+        /// <summary>
+        /// The security label of the process.
+        /// </summary>
+        public static string CynaraLabelFromPid(UInt64 pid)
+        {
+            string label;
+            try { label = System.IO.File.ReadAllText("/proc/" + pid + "/attr/current"); } catch (System.IO.IOException) { label = ""; } // no security module here: the check runs unlabelled
+            return label;
+        }
+
+        /// <summary>
+        /// CynaraCheck of the privilege for the label, session and uid; the device type is not
+        /// part of the question.
+        /// </summary>
+        public static int CynaraCheckSimple(string clientSession, string uid, string smackLabel, string deviceType, string privilege)
+        {
+            return CynaraCheck(smackLabel, clientSession, uid, privilege);
+        }
+
+        /// <summary>
         /// This takes the lock and keeps holding it until ActivateCynaraCheck releases it. The two
         /// calls must be paired on the same thread, because Monitor.Exit from another thread
         /// throws.

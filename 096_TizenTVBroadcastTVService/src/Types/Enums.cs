@@ -299,7 +299,13 @@ namespace Tizen.TV.Broadcast.TVService.Types
         Virtual,
         HotelIpTV,
         HotelEXT,
-        Max
+        Max,
+        /// <summary>
+        /// The analog and cable types the CoBA channel numbering (119) checks for; they stand after
+        /// Max so that no value above changes.
+        /// </summary>
+        ANALOG,
+        CADTB
     }
 
     public enum CommonTag : short

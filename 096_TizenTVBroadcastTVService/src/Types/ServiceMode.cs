@@ -72,6 +72,11 @@ namespace Tizen.TV.Broadcast.TVService.Types
         /// Max takes the value after Osterreichliste; it is one past the last mode, not a count
         /// that includes Unknown.
         /// </summary>
-        Max
+        Max,
+        /// <summary>
+        /// The satellite DVB mode the CoBA channel numbering (119) checks for; it stands after Max
+        /// so that no value above changes.
+        /// </summary>
+        DVBS
     }
 }

@@ -8,6 +8,7 @@ using Tizen.Applications;
 
 namespace Tizen.TV.Service.CoBA.Common.HttpRequest
 {
+    using Application = global::Tizen.Applications.Application;
     /// <summary>
     /// Keeps a map from cache key to eTag and use count, mirrors it to an index file, and stores
     /// each response body as a deflate-compressed file named by its eTag.

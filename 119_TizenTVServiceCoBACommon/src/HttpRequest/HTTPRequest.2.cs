@@ -15,6 +15,10 @@ namespace Tizen.TV.Service.CoBA.Common.HttpRequest
         NotUpdated = 0,
         Updated = 1,
         /// <summary>
+        /// Not modified on the server: the response body is the cached one.
+        /// </summary>
+        Cached = 2,
+        /// <summary>
         /// Error is 99, so it stays apart from the status values however many are added.
         /// </summary>
         Error = 99,

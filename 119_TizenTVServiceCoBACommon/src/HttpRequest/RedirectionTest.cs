@@ -9,6 +9,7 @@ using Newtonsoft.Json.Linq;
 
 namespace Tizen.TV.Service.CoBA.Common.HttpRequest
 {
+    using System = global::System;
     internal static class RedirectionTest
     {
         internal static readonly string ConfigrationFilePath = "/etc/test_redirection.conf";

@@ -15,6 +15,7 @@ using Tizen.Network.Connection;
 
 namespace Tizen.TV.Service.CoBA.Common.HttpRequest
 {
+    using Application = global::Tizen.Applications.Application;
     /// <summary>
     /// Caches access tokens per client ID in memory and in one file per account, and refreshes them
     /// in the background when they expire.

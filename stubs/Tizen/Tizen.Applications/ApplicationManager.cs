@@ -29,6 +29,15 @@ namespace Tizen.Applications
             return System.Threading.Tasks.Task.FromResult<System.Collections.Generic.IEnumerable<ApplicationInfo>>(list);
         }
 
+        /// <summary>
+        /// The installed applications whose metadata the filter lets through.
+        /// </summary>
+        public static System.Threading.Tasks.Task<System.Collections.Generic.IEnumerable<ApplicationInfo>> GetInstalledApplicationsAsync(ApplicationInfoMetadataFilter filter)
+        {
+            var list = ApplicationRegistry.Load().FindAll(e => filter == null || filter.Matches(e.Metadata)).ConvertAll(e => new ApplicationInfo(e.Id));
+            return System.Threading.Tasks.Task.FromResult<System.Collections.Generic.IEnumerable<ApplicationInfo>>(list);
+        }
+
         public static event EventHandler<ApplicationTerminatedEventArgs> ApplicationTerminated;
 
         /// <summary>

@@ -1,7 +1,9 @@
 // Stand-in for the Tizen platform's application registry (the package manager's database behind
 // ApplicationInfo, ApplicationManager and the app's directories): lists the apps this build makes,
 // from applications.json beside the assemblies (or the file TV_APPLICATIONS names), read on each
-// look-up. Each app's folders lie under the build output.
+// look-up. Each app's folders lie under the build output: its optional "root" (the folder holding
+// its res/, shared/res/ ..., relative to the running program's output folder, or absolute), else
+// apps/<id>/. Its optional "privileges" list the privileges its package is signed with.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -20,6 +22,8 @@ namespace Tizen.Applications
             public string Type;
             public string Package;
             public string Version;
+            public string Root;
+            public List<string> Privileges = new List<string>();
             public Dictionary<string, string> Metadata = new Dictionary<string, string>();
         }
 
@@ -51,12 +55,20 @@ namespace Tizen.Applications
                         Type = Text(app, "type"),
                         Package = Text(app, "package"),
                         Version = Text(app, "version"),
+                        Root = Text(app, "root"),
                     };
+                    if (app.TryGetProperty("privileges", out JsonElement privileges))
+                    {
+                        foreach (JsonElement item in privileges.EnumerateArray())
+                        {
+                            entry.Privileges.Add(item.GetString());
+                        }
+                    }
                     if (app.TryGetProperty("metadata", out JsonElement metadata))
                     {
                         foreach (JsonProperty item in metadata.EnumerateObject())
                         {
-                            entry.Metadata[item.Name] = item.Value.GetString();
+                            entry.Metadata[item.Name] = item.Value.ValueKind == JsonValueKind.String ? item.Value.GetString() : item.Value.GetRawText();
                         }
                     }
                     entries.Add(entry);
@@ -92,10 +104,17 @@ namespace Tizen.Applications
         }
 
         /// <summary>
-        /// The root folder of an app's data under the build output (ends with '/').
+        /// The root folder of an app's data under the build output (ends with '/'): the "root" of
+        /// the app (or of the package) of this id when it has one.
         /// </summary>
         public static string AppRoot(string applicationId)
         {
+            var entry = Load().Find(e => e.Id == applicationId && !string.IsNullOrEmpty(e.Root))
+                ?? Load().Find(e => e.Package == applicationId && !string.IsNullOrEmpty(e.Root));
+            if (entry != null)
+            {
+                return Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, entry.Root)).TrimEnd('/') + "/";
+            }
             return Path.Combine(AppContext.BaseDirectory, "apps", applicationId ?? "unknown") + "/";
         }
     }

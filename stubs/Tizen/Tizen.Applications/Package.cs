@@ -1,5 +1,7 @@
 // Stand-in for the Tizen platform's package information (Tizen.Applications.Package): the id and
 // version that the application registry (applications.json) lists for a package.
+using System.Collections.Generic;
+
 namespace Tizen.Applications
 {
     public class Package
@@ -17,6 +19,22 @@ namespace Tizen.Applications
         /// <summary>
         /// The package's root folder under the build output (apps/&lt;package id&gt;, no trailing '/').
         /// </summary>
+        /// <summary>
+        /// The privileges the registry lists for the package's apps.
+        /// </summary>
+        public IEnumerable<string> Privileges
+        {
+            get
+            {
+                var privileges = new List<string>();
+                foreach (var entry in ApplicationRegistry.Load().FindAll(e => e.Package == Id))
+                {
+                    privileges.AddRange(entry.Privileges.FindAll(p => !privileges.Contains(p)));
+                }
+                return privileges;
+            }
+        }
+
         public string RootPath => ApplicationRegistry.AppRoot(Id).TrimEnd('/');
     }
 }

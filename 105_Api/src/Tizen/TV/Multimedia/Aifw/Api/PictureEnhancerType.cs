@@ -10,5 +10,6 @@ namespace Tizen.TV.Multimedia.Aifw.Api
         /// </summary>
         None,
         OneToOneEnhancement,
+        DynamicPhoto,
     }
 }
