@@ -106,6 +106,17 @@ internal static partial class Interop
             *(Internal*) __Instance = *(Internal*) _0.__Instance;
         }
 
+        /// <summary>
+        /// The result string the native block points at, or null when it points at none.
+        /// </summary>
+        public unsafe string OutString
+        {
+            get
+            {
+                return global::System.Runtime.InteropServices.Marshal.PtrToStringAnsi(((Internal*)__Instance)->OutString);
+            }
+        }
+
         public void Dispose()
         {
             Dispose(disposing: true);

@@ -18,14 +18,22 @@ namespace Tizen.TV.Broadcast.Reminder
             // Any result other than success throws, so no instance exists without an initialised
             // Cynara.
             int ret = Cynara.CynaraInitialize(false);
-            if (ret != Cynara.CynaraConstants.CYNARA_API_SUCCESS)
+            if (ret != (int)Cynara.CynaraResult.CYNARA_API_SUCCESS)
             {
                 Interop.Logger.Info("Cynara initialization fail");
                 throw new Exception("Cynara initialization fail");
             }
 
             // The process's own Smack label is the client identity used in every check.
-            smackLabel = File.ReadAllText("/proc/self/attr/current");
+            try
+            {
+                smackLabel = File.ReadAllText("/proc/self/attr/current");
+            }
+            catch (IOException)
+            {
+                // A host without a security module has no label to read: the check runs unlabelled.
+                smackLabel = "";
+            }
             uid = Cynara.GetUid();
             clientSession = "";
         }
@@ -45,7 +53,7 @@ namespace Tizen.TV.Broadcast.Reminder
             {
                 // An empty client session is used for every check.
                 int ret = Cynara.CynaraCheck(smackLabel, clientSession, uid, "http://tizen.org/privilege/internal/default/platform");
-                if (ret == Cynara.CynaraConstants.CYNARA_API_ACCESS_ALLOWED)
+                if (ret == (int)Cynara.CynaraResult.CYNARA_API_ACCESS_ALLOWED)
                 {
                     Interop.Logger.Info("CynaraCheck success");
                 }

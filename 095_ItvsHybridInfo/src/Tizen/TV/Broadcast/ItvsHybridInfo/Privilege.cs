@@ -24,7 +24,15 @@ internal class Privilege
         }
 
         // Reads the process security label, which is passed as the client in the check.
-        smackLabel = File.ReadAllText("/proc/self/attr/current");
+        try
+        {
+            smackLabel = File.ReadAllText("/proc/self/attr/current");
+        }
+        catch (IOException)
+        {
+            // A host without a security module has no label to read: the check runs unlabelled.
+            smackLabel = "";
+        }
         uid = Cynara.GetUid();
         clientSession = "";
     }

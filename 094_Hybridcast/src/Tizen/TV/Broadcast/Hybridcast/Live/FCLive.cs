@@ -151,7 +151,7 @@ namespace Tizen.TV.Broadcast.Hybridcast.Live
 			return true;
 		}
 
-		public bool GetLiveContentActivityByTVSourceAndTVMode(Types.Source source, int antennaMode, int serviceMode, out Types.LiveContentActivity activityID)
+		public bool GetLiveContentActivityByTVSourceAndTVMode(TVService.Types.Source source, int antennaMode, int serviceMode, out Types.LiveContentActivity activityID)
 		{
 			string json = "";
 			FCMarshal.TVSourceAndTVModeToJson(source, antennaMode, serviceMode, ref json);
@@ -209,7 +209,7 @@ namespace Tizen.TV.Broadcast.Hybridcast.Live
 				return false;
 		}
 
-		public bool GetActivityIDBySourceID(Types.Source source, out Types.MBRActivityID activityID)
+		public bool GetActivityIDBySourceID(TVService.Types.Source source, out Types.MBRActivityID activityID)
 		{
 			string json = "";
 			FCMarshal.SourceToJson(source, ref json);
@@ -250,7 +250,7 @@ namespace Tizen.TV.Broadcast.Hybridcast.Live
 			return true;
 		}
 
-		public bool AllocateActivityIDBySourceID(Types.Source source, out Types.MBRActivityID mbrActivityID)
+		public bool AllocateActivityIDBySourceID(TVService.Types.Source source, out Types.MBRActivityID mbrActivityID)
 		{
 			string json = "";
 			FCMarshal.SourceToJson(source, ref json);
@@ -267,7 +267,7 @@ namespace Tizen.TV.Broadcast.Hybridcast.Live
 			return true;
 		}
 
-		public bool AppendSourceIDIntoActivityID(in MBRActivityID mbrActivityID, in Source source)
+		public bool AppendSourceIDIntoActivityID(in MBRActivityID mbrActivityID, in TVService.Types.Source source)
 		{
 			string json = "";
 			FCMarshal.SourceToJson(source, ref json);

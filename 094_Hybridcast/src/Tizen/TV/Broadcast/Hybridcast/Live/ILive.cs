@@ -14,7 +14,7 @@ namespace Tizen.TV.Broadcast.Hybridcast.Live
 		bool NotifyPreviewDownloaderFinish(string appID);
 		bool GetGenreList(Types.LiveContentActivity activityID, out System.Collections.Generic.List<Types.GenreAttribute> genres);
 		bool GetLiveProgramByProgramSourceID(Types.LiveContentActivity activityID, string ProgramSourceId, ulong UtcCurrentTime, out Types.LiveProgramAttribute program);
-		bool GetLiveContentActivityByTVSourceAndTVMode(Types.Source source, int antennaMode, int serviceMode, out Types.LiveContentActivity activityID);
+		bool GetLiveContentActivityByTVSourceAndTVMode(TVService.Types.Source source, int antennaMode, int serviceMode, out Types.LiveContentActivity activityID);
 		/// <summary>
 		/// Takes raw JSON and returns the raw reply, unlike the typed
 		/// SetRemoteContentConfigByActivityID.
@@ -27,12 +27,12 @@ namespace Tizen.TV.Broadcast.Hybridcast.Live
 		/// </summary>
 		bool GetRemoteContentEnv(out string country, out string language);
 		bool SetRemoteContentEnv(string country, string language);
-		bool GetActivityIDBySourceID(Types.Source source, out Types.MBRActivityID activityID);
+		bool GetActivityIDBySourceID(TVService.Types.Source source, out Types.MBRActivityID activityID);
 		bool DeleteActivityID(Types.MBRActivityID activityID);
-		bool AllocateActivityIDBySourceID(Types.Source source, out Types.MBRActivityID mbrActivityID);
+		bool AllocateActivityIDBySourceID(TVService.Types.Source source, out Types.MBRActivityID mbrActivityID);
 		/// <summary>
 		/// Arguments are passed read-only by reference.
 		/// </summary>
-		bool AppendSourceIDIntoActivityID(in Types.MBRActivityID mbrActivityID, in Types.Source source);
+		bool AppendSourceIDIntoActivityID(in Types.MBRActivityID mbrActivityID, in TVService.Types.Source source);
 	}
 }

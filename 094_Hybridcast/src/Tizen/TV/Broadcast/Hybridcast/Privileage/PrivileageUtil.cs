@@ -20,7 +20,16 @@ namespace Tizen.TV.Broadcast.Hybridcast.Privileage
                 throw new Exception("Cynara Initialization Fail");
             }
             // The process's current Smack label identifies the caller as the client in the check.
-            string smackPolicy = System.IO.File.ReadAllText("/proc/self/attr/current");
+            string smackPolicy;
+            try
+            {
+                smackPolicy = System.IO.File.ReadAllText("/proc/self/attr/current");
+            }
+            catch (IOException)
+            {
+                // A host without a security module has no label to read: the check runs unlabelled.
+                smackPolicy = "";
+            }
             string uid = Cynara.GetUid();
             string sessionId = "";
 

@@ -2,6 +2,8 @@ using System;
 using System.IO;
 using System.Text.Json;
 using Tizen.TV.Broadcast.Hybridcast.Utility;
+using Source = Tizen.TV.Broadcast.TVService.Types.Source;
+using ServiceMode = Tizen.TV.Broadcast.TVService.Types.ServiceMode;
 
 namespace Tizen.TV.Broadcast.Hybridcast.Types
 {

@@ -3,6 +3,7 @@ using System.Text.Json;
 using System.Collections.Generic;
 
 using Tizen.TV.Broadcast.Hybridcast.Utility;
+using Source = Tizen.TV.Broadcast.TVService.Types.Source;
 
 namespace Tizen.TV.Broadcast.Hybridcast.Utility
 {
