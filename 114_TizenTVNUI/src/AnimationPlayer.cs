@@ -612,6 +612,14 @@ namespace Tizen.TV.NUI
             }
         }
 
+        /// <summary>
+        /// Stops with a NUI end action, taken by name as the EndAction property takes it.
+        /// </summary>
+        public void Stop(Tizen.NUI.Animation.EndActions endAction)
+        {
+            Stop((EndActions)Enum.Parse(typeof(EndActions), endAction.ToString(), true));
+        }
+
         public void Stop(EndActions endAction = EndActions.Cancel)
         {
             switch (Animator)

@@ -16,6 +16,10 @@ namespace Tizen.TV.NUI
         public enum Pattern
         {
             /// <summary>
+            /// Tap feedback
+            /// </summary>
+            Tap = 0,
+            /// <summary>
             /// Move Navigation
             /// </summary>
             MoveNavigation = 65,
@@ -37,7 +41,7 @@ namespace Tizen.TV.NUI
         {
             // Playback is skipped and 0 is returned while the flag is off. The flag starts off, so
             // callers must turn it on explicitly.
-            return (StateAudioFeedbackEnable) ? Tizen.TV.System.Manager.Feedback.FeedbackPlay(pattern) : 0;
+            return (StateAudioFeedbackEnable) ? Tizen.TV.System.Manager.Feedback.FeedbackPlay((Tizen.TV.System.Manager.FeedbackPattern)pattern) : 0;
         }
 
         public int Stop()

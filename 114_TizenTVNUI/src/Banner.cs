@@ -102,7 +102,7 @@ namespace Tizen.TV.NUI
             /// </summary>
             /// <since_tizen> 6 </since_tizen>
             [EditorBrowsable(EditorBrowsableState.Never)]
-            [System.Obsolete("Please do not use! This will be deprecated! Please use NormalMaskImageAttrs instead!")]
+            [global::System.Obsolete("Please do not use! This will be deprecated! Please use NormalMaskImageAttrs instead!")]
             public string NormalMaskImageURL;
 
             /// <summary>
@@ -110,7 +110,7 @@ namespace Tizen.TV.NUI
             /// </summary>
             /// <since_tizen> 6 </since_tizen>
             [EditorBrowsable(EditorBrowsableState.Never)]
-            [System.Obsolete("Please do not use! This will be deprecated! Please use NormalMaskImageAttrs instead!")]
+            [global::System.Obsolete("Please do not use! This will be deprecated! Please use NormalMaskImageAttrs instead!")]
             public Tizen.NUI.Rectangle NormalMaskImageBorder;
 
             /// <summary>
@@ -136,7 +136,7 @@ namespace Tizen.TV.NUI
             /// </summary>
             /// <since_tizen> 6 </since_tizen>
             [EditorBrowsable(EditorBrowsableState.Never)]
-            [System.Obsolete("Please do not use! This will be deprecated! Please use FocusMaskImageAttrs instead!")]
+            [global::System.Obsolete("Please do not use! This will be deprecated! Please use FocusMaskImageAttrs instead!")]
             public string FocusMaskImageURL;
 
             /// <summary>
@@ -144,7 +144,7 @@ namespace Tizen.TV.NUI
             /// </summary>
             /// <since_tizen> 6 </since_tizen>
             [EditorBrowsable(EditorBrowsableState.Never)]
-            [System.Obsolete("Please do not use! This will be deprecated! Please use FocusMaskImageAttrs instead!")]
+            [global::System.Obsolete("Please do not use! This will be deprecated! Please use FocusMaskImageAttrs instead!")]
             public Tizen.NUI.Rectangle FocusMaskImageBorder;
 
             /// <summary>
@@ -771,7 +771,7 @@ namespace Tizen.TV.NUI
         /// </summary>
         /// <since_tizen>5</since_tizen>
         [EditorBrowsable(EditorBrowsableState.Never)]
-        [System.Obsolete("Please do not use! This will be deprecated! Please use PlayMotion() instead!")]
+        [global::System.Obsolete("Please do not use! This will be deprecated! Please use PlayMotion() instead!")]
         public void Select()
         {
         }
@@ -968,7 +968,7 @@ namespace Tizen.TV.NUI
         /// </param>
         /// <returns>The view object of layout index.</returns>
         /// <since_tizen> 5 </since_tizen>
-        public BaseComponents.View GetLayoutView(int index)
+        public Tizen.NUI.BaseComponents.View GetLayoutView(int index)
         {
             TNLog.I($"[{Name}] index: {index}");
             // Layout slots are stored as the centre first, then left and right pairs, so 0 maps to

@@ -1478,7 +1478,7 @@ namespace Tizen.TV.NUI
             }
         }
 
-        private void ChangeFocus(int toGroupIndex, int toItemIndex, BaseComponents.View toItemView)
+        private void ChangeFocus(int toGroupIndex, int toItemIndex, Tizen.NUI.BaseComponents.View toItemView)
         {
             ResetRemindTimer();
             if (layoutItemList.Count == 0)
@@ -1990,13 +1990,13 @@ namespace Tizen.TV.NUI
         /// </summary>
         private class LayoutItem : Control
         {
-            public BaseComponents.View content;
+            public Tizen.NUI.BaseComponents.View content;
             public ImageView maskBG;
-            public BaseComponents.View currentView;
-            public BaseComponents.View bufferView;
+            public Tizen.NUI.BaseComponents.View currentView;
+            public Tizen.NUI.BaseComponents.View bufferView;
 
-            public BaseComponents.TextLabel currentText;
-            public BaseComponents.TextLabel bufferText;
+            public Tizen.NUI.BaseComponents.TextLabel currentText;
+            public Tizen.NUI.BaseComponents.TextLabel bufferText;
 
             public BannerItem attachedItem;
             public BannerItem bufferedItem;

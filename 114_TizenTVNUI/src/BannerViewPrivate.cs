@@ -526,7 +526,7 @@ namespace Tizen.TV.NUI
             }
         }
 
-        void OnFocusMoveAniFinished(object source, System.EventArgs e)
+        void OnFocusMoveAniFinished(object source, global::System.EventArgs e)
         {
             TNLog.D($"------------- {toFocusItemIndex} ------------------");
             // Reset position to the center

@@ -641,7 +641,7 @@ namespace Tizen.TV.NUI
         public void OnWindowConnection(object sender, EventArgs e)
         {
             TNLog.I($"[{Name}] enter into button OnStageConnection");
-            Container parent = this.GetParent();
+            Tizen.NUI.Container parent = this.GetParent();
             if (parent == null)
             {
                 TNLog.E($"[{Name}] parent is null, abnormal!!");

@@ -3,7 +3,7 @@ using Tizen.NUI;
 using Tizen.NUI.Binding;
 using Tizen.NUI.BaseComponents;
 
-using Attributes = Tizen.NUI.BaseComponents.Control.Attributes;
+using Attributes = Tizen.TV.NUI.Control.Attributes;
 using Tizen.TV.UIFW.UIConfig;
 using Tizen.TV.NUI;
 

@@ -12,6 +12,8 @@ namespace Tizen.TV.NUI
         public static readonly int DURATION_20FRAME = 334;
 
         public static readonly int DURATION_FOCUS_IN = 600;
+        // The basic focus duration of a button, as a constant so enums can take it.
+        public const int BASIC_DURATION = 600;
         public static readonly int DURATION_FOCUS_OUT = 850;
         public static readonly int DURATION_DIM_IN = DURATION_20FRAME;
         public static readonly int DURATION_DIM_OUT = DURATION_20FRAME;

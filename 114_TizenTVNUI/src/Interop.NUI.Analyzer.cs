@@ -27,20 +27,20 @@ namespace Tizen.TV.NUI
             [UnmanagedFunctionPointer(CallingConvention.Cdecl)]
             internal delegate void NUIAnalyzerHighlightCallback(int x, int y, int w, int h);
 
-            [DllImport(Interop.Library.NUIAnalyzer, EntryPoint = "clouseau_init", CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
+            [DllImport(Interop.Library.NUIAnalyzer, EntryPoint = "clouseau_init", CallingConvention = global::System.Runtime.InteropServices.CallingConvention.Cdecl)]
             public static extern IntPtr Initialize();
 
             /// <summary>
             /// The returned handle is opaque. The string is marshalled with the default ANSI
             /// conversion.
             /// </summary>
-            [DllImport(Interop.Library.NUIAnalyzer, EntryPoint = "clouseau_app_connect", CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
+            [DllImport(Interop.Library.NUIAnalyzer, EntryPoint = "clouseau_app_connect", CallingConvention = global::System.Runtime.InteropServices.CallingConvention.Cdecl)]
             public static extern IntPtr Connect(string name);
 
-            [DllImport(Interop.Library.NUIAnalyzer, EntryPoint = "analyzer_user_recive_event_register", CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
+            [DllImport(Interop.Library.NUIAnalyzer, EntryPoint = "analyzer_user_recive_event_register", CallingConvention = global::System.Runtime.InteropServices.CallingConvention.Cdecl)]
             public static extern void RegisterRequestCallback(NUIAnalyzerCallback func);
 
-            [DllImport(Interop.Library.NUIAnalyzer, EntryPoint = "analyzer_user_highlight_register", CallingConvention = System.Runtime.InteropServices.CallingConvention.Cdecl)]
+            [DllImport(Interop.Library.NUIAnalyzer, EntryPoint = "analyzer_user_highlight_register", CallingConvention = global::System.Runtime.InteropServices.CallingConvention.Cdecl)]
             public static extern void RegisterHighlighyCallback(NUIAnalyzerHighlightCallback func);
 
         }

@@ -1,6 +1,6 @@
 namespace Tizen.TV.NUI
 {
-    using System;
+    using global::System;
     using Tizen.NUI;
     using Tizen.NUI.Binding;
     using Tizen.NUI.BaseComponents;

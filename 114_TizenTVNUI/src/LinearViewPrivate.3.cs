@@ -6,7 +6,6 @@ using Tizen.TV.Applications;
 using Tizen.TV.UIFW.UIConfig;
 using Tizen.NUI;
 using Tizen.NUI.BaseComponents;
-using Tizen.System;
 using Size = Tizen.NUI.Size;
 using View = Tizen.NUI.BaseComponents.View;
 

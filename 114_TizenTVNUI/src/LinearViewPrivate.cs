@@ -10,9 +10,7 @@ namespace Tizen.TV.NUI
     {
         protected List<Group> groupList;
         protected LinearBridge itemBridge;
-        protected View scrollArea;
         protected View itemGroup;
-        protected Rect itemGroupRect;
         protected int groupSpace;
         protected int itemSpace;
         protected int fixAreaItemSpace;
@@ -43,8 +41,6 @@ namespace Tizen.TV.NUI
         protected ImageView leftArrow;
         protected ImageView rightArrow;
         protected View movingIndicator;
-        protected int curFocusGroupIndex;
-        protected int curFocusItemIndex;
         protected int tagFocusGroupIndex;
         protected int tagFocusItemIndex;
         protected Item curFocusItem;
@@ -97,8 +93,6 @@ namespace Tizen.TV.NUI
         private AnimationPlayer deleteAnimation;
         private AnimationPlayer toHomeAnimation;
         private AnimationPlayer addItemAnimation;
-        private AnimationPlayer parallaxAnimation;
-        private ParallaxMotionType animationType;
         private int focusInDuration;
         private int focusOutDuration;
         private AlphaFunction focusInAlphaFunction;

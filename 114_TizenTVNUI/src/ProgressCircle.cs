@@ -129,7 +129,7 @@ namespace Tizen.TV.NUI
                 if (value == 0)
                 {
                     TNLog.E("The max value is 0.");
-                    throw new System.ArgumentOutOfRangeException("Wrong max value. It should be greater than 0!");
+                    throw new global::System.ArgumentOutOfRangeException("Wrong max value. It should be greater than 0!");
                 }
                 TNLog.I("value = " + value.ToString());
                 maxValue = value;
@@ -158,7 +158,7 @@ namespace Tizen.TV.NUI
                 if (value > (maxValue ?? progressCircleAttrs.MaxValue))
                 {
                     TNLog.E("Current value is greater than the Max value. value = " + value.ToString() + ";");
-                    throw new System.ArgumentOutOfRangeException("Wrong Current value. It shoud be less than the Max value!");
+                    throw new global::System.ArgumentOutOfRangeException("Wrong Current value. It shoud be less than the Max value!");
                 }
                 TNLog.I("value = " + value.ToString());
                 currentValue = value;
@@ -505,7 +505,7 @@ namespace Tizen.TV.NUI
             /// <summary>
             /// A Image list.
             /// </summary>
-            public System.Collections.Generic.List<string> ImageList = null;
+            public global::System.Collections.Generic.List<string> ImageList = null;
 
             /// <summary>
             /// Text attributes.
@@ -518,7 +518,7 @@ namespace Tizen.TV.NUI
             public Attributes()
             {
                 TNLog.I("Attributes()");
-                ImageList = new System.Collections.Generic.List<string>();
+                ImageList = new global::System.Collections.Generic.List<string>();
                 TextAttrs = new TextAttributes();
             }
 
@@ -555,7 +555,7 @@ namespace Tizen.TV.NUI
                         }
                         else
                         {
-                            ImageList = new System.Collections.Generic.List<string>();
+                            ImageList = new global::System.Collections.Generic.List<string>();
                         }
 
                         for (int i = 0; i < count; ++i)

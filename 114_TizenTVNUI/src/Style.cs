@@ -36,7 +36,7 @@ namespace Tizen.TV.NUI
         /// <summary>
         /// Does indicate to position the view on its anchorpoint?
         /// </summary>
-        [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
+        [global::System.ComponentModel.EditorBrowsable(global::System.ComponentModel.EditorBrowsableState.Never)]
         [Obsolete("Please do not use! This will be deprecated! Please use PositionUsesPivotPoint instead!")]
         public bool? PositionUsesAnchorPoint; //To use external boolean variable as this nullable
         /// <summary>
@@ -50,7 +50,7 @@ namespace Tizen.TV.NUI
         /// <summary>
         /// Anchor point of the view (Local Pivot Point on the child)
         /// </summary>
-        [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
+        [global::System.ComponentModel.EditorBrowsable(global::System.ComponentModel.EditorBrowsableState.Never)]
         [Obsolete("Please do not use! This will be deprecated! Please use PivotPoint instead!")]
         public Tizen.NUI.Position AnchorPoint;
         /// <summary>
@@ -225,7 +225,11 @@ namespace Tizen.TV.NUI
                 TNLog.I("Instance is NULL ");
             // These three style types ignore the name and use GetStyleAttribute. All others get
             // the registered name, so one Style can serve several names by switching on it.
+#if TVNUI_LIST_CONTROLS // TextItem and ImageItem are pending (see README)
             if (styleInstance != null && ((styleInstance is TextItemStyle) || (styleInstance is SliderStyle) || (styleInstance is ImageItemStyle)))
+#else
+            if (styleInstance != null && (styleInstance is SliderStyle))
+#endif
                 return styleInstance.GetStyleAttribute(newSize, enlargeState, enlargeType, highContrastState);
             else if (styleInstance != null)
                 return styleInstance.GetAttr(style, newSize, enlargeState, enlargeType, highContrastState);
@@ -246,12 +250,12 @@ namespace Tizen.TV.NUI
             // returns false.
             if (styles.ContainsKey(name))
             {
-                throw new System.InvalidOperationException(string.Format("[StyleSet.RegisterStyle] [" + name + "] already be used"));
+                throw new global::System.InvalidOperationException(string.Format("[StyleSet.RegisterStyle] [" + name + "] already be used"));
             }
 
             if (styleClassType == null)
             {
-                throw new System.InvalidOperationException(string.Format("[StyleSet.RegisterStyle]  styleClassType is null"));
+                throw new global::System.InvalidOperationException(string.Format("[StyleSet.RegisterStyle]  styleClassType is null"));
             }
 
             // Activator needs a public parameterless constructor. Singletons with a private
@@ -277,7 +281,7 @@ namespace Tizen.TV.NUI
         {
             if (styles.ContainsKey(name))
             {
-                throw new System.InvalidOperationException(string.Format("[StyleSet.RegisterStyle] [" + name + "] already be used"));
+                throw new global::System.InvalidOperationException(string.Format("[StyleSet.RegisterStyle] [" + name + "] already be used"));
             }
             // A null instance is stored as is, and lookups for that name then return null.
             styles.Add(name, instance);

@@ -2,7 +2,7 @@ using System;
 using Tizen.NUI;
 using Tizen.NUI.BaseComponents;
 using Tizen.NUI.Components;
-using Tizen.TV.UIConfig;
+using Tizen.TV.UIFW.UIConfig;
 
 namespace Tizen.TV.NUI
 {

@@ -40,7 +40,7 @@ namespace Tizen.TV.NUI
             if (attributes.TooltipAttrs == null)
                 attributes.TooltipAttrs = new Tooltip.Attributes();
 
-            for (int i = 0; i < (int)ToggleButton.State.MAX; i++)
+            for (int i = 0; i < (int)ToggleButton.States.StateAll; i++)
             {
                 // Every state starts with the normal background, 8 by 10 larger than the button.
                 // Focused is then overridden below.
@@ -54,14 +54,14 @@ namespace Tizen.TV.NUI
 
                 attributes.BackgroundAttrsArry[i] = attribute;
             }
-            attributes.BackgroundAttrsArry[(int)ToggleButton.State.Focused].ResourceURL = ResourceUtility.GetCommonResourcePath("highlight/r_highlight_bg_focus.9.png");
+            attributes.BackgroundAttrsArry[(int)ToggleButton.States.Focused].ResourceURL = ResourceUtility.GetCommonResourcePath("highlight/r_highlight_bg_focus.9.png");
             // The focus highlight is 28 by 40 larger than the button, so 82 by 84 becomes 110 by
             // 124.
-            attributes.BackgroundAttrsArry[(int)ToggleButton.State.Focused].Size = new Size(newSize.Width + 28, newSize.Height + 40, 0);
+            attributes.BackgroundAttrsArry[(int)ToggleButton.States.Focused].Size = new Size(newSize.Width + 28, newSize.Height + 40, 0);
 
             if (highContrastState == true)
             {
-                attributes.BackgroundAttrsArry[(int)ToggleButton.State.Normal].ResourceURL = ResourceUtility.GetCommonResourcePath("component/c_buttonbasic/c_basic_button_highcontrast_bg_normal.9.png");
+                attributes.BackgroundAttrsArry[(int)ToggleButton.States.Normal].ResourceURL = ResourceUtility.GetCommonResourcePath("component/c_buttonbasic/c_basic_button_highcontrast_bg_normal.9.png");
             }
 
             // The style is checked only after all attributes are built, so an unknown key still

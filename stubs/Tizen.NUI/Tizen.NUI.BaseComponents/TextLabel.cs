@@ -61,6 +61,11 @@ namespace Tizen.NUI.BaseComponents
 
         public AutoScrollStopMode AutoScrollStopMode { get; set; } = AutoScrollStopMode.FinishLoop;
 
+        /// <summary>
+        /// The lines of the text: one per line break, plus one.
+        /// </summary>
+        public int LineCount => Text.Split('\n').Length;
+
         public Vector3 NaturalSize => GetNaturalSize();
 
         public Size2D NaturalSize2D => new Size2D((int)GetNaturalSize().Width, (int)GetNaturalSize().Height);

@@ -99,6 +99,11 @@ namespace Tizen.NUI.BaseComponents
 
         public ResizePolicyType HeightResizePolicy { get; set; } = ResizePolicyType.Fixed;
 
+        /// <summary>
+        /// The factor (or offset) the relative resize policies take from the parent's size.
+        /// </summary>
+        public Vector3 SizeModeFactor { get; set; } = new Vector3(1, 1, 1);
+
         public Position ParentOrigin { get; set; } = Tizen.NUI.ParentOrigin.TopLeft;
 
         public Position PivotPoint { get; set; } = Tizen.NUI.PivotPoint.TopLeft;
@@ -112,6 +117,12 @@ namespace Tizen.NUI.BaseComponents
         public float Opacity { get; set; } = 1.0f;
 
         public Vector3 Scale { get; set; } = new Vector3(1, 1, 1);
+
+        public float ScaleX { get => Scale.X; set => Scale = new Vector3(value, Scale.Y, Scale.Z); }
+
+        public float ScaleY { get => Scale.Y; set => Scale = new Vector3(Scale.X, value, Scale.Z); }
+
+        public ClippingModeType ClippingMode { get; set; } = ClippingModeType.Disabled;
 
         public Extents Margin { get; set; } = new Extents();
 
@@ -132,6 +143,15 @@ namespace Tizen.NUI.BaseComponents
         public bool Visibility { get; private set; } = true;
 
         public bool Focusable { get; set; }
+
+        // The views focus moves to from this one with each arrow key (kept and read back).
+        public View UpFocusableView { get; set; }
+
+        public View DownFocusableView { get; set; }
+
+        public View LeftFocusableView { get; set; }
+
+        public View RightFocusableView { get; set; }
 
         public bool Sensitive { get; set; } = true;
 

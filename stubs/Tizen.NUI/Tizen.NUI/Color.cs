@@ -32,6 +32,8 @@ namespace Tizen.NUI
         public static readonly Color Cyan = new Color(0, 1, 1, 1);
         public static readonly Color Transparent = new Color(0, 0, 0, 0);
 
+        public static implicit operator Vector4(Color color) => color == null ? null : new Vector4(color.R, color.G, color.B, color.A);
+
         public override bool Equals(object obj) => obj is Color c && c.R == R && c.G == G && c.B == B && c.A == A;
 
         public override int GetHashCode() => (R, G, B, A).GetHashCode();

@@ -38,6 +38,8 @@ namespace Tizen.NUI
 
         public string DeviceName { get; set; } = "";
 
+        public DeviceClassType DeviceClass { get; set; } = DeviceClassType.Keyboard;
+
         public bool IsShiftModifier() => false;
 
         public bool IsCtrlModifier() => false;

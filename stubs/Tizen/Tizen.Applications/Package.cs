@@ -17,9 +17,6 @@ namespace Tizen.Applications
         public string Version { get; }
 
         /// <summary>
-        /// The package's root folder under the build output (apps/&lt;package id&gt;, no trailing '/').
-        /// </summary>
-        /// <summary>
         /// The privileges the registry lists for the package's apps.
         /// </summary>
         public IEnumerable<string> Privileges
@@ -35,6 +32,9 @@ namespace Tizen.Applications
             }
         }
 
+        /// <summary>
+        /// The package's root folder under the build output (apps/&lt;package id&gt;, no trailing '/').
+        /// </summary>
         public string RootPath => ApplicationRegistry.AppRoot(Id).TrimEnd('/');
     }
 }

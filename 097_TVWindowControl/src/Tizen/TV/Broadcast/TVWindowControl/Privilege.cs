@@ -2,6 +2,9 @@ using Tizen.TV.Security.Privilege;
 
 namespace Tizen.TV.Broadcast.TVWindowControl
 {
+    // Tizen.TV.System (a platform part) would otherwise take the place of System in this namespace.
+    using System = global::System;
+
     /// <summary>
     /// Wraps one Cynara session for this process. The constructor opens it and the finalizer closes
     /// it, so the session lives as long as the instance.
@@ -17,7 +20,15 @@ namespace Tizen.TV.Broadcast.TVWindowControl
             }
             // The process's own SMACK label and uid are the subject of every check, so the check
             // is about this process and not about a remote client.
-            smackLabel = System.IO.File.ReadAllText("/proc/self/attr/current");
+            try
+            {
+                smackLabel = System.IO.File.ReadAllText("/proc/self/attr/current");
+            }
+            catch (System.IO.IOException)
+            {
+                // A host without a security module has no label to read: the check runs unlabelled.
+                smackLabel = "";
+            }
             uid = Cynara.GetUid();
             clientSession = "";
         }

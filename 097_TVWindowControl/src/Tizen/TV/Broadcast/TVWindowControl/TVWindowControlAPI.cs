@@ -4,6 +4,9 @@ using Tizen.TV.UI.SharedAPI;
 
 namespace Tizen.TV.Broadcast.TVWindowControl
 {
+    // Tizen.TV.System (a platform part) would otherwise take the place of System in this namespace.
+    using System = global::System;
+
     /// <summary>
     /// Converts window position, size and rotation into video output coordinates and passes them to
     /// the TV service. SetTVAttribute or SetDisplayArea must run first to record the base screen
@@ -33,7 +36,7 @@ namespace Tizen.TV.Broadcast.TVWindowControl
         {
             Interop.Logger.Info("[TVWindowControlAPI] TVWindowControl Constructor");
             privilege.Check();
-            tvsHandle = new TVSHandle(Profile.TUNER_0, 0);
+            tvsHandle = new TVSHandle(Profile.Main, 0);
         }
 
         public void SetDisplayArea(int x, int y, int width, int height)
@@ -140,7 +143,7 @@ namespace Tizen.TV.Broadcast.TVWindowControl
             switch (rotation)
             {
                 case 90:
-                    changedRotation = Rotation.ROTATION_270;
+                    changedRotation = Rotation.ScreenRotation270;
                     changedGeometry.Item1 = geometry.Item2;
                     // At 90 the new y is measured from the far edge. Base height minus width minus
                     // x, e.g. 1080-640-100=340.
@@ -149,19 +152,19 @@ namespace Tizen.TV.Broadcast.TVWindowControl
                     changedGeometry.Item4 = geometry.Item3;
                     break;
                 case 180:
-                    changedRotation = Rotation.ROTATION_180;
+                    changedRotation = Rotation.ScreenRotation180;
                     changedGeometry.Item1 = baseScreenResolution.Item1 - geometry.Item3 - geometry.Item1;
                     changedGeometry.Item2 = baseScreenResolution.Item2 - geometry.Item4 - geometry.Item2;
                     break;
                 case 270:
-                    changedRotation = Rotation.ROTATION_90;
+                    changedRotation = Rotation.ScreenRotation90;
                     changedGeometry.Item1 = baseScreenResolution.Item1 - geometry.Item4 - geometry.Item2;
                     changedGeometry.Item2 = geometry.Item1;
                     changedGeometry.Item3 = geometry.Item4;
                     changedGeometry.Item4 = geometry.Item3;
                     break;
                 default:
-                    changedRotation = Rotation.ROTATION_0;
+                    changedRotation = Rotation.ScreenRotationNone;
                     break;
             }
             geometry = changedGeometry;
@@ -254,7 +257,7 @@ namespace Tizen.TV.Broadcast.TVWindowControl
             switch (windowAttribute.Degree)
             {
                 case 0:
-                    rotation = Rotation.ROTATION_0;
+                    rotation = Rotation.ScreenRotationNone;
                     geometry.Item1 = videoAttribute.X;
                     geometry.Item2 = videoAttribute.Y;
                     geometry.Item3 = videoAttribute.Width;
@@ -265,7 +268,7 @@ namespace Tizen.TV.Broadcast.TVWindowControl
                     window.Item4 = windowAttribute.Size.Item2;
                     break;
                 case 90:
-                    rotation = Rotation.ROTATION_270;
+                    rotation = Rotation.ScreenRotation270;
                     geometry.Item1 = videoAttribute.Y;
                     // Here the window width, not the screen, is the reference: 800-x-width.
                     geometry.Item2 = windowAttribute.Size.Item1 - videoAttribute.X - videoAttribute.Width;
@@ -277,7 +280,7 @@ namespace Tizen.TV.Broadcast.TVWindowControl
                     window.Item4 = windowAttribute.Size.Item1;
                     break;
                 case 180:
-                    rotation = Rotation.ROTATION_180;
+                    rotation = Rotation.ScreenRotation180;
                     geometry.Item1 = windowAttribute.Size.Item1 - videoAttribute.X - videoAttribute.Width;
                     geometry.Item2 = windowAttribute.Size.Item2 - videoAttribute.Y - videoAttribute.Height;
                     geometry.Item3 = videoAttribute.Width;
@@ -288,7 +291,7 @@ namespace Tizen.TV.Broadcast.TVWindowControl
                     window.Item4 = windowAttribute.Size.Item2;
                     break;
                 case 270:
-                    rotation = Rotation.ROTATION_90;
+                    rotation = Rotation.ScreenRotation90;
                     geometry.Item1 = windowAttribute.Size.Item2 - videoAttribute.Y - videoAttribute.Height;
                     geometry.Item2 = videoAttribute.X;
                     geometry.Item3 = videoAttribute.Height;

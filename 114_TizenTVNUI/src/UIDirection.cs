@@ -1,0 +1,13 @@
+namespace Tizen.TV.NUI
+{
+    /// <summary>
+    /// The UI direction. Ltr and Rtl are the same values as LTR and RTL.
+    /// </summary>
+    public enum UIDirection
+    {
+        LTR = 0,
+        RTL = 1,
+        Ltr = LTR,
+        Rtl = RTL,
+    }
+}
