@@ -19,8 +19,7 @@ namespace Tizen.TV.Network.Bluetooth
 
             // The Smack label of the calling process is read from its proc attribute.
             string smackLabel;
-            try { smackLabel = File.ReadAllText("/proc/self/attr/current"); }
-            catch (IOException) { smackLabel = ""; } // a host without a security module has no label: the check runs unlabelled
+            try { smackLabel = File.ReadAllText("/proc/self/attr/current"); } catch (IOException) { smackLabel = ""; } // no security module here: the check runs unlabelled
             string uid = Cynara.GetUid();
             string client = "";
 

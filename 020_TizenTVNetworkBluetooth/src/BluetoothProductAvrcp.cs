@@ -1,5 +1,5 @@
 using System;
-using Log = Tizen.TV.Security.Log;
+using Log = Tizen.Log;
 
 namespace Tizen.TV.Network.Bluetooth
 {

@@ -131,7 +131,7 @@ namespace Tizen.TV.Network.Bluetooth
 
         internal void UnRegisterBtAvrcpRemoteFeaturesEvent()
         {
-            int ret = Interop.Bluetooth.BtAvrcpUnsetMuteStateChangedCallback();
+            int ret = Interop.Bluetooth.BtAvrcpUnsetRemoteFeaturesCallback();
 
             if (ret != (int)BluetoothError.None)
             {

@@ -2,7 +2,7 @@ using System;
 using System.Runtime.InteropServices;
 using Tizen.TV.Network.Bluetooth;
 
-internal static class Interop
+internal static partial class Interop
 {
     /// <summary>
     /// Library sonames are resolved by the runtime loader at first call. The TV-specific extensions
@@ -21,7 +21,7 @@ internal static class Interop
     /// Every import returns the native error code as int, where 0 means success. Callers are
     /// expected to check it, because the imports never throw on native failure.
     /// </summary>
-    internal static class Bluetooth
+    internal static partial class Bluetooth
     {
         /// <summary>
         /// Native strings arrive as raw pointers rather than string so the marshaller never frees
