@@ -1,4 +1,8 @@
 using System.Runtime.CompilerServices;
+using Xunit;
+
+// The stand-ins are process-wide (one platform, one main loop): test classes run one after another.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace Tests
 {
