@@ -181,6 +181,13 @@ namespace Tizen.TV.DownloadableApplications
             /// sync fail.
             /// </summary>
             SyncFail,
+
+            // Names the CoBA engine (120) uses for the same results.
+            OK_Notify = SyncInstallStart,
+            OK_Progress = SyncDownloadProgress,
+            OK_Complete = SyncInstallComplete,
+            DownloadOK_InstallFail = SyncInstallFail,
+            DownloadFail_InstallFail = SyncDownloadFail,
         }
 
         /// <summary>
@@ -315,6 +322,11 @@ namespace Tizen.TV.DownloadableApplications
             /// not suppor app install.
             /// </summary>
             AppNotSupport,
+
+            /// <summary>
+            /// The run title is not known (yet): asked again.
+            /// </summary>
+            APP_STATUS_INVALID_RUNTITLE,
         }
 
         /// <summary>
@@ -361,6 +373,16 @@ namespace Tizen.TV.DownloadableApplications
             /// install fail.
             /// </summary>
             WAS_EVENT_INSTALL_FALIED = 111,
+
+            // Names the CoBA engine (120) uses for the same events.
+            InstallStart = WAS_EVENT_INSTALL_START,
+            DownLoadProgress = WAS_EVENT_DOWNLOAD_PROGRESS,
+            DownLoadSuccess = WAS_EVENT_DOWNLOAD_SUCCESS,
+            DownLoadFailed = WAS_EVENT_DOWNLOAD_FAILED,
+            DownLoadCanceled = WAS_EVENT_DOWNLOAD_CANCELED,
+            InstallProgress = WAS_EVENT_INSTALL_PROGRESS,
+            InstallSuccess = WAS_EVENT_INSTALL_SUCCESS,
+            InstallFailed = WAS_EVENT_INSTALL_FALIED,
 
             /// <summary>
             /// uninstall start.

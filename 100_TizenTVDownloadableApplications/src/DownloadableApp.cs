@@ -56,7 +56,14 @@ namespace Tizen.TV.DownloadableApplications
             /// <summary>
             /// All Tizen type app
             /// </summary>
-            APPS_TYPE_TIZEN_ALL = 0xffff
+            APPS_TYPE_TIZEN_ALL = 0xffff,
+
+            // Names the CoBA engine (120) uses: Web is the web app type; VideoBro, WebServer and
+            // Max (not installed) are its own kinds.
+            Web = APPS_TYPE_TIZEN_WEB_APP,
+            VideoBro = 0x10000,
+            WebServer = 0x20000,
+            Max = 0x40000,
         }
 
         /// <summary>

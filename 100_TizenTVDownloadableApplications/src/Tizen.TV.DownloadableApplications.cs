@@ -34,6 +34,11 @@ namespace Tizen.TV.DownloadableApplications
         /// Indicates that the app receives featured all app info.
         /// </summary>
         FEATURED_ALL = 0xFFFF,
+
+        /// <summary>
+        /// Same as FEATURED_ALL.
+        /// </summary>
+        AllFeatures = FEATURED_ALL,
     }
 
     /// <summary>
@@ -65,6 +70,11 @@ namespace Tizen.TV.DownloadableApplications
         /// Displays the reverse alphabetical order by name.
         /// </summary>
         Z_TO_A,
+
+        /// <summary>
+        /// Displays the installed apps.
+        /// </summary>
+        INSTALLED_MODE,
     }
 
     /// <summary>
@@ -102,6 +112,11 @@ namespace Tizen.TV.DownloadableApplications
         /// The initial setup for app syncup completed successfully.
         /// </summary>
         SETUP_SUCCESSFUL = 0x02,
+
+        /// <summary>
+        /// Same as SETUP_SUCCESSFUL.
+        /// </summary>
+        Success = SETUP_SUCCESSFUL,
 
         /// <summary>
         /// The initial setup for app syncup is restoring data.

@@ -388,7 +388,7 @@ namespace Tizen.TV.NUI
                         Initialize(2, 4);
                         break;
                     default:
-                        throw new System.ArgumentException(style + "is not supported.");
+                        throw new global::System.ArgumentException(style + "is not supported.");
                 }
             }
             else

@@ -231,6 +231,20 @@ namespace Tizen.TV.NUI
         }
 
         /// <summary>
+        /// The background images of the states, by the index of their States slot (the overlay is
+        /// the Dimmed one: a focused field that got disabled); NUM is the number of slots.
+        /// </summary>
+        public enum BackgroundIndex
+        {
+            NORMAL_IMAGE = States.Normal,
+            FOCUSED_IMAGE = States.Focused,
+            OVERLAY_IMAGE = States.Dimmed,
+            DISABLED_IMAGE = States.Disabled,
+            SELECTED_IMAGE = States.Selected,
+            NUM = States.StateAll,
+        }
+
+        /// <summary>
         /// MetaKey type
         /// </summary>
         public enum InputPanelMetaKey

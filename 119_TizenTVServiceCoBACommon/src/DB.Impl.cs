@@ -48,7 +48,7 @@ namespace Tizen.TV.Service.CoBA.Common
 
         private static bool flag = false;
 
-        public static void Initialize(string packageName, Tizen.Applications.DirectoryInfo info)
+        public static void Initialize(string packageName, Tizen.Applications.DirectoryInfo info = null)
         {
             FSPrivilegeUtil.PrivilegeChecker();
             // Only the first call has any effect; later calls with another package or

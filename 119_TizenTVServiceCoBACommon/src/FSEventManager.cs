@@ -22,7 +22,7 @@ namespace Tizen.TV.Service.CoBA.Common
             public object userdata;
             public object[] param;
 
-            public Object(object ud, params object[] param) {
+            public Object(object ud = null, params object[] param) {
                 FSPrivilegeUtil.PrivilegeChecker();
                 this.userdata = ud;
                 this.param = param;
@@ -55,6 +55,12 @@ namespace Tizen.TV.Service.CoBA.Common
             Low,            // Processing in order
             Mid,            // Same as Low but processed before Low.
             HighShortWork,  // Fast but not deadlock monitored and time consumption calculated.
+            // Names the engine (120) uses for the same queues.
+            HIGHEST = High, URGENT = High,
+            Medium = Mid,
+            NORMAL = Low, Normal = Low, DEFAULT = Low, LOW = Low, WAIT = Low, IGNORE_NOW = Low,
+            // Names CoBA2.Core (018) uses.
+            HIGH = High, Hight = High, UPDATE_FIRST = High, Middle = Mid, Default = Low,
         }
 
         /// <summary>
@@ -189,7 +195,7 @@ namespace Tizen.TV.Service.CoBA.Common
         /// <param name="callback">Callback function to be called.</param>
         /// <param name="obj">User defined argument for the callback function.</param>
         /// <param name="priority"> Event priority. </param>
-        static public void Send<T>(FunctionCallback<T> callback, T obj,
+        static public void Send<T>(FunctionCallback<T> callback, T obj = default,
                                     Priority priority = Priority.Low,
                                     [CallerMemberName]string memberName = "",
                                     [CallerFilePath]string sourceFilePath = "",

@@ -22,6 +22,14 @@ namespace Tizen.TV.Service.Sso
         }
 
         /// <summary>
+        /// The signed-in account's login id: none, as no one is signed in.
+        /// </summary>
+        public static string GetLoginUid()
+        {
+            return "";
+        }
+
+        /// <summary>
         /// Answers the callback at once with a failed result (-1) and no code, and returns -1.
         /// </summary>
         public static int RequestAuthcode(string clientId, string option, RequestAuthcodeCallback callback, IntPtr userData)

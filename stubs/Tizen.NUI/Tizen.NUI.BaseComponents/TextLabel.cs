@@ -41,6 +41,8 @@ namespace Tizen.NUI.BaseComponents
 
         public bool MultiLine { get; set; }
 
+        public bool UnderlineEnabled { get; set; }
+
         public bool Ellipsis { get; set; } = true;
 
         public bool EnableMarkup { get; set; }

@@ -23,6 +23,20 @@ namespace Tizen.NUI.BaseComponents
         private Position _position = new Position(0, 0, 0);
         private Size _size = new Size(0, 0, 0);
 
+        public enum States
+        {
+            Normal,
+            Focused,
+            Disabled,
+            Selected,
+            Pressed,
+        }
+
+        /// <summary>
+        /// The view's visual state, as the code sets it (nothing is drawn from it here).
+        /// </summary>
+        public States State { get; set; } = States.Normal;
+
         public View()
         {
         }
@@ -136,6 +150,11 @@ namespace Tizen.NUI.BaseComponents
         public Size2D MinimumSize { get; set; } = new Size2D(0, 0);
 
         /// <summary>
+        /// How the view sits vertically in its table cell (TableView).
+        /// </summary>
+        public VerticalAlignmentType CellVerticalAlignment { get; set; } = VerticalAlignmentType.Top;
+
+        /// <summary>
         /// Where the view is now (nothing animates here, so its Position).
         /// </summary>
         public Position CurrentPosition => Position;
@@ -158,6 +177,11 @@ namespace Tizen.NUI.BaseComponents
         public View Parent => ParentContainer as View;
 
         public bool HasFocus() => FocusManager.Instance.GetCurrentFocusView() == this;
+
+        private float _rotationDegrees;
+
+        /// <summary>Turns the view by the angle (about the axis given); the turns add up.</summary>
+        public void RotateBy(Degree angle, Vector3 axis) => _rotationDegrees = (_rotationDegrees + angle.Value) % 360;
 
         public void Show() => Visibility = true;
 

@@ -14,6 +14,13 @@ namespace Tizen.NUI
 
         public bool IsDisposed => Disposed;
 
+        /// <summary>
+        /// A handle tests true while it is set and not disposed (callers write <c>if (view)</c>).
+        /// </summary>
+        public static bool operator true(BaseHandle handle) => handle is not null && !handle.Disposed;
+
+        public static bool operator false(BaseHandle handle) => handle is null || handle.Disposed;
+
         protected virtual void Dispose(DisposeTypes type)
         {
         }

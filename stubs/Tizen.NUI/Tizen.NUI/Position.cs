@@ -30,6 +30,8 @@ namespace Tizen.NUI
         public Position BottomCenter => Tizen.NUI.ParentOrigin.BottomCenter;
         public Position BottomRight => Tizen.NUI.ParentOrigin.BottomRight;
 
+        public static implicit operator Position(Vector3 vector) => vector == null ? null : new Position(vector.X, vector.Y, vector.Z);
+
         public override bool Equals(object obj) => obj is Position p && p.X == X && p.Y == Y && p.Z == Z;
 
         public override int GetHashCode() => (X, Y, Z).GetHashCode();

@@ -152,6 +152,12 @@ namespace Tizen.NUI
             return true;
         }
 
+        public uint GetAuxiliaryHintId(string hint)
+        {
+            int index = _auxiliaryHints.FindIndex(h => h.Key == hint);
+            return (uint)(index + 1);
+        }
+
         public string GetAuxiliaryHintValue(uint id) => id == 0 || id > _auxiliaryHints.Count ? "" : _auxiliaryHints[(int)id - 1].Value;
 
         public void SetTransparency(bool transparent) => IsTransparent = transparent;

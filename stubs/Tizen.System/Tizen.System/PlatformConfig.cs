@@ -1,6 +1,6 @@
 // Stand-in for the Tizen platform's path settings (Tizen.System.PlatformConfig, the tzplatform
 // variables): an environment variable of the same name wins; else the user folders lie under the
-// build output (platform/home/owner/...), created on first use.
+// build output (platform/home/owner/..., apps), created on first use.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -32,7 +32,9 @@ namespace Tizen.System
             }
             if (name != null && s_systemFolders.TryGetValue(name, out string systemFolder))
             {
-                return Path.Combine(AppContext.BaseDirectory, systemFolder);
+                string systemPath = Path.Combine(AppContext.BaseDirectory, systemFolder);
+                Directory.CreateDirectory(systemPath);
+                return systemPath;
             }
             if (name == null || !s_userFolders.TryGetValue(name, out string folder))
             {

@@ -27,6 +27,8 @@ namespace Tizen.Applications
 
         public string Uri { get; set; }
 
+        public AppControlLaunchMode LaunchMode { get; set; } = AppControlLaunchMode.Single;
+
         public ExtraDataCollection ExtraData { get; } = new ExtraDataCollection();
 
         /// <summary>
@@ -44,6 +46,14 @@ namespace Tizen.Applications
                 throw new System.InvalidOperationException("Application not found: " + launchRequest.ApplicationId);
             }
             Log.Info("APPCONTROL", "launch request to " + launchRequest.ApplicationId + " (" + launchRequest.Operation + ")");
+        }
+
+        /// <summary>
+        /// Sends a launch request that waits for a reply: as above; the launched app never replies here.
+        /// </summary>
+        public static void SendLaunchRequest(AppControl launchRequest, AppControlReplyCallback replyAfterLaunching)
+        {
+            SendLaunchRequest(launchRequest);
         }
 
         /// <summary>

@@ -32,7 +32,8 @@ namespace Tizen.Applications
 
         public string SharedDataPath => ApplicationRegistry.AppRoot(ApplicationId) + "shared/data/";
 
-        public string SharedTrustedPath => ApplicationRegistry.AppRoot(ApplicationId) + "shared/trusted/";
+        // An installed app's trusted folder exists: it is created on first use.
+        public string SharedTrustedPath => System.IO.Directory.CreateDirectory(ApplicationRegistry.AppRoot(ApplicationId) + "shared/trusted/").FullName;
 
         public void Dispose()
         {

@@ -40,6 +40,9 @@ namespace Tizen.Applications
 
         public static event EventHandler<ApplicationTerminatedEventArgs> ApplicationTerminated;
 
+        // Never raised here: no other application is launched while a program runs.
+        public static event EventHandler<ApplicationLaunchedEventArgs> ApplicationLaunched;
+
         /// <summary>
         /// Whether the application runs: only this process's own does.
         /// </summary>

@@ -26,9 +26,13 @@ namespace Tizen.Applications
 
         public string ApplicationId { get; private set; }
 
+        public string PackageId { get; private set; }
+
         public AppState State { get; private set; }
 
         public int ProcessId { get; private set; }
+
+        public void Terminate() => State = AppState.Terminated;
 
         public void Dispose()
         {

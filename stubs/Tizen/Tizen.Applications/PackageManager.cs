@@ -2,6 +2,7 @@
 // packages up in the application registry (applications.json). Nothing installs, updates or
 // uninstalls a package while a program runs here, so the progress events are never raised.
 using System;
+using System.Collections.Generic;
 
 namespace Tizen.Applications
 {
@@ -12,6 +13,22 @@ namespace Tizen.Applications
         public static event EventHandler<PackageManagerEventArgs> UpdateProgressChanged;
 
         public static event EventHandler<PackageManagerEventArgs> UninstallProgressChanged;
+
+        /// <summary>
+        /// Every package the registry lists (once each, in registry order).
+        /// </summary>
+        public static IEnumerable<Package> GetPackages()
+        {
+            var packages = new List<Package>();
+            foreach (var entry in ApplicationRegistry.Load())
+            {
+                if (!string.IsNullOrEmpty(entry.Package) && !packages.Exists(p => p.Id == entry.Package))
+                {
+                    packages.Add(new Package(entry.Package, entry.Version));
+                }
+            }
+            return packages;
+        }
 
         /// <summary>
         /// The package with this id; throws ArgumentException when the registry lists no app of it
@@ -30,6 +47,24 @@ namespace Tizen.Applications
                 throw new ArgumentException("Package not found: " + packageId, nameof(packageId));
             }
             return new Package(entry.Package, entry.Version);
+        }
+
+        /// <summary>
+        /// There is no package installer here: every install request is refused.
+        /// </summary>
+        public static bool Install(string packagePath, PackageType type = PackageType.Unknown, InstallationMode installMode = InstallationMode.Normal)
+        {
+            return false;
+        }
+
+        /// <summary>
+        /// Packages come from the registry file and can't be removed while a program runs: the
+        /// request is refused and the callback hears it failed.
+        /// </summary>
+        public static bool Uninstall(string packageId, RequestEventCallback eventCallback = null)
+        {
+            eventCallback?.Invoke("tpk", packageId, PackageEventType.Uninstall, PackageEventState.Failed, 0);
+            return false;
         }
     }
 }

@@ -7,5 +7,6 @@ namespace Tizen.Applications
         Tpk,
         Wgt,
         Rpm,
+        TPK = Tpk,
     }
 }

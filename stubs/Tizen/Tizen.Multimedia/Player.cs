@@ -1,5 +1,7 @@
-// Stand-in for the Tizen platform's Tizen.Multimedia.Player (media player): keeps its state and source.
+// Stand-in for the Tizen platform's Tizen.Multimedia.Player (media player): keeps its state, source and
+// settings; nothing is decoded, so a started source plays to its end at once.
 using System;
+using System.Threading.Tasks;
 
 namespace Tizen.Multimedia
 {
@@ -26,6 +28,70 @@ namespace Tizen.Multimedia
                 throw new InvalidOperationException($"The player is not in a valid state. Current State : {State}, Valid State : Idle.");
             }
             Source = source ?? throw new ArgumentNullException(nameof(source));
+        }
+
+        public event EventHandler<EventArgs> PlaybackCompleted;
+
+        public event EventHandler<PlaybackInterruptedEventArgs> PlaybackInterrupted;
+
+        public event EventHandler<PlayerErrorOccurredEventArgs> ErrorOccurred;
+
+        public bool Muted { get; set; }
+
+        public Display Display { get; set; }
+
+        public StreamControl StreamControl { get; } = new StreamControl();
+
+        public Task PrepareAsync()
+        {
+            CheckState(PlayerState.Idle);
+            if (Source == null)
+            {
+                throw new InvalidOperationException("No source is set.");
+            }
+            State = PlayerState.Ready;
+            return Task.CompletedTask;
+        }
+
+        public void Start()
+        {
+            CheckState(PlayerState.Ready, PlayerState.Paused);
+            State = PlayerState.Playing;
+            // The end of the media is reported from another thread, as the platform does.
+            Task.Run(() => PlaybackCompleted?.Invoke(this, EventArgs.Empty));
+        }
+
+        public void Pause()
+        {
+            CheckState(PlayerState.Playing, PlayerState.Paused);
+            State = PlayerState.Paused;
+        }
+
+        public void Stop()
+        {
+            CheckState(PlayerState.Playing, PlayerState.Paused);
+            State = PlayerState.Ready;
+        }
+
+        public void Unprepare()
+        {
+            if (_disposed)
+            {
+                throw new ObjectDisposedException(nameof(Player));
+            }
+            State = PlayerState.Idle;
+        }
+
+        private void CheckState(params PlayerState[] valid)
+        {
+            if (_disposed)
+            {
+                throw new ObjectDisposedException(nameof(Player));
+            }
+            if (Array.IndexOf(valid, State) < 0)
+            {
+                throw new InvalidOperationException($"The player is not in a valid state. Current State : {State}, Valid State : {string.Join(", ", valid)}.");
+            }
         }
 
         public void Dispose()

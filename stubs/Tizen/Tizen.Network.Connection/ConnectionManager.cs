@@ -1,6 +1,6 @@
 // Stand-in for the platform's connection API (Tizen.Network.Connection.ConnectionManager): hands out
 // the process's one connection handle, and the current connection: none on this machine (the type
-// Disconnected); no change of type is raised here.
+// Disconnected) unless TV_NETWORK=connected; no change of type is raised here.
 using System;
 
 namespace Tizen.Network.Connection
@@ -16,6 +16,11 @@ namespace Tizen.Network.Connection
         {
             get
             {
+                // TV_NETWORK=connected (a run pointing the apps at a server on this machine) gives a wired connection.
+                if (Environment.GetEnvironmentVariable("TV_NETWORK") == "connected")
+                {
+                    return new ConnectionItem(ConnectionType.Ethernet, ConnectionState.Connected);
+                }
                 return new ConnectionItem(ConnectionType.Disconnected, ConnectionState.Disconnected);
             }
         }

@@ -17,6 +17,14 @@ namespace Tizen.Network.WiFi
             return null;
         }
 
+        /// <summary>
+        /// The saved Wi-Fi configurations: none, as this machine has no Wi-Fi.
+        /// </summary>
+        public static global::System.Collections.Generic.IEnumerable<WiFiConfiguration> GetWiFiConfigurations()
+        {
+            return new global::System.Collections.Generic.List<WiFiConfiguration>();
+        }
+
         public static SafeWiFiManagerHandle GetWiFiHandle()
         {
             lock (handleLock)

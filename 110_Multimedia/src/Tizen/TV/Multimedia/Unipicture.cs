@@ -1105,7 +1105,8 @@ namespace Tizen.TV.Multimedia
         /// <summary>
         /// Value 4K
         /// </summary>
-        APPUI_UI4K = 1
+        APPUI_UI4K = 1,
+        SDMax = APPUI_UI2K, HDMax = APPUI_UI4K
     }
 
     /// <summary>
@@ -1120,7 +1121,8 @@ namespace Tizen.TV.Multimedia
         /// <summary>
         /// AVOC don't need set
         /// </summary>
-        AVOC_NO_NEED_SET = 1
+        AVOC_NO_NEED_SET = 1,
+        Async = 2
     }
 
     /// <summary>
@@ -1545,7 +1547,8 @@ namespace Tizen.TV.Multimedia
         /// <summary>
         /// Conflict acquire a resource of unipicture before conflict status
         /// </summary>
-        EvResultPreResourceConflict = 15
+        EvResultPreResourceConflict = 15,
+        UnipictureEventResultScreenDisplayResourceLose = EvResultResourceConflict
     }
 
     /// <summary>
@@ -1572,6 +1575,7 @@ namespace Tizen.TV.Multimedia
         /// <summary>
         /// REOURCE event
         /// </summary>
-        EVENT_RESOURCE = 4
+        EVENT_RESOURCE = 4,
+        UnipictureEventtypeScreenDisplay = EVENT_RESOURCE
     }
 }

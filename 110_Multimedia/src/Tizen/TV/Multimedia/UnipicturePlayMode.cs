@@ -36,7 +36,8 @@ namespace Tizen.TV.Multimedia
         /// <summary>
         /// SUB3 scaler
         /// </summary>
-        ScalerSub3
+        ScalerSub3,
+        Main = ScalerMain, Sub1 = ScalerSub, Sub2 = ScalerSub2, Sub3 = ScalerSub3
     }
 
     /// <summary>
@@ -67,7 +68,8 @@ namespace Tizen.TV.Multimedia
         /// <summary>
         /// set geometry target support custom value.
         /// </summary>
-        GEOMETRY_CUSTOM
+        GEOMETRY_CUSTOM,
+        Hd = GEOMETRY_16X9
     }
 
     /// <summary>

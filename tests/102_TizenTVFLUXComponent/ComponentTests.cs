@@ -1,0 +1,47 @@
+using Tizen.NUI;
+using Tizen.TV.FLUX.Component;
+using Xunit;
+
+namespace Tests.P102
+{
+    public class ComponentTests
+    {
+        [Fact]
+        public void AComponentShowsItsPresetsTreeAndFindsItsElements()
+        {
+            PresetManager.RegisterPreset("P102_Template", typeof(StackUp2Preset));
+            Component component = new Component("P102_Template", "page") { UnitSizeWidth = 100, UnitSizeHeight = 50 };
+
+            component.UpdateLayout();
+
+            Layout root = (Layout)component.GetElement("RootLayout");
+            Assert.Same(component, root.Parent);
+            Assert.Equal(new Tizen.TV.FLUX.UnitSize(100, 50), root.UnitSize);
+            Assert.Same(root, component.GetElement(TemplatePresetBase.BodyName).Parent);
+            Assert.Null(new Component("P102_Unknown").GetElement("RootLayout"));
+        }
+
+        [Fact]
+        public void TheOkKeyReleasedOnAFocusedComponentRaisesExecute()
+        {
+            Component button = new Component() { Focusable = true };
+            Layout parent = new Layout();
+            parent.Add(button);
+            int executed = 0;
+            button.Execute += (s, e) => executed++;
+            FocusManager.Instance.SetCurrentFocusView(button);
+            try
+            {
+                Window.Instance.FeedKey(new Key("Return", Key.StateType.Down));
+                Assert.Equal(0, executed);
+                Window.Instance.FeedKey(new Key("Return", Key.StateType.Up));
+                Window.Instance.FeedKey(new Key("Down", Key.StateType.Up));
+                Assert.Equal(1, executed);
+            }
+            finally
+            {
+                FocusManager.Instance.ClearFocus();
+            }
+        }
+    }
+}

@@ -1,0 +1,56 @@
+using System.Threading;
+using Tizen.Applications;
+using Tizen.NUI;
+using Tizen.NUI.BaseComponents;
+using Tizen.TV.NUI;
+using Xunit;
+
+namespace Tests.P114
+{
+    /// <summary>
+    /// Controls made from the attributes their styles give, as a screen shows them.
+    /// </summary>
+    public class StyledControlTests
+    {
+        [Fact]
+        public void LoadingTurnsThroughItsStyleFramesAsTheLoopTicks()
+        {
+            var attrs = LoadingStyle.Instance.GetAttr("C_Loading_WhiteSmall", new Size(100, 100), false, EnlargeType.TextOnly, false) as Loading.Attributes;
+            var loading = new Loading(attrs);
+            Window.Instance.Add(loading);
+            try
+            {
+                var image = (ImageView)loading.GetChildAt(0);
+                Assert.EndsWith("loading_whites_00.png", image.ResourceUrl);
+                Thread.Sleep(40);
+                MainLoop.RunPending();
+                Assert.EndsWith("loading_whites_01.png", image.ResourceUrl);
+            }
+            finally
+            {
+                loading.Dispose();
+            }
+        }
+
+        [Fact]
+        public void InputFieldShowsItsStyleBackgroundOfTheStateFocusPutsItIn()
+        {
+            var attrs = InputFieldStyle.Instance.GetAttr("C_InputField_White", new Size(600, 80), false, EnlargeType.TextOnly, false) as InputField.Attributes;
+            var field = new InputField(false, attrs) { AutoChangeFocusedStateToSelectedState = false };
+            Window.Instance.Add(field);
+            try
+            {
+                var background = (ImageView)field.GetChildAt(0);
+                Assert.EndsWith("c_inputfield_white_bg_normal.9.png", background.ResourceUrl);
+                FocusManager.Instance.SetCurrentFocusView(field);
+                Assert.EndsWith("c_inputfield_white_bg_focus.9.png", background.ResourceUrl);
+                Assert.Equal(616, background.Size.Width);
+            }
+            finally
+            {
+                FocusManager.Instance.ClearFocus();
+                field.Dispose();
+            }
+        }
+    }
+}
