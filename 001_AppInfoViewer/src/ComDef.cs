@@ -6,6 +6,8 @@ namespace AppInfoViewer
     public static class ComDef
     {
         public const string LOGTAG = "AppInfoViewer";
+        public const string LOG_TAG = LOGTAG;
+        public static readonly string APP_UPDATE_FAIL_FILE = "/opt/share/webappservice/common/app_update_fail";
         /// <summary>
         /// Reads the shared trusted path of this app's own package each time it is accessed; the
         /// ApplicationInfo is disposed after the read.

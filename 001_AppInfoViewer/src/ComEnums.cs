@@ -36,6 +36,7 @@ namespace AppInfoViewer
 		BGInstalled,
 		Unknown,
 		NotInstalled,
-		NotUpdated
+		NotUpdated,
+		Completed
 	}
 }

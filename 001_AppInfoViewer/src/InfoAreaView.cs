@@ -12,6 +12,7 @@ using Tizen.TV.System;
 
 using Newtonsoft.Json;
 using Tizen.TV.DownloadableApplications.ComSS;
+using Config = Tizen.TV.System.Config; // Config.system_info names the namespace
 
 namespace AppInfoViewer
 {

@@ -12,6 +12,7 @@ namespace AppInfoViewer
 	/// </summary>
 	public static class RadioItemStyle
 	{
+		enum States { NORMAL = (int)Selection.States.Normal, FOCUSED = (int)Selection.States.Focused, DISABLED = (int)Selection.States.Disabled, SELECTED = 3 } // the four slots Selection indexes
 		/// <summary>
 		/// A new instance is built on each call, so separate GetAttributes results never share one.
 		/// </summary>

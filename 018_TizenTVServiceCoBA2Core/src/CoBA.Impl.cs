@@ -104,22 +104,22 @@ namespace Tizen.TV.Service.CoBA2.Core
         {
             // Runs on the thread pool so that walking the assemblies and reading file versions
             // does not delay Initialize. Any exception is logged, not rethrown.
-            System.Threading.Tasks.Task.Run(() => {
+            global::System.Threading.Tasks.Task.Run(() => {
                 try
                 {
                     string coba_versions = "==== CoBA Version Info";
                     AppDomain thisApp = AppDomain.CurrentDomain;
-                    System.Reflection.Assembly[] assemblies = thisApp.GetAssemblies();
+                    global::System.Reflection.Assembly[] assemblies = thisApp.GetAssemblies();
                     string path = null;
 
-                    foreach (System.Reflection.Assembly asm in assemblies)
+                    foreach (global::System.Reflection.Assembly asm in assemblies)
                     {
                         // This prefix matches both Tizen.TV.Service.CoBA.* and
                         // Tizen.TV.Service.CoBA2.* assemblies.
                         if (asm.GetName().Name.StartsWith("Tizen.TV.Service.CoBA"))
                         {
                             path = asm.Location;
-                            var versionInfo = System.Diagnostics.FileVersionInfo.GetVersionInfo(path);
+                            var versionInfo = global::System.Diagnostics.FileVersionInfo.GetVersionInfo(path);
                             // Each match appends ", Name:ProductVersion", e.g. "==== CoBA Version
                             // Info, Tizen.TV.Service.CoBA.Common:1.0.0".
                             coba_versions += ", " + asm.GetName().Name + ":" + versionInfo.ProductVersion;

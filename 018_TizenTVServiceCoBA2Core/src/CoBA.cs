@@ -31,7 +31,7 @@ namespace Tizen.TV.Service.CoBA2.Core
             long st1 = time == 0 ? FSLogger.CurrentTime() : time;
             FSLogger.CheckTimeC("1");
 
-            CoBAVersionManager.CoBAVersion = CoBAVersionManager.Version.VERSION2;
+            CoBAVersionManager.CoBAVersion = CoBAVersionManager.Version.CoBA_2;
 
             FSEventManager.Initialize();
 
@@ -84,12 +84,12 @@ namespace Tizen.TV.Service.CoBA2.Core
             // SetPath runs alongside the remaining steps and is waited on near the end, so
             // Initialize does not return before it completes. An exception thrown inside it
             // surfaces at Wait as an AggregateException.
-            System.Threading.Tasks.Task thread_for_resource = null;
+            global::System.Threading.Tasks.Task thread_for_resource = null;
             if (!string.IsNullOrEmpty(initData.resourcePackageName))
             {
                 using (new CheckTime(1, $"Initialize : Step {step++} SetPath"))
                 {
-                    thread_for_resource = new System.Threading.Tasks.Task(() => Singleton<ResourceManager>.GetInstance().SetPath(initData.resourcePackageName));
+                    thread_for_resource = new global::System.Threading.Tasks.Task(() => Singleton<ResourceManager>.GetInstance().SetPath(initData.resourcePackageName));
                     thread_for_resource.Start();
                 }
             }

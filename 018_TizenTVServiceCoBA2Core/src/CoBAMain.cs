@@ -8,7 +8,6 @@ using Tizen.TV.Service.CoBA.Common;
 using Tizen.TV.Service.CoBA.Core;
 using Tizen.TV.Service.CoBA.Core.Manager;
 using Tizen.TV.Service.CoBA.Core.Util;
-using Tizen.TV.Service.CoBA.Core.KeyDelegate;
 
 using static Tizen.TV.Service.CoBA.Common.FSEventManager;
 using Newtonsoft.Json;

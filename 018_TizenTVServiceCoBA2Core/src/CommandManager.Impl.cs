@@ -53,7 +53,7 @@ namespace Tizen.TV.Service.CoBA2.Core
                 else
                 {
                     FSEventManager.Priority priority = FSEventManager.Priority.HIGH;
-                    if(req.type == RequestType.SYNC_ADD_URGENT)
+                    if(req.type == RequestType.CreateUrgent)
                     {
                         priority = FSEventManager.Priority.URGENT;
                     }

@@ -159,7 +159,7 @@ namespace Tizen.TV.Service.CoBA2.Core
             FSLogger.DebugC("%s1, %s2, %s3", FSLogger.GetEnumName(type), id, sync ? "T" : "F");
             switch (type)
             {
-                case RequestType.SYNC_ADD:
+                case RequestType.Create:
                     AddRequest request = new AddRequest(type, id, parent);
                     if(sync)
                     {
@@ -175,7 +175,7 @@ namespace Tizen.TV.Service.CoBA2.Core
                     }
                     break;
 
-                case RequestType.SYNC_ADD_URGENT:
+                case RequestType.CreateUrgent:
                     AddRequest urgentRequest = new AddRequest(type, id, parent);
 
                     if(sync)
@@ -192,7 +192,7 @@ namespace Tizen.TV.Service.CoBA2.Core
                     }
                     break;
 
-                case RequestType.SYNC_DESTROY:
+                case RequestType.Destroy:
                     DestroyRequest destroyRequest = new DestroyRequest(type, id, parent);
                     lock(autolock)
                     {
@@ -200,7 +200,7 @@ namespace Tizen.TV.Service.CoBA2.Core
                     }
                     break;
 
-                case RequestType.SYNC_CANCEL_REQUEST:
+                case RequestType.Cancel:
                     lock(autolock)
                     {
                         // Urgent requests are searched first, matching id and parent by reference.
@@ -330,8 +330,8 @@ namespace Tizen.TV.Service.CoBA2.Core
                         {
                             switch(req.type)
                             {
-                                case RequestType.SYNC_ADD:
-                                case RequestType.SYNC_ADD_URGENT:
+                                case RequestType.Create:
+                                case RequestType.CreateUrgent:
                                     // Critical section
                                     worker.Take();
                                     JobInfo info = new JobInfo(req.id, FSLogger.CurrentTime());
@@ -360,7 +360,7 @@ namespace Tizen.TV.Service.CoBA2.Core
                                     , null, false, 5 * 1000);
                                     break;
 
-                                case RequestType.SYNC_DESTROY:
+                                case RequestType.Destroy:
                                     // Destruction is not limited by the pool; it runs on the event
                                     // loop at HIGH priority.
                                     FSEventManager.Send((FSEventManager.Object oo) => { DestroyItem(req); }, null, FSEventManager.Priority.HIGH);

@@ -187,7 +187,7 @@ namespace Tizen.TV.Service.CoBA2.Core
         public void CheckSS1()
         {
             string wizardMode;
-            FSConfigAdapter.GetInstance().GetConfigStr(FSConfigAdapter.StrKey.WIZARD_MODE, out wizardMode);
+            FSConfigAdapter.GetInstance().GetConfigStr(FSConfigAdapter.StrKey.WizardMode, out wizardMode);
             FSLogger.DebugC("wizardMode:%s1", wizardMode);
             // Sync only runs once first-run setup mode is "OFF". Any other value, including an
             // unset one, skips it.

@@ -51,7 +51,7 @@ namespace Tizen.TV.Service.VIV
             // file access may fail.
             try
             {
-                System.IO.DirectoryInfo fileInfo = new System.IO.DirectoryInfo(PATH_DATA);
+                global::System.IO.DirectoryInfo fileInfo = new global::System.IO.DirectoryInfo(PATH_DATA);
                 if (!fileInfo.Exists)
                 {
                     fileInfo.Create();

@@ -59,7 +59,7 @@ namespace Tizen.TV.Service.VIV
 
             // Checked after the title is already added, so on a missing file Create throws with
             // the title attached and image still null; Destroy would then fail at the image step.
-            if (!System.IO.File.Exists(imagePath))
+            if (!global::System.IO.File.Exists(imagePath))
             {
                 throw new Exception("image not found : " + imagePath);
             }

@@ -26,7 +26,7 @@ namespace Tizen.TV.Service.CNMedia
         {
              get {
                   if (android_TV == null) {
-                     android_TV = Config.system_info.GetCustomBoolean("com.quavilor/featureconf/android_on_tizen.support");
+                     android_TV = global::Tizen.TV.System.Config.system_info.GetCustomBoolean("com.quavilor/featureconf/android_on_tizen.support");
                   }
 
                    return android_TV.Value;

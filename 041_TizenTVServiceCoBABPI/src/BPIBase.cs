@@ -32,7 +32,22 @@ namespace Tizen.TV.Service.CoBA.BPI
         ShowMenuByLongPress,
         WindowVisibilityOn,
         ShowMenuByArrow,
-        ProcessTerminated
+        ProcessTerminated,
+        // Names the CoBA engine (120) uses: the same events, and its own ones.
+        EVT_KEY_BACK = KeyBack,
+        EVT_HOME = KeyHome,
+        EVT_EXIT = KeyExit,
+        EVT_TRIGGER_HIDE = Hide,
+        MAIN_LAUNCHED = Show,
+        MAIN_HIDE = Hide,
+        EVENT_KEY_LONG_SMARTHUB = ShowMenuByLongPress,
+        PAGE_LOADED = PageLoadingCompleted,
+        OnPageLoadingSuccess = PageLoadingCompleted,
+        EVT_KEY_MENU = 100,
+        EVENT_DATA_RESET,
+        MAIN_CATEGORY_SHOW,
+        PUSH_INSTALL,
+        SYSTEM_LAYER_INFO_UPDATED,
     }
 
     public delegate void BPIEventDelegate(BPIEvent e);
@@ -41,7 +56,10 @@ namespace Tizen.TV.Service.CoBA.BPI
     {
         IR = 0,
         Bluetooth,
-        Mouse
+        Mouse,
+        STB,
+        NORMAL,
+        _1_2_X
     };
 
     public interface OnBPIListener
@@ -54,6 +72,12 @@ namespace Tizen.TV.Service.CoBA.BPI
         Transparent,
         Gray,
         Dim,
+        NONE,
+        SloiedDim,
+        DefaultDim,
+        Black,
+        Light,
+        AppsDim,
     };
 
     public enum EntityEventType

@@ -19,7 +19,8 @@ namespace Tizen.TV.Service.CoBA.BPI
             Basic = 1,
             CustomImage = 2,
             CustomRoutine = 3,
-            CustomNudge = 4
+            CustomNudge = 4,
+            SmartTV = 5
         };
 
         /// <summary>
@@ -74,6 +75,22 @@ namespace Tizen.TV.Service.CoBA.BPI
             this.listButtons = listButtons;
             this.focusButtonIndex = focusButtonIndex;
             this.dim = dim;
+        }
+
+        /// <summary>
+        /// The form the CoBA engine (120) calls: a dim and a time-out (0 = none).
+        /// </summary>
+        public MessageBox(string title, string contents, List<Button> listButtons, DimType dimType, int timeOut = 0, int focusButtonIndex = 0)
+            : this(title, contents, listButtons, focusButtonIndex, dimType)
+        {
+            this.timeOut = timeOut;
+        }
+
+        private int timeOut = 0;
+
+        public int TimeOut()
+        {
+            return timeOut;
         }
 
         public string Title()

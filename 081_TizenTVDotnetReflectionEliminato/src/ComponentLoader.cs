@@ -1,6 +1,5 @@
 using System;
 using System.Reflection;
-using Tizen.TV.Service.CoBA.Core;
 
 namespace Tizen.TV.Dotnet.ReflectionEliminator
 {
@@ -48,7 +47,9 @@ namespace Tizen.TV.Dotnet.ReflectionEliminator
             // The factory needs a public parameterless constructor.
             object classInstance = Activator.CreateInstance(type);
             MethodInfo cobaMethod = type.GetMethod(COBA_ENTRY_POINT);
-            ComponentVersionManager CoBANativeComponentVersion = new ComponentVersionManager();
+            // The manager is made as GetComponents' (ref) parameter type, CoBA.Core's ComponentVersionManager,
+            // so this assembly needs no reference to CoBA.Core, which calls it.
+            object CoBANativeComponentVersion = Activator.CreateInstance(cobaMethod.GetParameters()[0].ParameterType.GetElementType());
             cobaMethod.Invoke(classInstance, new object[] { CoBANativeComponentVersion });
             return CoBANativeComponentVersion;
         }

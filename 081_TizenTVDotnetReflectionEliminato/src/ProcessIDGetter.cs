@@ -10,7 +10,7 @@ namespace Tizen.TV.Dotnet.ReflectionEliminator
             // store the same id.
             if (processID == -1)
             {
-                processID = System.Diagnostics.Process.GetCurrentProcess().Id;
+                processID = global::System.Diagnostics.Process.GetCurrentProcess().Id;
             }
             return processID;
         }

@@ -4,7 +4,7 @@ namespace Tizen.TV.Dotnet.ReflectionEliminator
 {
     internal static class Stopwatch
     {
-        private static System.Diagnostics.Stopwatch sw;
+        private static global::System.Diagnostics.Stopwatch sw;
 
         [DllImport("/usr/lib/libglib-2.0.so.0", EntryPoint = "prctl")]
         private static extern int prctl(int opt, [MarshalAs(UnmanagedType.LPStr)] string input, int size);

@@ -1,3 +1,4 @@
+extern alias TVSystem;
 using System;
 using System.Runtime.InteropServices;
 using System.Diagnostics.CodeAnalysis;
@@ -110,7 +111,7 @@ namespace Tizen.TV.FLUX.Component
         private float inputTextPointSize;
 
         //for password state(normal mode,show password mode): configr from vconf
-        private Tizen.TV.System.Vconf.VconfCallBack passwordConfigChangedCallback;
+        private TVSystem::Tizen.TV.System.Vconf.VconfCallBack passwordConfigChangedCallback;
 
         /// <summary>
         /// Create InputBox
@@ -140,7 +141,7 @@ namespace Tizen.TV.FLUX.Component
                 tapGestureDetector = null;
 
                 //remove subscribe for vconf
-                Tizen.TV.System.Vconf.IgnoreKeyChanged("memory/elementary/password/config", passwordConfigChangedCallback);
+                TVSystem::Tizen.TV.System.Vconf.IgnoreKeyChanged("memory/elementary/password/config", passwordConfigChangedCallback);
                 passwordConfigChangedCallback = null;
 
                 // Release imf
@@ -1264,7 +1265,7 @@ namespace Tizen.TV.FLUX.Component
             this.passwordConfigChangedCallback = PasswordConfigChangedCB;
             // From here on, a change to the system password display key re-applies hidden-input
             // settings, but only while the type is Password (see PasswordConfigChangedCB).
-            Tizen.TV.System.Vconf.NotifyKeyChanged("memory/elementary/password/config", passwordConfigChangedCallback, IntPtr.Zero);
+            TVSystem::Tizen.TV.System.Vconf.NotifyKeyChanged("memory/elementary/password/config", passwordConfigChangedCallback, IntPtr.Zero);
         }
 
         /// <summary>
@@ -1279,7 +1280,7 @@ namespace Tizen.TV.FLUX.Component
                 int ret, getValue; //1:on, 0:off
                 // A non-zero return means the read failed. The value is then treated as 1, the
                 // show-last-character mode.
-                ret = Tizen.TV.System.Vconf.GetInt("memory/elementary/password/config", out getValue);
+                ret = TVSystem::Tizen.TV.System.Vconf.GetInt("memory/elementary/password/config", out getValue);
                 if(ret != 0)
                 {
                     //default value = 1 == on;

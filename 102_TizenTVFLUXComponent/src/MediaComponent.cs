@@ -1,9 +1,10 @@
+extern alias TVSystem;
 using System;
 using System.Linq;
 using Tizen.NUI;
 using Tizen.NUI.BaseComponents;
 using Tizen.NUI.Binding;
-using Tizen.TV.System;
+using TVSystem::Tizen.TV.System;
 using Tizen.TV.UIFW.UIConfig;
 using Tizen.TV.FLUX;
 using Tizen.System;

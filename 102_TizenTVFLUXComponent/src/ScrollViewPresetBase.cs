@@ -1,8 +1,9 @@
+extern alias TVSystem;
 using Tizen.NUI;
 using Tizen.NUI.BaseComponents;
 using Tizen.TV.Application;
 using Tizen.TV.UIFW.UIConfig;
-using Tizen.TV.System;
+using TVSystem::Tizen.TV.System;
 using System.ComponentModel;
 
 namespace Tizen.TV.FLUX.Component

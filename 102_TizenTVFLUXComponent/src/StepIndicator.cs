@@ -1,10 +1,11 @@
+extern alias TVSystem;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using Tizen.NUI;
 using Tizen.NUI.BaseComponents;
 using Tizen.NUI.Binding;
-using Tizen.TV.System;
+using TVSystem::Tizen.TV.System;
 using View = Tizen.NUI.BaseComponents.View;
 
 namespace Tizen.TV.FLUX.Component

@@ -1,9 +1,10 @@
+extern alias TVSystem;
 using Tizen.NUI.Binding;
 using Tizen.NUI;
 using Tizen.NUI.BaseComponents;
 using System;
 using System.ComponentModel;
-using Tizen.TV.System;
+using TVSystem::Tizen.TV.System;
 using Tizen.TV.Application.Window;
 
 namespace Tizen.TV.FLUX.Component

@@ -1,8 +1,8 @@
 namespace Tizen.TV.Service.CoBA.Core
 {
-    using System;
-    using System.Collections.Generic;
-    using System.Linq;
+    using global::System;
+    using global::System.Collections.Generic;
+    using global::System.Linq;
 
     using Tizen.TV.Service.CoBA.Common;
     using Tizen.TV.Service.CoBA.Core.Util;

@@ -39,8 +39,8 @@ namespace Tizen.TV.Service.CoBA.Core
                         {
                             FSConfigAdapter.GetInstance().SetConfigStr(FSConfigAdapter.StrKey.KEY_MAKE_YOUR_SMARTHUB,
                                 "NotAgree");
-                            System.IO.File.Delete(DB.PATH_DATA + FILENAME + ".1");
-                            System.IO.File.Delete(DB.PATH_DATA + FILENAME + ".2");
+                            global::System.IO.File.Delete(DB.PATH_DATA + FILENAME + ".1");
+                            global::System.IO.File.Delete(DB.PATH_DATA + FILENAME + ".2");
                             CheckFile();
                             parent.ReloadChild();
                         }
@@ -108,13 +108,13 @@ namespace Tizen.TV.Service.CoBA.Core
             var cb = new AppManager.RequestStoreidHandler(RequestStoreIdNotify);
             // The old id travels through native user data as an ANSI string; the callback reads it
             // back.
-            var userData = System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi(oldId);
+            var userData = global::System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi(oldId);
             appMgr.RequestStoreidByRuntitle(runTitles[oldId], String.Empty, cb, userData);
         }
 
         private void RequestStoreIdNotify(String storeId, AppManager.AppStatus appStatus, String eTag, IntPtr userData)
         {
-            string oldId = System.Runtime.InteropServices.Marshal.PtrToStringAnsi(userData);
+            string oldId = global::System.Runtime.InteropServices.Marshal.PtrToStringAnsi(userData);
 
             FSLogger.ErrorC("oldId: %s1, newId: %s2, %s3", oldId, storeId, FSLogger.GetEnumName(appStatus));
             // An invalid run title is requested again with no limit on the number of tries.

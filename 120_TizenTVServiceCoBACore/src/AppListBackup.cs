@@ -43,7 +43,7 @@ namespace Tizen.TV.Service.CoBA.Core
 
     }
 
-    public class CloudAppList : CoBA.Common.Singleton<CloudAppList>
+    public class CloudAppList : Service.CoBA.Common.Singleton<CloudAppList>
     {
         private BackupAppList backupAppList;
         private readonly string OOBE_FIRSTSCREEN_ID = "BNR_APP_ID_PLACEHOLDER";
@@ -51,13 +51,13 @@ namespace Tizen.TV.Service.CoBA.Core
 
         private CloudAppList()
         {
-            CoBA.Common.FSLogger.DebugC("CloudAppList");
+            Service.CoBA.Common.FSLogger.DebugC("CloudAppList");
             backupAppList = new BackupAppList();
         }
 
         ~CloudAppList()
         {
-            CoBA.Common.FSLogger.DebugC("~CloudAppList");
+            Service.CoBA.Common.FSLogger.DebugC("~CloudAppList");
         }
 
         /// <summary>
@@ -75,14 +75,14 @@ namespace Tizen.TV.Service.CoBA.Core
         /// </summary>
         public void AddApp(string storeId)
         {
-            CoBA.Common.FSLogger.DebugC("AddApp : %s1", 9999999L, 9999999L, 9999999L, 9999999L, 9999999L, storeId);
+            Service.CoBA.Common.FSLogger.DebugC("AddApp : %s1", 9999999L, 9999999L, 9999999L, 9999999L, 9999999L, storeId);
             backupAppList.apps.Add(new BackupAppList.Apps(storeId));
         }
 
         public void Backup()
         {
-            CoBA.Common.FSConfigAdapter.GetInstance().GetConfigStr(CoBA.Common.FSConfigAdapter.StrKey.PREVIEW_WIZARD_MODE, out string wizardMode);
-            CoBA.Common.FSLogger.DebugC("wizardMode:%s1", 9999999L, 9999999L, 9999999L, 9999999L, 9999999L, wizardMode);
+            Service.CoBA.Common.FSConfigAdapter.GetInstance().GetConfigStr(Service.CoBA.Common.FSConfigAdapter.StrKey.PREVIEW_WIZARD_MODE, out string wizardMode);
+            Service.CoBA.Common.FSLogger.DebugC("wizardMode:%s1", 9999999L, 9999999L, 9999999L, 9999999L, 9999999L, wizardMode);
             // Backup runs only when the wizard mode is exactly "OFF"; any other value, including
             // an empty string, skips it.
             if (wizardMode != "OFF")
@@ -92,33 +92,33 @@ namespace Tizen.TV.Service.CoBA.Core
             // request is sent and callers get no result.
             Task.Run(() =>
             {
-                CoBA.Common.FSLogger.DebugC("Backup :%d1", backupAppList.apps.Count);
+                Service.CoBA.Common.FSLogger.DebugC("Backup :%d1", backupAppList.apps.Count);
                 var stringJson = JsonConvert.SerializeObject(backupAppList);
-                CoBA.Common.FSLogger.DebugC("CloudAppList : %s1", 9999999L, 9999999L, 9999999L, 9999999L, 9999999L, stringJson);
+                Service.CoBA.Common.FSLogger.DebugC("CloudAppList : %s1", 9999999L, 9999999L, 9999999L, 9999999L, 9999999L, stringJson);
 
                 // Skips the request when the JSON matches the last one that was accepted, so
                 // repeated calls with the same list cost one backup.
                 if (stringJson.Equals(currentJsonSchema))
                 {
-                    CoBA.Common.FSLogger.DebugC("This schema is same.");
+                    Service.CoBA.Common.FSLogger.DebugC("This schema is same.");
                     return;
                 }
 
                 try
                 {
                     Bnr.Bnr.Initialize(OOBE_FIRSTSCREEN_ID, "OOBEFirstScreen");
-                    var error = Bnr.Bnr.ErrorCode.NONE;
+                    var error = Bnr.Bnr.ErrorCode.BNR_ERROR_SUCCESS;
                     error = Bnr.Bnr.Backup(OOBE_FIRSTSCREEN_ID, stringJson, null);
-                    if (error == Bnr.Bnr.ErrorCode.NONE)
+                    if (error == Bnr.Bnr.ErrorCode.BNR_ERROR_SUCCESS)
                     {
-                        CoBA.Common.FSLogger.DebugC("Backup requested successfully");
+                        Service.CoBA.Common.FSLogger.DebugC("Backup requested successfully");
                         // The cached JSON changes only after the service returns NONE, so a failed
                         // attempt is tried again on the next call.
                         currentJsonSchema = stringJson;
                     }
                     else
                     {
-                        CoBA.Common.FSLogger.DebugC("bnr backup error :%s1", 9999999L, 9999999L, 9999999L, 9999999L, 9999999L, CoBA.Common.FSLogger.GetEnumName(error));
+                        Service.CoBA.Common.FSLogger.DebugC("bnr backup error :%s1", 9999999L, 9999999L, 9999999L, 9999999L, 9999999L, Service.CoBA.Common.FSLogger.GetEnumName(error));
                     }
                     // Finalize sits inside the try after Backup, so it is skipped when Initialize
                     // or Backup throws.
@@ -126,7 +126,7 @@ namespace Tizen.TV.Service.CoBA.Core
                 }
                 catch (Exception e)
                 {
-                    CoBA.Common.FSLogger.Error(e);
+                    Service.CoBA.Common.FSLogger.Error(e);
                 }
             });
         }

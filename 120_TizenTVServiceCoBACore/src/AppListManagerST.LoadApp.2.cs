@@ -224,7 +224,7 @@ namespace Tizen.TV.Service.CoBA.Core
 
                 FSLogger.CheckTime("LoadApp - Register events");
                 time.Check();
-                FSEventManager.Send(UpdateNoti);
+                FSEventManager.Send<FSEventManager.Object>(UpdateNoti);
             }
             FSLogger.CheckTime("LoadApp - END");
         }

@@ -13,11 +13,11 @@ namespace Tizen.TV.Service.CoBA.Core
         /// </summary>
         public class ObjChangeApp
         {
-            public ObjChangeApp(System.WeakReference<IChangeApp> handler)
+            public ObjChangeApp(global::System.WeakReference<IChangeApp> handler)
             {
                 this.handler = handler;
             }
-            public System.WeakReference<IChangeApp> handler;
+            public global::System.WeakReference<IChangeApp> handler;
             /// <summary>
             /// Set by RemoveAppChangeListener. The entry is only dropped from listHandler on the
             /// next InvokeListener, under listHandlerLock.
@@ -57,13 +57,13 @@ namespace Tizen.TV.Service.CoBA.Core
                         SetRootComponent(Singleton<ComponentManager>.GetInstance().Instance(ComponentFirstScreen.CLASS_ID));
                         FSLogger.DebugC("ComponentFirstScreen:%s1", componentFirstScreen == null ? "null" : "not null");
                     }
-                    catch (System.Exception e)
+                    catch (global::System.Exception e)
                     {
                         FSLogger.DebugC("ComponentManager::AllocInstance function shall be invoked.");
                         FSLogger.Exception(e);
                         // Rethrown as a plain exception so construction fails instead of leaving a
                         // manager with no root.
-                        throw new System.Exception("Should invoke ComponentManager::AllocInstance");
+                        throw new global::System.Exception("Should invoke ComponentManager::AllocInstance");
                     }
                     ct.Check("Got Instance");
 
@@ -82,7 +82,7 @@ namespace Tizen.TV.Service.CoBA.Core
                         Singleton<Disclaimer>.GetInstance().RegisterEventHandler(this);
                         Singleton<Vdb>.GetInstance().RegisterListener(Vdb.IntegerKey.TriggerSmartHubReset, this);
                     }
-                    catch (System.Exception ee)
+                    catch (global::System.Exception ee)
                     {
                         FSLogger.Exception(ee);
                     }
@@ -423,7 +423,7 @@ namespace Tizen.TV.Service.CoBA.Core
         public ObjChangeApp AddAppChangeListener(IChangeApp listener)
         {
             FSLogger.DebugC("AddAppChangeListener");
-            ObjChangeApp obj = new ObjChangeApp(new System.WeakReference<IChangeApp>(listener));
+            ObjChangeApp obj = new ObjChangeApp(new global::System.WeakReference<IChangeApp>(listener));
             lock (listHandlerLock)
             {
                 listHandler.Add(obj);
@@ -486,7 +486,7 @@ namespace Tizen.TV.Service.CoBA.Core
             str += cs.DebugInfo(depth);
             return str;
         }
-        public string DebugInfo(ref System.IO.StreamWriter writer)
+        public string DebugInfo(ref global::System.IO.StreamWriter writer)
         {
             string str = "";
             str += "# BEGIN----------\n";

@@ -3,14 +3,7 @@ using System.Collections.Generic;
 using Tizen.TV.Service.CoBA.Common;
 using System.Runtime.CompilerServices;
 using Tizen.TV.Service.CoBA.BPI;
-using static Tizen.TV.Service.CoBA.Core.Utility;
-using Tizen.TV.Service.CoBA.Core.Tv2Adapter;
-using Tizen.TV.Service.CoBA.Core.ShieldAdapter;
-using Tizen.TV.Service.CoBA.Core.StringTableAdapter;
-using Tizen.TV.Service.CoBA.Core.DataAdapter;
-using static Tizen.TV.Service.CoBA.Core.Common;
 using Tizen.TV.Service.CoBA2.BPI;
-using Tizen.TV.Service.CoBA.Core.CoBA2Adapter;
 
 namespace Tizen.TV.Service.CoBA.Core
 {

@@ -5,7 +5,6 @@ using FSLogger = Tizen.TV.Service.CoBA.Common.FSLogger;
 using FSParallelThread = Tizen.TV.Service.CoBA.Common.FSParallelThread;
 using FSWebApp = Tizen.TV.Service.CoBA.Common.FSWebApp;
 using BPIFactory = Tizen.TV.Service.CoBA.BPI.BPIFactory;
-using IBPIBase = Tizen.TV.Service.CoBA.BPI.Library.IBPIBase;
 using ITimer = Tizen.TV.Service.CoBA.BPI.Library.ITimer;
 using CSTimer = Tizen.TV.Service.CoBA.BPI.Library.CSTimer;
 using WorkerTask = Tizen.TV.Service.CoBA.Common.WorkerTask;

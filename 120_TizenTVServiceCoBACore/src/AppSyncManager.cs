@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using Ext = Tizen.TV.Service.CoBA.Common.ExtensionMethods;
 using Tizen.TV.Service.CoBA.Common;
 using FSConfigAdapter = Tizen.TV.Service.CoBA.Common.FSConfigAdapter;
 using FSEventManager = Tizen.TV.Service.CoBA.Common.FSEventManager;
@@ -9,7 +8,6 @@ using FSLogger = Tizen.TV.Service.CoBA.Common.FSLogger;
 using FSParallelThread = Tizen.TV.Service.CoBA.Common.FSParallelThread;
 using FSWebApp = Tizen.TV.Service.CoBA.Common.FSWebApp;
 using BPIFactory = Tizen.TV.Service.CoBA.BPI.BPIFactory;
-using IBPIBase = Tizen.TV.Service.CoBA.BPI.Library.IBPIBase;
 using ITimer = Tizen.TV.Service.CoBA.BPI.Library.ITimer;
 using CSTimer = Tizen.TV.Service.CoBA.BPI.Library.CSTimer;
 using WorkerTask = Tizen.TV.Service.CoBA.Common.WorkerTask;
@@ -236,7 +234,7 @@ namespace Tizen.TV.Service.CoBA.Core
                     // Cleared before the call so GetAppSyncState reports false until an
                     // OK_Complete result arrives.
                     appSyncState = false;
-                    appManager.AppSync(System.IntPtr.Zero);
+                    appManager.AppSync(global::System.IntPtr.Zero);
                 }
                 catch (Exception e)
                 {
@@ -343,7 +341,7 @@ namespace Tizen.TV.Service.CoBA.Core
 
                 // The check and install run on a pool thread; this method returns before the
                 // install is even started.
-                System.Threading.Tasks.Task.Run(() =>
+                global::System.Threading.Tasks.Task.Run(() =>
                 {
                     // Skips when the app already exists or a previous install for this id has not
                     // reached a final state.

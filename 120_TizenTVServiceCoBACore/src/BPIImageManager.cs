@@ -83,7 +83,7 @@ namespace Tizen.TV.Service.CoBA.Core
             if ((local_url == "" || !File.Exists(local_url)) && requestNotify)
             {
                 FSLogger.DebugC("Request Again");
-                dm.RequestDownloadImage(new FSDownloadManager.FSUrl(DB.PACKAGE_NAME, "", srcUrl), null, null);
+                dm.RequestDownloadImage(new FSDownloadManager.FSUrl(DB.PACKAGE_NAME, "", srcUrl), (FSListener)null, null);
                 // Duplicate requests add the url again; each successful download removes one entry
                 // per notification.
                 reqDownloadNotify.Add(srcUrl);
@@ -97,7 +97,7 @@ namespace Tizen.TV.Service.CoBA.Core
         /// </summary>
         public void OnDownloadComponet(FSDownloadManager.FSUrl url, FSDLResult result)
         {
-            if (result != FSDLResult.SUCCESS)
+            if (result != FSDLResult.Success)
             {
                 return;
             }

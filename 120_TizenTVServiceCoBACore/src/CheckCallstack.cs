@@ -31,7 +31,7 @@ namespace Tizen.TV.Service.CoBA.Core
 
         public void Print(LogLevel level, string tag, string message, string member, string file, int line, int threadId, long time)
         {
-            if (level != LogLevel.ERROR)
+            if (level != LogLevel.ERR)
             {
                 return;
             }

@@ -91,7 +91,7 @@ namespace Tizen.TV.Service.CoBA.Core
                     UpdateVconfCache();
                     // Building a stack trace that is never used exercises the stack-walking code
                     // once ahead of real use.
-                    new System.Diagnostics.StackTrace();
+                    new global::System.Diagnostics.StackTrace();
                     return null;
                 }, null
             );
@@ -146,7 +146,7 @@ namespace Tizen.TV.Service.CoBA.Core
                         {
                             location = item.Location;
 
-                            System.Diagnostics.FileVersionInfo fi = System.Diagnostics.FileVersionInfo.GetVersionInfo(location);
+                            global::System.Diagnostics.FileVersionInfo fi = global::System.Diagnostics.FileVersionInfo.GetVersionInfo(location);
                             info += ", " + item.GetName().Name + ":" + fi.ProductVersion;
                         }
                     }

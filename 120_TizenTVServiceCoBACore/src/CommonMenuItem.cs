@@ -1,7 +1,4 @@
 using System.Runtime.CompilerServices;
-using Tizen.TV.Service.CoBA.Core.DataAdapter;
-using Tizen.TV.Service.CoBA.Core.ConfigAdapter;
-using Tizen.TV.Service.CoBA.Core.ShieldAdapter;
 using Tizen.TV.Service.CoBA.BPI;
 using Tizen.Applications;
 using Tizen.TV.Service.CoBA.Common;

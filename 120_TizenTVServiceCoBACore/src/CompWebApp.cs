@@ -1,5 +1,6 @@
 using System;
 using System.Threading;
+using ITimer = Tizen.TV.Service.CoBA.BPI.Library.ITimer; // System.Threading has an ITimer too
 using System.Collections.Generic;
 using System.IO;
 using Newtonsoft.Json.Linq;
@@ -157,7 +158,7 @@ namespace Tizen.TV.Service.CoBA.Core
             // name was resolved.
             if (!String.IsNullOrEmpty(packageName) && !PreviewManager.CheckInMedia(InstanceID))
             {
-                previewManager.Remove(packageName, containInAppList:true);// remove preview item for app
+                previewManager.Remove(packageName, true);// remove preview item for app
             }
 
             WebAppCommon.GetInstance().UnregisterListenerByStoreId(InstanceID, this);
@@ -244,7 +245,7 @@ namespace Tizen.TV.Service.CoBA.Core
         /// </summary>
         public bool OnTimer()
         {
-            System.Threading.Thread thr = new System.Threading.Thread(new ThreadStart(()=> CheckAppInUSB()));
+            global::System.Threading.Thread thr = new global::System.Threading.Thread(new ThreadStart(()=> CheckAppInUSB()));
             thr.Start();
             return false;
         }
@@ -263,9 +264,9 @@ namespace Tizen.TV.Service.CoBA.Core
                 FSEventManager.Send((FSEventManager.Object obj) =>
                 {
                     DownloadableApp app = FSWebApp.GetAppInfoByStoreIdOrAppId(storeID);
-                    string unfocusedPath = FSWebApp.GetWasIcon(app, FSWebApp.WasIconType.Unfocused);
+                    string unfocusedPath = FSWebApp.GetWasIcon(app, FSWebApp.WasIconType.WasLauncherNormalSize);
                     FSLogger.Error("unfocused_path : %s1", unfocusedPath);
-                    string focusedPath = FSWebApp.GetWasIcon(app, FSWebApp.WasIconType.Focused);
+                    string focusedPath = FSWebApp.GetWasIcon(app, FSWebApp.WasIconType.WasLauncherFocusedSize);
                     FSLogger.Error("focused_path : %s1", focusedPath);
 
                     PreviewManager prev = new PreviewManager();
@@ -515,7 +516,7 @@ namespace Tizen.TV.Service.CoBA.Core
             // false and the tile is removed.
             if (previewManager.Get(storeID, "focused_icon", ref iconPath))
             {
-                FileInfo info = new System.IO.FileInfo(iconPath);
+                FileInfo info = new global::System.IO.FileInfo(iconPath);
                 isExist = info.Exists;
             }
             FSLogger.Info("%s1: %s2 --> exist[%s3]", this != null ? storeID : null, iconPath, isExist ? "T" : "F");

@@ -256,7 +256,7 @@ namespace Tizen.TV.Service.CoBA.Core
                 {
                     layerList.SetPartialMode(false);
 
-                    FSEventManager.Send((o) =>
+                    FSEventManager.Send<FSEventManager.Object>((o) =>
                     {
                         m_control?.LoadAndUpdateAsync();
                     });

@@ -2,7 +2,6 @@ using System;
 using System.Globalization;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using Tizen.Applications.Common;
 using Tizen.Network.Connection;
 using Tizen.TV.ContextAware;
 using Tizen.TV.DownloadableApplications;

@@ -228,7 +228,7 @@ namespace Tizen.TV.Service.CoBA.Core
             return matched;
         }
 
-        public bool GetComponents(string id, List<Component> list, int max = 9999)
+        public bool GetComponents(string id, List<Component> list = null, int max = 9999)
         {
             // A depth of 9999 in effect searches the whole tree.
             return GetComponents(id, list, max, 9999);
@@ -1149,5 +1149,35 @@ namespace Tizen.TV.Service.CoBA.Core
                 }
             }
         }
+    }
+
+    /// <summary>
+    /// Interface for Component Factory
+    /// </summary>
+    public interface IComponentFactory
+    {
+        /// <summary>
+        /// Get Components
+        /// </summary>
+        /// <param name="cvm">ComponentVersionManager Reference</param>
+        /// <returns>success/fail</returns>
+        bool GetComponents(ref ComponentVersionManager cvm);
+    }
+    /// <summary>
+    /// Operation managed by BMS
+    /// </summary>
+    internal interface IAddToHome
+    {
+        /// <summary>
+        /// Add To Home
+        /// </summary>
+        /// <param name="context">Context</param>
+        void OnAddToHome(FSEventManager.Object context);
+
+        /// <summary>
+        /// Remove From Home
+        /// </summary>
+        /// <param name="context">Context</param>
+        void OnRemoveFromHome(FSEventManager.Object context);
     }
 }

@@ -257,7 +257,7 @@ namespace Tizen.TV.Service.CoBA.Core
             // Compares managed thread IDs against the ID the back end reports as its main thread.
             // When they differ it logs an exception if asked to, but it does not throw here.
             int mainThreadId = BPIFactory.GetInstance().MainThreadID();
-            int currentThreadId = System.Threading.Thread.CurrentThread.ManagedThreadId;
+            int currentThreadId = global::System.Threading.Thread.CurrentThread.ManagedThreadId;
             if (mainThreadId != currentThreadId)
             {
                 if (exception)

@@ -4,11 +4,11 @@ using Tizen.TV.Service.CoBA.Common;
 namespace Tizen.TV.Service.CoBA.Core
 {
     using Tizen.TV.Service.CoBA.Common;
-    using System;
-    using System.Collections.Generic;
-    using System.Linq;
-    using System.Threading;
-    using System.Threading.Tasks;
+    using global::System;
+    using global::System.Collections.Generic;
+    using global::System.Linq;
+    using global::System.Threading;
+    using global::System.Threading.Tasks;
 
     public class ComponentControl
     {

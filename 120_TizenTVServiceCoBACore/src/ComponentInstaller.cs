@@ -10,6 +10,11 @@ namespace Tizen.TV.Service.CoBA.Core
         /// One cached answer shared by all package ids. Once set, any id gets the first result
         /// until a successful install or uninstall clears it.
         /// </summary>
+        /// <summary>
+        /// File extension of a component package (a TPK).
+        /// </summary>
+        public const string packageExtName = ".tpk";
+
         internal static bool existsCache = false;
         internal static bool existsPackage = false;
 

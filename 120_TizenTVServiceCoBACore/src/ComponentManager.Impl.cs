@@ -8,6 +8,7 @@ using System.Threading.Tasks;
 using Tizen.Applications;
 using Tizen.TV.Application.Fiber;
 using Tizen.TV.Dotnet;
+using ReflectionEliminator = Tizen.TV.Dotnet.ReflectionEliminator;
 using Tizen.TV.Service.CoBA.Common;
 namespace Tizen.TV.Service.CoBA.Core
 {
@@ -400,7 +401,7 @@ namespace Tizen.TV.Service.CoBA.Core
 
         protected internal void LoadExtComponent(string packageId, bool refresh = false)
         {
-            using (var cc = new CheckTime(string.Format("LoadExtComponent ({1})- {0}", packageId, System.Threading.Thread.CurrentThread.ManagedThreadId)))
+            using (var cc = new CheckTime(string.Format("LoadExtComponent ({1})- {0}", packageId, global::System.Threading.Thread.CurrentThread.ManagedThreadId)))
             {
                 try
                 {
@@ -819,7 +820,7 @@ namespace Tizen.TV.Service.CoBA.Core
             return newComponent;
         }
 
-        internal Component Instance(string id, Component parent)
+        internal Component Instance(string id, Component parent = null)
         {
             using (new CheckTime("Instance:" + id, "Instance"))
             {

@@ -235,8 +235,8 @@ namespace Tizen.TV.Service.CoBA.Core
         /// Constructor Component agent
         /// </summary>
         /// <param name="function">Delegate function</param>
-        /// <param name="version">Version of Component</param>
-        public ComponentAgent(DelegateFork function, int version)
+        /// <param name="version">Version of Component (1 when a built-in is registered without one)</param>
+        public ComponentAgent(DelegateFork function, int version = 1)
         {
             // The privilege check runs before any field is set, so a failing check leaves the
             // agent unbuilt.

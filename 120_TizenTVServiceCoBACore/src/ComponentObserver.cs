@@ -155,7 +155,7 @@ namespace Tizen.TV.Service.CoBA.Core
         {
             switch (entityEventType)
             {
-                case EntityEventType.Begin:
+                case EntityEventType.Focused:
                     return CompEventType.Begin;
                 case EntityEventType.Unfocused:
                     return CompEventType.Unfocused;

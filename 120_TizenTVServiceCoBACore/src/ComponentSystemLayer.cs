@@ -145,7 +145,7 @@ namespace Tizen.TV.Service.CoBA.Core
         {
             // Test mode depends only on whether this file exists, and it is checked once, at
             // construction.
-            System.IO.FileInfo fileInfo = new System.IO.FileInfo("/home/owner/share/eden_auto_test");
+            global::System.IO.FileInfo fileInfo = new global::System.IO.FileInfo("/home/owner/share/eden_auto_test");
             return fileInfo.Exists;
         }
 

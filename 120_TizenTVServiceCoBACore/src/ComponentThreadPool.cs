@@ -279,7 +279,7 @@ namespace Tizen.TV.Service.CoBA.Core
         /// Only the first call for a component creates its sub-components, since the hash entry is
         /// removed here. Later calls return false.
         /// </summary>
-        public bool RunComponent(Component comp, bool useThread)
+        public bool RunComponent(Component comp, bool useThread = true)
         {
             bool ret = false;
             string[] ids = null;

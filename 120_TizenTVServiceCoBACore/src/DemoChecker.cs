@@ -174,7 +174,7 @@ namespace Tizen.TV.Service.CoBA.Core
                     // with that id already exists.
                     if (AddDirect)
                     {
-                        FSEventManager.Send(o =>
+                        FSEventManager.Send<FSEventManager.Object>(o =>
                         {
                             var applist = new AppListManager(null);
                             if (!applist.CheckComponent(demoID))

@@ -10,13 +10,13 @@ namespace Tizen.TV.Service.CoBA.Core
     /// <remarks>
     /// \deprecated In CSAPI 3.0, this class has been deprecated. Please use Tizen.TV.Service.CoBA.Common.IFSDownloadManagerListener instead.
     /// </remarks>
-    internal class DMListener : CoBA.Common.IFSDownloadManagerListener
+    internal class DMListener : Service.CoBA.Common.IFSDownloadManagerListener
     {
         /// <summary>
         /// May be null; OnDownloadComplete then drops the notification.
         /// </summary>
         internal IDownloadManagerListener listenerDownloadComplete = null;
-        public delegate void OnFSDownloadComplete(CoBA.Common.FSDLResult result, DownloadManager.Url url);
+        public delegate void OnFSDownloadComplete(Service.CoBA.Common.FSDLResult result, DownloadManager.Url url);
 
         internal DMListener(IDownloadManagerListener listener)
         {
@@ -27,7 +27,7 @@ namespace Tizen.TV.Service.CoBA.Core
         /// Adapts the newer callback to the older listener by turning the FSUrl back into a Url
         /// before forwarding it.
         /// </summary>
-        public void OnDownloadComplete(bool success, CoBA.Common.FSDownloadManager.FSUrl fsUrl)
+        public void OnDownloadComplete(bool success, Service.CoBA.Common.FSDownloadManager.FSUrl fsUrl)
         {
             if (listenerDownloadComplete != null)
             {
@@ -50,7 +50,7 @@ namespace Tizen.TV.Service.CoBA.Core
         /// Static, so each new DownloadManager replaces the instance that every DownloadManager
         /// object shares.
         /// </summary>
-        private static CoBA.Common.FSDownloadManager dm = null;
+        private static Service.CoBA.Common.FSDownloadManager dm = null;
         private static object autolock = new object();
 
         /// <summary>
@@ -62,7 +62,7 @@ namespace Tizen.TV.Service.CoBA.Core
         /// </remarks>
         public DownloadManager()
         {
-            dm = new CoBA.Common.FSDownloadManager();
+            dm = new Service.CoBA.Common.FSDownloadManager();
         }
 
         /// <summary>
@@ -91,7 +91,7 @@ namespace Tizen.TV.Service.CoBA.Core
         {
             // Forwards all limits unchanged to FSDownloadManager.Initialize. maxSize defaults to
             // 30 * 1024 * 1024 = 31457280 bytes and maxFileSize to 360 * 1024 = 368640 bytes.
-            CoBA.Common.FSDownloadManager.Initialize(indexPath, downloadPath, downloadableMax, maxSize, maxFileSize);
+            Service.CoBA.Common.FSDownloadManager.Initialize(indexPath, downloadPath, downloadableMax, maxSize, maxFileSize);
         }
 
         /// <summary>
@@ -222,7 +222,7 @@ namespace Tizen.TV.Service.CoBA.Core
             /// <summary>
             /// Write directory name of path, default is FSDownloadManagerST.IMAGE_PATH.
             /// </summary>
-            public string filepath = CoBA.Common.FSDownloadManagerST.IMAGE_PATH;
+            public string filepath = Service.CoBA.Common.FSDownloadManagerST.IMAGE_PATH;
             /// <summary>
             /// Write name of file. This is a output value.
             /// </summary>

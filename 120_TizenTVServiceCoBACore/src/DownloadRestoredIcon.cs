@@ -128,8 +128,8 @@ namespace Tizen.TV.Service.CoBA.Core
                         FSLogger.Debug("downloadableApp is null! return");
                         continue;
                     }
-                    var normalIcon = GetWasIcon(downloadableApp, WasIconType.NORMAL);
-                    var focusIcon = GetWasIcon(downloadableApp, WasIconType.FOCUSED);
+                    var normalIcon = GetWasIcon(downloadableApp, WasIconType.WasLauncherNormalSize);
+                    var focusIcon = GetWasIcon(downloadableApp, WasIconType.WasLauncherFocusedSize);
 
                     FSLogger.Debug("{0}, {1}", normalIcon, focusIcon);
 
@@ -222,7 +222,7 @@ namespace Tizen.TV.Service.CoBA.Core
             try
             {
                 var httpRequest = new HttpRequest();
-                jsonData = await httpRequest.RequestData(inputData, RequestMethodType.HTTP_REQUEST_METHOD_GET);
+                jsonData = await httpRequest.RequestData(inputData, RequestMethodType.GET);
             }
             catch (WebException webException)
             {

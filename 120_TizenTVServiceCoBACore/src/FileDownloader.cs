@@ -18,7 +18,7 @@ namespace Tizen.TV.Service.CoBA.Core
         /// reach the downloader already created.
         /// </summary>
         public int MaxFileSize { get; set; }
-        private CoBA.Common.FSFileDownloader downloader = null;
+        private Service.CoBA.Common.FSFileDownloader downloader = null;
 
         /// <summary>
         /// Initializes a new instance of the <see cref="FileDownloader"/> class.
@@ -31,9 +31,9 @@ namespace Tizen.TV.Service.CoBA.Core
             // before any setup.
             Common.FSPrivilegeUtil.PrivilegeChecker();
 
-            CoBA.Common.FSLogger.DebugC("Max file size : %d1", max);
+            Service.CoBA.Common.FSLogger.DebugC("Max file size : %d1", max);
             this.MaxFileSize = max;
-            this.downloader = new CoBA.Common.FSFileDownloader(MaxFileSize);
+            this.downloader = new Service.CoBA.Common.FSFileDownloader(MaxFileSize);
         }
 
         /// <summary>
@@ -45,7 +45,7 @@ namespace Tizen.TV.Service.CoBA.Core
             Common.FSPrivilegeUtil.PrivilegeChecker();
             // Same default as the optional parameter above, 368640 bytes, which is 360 * 1024.
             this.MaxFileSize = 368640;
-            this.downloader = new CoBA.Common.FSFileDownloader(MaxFileSize);
+            this.downloader = new Service.CoBA.Common.FSFileDownloader(MaxFileSize);
         }
 
         /// <summary>

@@ -23,7 +23,7 @@ namespace Tizen.TV.Service.CoBA.Core
 
         public void AddResetListener(IReset listener)
         {
-            FSLogger.DebugC();
+            FSLogger.DebugC("");
             lock (listReset)
             {
                 listReset.Add(listener);
@@ -32,7 +32,7 @@ namespace Tizen.TV.Service.CoBA.Core
 
         public void RemoveResetListener(IReset listener)
         {
-            FSLogger.DebugC();
+            FSLogger.DebugC("");
             lock (listReset)
             {
                 listReset.Remove(listener);
@@ -41,7 +41,7 @@ namespace Tizen.TV.Service.CoBA.Core
 
         public void InvokeResetListener(ref List<string> list)
         {
-            FSLogger.DebugC();
+            FSLogger.DebugC("");
             List<IReset> resetListenerList;
             lock (listReset)
             {

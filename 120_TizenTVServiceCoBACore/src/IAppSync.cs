@@ -1,6 +1,4 @@
-using Tizen.TV.Server.Contents;
 using Tizen.TV.UIFW;
-using Tizen.TV.IPC.Messaging;
 using Tizen.TV.Service.CoBA.Common;
 using Tizen.TV.Service.CoBA.BPI;
 

@@ -1,6 +1,5 @@
 using Tizen.TV.Service.CoBA.BPI;
 using Tizen.TV.Service.CoBA.Common;
-using Vdb = Tizen.TV.DataLogging.DataStorage.Database.VDBManager.VDBManager;
 
 namespace Tizen.TV.Service.CoBA.Core
 {

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Tizen.TV.Server.Contents;
 using Tizen.TV.Service.CoBA.Common;
 
 namespace Tizen.TV.Service.CoBA.Core

@@ -1,6 +1,5 @@
 using System.Net; //http, https, ftp
 using System.Text; //http, https
-using Tizen.TV.Server.Contents;
 using Tizen.TV.Service.CoBA.Common;
 
 namespace Tizen.TV.Service.CoBA.Core

@@ -3,7 +3,6 @@ using System.Xml.XPath;
 using System.Collections.Generic;
 using Tizen.TV.Service.CoBA.Common;
 using Tizen.TV.Service.CoBA.BPI;
-using Vdb = Tizen.TV.DataLogging.DataStorage.Database.VDBManager.VDBManager;
 
 namespace Tizen.TV.Service.CoBA.Core
 {

@@ -65,7 +65,7 @@ namespace Tizen.TV.Service.CoBA.Core
                 FSLogger.DebugC("    ITEM: %s1", item);
                 // The download is requested before the URL is recorded, so a throw from the
                 // request skips adding that URL.
-                this.dm.RequestDownloadImage(new FSDownloadManager.FSUrl(this.packageName, packageKey, item));
+                this.dm.RequestDownloadImage(new FSDownloadManager.FSUrl(this.packageName, packageKey, item), (FSListener)null);
                 this.lists.Add(item);
             }
         }

@@ -35,7 +35,7 @@ namespace Tizen.TV.Service.CoBA.Core
                     }
                 }
             }
-            catch (System.Exception e)
+            catch (global::System.Exception e)
             {
                 // Appends the unparsable input to a log file under the data path before logging
                 // the exception.

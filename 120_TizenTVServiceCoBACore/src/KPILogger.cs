@@ -115,7 +115,7 @@ namespace Tizen.TV.Service.CoBA.Core
       instance = (KPILogger) null;
     }
 
-    internal void SetHideReason(string reason, Component clickedComp)
+    internal void SetHideReason(string reason, Component clickedComp = null)
     {
       FSLogger.DebugC(clickedComp?.ID);
       this.hideReason = reason;

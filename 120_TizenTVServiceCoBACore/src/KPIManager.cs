@@ -36,7 +36,7 @@ namespace Tizen.TV.Service.CoBA.Core
 
                 Common.Singleton<KPILogger>.GetInstance().Send(data);
             }
-            catch (System.Exception e) {
+            catch (global::System.Exception e) {
                 FSLogger.DebugC("Exception:%s1", e.Message);
             }
         }
@@ -58,7 +58,7 @@ namespace Tizen.TV.Service.CoBA.Core
 
                 Common.Singleton<KPILogger>.GetInstance().Send(data);
             }
-            catch (System.Exception e) {
+            catch (global::System.Exception e) {
                 FSLogger.DebugC("Exception:%s1", e.Message);
             }
         }
@@ -90,7 +90,7 @@ namespace Tizen.TV.Service.CoBA.Core
 
                 Common.Singleton<KPILogger>.GetInstance().Send(data);
             }
-            catch (System.Exception e) {
+            catch (global::System.Exception e) {
                 FSLogger.DebugC("Exception:%s1", e.Message);
             }
         }
@@ -129,7 +129,7 @@ namespace Tizen.TV.Service.CoBA.Core
                 data.ContentInfo = info.ChInfo;
                 Common.Singleton<KPILogger>.GetInstance().Send(data);
             }
-            catch (System.Exception e) {
+            catch (global::System.Exception e) {
                 FSLogger.DebugC("Exception:%s1", e.Message);
             }
         }
@@ -182,7 +182,7 @@ namespace Tizen.TV.Service.CoBA.Core
                 data.TcName = KPIData.TcNameType.SELECT_MAXPOP;
                 Common.Singleton<KPILogger>.GetInstance().Send(data);
             }
-            catch (System.Exception e) {
+            catch (global::System.Exception e) {
                 FSLogger.DebugC("Exception:%s1", e.Message);
             }
         }
@@ -212,7 +212,7 @@ namespace Tizen.TV.Service.CoBA.Core
 
                 Common.Singleton<KPILogger>.GetInstance().Send(data);
             }
-            catch (System.Exception e) {
+            catch (global::System.Exception e) {
                 FSLogger.DebugC("Exception:%s1", e.Message);
             }
         }
@@ -259,7 +259,7 @@ namespace Tizen.TV.Service.CoBA.Core
 
                 Common.Singleton<KPILogger>.GetInstance().Send(data);
             }
-            catch (System.Exception e) {
+            catch (global::System.Exception e) {
                 FSLogger.DebugC("Exception:%s1", e.Message);
             }
         }
@@ -278,7 +278,7 @@ namespace Tizen.TV.Service.CoBA.Core
 
                 Common.Singleton<KPILogger>.GetInstance().Send(data);
             }
-            catch (System.Exception e) {
+            catch (global::System.Exception e) {
                 FSLogger.Error(e);
             }
         }
@@ -317,7 +317,7 @@ namespace Tizen.TV.Service.CoBA.Core
 
                 Common.Singleton<KPILogger>.GetInstance().Send(data);
             }
-            catch (System.Exception e) {
+            catch (global::System.Exception e) {
                 FSLogger.DebugC("Exception:%s1", e.Message);
             }
         }
@@ -460,7 +460,7 @@ namespace Tizen.TV.Service.CoBA.Core
         /// <summary>
         /// This method is kept only so existing callers still build. It logs and sends nothing.
         /// </summary>
-        [System.Obsolete("SendMenuSelect is deprecated")]
+        [global::System.Obsolete("SendMenuSelect is deprecated")]
         public static void SendMenuSelect(BPI.MenuItem menu, BPI.Element element)
         {
             FSLogger.ErrorC("SendMenuSelect is deprecated %s1", menu.ID);

@@ -4,9 +4,9 @@ namespace Tizen.TV.Service.CoBA.Core
     using Tizen.TV.Service.CoBA.Common;
     using Tizen.TV.Service.CoBA.Core.Manager;
     using Tizen.TV.Service.CoBA2.BPI;
-    using System;
-    using System.Collections.Generic;
-    using System.Linq;
+    using global::System;
+    using global::System.Collections.Generic;
+    using global::System.Linq;
 
     public abstract class LauncherManagerBase : OnBPIListener
     {

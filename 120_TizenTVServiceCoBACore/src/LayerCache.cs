@@ -1,6 +1,6 @@
 namespace Tizen.TV.Service.CoBA.Core
 {
-    using System.Collections.Generic;
+    using global::System.Collections.Generic;
     using Tizen.TV.Service.CoBA.Common;
 
     internal class LayerCache : Cache
@@ -37,7 +37,7 @@ namespace Tizen.TV.Service.CoBA.Core
                     }
                 }
             }
-            catch (System.Exception e)
+            catch (global::System.Exception e)
             {
                 FSLogger.ErrorC(e.Message);
             }
@@ -126,7 +126,7 @@ namespace Tizen.TV.Service.CoBA.Core
                     FSLogger.DebugC("UpdateAppList --- END");
                 } //use dispose
             }
-            catch (System.Exception e)
+            catch (global::System.Exception e)
             {
                 FSLogger.Error(e);
             }

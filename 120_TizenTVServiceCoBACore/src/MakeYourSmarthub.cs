@@ -348,7 +348,7 @@ namespace Tizen.TV.Service.CoBA.Core
             {
                 // Failing to create the directory is only logged. The file open below then fails
                 // and is logged as well.
-                DirectoryInfo dir = new DirectoryInfo(FROM_SMARTHUB_TO_FS_PATH);
+                global::System.IO.DirectoryInfo dir = new global::System.IO.DirectoryInfo(FROM_SMARTHUB_TO_FS_PATH);
                 if (!dir.Exists)
                 {
                     dir.Create();

@@ -19,7 +19,7 @@ namespace Tizen.TV.Service.CoBA.Core
         /// The year is TizenYear plus 2000, minus one. For example, a TizenYear of "24" gives 2023.
         /// A parse failure here throws from the type initializer.
         /// </summary>
-        private static readonly int productYear = 2000 + int.Parse(FSSystemProperty.TizenYear, System.Globalization.NumberStyles.Any, CultureInfo.InvariantCulture) - 1;
+        private static readonly int productYear = 2000 + int.Parse(FSSystemProperty.TizenYear, global::System.Globalization.NumberStyles.Any, CultureInfo.InvariantCulture) - 1;
         private string currentState = "";
         private Component lastFocusedLauncherComp = null;
         /// <summary>
@@ -31,7 +31,7 @@ namespace Tizen.TV.Service.CoBA.Core
         /// Starts at construction time and is reset whenever the mode goes from "full" to
         /// "partial".
         /// </summary>
-        private System.DateTime lastShowTime = System.DateTime.Now;
+        private global::System.DateTime lastShowTime = global::System.DateTime.Now;
 
         private MenuKPIManager()
         {
@@ -144,7 +144,7 @@ namespace Tizen.TV.Service.CoBA.Core
                 data.HideReason = reason;
                 // If lastShowTime's year is before productYear, the duration is reported as 0
                 // instead of the elapsed time.
-                double gap = (lastShowTime.Year >= productYear) ? (System.DateTime.Now.Subtract(lastShowTime).TotalSeconds) : 0;
+                double gap = (lastShowTime.Year >= productYear) ? (global::System.DateTime.Now.Subtract(lastShowTime).TotalSeconds) : 0;
                 // The cast drops the fraction, so 12.9 seconds is reported as 12.
                 data.Duration = (int)gap;
 
@@ -211,7 +211,7 @@ namespace Tizen.TV.Service.CoBA.Core
                     }
                     else if (currentState == "full" && changedValue == "partial")
                     {
-                        lastShowTime = System.DateTime.Now;
+                        lastShowTime = global::System.DateTime.Now;
                     }
                     // This must run after the comparisons above, because they test the previous
                     // state.

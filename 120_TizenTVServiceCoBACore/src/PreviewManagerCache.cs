@@ -9,6 +9,7 @@ using Tizen.TV.Service.CoBA.Common;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System.Threading;
+using ITimer = Tizen.TV.Service.CoBA.BPI.Library.ITimer; // System.Threading has an ITimer too
 
 
 namespace Tizen.TV.Service.CoBA.Core

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Threading;
+using ITimer = Tizen.TV.Service.CoBA.BPI.Library.ITimer; // System.Threading has an ITimer too
 using Newtonsoft.Json.Linq;
 using Tizen.TV.Service.CoBA.Common;
 using static Tizen.TV.Service.CoBA.Common.FSLogger;
@@ -327,7 +328,7 @@ namespace Tizen.TV.Service.CoBA.Core
         return keys;
       }
 
-      public string DebugInfo(ref System.IO.StreamWriter writer)
+      public string DebugInfo(ref global::System.IO.StreamWriter writer)
       {
         List<Entry> entries = null;
         string temp = "# PreviewManagerCache BEGIN \n";
@@ -340,10 +341,10 @@ namespace Tizen.TV.Service.CoBA.Core
             temp = temp + " " + entry.Id + " : " + entry.Parent + " : " + entry.Data + " \n";
           }
         }
-        string[] filenames = System.IO.Directory.GetFiles(DB.PATH_DATA + "previewdb", "*");
+        string[] filenames = global::System.IO.Directory.GetFiles(DB.PATH_DATA + "previewdb", "*");
         foreach (string filename in filenames)
         {
-          System.IO.FileInfo f = new System.IO.FileInfo(filename);
+          global::System.IO.FileInfo f = new global::System.IO.FileInfo(filename);
           temp = temp + string.Format("{0}:{1}\n", filename, f.Length);
         }
         temp = temp + "-----------------\n";

@@ -190,6 +190,7 @@ namespace Tizen.TV.Service.CoBA.Core
             FSWebApp,
             Source,
             TvPlus,
+            WebApp,
         }
 
         public enum MessageType

@@ -52,7 +52,7 @@ namespace Tizen.TV.Service.CoBA.Core
         }
 
         private List<string> dllCultures = new List<string>();
-        private ResourceManager resourceManager = null;
+        private global::System.Resources.ResourceManager resourceManager = null;
 
         /// <summary>
         /// Throws if the primary assembly cannot be loaded, so GetInstance fails and no text can be
@@ -70,7 +70,7 @@ namespace Tizen.TV.Service.CoBA.Core
                     throw new Exception("primaryDll is not null!");
                 }
 
-                resourceManager = new ResourceManager(TEXT_RESOURCE_NAMESPACE, assemblyPrimary);
+                resourceManager = new global::System.Resources.ResourceManager(TEXT_RESOURCE_NAMESPACE, assemblyPrimary);
             }
         }
 

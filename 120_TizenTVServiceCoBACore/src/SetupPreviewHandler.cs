@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Reflection;
 using Tizen.Applications;
 using Tizen.TV.Service.CoBA.Common;
-using Tizen.TV.Service.CoBA.Core.ResourceParser;
 
 namespace Tizen.TV.Service.CoBA.Core
 {

@@ -78,7 +78,7 @@ namespace Tizen.TV.Service.CoBA.Core
             }
         }
 
-        private void OnSourceListChangedEvent(System.Object sender, Manager.SourceListChangedEventArgs e)
+        private void OnSourceListChangedEvent(global::System.Object sender, Manager.SourceListChangedEventArgs e)
         {
             FSLogger.ErrorC("OnSourceListChangedEvent");
 

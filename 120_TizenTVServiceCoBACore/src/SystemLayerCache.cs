@@ -30,7 +30,7 @@ namespace Tizen.TV.Service.CoBA.Core
                 try
                 {
                     // 1. Delete Cache
-                    System.IO.FileInfo file = new System.IO.FileInfo(DB.PATH_DATA + filename);
+                    global::System.IO.FileInfo file = new global::System.IO.FileInfo(DB.PATH_DATA + filename);
                     file.Delete();
                 }
                 catch (Exception ep)

@@ -605,14 +605,14 @@ namespace Tizen.TV.Service.CoBA.Core
 
                     PreviewManager preview_mgr = PreviewManager.GetInstance();
 
-                    preview_mgr.Set(storeId, "focused_icon", focused_icon, temp: false);
-                    preview_mgr.Set(storeId, "unfocused_icon", unfocused_icon, temp: false);
-                    preview_mgr.Set(storeId, "stored_id", storeId, temp: false);
-                    preview_mgr.Set(storeId, "type", "WebAppLauncher", temp: false);
-                    preview_mgr.Set(storeId, "default_focus", "true", temp: false);
+                    preview_mgr.Set(storeId, "focused_icon", focused_icon, true);
+                    preview_mgr.Set(storeId, "unfocused_icon", unfocused_icon, true);
+                    preview_mgr.Set(storeId, "stored_id", storeId, true);
+                    preview_mgr.Set(storeId, "type", "WebAppLauncher", true);
+                    preview_mgr.Set(storeId, "default_focus", "true", true);
 
                     // title should be saved at last, it triggers rearrange of component jobs which could cause a race condition!!
-                    preview_mgr.Set(storeId, "title", title, temp: true);
+                    preview_mgr.Set(storeId, "title", title, false);
                     // The component is added only after all its preview values are set, so it
                     // never shows without them.
                     listmanager.AddComponent(compID, true);

@@ -219,7 +219,7 @@ internal class WebAppElement : Element, IChangedWebAppListener, IAppSync
                         }
                     }, null, FSEventManager.Priority.NORMAL);
         }
-		catch (System.Exception e)
+		catch (global::System.Exception e)
 		{
 			FSLogger.Exception(e);
 		}

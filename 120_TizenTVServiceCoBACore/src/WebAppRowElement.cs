@@ -1,7 +1,6 @@
 using System;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json;
-using Tizen.Applications.Common;
 using Tizen.Network.Connection;
 using Tizen.TV.DownloadableApplications;
 using Tizen.TV.Service.CoBA.BPI;

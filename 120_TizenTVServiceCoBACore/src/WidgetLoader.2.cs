@@ -78,7 +78,7 @@ namespace Tizen.TV.Service.CoBA.Core
             }
         }
 
-        private void OnPackageProgressChanged(System.Object sender, PackageManagerEventArgs e)
+        private void OnPackageProgressChanged(global::System.Object sender, PackageManagerEventArgs e)
         {
             try
             {

@@ -1,10 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using NUI = Tizen.NUI;
 
 namespace Tizen.TV.System.PAM
 {
+    using NUI = global::Tizen.NUI; // Tizen.TV.NUI would hide an alias outside the namespace
     internal class EngineController : IDisposable
     {
         /// <summary>

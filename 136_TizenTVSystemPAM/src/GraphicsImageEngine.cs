@@ -1,8 +1,8 @@
 using System;
-using NUI = Tizen.NUI;
 
 namespace Tizen.TV.System.PAM
 {
+    using NUI = global::Tizen.NUI; // Tizen.TV.NUI would hide an alias outside the namespace
     internal class GraphicsImageEngine : ImageEngine, DisplayEngine
     {
         private NUI.BaseComponents.ImageView imageView;

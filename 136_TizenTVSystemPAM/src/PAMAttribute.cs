@@ -1,8 +1,8 @@
 using System.Collections.Generic;
-using NUI = Tizen.NUI;
 
 namespace Tizen.TV.System.PAM
 {
+    using NUI = global::Tizen.NUI; // Tizen.TV.NUI would hide an alias outside the namespace
     /// <summary>
     /// Attribute class to construct PAM
     /// </summary>

@@ -79,7 +79,7 @@ namespace Tizen.TV.System.PAM
             // The privilege check reads this process's SMACK label and uid, then asks Cynara for
             // the platform privilege.
             int ret = Cynara.CynaraInitialize(false);
-            if (ret != (int)Cynara.CynaraReturnType.Success)
+            if (ret != (int)Cynara.CynaraResult.CYNARA_API_SUCCESS)
             {
                 // cynaraInitialized stays false on this path, so Dispose does not call
                 // CynaraFinish.
@@ -88,11 +88,11 @@ namespace Tizen.TV.System.PAM
 
             cynaraInitialized = true;
 
-            smackLabel = File.ReadAllText("/proc/self/attr/current");
+            try { smackLabel = File.ReadAllText("/proc/self/attr/current"); } catch (IOException) { smackLabel = ""; } // no security module here: the check runs unlabelled
             uid = Cynara.GetUid();
 
             ret = Cynara.CynaraCheck(smackLabel, clientSession, uid, checkPrivilege);
-            if (ret != (int)Cynara.CynaraReturnType.Allowed)
+            if (ret != (int)Cynara.CynaraResult.CYNARA_API_ACCESS_ALLOWED)
             {
                 // Cynara is finished here because the instance is never returned to a caller who
                 // could dispose it.
@@ -127,18 +127,18 @@ namespace Tizen.TV.System.PAM
             string checkPrivilege = "http://tizen.org/privilege/internal/default/platform";
 
             int ret = Cynara.CynaraInitialize(false);
-            if (ret != (int)Cynara.CynaraReturnType.Success)
+            if (ret != (int)Cynara.CynaraResult.CYNARA_API_SUCCESS)
             {
                 throw new Exception("Cynara Initialization Fail");
             }
 
             cynaraInitialized = true;
 
-            smackLabel = File.ReadAllText("/proc/self/attr/current");
+            try { smackLabel = File.ReadAllText("/proc/self/attr/current"); } catch (IOException) { smackLabel = ""; } // no security module here: the check runs unlabelled
             uid = Cynara.GetUid();
 
             ret = Cynara.CynaraCheck(smackLabel, clientSession, uid, checkPrivilege);
-            if (ret != (int)Cynara.CynaraReturnType.Allowed)
+            if (ret != (int)Cynara.CynaraResult.CYNARA_API_ACCESS_ALLOWED)
             {
                 Cynara.CynaraFinish();
                 throw new MethodAccessException(checkPrivilege);

@@ -201,10 +201,10 @@ namespace Tizen.TV.System.PAM
                     return;
             }
 
-            RscManager.SubscribeResourceStateChange(category, stateChangeCB);
+            RscManager.SubscribeResourceStateChange(category, stateChangeCB, IntPtr.Zero);
             Log.Info(Define.LogTag, "register cb " + category);
 
-            RscManager.GetResourceState(resource, out RmResourceState state);
+            RscManager.GetResourceState((RmDevice)resource, out RmResourceState state);
             if (state == RmResourceState.RM_RESOURCE_STATE_FREE)
             {
                 StateDic.Add(resource, true);

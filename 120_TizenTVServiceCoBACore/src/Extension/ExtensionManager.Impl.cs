@@ -47,7 +47,7 @@ namespace Tizen.TV.Service.CoBA.Core.Extension
                             // Task.Run keeps the async call off the caller's synchronization
                             // context so waiting on Result does not deadlock.
                             IEnumerable<TizenV2.ApplicationInfo> list =
-                                System.Threading.Tasks.Task.Run(() => Tizen.Applications.ApplicationManager.GetInstalledApplicationsAsync(filter)).Result;
+                                global::System.Threading.Tasks.Task.Run(() => Tizen.Applications.ApplicationManager.GetInstalledApplicationsAsync(filter)).Result;
                             foreach (TizenV2.ApplicationInfo info in list)
                             {
                                 LoadExtDllExtension(info.PackageId);

@@ -8,7 +8,7 @@ namespace Tizen.TV.Service.CoBA.Core.Manager
     /// Entries are stored as JSON in the source cache, so renaming a public member changes the
     /// cache format and drops saved values on reload.
     /// </summary>
-    public sealed class SourceInfo : System.IEquatable<SourceInfo>
+    public sealed class SourceInfo : global::System.IEquatable<SourceInfo>
     {
         public bool Equals(SourceInfo other)
         {

@@ -129,7 +129,7 @@ namespace Tizen.TV.Service.CoBA.Core.Manager
             }
         }
 
-        private static void OnSourceChangeEvent(FSEventManager.Object context, Priority priority = Priority.Low)
+        private static void OnSourceChangeEvent(FSEventManager.Object context, FSEventManager.Priority priority = FSEventManager.Priority.Low)
         {
             if (CheckSourceManagerIsFinished())
             {

@@ -4,6 +4,7 @@ using Tizen.TV.Service.CoBA.Common;
 using Tizen.TV.Service.CoBA.BPI;
 using Tizen.TV.Broadcast.TVService;
 using Tizen.TV.Broadcast.TVService.API.Interface;
+using Types = Tizen.TV.Broadcast.TVService.Types; // the enums stand in this namespace
 
 namespace Tizen.TV.Service.CoBA.Core.Manager
 {

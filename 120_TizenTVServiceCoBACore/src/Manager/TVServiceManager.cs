@@ -15,7 +15,7 @@ namespace Tizen.TV.Service.CoBA.Core.Manager
 	/// This class provides TV service information and TV mode handling.
 	/// </summary>
 	public sealed partial class TVServiceManager : Singleton<TVServiceManager>,
-			ITvsSignalListener, CoBA.BPI.Library.ITimer
+			ITvsSignalListener, Service.CoBA.BPI.Library.ITimer
 	{
 		public void InitializeServiceListCache()
 		{

@@ -282,7 +282,7 @@ namespace Tizen.TV.Service.CoBA.Core.Util
             }
             try
             {
-                using(var checkDeadlock = new CheckDeadlock(actionName:"LaunchDownloadApps"))
+                using(var checkDeadlock = new CheckDeadlock("LaunchDownloadApps"))
                 {
                     FSLogger.DebugC("storedId [%s1]", storedId);
                     String appId = "";

@@ -1,7 +1,7 @@
 namespace Tizen.TV.Service.CoBA.Core.Util
 {
-    using System;
-    using System.Collections.Generic;
+    using global::System;
+    using global::System.Collections.Generic;
     using Tizen.TV.Service.CoBA.BPI;
     using Tizen.TV.Service.CoBA.Common;
     using Tizen.TV.System.Config;
@@ -15,7 +15,7 @@ using Newtonsoft.Json;
         /// <summary>
         /// Launch type of service
         /// </summary>
-        [System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Naming", "CA1720: Rename parameter", Justification = "Need")]
+        [global::System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Naming", "CA1720: Rename parameter", Justification = "Need")]
         public enum LaunchType
         {
             /// <summary>
@@ -131,7 +131,7 @@ using Newtonsoft.Json;
                     // callback's thread.
                     FSEventManager.Send<FSEventManager.Object>(o =>
                     {
-                        listener.OnDisclaimerChanged();
+                        listener.OnDisclaimerChanged(o);
                     }, new FSEventManager.Object());
                 }
             }
@@ -351,7 +351,7 @@ using Newtonsoft.Json;
         /// <param name="application">Destination app id to call</param>
         /// <param name="payload">Platform extension property of app control for appId is org.tizen.setting.ui.browser</param>
         /// <returns>Whether the SetBPI was launched or not.</returns>
-        [System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Maintainability", "CA1502:AvoidExcessiveComplexity", Justification = "Not yet")]
+        [global::System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Maintainability", "CA1502:AvoidExcessiveComplexity", Justification = "Not yet")]
         public bool Launch(LaunchType type, string actionType = null, string application = null, Dictionary<string, string> payload = null)
         {
             FSLogger.DebugC("type: {0}", type.GetEnumName());
@@ -409,7 +409,7 @@ using Newtonsoft.Json;
         /// Launch smarthub setup
         /// </summary>
         /// <returns>whether smarthub setup is launched</returns>
-        [System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Naming : This method launch", "CA1720:RenameParameter", Justification = "SmartHub")]
+        [global::System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Naming : This method launch", "CA1720:RenameParameter", Justification = "SmartHub")]
         private bool LaunchSmartHubSetup()
         {
             if (this.ShowCISBlock())
@@ -434,8 +434,8 @@ using Newtonsoft.Json;
         /// Launch TV Setup
         /// </summary>
         /// <returns>whether tv setup is launched</returns>
-        [System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Naming : This method launch", "CA1720:IdentifiersShouldNotMatchKeywords", MessageId = "ale", Justification = "Not yet")]
-        [System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Naming : This method launch", "CA1720:RenameParameter", Justification = "Not yet")]
+        [global::System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Naming : This method launch", "CA1720:IdentifiersShouldNotMatchKeywords", MessageId = "ale", Justification = "Not yet")]
+        [global::System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Naming : This method launch", "CA1720:RenameParameter", Justification = "Not yet")]
         private bool LaunchTvSetup()
         {
             Dictionary<string, string> bundle = new Dictionary<string, string>();
@@ -452,7 +452,7 @@ using Newtonsoft.Json;
         /// <param name="application">The application ID</param>
         /// <param name="payload">Add as many as data required for each app.</param>
         /// <returns>whether other setup is launched</returns>
-        [System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Naming : This method launch", "CA1720:RenameParameter", Justification = "Not yet")]
+        [global::System.Diagnostics.CodeAnalysis.SuppressMessage("Microsoft.Naming : This method launch", "CA1720:RenameParameter", Justification = "Not yet")]
         private bool LaunchOtherSetup(string actionType = null, string application = null, Dictionary<string, string> payload = null)
         {
             FSLogger.DebugC("actionType:{0} / application:{1}", actionType, application);

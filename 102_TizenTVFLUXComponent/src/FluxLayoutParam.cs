@@ -1,0 +1,48 @@
+namespace Tizen.TV.FLUX.Component
+{
+    /// <summary>
+    /// The layout settings of a component: how its parent layout sizes it (resize policies,
+    /// weight) and, when it is a layout itself, how it places its own children (type, align,
+    /// padding and gap in units, right-to-left mirroring).
+    /// </summary>
+    public class FluxLayoutParam
+    {
+        public FluxLayoutParam()
+        {
+        }
+
+        public FluxLayoutParam(LayoutTypes type)
+        {
+            Type = type;
+        }
+
+        public LayoutTypes Type { get; set; } = LayoutTypes.Frame;
+
+        public ResizePolicyTypes WidthResizePolicy { get; set; } = ResizePolicyTypes.Fixed;
+
+        public ResizePolicyTypes HeightResizePolicy { get; set; } = ResizePolicyTypes.Fixed;
+
+        public Aligns Align { get; set; } = Aligns.TopLeft;
+
+        /// <summary>
+        /// Cross-axis alignment of each child in a row or column.
+        /// </summary>
+        public Aligns ItemAlign { get; set; } = Aligns.TopLeft;
+
+        public Padding Padding { get; set; } = new Padding();
+
+        public int ItemGap { get; set; }
+
+        public float Weight { get; set; } = 1;
+
+        public int Priority { get; set; }
+
+        public RearrangeRules Rearrange { get; set; } = RearrangeRules.On;
+
+        public OmissionRules Omission { get; set; } = OmissionRules.Off;
+
+        public bool EnableRTL { get; set; } = true;
+
+        public bool ExpandWidthToUIArea { get; set; }
+    }
+}

@@ -1,0 +1,290 @@
+using System;
+using System.Collections.Generic;
+using Tizen.NUI;
+using Tizen.NUI.BaseComponents;
+
+namespace Tizen.TV.FLUX.Component
+{
+    /// <summary>
+    /// A component that places its shown children by its type (LayoutParam.Type): Frame and Box
+    /// put each child in the padded area at the layout's Align; Linear and FlexH put them in a row,
+    /// FlexV in a column, ItemGap units apart, the group placed at Align. Each child is sized by
+    /// its own resize policies: Fixed and Reserved keep its unit size (bounded by its minimum and
+    /// maximum; in a row or column too full, Reserved gives up the excess down to its minimum),
+    /// MatchParent and FillToParent take the padded size, Wrap its children's extent, Shared a
+    /// share (by Weight) of the space the others leave along the row or column, bounded by its
+    /// minimum and maximum. A row is mirrored in right-to-left when LayoutParam.EnableRTL is set.
+    /// </summary>
+    public class Layout : ComponentBase
+    {
+        public Layout() : this(LayoutTypes.Frame)
+        {
+        }
+
+        public Layout(LayoutTypes type) : base()
+        {
+            LayoutParam = new FluxLayoutParam(type);
+        }
+
+        public LayoutTypes LayoutType
+        {
+            get => LayoutParam.Type;
+            set => LayoutParam.Type = value;
+        }
+
+        private bool IsRow => LayoutType == LayoutTypes.Linear || LayoutType == LayoutTypes.FlexH;
+
+        private bool IsColumn => LayoutType == LayoutTypes.FlexV;
+
+        public override void UpdateLayout()
+        {
+            if (LayoutParam.WidthResizePolicy == ResizePolicyTypes.Wrap && !(Parent is Layout))
+            {
+                UnitSizeWidth = MeasureUnitWidth();
+            }
+            if (LayoutParam.HeightResizePolicy == ResizePolicyTypes.Wrap && !(Parent is Layout))
+            {
+                UnitSizeHeight = MeasureUnitHeight();
+            }
+            ArrangeChildren();
+            base.UpdateLayout();
+        }
+
+        internal override int MeasureUnitWidth()
+        {
+            if (LayoutParam.WidthResizePolicy != ResizePolicyTypes.Wrap)
+            {
+                return base.MeasureUnitWidth();
+            }
+            int extent = ContentExtent(true);
+            return Clamp(extent + LayoutParam.Padding.Left + LayoutParam.Padding.Right, MinimumUnitSize?.Width, MaximumUnitSize?.Width);
+        }
+
+        internal override int MeasureUnitHeight()
+        {
+            if (LayoutParam.HeightResizePolicy != ResizePolicyTypes.Wrap)
+            {
+                return base.MeasureUnitHeight();
+            }
+            int extent = ContentExtent(false);
+            return Clamp(extent + LayoutParam.Padding.Top + LayoutParam.Padding.Bottom, MinimumUnitSize?.Height, MaximumUnitSize?.Height);
+        }
+
+        /// <summary>
+        /// The children's extent along one axis: their sum and the gaps along a row or column,
+        /// otherwise the largest.
+        /// </summary>
+        private int ContentExtent(bool horizontal)
+        {
+            List<View> shown = ShownChildren();
+            bool along = horizontal ? IsRow : IsColumn;
+            int extent = 0;
+            foreach (View child in shown)
+            {
+                int size = horizontal ? ChildUnitWidth(child) : ChildUnitHeight(child);
+                extent = along ? extent + size : Math.Max(extent, size);
+            }
+            if (along && shown.Count > 1)
+            {
+                extent += LayoutParam.ItemGap * (shown.Count - 1);
+            }
+            return extent;
+        }
+
+        private List<View> ShownChildren()
+        {
+            List<View> shown = new List<View>();
+            foreach (View child in Children)
+            {
+                if (child.Visibility)
+                {
+                    shown.Add(child);
+                }
+            }
+            return shown;
+        }
+
+        private static FluxLayoutParam ParamOf(View child) => (child as ComponentBase)?.LayoutParam;
+
+        private static int ChildUnitWidth(View child)
+        {
+            if (child is ComponentBase component)
+            {
+                return component.MeasureUnitWidth();
+            }
+            return child is FluxView flux ? flux.UnitSizeWidth : DisplayMetrics.Instance.PixelToUnit(child.SizeWidth);
+        }
+
+        private static int ChildUnitHeight(View child)
+        {
+            if (child is ComponentBase component)
+            {
+                return component.MeasureUnitHeight();
+            }
+            return child is FluxView flux ? flux.UnitSizeHeight : DisplayMetrics.Instance.PixelToUnit(child.SizeHeight);
+        }
+
+        private static bool Fills(ResizePolicyTypes policy) => policy == ResizePolicyTypes.MatchParent || policy == ResizePolicyTypes.FillToParent;
+
+        private Aligns ResolvedAlign
+        {
+            get
+            {
+                if (LayoutParam.Align == Aligns.BottomForward)
+                {
+                    return IsMirrored ? Aligns.BottomRight : Aligns.BottomLeft;
+                }
+                return LayoutParam.Align;
+            }
+        }
+
+        private bool IsMirrored => UIDirection == UIDirection.RTL && LayoutParam.EnableRTL;
+
+        /// <summary>
+        /// 0 for the start, 1 for the middle and 2 for the end of each axis.
+        /// </summary>
+        private static int HorizontalPart(Aligns align) => (int)align % 3;
+
+        private static int VerticalPart(Aligns align) => (int)align / 3;
+
+        private static int Place(int part, int space, int size) => part == 0 ? 0 : part == 1 ? (space - size) / 2 : space - size;
+
+        /// <summary>
+        /// Sizes and places the shown children in the padded area.
+        /// </summary>
+        internal void ArrangeChildren()
+        {
+            Padding padding = LayoutParam.Padding ?? new Padding();
+            int width = Math.Max(0, UnitSizeWidth - padding.Left - padding.Right);
+            int height = Math.Max(0, UnitSizeHeight - padding.Top - padding.Bottom);
+            List<View> shown = ShownChildren();
+            if (shown.Count == 0)
+            {
+                return;
+            }
+            Aligns align = ResolvedAlign;
+            int count = shown.Count;
+            int[] w = new int[count];
+            int[] h = new int[count];
+            bool row = IsRow;
+            bool column = IsColumn;
+            float sharedWeight = 0;
+            int used = 0;
+            for (int i = 0; i < count; i++)
+            {
+                FluxLayoutParam param = ParamOf(shown[i]);
+                ResizePolicyTypes wp = param?.WidthResizePolicy ?? ResizePolicyTypes.Fixed;
+                ResizePolicyTypes hp = param?.HeightResizePolicy ?? ResizePolicyTypes.Fixed;
+                w[i] = Fills(wp) || (wp == ResizePolicyTypes.Shared && !row) ? width : ChildUnitWidth(shown[i]);
+                h[i] = Fills(hp) || (hp == ResizePolicyTypes.Shared && !column) ? height : ChildUnitHeight(shown[i]);
+                bool shared = row ? wp == ResizePolicyTypes.Shared : column && hp == ResizePolicyTypes.Shared;
+                if (shared)
+                {
+                    sharedWeight += Math.Max(0, param.Weight);
+                }
+                else if (row || column)
+                {
+                    used += row ? w[i] : h[i];
+                }
+            }
+            if (row || column)
+            {
+                int gaps = LayoutParam.ItemGap * (count - 1);
+                int overflow = used + gaps - (row ? width : height);
+                for (int i = 0; i < count && overflow > 0; i++)
+                {
+                    // Reserved children give up what does not fit, down to their minimum.
+                    FluxLayoutParam param = ParamOf(shown[i]);
+                    if ((row ? param?.WidthResizePolicy : param?.HeightResizePolicy) == ResizePolicyTypes.Reserved)
+                    {
+                        ComponentBase component = (ComponentBase)shown[i];
+                        int size = row ? w[i] : h[i];
+                        int cut = Math.Min(overflow, size - Math.Max(0, (row ? component.MinimumUnitSize?.Width : component.MinimumUnitSize?.Height) ?? 0));
+                        if (cut > 0)
+                        {
+                            if (row)
+                            {
+                                w[i] -= cut;
+                            }
+                            else
+                            {
+                                h[i] -= cut;
+                            }
+                            overflow -= cut;
+                            used -= cut;
+                        }
+                    }
+                }
+                int left = Math.Max(0, (row ? width : height) - used - gaps);
+                int total = gaps;
+                for (int i = 0; i < count; i++)
+                {
+                    FluxLayoutParam param = ParamOf(shown[i]);
+                    bool shared = row ? param?.WidthResizePolicy == ResizePolicyTypes.Shared : param?.HeightResizePolicy == ResizePolicyTypes.Shared;
+                    if (shared)
+                    {
+                        int share = sharedWeight > 0 ? (int)(left * Math.Max(0, param.Weight) / sharedWeight) : 0;
+                        if (shown[i] is ComponentBase component)
+                        {
+                            share = row ? Clamp(share, component.MinimumUnitSize?.Width, component.MaximumUnitSize?.Width)
+                                        : Clamp(share, component.MinimumUnitSize?.Height, component.MaximumUnitSize?.Height);
+                        }
+                        if (row)
+                        {
+                            w[i] = share;
+                        }
+                        else
+                        {
+                            h[i] = share;
+                        }
+                    }
+                    total += row ? w[i] : h[i];
+                }
+                int offset = row ? Place(HorizontalPart(align), width, total) : Place(VerticalPart(align), height, total);
+                for (int i = 0; i < count; i++)
+                {
+                    int x = row ? offset : Place(HorizontalPart(align), width, w[i]);
+                    int y = row ? Place(VerticalPart(align), height, h[i]) : offset;
+                    offset += (row ? w[i] : h[i]) + LayoutParam.ItemGap;
+                    SetChild(shown[i], x, y, w[i], h[i], width, padding);
+                }
+            }
+            else
+            {
+                for (int i = 0; i < count; i++)
+                {
+                    SetChild(shown[i], Place(HorizontalPart(align), width, w[i]), Place(VerticalPart(align), height, h[i]), w[i], h[i], width, padding);
+                }
+            }
+        }
+
+        private void SetChild(View child, int x, int y, int w, int h, int width, Padding padding)
+        {
+            if (IsMirrored)
+            {
+                x = width - x - w;
+            }
+            if (child is ComponentBase component)
+            {
+                component.TakeUnitSize(w, h);
+            }
+            if (child is FluxView flux)
+            {
+                if (!(child is ComponentBase))
+                {
+                    flux.UnitSizeWidth = w;
+                    flux.UnitSizeHeight = h;
+                }
+                flux.UnitPositionX = padding.Left + x;
+                flux.UnitPositionY = padding.Top + y;
+            }
+            else
+            {
+                child.SizeWidth = DisplayMetrics.Instance.UnitToPixel(w);
+                child.SizeHeight = DisplayMetrics.Instance.UnitToPixel(h);
+                child.PositionX = DisplayMetrics.Instance.UnitToPixel(padding.Left + x);
+                child.PositionY = DisplayMetrics.Instance.UnitToPixel(padding.Top + y);
+            }
+        }
+    }
+}

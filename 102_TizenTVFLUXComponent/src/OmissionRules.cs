@@ -1,0 +1,11 @@
+namespace Tizen.TV.FLUX.Component
+{
+    /// <summary>
+    /// Whether a layout hides children that do not fit in it (On) or keeps them (Off).
+    /// </summary>
+    public enum OmissionRules
+    {
+        Off,
+        On,
+    }
+}

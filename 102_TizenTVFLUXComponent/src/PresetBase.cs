@@ -1,0 +1,102 @@
+using System.Collections.Generic;
+using Tizen.NUI;
+using Tizen.NUI.BaseComponents;
+
+namespace Tizen.TV.FLUX.Component
+{
+    /// <summary>
+    /// A component's preset: the tree of views the component shows, built by tree index
+    /// ("1" is the root layout, "1-2" its second slot, "1-2-4" a child of "1-2"), each element also
+    /// found by name. SetComponentProperty gives the component the preset's sizes and colours.
+    /// </summary>
+    public class PresetBase
+    {
+        private readonly Dictionary<string, View> elementsByIndex = new Dictionary<string, View>();
+
+        public PresetBase()
+        {
+        }
+
+        /// <summary>
+        /// The tree index of each element name.
+        /// </summary>
+        public Dictionary<string, string> ElementName { get; } = new Dictionary<string, string>();
+
+        /// <summary>
+        /// The root of the tree (tree index "1").
+        /// </summary>
+        public Layout RootLayout { get; internal set; }
+
+        /// <summary>
+        /// The colour preset of the component's background, given to it by SetComponentProperty.
+        /// </summary>
+        public string ThemeBackgroundColorPreset { get; set; }
+
+        /// <summary>
+        /// Puts the view at the tree index: it is added to the element at the parent index (the
+        /// index less its last part) and can be found by the name.
+        /// </summary>
+        internal void AddToElementTree(string treeIndex, View view, string name)
+        {
+            if (treeIndex == null || view == null)
+            {
+                return;
+            }
+            elementsByIndex[treeIndex] = view;
+            if (name != null)
+            {
+                ElementName[name] = treeIndex;
+            }
+            int last = treeIndex.LastIndexOf('-');
+            if (last < 0)
+            {
+                if (RootLayout == null && view is Layout layout)
+                {
+                    RootLayout = layout;
+                }
+                return;
+            }
+            if (elementsByIndex.TryGetValue(treeIndex.Substring(0, last), out View parent) && view.Parent != parent)
+            {
+                parent.Add(view);
+            }
+        }
+
+        /// <summary>
+        /// A new layout of the type put at the tree index.
+        /// </summary>
+        internal Layout CreateLayout(string treeIndex, LayoutTypes type)
+        {
+            Layout layout = new Layout(type);
+            AddToElementTree(treeIndex, layout, null);
+            return layout;
+        }
+
+        /// <summary>
+        /// The element at the tree index the name stands for (ElementName), or null.
+        /// </summary>
+        public View GetElement(string name)
+        {
+            if (name != null && ElementName.TryGetValue(name, out string treeIndex) && treeIndex != null
+                && elementsByIndex.TryGetValue(treeIndex, out View view))
+            {
+                return view;
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// Gives the component the preset's settings.
+        /// </summary>
+        internal virtual void SetComponentProperty(Component component)
+        {
+        }
+
+        /// <summary>
+        /// Releases what the preset holds; run when its component is disposed.
+        /// </summary>
+        internal virtual void Destroy()
+        {
+        }
+    }
+}

@@ -1,0 +1,11 @@
+namespace Tizen.TV.FLUX.Component
+{
+    /// <summary>
+    /// Whether a layout rearranges children that do not fit (On) or leaves them as placed (Off).
+    /// </summary>
+    public enum RearrangeRules
+    {
+        On,
+        Off,
+    }
+}

@@ -1,0 +1,57 @@
+using Tizen.NUI;
+
+namespace Tizen.TV.FLUX.Component
+{
+    /// <summary>
+    /// The top layout of a screen: it stands in a layer and takes the layer's size less its
+    /// margins (in units), then lays out its children like any Layout.
+    /// </summary>
+    public class RootLayout : Layout
+    {
+        private readonly Layer layer;
+
+        public RootLayout(Layer layer) : this(layer, LayoutTypes.Frame)
+        {
+        }
+
+        public RootLayout(Layer layer, LayoutTypes type) : this(layer, type, false)
+        {
+        }
+
+        /// <param name="layer">The layer the root layout is added to.</param>
+        /// <param name="type">How it arranges its children.</param>
+        /// <param name="expandWidthToUIArea">Whether its width takes the whole UI area.</param>
+        public RootLayout(Layer layer, LayoutTypes type, bool expandWidthToUIArea) : base(type)
+        {
+            this.layer = layer;
+            LayoutParam = new RootLayoutParam(type) { ExpandWidthToUIArea = expandWidthToUIArea };
+            layer?.Add(this);
+            FitToLayer();
+        }
+
+        public new RootLayoutParam LayoutParam
+        {
+            get => base.LayoutParam as RootLayoutParam;
+            set => base.LayoutParam = value ?? new RootLayoutParam();
+        }
+
+        public override void UpdateLayout()
+        {
+            FitToLayer();
+            base.UpdateLayout();
+        }
+
+        /// <summary>
+        /// Takes the layer's window size less the margins.
+        /// </summary>
+        private void FitToLayer()
+        {
+            Size2D windowSize = layer?.Window?.WindowSize ?? Window.Instance.WindowSize;
+            Margin margin = LayoutParam.Margin ?? new Margin();
+            UnitPositionX = margin.LeftMargin;
+            UnitPositionY = margin.TopMargin;
+            UnitSizeWidth = DisplayMetrics.Instance.PixelToUnit(windowSize.Width) - margin.LeftMargin - margin.RightMargin;
+            UnitSizeHeight = DisplayMetrics.Instance.PixelToUnit(windowSize.Height) - margin.TopMargin - margin.BottomMargin;
+        }
+    }
+}

@@ -1,0 +1,13 @@
+namespace Tizen.TV.FLUX.Component
+{
+    /// <summary>
+    /// The UI direction: left-to-right or right-to-left.
+    /// </summary>
+    public enum UIDirection
+    {
+        LTR = 0,
+        RTL = 1,
+        Ltr = LTR,
+        Rtl = RTL,
+    }
+}

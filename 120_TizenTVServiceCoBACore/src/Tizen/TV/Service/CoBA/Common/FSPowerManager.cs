@@ -1,0 +1,75 @@
+using System.Collections.Generic;
+
+namespace Tizen.TV.Service.CoBA.Common
+{
+    /// <summary>
+    /// The TV's power state for CoBA: one state for the process, set through SetPowerState and
+    /// told to every listener as (current, previous).
+    /// </summary>
+    public class FSPowerManager
+    {
+        /// <summary>
+        /// PowerManager.State casts to this: On = 0, Standby = 1, Off = 2.
+        /// </summary>
+        public enum State
+        {
+            POWER_ON = 0,
+            STANDBY = 1,
+            POWER_OFF = 2,
+            INSTANT_OFF = 3,
+        }
+
+        public interface IListener
+        {
+            void OnPowerChange(State current, State previous);
+        }
+
+        private static State current = State.POWER_ON;
+        private static readonly List<IListener> listListener = new List<IListener>();
+
+        public FSPowerManager()
+        {
+            FSPrivilegeUtil.PrivilegeChecker();
+        }
+
+        public State PowerState()
+        {
+            return current;
+        }
+
+        public void SetPowerState(State state)
+        {
+            State previous = current;
+            current = state;
+            if (previous == state)
+            {
+                return;
+            }
+            List<IListener> list;
+            lock (listListener)
+            {
+                list = new List<IListener>(listListener);
+            }
+            foreach (var listener in list)
+            {
+                listener.OnPowerChange(state, previous);
+            }
+        }
+
+        public void SetListener(IListener listener)
+        {
+            lock (listListener)
+            {
+                listListener.Add(listener);
+            }
+        }
+
+        public void RemoveListener(IListener listener)
+        {
+            lock (listListener)
+            {
+                listListener.Remove(listener);
+            }
+        }
+    }
+}
