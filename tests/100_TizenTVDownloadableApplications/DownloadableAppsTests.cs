@@ -14,7 +14,7 @@ namespace Tests.P100
         private static List<string> Install(AppManager manager, string storeId)
         {
             var events = new List<string>();
-            manager.Install(new InstallControl(storeId), (id, type, progress, error, userData) => events.Add(id + ":" + type + ":" + error));
+            manager.Install(new InstallControl(storeId), (id, type, progress, error, userData) => events.Add(id + ":" + (int)type + ":" + error));
             return events;
         }
 
@@ -25,9 +25,9 @@ namespace Tests.P100
             var events = Install(manager, "p100.store.found");
             Assert.Equal(new[]
             {
-                "p100.store.found:WAS_EVENT_INSTALL_START:ErrNone",
-                "p100.store.found:WAS_EVENT_INSTALL_PROGRESS:ErrNone",
-                "p100.store.found:WAS_EVENT_INSTALL_SUCCESS:ErrNone",
+                "p100.store.found:" + (int)AppManager.CallBackEventType.WAS_EVENT_INSTALL_START + ":ErrNone",
+                "p100.store.found:" + (int)AppManager.CallBackEventType.WAS_EVENT_INSTALL_PROGRESS + ":ErrNone",
+                "p100.store.found:" + (int)AppManager.CallBackEventType.WAS_EVENT_INSTALL_SUCCESS + ":ErrNone",
             }, events);
 
             var db = new AppDB();
@@ -66,13 +66,13 @@ namespace Tests.P100
             Assert.Equal(3, first.Count);
             Assert.Equal(new[]
             {
-                "p100.store.twice:WAS_EVENT_INSTALL_START:ErrNone",
-                "p100.store.twice:WAS_EVENT_INSTALL_FALIED:ErrAppVersionNotChanged",
+                "p100.store.twice:" + (int)AppManager.CallBackEventType.WAS_EVENT_INSTALL_START + ":ErrNone",
+                "p100.store.twice:" + (int)AppManager.CallBackEventType.WAS_EVENT_INSTALL_FALIED + ":ErrAppVersionNotChanged",
             }, second);
 
-            var uninstall = new List<string>();
-            manager.Uninstall(new InstallControl("p100.store.twice"), (id, type, progress, error, userData) => uninstall.Add(type.ToString()));
-            Assert.Equal(new[] { "WAS_EVENT_UNINSTALL_START", "WAS_EVENT_UNINSTALL_SUCCESS" }, uninstall);
+            var uninstall = new List<int>();
+            manager.Uninstall(new InstallControl("p100.store.twice"), (id, type, progress, error, userData) => uninstall.Add((int)type));
+            Assert.Equal(new[] { (int)AppManager.CallBackEventType.WAS_EVENT_UNINSTALL_START, (int)AppManager.CallBackEventType.WAS_EVENT_UNINSTALL_SUCCESS }, uninstall);
             var ex = Assert.Throws<DownLoadableAppException>(() => new AppDB().GetDownloadableApp("p100.store.twice"));
             Assert.Contains("p100.store.twice this app dose not exist in WASDB", ex.ErrorMessage);
         }
