@@ -1,6 +1,7 @@
 /* Stand-in for the TV's IoT cloud data channel (libapp-data-channel): keeps the apps registered
  * with their callbacks. This machine has no cloud connection: the connection state reads false and
- * sending fails. */
+ * sending fails. The cloud's side (data arriving for an app, the connection coming and going) is
+ * played through tvnative_datachannel_emit_*. */
 #include <stdlib.h>
 #include <string.h>
 
@@ -68,4 +69,26 @@ int datachannel_send(const char *app_name, datachannel_data_s data)
 {
     /* registered or not, nothing can be sent without a cloud connection */
     return -1;
+}
+
+/* The cloud sends data to a registered app: its callback's answer, or -1 when the app is not there. */
+int tvnative_datachannel_emit_received(const char *app_name, const char *data)
+{
+    int i = datachannel_find(app_name);
+    datachannel_data_s d = { data };
+    if (i < 0)
+        return -1;
+    return datachannel_apps[i].received(app_name, d, datachannel_apps[i].user_data) ? 1 : 0;
+}
+
+/* The cloud connection changes: every registered app is told; answers how many were. */
+int tvnative_datachannel_emit_connection(int connected)
+{
+    int n = 0;
+    for (int i = 0; i < DATACHANNEL_MAX_APPS; i++)
+        if (datachannel_apps[i].name) {
+            datachannel_apps[i].connection(connected, datachannel_apps[i].user_data);
+            n++;
+        }
+    return n;
 }
