@@ -1,6 +1,5 @@
 using System;
 using System.Reflection;
-using Tizen.TV.Service.ViewPlugin;
 
 namespace Tizen.TV.Dotnet.ReflectionEliminator
 {
@@ -46,7 +45,9 @@ namespace Tizen.TV.Dotnet.ReflectionEliminator
             Type type = assembly.GetType(VIEWPLUGIN_TYPE_NAME);
             object classInstance = Activator.CreateInstance(type);
             MethodInfo viewPluginMethod = type.GetMethod(VIEWPLUGIN_ENTRY_POINT);
-            ViewPluginVersionManager viewPluginVersion = new ViewPluginVersionManager();
+            // The manager is made as GetViewPlugin's (ref) parameter type, ViewPlugin's ViewPluginVersionManager,
+            // so this assembly needs no reference to ViewPlugin, which calls it.
+            object viewPluginVersion = Activator.CreateInstance(viewPluginMethod.GetParameters()[0].ParameterType.GetElementType());
             viewPluginMethod.Invoke(classInstance, new object[] { viewPluginVersion });
             return viewPluginVersion;
         }
