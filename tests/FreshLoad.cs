@@ -31,6 +31,9 @@ namespace Tests
         protected override Assembly Load(AssemblyName name)
             => names.Contains(name.Name) ? LoadFromAssemblyPath(Path.Combine(AppContext.BaseDirectory, name.Name + ".dll")) : null;
 
+        // The part's fresh copy, for a rule that only the first call in a process sets (e.g. 119's DB paths).
+        internal static Assembly Part(string part) => new FreshLoad(part).LoadFromAssemblyName(new AssemblyName(part));
+
         // Calls the public static method of the part's fresh copy with the privilege denied; what the
         // call throws comes out as it is.
         internal static object CallDenied(string privilege, string part, string type, string method, params object[] args)

@@ -46,7 +46,7 @@ namespace Tizen.TV.Service.CoBA2.Core
         {
             FSLogger.CheckTimeC("CheckPerformance - %d1", ++ckperf);
             if (ckperf == 3)
-                Singleton<Vdb>.GetInstance().Set(Vdb.IntegerKey.READY_UX, 1);
+                Singleton<Vdb>.GetInstance().Set(Vdb.IntegerKey.Idle, 1);
             else
                 FSEventManager.Send(CheckPerformance, new FSEventManager.Object(0), Priority.Hight);
 
@@ -269,12 +269,12 @@ namespace Tizen.TV.Service.CoBA2.Core
                 else
                 {
                     string strCallerInfoContrl = JsonConvert.SerializeObject(e.control);
-                    Singleton<Vdb>.GetInstance().Set(Vdb.StringKey.CALLER_APP_CONTROL, strCallerInfoContrl);
+                    Singleton<Vdb>.GetInstance().Set(Vdb.StringKey.AppControlData, strCallerInfoContrl);
                     FSLogger.DebugC("OnAppControlReceive    ========= END");
                 }
 
             }/*e.control!=null*/
-            Singleton<Vdb>.GetInstance().Set(Vdb.StringKey.CALLER_APP_ID, e.CallerAppId);
+            Singleton<Vdb>.GetInstance().Set(Vdb.StringKey.CallerAppId, e.CallerAppId);
         }
 
         private static String GetCurrentDefaultAssistantAppID()
@@ -283,7 +283,7 @@ namespace Tizen.TV.Service.CoBA2.Core
             try
             {
                 string vconfAppID;
-                FSConfigAdapter.GetInstance().GetConfigStr(FSConfigAdapter.StrKey.VA_PROVIDER_ID, out vconfAppID);
+                FSConfigAdapter.GetInstance().GetConfigStr(FSConfigAdapter.StrKey.AssistantAppID, out vconfAppID);
                 FSLogger.DebugC("vconfAppID: %s1", vconfAppID);
 
                 if (vconfAppID == "org.tizen.voice-app" || String.IsNullOrEmpty(vconfAppID))
@@ -482,7 +482,7 @@ namespace Tizen.TV.Service.CoBA2.Core
             if (audioFeedback)
             {
                 if(FSSystemProperty.IsEdenProfile)
-                    Singleton<AudioFeedback>.GetInstance().Play(AudioFeedback.Pattern.UI_GUIDE_FULL_MENU);
+                    Singleton<AudioFeedback>.GetInstance().Play(AudioFeedback.Pattern.Home_Open);
             }
 
             Singleton<Vdb>.GetInstance().Set(Vdb.IntegerKey.DISCONNECTED_FROM_CE, 0);
@@ -493,7 +493,7 @@ namespace Tizen.TV.Service.CoBA2.Core
             FSLogger.DebugC("OnTerminate");
             FSConfigAdapter.GetInstance().UnregisterConfigIntChanged(FSConfigAdapter.IntKey.FACTORY_MODE, this);
 
-            powerManager?.SetPowerState(FSPowerManager.State.Normal);
+            powerManager?.SetPowerState(FSPowerManager.State.POWER_ON);
 
             imageManagerBPI.Destroy();
             imageManagerBPI = null;

@@ -80,7 +80,7 @@ namespace Tizen.TV.Service.CoBA2.Core
 			}
 
 			SetAppList(list.ToArray());
-			Notify(ChangeType.TotalUpdated);
+			Notify(ChangeType.Init);
 		}
 
 		private object registerServiceReady = null;
@@ -144,7 +144,7 @@ namespace Tizen.TV.Service.CoBA2.Core
 
 				Singleton<Disclaimer>.GetInstance().RegisterEventHandler(this);
 			}
-			Notify(ChangeType.FirstTimeLoad);
+			Notify(ChangeType.Init);
 		}
 
 		public override void Insert(string previous, string id)
@@ -266,7 +266,7 @@ namespace Tizen.TV.Service.CoBA2.Core
 				return;
 			}
 			LoadSmartHub(force);
-			Notify(ChangeType.FirstTimeLoad);
+			Notify(ChangeType.Init);
 		}
 
 		#region MakeYourSmartHub

@@ -44,6 +44,8 @@ namespace Tizen.TV.Service.SourceList
     {
         invalid = -1,
         changed = 0,
+        // Name the CoBA engine (120) uses for invalid.
+        Unknown = invalid,
     }
 
     /// <summary>

@@ -48,6 +48,8 @@ namespace Tizen.TV.Service.CoBA.BPI
         MAIN_CATEGORY_SHOW,
         PUSH_INSTALL,
         SYSTEM_LAYER_INFO_UPDATED,
+        // Told by the engine's TV-service cache (120) when a channel search ends.
+        E_CHANNEL_SEARCH,
     }
 
     public delegate void BPIEventDelegate(BPIEvent e);

@@ -114,7 +114,10 @@ namespace Tizen.TV.Security.CA
             /// <summary>
             /// Subscriber authorization control changed for decoder
             /// </summary>
-            SAC_STATUS_CHANGE
+            SAC_STATUS_CHANGE,
+            // Signals the CoBA engine's TV-key manager (120) subscribes to.
+            NETWORK_SELECTION,
+            TVKEY_PRESENT
         }
 
         /// <summary>

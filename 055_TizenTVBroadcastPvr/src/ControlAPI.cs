@@ -56,5 +56,18 @@ namespace Tizen.TV.Broadcast.Pvr
             result = _result == 1;
             return ret;
         }
+
+        /// <summary>
+        /// Fills serviceIdList with the IDs of the services being recorded (up to its length) and
+        /// count with their number; the native status is returned.
+        /// </summary>
+        public int GetRecordingServiceidList(ulong[] serviceIdList, ref int count)
+        {
+            if (isSupportPVR == false)
+            {
+                throw new NotImplementedException();
+            }
+            return PvrServiceCTypeAPI.svc_pvr_get_recording_service_id_list(serviceIdList, serviceIdList.Length, ref count);
+        }
     }
 }

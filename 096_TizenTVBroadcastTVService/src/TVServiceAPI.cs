@@ -89,7 +89,7 @@ namespace Tizen.TV.Broadcast.TVService
         /// <param name="profileId">The profileId of ServiceNavigation instance.</param>
         /// <param name="subId">The subId of ServiceNavigation instance.</param>
         /// <returns> instance of ServiceNavigation.</returns>
-        public IServiceNavigation CreateServiceNavigation(Profile profileId, ushort subId)
+        public IServiceNavigation CreateServiceNavigation(Profile profileId = Profile.Main, ushort subId = 0)
         {
             Logger.Debug("Create ServiceNavigation profileId=" + profileId + ", subid=" + subId);
 
@@ -256,7 +256,7 @@ namespace Tizen.TV.Broadcast.TVService
         /// <param name="profileId">[in]The profile ID.</param>
         /// <param name="screenId">[in]The screen ID.</param>
         /// <returns>An instance of ServiceDataUtility.</returns>
-        public IServiceDataUtility CreateServiceDataUtility(Profile profileId, ushort screenId)
+        public IServiceDataUtility CreateServiceDataUtility(Profile profileId, ushort screenId = 0)
         {
             Logger.Debug("Create ServiceDataUtility profileId=" + profileId + ", screenId=" + screenId);
 

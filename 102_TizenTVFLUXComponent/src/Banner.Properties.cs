@@ -1,4 +1,4 @@
-using FluxView = Tizen.TV.FLUX.View;
+using FluxView = Tizen.TV.FLUX.FluxView;
 using System.Collections.Generic;
 using System.ComponentModel;
 using Tizen.TV.UIFW.UIConfig;

@@ -1,6 +1,6 @@
 using System;
 using Tizen.NUI;
-using FluxView = Tizen.TV.FLUX.View;
+using FluxView = Tizen.TV.FLUX.FluxView;
 using Tizen.TV.UIFW.UIConfig;
 using Tizen.NUI.BaseComponents;
 

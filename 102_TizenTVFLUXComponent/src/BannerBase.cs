@@ -1,8 +1,8 @@
 using Tizen.NUI.Binding;
-using FluxView = Tizen.NUI.BaseComponents;
 
 namespace Tizen.TV.FLUX.Component
 {
+    using FluxView = Tizen.NUI.BaseComponents; // inside the namespace, so that FLUX's FluxView class does not hide it
     /// <summary>
     /// [ DO NOT USE THIS CLASS IN EXTERNAL CODE ]
     /// Represents Banner.

@@ -174,7 +174,7 @@ namespace Tizen.TV.FLUX.Component
             }
         }
 
-        private bool ItemTouched(object source, FluxView.View.TouchEventArgs e)
+        private bool ItemTouched(object source, TouchEventArgs e)
         {
             // Input from a non-primary button returns true, which consumes it without any press
             // effect.

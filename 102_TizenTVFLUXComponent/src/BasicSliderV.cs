@@ -6,7 +6,7 @@ namespace Tizen.TV.FLUX.Component
     using Tizen.NUI;
     using Tizen.NUI.Binding;
     using Tizen.NUI.BaseComponents;
-    using FluxView = Tizen.NUI.BaseComponents.View;
+    using FluxView = Tizen.TV.FLUX.FluxView;
 
     /// <summary>
     /// BasicSliderV component.

@@ -153,7 +153,7 @@ namespace Tizen.TV.FLUX.Component
             base.UpdateLayout();
         }
 
-        internal override bool OnKeyEvent(object sender, FluxView.View.KeyEventArgs e)
+        internal override bool OnKeyEvent(object sender, KeyEventArgs e)
         {
             bool consumed = false;
 

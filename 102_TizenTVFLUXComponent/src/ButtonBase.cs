@@ -5,7 +5,7 @@ using System.Diagnostics.CodeAnalysis;
 using Tizen.NUI;
 using Tizen.NUI.BaseComponents;
 using Tizen.NUI.Binding;
-using FluxView = Tizen.TV.FLUX.View;
+using FluxView = Tizen.TV.FLUX.FluxView;
 using NUIView = Tizen.NUI.BaseComponents.View;
 using NUIColor = Tizen.NUI.Color;
 

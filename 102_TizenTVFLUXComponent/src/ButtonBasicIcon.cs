@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Diagnostics.CodeAnalysis;
 using Tizen.NUI;
 using Tizen.NUI.Binding;
-using FluxView = Tizen.TV.FLUX.View;
+using FluxView = Tizen.TV.FLUX.FluxView;
 using NUIView = Tizen.NUI.BaseComponents.View;
 using System.Collections.Generic;
 using static Tizen.TV.FLUX.View.CONSTANT;

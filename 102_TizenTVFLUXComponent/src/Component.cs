@@ -27,7 +27,7 @@ namespace Tizen.TV.FLUX.Component
             {
                 Name = name;
             }
-            PresetName = preset;
+            presetName = preset;
             Preset = PresetManager.GetPreset(preset);
             if (Preset?.RootLayout != null)
             {
@@ -40,10 +40,29 @@ namespace Tizen.TV.FLUX.Component
                 Preset.SetComponentProperty(this);
             }
             InitializeComponent(Preset);
+            if (Preset != null && Preset.ComponentState.HasValues)
+            {
+                State.CopyFrom(Preset.ComponentState);
+                ApplyStateProperty(State.CurrentState);
+            }
             KeyEvent += OnKeyEvent;
+            TouchEvent += OnTouched;
+            HoverEvent += OnHovered;
             FocusGained += OnFocusGainedEvent;
             FocusLost += OnFocusLostEvent;
+            AccessibilityManager.Instance.HighContrastChanged += OnHighContrastChanged;
+            AccessibilityManager.Instance.EnlargeChanged += OnEnlargeChanged;
         }
+
+        /// <summary>
+        /// Run when high contrast is turned on or off, for the component to redraw.
+        /// </summary>
+        protected virtual void OnHighContrastChanged(object sender, EventArgs e) => HandleHighcontrast(AccessibilityManager.Instance.HighContrast);
+
+        /// <summary>
+        /// Run when enlargement is turned on or off, for the component to resize.
+        /// </summary>
+        protected virtual void OnEnlargeChanged(object sender, EventArgs e) => ApplyScaleValue();
 
         /// <summary>
         /// Raised when the OK key is released on the component.
@@ -57,7 +76,13 @@ namespace Tizen.TV.FLUX.Component
         /// <summary>
         /// The name the preset was asked for.
         /// </summary>
-        public string PresetName { get; }
+        public string PresetName => presetName;
+
+        /// <summary>
+        /// The name of the preset the component shows (a component that takes another preset
+        /// sets it).
+        /// </summary>
+        internal string presetName;
 
         /// <summary>
         /// Whether a bridge has bound the component to an item of its source.
@@ -68,6 +93,11 @@ namespace Tizen.TV.FLUX.Component
         /// The component's preset; null when the name was unknown.
         /// </summary>
         internal PresetBase Preset { get; private set; }
+
+        /// <summary>
+        /// The component's preset (Preset), as the components read it.
+        /// </summary>
+        internal PresetBase preset => Preset;
 
         /// <summary>
         /// The element of the preset's tree under the name, or null.
@@ -119,6 +149,58 @@ namespace Tizen.TV.FLUX.Component
         }
 
         /// <summary>
+        /// Passed to LongPressExecute.
+        /// </summary>
+        public class LongPressExecuteEventArgs : EventArgs
+        {
+        }
+
+        /// <summary>
+        /// Raised when the component is long-pressed (OnLongPressExecute).
+        /// </summary>
+        public event EventHandler<LongPressExecuteEventArgs> LongPressExecute;
+
+        internal void OnLongPressExecute() => LongPressExecute?.Invoke(this, new LongPressExecuteEventArgs());
+
+        /// <summary>
+        /// Which pointer inputs ("Touch", "Tap", ...) the component takes; kept and read back.
+        /// </summary>
+        public System.Collections.Generic.Dictionary<string, bool> InputEnabler { get; } = new System.Collections.Generic.Dictionary<string, bool>();
+
+        /// <summary>
+        /// Whether a pointer is pressed on the component (set by the list that holds it).
+        /// </summary>
+        public bool Touched { get; set; }
+
+        public PointingBehaviorMode PointingBehavior { get; set; } = PointingBehaviorMode.NONE;
+
+        /// <summary>
+        /// Whether the component holds the focus.
+        /// </summary>
+        public bool Focused => HasFocus();
+
+        /// <summary>
+        /// Whether the focus the component takes now comes from a pointer (a tap) rather than a key.
+        /// </summary>
+        internal bool FocusedByPointing { get; set; }
+
+        /// <summary>
+        /// Moves the focus to the component.
+        /// </summary>
+        public void SetFocus() => FocusManager.Instance.SetCurrentFocusView(this);
+
+        /// <summary>
+        /// Takes the focus away from the component, if it has it.
+        /// </summary>
+        public void KillFocus()
+        {
+            if (HasFocus())
+            {
+                FocusManager.Instance.ClearFocus();
+            }
+        }
+
+        /// <summary>
         /// The long-press motions a component can play.
         /// </summary>
         public enum LongPressMotionTypes
@@ -137,9 +219,80 @@ namespace Tizen.TV.FLUX.Component
         /// </summary>
         public override void UpdateLayout()
         {
+            PreUpdateLayout();
             base.UpdateLayout();
             OnUpdate();
         }
+
+        /// <summary>
+        /// Run before each layout, for the component to ready what it lays out.
+        /// </summary>
+        internal virtual void PreUpdateLayout()
+        {
+        }
+
+        /// <summary>
+        /// Releases the component's own parts; run by Dispose before Destroy.
+        /// </summary>
+        internal virtual void DisposeComponent()
+        {
+        }
+
+        /// <summary>
+        /// Sees each touch on the component; true consumes it.
+        /// </summary>
+        internal virtual bool OnTouched(object source, TouchEventArgs e) => false;
+
+        /// <summary>
+        /// Sees each hover of a pointer over the component; true consumes it.
+        /// </summary>
+        internal virtual bool OnHovered(object source, HoverEventArgs e) => false;
+
+        /// <summary>
+        /// Redraws the component for high contrast on or off; run when it changes.
+        /// </summary>
+        internal virtual void HandleHighcontrast(bool isHighcontrast)
+        {
+        }
+
+        /// <summary>
+        /// Takes the scale enlargement asks for; run when it changes.
+        /// </summary>
+        internal virtual void ApplyScaleValue()
+        {
+        }
+
+        /// <summary>
+        /// The motion that shows the component (null: it appears at once).
+        /// </summary>
+        internal virtual FluxAnimationPlayer GetAppearAnimator() => null;
+
+        /// <summary>
+        /// The motion that hides the component (null: it disappears at once).
+        /// </summary>
+        internal virtual FluxAnimationPlayer GetDisappearAnimator() => null;
+
+        internal virtual void PlayAppearAnimation() => GetAppearAnimator()?.Play();
+
+        internal virtual void PlayDisappearAnimation() => GetDisappearAnimator()?.Play();
+
+        /// <summary>
+        /// The element of the preset under the name, made when first asked for by components that
+        /// make their parts on demand; here the element already in the tree.
+        /// </summary>
+        internal virtual ComponentBase GetOnDemandCreatedElement(string name) => GetElement(name) as ComponentBase;
+
+        /// <summary>
+        /// Makes the component light enough to scroll fast in a list (or back).
+        /// </summary>
+        internal virtual void ApplyAsFastScrollItem(bool enable)
+        {
+        }
+
+        /// <summary>
+        /// The height in pixels the component takes at the width (pixels): its own height here.
+        /// </summary>
+        internal virtual int MeasureHeightPixel(int width) => (int)SizeHeight;
 
         /// <summary>
         /// Run after each layout, for the component to update what it shows.
@@ -170,11 +323,209 @@ namespace Tizen.TV.FLUX.Component
 
         internal virtual void SetPlaneColor(Color color) => BackgroundColor = color;
 
-        private bool OnKeyEvent(object source, KeyEventArgs e) => OnKey(e.Key);
+        private bool OnKeyEvent(object source, KeyEventArgs e)
+        {
+            if (PressedStateEnabled && e.Key.KeyPressedName == "Return" && (e.Key.State == Key.StateType.Down) != pressed)
+            {
+                pressed = e.Key.State == Key.StateType.Down;
+                UpdateCurrentState();
+            }
+            return OnKey(e.Key);
+        }
 
-        private void OnFocusGainedEvent(object sender, EventArgs e) => OnFocusGained();
+        private void OnFocusGainedEvent(object sender, EventArgs e)
+        {
+            UpdateCurrentState();
+            OnFocusGained();
+        }
 
-        private void OnFocusLostEvent(object sender, EventArgs e) => OnFocusLost();
+        private void OnFocusLostEvent(object sender, EventArgs e)
+        {
+            pressed = false;
+            UpdateCurrentState();
+            OnFocusLost();
+        }
+
+        private bool selected;
+        private bool disabled;
+        private bool isChecked;
+        private bool pressed;
+
+        /// <summary>
+        /// The component's visual state (see ComponentState); it follows Selected, Disabled,
+        /// Checked, the focus and, when PressedStateEnabled, the OK key held on the component.
+        /// </summary>
+        public new ComponentState State { get; } = new ComponentState();
+
+        public bool Selected
+        {
+            get => selected;
+            set
+            {
+                selected = value;
+                UpdateCurrentState();
+            }
+        }
+
+        public bool Disabled
+        {
+            get => disabled;
+            set
+            {
+                disabled = value;
+                UpdateCurrentState();
+            }
+        }
+
+        public bool Checked
+        {
+            get => isChecked;
+            set
+            {
+                isChecked = value;
+                UpdateCurrentState();
+            }
+        }
+
+        /// <summary>
+        /// Whether holding the OK key on the component puts it in a Pressed state.
+        /// </summary>
+        public bool PressedStateEnabled { get; set; }
+
+        /// <summary>
+        /// The state the flags and the focus make: Disabled, Selected or Normal, then Focused,
+        /// Checked and Pressed as they hold (e.g. "SelectedFocused").
+        /// </summary>
+        private string ComposeState() =>
+            (disabled ? StateUtility.Disabled : selected ? StateUtility.Selected : StateUtility.Normal)
+            + (HasFocus() ? StateUtility.Focused : "") + (isChecked ? StateUtility.Checked : "") + (pressed ? StateUtility.Pressed : "");
+
+        private void UpdateCurrentState() => PropagateState(ComposeState());
+
+        /// <summary>
+        /// Sets the value a state gives a property; when the component is in that state (or the
+        /// state is Basic or StateAll) the values are applied again.
+        /// </summary>
+        internal void UpdateStateProperty(string stateName, string propertyName, object value)
+        {
+            State.ChangeStatePropertyValueInternal(stateName, propertyName, value);
+            if (stateName == StateUtility.Basic || stateName == StateUtility.StateAll || stateName == State.CurrentState)
+            {
+                ApplyStateProperty(State.CurrentState);
+            }
+        }
+
+        /// <summary>
+        /// Puts the component in the state (applying its values) and passes the state down to the
+        /// components below that take it (EnablePropagateState); bForceUpdate applies the values
+        /// even when the component is in the state already.
+        /// </summary>
+        internal virtual void PropagateState(string toState, FluxAnimationPlayer animator = null, bool bForceUpdate = false)
+        {
+            string fromState = State.CurrentState;
+            if (State.ChangeState(toState) || bForceUpdate)
+            {
+                PrepareStateMotion(animator);
+                ApplyStateProperty(toState, animator);
+                ApplyComponentStateSpec(toState);
+                State.RaisePostStateAction(fromState, toState);
+            }
+            foreach (View child in Children.ToArray())
+            {
+                PropagateStateBelow(child, toState, animator, bForceUpdate);
+            }
+        }
+
+        private static void PropagateStateBelow(View view, string toState, FluxAnimationPlayer animator, bool bForceUpdate)
+        {
+            if (view is Component component)
+            {
+                if (component.EnablePropagateState)
+                {
+                    component.PropagateState(toState, animator, bForceUpdate);
+                }
+                return;
+            }
+            foreach (View child in view.Children.ToArray())
+            {
+                PropagateStateBelow(child, toState, animator, bForceUpdate);
+            }
+        }
+
+        /// <summary>
+        /// Gives the component the values of its current state.
+        /// </summary>
+        internal virtual void ApplyStateProperty(string changeState, FluxAnimationPlayer animator = null)
+        {
+            StateProperty stateProperty = State.GetCurrentStateProperty();
+            if (stateProperty.animatable.Count != 0)
+            {
+                SetPropertyBoost(stateProperty.animatable);
+            }
+            if (stateProperty.unanimatable.Count != 0)
+            {
+                SetProperty(stateProperty.unanimatable);
+            }
+        }
+
+        /// <summary>
+        /// Run after a state's values are applied, for the component's own state rules.
+        /// </summary>
+        internal virtual void ApplyComponentStateSpec(string state)
+        {
+        }
+
+        /// <summary>
+        /// Run before a state's values are applied, with the animation that will move them.
+        /// </summary>
+        internal virtual void PrepareStateMotion(FluxAnimationPlayer animator)
+        {
+        }
+
+        /// <summary>
+        /// Sets the animatable values (no animation plays here: they are set at once).
+        /// </summary>
+        internal void SetPropertyBoost(System.Collections.Generic.Dictionary<string, object> values) => SetProperty(values);
+
+        /// <summary>
+        /// Sets each of the component's properties named (public or internal), converting a
+        /// number to the property's type; a name the component has no settable property for is
+        /// skipped.
+        /// </summary>
+        internal void SetProperty(System.Collections.Generic.Dictionary<string, object> values)
+        {
+            if (values == null)
+            {
+                return;
+            }
+            foreach (System.Collections.Generic.KeyValuePair<string, object> pair in values)
+            {
+                System.Reflection.PropertyInfo property = FindProperty(GetType(), pair.Key);
+                if (property == null)
+                {
+                    continue;
+                }
+                object value = pair.Value;
+                if (value != null && !property.PropertyType.IsInstanceOfType(value) && value is IConvertible)
+                {
+                    value = Convert.ChangeType(value, Nullable.GetUnderlyingType(property.PropertyType) ?? property.PropertyType, System.Globalization.CultureInfo.InvariantCulture);
+                }
+                property.SetValue(this, value);
+            }
+        }
+
+        private static System.Reflection.PropertyInfo FindProperty(Type type, string name)
+        {
+            for (; type != null; type = type.BaseType)
+            {
+                System.Reflection.PropertyInfo property = type.GetProperty(name, System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.DeclaredOnly);
+                if (property != null && property.CanWrite)
+                {
+                    return property;
+                }
+            }
+            return null;
+        }
 
         protected override void Dispose(DisposeTypes type)
         {
@@ -183,8 +534,13 @@ namespace Tizen.TV.FLUX.Component
                 return;
             }
             KeyEvent -= OnKeyEvent;
+            TouchEvent -= OnTouched;
+            HoverEvent -= OnHovered;
             FocusGained -= OnFocusGainedEvent;
             FocusLost -= OnFocusLostEvent;
+            AccessibilityManager.Instance.HighContrastChanged -= OnHighContrastChanged;
+            AccessibilityManager.Instance.EnlargeChanged -= OnEnlargeChanged;
+            DisposeComponent();
             Destroy();
             Preset?.Destroy();
             base.Dispose(type);

@@ -16,6 +16,11 @@ namespace Tizen.TV.FLUX.Component
         private UIDirection uiDirection = UIDirection.LTR;
         private string themeBackgroundColorChip;
 
+        /// <summary>
+        /// Whether the component takes the state its parent component passes down (PropagateState).
+        /// </summary>
+        public bool EnablePropagateState { get; set; } = true;
+
         public ComponentBase() : base()
         {
         }
@@ -68,8 +73,44 @@ namespace Tizen.TV.FLUX.Component
                     }
                 }
                 UIDirectionChangedEvent?.Invoke(this, EventArgs.Empty);
+                UIDirectionChanged(this, new DirectionChangedEventArgs());
             }
         }
+
+        /// <summary>
+        /// Run after UIDirection changed, for the component to mirror what it shows.
+        /// </summary>
+        internal virtual void UIDirectionChanged(object sender, DirectionChangedEventArgs e)
+        {
+        }
+
+        /// <summary>
+        /// Adds a view that the component's layout leaves where it is put (it is not arranged).
+        /// </summary>
+        public void Attach(View view)
+        {
+            if (view == null)
+            {
+                return;
+            }
+            Attached.Add(view);
+            Add(view);
+        }
+
+        public void Detach(View view)
+        {
+            if (view == null)
+            {
+                return;
+            }
+            Attached.Remove(view);
+            Remove(view);
+        }
+
+        /// <summary>
+        /// The views added by Attach that are still children.
+        /// </summary>
+        internal System.Collections.Generic.HashSet<View> Attached { get; } = new System.Collections.Generic.HashSet<View>();
 
         /// <summary>
         /// The colour chip of the background; the chip's colour from the colour table is applied.

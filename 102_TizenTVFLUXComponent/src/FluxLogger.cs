@@ -23,19 +23,19 @@ namespace Tizen.TV.FLUX.Component
 
         internal static void Fatal(string message, params object[] args) => Log.Fatal(Tag, Format(message, args));
 
-        internal static void DebugP(string format, long d1 = Unset, long d2 = Unset, long d3 = Unset, long d4 = Unset, long d5 = Unset, string s1 = null, string s2 = null, string s3 = null, string s4 = null, string s5 = null, double f1 = Unset, double f2 = Unset, double f3 = Unset, double f4 = Unset, double f5 = Unset, string tag = Tag)
+        internal static void DebugP(string format, long d1 = Unset, long d2 = Unset, long d3 = Unset, long d4 = Unset, long d5 = Unset, string s1 = null, string s2 = null, string s3 = null, string s4 = null, string s5 = null, double f1 = Unset, double f2 = Unset, double f3 = Unset, double f4 = Unset, double f5 = Unset, string tag = Tag, string file = "", string func = "", int line = 0)
             => Log.Debug(tag, FormatP(format, new[] { d1, d2, d3, d4, d5 }, new[] { s1, s2, s3, s4, s5 }, new[] { f1, f2, f3, f4, f5 }));
 
-        internal static void InfoP(string format, long d1 = Unset, long d2 = Unset, long d3 = Unset, long d4 = Unset, long d5 = Unset, string s1 = null, string s2 = null, string s3 = null, string s4 = null, string s5 = null, double f1 = Unset, double f2 = Unset, double f3 = Unset, double f4 = Unset, double f5 = Unset, string tag = Tag)
+        internal static void InfoP(string format, long d1 = Unset, long d2 = Unset, long d3 = Unset, long d4 = Unset, long d5 = Unset, string s1 = null, string s2 = null, string s3 = null, string s4 = null, string s5 = null, double f1 = Unset, double f2 = Unset, double f3 = Unset, double f4 = Unset, double f5 = Unset, string tag = Tag, string file = "", string func = "", int line = 0)
             => Log.Info(tag, FormatP(format, new[] { d1, d2, d3, d4, d5 }, new[] { s1, s2, s3, s4, s5 }, new[] { f1, f2, f3, f4, f5 }));
 
-        internal static void WarnP(string format, long d1 = Unset, long d2 = Unset, long d3 = Unset, long d4 = Unset, long d5 = Unset, string s1 = null, string s2 = null, string s3 = null, string s4 = null, string s5 = null, double f1 = Unset, double f2 = Unset, double f3 = Unset, double f4 = Unset, double f5 = Unset, string tag = Tag)
+        internal static void WarnP(string format, long d1 = Unset, long d2 = Unset, long d3 = Unset, long d4 = Unset, long d5 = Unset, string s1 = null, string s2 = null, string s3 = null, string s4 = null, string s5 = null, double f1 = Unset, double f2 = Unset, double f3 = Unset, double f4 = Unset, double f5 = Unset, string tag = Tag, string file = "", string func = "", int line = 0)
             => Log.Warn(tag, FormatP(format, new[] { d1, d2, d3, d4, d5 }, new[] { s1, s2, s3, s4, s5 }, new[] { f1, f2, f3, f4, f5 }));
 
-        internal static void ErrorP(string format, long d1 = Unset, long d2 = Unset, long d3 = Unset, long d4 = Unset, long d5 = Unset, string s1 = null, string s2 = null, string s3 = null, string s4 = null, string s5 = null, double f1 = Unset, double f2 = Unset, double f3 = Unset, double f4 = Unset, double f5 = Unset, string tag = Tag)
+        internal static void ErrorP(string format, long d1 = Unset, long d2 = Unset, long d3 = Unset, long d4 = Unset, long d5 = Unset, string s1 = null, string s2 = null, string s3 = null, string s4 = null, string s5 = null, double f1 = Unset, double f2 = Unset, double f3 = Unset, double f4 = Unset, double f5 = Unset, string tag = Tag, string file = "", string func = "", int line = 0)
             => Log.Error(tag, FormatP(format, new[] { d1, d2, d3, d4, d5 }, new[] { s1, s2, s3, s4, s5 }, new[] { f1, f2, f3, f4, f5 }));
 
-        internal static void FatalP(string format, long d1 = Unset, long d2 = Unset, long d3 = Unset, long d4 = Unset, long d5 = Unset, string s1 = null, string s2 = null, string s3 = null, string s4 = null, string s5 = null, double f1 = Unset, double f2 = Unset, double f3 = Unset, double f4 = Unset, double f5 = Unset, string tag = Tag)
+        internal static void FatalP(string format, long d1 = Unset, long d2 = Unset, long d3 = Unset, long d4 = Unset, long d5 = Unset, string s1 = null, string s2 = null, string s3 = null, string s4 = null, string s5 = null, double f1 = Unset, double f2 = Unset, double f3 = Unset, double f4 = Unset, double f5 = Unset, string tag = Tag, string file = "", string func = "", int line = 0)
             => Log.Fatal(tag, FormatP(format, new[] { d1, d2, d3, d4, d5 }, new[] { s1, s2, s3, s4, s5 }, new[] { f1, f2, f3, f4, f5 }));
 
         internal static string EnumToString(Enum value) => value?.ToString() ?? "null";

@@ -96,7 +96,7 @@ namespace Tizen.TV.FLUX.Component
             List<View> shown = new List<View>();
             foreach (View child in Children)
             {
-                if (child.Visibility)
+                if (child.Visibility && !Attached.Contains(child))
                 {
                     shown.Add(child);
                 }
@@ -152,6 +152,25 @@ namespace Tizen.TV.FLUX.Component
         /// <summary>
         /// Sizes and places the shown children in the padded area.
         /// </summary>
+        /// <summary>
+        /// The child at index in the order the layout places them, or null.
+        /// </summary>
+        public FluxView GetChild(uint index) => index < ChildCount ? Children[(int)index] as FluxView : null;
+
+        /// <summary>
+        /// Where child stands in the order the layout places them; -1 when it is not a child.
+        /// </summary>
+        public int GetIndex(FluxView child) => child == null ? -1 : Children.IndexOf(child);
+
+        /// <summary>
+        /// Adds child as the first one the layout places.
+        /// </summary>
+        public void AddToFirst(View child)
+        {
+            Add(child);
+            child.LowerToBottom();
+        }
+
         internal void ArrangeChildren()
         {
             Padding padding = LayoutParam.Padding ?? new Padding();

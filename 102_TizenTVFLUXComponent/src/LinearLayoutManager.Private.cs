@@ -1917,7 +1917,7 @@ namespace Tizen.TV.FLUX.Component
         /// Available was consumed; cached items are not subtracted, so they never count toward the
         /// result.
         /// </summary>
-        internal float Fill(Recycler recycler, LayoutState layoutState, bool stopOnFocusable)
+        internal float Fill(Recycler recycler, LayoutState layoutState, bool stopOnFocusable = false)
         {            
             float start = layoutState.Available;
             float remainingSpace = layoutState.Available + layoutState.Extra;

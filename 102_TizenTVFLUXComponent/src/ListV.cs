@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using Tizen.NUI.BaseComponents;
 using Tizen.NUI.Binding;
-using Tizen.TV.FLUX.Component.Preset;
 
 namespace Tizen.TV.FLUX.Component
 {

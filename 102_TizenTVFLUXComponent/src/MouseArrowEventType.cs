@@ -11,5 +11,9 @@ namespace Tizen.TV.FLUX.Component
         DoubleClicked,
         LongPressStarted,
         LongPressFinished,
+        _Prepare_,
+        Hover,
+        Press,
+        Release,
     }
 }

@@ -7,5 +7,7 @@ namespace Tizen.TV.FLUX.Component
     {
         PREVIOUS,
         NEXT,
+        ItemPrev = PREVIOUS,
+        ItemNext = NEXT,
     }
 }

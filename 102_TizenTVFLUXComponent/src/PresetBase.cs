@@ -18,6 +18,11 @@ namespace Tizen.TV.FLUX.Component
         }
 
         /// <summary>
+        /// The elements by tree index.
+        /// </summary>
+        internal Dictionary<string, View> elements => elementsByIndex;
+
+        /// <summary>
         /// The tree index of each element name.
         /// </summary>
         public Dictionary<string, string> ElementName { get; } = new Dictionary<string, string>();
@@ -26,6 +31,11 @@ namespace Tizen.TV.FLUX.Component
         /// The root of the tree (tree index "1").
         /// </summary>
         public Layout RootLayout { get; internal set; }
+
+        /// <summary>
+        /// The property values the preset gives its component in each state.
+        /// </summary>
+        public ComponentState ComponentState { get; } = new ComponentState();
 
         /// <summary>
         /// The colour preset of the component's background, given to it by SetComponentProperty.

@@ -1,4 +1,3 @@
-using Tizen.NUI.Utility;
 using Tizen.NUI;
 using Tizen.NUI.BaseComponents;
 using Tizen.TV.UIFW.UIConfig;

@@ -20,7 +20,8 @@ namespace Tizen.TV.FLUX.Component
             TYPE_ITEM_VIEW,
             TYPE_ITEM_DIVIDER,
             TYPE_GROUP_DIVIDER,
-            TYPE_GROUP_FOLDER
+            TYPE_GROUP_FOLDER,
+            TYPE_NONE = -1
         }
         internal Rect Rect { get; private set; } = new Rect();
         internal ItemPadding Padding { get; private set; } = new ItemPadding();

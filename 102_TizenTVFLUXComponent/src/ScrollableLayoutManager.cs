@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Tizen.NUI;
-using static Tizen.TV.FLUX.MotionSpec;
+using static Tizen.TV.FLUX.Component.MotionSpec;
 using View = Tizen.NUI.BaseComponents.View;
 
 namespace Tizen.TV.FLUX.Component
@@ -132,7 +132,7 @@ namespace Tizen.TV.FLUX.Component
          * wall.
          * @see #CanScrollHorizontally()
          */
-        public virtual float ScrollHorizontallyBy(float dy, Recycler recycler, bool immediate, bool bRecycle)
+        public virtual float ScrollHorizontallyBy(float dy, Recycler recycler, bool immediate, bool bRecycle = true)
         {
             return 0;
         }
@@ -149,7 +149,7 @@ namespace Tizen.TV.FLUX.Component
          * wall.
          * @see #CanScrollVertically()
          */
-        public virtual float ScrollVerticallyBy(float dy, Recycler recycler, bool immediate, bool bRecycle)
+        public virtual float ScrollVerticallyBy(float dy, Recycler recycler, bool immediate, bool bRecycle = true)
         {
             return 0;
         }
@@ -554,7 +554,7 @@ namespace Tizen.TV.FLUX.Component
         /// only on focus uses the new focus. All other cases use the first completely visible item,
         /// which may be null.
         /// </summary>
-        internal ScrollableItem GetTitleAttachItem(ScrollableItem preFocusItem, ScrollableItem newFocusItem)
+        internal ScrollableItem GetTitleAttachItem(ScrollableItem preFocusItem = null, ScrollableItem newFocusItem = null)
         {
             if (!SupportAttachedTitle())
             {
@@ -1428,11 +1428,11 @@ namespace Tizen.TV.FLUX.Component
                     ImageTileBase ImageTileItem = item.ItemView as ImageTileBase;
                     if (ImageTileItem != null)
                     {
-                        return MotionSpec.ImageTileFocusInScaleValue;
+                        return new Vector3(MotionSpec.ImageTileFocusInScaleValue, MotionSpec.ImageTileFocusInScaleValue, 1.0f);
                     }
                     else
                     {
-                        return MotionSpec.FocusInScaleValue;
+                        return new Vector3(MotionSpec.FocusInScaleValue, MotionSpec.FocusInScaleValue, 1.0f);
                     }
                 }
             }
@@ -1468,11 +1468,11 @@ namespace Tizen.TV.FLUX.Component
                         }
                         return (propertyObj as Vector3);
                     }
-                    return MotionSpec.SelectInScaleValue;
+                    return new Vector3(MotionSpec.SelectInScaleValue, MotionSpec.SelectInScaleValue, 1.0f);
                 }
             }
             // Any other state, or a missing item or view, yields the normal scale.
-            return MotionSpec.NomalScaleValue;
+            return new Vector3(MotionSpec.NomalScaleValue, MotionSpec.NomalScaleValue, 1.0f);
         }
 
         internal virtual ScrollableItem OnFocusSearchFailed(Component focused, Key key, Recycler recycler)

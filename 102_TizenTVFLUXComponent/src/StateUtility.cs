@@ -54,5 +54,27 @@ namespace Tizen.TV.FLUX.Component
         public const string DisabledPressed = "DisabledPressed";
 
         public const string DisabledFocusedPressed = "DisabledFocusedPressed";
+
+        /// <summary>
+        /// Gives the component the opacity in every disabled state.
+        /// </summary>
+        internal static void UpdateDisabledOpacityValue(Component component, float opacity)
+        {
+            foreach (string state in new[] { Disabled, DisabledFocused, DisabledChecked, DisabledFocusedChecked, DisabledPressed, DisabledFocusedPressed })
+            {
+                component?.UpdateStateProperty(state, "Opacity", opacity);
+            }
+        }
+
+        /// <summary>
+        /// Gives the component the opacity in every pressed state that is not disabled.
+        /// </summary>
+        internal static void UpdatePressedOpacityValue(Component component, float opacity)
+        {
+            foreach (string state in new[] { Pressed, NormalPressed, NormalFocusedPressed, SelectedPressed, SelectedFocusedPressed })
+            {
+                component?.UpdateStateProperty(state, "Opacity", opacity);
+            }
+        }
     }
 }

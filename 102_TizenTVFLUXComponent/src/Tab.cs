@@ -141,7 +141,7 @@ namespace Tizen.TV.FLUX.Component
             public EventTypes EventType;         //< The callback type to notify with this data
             public object clickItem; //Selected item
             public int clickItemIndex;
-            public Object[] data = new Object[2];
+            public object[] data = new object[2];
             public int[] index = new int[2];
         }
 

@@ -9,5 +9,11 @@ namespace Tizen.TV.FLUX.Component
         RTL = 1,
         Ltr = LTR,
         Rtl = RTL,
+        LeftToRight = LTR,
+        RightToLeft = RTL,
+        ltr = LTR,
+        rtl = RTL,
+        LRTB = LTR,
+        RLTB = RTL,
     }
 }

@@ -1,7 +1,7 @@
 namespace Tizen.TV.FLUX.Component.Extension
 {
     using System;
-    using Component = Tizen.TV.FLUX.Component;
+    using Component = Tizen.TV.FLUX.Component.Component;
 
     internal static class Globals
     {
@@ -84,6 +84,13 @@ namespace Tizen.TV.FLUX.Component.Extension
         {
             this.renderUID = _renderUID;
             this.type = _type;
+        }
+
+        public MainEvent(int _renderUID, EType _type, int _uid)
+        {
+            this.renderUID = _renderUID;
+            this.type = _type;
+            this.uid = _uid;
         }
 
         public MainEvent(int _renderUID, EType _type, int _uid, bool _isRemove)

@@ -1899,12 +1899,13 @@ namespace Tizen.TV.FLUX.Component.Extension
             }
 
             int dataIndex = IndexFromUID(uid);
+            int groupIndex, index2D;
             if (dataIndex < 0)
             {
                 FluxExLogger.ErrorP($"BindComponentUID EXCEPTION !! >>>>>>>>>> I can't find uid({uid})");
                 return;
             }
-            else if (!ConvertMultigroupIndex(dataIndex, out int groupIndex, out int index2D))
+            else if (!ConvertMultigroupIndex(dataIndex, out groupIndex, out index2D))
             {
                 FluxExLogger.ErrorP($"Failed to convert index gi:{groupIndex} ii:{index2D}");
                 return;

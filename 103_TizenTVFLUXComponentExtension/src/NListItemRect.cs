@@ -1,6 +1,6 @@
 namespace Tizen.TV.FLUX.Component.Extension
 {
-    using Component = Tizen.TV.FLUX.Component;
+    using Component = Tizen.TV.FLUX.Component.Component;
 
 
     /// <summary>
@@ -71,7 +71,7 @@ namespace Tizen.TV.FLUX.Component.Extension
         /// Shifts X by the same amount on the layout and all three states, so a running animation
         /// keeps its shape; diffY is ignored.
         /// </summary>
-        public void ApplyDiff(float diffX, float diffY)
+        public void ApplyDiff(float diffX, float diffY = 0)
         {
             this.Set(X + diffX, Y, Width, Height);
             curr.X += diffX;

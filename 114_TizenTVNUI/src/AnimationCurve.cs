@@ -21,6 +21,8 @@ namespace Tizen.TV.NUI
         AppearS,    ///< AppearS
         BounceS,    ///< BounceS
         BounceL,    ///< BounceL
-        EaseInOUt   ///< Same as TV Motion
+        EaseInOUt,  ///< Same as TV Motion
+        MaterialFriction,     ///< Physics: slows down by friction
+        MaterialDeceleration  ///< Physics: slows down evenly
     }
 }

@@ -91,7 +91,9 @@ namespace Tizen.TV.NUI
             { AnimationCurve.AppearP, PhysicsAnimation.BuiltinFunctions.AppearsTV },
             { AnimationCurve.AppearS, PhysicsAnimation.BuiltinFunctions.AppearSTV },
             { AnimationCurve.BounceS, PhysicsAnimation.BuiltinFunctions.BounceSTV },
-            { AnimationCurve.BounceL, PhysicsAnimation.BuiltinFunctions.BounceLTV }
+            { AnimationCurve.BounceL, PhysicsAnimation.BuiltinFunctions.BounceLTV },
+            { AnimationCurve.MaterialFriction, PhysicsAnimation.BuiltinFunctions.OutTV },
+            { AnimationCurve.MaterialDeceleration, PhysicsAnimation.BuiltinFunctions.BasicTV }
         };
     }
 }

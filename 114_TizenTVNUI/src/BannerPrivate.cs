@@ -9,7 +9,7 @@ using global::System.Runtime.CompilerServices;
 using global::System.Windows.Input;
 using Tizen.TV.UIFW.UIConfig;
 using Tizen.TV.System;
-using Tizen.TV.NUI.Interop;
+using static Tizen.TV.NUI.Interop;
 using Natives = Tizen.TV.NUI.Interop.BannerViewNative;
 using Tizen.TV.NUI;
 using Timer = Tizen.NUI.Timer;
@@ -2043,7 +2043,7 @@ namespace Tizen.TV.NUI
                 // The mask is hidden until InitLayoutItem applies a mask.
                 maskBG.Hide();
 
-                currentText = new BaseComponents.TextLabel()
+                currentText = new Tizen.NUI.BaseComponents.TextLabel()
                 {
                     Name = "CenterText",
                     ParentOrigin = ParentOrigin.BottomCenter,
@@ -2057,7 +2057,7 @@ namespace Tizen.TV.NUI
                 };
                 this.Add(currentText);
 
-                bufferText = new BaseComponents.TextLabel()
+                bufferText = new Tizen.NUI.BaseComponents.TextLabel()
                 {
                     Name = "CenterText",
                     ParentOrigin = ParentOrigin.BottomCenter,

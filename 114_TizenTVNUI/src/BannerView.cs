@@ -16,7 +16,7 @@ namespace Tizen.TV.NUI
     /// </summary>
     [EditorBrowsable(EditorBrowsableState.Never)]
     [Obsolete("Please do not use! This will be deprecated! Please use Banner instead!")]
-    public partial class BannerView : Tizen.TV.NUI.GUIComponents.Control
+    public partial class BannerView : Tizen.TV.NUI.Control
     {
         /// <summary>
         /// Container for every item view. Scrolling moves this group as a whole; the items inside
@@ -453,7 +453,7 @@ namespace Tizen.TV.NUI
             base.Dispose(type);
         }
 
-        protected override void OnUpdate(GUIComponents.Control.Attributes attrs)
+        protected override void OnUpdate(Control.Attributes attrs)
         {
             TNLog.D($"[{Name}] Width: {SizeWidth} Height: {SizeHeight}");
             // Only the first attributes are applied. Later updates are ignored because this.attrs

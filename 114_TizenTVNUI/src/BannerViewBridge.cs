@@ -206,6 +206,13 @@ namespace Tizen.TV.NUI
         /// <since_tizen>3</since_tizen>
         public abstract Size GetNormalSize(int groupIndex, int itemIndex);
         /// <summary>
+        /// The normal size shared by every slot of a Banner: the first item's.
+        /// </summary>
+        virtual public Size GetNormalSize()
+        {
+            return GetNormalSize(0, 0);
+        }
+        /// <summary>
         /// This method only update item view and not reset.
         /// </summary>
         /// <param name="groupIndex">Group index.</param>

@@ -142,7 +142,7 @@ namespace Tizen.TV.NUI
 
                 //Disposing Banner making error when voice guide is enabled
 
-                if (item.itemView is Tizen.TV.NUI.GUIComponents.Control Barcontrol)
+                if (item.itemView is Tizen.TV.NUI.Control Barcontrol)
                 {
                     // Links the item to this banner, with its x index, for voice guidance.
                     Barcontrol.VoiceIndex.TargetControl = this;
@@ -816,7 +816,7 @@ namespace Tizen.TV.NUI
                     AddItem();
                     break;
                 case BannerBridge.DataChangeEventType.AddAll:
-                    if (e.data is System.Collections.Generic.List<object> dataList)
+                    if (e.data is global::System.Collections.Generic.List<object> dataList)
                     {
                         AddAll(dataList.Count);
                     }
@@ -900,7 +900,7 @@ namespace Tizen.TV.NUI
             }
         }
 
-        public class Attributes : GUIComponents.Control.Attributes
+        public class Attributes : Control.Attributes
         {
             /// <summary>
             /// Indices 0 and 2 are the horizontal margins, and 1 and 3 the vertical ones. Index 0
@@ -973,7 +973,7 @@ namespace Tizen.TV.NUI
                 RemindIntervalDuration = attrs.RemindIntervalDuration;
             }
 
-            public override GUIComponents.Control.Attributes Clone()
+            public override Control.Attributes Clone()
             {
                 Attributes attrs = new Attributes(this);
                 return attrs;

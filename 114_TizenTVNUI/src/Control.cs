@@ -56,6 +56,7 @@ namespace Tizen.TV.NUI
         private string[] translatableVoiceTexts;
         private Control focusedControl;
         private Animation showHideAnimation;
+        private bool showAnimationStarted;
 
         public Control() : this((Attributes)null, null)
         {
@@ -89,6 +90,11 @@ namespace Tizen.TV.NUI
         /// The style name the control was made with, or null.
         /// </summary>
         public string StyleName => style;
+
+        /// <summary>
+        /// The style name the control was made with, or an empty string.
+        /// </summary>
+        public string ControlStyle => style ?? "";
 
         /// <summary>
         /// What grows when the accessibility enlargement is on.
@@ -136,6 +142,11 @@ namespace Tizen.TV.NUI
         /// Whether a touch on the control lets a focused LinearView select.
         /// </summary>
         public bool StateLinearViewSelect { get; set; }
+
+        /// <summary>
+        /// Whether the voice service and touch reach the control.
+        /// </summary>
+        public bool StateVoiceTouchEnable { get; set; } = true;
 
         /// <summary>
         /// Where the control stands for the voice service.
@@ -196,6 +207,7 @@ namespace Tizen.TV.NUI
             float scaleEnd = 1f)
         {
             showHideAnimation?.Stop();
+            showAnimationStarted = true;
             Opacity = opacityStart;
             Scale = new Vector3(scaleStart, scaleStart, 1f);
             Show();
@@ -222,6 +234,7 @@ namespace Tizen.TV.NUI
             bool autoDestroy = false)
         {
             showHideAnimation?.Stop();
+            showAnimationStarted = false;
             Opacity = opacityStart;
             Scale = new Vector3(scaleStart, scaleStart, 1f);
             showHideAnimation = new Animation(Math.Max(opacityStartTime + opacityDuration, scaleStartTime + scaleDuration));
@@ -236,6 +249,22 @@ namespace Tizen.TV.NUI
                 }
             };
             showHideAnimation.Play();
+        }
+
+        /// <summary>
+        /// Whether the animation ShowWithAnimation started is still playing.
+        /// </summary>
+        protected bool IsShowAnimationPlaying()
+        {
+            return showAnimationStarted && showHideAnimation?.State == Animation.States.Playing;
+        }
+
+        /// <summary>
+        /// Whether the animation HideWithAnimation started is still playing.
+        /// </summary>
+        protected bool IsHideAnimationPlaying()
+        {
+            return !showAnimationStarted && showHideAnimation?.State == Animation.States.Playing;
         }
 
         /// <summary>

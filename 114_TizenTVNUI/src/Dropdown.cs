@@ -817,8 +817,8 @@ namespace Tizen.TV.NUI
                     // The list closes only when focus leaves it in the direction given by
                     // ListPosition. When ListPosition is null, neither test matches and the list
                     // stays open.
-                    if ((dropdownAttrs.ListPosition == ListPosition.Up && e.param[0] == (int)Direction.UP) ||
-                        (dropdownAttrs.ListPosition == ListPosition.Down && e.param[0] == (int)Direction.DOWN))
+                    if ((dropdownAttrs.ListPosition == ListPosition.Up && e.param[0] == (int)Direction.Up) ||
+                        (dropdownAttrs.ListPosition == ListPosition.Down && e.param[0] == (int)Direction.Down))
                     {
                         FocusedControl = dropdownButton;
                         HideList();

@@ -429,7 +429,7 @@ namespace Tizen.TV.NUI
 
             // The direction event can fire before the first OnUpdate has stored attributes;
             // nothing is positioned until then.
-            if (attrs == null)
+            if (this.attrs == null)
             {
                 return;
             }

@@ -4,7 +4,7 @@ using System.Runtime.InteropServices;
 
 namespace Tizen.TV.NUI
 {
-    internal static class Interop
+    internal static partial class Interop
     {
         internal static class Library
         {

@@ -666,7 +666,7 @@ namespace Tizen.TV.NUI
             StopRemindAni();
             StopRemindTimer();
             StopDeleteAni();
-            ResetRightItemDuration(0);
+            ResetRightItemDuration(0, 0);
 
             View remindView = itemBridge.GetRemindView(curFocusGroupIndex, curFocusItemIndex, curFocusItem.itemView);
             // If a dedicated remind view exists it floats from 0. Otherwise the item view floats

@@ -624,7 +624,7 @@ namespace Tizen.TV.NUI
             StopBounceAni();
             // Focus and select animations are stopped at their final values, so they do not fight
             // the bounce over the same positions.
-            this.StopAnimation(States.Focused | States.Selected, Animation.EndActions.StopFinal);
+            this.StopAnimation((int)(States.Focused | States.Selected), Animation.EndActions.StopFinal);
 
             int visualCount = loadedItemSet.Count;
             if (visualCount < 1)

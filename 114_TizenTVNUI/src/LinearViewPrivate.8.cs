@@ -314,7 +314,7 @@ namespace Tizen.TV.NUI
             deleteAnimation.Clear();
             if (deleteAniView != null)
             {
-                Container parent = deleteAniView.GetParent();
+                Tizen.NUI.Container parent = deleteAniView.GetParent();
                 if (parent != null)
                 {
                     parent.Remove(deleteAniView);

@@ -41,7 +41,7 @@ namespace Tizen.TV.NUI
                 {
                     // Titles are placed at the bare offset, not rect.Y + offset, because their
                     // start position was also set to the bare offset.
-                    parallaxAnimation.AnimateTo(group.Title, "PositionY", offset, cuurentStep * increment, cuurentStep * increment + duration, curve: AnimationCurve.EaseInOUt);
+                    parallaxAnimation.AnimateTo(group.Title, "PositionY", offset, cuurentStep * increment, cuurentStep * increment + duration, curveType: AnimationCurve.EaseInOUt);
                 }
                 cuurentStep++;
             }
@@ -72,7 +72,7 @@ namespace Tizen.TV.NUI
                         }
                         if (item?.itemView != null)
                         {
-                            parallaxAnimation.AnimateTo(item.itemView, "PositionY", item.rect.Y + adjust, cuurentStep * increment, cuurentStep * increment + duration, curve: AnimationCurve.EaseInOUt);
+                            parallaxAnimation.AnimateTo(item.itemView, "PositionY", item.rect.Y + adjust, cuurentStep * increment, cuurentStep * increment + duration, curveType: AnimationCurve.EaseInOUt);
                             cuurentStep++;
                         }
                     }
@@ -83,7 +83,7 @@ namespace Tizen.TV.NUI
                         Group prevGroup = GetGroup(groupIndex - 1);
                         if (prevGroup?.divider != null)
                         {
-                            parallaxAnimation.AnimateTo(prevGroup.divider, "PositionY", prevGroup.rect.Y + offset, cuurentStep * increment, cuurentStep * increment + duration, curve: AnimationCurve.EaseInOUt);
+                            parallaxAnimation.AnimateTo(prevGroup.divider, "PositionY", prevGroup.rect.Y + offset, cuurentStep * increment, cuurentStep * increment + duration, curveType: AnimationCurve.EaseInOUt);
                             cuurentStep++;
                         }
                     }
@@ -101,14 +101,14 @@ namespace Tizen.TV.NUI
                         Item item = GetItem(groupIndex, index);
                         if (item?.itemView != null)
                         {
-                            parallaxAnimation.AnimateTo(item.itemView, "PositionY", item.rect.Y + offset, cuurentStep * increment, cuurentStep * increment + duration, curve: AnimationCurve.EaseInOUt);
+                            parallaxAnimation.AnimateTo(item.itemView, "PositionY", item.rect.Y + offset, cuurentStep * increment, cuurentStep * increment + duration, curveType: AnimationCurve.EaseInOUt);
                             cuurentStep++;
                         }
                     }
                     Group group = GetGroup(groupIndex);
                     if (group?.divider != null)
                     {
-                        parallaxAnimation.AnimateTo(group.divider, "PositionY", group.rect.Y + offset, cuurentStep * increment, cuurentStep * increment + duration, curve: AnimationCurve.EaseInOUt);
+                        parallaxAnimation.AnimateTo(group.divider, "PositionY", group.rect.Y + offset, cuurentStep * increment, cuurentStep * increment + duration, curveType: AnimationCurve.EaseInOUt);
                         cuurentStep++;
                     }
                 }
@@ -127,13 +127,13 @@ namespace Tizen.TV.NUI
                         Item item = GetItem(groupIndex, index);
                         if (item?.itemView != null)
                         {
-                            parallaxAnimation.AnimateTo(item.itemView, "PositionY", item.rect.Y + offset, cuurentStep * increment, cuurentStep * increment + duration, curve: AnimationCurve.EaseInOUt);
+                            parallaxAnimation.AnimateTo(item.itemView, "PositionY", item.rect.Y + offset, cuurentStep * increment, cuurentStep * increment + duration, curveType: AnimationCurve.EaseInOUt);
                             cuurentStep++;
                         }
                     }
                     if (group?.divider != null)
                     {
-                        parallaxAnimation.AnimateTo(group.divider, "PositionY", group.rect.Y + offset, cuurentStep * increment, cuurentStep * increment + duration, curve: AnimationCurve.EaseInOUt);
+                        parallaxAnimation.AnimateTo(group.divider, "PositionY", group.rect.Y + offset, cuurentStep * increment, cuurentStep * increment + duration, curveType: AnimationCurve.EaseInOUt);
                         cuurentStep++;
                     }
                 }
@@ -161,7 +161,7 @@ namespace Tizen.TV.NUI
             // The visible window is taken in item-group coordinates: the group is moved by a
             // negative X/Y while scrolling, so negating itemGroupRect gives the scrolled-to
             // origin. Only views in this loaded range are moved or animated.
-            Range curRange = GetNextLoadedRange(new Rect(-itemGroupRect.X, -itemGroupRect.Y, scrollArea.SizeWidth, scrollArea.SizeHeight), forward: true);
+            Range curRange = GetNextLoadedRange(new Rect(-itemGroupRect.X, -itemGroupRect.Y, scrollArea.SizeWidth, scrollArea.SizeHeight), true);
 
             // 1. set parallax start transform
 
@@ -555,7 +555,7 @@ namespace Tizen.TV.NUI
 
                 if (itemView != null)
                 {
-                    itemView.ParentOrigin = bRTL ? ParentOrigin.TopRight : ParentOrigin.TopLeft;
+                    itemView.ParentOrigin = bRTL ? Tizen.NUI.ParentOrigin.TopRight : Tizen.NUI.ParentOrigin.TopLeft;
                     // In RTL the view is anchored to the parent's right edge and X is mirrored.
                     // Example: W 300, X 40, offset 10 gives -300 - 50 = -350. In LTR the same
                     // values give 50.
@@ -575,7 +575,7 @@ namespace Tizen.TV.NUI
             {
                 if (itemView != null)
                 {
-                    itemView.ParentOrigin = bRTL ? ParentOrigin.TopRight : ParentOrigin.TopLeft;
+                    itemView.ParentOrigin = bRTL ? Tizen.NUI.ParentOrigin.TopRight : Tizen.NUI.ParentOrigin.TopLeft;
                     float posX = bRTL ? -rect.W - (rect.X + offset) : rect.X + offset;
                     TNLog.I("group : " + groupIndex.ToString() + " itemIndex : " + index.ToString() + " cur : " + itemView.PositionX.ToString() +
                         " position : " + posX.ToString());
@@ -618,7 +618,7 @@ namespace Tizen.TV.NUI
             {
                 if (divider != null)
                 {
-                    divider.ParentOrigin = bRTL ? ParentOrigin.TopRight : ParentOrigin.TopLeft;
+                    divider.ParentOrigin = bRTL ? Tizen.NUI.ParentOrigin.TopRight : Tizen.NUI.ParentOrigin.TopLeft;
                     float posX = bRTL ? -divider.SizeWidth - (rect.X + rect.W + offset) : rect.X + rect.W + offset;
                     LinearView.StopAnimation(dividerPosXAni);
                     if (bAni)
@@ -647,7 +647,7 @@ namespace Tizen.TV.NUI
                 float posX = 0;
                 if (itemView != null)
                 {
-                    itemView.ParentOrigin = bRTL ? ParentOrigin.TopRight : ParentOrigin.TopLeft;
+                    itemView.ParentOrigin = bRTL ? Tizen.NUI.ParentOrigin.TopRight : Tizen.NUI.ParentOrigin.TopLeft;
                     if (bRTL && bFixed != false && groupIndex == 0)
                     {//fixed focus
                         posOffset = offset;

@@ -368,7 +368,7 @@ namespace Tizen.TV.NUI
         public LinearView(string style, string name = null) : base(style, name)
         {
             // An unknown style or one that is not Attributes leaves the view uninitialized.
-            if (!(StyleSet.GetAttribute(style, classType: null, isForceUpdate: false) is Attributes layout))
+            if (!(StyleSet.GetAttribute(style) is Attributes layout))
             {
                 return;
             }
@@ -1093,7 +1093,7 @@ namespace Tizen.TV.NUI
 
             // Items right of the restored focus get the focus move offset again; data is not
             // updated because the swaps above already did it.
-            MoveRightItems(curFocusGroupIndex, originalItemIndex, GetPositionMoveOffset(curFocusGroupIndex, originalItemIndex), isAnimationEnable, updateData: false);
+            MoveRightItems(curFocusGroupIndex, originalItemIndex, GetPositionMoveOffset(curFocusGroupIndex, originalItemIndex), isAnimationEnable);
             if (cancelMovingAni != null)
             {
                 cancelMovingAni.Play();

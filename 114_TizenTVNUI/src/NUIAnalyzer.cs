@@ -42,7 +42,7 @@ namespace Tizen.TV.NUI
                 // The order is initialize, connect with this application's id, then register both
                 // callbacks.
                 Interop.NUIAnalyzer.Initialize();
-                Interop.NUIAnalyzer.Connect(Application.Current.ApplicationInfo.ApplicationId);
+                Interop.NUIAnalyzer.Connect(Tizen.Applications.Application.Current.ApplicationInfo.ApplicationId);
                 Interop.NUIAnalyzer.RegisterRequestCallback(RequestDataCallback);
                 Interop.NUIAnalyzer.RegisterHighlighyCallback(HighlightCallback);
 

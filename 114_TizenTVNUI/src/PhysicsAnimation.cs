@@ -25,6 +25,23 @@ namespace Tizen.TV.NUI
             BounceLTV,
         }
 
+        /// <summary>
+        /// Where the properties stop: the animation's end actions, and Goal, which stops at the
+        /// target values.
+        /// </summary>
+        public new enum EndActions
+        {
+            Cancel,
+            Discard,
+            StopFinal,
+            Goal,
+        }
+
+        public void Stop(EndActions action)
+        {
+            Stop(action == EndActions.Goal ? Animation.EndActions.StopFinal : (Animation.EndActions)action);
+        }
+
         public PhysicsAnimation() : base()
         {
         }

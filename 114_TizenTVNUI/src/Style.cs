@@ -225,11 +225,7 @@ namespace Tizen.TV.NUI
                 TNLog.I("Instance is NULL ");
             // These three style types ignore the name and use GetStyleAttribute. All others get
             // the registered name, so one Style can serve several names by switching on it.
-#if TVNUI_LIST_CONTROLS // TextItem and ImageItem are pending (see README)
             if (styleInstance != null && ((styleInstance is TextItemStyle) || (styleInstance is SliderStyle) || (styleInstance is ImageItemStyle)))
-#else
-            if (styleInstance != null && (styleInstance is SliderStyle))
-#endif
                 return styleInstance.GetStyleAttribute(newSize, enlargeState, enlargeType, highContrastState);
             else if (styleInstance != null)
                 return styleInstance.GetAttr(style, newSize, enlargeState, enlargeType, highContrastState);

@@ -32,6 +32,10 @@ namespace Tizen.TV.NUI
             /// The on state represents switch status is on.
             /// </summary>
             OnState,
+
+            Off = OffState,
+
+            On = OnState,
         }
 
         /// <summary>

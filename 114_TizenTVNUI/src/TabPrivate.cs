@@ -590,14 +590,14 @@ namespace Tizen.TV.NUI {
         {
             switch (e.EventType)
             {
-                case LinearView.ListEventType.ItemFocusOutStart:
+                case ListEventType.ItemFocusOutStart:
                     if (AutoChangeFocusedStateToSelectedState)
                     {
                         SelectTabItem(e.param[1], -1);
                     }
                     break;
 
-                case LinearView.ListEventType.ItemFocusInStart:
+                case ListEventType.ItemFocusInStart:
                     if (AutoChangeFocusedStateToSelectedState)
                     {
                         SelectTabItem(-1, e.param[1]);

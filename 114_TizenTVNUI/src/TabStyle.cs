@@ -41,7 +41,7 @@ namespace Tizen.TV.NUI
 
             // Each state gets its own ImageAttributes instance, so changing one state's background
             // does not change the others.
-            for (int i = 0; i < (int)Tab.HeaderState.MAX; i++)
+            for (int i = 0; i < (int)Tab.States.StateAll; i++)
             {
                 ImageAttributes attribute = new ImageAttributes()
                 {
@@ -56,7 +56,7 @@ namespace Tizen.TV.NUI
                 attributes.HeaderBackgroundAttrs[i] = attribute;
             }
 
-            for (int i = 0; i < (int)Tab.HeaderState.MAX; i++)
+            for (int i = 0; i < (int)Tab.States.StateAll; i++)
             {
                 ImageAttributes attribute = new ImageAttributes()
                 {
@@ -79,16 +79,16 @@ namespace Tizen.TV.NUI
             {
                 // Text
                 case "C_Tab_White":
-                    for (int i = 0; i < (int)Tab.HeaderState.MAX; i++)
+                    for (int i = 0; i < (int)Tab.States.StateAll; i++)
                     {
                         TextAttributes attribute = FontStyle.GetAttribute("R_BLACKTEXT_TITLE2", "Normal", enlargeState, enlargeType, highContrastState);
                         // Normal text is fetched first and then replaced for the focused and
                         // selected states. Any other state keeps "Normal".
-                        if (i == (int)Tab.HeaderState.Focused)
+                        if (i == (int)Tab.States.Focused)
                         {
                             attribute = FontStyle.GetAttribute("R_BLACKTEXT_TITLE2", "Focused", enlargeState, enlargeType, highContrastState);
                         }
-                        if (i == (int)Tab.HeaderState.Selected)
+                        if (i == (int)Tab.States.Selected)
                         {
                             attribute = FontStyle.GetAttribute("R_BLACKTEXT_TITLE2", "Selected", enlargeState, enlargeType, highContrastState);
                         }
@@ -107,10 +107,10 @@ namespace Tizen.TV.NUI
                 case "C_Tab_Black":
                     // This style has no separate Selected text, so the selected state uses normal
                     // white text. Only focus switches to black text.
-                    for (int i = 0; i < (int)Tab.HeaderState.MAX; i++)
+                    for (int i = 0; i < (int)Tab.States.StateAll; i++)
                     {
                         TextAttributes attribute = FontStyle.GetAttribute("R_WHITETEXT_TITLE2", "Normal", enlargeState, enlargeType, highContrastState);
-                        if (i == (int)Tab.HeaderState.Focused)
+                        if (i == (int)Tab.States.Focused)
                         {
                             // Focused text uses the black-text preset so it stays readable on the
                             // focus highlight.

@@ -24,6 +24,12 @@ namespace Tizen.TV.NUI
             /// <since_tizen> 7 </since_tizen>
             None = 0,
 
+            Unknown = None,
+
+            UndefinedType = None,
+
+            Unspecified = None,
+
             /// <summary>
             /// White text item type with single line and subtext is not supported.
             /// </summary>
@@ -178,6 +184,8 @@ namespace Tizen.TV.NUI
             /// <since_tizen> 7 </since_tizen>
             None = 0,
 
+            ComponentTypesOff = None,
+
             /// <summary>
             /// Specifies progress bar.
             /// </summary>
@@ -228,6 +236,8 @@ namespace Tizen.TV.NUI
             /// </summary>
             /// <since_tizen> 7 </since_tizen>
             Small = 0,
+
+            Normal = Small,
 
             /// <summary>
             /// Large Icon.

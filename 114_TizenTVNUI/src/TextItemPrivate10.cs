@@ -517,7 +517,7 @@ namespace Tizen.TV.NUI
 
             if (textItemAttrs.ListLineImageAttrs == null)
             {
-                textItemAttrs.ListLineImageAttrs = new GUIBuilder.ImageAttributes();
+                textItemAttrs.ListLineImageAttrs = new ImageAttributes();
             }
 
             TNLog.I("Update ListLineView Attributes", "UpdateListLineViewAttrs");
@@ -542,7 +542,7 @@ namespace Tizen.TV.NUI
 
             if (textItemAttrs.MainIconAttrs == null)
             {
-                textItemAttrs.MainIconAttrs = new GUIBuilder.ImageAttributes();
+                textItemAttrs.MainIconAttrs = new ImageAttributes();
             }
 
             TNLog.I("Update MainIcon Attributes", "UpdateMainIconAttrs");
@@ -572,7 +572,7 @@ namespace Tizen.TV.NUI
 
             if (textItemAttrs.MainTextAttrs == null)
             {
-                textItemAttrs.MainTextAttrs = new GUIBuilder.TextAttributes();
+                textItemAttrs.MainTextAttrs = new TextAttributes();
             }
 
             TNLog.I("Update MainText Attributes", "UpdateMainTextAttrs");
@@ -580,7 +580,7 @@ namespace Tizen.TV.NUI
             // Text attributes are replaced as a whole by a clone of the incoming ones, not merged
             // field by field. Settings that are absent in attrs are therefore not kept from
             // before.
-            textItemAttrs.MainTextAttrs = attrs.MainTextAttrs.Clone() as GUIBuilder.TextAttributes;
+            textItemAttrs.MainTextAttrs = attrs.MainTextAttrs.Clone() as TextAttributes;
         }
 
         private void UpdateSubText1Attrs(Attributes attrs)
@@ -592,13 +592,13 @@ namespace Tizen.TV.NUI
 
             if (textItemAttrs.SubText1Attrs == null)
             {
-                textItemAttrs.SubText1Attrs = new GUIBuilder.TextAttributes();
+                textItemAttrs.SubText1Attrs = new TextAttributes();
             }
 
             TNLog.I("Update SubText1 Attributes", "UpdateSubText1Attrs");
 
             // Same whole replacement as the main text: earlier SubText1 settings are not kept.
-            textItemAttrs.SubText1Attrs = attrs.SubText1Attrs.Clone() as GUIBuilder.TextAttributes;
+            textItemAttrs.SubText1Attrs = attrs.SubText1Attrs.Clone() as TextAttributes;
         }
 
         private void UpdateSubText2Attrs(Attributes attrs)
@@ -610,13 +610,13 @@ namespace Tizen.TV.NUI
 
             if (textItemAttrs.SubText2Attrs == null)
             {
-                textItemAttrs.SubText2Attrs = new GUIBuilder.TextAttributes();
+                textItemAttrs.SubText2Attrs = new TextAttributes();
             }
 
             TNLog.I("Update SubText2 Attributes", "UpdateSubText2Attrs");
 
             // Same whole replacement as the main text: earlier SubText2 settings are not kept.
-            textItemAttrs.SubText2Attrs = attrs.SubText2Attrs.Clone() as GUIBuilder.TextAttributes;
+            textItemAttrs.SubText2Attrs = attrs.SubText2Attrs.Clone() as TextAttributes;
         }
 
         private void UpdateIconTextAttrs(Attributes attrs)
@@ -628,13 +628,13 @@ namespace Tizen.TV.NUI
 
             if (textItemAttrs.IconTextAttrs == null)
             {
-                textItemAttrs.IconTextAttrs = new GUIBuilder.TextAttributes();
+                textItemAttrs.IconTextAttrs = new TextAttributes();
             }
 
             TNLog.I("Update IconText Attributes", "UpdateIconTextAttrs");
 
             // Same whole replacement as the main text: earlier IconText settings are not kept.
-            textItemAttrs.IconTextAttrs = attrs.IconTextAttrs.Clone() as GUIBuilder.TextAttributes;
+            textItemAttrs.IconTextAttrs = attrs.IconTextAttrs.Clone() as TextAttributes;
         }
 
         private void UpdateCheckIconAttrs(Attributes attrs)

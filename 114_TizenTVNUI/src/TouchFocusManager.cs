@@ -31,7 +31,6 @@ namespace Tizen.TV.NUI
             }
 
 
-#if TVNUI_LIST_CONTROLS // LinearView, ListView, GridView, BannerView and Banner are pending (see README)
             // Enables selection on the LinearView that holds focus before focus moves away from
             // it.
             if (Tizen.NUI.FocusManager.Instance.GetCurrentFocusView() is LinearView
@@ -39,7 +38,6 @@ namespace Tizen.TV.NUI
             {
                 (Tizen.NUI.FocusManager.Instance.GetCurrentFocusView() as LinearView).StateSelectEnable = true;
             }
-#endif
 
             // A non-focusable control hands focus to its direct parent, and only when that parent
             // is a focusable View; otherwise focus stays unchanged but the item step below still
@@ -57,7 +55,6 @@ namespace Tizen.TV.NUI
                 Tizen.NUI.FocusManager.Instance.SetCurrentFocusView(control);
             }
 
-#if TVNUI_LIST_CONTROLS
             var sController = control as LinearView;
             if (sController != null)
             {
@@ -113,13 +110,6 @@ namespace Tizen.TV.NUI
                     }
                 }
             }
-#else
-            var popup = control as Popup;
-            if (popup != null)
-            {
-                popup.FocusedButtonIndex = index1;
-            }
-#endif
         }
     }
 }

@@ -9,5 +9,13 @@ namespace Tizen.TV.NUI
         RTL = 1,
         Ltr = LTR,
         Rtl = RTL,
+        Left2Right = LTR,
+        Right2Left = RTL,
+        LeftToRight = LTR,
+        RightToLeft = RTL,
+        Lrtd = LTR,
+        Rtld = RTL,
+        UIDirectionReal = LTR,
+        UIDirectionVirtual = RTL,
     }
 }

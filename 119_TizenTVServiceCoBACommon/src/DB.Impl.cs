@@ -14,6 +14,13 @@ namespace Tizen.TV.Service.CoBA.Common
         public static string PATH_ROOT = null;
         public static string PATH_RES = null;
 
+        // Service-list columns (TV service ServiceDataTag values) the engine's TV-service
+        // manager (120) queries by.
+        public const int ID = 12;
+        public const int CHANNEL_TYPE = 1;
+        public const int DELETED = 25;
+        public const int ANTENNA_TYPE = 115;
+
         private static string _PATH_DATA = null;
 
         /// <summary>

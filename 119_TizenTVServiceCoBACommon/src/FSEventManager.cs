@@ -61,6 +61,8 @@ namespace Tizen.TV.Service.CoBA.Common
             NORMAL = Low, Normal = Low, DEFAULT = Low, LOW = Low, WAIT = Low, IGNORE_NOW = Low,
             // Names CoBA2.Core (018) uses.
             HIGH = High, Hight = High, UPDATE_FIRST = High, Middle = Mid, Default = Low,
+            // Name the engine's source manager (120) uses.
+            Top = High,
         }
 
         /// <summary>

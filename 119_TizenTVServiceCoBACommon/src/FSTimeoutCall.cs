@@ -109,5 +109,16 @@ namespace Tizen.TV.Service.CoBA.Common
 		{
 			return Run<object> (func, obj, timeout, false, memberName, sourceFilePath, sourceLineNumber);
 		}
+
+		/// <summary>
+		/// Run the specified func and obj with the default time limit (DefaultTimeout ms).
+		/// </summary>
+		public const int DefaultTimeout = 5000;
+
+		public static bool Run<T> (FunctionCall<T> func, T obj, [CallerMemberName]string memberName = "",
+			[CallerFilePath]string sourceFilePath = "", [CallerLineNumber]int sourceLineNumber = 0)
+		{
+			return Run (func, obj, DefaultTimeout, false, memberName, sourceFilePath, sourceLineNumber);
+		}
     }
 }

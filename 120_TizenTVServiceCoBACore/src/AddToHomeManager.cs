@@ -26,7 +26,11 @@ namespace Tizen.TV.Service.CoBA.Core
             Setup,
             Hotplug,
             ManualSetup,
-            User
+            User,
+            Factory,
+            ChannelScan,
+            AudioOn,
+            AppInstall
         }
 
         internal class AddInfo

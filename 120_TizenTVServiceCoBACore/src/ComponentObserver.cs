@@ -17,9 +17,9 @@ namespace Tizen.TV.Service.CoBA.Core
 
         protected ComponentObserver()
         {
-            // One slot per bit index 1 to 15; Listener casts event and notify enum values straight
+            // One slot per bit index 1 to 17; Listener casts event and notify enum values straight
             // to these keys, so values outside this range throw.
-            for (int i = 1; i <= 15; i++)
+            for (int i = 1; i <= 17; i++)
             {
                 dicType[i] = new List<WeakReference<IComponentListener>>();
             }
@@ -34,14 +34,14 @@ namespace Tizen.TV.Service.CoBA.Core
         }
 
         /// <summary>
-        /// The default mask sets every bit, subscribing to all 15 slots; subscribing twice adds a
+        /// The default mask sets every bit, subscribing to all 17 slots; subscribing twice adds a
         /// duplicate entry and the listener is called twice.
         /// </summary>
         public void SubscribeListener(IComponentListener listener, uint mask = 0xFFFFFFFF)
         {
             lock (dicType)
             {
-                for (int i = 1; i <= 15; i++)
+                for (int i = 1; i <= 17; i++)
                 {
                     if ((mask & (0b1 << i)) != 0)
                     {
@@ -55,7 +55,7 @@ namespace Tizen.TV.Service.CoBA.Core
         {
             lock (dicType)
             {
-                for (int i = 1; i <= 15; i++)
+                for (int i = 1; i <= 17; i++)
                 {
                     if ((mask & (0b1 << i)) != 0)
                     {

@@ -87,7 +87,7 @@ namespace Tizen.TV.Service.CoBA.Core
             FSLogger.DebugC("id:%s1, values:%s2", id, values);
             singleton.Set(id, values, save);
         }
-        public void Set(string id, string key, string value, bool save)
+        public void Set(string id, string key, string value, bool save = false)
         {
             FSLogger.DebugC("id:%s1, key:%s2, value:%s3", id, key, value);
             singleton.Set(id, key, value, save);

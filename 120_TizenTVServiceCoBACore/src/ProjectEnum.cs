@@ -88,6 +88,14 @@ namespace Tizen.TV.Service.CoBA.Core
         /// CompEventType's 1–10, so the two ranges do not overlap.
         /// </summary>
         End = Max,
+        /// <summary>
+        /// CompNotifyType ADD (a component joined its parent)
+        /// </summary>
+        ADD = 16,
+        /// <summary>
+        /// CompNotifyType DELETE (a component left its parent)
+        /// </summary>
+        DELETE = 17,
     }
 
     /// <summary>
@@ -166,6 +174,10 @@ namespace Tizen.TV.Service.CoBA.Core
         /// Action Rename
         /// </summary>
         Rename,
+        /// <summary>
+        /// Action Inserted (told after an insert is placed, by CoBA2's media launcher)
+        /// </summary>
+        Inserted,
 
     }
 

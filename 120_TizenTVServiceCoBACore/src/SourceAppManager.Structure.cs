@@ -40,7 +40,7 @@ namespace Tizen.TV.Service.CoBA.Core
             FSLazyThread.RegisterJob(
                 o =>
                 {
-                    new System.Threading.Thread(new System.Threading.ThreadStart(InitializingThread)).Start();
+                    new global::System.Threading.Thread(new global::System.Threading.ThreadStart(InitializingThread)).Start();
                 },
                 "SourceAppManager.ctor", null);
         }
@@ -97,7 +97,7 @@ namespace Tizen.TV.Service.CoBA.Core
 
             // context.param is expected to be an object array: [0] maps source IDs to add modes,
             // [1] is the AddToHomeFrom origin, and [2] is a bool that forces a background add.
-            Dictionary<string, AddToHomeHandler.AddToHomeMode> map = ((System.Object[])(context.param))[0] as Dictionary<string, AddToHomeHandler.AddToHomeMode>;
+            Dictionary<string, AddToHomeHandler.AddToHomeMode> map = ((global::System.Object[])(context.param))[0] as Dictionary<string, AddToHomeHandler.AddToHomeMode>;
             if (map != null)
             {
                 foreach (var entry in map)
@@ -118,11 +118,11 @@ namespace Tizen.TV.Service.CoBA.Core
                         continue;
                     }
 
-                    AddToHomeManager.AddToHomeFrom from = (AddToHomeManager.AddToHomeFrom)((System.Object[])(context.param))[1];
+                    AddToHomeManager.AddToHomeFrom from = (AddToHomeManager.AddToHomeFrom)((global::System.Object[])(context.param))[1];
 
                     // A forced request or a Manual entry is added directly. Otherwise automatic
                     // source switching decides between adding now and only queuing add info.
-                    if ((bool)((System.Object[])(context.param))[2] || entry.Value == AddToHomeHandler.AddToHomeMode.Manual)
+                    if ((bool)((global::System.Object[])(context.param))[2] || entry.Value == AddToHomeHandler.AddToHomeMode.Manual)
                     {
                         Singleton<AddToHomeManager>.GetInstance().AddSourceBackground(componentID, from);
                     }

@@ -351,7 +351,7 @@ namespace Tizen.TV.Service.CoBA.Core
             /// <summary>
             /// An unknown ID returns SourceType.Undefined. A null ID throws.
             /// </summary>
-            SourceType _SourceType(string sourceID)
+            internal SourceType _SourceType(string sourceID)
             {
                 if (sourceID == null)
                 {

@@ -20,6 +20,14 @@ namespace Tizen.TV.Service.CoBA.Core
             ChangeAppLayer,
             AutoVideoPlayPercent,
             Idle,
+            DISCONNECTED_FROM_CE,
+            SYSTEM_USAGE_STATUS,
+        }
+
+        /* Values of SYSTEM_USAGE_STATUS: a key never set reads 0, so the system counts as idle */
+        public enum UsageStatus
+        {
+            Idle = 0,
         }
 
         /* String Key */

@@ -1,7 +1,7 @@
 /* Stand-in for the platform's libcapi-system-info (the TV's model and feature information): this
  * machine is no TV and holds no such information, so every key answers
- * SYSTEM_INFO_ERROR_NOT_SUPPORTED with the value left 0, false or NULL, save the custom int keys
- * that TV_SYSTEM_INFO sets. */
+ * SYSTEM_INFO_ERROR_NOT_SUPPORTED with the value left 0, false or NULL, save the custom int and
+ * string keys that TV_SYSTEM_INFO sets. */
 #include <stddef.h>
 #include <stdlib.h>
 #include <string.h>
@@ -41,7 +41,20 @@ int system_info_get_custom_int(const char *key, int *value)
     return system_info_none(value, sizeof(*value));
 }
 int system_info_get_custom_double(const char *key, double *value) { return system_info_none(value, sizeof(*value)); }
-int system_info_get_custom_string(const char *key, char **value) { return system_info_none(value, sizeof(*value)); }
+/* A custom (FMS) string key set in TV_SYSTEM_INFO is answered with its text (up to the next ';'). */
+int system_info_get_custom_string(const char *key, char **value)
+{
+    const char *set = getenv("TV_SYSTEM_INFO");
+    size_t len = key ? strlen(key) : 0;
+    for (const char *p = set; p && *p && len; p = strchr(p, ';') ? strchr(p, ';') + 1 : NULL) {
+        if (strncmp(p, key, len) == 0 && p[len] == '=') {
+            const char *end = strchr(p + len + 1, ';');
+            *value = end ? strndup(p + len + 1, end - (p + len + 1)) : strdup(p + len + 1);
+            return 0;
+        }
+    }
+    return system_info_none(value, sizeof(*value));
+}
 int system_info_get_value_int(unsigned int key, int *value) { return system_info_none(value, sizeof(*value)); }
 int system_info_get_value_bool(unsigned int key, int *value) { return system_info_none(value, sizeof(*value)); }
 int system_info_get_value_double(unsigned int key, double *value) { return system_info_none(value, sizeof(*value)); }

@@ -179,3 +179,12 @@ int was_db_get_app_info_json(const char *id, char **json)
     pthread_mutex_unlock(&was_db_lock);
     return i >= 0 ? WAS_DB_OK : WAS_DB_ERROR;
 }
+
+/* The web app service's inner config: it holds no entry here, so the key is not found (-1) and the
+ * value is empty. */
+int was_inner_config_db_api(const char *key, char **value)
+{
+    if (value)
+        *value = tvnative_strdup("");
+    return WAS_DB_ERROR;
+}

@@ -4,6 +4,7 @@ using Xunit;
 
 namespace Tests.P102
 {
+    [Collection("NUI focus")] // these tests move the one window's focus, so they run one at a time
     public class ComponentTests
     {
         [Fact]

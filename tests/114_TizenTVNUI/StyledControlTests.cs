@@ -52,5 +52,26 @@ namespace Tests.P114
                 field.Dispose();
             }
         }
+
+        [Fact]
+        public void TextItemShowsItsStyleBackgroundOfTheFocusState()
+        {
+            var attrs = new CTextItemWhiteSingleline01().GetStyleAttribute(new Size(600, 80), false, EnlargeType.TextOnly, false) as TextItem.Attributes;
+            var item = new TextItem(attrs) { MainText = "Picture" };
+            Window.Instance.Add(item);
+            try
+            {
+                var background = (ImageView)item.GetChildAt(0);
+                Assert.EndsWith("c_textitem_normal_transparentbg.png", background.ResourceUrl);
+                item.StateFocused = true;
+                Assert.EndsWith("r_highlight_bg_focus.9.png", background.ResourceUrl);
+                item.StateFocused = false;
+                Assert.EndsWith("c_textitem_normal_transparentbg.png", background.ResourceUrl);
+            }
+            finally
+            {
+                item.Dispose();
+            }
+        }
     }
 }

@@ -91,11 +91,14 @@ namespace Tests.P119
         {
             string root = Path.Combine(Path.GetTempPath(), "p119root");
             Environment.SetEnvironmentVariable("AUL_ROOT_PATH", root);
-            DB.Initialize("org.tizen.p119", null);
-            Assert.Equal(root + "/", DB.PATH_ROOT);
-            Assert.Equal(root + "/res/", DB.PATH_RES);
-            Assert.Equal("/home/owner/apps_rw/org.tizen.p119/data/", DB.PATH_DATA);
-            Assert.Equal("/home/owner/apps_rw/org.tizen.p119/shared/trusted/", DB.PATH_SHARED_TRUSTED);
+            // Only the first DB.Initialize in a process counts, and other parts' tests make one: a fresh copy.
+            Type db = FreshLoad.Part("Tizen.TV.Service.CoBA.Common").GetType(typeof(DB).FullName);
+            db.GetMethod(nameof(DB.Initialize)).Invoke(null, new object[] { "org.tizen.p119", null });
+            string Get(string name) => (string)(db.GetField(name)?.GetValue(null) ?? db.GetProperty(name).GetValue(null));
+            Assert.Equal(root + "/", Get(nameof(DB.PATH_ROOT)));
+            Assert.Equal(root + "/res/", Get(nameof(DB.PATH_RES)));
+            Assert.Equal("/home/owner/apps_rw/org.tizen.p119/data/", Get(nameof(DB.PATH_DATA)));
+            Assert.Equal("/home/owner/apps_rw/org.tizen.p119/shared/trusted/", Get(nameof(DB.PATH_SHARED_TRUSTED)));
         }
 
         private sealed class IntListener : IConfigIntListener

@@ -52,7 +52,10 @@ namespace Tizen.TV.Broadcast.TVService.Types
         Air,
         Cable,
         Satellite,
-        Max
+        Max,
+        // Named by the CoBA engine's source and TV-service managers (120); they stand after the
+        // last member so that no value above changes.
+        IPTV,
     }
 
     public enum AspectRatioType : int
@@ -305,7 +308,21 @@ namespace Tizen.TV.Broadcast.TVService.Types
         /// Max so that no value above changes.
         /// </summary>
         ANALOG,
-        CADTB
+        CADTB,
+        // Named by the CoBA engine's source and TV-service managers (120); they stand after the
+        // last member so that no value above changes.
+        TvPlus = 100,
+        AirfreqProgId,
+        AirtvPhysicalNum,
+        CablefreqChannelTp,
+        CabletvPhysicalNum,
+        Internetip,
+        T_ATSC_T_SERVICE,
+        T_ATSC_C_SERVICE,
+        T_ISDB_T_SERVICE,
+        T_ISDB_C_SERVICE,
+        T_OPENTV_SERVICE,
+        T_RADIO_SERVICE,
     }
 
     public enum CommonTag : short

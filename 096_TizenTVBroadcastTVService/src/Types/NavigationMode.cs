@@ -25,6 +25,9 @@ namespace Tizen.TV.Broadcast.TVService.Types
         Full,
         Without3D,
         Virtual,
-        Hotel
+        Hotel,
+        // Named by the CoBA engine's source and TV-service managers (120); they stand after the
+        // last member so that no value above changes.
+        None,
     }
 }

@@ -10,5 +10,9 @@ namespace Tizen.TV.Broadcast.TVService.Types
         Default,
         BYNAmE, /// By Name
         IMCLOrder, /// IMCL List Order
+        // Named by the CoBA engine's source and TV-service managers (120); they stand after the
+        // last member so that no value above changes.
+        All,
+        ByNumberAsc,
     }
 }

@@ -20,5 +20,11 @@ namespace Tizen.TV.Broadcast.TVService.Types
         ExtAnalysis = 901,
         Clone = 1001,
         Max = 65535,
+        // Named by the CoBA engine's source and TV-service managers (120); they stand after the
+        // last member so that no value above changes.
+        Secondary = PIP,
+        MW_APPLICATION = 1101,
+        Current = 1201,
+        All = 1301,
     }
 }

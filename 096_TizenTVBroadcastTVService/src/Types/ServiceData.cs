@@ -12,6 +12,32 @@ namespace Tizen.TV.Broadcast.TVService.Types
     /// </summary>
     public class ServiceData : ISpecialMarshal, IDisposable
     {
+        /// <summary>
+        /// Column names (ServiceDataTag values) that criteria fetch, filter and sort by.
+        /// </summary>
+        public static class FetchType
+        {
+            public const int CHANNEL_TYPE = (int)ServiceDataTag.ChannelType;
+            public const int SERVICE_ID = (int)ServiceDataTag.ServiceID;
+            public const int MAJOR = (int)ServiceDataTag.Major;
+            public const int MINOR = (int)ServiceDataTag.Minor;
+            public const int PROGRAMME_ID = (int)ServiceDataTag.ProgramNumber;
+            public const int GROUP_ID = (int)ServiceDataTag.GroupID;
+            public const int RF_INFO = (int)ServiceDataTag.Frequency;
+            public const int SERVICE_NAME = (int)ServiceDataTag.ServiceName;
+        }
+
+        public static class WhereType
+        {
+            public const int CHANNEL_TYPE = (int)ServiceDataTag.ChannelType;
+            public const int SERVICE_ID = (int)ServiceDataTag.ServiceID;
+        }
+
+        public static class OrderByType
+        {
+            public const int MAJOR = (int)ServiceDataTag.Major;
+        }
+
         public enum Tag
         {
             Tree = 0,

@@ -13,6 +13,11 @@ namespace Tizen.TV.Broadcast.TVService.Types
         /// </summary>
         Displayable,
         Navigable,
-        DisplayableWithHidden
+        DisplayableWithHidden,
+        // Named by the CoBA engine's source and TV-service managers (120); they stand after the
+        // last member so that no value above changes.
+        ALL,
+        StbService,
+        ToStoreTvs,
     }
 }

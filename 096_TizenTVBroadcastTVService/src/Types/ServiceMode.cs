@@ -77,6 +77,15 @@ namespace Tizen.TV.Broadcast.TVService.Types
         /// The satellite DVB mode the CoBA channel numbering (119) checks for; it stands after Max
         /// so that no value above changes.
         /// </summary>
-        DVBS
+        DVBS,
+        // Named by the CoBA engine's source and TV-service managers (120); they stand after the
+        // last member so that no value above changes.
+        AirTv = 100,
+        Radio = 101,
+        RADIO = Radio,
+        Dvb_c = 102,
+        All = 103,
+        DATA = 104,
+        ISDB_TEST = 105,
     }
 }

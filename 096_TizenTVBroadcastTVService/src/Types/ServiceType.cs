@@ -16,6 +16,13 @@ namespace Tizen.TV.Broadcast.TVService.Types
         Radio,
         Other,
         Ext,
-        Virtual
+        Virtual,
+        // Named by the CoBA engine's source and TV-service managers (120); they stand after the
+        // last member so that no value above changes.
+        DigitalTV = 100,
+        DigitalRadio,
+        DigitalTV_C,
+        DigitalRadio_C,
+        DigitalTV_IPTV,
     }
 }

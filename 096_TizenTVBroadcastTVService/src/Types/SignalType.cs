@@ -265,6 +265,16 @@ namespace Tizen.TV.Broadcast.TVService.Types
         SignalGamebarZoomStatus, /**<  NO USE*/
         SignalScanStart, /**<  NO USE*/
         SignalScanStop, /**<  NO USE*/
+        // Named by the CoBA engine's source and TV-service managers (120); they stand after the
+        // last member so that no value above changes.
+        SignalChannelMapChanged = 0x0E00,
+        SignalSourceChanged,
+        SignalSetChanged,
+        SignalSyncDataComplete,
+        ChannelChangedOnServiceListChanged,
+        MsgTvMode,
+        TVService,
+        C2CloseGingaOut,
         /// <summary>
         /// Upper bound of the whole signal space. Every member above, including the block after
         /// SignalTypeB2bEnd, must stay below 0x0FFF.

@@ -69,6 +69,12 @@ namespace Tizen.TV.Broadcast.TVService.Types
         /// Equals the number of real sources, 48, because TV starts at 0. It is a count for sizing
         /// and bounds checks, not a selectable source.
         /// </summary>
-        SOURCE_TYPE_NUM_MAX
+        SOURCE_TYPE_NUM_MAX,
+        // Named by the CoBA engine's source and TV-service managers (120); they stand after the
+        // last member so that no value above changes.
+        Dvi4 = 100,
+        Spdif,
+        Digital,
+        Analog,
     }
 }

@@ -1,7 +1,6 @@
 using System;
 using Tizen.NUI.BaseComponents;
 using Tizen.NUI;
-using Tizen.TV.FLUX.Core;
 
 namespace Tizen.TV.FLUX.Component.ScrollableBaseInternal
 {

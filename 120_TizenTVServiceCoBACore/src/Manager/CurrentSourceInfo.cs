@@ -44,7 +44,7 @@ namespace Tizen.TV.Service.CoBA.Core.Manager
                 {
                     currentSource[sourceID].refCount++;
                 }
-                FSLogger.InfoC("[%s1] reference count : %d1", currentSource[sourceID].refCount, f:sourceID);
+                FSLogger.InfoC("[%s1] reference count : %d1", currentSource[sourceID].refCount, s1:sourceID);
             }
         }
 
@@ -55,7 +55,7 @@ namespace Tizen.TV.Service.CoBA.Core.Manager
                 if (currentSource.ContainsKey(sourceID))
                 {
                     currentSource[sourceID].refCount--;
-                    FSLogger.InfoC("[%s1] reference count : %d1", currentSource[sourceID].refCount, f: sourceID);
+                    FSLogger.InfoC("[%s1] reference count : %d1", currentSource[sourceID].refCount, s1: sourceID);
 
                     // The entry is dropped once its count falls below 1, so its status is
                     // discarded with it and a later Add starts again at None.
@@ -66,7 +66,7 @@ namespace Tizen.TV.Service.CoBA.Core.Manager
                 }
                 else
                 {
-                    FSLogger.ErrorC("[%s1] this cannot be happen!!!", f: sourceID);
+                    FSLogger.ErrorC("[%s1] this cannot be happen!!!", s1: sourceID);
                 }
             }
         }
@@ -81,7 +81,7 @@ namespace Tizen.TV.Service.CoBA.Core.Manager
                 }
                 else
                 {
-                    FSLogger.ErrorC("[%s1] this cannot be happen!!!", f: sourceID);
+                    FSLogger.ErrorC("[%s1] this cannot be happen!!!", s1: sourceID);
                 }
             }
         }
@@ -110,7 +110,7 @@ namespace Tizen.TV.Service.CoBA.Core.Manager
                 // are null, so sourceID comes back null and status falls back to None.
                 status = pair.Value?.status ?? Status.None;
 
-                FSLogger.DebugC("[%s1|%s2]", f:sourceID, l:FSLogger.GetEnumName(status));
+                FSLogger.DebugC("[%s1|%s2]", s1:sourceID, s2:FSLogger.GetEnumName(status));
             }
         }
     }

@@ -472,7 +472,7 @@ namespace Tizen.TV.Service.CoBA.Core.Manager
 
             // Publishes the status every pass, not only on change, so CurrentSourceInfo always
             // holds the latest result for this SourceID.
-            CurrentSourceInfo.Update(interestSource.SourceID, (isCurrent ? (this.isVCService ? Status.Current_from_VideoChannel : Status.Current) : Status.NotCurrent));
+            CurrentSourceInfo.Update(interestSource.SourceID, (isCurrent ? (this.isVCService ? Status.Selected_TVPlus : Status.Selected) : Status.None));
 
             return updated;
         }
@@ -675,7 +675,7 @@ namespace Tizen.TV.Service.CoBA.Core.Manager
                     }
                     else
                     {
-                        sourceType = source;
+                        sourceType = (SourceType)source;
                         FSLogger.DebugC($"[{FSLogger.GetEnumName(interestSource.Type)}] SourceType from TVS: {FSLogger.GetEnumName(sourceType)}");
                     }
                 }

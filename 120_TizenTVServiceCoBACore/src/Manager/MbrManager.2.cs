@@ -49,6 +49,10 @@ namespace Tizen.TV.Service.CoBA.Core.Manager
         /// </summary> 
         OTTHTS,
         /// <summary>
+        /// SourceMbrActivityMode CDB
+        /// </summary>
+        CDB,
+        /// <summary>
         /// SourceMbrActivityMode Max
         /// </summary>
         Max = 10

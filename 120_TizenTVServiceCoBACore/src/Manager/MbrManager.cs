@@ -207,7 +207,7 @@ namespace Tizen.TV.Service.CoBA.Core.Manager
                     // handled by the catch below.
                     Mbr.GetActivityInfoForLastStb(out ActivityInfoUnit infoUnit);
                     type = (SourceType)infoUnit.videoSource;
-                    index = infoUnit.activityIndex;
+                    index = (SourceMbrActivityIndex)infoUnit.activityIndex;
                 }, null);
 
                 if (ret == false)
@@ -428,7 +428,7 @@ namespace Tizen.TV.Service.CoBA.Core.Manager
                     return SourceMbrActivityIndex.Invalid;
                 }
 
-                return activityInfoUnit.activityIndex;
+                return (SourceMbrActivityIndex)activityInfoUnit.activityIndex;
 
             }
             catch (Exception e)

@@ -71,7 +71,7 @@ namespace Tizen.TV.Service.CoBA.Core.Manager
                     }
                 }
             }
-            catch (System.Security.SecurityException se)
+            catch (global::System.Security.SecurityException se)
             {
                 FSLogger.Exception( se);
                 // A file that cannot be read because of permissions is deleted so the next save

@@ -75,7 +75,8 @@ namespace Tizen.TV.Service.CoBA.Core.Manager
         private static readonly object lockForInit = new object();
         private static readonly object lockForFlagSetting = new object();
 
-        private static readonly SourceManager instance = new SourceManager();
+        // Made on first use, so that IsCreated can tell whether there is one to finish.
+        private static SourceManager instance = null;
         private static bool finished = false;
 
         private static object lockForOnSourceChangeEvent = new object();

@@ -1,8 +1,6 @@
 using System;
 using System.Linq;
 using Tizen.TV.Service.CoBA.Common;
-using Tizen.TV.Service.CoBA.Common.CoBASourceControl;
-using Tizen.TV.Service.CoBA.Common.CoBASourceControl.Constants;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Tizen.Applications;
@@ -10,19 +8,13 @@ using Tizen.Applications.Exceptions;
 using Tizen.TV.Broadcast.Pvr;
 using Tizen.TV.Broadcast.TVService;
 using Tizen.TV.Broadcast.TVService.API.Interface;
-using Tizen.TV.Broadcast.TVService.Exception;
 using Tizen.TV.Broadcast.TVService.Types;
 using Tizen.TV.Service.SourceList;
-using ServiceType = Tizen.TV.Service.CoBA.Common.CoBASourceControl.ServiceType;
-using SourceListAPI = Tizen.TV.Service.SourceList.Api.SourceList;
-using SourceListEvents = Tizen.TV.Service.SourceList.Events.SourceEvents;
-using SourceProvider = Tizen.TV.Service.CoBA.Core.Manager.UI.SourceProvider;
 using Tizen.System;
 using Tizen.TV.System.Mbr;
 using Tizen.TV.Security.CA;
 using Tizen.TV.Broadcast.Hybridcast;
 using Tizen.TV.System;
-using Tizen.TV.System.Settings;
 
 namespace Tizen.TV.Service.CoBA.Core.Manager
 {
@@ -33,7 +25,8 @@ namespace Tizen.TV.Service.CoBA.Core.Manager
         {
             Cache,
             SourceList,
-            USBTest
+            USBTest,
+            CurrentSourceUpdate
         }
         private enum Delay
         {
@@ -49,7 +42,9 @@ namespace Tizen.TV.Service.CoBA.Core.Manager
             Init,
             Phase1,
             Phase2,
-            Done
+            Done,
+            // The stage from which stored categories and modes are no longer used: the cached list is in.
+            PARTIAL_USE = Phase1
         }
 
         private enum CurrentSourceEventType
@@ -71,7 +66,7 @@ namespace Tizen.TV.Service.CoBA.Core.Manager
         /// _bRet false even when they produce an ID, so callers should check sourceID as well as
         /// the return value.
         /// </summary>
-        public bool GetCurrentSourceID(out string sourceID, out string systemSourceType)
+        private bool _GetCurrentSourceID(string key_value, out string sourceID, out string systemSourceType)
         {
             bool _bRet = false;
             sourceID = null;
@@ -113,7 +108,7 @@ namespace Tizen.TV.Service.CoBA.Core.Manager
                     switch (sourceServiceType)
                     {
                         case Manager.SourceServiceType.TvService:
-                            Source source = Source.Null;
+                            Source source = Source.Undefined;
                             int result = 0;
 
                             // Waiting on the source control gets 5000 ms once sourceUpdateReady is
@@ -339,31 +334,31 @@ namespace Tizen.TV.Service.CoBA.Core.Manager
 
             switch (source)  // source 타입으로 realSourceType 을 결정한다
             {
-                case Source.Component:
-                case Source.Composite:
+                case Source.COMP1:
+                case Source.AV1:
                     realSourceType = SourceType.AV;
                     break;
 
-                case Source.Scart1:
-                case Source.Scart2:
+                case Source.SCART1:
+                case Source.SCART2:
                     realSourceType = SourceType.SCART;
                     break;
 
-                case Source.Rgb:
+                case Source.PC1:
                     realSourceType = SourceType.RGB;
                     break;
 
-                case Source.Hdmi1:
-                case Source.Hdmi2:
-                case Source.Hdmi3:
-                case Source.Hdmi4:
-                case Source.Hdmi5:
+                case Source.HDMI1:
+                case Source.HDMI2:
+                case Source.HDMI3:
+                case Source.HDMI4:
+                case Source.HDMI5:
                     realSourceType = SourceType.HDMI;
                     break;
 
-                case Source.Dvi1:
-                case Source.Dvi2:
-                case Source.Dvi3:
+                case Source.DVI1:
+                case Source.DVI2:
+                case Source.DVI3:
                 case Source.Dvi4:
                     realSourceType = SourceType.DVI;
                     break;
@@ -372,7 +367,7 @@ namespace Tizen.TV.Service.CoBA.Core.Manager
                     realSourceType = SourceType.SIDEAV;
                     break;
 
-                case Source.Tv:
+                case Source.TV:
                 case Source.Digital:
                 case Source.Analog:
                     realSourceType = SourceType.TV;
@@ -392,7 +387,7 @@ namespace Tizen.TV.Service.CoBA.Core.Manager
                     }
                     break;
 
-                case Source.FileMediaPlayer:
+                case Source.Playback:
                     realSourceType = SourceType.MEDIALINK;
                     break;
 
@@ -408,7 +403,7 @@ namespace Tizen.TV.Service.CoBA.Core.Manager
             if (realSourceType == SourceType.TV)
             {
                 // Get Current Mbr
-                SourceMbrActivityIndex currentActivityIndex = Mbr.GetActivityIndex();
+                SourceMbrActivityIndex currentActivityIndex = (SourceMbrActivityIndex)Mbr.GetActivityIndex();
 
                 lock (sourceInfoLock)
                 {

@@ -1,12 +1,9 @@
 using System;
 using System.Collections.Generic;
-using Tizen.TV.Server.Contents;
 using Tizen.TV.Service.Sso;
-using Tizen.TV.Service.SourceList.Comm;
 using Tizen.TV.Service.Bnr;
 using Tizen.Applications;
 using Tizen.TV.Service.SourceList;
-using Tizen.Addon;
 using Tizen.TV.Service.CoBA.Common;
 using Tizen.TV.Service.CoBA.BPI;
 using Tizen.TV.UIFW.UIConfig;
@@ -55,6 +52,18 @@ namespace Tizen.TV.Service.CoBA.Core.Manager
         /// SourceCategory OTT
         /// </summary>
         OTT = 6,
+        /// <summary>
+        /// SourceCategory Unknown (named by CoBA2's CategoryManager, 018)
+        /// </summary>
+        Unknown = 7,
+        /// <summary>
+        /// SourceCategory LiveTV (named by CoBA2's CategoryManager, 018)
+        /// </summary>
+        LiveTV = 8,
+        /// <summary>
+        /// SourceCategory MISC (left out of the add-to-home list)
+        /// </summary>
+        MISC = 9,
     }
 
     /// <summary>
@@ -223,6 +232,18 @@ namespace Tizen.TV.Service.CoBA.Core.Manager
         /// Work around for Remote Workspace
         /// </summary>
         REMOTEWORKSPACE = 100000, /* SERVICERM_SRCTYPE_REMOTEWORKSPACE */
+        /* Kinds of input the TV-service source maps to, and the MBR's own sources; not real source types */
+        AV = 100001,
+        SCART,
+        RGB,
+        HDMI,
+        DVI,
+        SIDEAV,
+        MEDIALINK,
+        HDMIRACBCH,
+        HDMIRACBCHBONDED,
+        UrlSource,
+        OpticalDiscService,
     }
 
     /// <summary>
@@ -466,6 +487,10 @@ namespace Tizen.TV.Service.CoBA.Core.Manager
         /// SourceCondition IsSourceNameReplaced
         /// </summary>
         IsSourceNameReplaced = 0x40,
+        /// <summary>
+        /// Source is available (left out when two infos are compared)
+        /// </summary>
+        IsAvailable = 0x80,
     }
 
     /// <summary>
@@ -484,7 +509,15 @@ namespace Tizen.TV.Service.CoBA.Core.Manager
         /// <summary>
         /// SourceSetting AutoDetection
         /// </summary>
-        AutoDetection
+        AutoDetection,
+        /// <summary>
+        /// Set up by the setup wizard as a tuner box (named by CoBA2's CategoryManager, 018)
+        /// </summary>
+        SSM_Tuner,
+        /// <summary>
+        /// Set up by the setup wizard as an HDMI device (named by CoBA2's CategoryManager, 018)
+        /// </summary>
+        SSM_HDMI,
     }
 
     /// <summary>

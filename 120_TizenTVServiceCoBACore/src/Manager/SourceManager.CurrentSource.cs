@@ -6,8 +6,6 @@ using System.Threading.Tasks;
 using Newtonsoft.Json.Linq;
 using Tizen.TV.Broadcast.TVService.Types;
 using Tizen.TV.Service.CoBA.Common;
-using Tizen.TV.Service.CoBA.Core.Container;
-using Tizen.TV.Service.CoBA.Core.Type;
 
 namespace Tizen.TV.Service.CoBA.Core.Manager
 {
@@ -345,13 +343,13 @@ namespace Tizen.TV.Service.CoBA.Core.Manager
                             {
                                 try
                                 {
-                                    SourceMbrInfo mbrInfoList = null;
+                                    SourceInfo mbrInfoList = null;
                                     SourceMbrActivityIndex currentActivityIndex = MbrManager.GetActivityIndexBySource(realSourceType);
-                                    lock (mbrInfoListLock)
+                                    lock (sourceInfoLock)
                                     {
                                         // The non-TV MBR entry whose activity index matches the
                                         // current one supplies the ID.
-                                        mbrInfoList = MbrInfoList.Where(kvp => kvp.Value.SourceType != SourceType.TV && kvp.Value.ActivityIndex == currentActivityIndex).FirstOrDefault().Value;
+                                        mbrInfoList = previousSourceInfoList.Where(kvp => kvp.Value.SourceType != SourceType.TV && kvp.Value.MbrActivityIndex == currentActivityIndex).FirstOrDefault().Value;
                                     }
 
                                     sourceID = GetInstance().GenerateSourceID(mbrInfoList);

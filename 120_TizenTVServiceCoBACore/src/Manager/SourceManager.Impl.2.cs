@@ -8,9 +8,7 @@ using Newtonsoft.Json.Linq;
 using Tizen.TV.Broadcast.TVService;
 using Tizen.TV.System.Hdmicec;
 using Tizen.TV.Service.SourceList;
-using Tizen.TV.Service.CoBA.Common.CI;
 using Tizen.TV.Security.CA;
-using Tizen.TV.Service.CoBA.BPI.FiberApp;
 
 namespace Tizen.TV.Service.CoBA.Core.Manager {
     public sealed

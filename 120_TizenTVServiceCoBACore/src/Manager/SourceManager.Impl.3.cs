@@ -4,9 +4,6 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 
-using Tizen.TV.Service.CoBA.Core.Common;
-using Tizen.TV.Service.CoBA.Core.Connector.Mbr;
-using Tizen.TV.Service.CoBA.Core.Database;
 using Tizen.Applications;
 using Tizen.TV.Service.CoBA.Common;
 using Newtonsoft.Json;
@@ -146,7 +143,7 @@ namespace Tizen.TV.Service.CoBA.Core.Manager
                 _TryToUpdateSourceList(false);
                 _TryToUpdateCurrentSource();
 
-                new System.Threading.Thread(() => FlagSettingThread(Delay.Delay5Sec, Delay.Delay90Sec)).Start();
+                new global::System.Threading.Thread(() => FlagSettingThread(Delay.Delay5Sec, Delay.Delay90Sec)).Start();
             }
             else
             {

@@ -11,7 +11,7 @@ namespace Tizen.TV.Service.CoBA.Core.Manager
     public sealed partial class SourceManager : IConfigStrListener, FSPowerManager.IListener
     {
         #region ### Source ###
-        private SourceCategory _SourceCategory(SourceInfo sourceInfo)
+        internal SourceCategory _SourceCategory(SourceInfo sourceInfo)
         {
             if(sourceInfo == null) throw new NullReferenceException("sourceInfo is null");
             // Before the manager reaches PARTIAL_USE the device-type query is not attempted; the

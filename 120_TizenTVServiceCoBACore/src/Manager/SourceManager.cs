@@ -115,7 +115,7 @@ namespace Tizen.TV.Service.CoBA.Core.Manager
                 }
                 FSParallelThread.Task((o) =>
                 {
-                    OnSourceChangeEvent(new FSEventManager.Object(GetInstance(), new object[] { SourceChangeEventType.SourceList }), Priority.Low);
+                    OnSourceChangeEvent(new FSEventManager.Object(GetInstance(), new object[] { SourceChangeEventType.SourceList }), FSEventManager.Priority.Low);
                     return null;
                 }, null, false, 5000);
             }

@@ -604,258 +604,258 @@ namespace Tizen.TV.Service.CoBA.Core.Manager
         /// </summary>
         private bool GetLanguageCode(out LanguageCode languageCode)
         {
-            languageCode = LanguageCode.MEDIUM_LANG_ENG;
+            languageCode = LanguageCode.ENG;
 
             string menuLanguage = Singleton<MenuLanguageUtil>.GetInstance().MenuLanguage();
 
             switch (menuLanguage)
             {
                 case "ko_KR.utf8":
-                    languageCode = LanguageCode.MEDIUM_LANG_KOR;
+                    languageCode = LanguageCode.KOR;
                     break;
                 case "en_US.utf8":
                 case "en_GB.utf8":
-                    languageCode = LanguageCode.MEDIUM_LANG_ENG;
+                    languageCode = LanguageCode.ENG;
                     break;
                 case "fr_CA.utf8":
                 case "fr_FR.utf8":
-                    languageCode = LanguageCode.MEDIUM_LANG_FRA;
+                    languageCode = LanguageCode.FRA;
                     break;
                 case "es_ES.utf8":
                 case "es_MX.utf8":
-                    languageCode = LanguageCode.MEDIUM_LANG_SPA;
+                    languageCode = LanguageCode.SPA;
                     break;
                 case "pt_PT.utf8":
                 case "pt_BR.utf8":
-                    languageCode = LanguageCode.MEDIUM_LANG_POR;
+                    languageCode = LanguageCode.POR;
                     break;
                 case "sq_AL.utf8":
-                    languageCode = LanguageCode.MEDIUM_LANG_ALB;
+                    languageCode = LanguageCode.ALB;
                     break;
                 case "az_AZ.utf8":
-                    languageCode = LanguageCode.MEDIUM_LANG_AZE;
+                    languageCode = LanguageCode.AZE;
                     break;
                 case "bs_BA.utf8":
-                    languageCode = LanguageCode.MEDIUM_LANG_BOS;
+                    languageCode = LanguageCode.BOS;
                     break;
                 case "bg_BG.utf8":
-                    languageCode = LanguageCode.MEDIUM_LANG_BUL;
+                    languageCode = LanguageCode.BUL;
                     break;
                 case "hr_HR.utf8":
-                    languageCode = LanguageCode.MEDIUM_LANG_HRV;
+                    languageCode = LanguageCode.HRV;
                     break;
                 case "cs_CZ.utf8":
-                    languageCode = LanguageCode.MEDIUM_LANG_CES_CZE;
+                    languageCode = LanguageCode.CZE;
                     break;
                 case "da_DK.utf8":
-                    languageCode = LanguageCode.MEDIUM_LANG_DAN;
+                    languageCode = LanguageCode.DAN;
                     break;
                 case "nl_NL.utf8":
-                    languageCode = LanguageCode.MEDIUM_LANG_DUT;
+                    languageCode = LanguageCode.DUT;
                     break;
                 case "et_EE.utf8":
-                    languageCode = LanguageCode.MEDIUM_LANG_EST;
+                    languageCode = LanguageCode.EST;
                     break;
                 case "fi_FI.utf8":
-                    languageCode = LanguageCode.MEDIUM_LANG_FIN;
+                    languageCode = LanguageCode.FIN;
                     break;
                 case "de_DE.utf8":
-                    languageCode = LanguageCode.MEDIUM_LANG_DEU;
+                    languageCode = LanguageCode.DEU;
                     break;
                 case "el_GR.utf8":
-                    languageCode = LanguageCode.MEDIUM_LANG_GRE;
+                    languageCode = LanguageCode.GRE;
                     break;
                 case "hu_HU.utf8":
-                    languageCode = LanguageCode.MEDIUM_LANG_HUN;
+                    languageCode = LanguageCode.HUN;
                     break;
                 case "it_IT.utf8":
-                    languageCode = LanguageCode.MEDIUM_LANG_ITA;
+                    languageCode = LanguageCode.ITA;
                     break;
                 case "kk_KZ.utf8":
-                    languageCode = LanguageCode.MEDIUM_LANG_KAZ;
+                    languageCode = LanguageCode.KAZ;
                     break;
                 case "lv_LV.utf8":
-                    languageCode = LanguageCode.MEDIUM_LANG_LAV;
+                    languageCode = LanguageCode.LAV;
                     break;
                 case "nn_NO.utf8":
-                    languageCode = LanguageCode.MEDIUM_LANG_NOR;
+                    languageCode = LanguageCode.NOR;
                     break;
                 case "pl_PL.utf8":
-                    languageCode = LanguageCode.MEDIUM_LANG_POL;
+                    languageCode = LanguageCode.POL;
                     break;
                 case "ro_RO.utf8":
-                    languageCode = LanguageCode.MEDIUM_LANG_RUM;
+                    languageCode = LanguageCode.ROM;
                     break;
                 case "ru_RU.utf8":
-                    languageCode = LanguageCode.MEDIUM_LANG_RUS;
+                    languageCode = LanguageCode.RUS;
                     break;
                 case "sr_RS.utf8":
-                    languageCode = LanguageCode.MEDIUM_LANG_SRP;
+                    languageCode = LanguageCode.SRP;
                     break;
                 case "sk_SK.utf8":
-                    languageCode = LanguageCode.MEDIUM_LANG_SLK;
+                    languageCode = LanguageCode.SLK;
                     break;
                 case "sl_SI.utf8":
-                    languageCode = LanguageCode.MEDIUM_LANG_SLV;
+                    languageCode = LanguageCode.SLV;
                     break;
                 case "uk_UA.utf8":
-                    languageCode = LanguageCode.MEDIUM_LANG_UKR;
+                    languageCode = LanguageCode.UKR;
                     break;
                 case "uz_UZ.utf8":
-                    languageCode = LanguageCode.MEDIUM_LANG_UZB;
+                    languageCode = LanguageCode.UZB;
                     break;
                 case "zh_CN.utf8":
                 case "zh_HK.utf8":
                 case "zh_TW.utf8":
-                    languageCode = LanguageCode.MEDIUM_LANG_CHI;
+                    languageCode = LanguageCode.CHI;
                     break;
                 case "th_TH.utf8":
-                    languageCode = LanguageCode.MEDIUM_LANG_THA;
+                    languageCode = LanguageCode.THA;
                     break;
                 case "ar_AE.utf8":
-                    languageCode = LanguageCode.MEDIUM_LANG_ARA;
+                    languageCode = LanguageCode.ARA;
                     break;
                 case "fa_IR.utf8":
-                    languageCode = LanguageCode.MEDIUM_LANG_PER;
+                    languageCode = LanguageCode.PER;
                     break;
                 case "he_IL.utf8":
-                    languageCode = LanguageCode.MEDIUM_LANG_HEB;
+                    languageCode = LanguageCode.HEB;
                     break;
                 case "id_ID.utf8":
-                    languageCode = LanguageCode.MEDIUM_LANG_IND;
+                    languageCode = LanguageCode.IND;
                     break;
                 case "ms_MA.utf8":
                 case "ms_MY.utf8":
-                    languageCode = LanguageCode.MEDIUM_LANG_MSA;
+                    languageCode = LanguageCode.MSA;
                     break;
                 case "vi_VN.utf8":
-                    languageCode = LanguageCode.MEDIUM_LANG_VIE;
+                    languageCode = LanguageCode.VIE;
                     break;
                 case "as_IN.utf8":
-                    languageCode = LanguageCode.MEDIUM_LANG_ASM;
+                    languageCode = LanguageCode.ASM;
                     break;
                 case "bn_IN.utf8":
-                    languageCode = LanguageCode.MEDIUM_LANG_BEN;
+                    languageCode = LanguageCode.BEN;
                     break;
                 case "gu_IN.utf8":
-                    languageCode = LanguageCode.MEDIUM_LANG_GUJ;
+                    languageCode = LanguageCode.GUJ;
                     break;
                 case "kok_IN.utf8":
-                    languageCode = LanguageCode.MEDIUM_LANG_KAN;
+                    languageCode = LanguageCode.KAN;
                     break;
                 case "ko_KO.utf8":
-                    languageCode = LanguageCode.MEDIUM_LANG_KOK;
+                    languageCode = LanguageCode.KOK;
                     break;
                 case "my_MY.utf8":
-                    languageCode = LanguageCode.MEDIUM_LANG_MAL;
+                    languageCode = LanguageCode.MAL;
                     break;
                 case "ma_MA.utf8":
-                    languageCode = LanguageCode.MEDIUM_LANG_MAR;
+                    languageCode = LanguageCode.MAR;
                     break;
                 case "or_OR.utf8":
-                    languageCode = LanguageCode.MEDIUM_LANG_ORI;
+                    languageCode = LanguageCode.ORI;
                     break;
                 case "pu_PU.utf8":
-                    languageCode = LanguageCode.MEDIUM_LANG_PAN;
+                    languageCode = LanguageCode.PAN;
                     break;
                 case "ta_IN.utf8":
-                    languageCode = LanguageCode.MEDIUM_LANG_TAM;
+                    languageCode = LanguageCode.TAM;
                     break;
                 case "te_IN.utf8":
-                    languageCode = LanguageCode.MEDIUM_LANG_TEL;
+                    languageCode = LanguageCode.TEL;
                     break;
                 case "ur_PK.utf8":
-                    languageCode = LanguageCode.MEDIUM_LANG_URD;
+                    languageCode = LanguageCode.URD;
                     break;
                 case "af_ZA.utf8":
-                    languageCode = LanguageCode.MEDIUM_LANG_AFR;
+                    languageCode = LanguageCode.AFR;
                     break;
                 case "zu_ZA.utf8":
-                    languageCode = LanguageCode.MEDIUM_LANG_ZUL;
+                    languageCode = LanguageCode.ZUL;
                     break;
                 case "sw_KE.utf8":
-                    languageCode = LanguageCode.MEDIUM_LANG_SCA;
+                    languageCode = LanguageCode.SWA;
                     break;
                 case "am_ET.utf8":
-                    languageCode = LanguageCode.MEDIUM_LANG_AMH;
+                    languageCode = LanguageCode.AMH;
                     break;
                 case "yo_NG.utf8":
-                    languageCode = LanguageCode.MEDIUM_LANG_YOR;
+                    languageCode = LanguageCode.YOR;
                     break;
                 case "ig_NG.utf8":
-                    languageCode = LanguageCode.MEDIUM_LANG_IGB;
+                    languageCode = LanguageCode.IGB;
                     break;
                 case "ha_NG.utf8":
-                    languageCode = LanguageCode.MEDIUM_LANG_HAU;
+                    languageCode = LanguageCode.HAU;
                     break;
                 case "xh_ZA.utf8":
-                    languageCode = LanguageCode.MEDIUM_LANG_XHO;
+                    languageCode = LanguageCode.XHO;
                     break;
                 case "mn.utf8":
-                    languageCode = LanguageCode.MEDIUM_LANG_MON;
+                    languageCode = LanguageCode.MON;
                     break;
                 case "ja_JP.utf8":
-                    languageCode = LanguageCode.MEDIUM_LANG_JPN;
+                    languageCode = LanguageCode.JPN;
                     break;
 
                 case "ak_GH.utf8":
                 case "ee_GH.utf8":
-                    languageCode = LanguageCode.MEDIUM_LANG_DAG;
+                    languageCode = LanguageCode.DAG;
                     break;
                 case "hi_IN.utf8":
-                    languageCode = LanguageCode.MEDIUM_LANG_HIN;
+                    languageCode = LanguageCode.HIN;
                     break;
                 case "ca_ES.utf8":
-                    languageCode = LanguageCode.MEDIUM_LANG_CAT;
+                    languageCode = LanguageCode.CAT;
                     break;
                 case "eu_ES.utf8":
-                    languageCode = LanguageCode.MEDIUM_LANG_EUS;
+                    languageCode = LanguageCode.EUS;
                     break;
                 case "ph_PH.utf8":
-                    languageCode = LanguageCode.MEDIUM_LANG_FIL;
+                    languageCode = LanguageCode.FIL;
                     break;
                 case "ga.utf8":
-                    languageCode = LanguageCode.MEDIUM_LANG_GDH;
+                    languageCode = LanguageCode.IRI;
                     break;
                 case "gl_ES.utf8":
-                    languageCode = LanguageCode.MEDIUM_LANG_GLG;
+                    languageCode = LanguageCode.GLG;
                     break;
                 case "ga_IE.utf8":
-                    languageCode = LanguageCode.MEDIUM_LANG_IRI;
+                    languageCode = LanguageCode.IRI;
                     break;
                 case "lt_LT.utf8":
-                    languageCode = LanguageCode.MEDIUM_LANG_LIT;
+                    languageCode = LanguageCode.LIT;
                     break;
                 case "mi_NZ.utf8":
-                    languageCode = LanguageCode.MEDIUM_LANG_MAO;
+                    languageCode = LanguageCode.MAO;
                     break;
                 case "mk_MK.utf8":
-                    languageCode = LanguageCode.MEDIUM_LANG_MKD;
+                    languageCode = LanguageCode.MKD;
                     break;
                 case "nr_ZA.utf8":
-                    languageCode = LanguageCode.MEDIUM_LANG_NBL;
+                    languageCode = LanguageCode.NBL;
                     break;
                 case "nos_ZA.utf8":
-                    languageCode = LanguageCode.MEDIUM_LANG_NSO;
+                    languageCode = LanguageCode.NSO;
                     break;
                 case "st_ZA.utf8":
-                    languageCode = LanguageCode.MEDIUM_LANG_SOT;
+                    languageCode = LanguageCode.SOT;
                     break;
                 case "tn_ZA.utf8":
-                    languageCode = LanguageCode.MEDIUM_LANG_TSN;
+                    languageCode = LanguageCode.TSN;
                     break;
                 case "ts_ZA.utf8":
-                    languageCode = LanguageCode.MEDIUM_LANG_TSO;
+                    languageCode = LanguageCode.TSO;
                     break;
                 case "ve_ZA.utf8":
-                    languageCode = LanguageCode.MEDIUM_LANG_VEN;
+                    languageCode = LanguageCode.VEN;
                     break;
                 case "cy_GB.utf8":
-                    languageCode = LanguageCode.MEDIUM_LANG_CYM;
+                    languageCode = LanguageCode.WEL;
                     break;
                 default:
                     FSLogger.InfoC("unhandled language, returning LanguageCode.ENG");
-                    languageCode = LanguageCode.MEDIUM_LANG_ENG;
+                    languageCode = LanguageCode.ENG;
                     break;
             }
             FSLogger.InfoC("languageCode: %s1", FSLogger.GetEnumName(languageCode));

@@ -121,7 +121,7 @@ namespace Tizen.TV.Service.CoBA.Core.Manager
 							.CreateServiceNavigation(profile, 0))
 					{
 						CriteriaHelper criteria =
-								TVServiceCache.CreateTVSCriteria(ChannelType.Undefined);
+								TVServiceCache.CreateTVSCriteria(ChannelType.Unknown);
 						ret = navi.GetCurrentServiceInfo(criteria, serviceData);
 					}
 				}, null, 5000);
@@ -171,7 +171,7 @@ namespace Tizen.TV.Service.CoBA.Core.Manager
 			{
 				FSLogger.ErrorC(
 						"Failed to GetCurrentTvMode, return AntennaMode.Undefined");
-				return ServiceMode.Undefined;
+				return ServiceMode.Unknown;
 			}
 
 			FSLogger.ErrorC("ServiceMode [%s1]",
@@ -517,7 +517,7 @@ namespace Tizen.TV.Service.CoBA.Core.Manager
 					using (IService service = TVServiceAPI.Instance().CreateService())
 					{
 						CriteriaHelper criteria = TVServiceCache.CreateTVSCriteria(
-								ChannelType.Undefined, serviceID);
+								ChannelType.Unknown, serviceID);
 						// By default only services that are not marked deleted are matched;
 						// passing true matches only deleted ones, not both.
 						criteria.Where(DB.DELETED, !findDeletedService);

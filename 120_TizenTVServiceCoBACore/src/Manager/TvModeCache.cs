@@ -178,9 +178,9 @@ namespace Tizen.TV.Service.CoBA.Core.Manager
                         }
 
                         CriteriaHelper criteria = new CriteriaHelper();
-                        criteria.WhereIn((int)ServiceCriteriaType.ServiceType, serviceTypeList);
-                        criteria.WhereNot((int)ServiceCriteriaType.ServiceType, 9);
-                        criteria.Fetch((int)ServiceCriteriaType.ChannelNumber);
+                        criteria.WhereIn((int)ServiceDataTag.ServiceType, serviceTypeList);
+                        criteria.WhereNot((int)ServiceDataTag.ServiceType, 9);
+                        criteria.Fetch((int)ServiceDataTag.ChannelNumber);
 
                         using (new CommonCheckTime("GetNavigationCriteria")) {
                             NavigationModeHelper.GetNavigationCriteria(NavigationMode.None, ref criteria, NavigationSortMode.ByNumberAsc);
@@ -224,7 +224,7 @@ namespace Tizen.TV.Service.CoBA.Core.Manager
                             FSLogger.Exception(e);
                         }
                         return null;
-                    }, null, shareFuture: false);
+                    }, null, syncflag: false);
                 }
             } catch (Exception e) {
                 FSLogger.Error(e);

@@ -14,6 +14,18 @@ namespace Tizen.NUI.BaseComponents
 
         private string _resourceUrl = "";
 
+        /// <summary>
+        /// The native property indexes of an image view.
+        /// </summary>
+        public class Property
+        {
+            public static readonly int IMAGE = Tizen.NUI.Interop.ImageView.ImageGet();
+            public static readonly int PreMultipliedAlpha = Tizen.NUI.Interop.ImageView.PreMultipliedAlphaGet();
+            public static readonly int PixelArea = Tizen.NUI.Interop.ImageView.PixelAreaGet();
+        }
+
+        public static readonly Binding.BindableProperty ResourceUrlProperty = Binding.BindableProperty.Create(nameof(ResourceUrl), typeof(string), typeof(ImageView), "");
+
         public ImageView()
         {
         }
@@ -46,7 +58,23 @@ namespace Tizen.NUI.BaseComponents
 
         public bool PreMultipliedAlpha { get; set; }
 
-        public bool FittingMode { get; set; }
+        public FittingModeType FittingMode { get; set; } = FittingModeType.ShrinkToFit;
+
+        /// <summary>
+        /// The part of the image shown (x, y, width, height, relative to the image): with a repeat
+        /// wrap mode a width or height above 1 tiles it.
+        /// </summary>
+        public RelativeVector4 PixelArea { get; set; } = new RelativeVector4(0, 0, 1, 1);
+
+        public WrapModeType WrapModeU { get; set; } = WrapModeType.Default;
+
+        public WrapModeType WrapModeV { get; set; } = WrapModeType.Default;
+
+        /// <summary>
+        /// The size of the image at its URL, read from the file's header (PNG, JPEG, GIF, BMP);
+        /// 0 x 0 when there is no such file or it can't be read.
+        /// </summary>
+        public Size2D NaturalSize2D => ImageFileSize.Read(_resourceUrl);
 
         public void SetImage(string url) => ResourceUrl = url;
 

@@ -34,6 +34,35 @@ namespace Tizen.NUI.BaseComponents
 
         public string TranslatablePlaceholderText { get; set; }
 
+        public string PlaceholderText { get; set; } = "";
+
+        /// <summary>
+        /// The placeholder's settings (text, colour, point size, ...) as a property map.
+        /// </summary>
+        public PropertyMap Placeholder { get; set; } = new PropertyMap();
+
+        public int MaxLength { get; set; } = int.MaxValue;
+
+        /// <summary>
+        /// The cursor's place in the text, kept within it.
+        /// </summary>
+        public int PrimaryCursorPosition
+        {
+            get => System.Math.Min(_primaryCursorPosition, Text.Length);
+            set => _primaryCursorPosition = System.Math.Clamp(value, 0, Text.Length);
+        }
+
+        private int _primaryCursorPosition;
+
+        public bool EnableGrabHandle { get; set; } = true;
+
+        /// <summary>
+        /// The characters the editor accepts and rejects (SetInputFilter).
+        /// </summary>
+        public Text.InputFilter InputFilter { get; private set; }
+
+        public void SetInputFilter(Text.InputFilter inputFilter) => InputFilter = inputFilter;
+
         public Color PlaceholderTextColor { get; set; }
 
         public string FontFamily { get; set; } = "";

@@ -6,6 +6,17 @@ namespace Tizen.NUI.BaseComponents
     {
         private string _translatableText;
 
+        /// <summary>
+        /// The native property indexes of a text label.
+        /// </summary>
+        public class Property
+        {
+            public static readonly int TEXT = Tizen.NUI.Interop.TextLabel.TextGet();
+            public static readonly int UNDERLINE = Tizen.NUI.Interop.TextLabel.UnderlineGet();
+            public static readonly int SHADOW = Tizen.NUI.Interop.TextLabel.ShadowGet();
+            public static readonly int TextDirection = Tizen.NUI.Interop.TextLabel.TextDirectionGet();
+        }
+
         public TextLabel()
         {
         }

@@ -20,6 +20,63 @@ namespace Tizen.NUI.BaseComponents
             public Touch Touch { get; set; }
         }
 
+        public class WheelEventArgs : EventArgs
+        {
+            public Wheel Wheel { get; set; }
+        }
+
+        public class HoverEventArgs : EventArgs
+        {
+            public Hover Hover { get; set; }
+        }
+
+        public class VisibilityChangedEventArgs : EventArgs
+        {
+            public View View { get; set; }
+
+            public bool Visibility { get; set; }
+        }
+
+        /// <summary>
+        /// The direction focus moves in.
+        /// </summary>
+        public enum FocusDirection
+        {
+            Left,
+            Right,
+            Up,
+            Down,
+            PageUp,
+            PageDown,
+            Forward,
+            Backward,
+            Clockwise,
+            CounterClockwise,
+        }
+
+        public event EventHandlerWithReturnType<object, WheelEventArgs, bool> WheelEvent;
+
+        public event EventHandlerWithReturnType<object, HoverEventArgs, bool> HoverEvent;
+
+        public event EventHandler<VisibilityChangedEventArgs> VisibilityChanged;
+
+        /// <summary>
+        /// Gives a wheel turn to this view's WheelEvent handlers (there is no mouse here; a program
+        /// or test turns it); true when one consumed it.
+        /// </summary>
+        public bool FeedWheel(Wheel wheel)
+        {
+            bool consumed = false;
+            if (WheelEvent != null)
+            {
+                foreach (EventHandlerWithReturnType<object, WheelEventArgs, bool> handler in WheelEvent.GetInvocationList())
+                {
+                    consumed |= handler(this, new WheelEventArgs { Wheel = wheel });
+                }
+            }
+            return consumed;
+        }
+
         private Position _position = new Position(0, 0, 0);
         private Size _size = new Size(0, 0, 0);
 
@@ -39,6 +96,147 @@ namespace Tizen.NUI.BaseComponents
 
         public View()
         {
+        }
+
+        /// <summary>
+        /// A view over the native object cPtr (see BaseHandle).
+        /// </summary>
+        public View(IntPtr cPtr, bool cMemoryOwn) : base(cPtr, cMemoryOwn)
+        {
+        }
+
+        /// <summary>
+        /// The value of the native property at the index (kept by the native stand-in).
+        /// </summary>
+        public PropertyValue GetProperty(int index) => Tizen.NUI.Object.GetProperty(SwigCPtr, index);
+
+        public void SetProperty(int index, PropertyValue value) => Tizen.NUI.Object.SetProperty(SwigCPtr, index, value);
+
+        /// <summary>
+        /// The last action done on the visual at each property index, and its attributes; an
+        /// update action merges its attribute map into the visual's property map.
+        /// </summary>
+        public void DoAction(int propertyIndex, int action, PropertyValue attributes)
+        {
+            LastActions[propertyIndex] = action;
+            PropertyMap update = new PropertyMap();
+            if (action == Tizen.NUI.Interop.Visual.GetActionUpdateProperty() && attributes != null && attributes.Get(update))
+            {
+                PropertyMap visual = new PropertyMap();
+                GetProperty(propertyIndex).Get(visual);
+                visual.Merge(update);
+                SetProperty(propertyIndex, new PropertyValue(visual));
+            }
+        }
+
+        /// <summary>
+        /// The last action done (DoAction) by visual property index.
+        /// </summary>
+        public System.Collections.Generic.Dictionary<int, int> LastActions { get; } = new System.Collections.Generic.Dictionary<int, int>();
+
+        internal void SetVisible(bool visible)
+        {
+            if (visible)
+            {
+                Show();
+            }
+            else
+            {
+                Hide();
+            }
+        }
+
+        /// <summary>
+        /// The style object of the view's kind.
+        /// </summary>
+        protected virtual ViewStyle CreateViewStyle() => new ViewStyle();
+
+        /// <summary>
+        /// The view's corner radius and borderline; null until one is set.
+        /// </summary>
+        internal BackgroundExtraData backgroundExtraData;
+
+        private BackgroundExtraData ExtraData => backgroundExtraData ?? (backgroundExtraData = new BackgroundExtraData());
+
+        /// <summary>
+        /// The radius of each corner of the view's background (pixels, or relative to the view's
+        /// size with the Relative policy).
+        /// </summary>
+        public Vector4 CornerRadius
+        {
+            get => backgroundExtraData?.CornerRadius;
+            set
+            {
+                ExtraData.CornerRadius = value;
+                ApplyCornerRadius();
+            }
+        }
+
+        public VisualTransformPolicyType CornerRadiusPolicy
+        {
+            get => backgroundExtraData?.CornerRadiusPolicy ?? VisualTransformPolicyType.Absolute;
+            set
+            {
+                ExtraData.CornerRadiusPolicy = value;
+                ApplyCornerRadius();
+            }
+        }
+
+        public float BorderlineWidth
+        {
+            get => backgroundExtraData?.BorderlineWidth ?? 0;
+            set
+            {
+                ExtraData.BorderlineWidth = value;
+                ApplyBorderline();
+            }
+        }
+
+        public Color BorderlineColor
+        {
+            get => backgroundExtraData?.BorderlineColor;
+            set
+            {
+                ExtraData.BorderlineColor = value;
+                ApplyBorderline();
+            }
+        }
+
+        public float BorderlineOffset
+        {
+            get => backgroundExtraData?.BorderlineOffset ?? 0;
+            set
+            {
+                ExtraData.BorderlineOffset = value;
+                ApplyBorderline();
+            }
+        }
+
+        /// <summary>
+        /// Gives the view's visuals its corner radius (a view with its own visuals does so).
+        /// </summary>
+        internal virtual void ApplyCornerRadius()
+        {
+        }
+
+        /// <summary>
+        /// Gives the view's visuals its borderline (a view with its own visuals does so).
+        /// </summary>
+        internal virtual void ApplyBorderline()
+        {
+        }
+
+        /// <summary>
+        /// The selector bound to the view for a property, or one holding the property's value.
+        /// </summary>
+        internal Selector<T> GetSelector<T>(TriggerableSelector<T> selector, Binding.BindableProperty property)
+        {
+            if (selector?.Get() != null)
+            {
+                return selector.Get();
+            }
+            object value = GetValue(property);
+            return value is T t ? new Selector<T>(t) : null;
         }
 
         public event EventHandlerWithReturnType<object, KeyEventArgs, bool> KeyEvent;
@@ -85,11 +283,21 @@ namespace Tizen.NUI.BaseComponents
             get => new Size(_size.Width, _size.Height, _size.Depth);
             set
             {
+                Size old = _size;
                 _size = value == null ? new Size() : new Size(value.Width, value.Height, value.Depth);
                 WidthResizePolicy = ResizePolicyType.Fixed;
                 HeightResizePolicy = ResizePolicyType.Fixed;
+                if (old == null || old.Width != _size.Width || old.Height != _size.Height)
+                {
+                    Relayout?.Invoke(this, EventArgs.Empty);
+                }
             }
         }
+
+        /// <summary>
+        /// Raised when the view's size is set to a new value (the layout the view gets).
+        /// </summary>
+        public event EventHandler Relayout;
 
         public float SizeWidth
         {
@@ -136,6 +344,46 @@ namespace Tizen.NUI.BaseComponents
 
         public float ScaleY { get => Scale.Y; set => Scale = new Vector3(Scale.X, value, Scale.Z); }
 
+        /// <summary>
+        /// The view's scale times its parents' scales.
+        /// </summary>
+        public Vector3 WorldScale
+        {
+            get
+            {
+                Vector3 scale = new Vector3(Scale.X, Scale.Y, Scale.Z);
+                for (View parent = Parent; parent != null; parent = parent.Parent)
+                {
+                    scale = new Vector3(scale.X * parent.Scale.X, scale.Y * parent.Scale.Y, scale.Z * parent.Scale.Z);
+                }
+                return scale;
+            }
+        }
+
+        /// <summary>
+        /// Where the view's top left stands on the screen: its position plus its parents' positions.
+        /// </summary>
+        public Vector2 ScreenPosition
+        {
+            get
+            {
+                float x = _position.X, y = _position.Y;
+                for (View parent = Parent; parent != null; parent = parent.Parent)
+                {
+                    x += parent.PositionX;
+                    y += parent.PositionY;
+                }
+                return new Vector2(x, y);
+            }
+        }
+
+        public Rotation Orientation { get; set; } = new Rotation();
+
+        /// <summary>
+        /// Whether the view wants a hover event when the pointer leaves it (kept and read back).
+        /// </summary>
+        public bool LeaveRequired { get; set; }
+
         public ClippingModeType ClippingMode { get; set; } = ClippingModeType.Disabled;
 
         public Extents Margin { get; set; } = new Extents();
@@ -159,6 +407,29 @@ namespace Tizen.NUI.BaseComponents
         /// </summary>
         public Position CurrentPosition => Position;
 
+        /// <summary>
+        /// The view's size now (nothing animates here, so its Size).
+        /// </summary>
+        public Size CurrentSize => Size;
+
+        /// <summary>
+        /// The view's place among its parent's children (0 is drawn first); setting it moves the view.
+        /// </summary>
+        public int SiblingOrder
+        {
+            get => ParentContainer == null ? 0 : ParentContainer.Children.IndexOf(this);
+            set
+            {
+                if (ParentContainer == null)
+                {
+                    return;
+                }
+                var siblings = ParentContainer.Children;
+                siblings.Remove(this);
+                siblings.Insert(global::System.Math.Max(0, global::System.Math.Min(value, siblings.Count)), this);
+            }
+        }
+
         public bool Visibility { get; private set; } = true;
 
         public bool Focusable { get; set; }
@@ -174,6 +445,8 @@ namespace Tizen.NUI.BaseComponents
 
         public bool Sensitive { get; set; } = true;
 
+        public Offset TouchAreaOffset { get; set; } = new Offset(0, 0, 0, 0);
+
         public View Parent => ParentContainer as View;
 
         public bool HasFocus() => FocusManager.Instance.GetCurrentFocusView() == this;
@@ -183,9 +456,19 @@ namespace Tizen.NUI.BaseComponents
         /// <summary>Turns the view by the angle (about the axis given); the turns add up.</summary>
         public void RotateBy(Degree angle, Vector3 axis) => _rotationDegrees = (_rotationDegrees + angle.Value) % 360;
 
-        public void Show() => Visibility = true;
+        public void Show() => SetVisibility(true);
 
-        public void Hide() => Visibility = false;
+        public void Hide() => SetVisibility(false);
+
+        private void SetVisibility(bool visibility)
+        {
+            bool changed = Visibility != visibility;
+            Visibility = visibility;
+            if (changed)
+            {
+                VisibilityChanged?.Invoke(this, new VisibilityChangedEventArgs { View = this, Visibility = visibility });
+            }
+        }
 
         public void Unparent() => ParentContainer?.Remove(this);
 

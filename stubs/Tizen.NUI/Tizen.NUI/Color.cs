@@ -34,6 +34,8 @@ namespace Tizen.NUI
 
         public static implicit operator Vector4(Color color) => color == null ? null : new Vector4(color.R, color.G, color.B, color.A);
 
+        public static implicit operator Color(Vector4 vector) => vector == null ? null : new Color(vector.R, vector.G, vector.B, vector.A);
+
         public override bool Equals(object obj) => obj is Color c && c.R == R && c.G == G && c.B == B && c.A == A;
 
         public override int GetHashCode() => (R, G, B, A).GetHashCode();

@@ -5,9 +5,17 @@ using Tizen.NUI.BaseComponents;
 
 namespace Tizen.NUI
 {
-    public abstract class Container : BaseHandle
+    public abstract class Container : Animatable
     {
         public List<View> Children { get; } = new List<View>();
+
+        protected Container()
+        {
+        }
+
+        protected Container(global::System.IntPtr cPtr, bool cMemoryOwn) : base(cPtr, cMemoryOwn)
+        {
+        }
 
         internal Container ParentContainer { get; set; }
 

@@ -11,6 +11,8 @@ namespace Tizen.NUI
         {
             public View Previous { get; set; }
             public View Current { get; set; }
+            public View CurrentView { get => Previous; set => Previous = value; }
+            public View NextView { get => Current; set => Current = value; }
         }
 
         private View _current;

@@ -14,5 +14,9 @@ namespace Tizen.NUI
         }
 
         public StateType State { get; set; } = StateType.Clear;
+
+        public GestureSourceType SourceType { get; set; } = GestureSourceType.Touch;
+
+        public GestureSourceDataType SourceData { get; set; } = GestureSourceDataType.Invalid;
     }
 }

@@ -7,5 +7,14 @@ namespace Tizen.NUI
         public static readonly int SubstituteCharacter = 1;
         public static readonly int SubstituteCount = 2;
         public static readonly int ShowLastCharacterDuration = 3;
+
+        public enum ModeType
+        {
+            HideNone,
+            HideAll,
+            HideCount,
+            ShowLastCount,
+            ShowLastCharacter,
+        }
     }
 }

@@ -30,9 +30,27 @@ namespace Tizen.NUI
             Allcharacter,
         }
 
+        public enum ActionButtonTitleType
+        {
+            Default,
+            Done,
+            Go,
+            Join,
+            Login,
+            Next,
+            Previous,
+            Search,
+            Send,
+            SignIn,
+            Unspecified,
+            None,
+        }
+
         public PanelLayoutType PanelLayout { get; set; } = PanelLayoutType.Normal;
 
         public AutoCapitalType AutoCapital { get; set; } = AutoCapitalType.None;
+
+        public ActionButtonTitleType ActionButton { get; set; } = ActionButtonTitleType.Default;
 
         public PropertyMap OutputMap
         {

@@ -13,6 +13,9 @@ namespace Tizen.NUI
             Show,
             Hide,
             WillShow,
+            Hidden = Hide,
+            Shown = Show,
+            Edit = 4,
         }
 
         public enum EventType
@@ -73,6 +76,25 @@ namespace Tizen.NUI
         public bool IsAutoEnabled { get; private set; } = true;
 
         public void AutoEnableInputPanel(bool enabled) => IsAutoEnabled = enabled;
+
+        /// <summary>
+        /// Whether the keyboard offers word predictions.
+        /// </summary>
+        public bool TextPrediction { get; set; } = true;
+
+        /// <summary>
+        /// Whether the text edited is multi-line (NotifyTextInputMultiLine).
+        /// </summary>
+        public bool TextInputMultiLine { get; private set; }
+
+        public void NotifyTextInputMultiLine(bool multiLine) => TextInputMultiLine = multiLine;
+
+        /// <summary>
+        /// Where the keyboard panel was asked to stand (SetInputPanelPosition).
+        /// </summary>
+        public Vector2 InputPanelPosition { get; private set; } = new Vector2(0, 0);
+
+        public void SetInputPanelPosition(uint x, uint y) => InputPanelPosition = new Vector2(x, y);
 
         public bool ReturnKeyEnabled { get; private set; } = true;
 

@@ -1,7 +1,8 @@
 // Stand-in for NUI's application (Tizen.NUI.NUIApplication): CoreApplication's host loop with a
 // window. Run(args) calls OnPreCreate, OnCreate, OnAppControlReceived, OnResume, then the main loop,
 // where a key name is pressed and released on the window (Window.FeedKey) and "screen" prints the
-// window's shown views; then OnPause and OnTerminate.
+// window's shown views (a line that is a stand-in's command, MainLoop.AddCommand, runs it); then
+// OnPause and OnTerminate.
 using System;
 using Tizen.Applications;
 
@@ -37,6 +38,33 @@ namespace Tizen.NUI
 
         public static Window GetDefaultWindow() => Window.Instance;
 
+        /// <summary>
+        /// Runs func on the main loop once the current event is done; a func that returns bool
+        /// runs again while it returns true.
+        /// </summary>
+        public bool AddIdle(Delegate func)
+        {
+            if (func == null)
+            {
+                return false;
+            }
+            MainLoop.AddTimer(0, () => func.DynamicInvoke() is bool again && again);
+            return true;
+        }
+
+        private static readonly System.Collections.Generic.List<System.Reflection.Assembly> registeredAssemblies = new System.Collections.Generic.List<System.Reflection.Assembly>();
+
+        /// <summary>
+        /// Registers an assembly whose view types markup may name; each is registered once.
+        /// </summary>
+        public static void RegisterAssembly(System.Reflection.Assembly assembly)
+        {
+            if (assembly != null && !registeredAssemblies.Contains(assembly))
+            {
+                registeredAssemblies.Add(assembly);
+            }
+        }
+
         protected virtual void OnPreCreate()
         {
         }
@@ -65,6 +93,10 @@ namespace Tizen.NUI
             {
                 Window.Instance.PrintTree(Console.Out);
                 Console.Out.Flush();
+                return;
+            }
+            if (MainLoop.RunCommand(line))
+            {
                 return;
             }
             Window.Instance.FeedKey(new Key(line, Key.StateType.Down));

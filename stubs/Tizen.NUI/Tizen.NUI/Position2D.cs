@@ -18,6 +18,10 @@ namespace Tizen.NUI
 
         public static implicit operator Position(Position2D position) => position == null ? null : new Position(position.X, position.Y);
 
+        public static implicit operator Position2D(Vector2 vector) => vector == null ? null : new Position2D((int)vector.X, (int)vector.Y);
+
+        public static Position2D operator +(Position2D a, Position2D b) => new Position2D(a.X + b.X, a.Y + b.Y);
+
         public override bool Equals(object obj) => obj is Position2D p && p.X == X && p.Y == Y;
 
         public override int GetHashCode() => (X, Y).GetHashCode();

@@ -26,6 +26,13 @@ namespace Tizen.NUI
 
         public PropertyValue Find(string key) => Get(key);
 
+        /// <summary>
+        /// The value under the index key, else under the string key (null when neither is there).
+        /// </summary>
+        public PropertyValue Find(int indexKey, string stringKey) => Get(indexKey) ?? Get(stringKey);
+
+        public bool Empty() => _entries.Count == 0;
+
         public PropertyValue this[int key] { get => Get(key); set => Set(key, value); }
 
         public PropertyValue this[string key] { get => Get(key); set => Set(key, value); }

@@ -8,6 +8,11 @@ namespace Tizen.NUI
             Value = value;
         }
 
+        public Radian(Degree degree)
+        {
+            Value = degree == null ? 0 : (float)(degree.Value * System.Math.PI / 180);
+        }
+
         public float Value { get; set; }
     }
 }

@@ -18,6 +18,8 @@ namespace Tizen.NUI
         public float Height { get; set; }
         public float Depth { get; set; }
 
+        public static Size Zero => new Size(0, 0, 0);
+
         public static implicit operator Vector3(Size size) => size == null ? null : new Vector3(size.Width, size.Height, size.Depth);
 
         public static implicit operator Size2D(Size size) => size == null ? null : new Size2D((int)size.Width, (int)size.Height);

@@ -18,6 +18,10 @@ namespace Tizen.NUI
 
         public static implicit operator Size(Size2D size) => size == null ? null : new Size(size.Width, size.Height);
 
+        public static implicit operator Vector2(Size2D size) => size == null ? null : new Vector2(size.Width, size.Height);
+
+        public Size2D Clone() => new Size2D(Width, Height);
+
         public bool EqualTo(Size2D other) => Equals(other);
 
         public bool NotEqualTo(Size2D other) => !Equals(other);

@@ -17,6 +17,10 @@ namespace Tizen.NUI
 
         public uint NumberOfTouches { get; set; } = 1;
 
+        public GestureSourceType SourceType { get; set; } = GestureSourceType.Touch;
+
+        public GestureSourceDataType SourceData { get; set; } = GestureSourceDataType.Invalid;
+
         public Vector2 ScreenPoint { get; set; } = new Vector2(0, 0);
 
         public Vector2 LocalPoint { get; set; } = new Vector2(0, 0);

@@ -39,6 +39,15 @@ namespace Tizen.NUI
 
         public bool IsRunning() => _id != 0;
 
+        public void SetInterval(uint milliSecond)
+        {
+            Interval = milliSecond;
+            if (IsRunning())
+            {
+                Start();
+            }
+        }
+
         private bool OnTick()
         {
             bool again = false;

@@ -25,6 +25,20 @@ namespace Tizen.NUI
 
         public Vector2 GetLocalPosition(uint point) => point < _points.Count ? _points[(int)point].Local : new Vector2(0, 0);
 
+        /// <summary>
+        /// The mouse button the touch came from (Invalid, as for a finger, until set).
+        /// </summary>
+        public MouseButton MouseButton { get; set; } = MouseButton.Invalid;
+
+        /// <summary>
+        /// The view the touch hit (null until set).
+        /// </summary>
+        public BaseComponents.View HitView { get; set; }
+
+        public MouseButton GetMouseButton(uint point) => point < _points.Count ? MouseButton : MouseButton.Invalid;
+
+        public BaseComponents.View GetHitView(uint point) => point < _points.Count ? HitView : null;
+
         public Vector2 GetScreenPosition(uint point) => point < _points.Count ? _points[(int)point].Screen : new Vector2(0, 0);
     }
 }

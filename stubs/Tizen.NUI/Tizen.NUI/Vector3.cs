@@ -20,6 +20,10 @@ namespace Tizen.NUI
         public float Y { get; set; }
         public float Z { get; set; }
 
+        public static Vector3 ZAxis => new Vector3(0, 0, 1);
+
+        public static Vector3 operator /(Vector3 a, Vector3 b) => new Vector3(a.X / b.X, a.Y / b.Y, a.Z / b.Z);
+
         public float Width { get => X; set => X = value; }
         public float Height { get => Y; set => Y = value; }
         public float Depth { get => Z; set => Z = value; }

@@ -27,6 +27,12 @@ namespace Tizen.NUI
             public static readonly int PremultipliedAlpha = 3;
             public static readonly int MixColor = 4;
             public static readonly int Opacity = 5;
+            public static readonly int VisualFittingMode = 6;
+            public static readonly int CornerRadius = 7;
+            public static readonly int CornerRadiusPolicy = 8;
+            public static readonly int BorderlineWidth = 9;
+            public static readonly int BorderlineColor = 10;
+            public static readonly int BorderlineOffset = 11;
         }
     }
 }

@@ -1,6 +1,7 @@
 // Stand-in for NUI's window (Tizen.NUI.Window): the one window of the program (Instance), with its
 // layers and views, its settings (kept and read back) and its key handlers. FeedKey gives a key to
-// the focused view and its parents, then, if none consumed it, to the window's KeyEvent handlers;
+// the focused view and its parents, then, if none consumed it, to the window's KeyEvent handlers
+// (an arrow key then moves the focus to the focused view's FocusableView of that side);
 // PrintTree prints the shown views for the main loop's "screen" command.
 using System;
 using System.Collections.Generic;
@@ -14,6 +15,11 @@ namespace Tizen.NUI
         public class KeyEventArgs : EventArgs
         {
             public Key Key { get; set; }
+        }
+
+        public class TouchEventArgs : EventArgs
+        {
+            public Touch Touch { get; set; }
         }
 
         public class FocusChangedEventArgs : EventArgs
@@ -54,6 +60,27 @@ namespace Tizen.NUI
         public static Window Instance => s_instance ?? (s_instance = new Window());
 
         public event EventHandler<KeyEventArgs> KeyEvent;
+
+        /// <summary>
+        /// Touches given to the window (FeedInterceptTouch) reach these handlers before any view.
+        /// </summary>
+        public event EventHandlerWithReturnType<object, TouchEventArgs, bool> InterceptTouchEvent;
+
+        /// <summary>
+        /// Gives a touch to the InterceptTouchEvent handlers; true when one consumed it.
+        /// </summary>
+        public bool FeedInterceptTouch(Touch touch)
+        {
+            bool consumed = false;
+            if (InterceptTouchEvent != null)
+            {
+                foreach (EventHandlerWithReturnType<object, TouchEventArgs, bool> handler in InterceptTouchEvent.GetInvocationList())
+                {
+                    consumed |= handler(this, new TouchEventArgs { Touch = touch });
+                }
+            }
+            return consumed;
+        }
 
         public event EventHandler<FocusChangedEventArgs> FocusChanged;
 
@@ -96,6 +123,26 @@ namespace Tizen.NUI
 
         public uint LayerCount => (uint)_layers.Count;
 
+        private float _keyRepeatRate = 0.05f;
+        private float _keyRepeatDelay = 0.5f;
+
+        /// <summary>
+        /// Sets how fast a held key repeats (seconds between repeats) and after how long it starts.
+        /// </summary>
+        public bool SetKeyboardRepeatInfo(float rate, float delay)
+        {
+            _keyRepeatRate = rate;
+            _keyRepeatDelay = delay;
+            return true;
+        }
+
+        public bool GetKeyboardRepeatInfo(out float rate, out float delay)
+        {
+            rate = _keyRepeatRate;
+            delay = _keyRepeatDelay;
+            return true;
+        }
+
         public Layer GetDefaultLayer() => _layers[0];
 
         public Layer GetLayer(uint depth) => depth < _layers.Count ? _layers[(int)depth] : null;
@@ -131,6 +178,68 @@ namespace Tizen.NUI
         /// The next frame counts as presented on the main loop's next turn: the callback runs then, once.
         /// </summary>
         public void AddFramePresentedCallback(FrameCallbackType callback, int frameId) => Tizen.Applications.MainLoop.AddTimer(0, () => { callback(frameId); return false; });
+
+        private readonly List<FrameUpdateCallbackInterface> _frameUpdateCallbacks = new List<FrameUpdateCallbackInterface>();
+        private int _frameTimerId;
+
+        /// <summary>
+        /// Kept and read back; frames run while frame callbacks are added, whatever it says.
+        /// </summary>
+        public RenderingBehaviorType RenderingBehavior { get; set; } = RenderingBehaviorType.IfRequired;
+
+        /// <summary>
+        /// The window the view stands in (through its parents and layer), or null.
+        /// </summary>
+        public static Window Get(View view)
+        {
+            Container c = view?.GetParent();
+            while (c is View v)
+            {
+                c = v.GetParent();
+            }
+            return (c as Layer)?.Window;
+        }
+
+        /// <summary>
+        /// The callback's OnUpdate runs each frame (a main-loop tick every 16 ms) until it is removed.
+        /// </summary>
+        public void AddFrameUpdateCallback(FrameUpdateCallbackInterface frameUpdateCallback)
+        {
+            if (frameUpdateCallback == null || _frameUpdateCallbacks.Contains(frameUpdateCallback))
+            {
+                return;
+            }
+            frameUpdateCallback.Window = this;
+            _frameUpdateCallbacks.Add(frameUpdateCallback);
+            if (_frameTimerId == 0)
+            {
+                long last = System.Diagnostics.Stopwatch.GetTimestamp();
+                _frameTimerId = Tizen.Applications.MainLoop.AddTimer(16, () =>
+                {
+                    long now = System.Diagnostics.Stopwatch.GetTimestamp();
+                    float elapsed = (float)(now - last) / System.Diagnostics.Stopwatch.Frequency;
+                    last = now;
+                    foreach (FrameUpdateCallbackInterface callback in _frameUpdateCallbacks.ToArray())
+                    {
+                        callback.OnUpdate(elapsed);
+                    }
+                    if (_frameUpdateCallbacks.Count == 0)
+                    {
+                        _frameTimerId = 0;
+                        return false;
+                    }
+                    return true;
+                });
+            }
+        }
+
+        public void RemoveFrameUpdateCallback(FrameUpdateCallbackInterface frameUpdateCallback)
+        {
+            if (frameUpdateCallback != null && _frameUpdateCallbacks.Remove(frameUpdateCallback))
+            {
+                frameUpdateCallback.Window = null;
+            }
+        }
 
         public void Add(View view) => GetDefaultLayer().Add(view);
 
@@ -210,11 +319,13 @@ namespace Tizen.NUI
 
         /// <summary>
         /// Gives a key to the focused view and up its parents; if none consumes it, to the window's
-        /// KeyEvent handlers.
+        /// KeyEvent handlers, and then an arrow key pressed moves the focus to the focused view's
+        /// Up/Down/Left/RightFocusableView when that is set.
         /// </summary>
         public void FeedKey(Key keyEvent)
         {
-            for (View view = FocusManager.Instance.GetCurrentFocusView(); view != null; view = view.Parent)
+            View focused = FocusManager.Instance.GetCurrentFocusView();
+            for (View view = focused; view != null; view = view.Parent)
             {
                 if (view.EmitKeyEvent(keyEvent))
                 {
@@ -222,6 +333,15 @@ namespace Tizen.NUI
                 }
             }
             KeyEvent?.Invoke(this, new KeyEventArgs { Key = keyEvent });
+            if (keyEvent.State == Key.StateType.Down && focused != null && FocusManager.Instance.GetCurrentFocusView() == focused)
+            {
+                View next = keyEvent.KeyPressedName == "Up" ? focused.UpFocusableView : keyEvent.KeyPressedName == "Down" ? focused.DownFocusableView
+                    : keyEvent.KeyPressedName == "Left" ? focused.LeftFocusableView : keyEvent.KeyPressedName == "Right" ? focused.RightFocusableView : null;
+                if (next != null)
+                {
+                    FocusManager.Instance.SetCurrentFocusView(next);
+                }
+            }
         }
 
         /// <summary>

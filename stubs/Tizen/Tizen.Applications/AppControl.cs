@@ -1,5 +1,6 @@
 // Stand-in for the Tizen platform's application control (Tizen.Applications.AppControl): keeps its
-// handle, application id, operation and extra data.
+// handle, application id, operation and extra data, and the launch requests that wait for a reply
+// (the main loop's input line "reply <app id> key=value ..." answers one).
 namespace Tizen.Applications
 {
     public class AppControl
@@ -48,12 +49,44 @@ namespace Tizen.Applications
             Log.Info("APPCONTROL", "launch request to " + launchRequest.ApplicationId + " (" + launchRequest.Operation + ")");
         }
 
+        private static readonly System.Collections.Generic.Dictionary<string, (AppControl Request, AppControlReplyCallback Reply)> s_waitingReplies = new System.Collections.Generic.Dictionary<string, (AppControl, AppControlReplyCallback)>();
+
         /// <summary>
-        /// Sends a launch request that waits for a reply: as above; the launched app never replies here.
+        /// Sends a launch request that waits for a reply: as above; the launched app runs elsewhere,
+        /// so its reply comes as the main loop's input line "reply &lt;app id&gt; key=value ..." (the
+        /// reply's extra data), which calls replyAfterLaunching once.
         /// </summary>
         public static void SendLaunchRequest(AppControl launchRequest, AppControlReplyCallback replyAfterLaunching)
         {
             SendLaunchRequest(launchRequest);
+            if (replyAfterLaunching != null)
+            {
+                lock (s_waitingReplies)
+                {
+                    s_waitingReplies[launchRequest.ApplicationId] = (launchRequest, replyAfterLaunching);
+                }
+                MainLoop.AddCommand("reply", Reply);
+            }
+        }
+
+        private static void Reply(string[] words)
+        {
+            (AppControl Request, AppControlReplyCallback Reply) waiting;
+            lock (s_waitingReplies)
+            {
+                if (words.Length == 0 || !s_waitingReplies.Remove(words[0], out waiting))
+                {
+                    Log.Info("APPCONTROL", "no launch request waits for a reply from " + (words.Length == 0 ? "" : words[0]));
+                    return;
+                }
+            }
+            var reply = new AppControl { ApplicationId = words[0] };
+            foreach (string word in words[1..])
+            {
+                int eq = word.IndexOf('=');
+                reply.ExtraData.Add(eq < 0 ? word : word.Substring(0, eq), eq < 0 ? "" : word.Substring(eq + 1));
+            }
+            waiting.Reply(waiting.Request, reply, AppControlReplyResult.Succeeded);
         }
 
         /// <summary>

@@ -65,6 +65,15 @@ namespace Tizen.Applications
             return item;
         }
 
+        /// <summary>
+        /// The item under key as T; ArgumentException if there is none, InvalidCastException if it
+        /// is not a T.
+        /// </summary>
+        public T GetItem<T>(string key)
+        {
+            return (T)GetItem(key);
+        }
+
         public bool RemoveItem(string key) => _items.Remove(key);
 
         /// <summary>

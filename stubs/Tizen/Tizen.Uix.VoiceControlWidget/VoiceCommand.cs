@@ -9,5 +9,9 @@ namespace Tizen.Uix.VoiceControlWidget
         }
 
         public string Command { get; set; }
+
+        public CommandType Type { get; set; }
+
+        public CommandFormat Format { get; set; }
     }
 }

@@ -12,6 +12,25 @@ namespace Tizen.TV.FLUX
     {
         private const string ResourceTag = "*Resource*";
 
+        /// <summary>
+        /// Passed when a view's UI direction changed (the view's UIDirection tells the new one).
+        /// </summary>
+        public class DirectionChangedEventArgs : EventArgs
+        {
+        }
+
+        /// <summary>
+        /// Passed when the view's unit size changed (the view's size tells the new one).
+        /// </summary>
+        public class SizeChangedEventArgs : EventArgs
+        {
+        }
+
+        /// <summary>
+        /// Raised when a unit size set on the view changes its width or height.
+        /// </summary>
+        public event EventHandler<SizeChangedEventArgs> SizeChanged;
+
         private UnitPosition unitPosition = new UnitPosition(0, 0);
         private UnitSize unitSize = new UnitSize(0, 0);
 
@@ -64,8 +83,13 @@ namespace Tizen.TV.FLUX
             get => unitSize.Width;
             set
             {
+                bool changed = unitSize.Width != value;
                 unitSize.Width = value;
                 SizeWidth = DisplayMetrics.Instance.UnitToPixel(value);
+                if (changed)
+                {
+                    SizeChanged?.Invoke(this, new SizeChangedEventArgs());
+                }
             }
         }
 
@@ -74,8 +98,13 @@ namespace Tizen.TV.FLUX
             get => unitSize.Height;
             set
             {
+                bool changed = unitSize.Height != value;
                 unitSize.Height = value;
                 SizeHeight = DisplayMetrics.Instance.UnitToPixel(value);
+                if (changed)
+                {
+                    SizeChanged?.Invoke(this, new SizeChangedEventArgs());
+                }
             }
         }
 

@@ -23,6 +23,13 @@ namespace Tizen.TV.System.Mbr
         ModifyTypeOpticalDelete,
         /// <summary>updated</summary>
         ModifyTypeUpdatedByCodeset,
+        // Names the CoBA engine's MBR manager (120) uses.
+        ADD = ModifyTypeAdd,
+        DELETE = ModifyTypeDelete,
+        MODIFY = ModifyTypeSourceChange,
+        OPTICAL_ADD = ModifyTypeOpticalAdd,
+        OPTICAL_DELETE = ModifyTypeOpticalDelete,
+        UPDATED_CODESET = ModifyTypeUpdatedByCodeset,
     };
     /// <summary>
     /// Defines the DeviceType.
@@ -49,6 +56,9 @@ namespace Tizen.TV.System.Mbr
 
         /// <summary>OTT (OTT stands for Over The Top, meaning Internet-delivered video content)</summary>
         DeviceOTT = 4,
+        // Names the CoBA engine's MBR manager (120) uses.
+        TV = DeviceTV,
+        RECEIVER = 10,
     };
 
     /// <summary>
@@ -296,7 +306,12 @@ namespace Tizen.TV.System.Mbr
         /// <summary> Game HTS state </summary>
         ActivityModeGAMEHTS,
         /// <summary> Max state </summary>
-        ActivityModeMax
+        ActivityModeMax,
+        // Names the CoBA engine's MBR manager (120) uses.
+        GameMode = ActivityModeGAME,
+        DirectTuneMode = 100,
+        IntegratedOSDMode = 101,
+        First = 102,
     };
 
     /// <summary>

@@ -36,6 +36,8 @@ namespace Tizen.TV.System.Mbr
         /// for service
         /// </summary>
         ServiceRegisterMBREvent = 2,
+        // Names the CoBA engine's MBR manager (120) uses.
+        NumAll = AppRegisterMBREvent | ServiceRegisterMBREvent,
     };
 
     /// <summary>
@@ -91,6 +93,12 @@ namespace Tizen.TV.System.Mbr
         /// the MessageServiceReady
         /// </summary>
         MessageServiceReady,
+        // Names the CoBA engine's MBR manager (120) uses.
+        MBR_NFY_SRC_MAP_LIST_UPDATE = MessageActivityModified,
+        MBR_NFY_SRC_INFO_MODIFY = MessageInfoChangeDone,
+        MBR_NFY_SET_SVC = MessageSendChannelInfo,
+        MBR_NFY_USER_POWERSYNC = 4200,
+        MBR_NFY_POWERSYNC_TO_ALL_AUDIO_DEVICES = 4201,
     };
 
     /// <summary>

@@ -17,6 +17,16 @@ namespace Tizen.TV.Service.CoBA.Common
             STANDBY = 1,
             POWER_OFF = 2,
             INSTANT_OFF = 3,
+            // The name the engine's TV-service cache uses for the on state.
+            Active = POWER_ON,
+        }
+
+        /// <summary>
+        /// The state the source manager's countdown needs to keep running.
+        /// </summary>
+        public static class PowerStateType
+        {
+            public const State NORMAL_POWER_STATE = State.POWER_ON;
         }
 
         public interface IListener

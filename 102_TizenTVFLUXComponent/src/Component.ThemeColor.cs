@@ -1,0 +1,21 @@
+using Tizen.NUI.Binding;
+
+namespace Tizen.TV.FLUX.Component
+{
+    public partial class Component
+    {
+        /// <summary>
+        /// The component's theme colours; the first read makes and keeps them.
+        /// </summary>
+        public static readonly BindableProperty ThemeColorProperty = BindableProperty.Create(nameof(ThemeColor), typeof(ThemeColor), typeof(Component), null, defaultValueCreator: CreateThemeColor);
+
+        public ThemeColor ThemeColor => (ThemeColor)GetValue(ThemeColorProperty);
+
+        private static object CreateThemeColor(BindableObject bindable)
+        {
+            ThemeColor themeColor = new ThemeColor((Component)bindable);
+            bindable.SetValue(ThemeColorProperty, themeColor);
+            return themeColor;
+        }
+    }
+}

@@ -1,0 +1,68 @@
+namespace Tizen.TV.FLUX.Component
+{
+    /// <summary>
+    /// The values the components share: text point sizes (T28 is the 28 text size).
+    /// </summary>
+    internal static class Constant
+    {
+        internal const int T28 = 28;
+
+        // Opacity of a shown, hidden and dimmed (disabled or dragged-over) view.
+        internal const float OPACITY_ORIGINAL = 1.0f;
+        internal const float OPACITY_HIDE = 0.0f;
+        internal const float OPACITY_DIM = 0.4f;
+        // Opacity of a pressed view (the edit-mode arrows of 103's NList).
+        internal const float OPACITY_PRESSED = 0.6f;
+
+        // Scale of a view at rest, focused, an image focused, and selected.
+        internal const float SCALE_ORIGINAL = 1.0f;
+        internal const float SCALE_FOCUS_IN = 1.1f;
+        internal const float SCALE_IMAGE_FOCUS_IN = 1.1f;
+        internal const float SCALE_SELECT = 1.05f;
+
+        // Durations in milliseconds: a list's scroll step and the basic motion; the repeat-key
+        // timer of a scroll fires this much before the scroll ends.
+        internal const int DURATION_DEFAULT_SCROLL = 333;
+        internal const int DURATION_BASIC_01 = 333;
+        internal const int SCROOL_TIMER_RATIO = 33;
+
+        // Pixels per millisecond that a long-pressed list scrolls.
+        internal const float LONGPRESS_SCROOL_SPPED = 4.0f;
+
+        // Text point sizes (each is its size).
+        internal const int T12 = 12;
+        internal const int T16 = 16;
+        internal const int T20 = 20;
+        internal const int T24 = 24;
+        internal const int T32 = 32;
+        internal const int T36 = 36;
+        internal const int T40 = 40;
+        internal const int T44 = 44;
+        internal const int T48 = 48;
+        internal const int T52 = 52;
+        internal const int T56 = 56;
+        internal const int T64 = 64;
+        internal const int T68 = 68;
+        internal const int T72 = 72;
+        internal const int T120 = 120;
+        internal const int T144 = 144;
+
+        // The two kinds of slider.
+        internal const string HORIZONTAL = "Horizontal";
+        internal const string VERTICAL = "Vertical";
+
+        // Element names of the presets' trees.
+        internal const string RootLayout = "RootLayout";
+        internal const string ComponentArea = "ComponentArea";
+        internal const string MainImage = "MainImage";
+        internal const string AdditionalInfo = "AdditionalInfo";
+        internal const string ProgressInfo = "ProgressInfo";
+        internal const string SubTextArea = "SubTextArea";
+        internal const string SubTextLayout = "SubTextLayout";
+        internal const string SubText1 = "SubText1";
+        internal const string SubText2 = "SubText2";
+        internal const string SubText3 = "SubText3";
+        internal const string SubText4 = "SubText4";
+        internal const string SubText5 = "SubText5";
+    }
+}

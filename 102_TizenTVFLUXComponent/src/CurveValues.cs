@@ -1,0 +1,19 @@
+using Tizen.NUI;
+
+namespace Tizen.TV.FLUX.Component
+{
+    /// <summary>
+    /// The animation curves of the FLUX motion guide: linear, the basic ease, the elastic
+    /// overshoot and the list scroll curve.
+    /// </summary>
+    internal static class CurveValues
+    {
+        internal static AlphaFunction Linear => new AlphaFunction(AlphaFunction.BuiltinFunctions.Linear);
+
+        internal static AlphaFunction BasicCurve => new AlphaFunction(new Vector2(0.17f, 0.17f), new Vector2(0.3f, 1.0f));
+
+        internal static AlphaFunction ElasticCurve => new AlphaFunction(AlphaFunction.BuiltinFunctions.EaseOutBack);
+
+        internal static AlphaFunction ScrollCurve01 => new AlphaFunction(new Vector2(0.25f, 0.1f), new Vector2(0.25f, 1.0f));
+    }
+}

@@ -1,0 +1,58 @@
+using System.Collections.Generic;
+using Tizen.NUI;
+using Tizen.NUI.BaseComponents;
+
+namespace Tizen.TV.FLUX.Component
+{
+    /// <summary>
+    /// Releases what a component holds and clears the caller's reference: a view is taken out of
+    /// its parent and disposed, a timer or animation stopped and disposed, a list emptied.
+    /// </summary>
+    internal static class DestroyUtility
+    {
+        internal static void DestroyView<T>(ref T view) where T : View
+        {
+            if (view != null)
+            {
+                view.Unparent();
+                view.Dispose();
+                view = null;
+            }
+        }
+
+        internal static void DestroyFluxAnimationPlayer<T>(ref T player) where T : FluxAnimationPlayer
+        {
+            if (player != null)
+            {
+                player.Stop();
+                player.Clear();
+                player.Dispose();
+                player = null;
+            }
+        }
+
+        internal static void DestroyTimer(ref Timer timer)
+        {
+            if (timer != null)
+            {
+                timer.Stop();
+                timer.Dispose();
+                timer = null;
+            }
+        }
+
+        internal static void DestroyViewList<T>(ref List<T> views) where T : View
+        {
+            if (views != null)
+            {
+                foreach (T view in views.ToArray())
+                {
+                    T item = view;
+                    DestroyView(ref item);
+                }
+                views.Clear();
+                views = null;
+            }
+        }
+    }
+}

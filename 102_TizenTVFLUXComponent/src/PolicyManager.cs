@@ -1,0 +1,24 @@
+using Tizen.NUI;
+
+namespace Tizen.TV.FLUX.Component
+{
+    /// <summary>
+    /// The screen policy the components lay out by: the UI area's size in units (the whole
+    /// screen, DisplayMetrics.ScreenUnitWidth wide, unless set) and the margins in pixels kept
+    /// free at its left (Margin.X) and right (Margin.Y).
+    /// </summary>
+    public class PolicyManager
+    {
+        private static PolicyManager instance;
+
+        private PolicyManager()
+        {
+        }
+
+        public static PolicyManager Instance => instance ?? (instance = new PolicyManager());
+
+        public UnitSize UIAreaUnitSize { get; set; } = new UnitSize(DisplayMetrics.ScreenUnitWidth, DisplayMetrics.ScreenUnitWidth * 9 / 16);
+
+        public Vector2 Margin { get; set; } = new Vector2(0, 0);
+    }
+}

@@ -1,0 +1,10 @@
+// Stand-in for NUI's handle registry (Tizen.NUI.Registry): the managed object over a native handle.
+using System;
+
+namespace Tizen.NUI
+{
+    internal static class Registry
+    {
+        internal static BaseHandle GetManagedBaseHandleFromNativePtr(IntPtr cPtr) => NativeHandles.Owner(cPtr);
+    }
+}
