@@ -8,6 +8,7 @@ using Tizen.TV.System;
 using Tizen.TV.System.Config;
 using Tizen.TV.System.Information;
 using Tizen.Network.Connection;
+using SystemSettings = Tizen.TV.System.Information.SystemSettings; // the TV settings by key, not the platform's Tizen.System one
 
 namespace AppInfoViewer
 {

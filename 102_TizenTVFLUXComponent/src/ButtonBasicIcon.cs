@@ -6,7 +6,6 @@ using Tizen.NUI.Binding;
 using FluxView = Tizen.TV.FLUX.FluxView;
 using NUIView = Tizen.NUI.BaseComponents.View;
 using System.Collections.Generic;
-using static Tizen.TV.FLUX.View.CONSTANT;
 using Tizen.NUI.BaseComponents;
 namespace Tizen.TV.FLUX.Component
 {

@@ -11,6 +11,15 @@ namespace Tizen.TV.FLUX.Component
 
         public ThemeColor ThemeColor => (ThemeColor)GetValue(ThemeColorProperty);
 
+        /// <summary>
+        /// The colour preset of the component's plane (its background).
+        /// </summary>
+        public string ThemeBackgroundColorPreset
+        {
+            get => ThemeColor[PlaneThemeColor].ColorPreset;
+            set => ThemeColor[PlaneThemeColor].ColorPreset = value;
+        }
+
         private static object CreateThemeColor(BindableObject bindable)
         {
             ThemeColor themeColor = new ThemeColor((Component)bindable);

@@ -23,6 +23,23 @@ namespace Tizen.TV.FLUX.Component
 
         public Component(string preset, string name) : base(LayoutTypes.Frame)
         {
+            Setup(preset, name);
+        }
+
+        /// <summary>
+        /// A component on the native view the handle stands for (a text label's, an image view's).
+        /// </summary>
+        internal Component(string preset, IntPtr cPtr, bool cMemoryOwn) : base(LayoutTypes.Frame, cPtr, cMemoryOwn)
+        {
+            Setup(preset, null);
+        }
+
+        internal Component(IntPtr cPtr, bool cMemoryOwn) : this(null, cPtr, cMemoryOwn)
+        {
+        }
+
+        private void Setup(string preset, string name)
+        {
             if (name != null)
             {
                 Name = name;
@@ -177,12 +194,57 @@ namespace Tizen.TV.FLUX.Component
         /// <summary>
         /// Whether the component holds the focus.
         /// </summary>
-        public bool Focused => HasFocus();
+        public bool Focused
+        {
+            get => HasFocus() || focusedForced;
+            set
+            {
+                // Shows the component as focused (or not) without moving the focus.
+                focusedForced = value;
+                UpdateCurrentState();
+            }
+        }
+
+        private bool focusedForced;
+
+        /// <summary>
+        /// Whether the component holds the focus or is shown as focused.
+        /// </summary>
+        internal bool IsFocused => Focused;
 
         /// <summary>
         /// Whether the focus the component takes now comes from a pointer (a tap) rather than a key.
         /// </summary>
         internal bool FocusedByPointing { get; set; }
+
+        private bool isItemForFastScroll = false;
+
+        /// <summary>
+        /// Whether the component is an item of a list that scrolls fast now (a held key); the
+        /// component then drops what slows the scroll (ApplyAsFastScrollItem).
+        /// </summary>
+        internal bool IsItemForFastScroll
+        {
+            get => isItemForFastScroll;
+            set
+            {
+                if (isItemForFastScroll != value)
+                {
+                    isItemForFastScroll = value;
+                    ApplyAsFastScrollItem(value);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Whether the component plays the move and select sounds (AudioFeedback).
+        /// </summary>
+        public bool AudioFeedbackEnabled { get; set; } = true;
+
+        /// <summary>
+        /// Whether the component's place is left unrounded when the focus moves to it.
+        /// </summary>
+        internal bool AutoFocusRoundingOffEnabled { get; set; }
 
         /// <summary>
         /// Moves the focus to the component.
@@ -265,12 +327,12 @@ namespace Tizen.TV.FLUX.Component
         /// <summary>
         /// The motion that shows the component (null: it appears at once).
         /// </summary>
-        internal virtual FluxAnimationPlayer GetAppearAnimator() => null;
+        internal virtual FluxAnimationPlayer GetAppearAnimator() => appearAnimationPlayer;
 
         /// <summary>
         /// The motion that hides the component (null: it disappears at once).
         /// </summary>
-        internal virtual FluxAnimationPlayer GetDisappearAnimator() => null;
+        internal virtual FluxAnimationPlayer GetDisappearAnimator() => disappearAnimationPlayer;
 
         internal virtual void PlayAppearAnimation() => GetAppearAnimator()?.Play();
 
@@ -398,7 +460,7 @@ namespace Tizen.TV.FLUX.Component
         /// </summary>
         private string ComposeState() =>
             (disabled ? StateUtility.Disabled : selected ? StateUtility.Selected : StateUtility.Normal)
-            + (HasFocus() ? StateUtility.Focused : "") + (isChecked ? StateUtility.Checked : "") + (pressed ? StateUtility.Pressed : "");
+            + (HasFocus() || focusedForced ? StateUtility.Focused : "") + (isChecked ? StateUtility.Checked : "") + (pressed ? StateUtility.Pressed : "");
 
         private void UpdateCurrentState() => PropagateState(ComposeState());
 
@@ -526,6 +588,144 @@ namespace Tizen.TV.FLUX.Component
             }
             return null;
         }
+
+        /// <summary>
+        /// The theme colour of the component's plane (its background).
+        /// </summary>
+        public const string PlaneThemeColor = "PlaneColorInternal";
+
+        /// <summary>
+        /// The colour of the component's plane, as its theme colour sets it.
+        /// </summary>
+        internal Color PlaneColorInternal
+        {
+            get => GetPlaneColor();
+            set => SetPlaneColor(value);
+        }
+
+        /// <summary>
+        /// The motions that show and hide the component (set by the components that have them).
+        /// </summary>
+        internal FluxAnimationPlayer appearAnimationPlayer;
+
+        internal FluxAnimationPlayer disappearAnimationPlayer;
+
+        /// <summary>
+        /// Shows the component and plays its appear motion (the component's players are taken
+        /// from GetAppearAnimator/GetDisappearAnimator when first needed).
+        /// </summary>
+        public void ShowWithAppearAnimation()
+        {
+            appearAnimationPlayer ??= GetAppearAnimator();
+            disappearAnimationPlayer?.Stop();
+            Show();
+            PlayAppearAnimation();
+        }
+
+        /// <summary>
+        /// Plays the disappear motion and hides the component when it ends (at once when the
+        /// component has no disappear player: its own PlayDisappearAnimation then runs first).
+        /// </summary>
+        public void HideWithDisappearAnimation()
+        {
+            disappearAnimationPlayer ??= GetDisappearAnimator();
+            appearAnimationPlayer?.Stop();
+            if (disappearAnimationPlayer == null)
+            {
+                PlayDisappearAnimation();
+                Hide();
+                return;
+            }
+            disappearAnimationPlayer.Finished -= OnDisappearFinished;
+            disappearAnimationPlayer.Finished += OnDisappearFinished;
+            PlayDisappearAnimation();
+        }
+
+        private void OnDisappearFinished(object sender, EventArgs e)
+        {
+            ((FluxAnimationPlayer)sender).Finished -= OnDisappearFinished;
+            Hide();
+        }
+
+        /// <summary>
+        /// Stops the motions the component is playing (appear, disappear, press feedback).
+        /// </summary>
+        public void StopPlayingMotion()
+        {
+            appearAnimationPlayer?.Stop();
+            disappearAnimationPlayer?.Stop();
+            pressFeedbackAnimation?.Stop();
+        }
+
+        private FluxAnimationPlayer pressFeedbackAnimation;
+
+        /// <summary>
+        /// Plays the short shrink-and-back motion that answers a press.
+        /// </summary>
+        internal void PlayPressFeedbackAnimation()
+        {
+            pressFeedbackAnimation?.Stop();
+            pressFeedbackAnimation = new FluxAnimationPlayer();
+            pressFeedbackAnimation.Duration = Constant.DURATION_BASIC_01;
+            pressFeedbackAnimation.AnimateTo(this, "Scale", new Vector3(Constant.SCALE_SELECT, Constant.SCALE_SELECT, 1.0f), 0, Constant.DURATION_BASIC_01 / 2);
+            pressFeedbackAnimation.AnimateTo(this, "Scale", new Vector3(Constant.SCALE_ORIGINAL, Constant.SCALE_ORIGINAL, 1.0f), Constant.DURATION_BASIC_01 / 2, Constant.DURATION_BASIC_01);
+            pressFeedbackAnimation.Play();
+        }
+
+        /// <summary>
+        /// Whether the component is held by a long press (set by the list that holds it).
+        /// </summary>
+        public bool LongPressed { get; set; }
+
+        /// <summary>
+        /// Whether the component plays its focus motion (scale up) when it takes the focus.
+        /// </summary>
+        public bool DefaultFocusMotionEnabled { get; set; }
+
+        /// <summary>
+        /// Whether the component keeps its unit height when its preset would change it.
+        /// </summary>
+        internal bool IsUnitSizeHeightLocked { get; set; }
+
+        /// <summary>
+        /// Sets the value a state gives a property (see UpdateStateProperty).
+        /// </summary>
+        internal void UpdateStatePropertyInternal(string stateName, string propertyName, object value) => UpdateStateProperty(stateName, propertyName, value);
+
+        /// <summary>
+        /// The width of the line drawn around the component, in pixels.
+        /// </summary>
+        internal uint BorderWidth
+        {
+            get => (uint)BorderlineWidth;
+            set => BorderlineWidth = value;
+        }
+
+        /// <summary>
+        /// The colour of the line drawn around the component.
+        /// </summary>
+        internal Color BorderColor
+        {
+            get => BorderlineColor;
+            set => BorderlineColor = value;
+        }
+
+        /// <summary>
+        /// Disposes the views below the component (and theirs), leaving it empty.
+        /// </summary>
+        internal void DestroyTree()
+        {
+            foreach (View child in Children.ToArray())
+            {
+                Remove(child);
+                child.Dispose();
+            }
+        }
+
+        /// <summary>
+        /// Raises Execute as the OK key does.
+        /// </summary>
+        internal void SendExecuteEvent() => OnExecute();
 
         protected override void Dispose(DisposeTypes type)
         {

@@ -25,6 +25,10 @@ namespace Tizen.TV.FLUX.Component
         {
         }
 
+        protected ComponentBase(IntPtr cPtr, bool cMemoryOwn) : base(cPtr, cMemoryOwn)
+        {
+        }
+
         /// <summary>
         /// Raised after UpdateLayout has placed the children.
         /// </summary>
@@ -97,6 +101,25 @@ namespace Tizen.TV.FLUX.Component
             Add(view);
         }
 
+        /// <summary>
+        /// Attach, then lays the component out again when layout is true.
+        /// </summary>
+        public void Attach(View view, bool layout)
+        {
+            Attach(view);
+            if (layout)
+            {
+                UpdateLayout();
+            }
+        }
+
+        /// <summary>
+        /// The component's place on the screen, in pixels.
+        /// </summary>
+        internal float WorldPositionX => ScreenPosition.X;
+
+        internal float WorldPositionY => ScreenPosition.Y;
+
         public void Detach(View view)
         {
             if (view == null)
@@ -140,8 +163,14 @@ namespace Tizen.TV.FLUX.Component
                     component.UpdateLayout();
                 }
             }
+            currentDirection = UIDirection;
             UpdateLayoutEventHandler?.Invoke(this, EventArgs.Empty);
         }
+
+        /// <summary>
+        /// The direction the component was last laid out in (null before its first layout).
+        /// </summary>
+        internal UIDirection? currentDirection;
 
         private int? givenWidth;
         private int? givenHeight;

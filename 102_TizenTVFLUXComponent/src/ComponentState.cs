@@ -69,10 +69,15 @@ namespace Tizen.TV.FLUX.Component
         /// <summary>
         /// The values of the current state: those of Basic and StateAll, overridden by the state's own.
         /// </summary>
-        internal StateProperty GetCurrentStateProperty()
+        internal StateProperty GetCurrentStateProperty() => GetStateProperty(CurrentState);
+
+        /// <summary>
+        /// The values of the given state: those of Basic and StateAll, overridden by the state's own.
+        /// </summary>
+        internal StateProperty GetStateProperty(string stateName)
         {
             StateProperty result = new StateProperty();
-            foreach (string name in new[] { StateUtility.Basic, StateUtility.StateAll, CurrentState })
+            foreach (string name in new[] { StateUtility.Basic, StateUtility.StateAll, stateName })
             {
                 if (name != null && properties.TryGetValue(name, out Dictionary<string, object> values))
                 {
@@ -127,6 +132,30 @@ namespace Tizen.TV.FLUX.Component
             }
             return true;
         }
+
+        /// <summary>
+        /// Adds the state flag (e.g. Pressed) to the current state or takes it out: "NormalFocused"
+        /// with Pressed on becomes "NormalFocusedPressed"; taking the last flag out leaves Normal.
+        /// </summary>
+        internal bool UpdateState(string flag, bool on)
+        {
+            string state = CurrentState.Replace(flag, "");
+            if (state.Length == 0)
+            {
+                state = StateUtility.Normal;
+            }
+            return ChangeState(on ? state + flag : state);
+        }
+
+        /// <summary>
+        /// The state machine of the component (this table itself).
+        /// </summary>
+        internal ComponentState stateController => this;
+
+        /// <summary>
+        /// Whether the current state is a checked one.
+        /// </summary>
+        internal bool IsCheckedState => CurrentState.Contains(StateUtility.Checked);
 
         private static bool IsAnimatable(object value) =>
             value is float || value is int || value is double || value is Color || value is Vector2 || value is Vector3 || value is Vector4 || value is Position || value is Size;

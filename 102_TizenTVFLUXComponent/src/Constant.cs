@@ -7,6 +7,13 @@ namespace Tizen.TV.FLUX.Component
     {
         internal const int T28 = 28;
 
+        // A picker's unit size: its width for 1..4 spins (20 units each, 3 between two spins) and
+        // its height (a spin's).
+        internal static readonly int[] PickerWidth = { 20, 43, 66, 89 };
+        internal const int PickerHeight = 9;
+        // The pixel width of a text's outline.
+        internal const float OutStrokeWidth = 2.0f;
+
         // Opacity of a shown, hidden and dimmed (disabled or dragged-over) view.
         internal const float OPACITY_ORIGINAL = 1.0f;
         internal const float OPACITY_HIDE = 0.0f;
@@ -19,6 +26,11 @@ namespace Tizen.TV.FLUX.Component
         internal const float SCALE_FOCUS_IN = 1.1f;
         internal const float SCALE_IMAGE_FOCUS_IN = 1.1f;
         internal const float SCALE_SELECT = 1.05f;
+        internal const float SCALE_APPEAR_01 = 0.925f;
+        internal const float NORMAL_POPUP_SCALE_VALUE_PORTRAIT = 1.0f;
+        internal const float ENLARGE_POPUP_SCALE_VALUE_PORTRAIT = 1.2f;
+        internal const float NORMAL_POPUP_SCALE_VALUE_LANDSCAPE = 1.0f;
+        internal const float ENLARGE_POPUP_SCALE_VALUE_LANDSCAPE = 1.2f;
 
         // Durations in milliseconds: a list's scroll step and the basic motion; the repeat-key
         // timer of a scroll fires this much before the scroll ends.

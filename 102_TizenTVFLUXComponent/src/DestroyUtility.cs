@@ -1,5 +1,7 @@
+extern alias TVNUI;
 using System.Collections.Generic;
 using Tizen.NUI;
+using FrameAnimation = TVNUI::Tizen.TV.NUI.FrameAnimation;
 using Tizen.NUI.BaseComponents;
 
 namespace Tizen.TV.FLUX.Component
@@ -28,6 +30,19 @@ namespace Tizen.TV.FLUX.Component
                 player.Clear();
                 player.Dispose();
                 player = null;
+            }
+        }
+
+        /// <summary>
+        /// Stops the frame animation, lets go of its view and clears the reference.
+        /// </summary>
+        internal static void DestroyFrameAnimation<T>(ref T frameAnimation) where T : FrameAnimation
+        {
+            if (frameAnimation != null)
+            {
+                frameAnimation.Stop(Animation.EndActions.Cancel);
+                frameAnimation.Detach();
+                frameAnimation = null;
             }
         }
 

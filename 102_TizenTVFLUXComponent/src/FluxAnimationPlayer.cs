@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Tizen.NUI;
 
 namespace Tizen.TV.FLUX.Component
@@ -70,6 +71,29 @@ namespace Tizen.TV.FLUX.Component
         }
 
         /// <summary>
+        /// Adds the change to the state's animatable property values (StateProperty.animatable) on
+        /// the target over this player's duration and curve; the named property, when given, goes
+        /// to value instead of the state's value.
+        /// </summary>
+        public void AnimateTo(Tizen.NUI.BaseComponents.View target, StateProperty stateProperty, string propertyName = null, object value = null)
+        {
+            if (target == null || stateProperty == null)
+            {
+                return;
+            }
+            Dictionary<string, object> values = new Dictionary<string, object>(stateProperty.animatable);
+            if (propertyName != null)
+            {
+                values[propertyName] = value;
+            }
+            foreach (var property in values)
+            {
+                object destination = property.Value is float scale && property.Key == "Scale" ? new Vector3(scale, scale, 1.0f) : property.Value;
+                AnimateTo(target, property.Key, destination, 0, Duration, DefaultAlphaFunction);
+            }
+        }
+
+        /// <summary>
         /// Plays this player's own motion on the target, dropping what was set up before.
         /// </summary>
         public void Play(Tizen.NUI.BaseComponents.View target)
@@ -78,6 +102,25 @@ namespace Tizen.TV.FLUX.Component
             Clear();
             AnimateTo(target, MotionType);
             Play();
+        }
+
+        /// <summary>
+        /// Plays this player's own motion on the target; finished, when given, is told once when
+        /// it ends.
+        /// </summary>
+        public void Play(Tizen.NUI.BaseComponents.View target, System.EventHandler finished)
+        {
+            if (finished != null)
+            {
+                System.EventHandler once = null;
+                once = (sender, e) =>
+                {
+                    Finished -= once;
+                    finished(sender, e);
+                };
+                Finished += once;
+            }
+            Play(target);
         }
 
         /// <summary>

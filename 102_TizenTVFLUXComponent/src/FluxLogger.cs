@@ -10,6 +10,7 @@ namespace Tizen.TV.FLUX.Component
     /// </summary>
     internal static class FluxLogger
     {
+
         private const string Tag = "FLUX.Component";
         private const long Unset = 9999999L;
 
@@ -38,7 +39,44 @@ namespace Tizen.TV.FLUX.Component
         internal static void FatalP(string format, long d1 = Unset, long d2 = Unset, long d3 = Unset, long d4 = Unset, long d5 = Unset, string s1 = null, string s2 = null, string s3 = null, string s4 = null, string s5 = null, double f1 = Unset, double f2 = Unset, double f3 = Unset, double f4 = Unset, double f5 = Unset, string tag = Tag, string file = "", string func = "", int line = 0)
             => Log.Fatal(tag, FormatP(format, new[] { d1, d2, d3, d4, d5 }, new[] { s1, s2, s3, s4, s5 }, new[] { f1, f2, f3, f4, f5 }));
 
-        internal static string EnumToString(Enum value) => value?.ToString() ?? "null";
+        internal static string EnumToString(this Enum value) => value?.ToString() ?? "null";
+
+        // The P forms with the values given in order: strings fill %s1.., whole numbers %d1.., other
+        // numbers %f1.. (e.g. InfoP("%s1 idx = %d1", name, idx)).
+        internal static void DebugP(string format, params object[] args) => Log.Debug(Tag, FormatP(format, args));
+
+        internal static void InfoP(string format, params object[] args) => Log.Info(Tag, FormatP(format, args));
+
+        internal static void WarnP(string format, params object[] args) => Log.Warn(Tag, FormatP(format, args));
+
+        internal static void ErrorP(string format, params object[] args) => Log.Error(Tag, FormatP(format, args));
+
+        internal static void FatalP(string format, params object[] args) => Log.Fatal(Tag, FormatP(format, args));
+
+        private static string FormatP(string format, object[] args)
+        {
+            long[] d = { Unset, Unset, Unset, Unset, Unset };
+            string[] s = new string[5];
+            double[] f = { Unset, Unset, Unset, Unset, Unset };
+            int nd = 0, ns = 0, nf = 0;
+            foreach (object arg in args ?? new object[0])
+            {
+                switch (arg)
+                {
+                    case float or double or decimal:
+                        if (nf < f.Length) f[nf++] = Convert.ToDouble(arg, CultureInfo.InvariantCulture);
+                        break;
+                    case sbyte or byte or short or ushort or int or uint or long or ulong or bool:
+                        if (nd < d.Length) d[nd++] = Convert.ToInt64(arg, CultureInfo.InvariantCulture);
+                        break;
+                    default:
+                        if (ns < s.Length) s[ns++] = arg?.ToString();
+                        break;
+                }
+            }
+            return FormatP(format, d, s, f);
+        }
+
 
         private static string FormatP(string format, long[] d, string[] s, double[] f)
         {

@@ -1,3 +1,4 @@
+extern alias TVNUI;
 using System;
 using System.IO;
 using System.ComponentModel;
@@ -8,6 +9,7 @@ using Tizen.NUI;
 using Tizen.NUI.BaseComponents;
 using Tizen.NUI.Binding;
 using Tizen.TV.UIFW.UIConfig;
+using FrameAnimation = TVNUI::Tizen.TV.NUI.FrameAnimation;
 namespace Tizen.TV.FLUX.Component
 {
     /// <summary>

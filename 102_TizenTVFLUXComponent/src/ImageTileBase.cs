@@ -4,7 +4,6 @@ using System.ComponentModel;
 using Tizen.NUI;
 using Tizen.NUI.BaseComponents;
 using Tizen.NUI.Binding;
-using Tizen.TV.UIControls.General;
 
 namespace Tizen.TV.FLUX.Component
 {
@@ -915,7 +914,7 @@ namespace Tizen.TV.FLUX.Component
                 {
                     if (value.EnablePropagateState)
                     {
-                        GetElement("AdditionalInfo2").EnablePropagateState = true;
+                        ((ComponentBase)GetElement("AdditionalInfo2")).EnablePropagateState = true;
                     }
                     GetElement("AdditionalInfo2").Add(value);
                 }
@@ -933,7 +932,7 @@ namespace Tizen.TV.FLUX.Component
                 {
                     if (value.EnablePropagateState)
                     {
-                        GetElement("AdditionalInfo3").EnablePropagateState = true;
+                        ((ComponentBase)GetElement("AdditionalInfo3")).EnablePropagateState = true;
                     }
                     GetElement("AdditionalInfo3").Add(value);
                 }
@@ -951,7 +950,7 @@ namespace Tizen.TV.FLUX.Component
                 {
                     if (value.EnablePropagateState)
                     {
-                        GetElement("AdditionalInfo4").EnablePropagateState = true;
+                        ((ComponentBase)GetElement("AdditionalInfo4")).EnablePropagateState = true;
                     }
                     GetElement("AdditionalInfo4").Add(value);
                 }

@@ -26,6 +26,11 @@ namespace Tizen.TV.FLUX.Component
             LayoutParam = new FluxLayoutParam(type);
         }
 
+        protected Layout(LayoutTypes type, IntPtr cPtr, bool cMemoryOwn) : base(cPtr, cMemoryOwn)
+        {
+            LayoutParam = new FluxLayoutParam(type);
+        }
+
         public LayoutTypes LayoutType
         {
             get => LayoutParam.Type;

@@ -14,6 +14,7 @@ namespace Tizen.TV.FLUX.Component
             Dragging,
             Dropped,
             Tapped,
+            None,
         }
     }
 }

@@ -507,7 +507,7 @@ namespace Tizen.TV.FLUX.Component
             }
 
             // The parent box is laid out again so that the shown or hidden mask is reflected.
-            GetElement(elementName)?.UpdateLayout();
+            (GetElement(elementName) as ComponentBase)?.UpdateLayout();
         }
 
         void SetPinBoxUIPlateToNormalState(int index)

@@ -20,5 +20,10 @@ namespace Tizen.TV.FLUX.Component
         public UnitSize UIAreaUnitSize { get; set; } = new UnitSize(DisplayMetrics.ScreenUnitWidth, DisplayMetrics.ScreenUnitWidth * 9 / 16);
 
         public Vector2 Margin { get; set; } = new Vector2(0, 0);
+
+        /// <summary>
+        /// Whether the window is being resized now (the components are laid out for the new size).
+        /// </summary>
+        public bool IsChangingSize { get; set; }
     }
 }

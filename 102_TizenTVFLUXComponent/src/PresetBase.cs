@@ -9,7 +9,7 @@ namespace Tizen.TV.FLUX.Component
     /// ("1" is the root layout, "1-2" its second slot, "1-2-4" a child of "1-2"), each element also
     /// found by name. SetComponentProperty gives the component the preset's sizes and colours.
     /// </summary>
-    public class PresetBase
+    public partial class PresetBase
     {
         private readonly Dictionary<string, View> elementsByIndex = new Dictionary<string, View>();
 
@@ -43,20 +43,30 @@ namespace Tizen.TV.FLUX.Component
         public string ThemeBackgroundColorPreset { get; set; }
 
         /// <summary>
+        /// The colour chip of the component's background, given to it by SetComponentProperty.
+        /// </summary>
+        public string ThemeBackgroundColorChip { get; set; }
+
+        /// <summary>
         /// Puts the view at the tree index: it is added to the element at the parent index (the
         /// index less its last part) and can be found by the name.
         /// </summary>
         internal void AddToElementTree(string treeIndex, View view, string name)
         {
-            if (treeIndex == null || view == null)
+            if (treeIndex == null)
             {
                 return;
             }
-            elementsByIndex[treeIndex] = view;
+            // A slot with no view yet still gets its name, for the element made later.
             if (name != null)
             {
                 ElementName[name] = treeIndex;
             }
+            if (view == null)
+            {
+                return;
+            }
+            elementsByIndex[treeIndex] = view;
             int last = treeIndex.LastIndexOf('-');
             if (last < 0)
             {
@@ -100,7 +110,27 @@ namespace Tizen.TV.FLUX.Component
         /// </summary>
         internal virtual void SetComponentProperty(Component component)
         {
+            if (UnitSize != null)
+            {
+                component.UnitSize = UnitSize;
+            }
+            if (MinimumUnitSize != null)
+            {
+                component.MinimumUnitSize = MinimumUnitSize;
+            }
+            if (ThemeBackgroundColorChip != null)
+            {
+                component.ThemeBackgroundColorChip = ThemeBackgroundColorChip;
+            }
         }
+
+        /// <summary>
+        /// The unit size the preset gives its component, and the least it may shrink to (null: the
+        /// component keeps its own).
+        /// </summary>
+        public UnitSize UnitSize { get; set; }
+
+        public UnitSize MinimumUnitSize { get; set; }
 
         /// <summary>
         /// Releases what the preset holds; run when its component is disposed.

@@ -22,6 +22,11 @@ namespace Tizen.TV.FLUX.Component
         public class RepeatKeyEventArgs : EventArgs
         {
             public EventType EventType { get; set; }
+
+            /// <summary>
+            /// Whether the held key comes from the wheel (detent) device.
+            /// </summary>
+            public bool IsWheelEvent { get; set; }
         }
 
         public enum EventType
@@ -39,12 +44,12 @@ namespace Tizen.TV.FLUX.Component
         /// <summary>
         /// Whether an arrow key is held down now.
         /// </summary>
-        public bool LongPressed { get; private set; } = false;
+        public bool LongPressed { get; set; } = false;
 
         /// <summary>
         /// Whether a held key scrolls a list fast (the same long press, read by the scrolling views).
         /// </summary>
-        public bool LongPressedForScrollBase => LongPressed;
+        public bool LongPressedForScrollBase { get => LongPressed; set => LongPressed = value; }
 
         /// <summary>
         /// The name of the key pressed now, or null after its release.
@@ -81,7 +86,7 @@ namespace Tizen.TV.FLUX.Component
             if (keyPressCount == 2)
             {
                 LongPressed = true;
-                RepeatKeyEvent?.Invoke(this, new RepeatKeyEventArgs() { EventType = EventType.LongPressStart });
+                RepeatKeyEvent?.Invoke(this, new RepeatKeyEventArgs() { EventType = EventType.LongPressStart, IsWheelEvent = key?.DeviceName == "detent_key_device" });
             }
         }
 

@@ -313,7 +313,7 @@ namespace Tizen.TV.FLUX.Component
             {
                 Name = "TextBox",
                 IsTextEnlarge = true,
-                OverflowOption = TextBox.OverflowOptions.Hidden
+                OverflowOption = TextBox.OverFlowOption3
             };
             textBox.EnlargeChangedEvent += OnEnlargeChangedEvent;
             Add(textBox);
@@ -411,7 +411,7 @@ namespace Tizen.TV.FLUX.Component
             textBox.SizeWidth = width;
             textBox.Position2D.Y = 0;
             // Overflow is set to Hidden again on every relayout, as at creation.
-            textBox.OverflowOption = TextBox.OverflowOptions.Hidden;
+            textBox.OverflowOption = TextBox.OverFlowOption3;
 
             SendTextNaturalHeightChangedEvent();
             SendTextPositionYChangedEvent();

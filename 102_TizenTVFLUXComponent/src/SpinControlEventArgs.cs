@@ -1,5 +1,4 @@
 using Tizen.NUI;
-using Tizen.TV.FLUX.Exceptions;
 using System;
 
 namespace Tizen.TV.FLUX.Component

@@ -1,3 +1,4 @@
+extern alias TizenSystem;
 using System;
 using System.ComponentModel;
 using System.Globalization;
@@ -1012,7 +1013,7 @@ namespace Tizen.TV.FLUX.Component
                 }
                 string translateText = null;
                 textLabelSid = value;
-                CultureInfo cultureInfo = LanguageUtil.ConvertTizenLocaleToCultureInfo(Tizen.System.SystemSettings.LocaleLanguage);
+                CultureInfo cultureInfo = LanguageUtil.ConvertTizenLocaleToCultureInfo(TizenSystem::Tizen.System.SystemSettings.LocaleLanguage);
                 translateText = NUIApplication.MultilingualResourceManager?.GetString(textLabelSid, cultureInfo);
                 if (translateText != null)
                 {
@@ -1022,7 +1023,7 @@ namespace Tizen.TV.FLUX.Component
                     // translates never attaches it.
                     if (!systemlangTextFlag)
                     {
-                        Tizen.System.SystemSettings.LocaleLanguageChanged += SystemSettings_LocaleLanguageChanged;
+                        TizenSystem::Tizen.System.SystemSettings.LocaleLanguageChanged += SystemSettings_LocaleLanguageChanged;
                         systemlangTextFlag = true;
                     }
                 }
@@ -1431,17 +1432,17 @@ namespace Tizen.TV.FLUX.Component
                     float newFontSizeScale;
                     if(fontSizeScale == -1f)
                     {
-                        Tizen.System.SystemSettingsFontSize fontSizeValue;
+                        TizenSystem::Tizen.System.SystemSettingsFontSize fontSizeValue;
                         // If the system setting cannot be read, the error is logged and Normal is
                         // used instead of failing.
                         try
                         {
-                            fontSizeValue = Tizen.System.SystemSettings.FontSize;
+                            fontSizeValue = TizenSystem::Tizen.System.SystemSettings.FontSize;
                         }
                         catch(Exception exc)
                         {
                             FluxLogger.Error("%s1", exc.Message);
-                            fontSizeValue = Tizen.System.SystemSettingsFontSize.Normal;
+                            fontSizeValue = TizenSystem::Tizen.System.SystemSettingsFontSize.Normal;
                         }
                         newFontSizeScale = TextUtils.GetFontSizeScale(fontSizeValue);
 
@@ -1508,13 +1509,13 @@ namespace Tizen.TV.FLUX.Component
         /// Re-translates the last stored id for the new language. Nothing is done with an id that
         /// was never set beyond passing it to the lookup.
         /// </summary>
-        private void SystemSettings_LocaleLanguageChanged(object sender, Tizen.System.LocaleLanguageChangedEventArgs e)
+        private void SystemSettings_LocaleLanguageChanged(object sender, TizenSystem::Tizen.System.LocaleLanguageChangedEventArgs e)
         {
-            CultureInfo cultureInfo = LanguageUtil.ConvertTizenLocaleToCultureInfo(Tizen.System.SystemSettings.LocaleLanguage);
+            CultureInfo cultureInfo = LanguageUtil.ConvertTizenLocaleToCultureInfo(TizenSystem::Tizen.System.SystemSettings.LocaleLanguage);
             Text = NUIApplication.MultilingualResourceManager?.GetString(textLabelSid, cultureInfo);  
         }
 
-        private void SystemSettingsFontSizeChanged(object sender, Tizen.System.FontSizeChangedEventArgs e)
+        private void SystemSettingsFontSizeChanged(object sender, TizenSystem::Tizen.System.FontSizeChangedEventArgs e)
         {
             // Updates only the native scale; the requested value stays −1.
             float newFontSizeScale = Tizen.NUI.BaseComponents.TextUtils.GetFontSizeScale(e.Value);
@@ -1532,7 +1533,7 @@ namespace Tizen.TV.FLUX.Component
             {
                 try
                 {
-                    Tizen.System.SystemSettings.FontSizeChanged += SystemSettingsFontSizeChanged;
+                    TizenSystem::Tizen.System.SystemSettings.FontSizeChanged += SystemSettingsFontSizeChanged;
                     hasFontSizeChangedCallback = true;
                 }
                 catch (Exception exc)
@@ -1552,7 +1553,7 @@ namespace Tizen.TV.FLUX.Component
             {
                 try
                 {
-                    Tizen.System.SystemSettings.FontSizeChanged -= SystemSettingsFontSizeChanged;
+                    TizenSystem::Tizen.System.SystemSettings.FontSizeChanged -= SystemSettingsFontSizeChanged;
                     hasFontSizeChangedCallback = false;
                 }
                 catch (Exception exc)
@@ -1645,7 +1646,7 @@ namespace Tizen.TV.FLUX.Component
             // keep a reference to this box.
             if (systemlangTextFlag)
             {
-                Tizen.System.SystemSettings.LocaleLanguageChanged -= SystemSettings_LocaleLanguageChanged;
+                TizenSystem::Tizen.System.SystemSettings.LocaleLanguageChanged -= SystemSettings_LocaleLanguageChanged;
             }
 
             // Managed subscriptions and selectors are released only on explicit disposal.

@@ -33,6 +33,17 @@ namespace Tizen.TV.FLUX.Component
         }
 
         /// <summary>
+        /// Gives every theme colour again (after the component made new parts to colour).
+        /// </summary>
+        internal void UpdateState()
+        {
+            foreach (ThemeColorValue value in values.Values)
+            {
+                value.Apply();
+            }
+        }
+
+        /// <summary>
         /// Gives the property the colour chip named (a shiny chip is taken as its plain colour: no
         /// effect is drawn here).
         /// </summary>

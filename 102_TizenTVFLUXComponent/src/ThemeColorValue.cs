@@ -31,6 +31,21 @@ namespace Tizen.TV.FLUX.Component
             this.propertyName = propertyName;
         }
 
+        /// <summary>
+        /// Gives the colour chip and preset set again.
+        /// </summary>
+        internal void Apply()
+        {
+            if (colorChip != null)
+            {
+                ColorChip = colorChip;
+            }
+            if (colorPreset != null)
+            {
+                ColorPreset = colorPreset;
+            }
+        }
+
         public string ColorChip
         {
             get => colorChip;

@@ -4,7 +4,6 @@ using System.ComponentModel;
 using Tizen.NUI.Binding;
 using Tizen.NUI.BaseComponents;
 using Tizen.NUI.Accessibility;
-using Tizen.FLUX.Log;
 
 
 namespace Tizen.TV.FLUX.Component

@@ -1053,7 +1053,7 @@ namespace Tizen.TV.FLUX.Component
 
             // The unit radius is scaled by the display's pixels per unit, so the traced corners
             // follow the screen density. With a radius of 2 and a PPU of 3, the arcs use 6 pixels.
-            int radius = plateRadius * DisplayMetrics.Instance.PPU;
+            int radius = (int)(plateRadius * DisplayMetrics.Instance.PPU);
             // The colour is read when the shape is built, so each change to InnerShadowColor, the
             // plate type or the size builds the shape again.
             var shape = new CustomShape(null, new Fill(new SolidColor(innerShadowColor)))

@@ -5,6 +5,7 @@ using Tizen.NUI.BaseComponents;
 using System;
 using System.ComponentModel;
 using TVSystem::Tizen.TV.System;
+using Config = TVSystem::Tizen.TV.System.Config;
 using Tizen.TV.Application.Window;
 
 namespace Tizen.TV.FLUX.Component
@@ -328,8 +329,8 @@ namespace Tizen.TV.FLUX.Component
             {
                 FluxLogger.InfoP("isIconified :%d1 ID :%d2 VirtualScreenID :%d3", Convert.ToInt32(isIconified), this?.ID ?? 0, VirtualScreenID);
                 FluxLogger.InfoP("position: [%d1, %d2], Size:[%d3,%d4]", x, y, w, h);
-                VirtualScreenRect rect = MakeVirtualScreenRect(x, y, w, h);
-                SetVirtualScreenGeometry(VirtualScreenComponentManager.Instance.IsSyncState(this.VirtualScreenState), rect);
+                VirtualScreenRect iconifiedRect = MakeVirtualScreenRect(x, y, w, h);
+                SetVirtualScreenGeometry(VirtualScreenComponentManager.Instance.IsSyncState(this.VirtualScreenState), iconifiedRect);
                 VirtualScreenLinker.Instance().RequestVirtualScreenStateChange(VirtualScreenState);
                 return;
             }
@@ -399,8 +400,8 @@ namespace Tizen.TV.FLUX.Component
             preState = GetCurrentState();
             preScreenPositionX = (int)ScreenPosition.X;
             preScreenPositionY = (int)ScreenPosition.Y;
-            preSizeWidth = CurrentSize.Width;
-            preSizeHeight = CurrentSize.Height;
+            preSizeWidth = (int)CurrentSize.Width;
+            preSizeHeight = (int)CurrentSize.Height;
             prePositionX = (int)PositionX;
             prePositionY = (int)PositionY;
         }

@@ -24,6 +24,13 @@ namespace Tizen.TV.NUI
 
         public bool Looping { get; set; }
 
+        /// <summary>
+        /// How many times a looping animation plays its frames (0: until stopped).
+        /// </summary>
+        public int LoopCount { get; set; }
+
+        private int loops;
+
         public Animation.States State { get; private set; } = Animation.States.Stopped;
 
         public void Attach(ImageView view)
@@ -45,11 +52,26 @@ namespace Tizen.TV.NUI
                 return;
             }
             frame = 0;
+            loops = 0;
             target.ResourceUrl = ImageArray[0];
             State = Animation.States.Playing;
             timer = new Timer((uint)(1000 / (FPS > 0 ? FPS : 30)));
             timer.Tick += OnTick;
             timer.Start();
+        }
+
+        /// <summary>
+        /// Holds the frame shown; Play starts again from the first frame.
+        /// </summary>
+        public void Pause()
+        {
+            if (State != Animation.States.Playing)
+            {
+                return;
+            }
+            timer?.Stop();
+            timer = null;
+            State = Animation.States.Paused;
         }
 
         public void Stop()
@@ -75,7 +97,7 @@ namespace Tizen.TV.NUI
         private bool OnTick(object sender, Timer.TickEventArgs e)
         {
             frame++;
-            if (Looping && ImageArray != null && frame >= ImageArray.Length)
+            if (Looping && ImageArray != null && frame >= ImageArray.Length && (LoopCount <= 0 || ++loops < LoopCount))
             {
                 frame = 0;
             }

@@ -1,7 +1,8 @@
 /* Stand-in for the TV's source (input) service library (libsource-api): the sources the TV has
  * detected, kept in memory. A source appears when its detected name and device type are set;
  * its edit name and device type are then read back, it can be connected to, and every change is
- * reported to the registered source-list callbacks. Unknown sources answer false / NULL / -1;
+ * reported to the registered source-list callbacks. A source's setting method is Manual once its
+ * name is edited, else AutoDetection, unless the setup wizard set it up (tvnative_source_set_up). Unknown sources answer false / NULL / -1;
  * no USB device is known. The list is JSON with the names percent-escaped. */
 #include <ctype.h>
 #include <pthread.h>
@@ -22,6 +23,7 @@ struct source_item {
     char *detected_name;
     char *edit_name;
     int device_type;
+    int setting_method; /* set by the setup wizard; 0: by the edit name */
 };
 
 static pthread_mutex_t source_lock = PTHREAD_MUTEX_INITIALIZER;
@@ -117,6 +119,20 @@ int set_device_type(int type, int device_type, int mbr_index)
     return i >= 0;
 }
 
+/* The setup wizard's side: it sets the source up (e.g. as a tuner box or an HDMI device), which
+ * the list then reports as the source's setting method. */
+int tvnative_source_set_up(int type, int setting_method, int mbr_index)
+{
+    pthread_mutex_lock(&source_lock);
+    int i = source_find(type, mbr_index);
+    if (i >= 0)
+        sources[i].setting_method = setting_method;
+    pthread_mutex_unlock(&source_lock);
+    if (i >= 0)
+        source_changed();
+    return i >= 0;
+}
+
 char *get_edit_name(int type, int mbr_index)
 {
     pthread_mutex_lock(&source_lock);
@@ -196,7 +212,7 @@ char *get_source_list(void)
         p += sprintf(p, "%s{\"sourceType\":%d,\"editName\":\"%s\",\"detectedName\":\"%s\",\"iconPath\":\"\",\"uniqueKey\":\"\","
                      "\"connectionState\":true,\"powerState\":0,\"mbrActivityIndex\":%d,\"settingMethod\":%d}",
                      i ? "," : "", sources[i].source_type, edit, detected,
-                     sources[i].mbr_activity_index, *sources[i].edit_name ? 1 : 2);
+                     sources[i].mbr_activity_index, sources[i].setting_method ? sources[i].setting_method : *sources[i].edit_name ? 1 : 2);
         free(edit);
         free(detected);
     }

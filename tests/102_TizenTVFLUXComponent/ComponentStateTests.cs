@@ -80,5 +80,33 @@ namespace Tests.P102
                 button.Unparent();
             }
         }
+
+        [Fact]
+        public void AComponentShownAsFocusedTakesAndDropsAPressedFlag()
+        {
+            var plate = new Component();
+
+            plate.Focused = true;
+            Assert.Equal(StateUtility.NormalFocused, plate.State.CurrentState);
+
+            plate.State.UpdateState(StateUtility.Pressed, true);
+            Assert.Equal(StateUtility.NormalFocusedPressed, plate.State.CurrentState);
+            plate.State.UpdateState(StateUtility.Pressed, false);
+            Assert.Equal(StateUtility.NormalFocused, plate.State.CurrentState);
+
+            plate.Focused = false;
+            Assert.Equal(StateUtility.Normal, plate.State.CurrentState);
+        }
+
+        [Fact]
+        public void APresetSlotWithNoViewYetStillGetsItsName()
+        {
+            var preset = new PresetBase();
+
+            preset.AddToElementTree("1-2-1", null, "CheckBox");
+
+            Assert.Equal("1-2-1", preset.ElementName["CheckBox"]);
+            Assert.Null(preset.GetElement("CheckBox"));
+        }
     }
 }

@@ -22,10 +22,7 @@ namespace Tizen.TV.FLUX.Component.ScrollableBaseInternal
 
         internal void Hide()
         {
-            if (ScrollBar != null)
-            {
-                ScrollBar.Opacity = Constant.OPACITY_HIDE;
-            }
+            ScrollBar?.Hide();
             scrollBarShown = false;
         }
 

@@ -92,20 +92,6 @@ namespace Tizen.TV.Service.CoBA.Core.Manager
 
         public void GetSourceInfo(string sourceID, out SourceInfo sourceInfo) => _GetSourceInfo(sourceID, out sourceInfo);
 
-        /// <summary>
-        /// Puts one source into the current list once the manager is ready, as a list change from
-        /// the platform would; the next list update from the platform replaces it. (CoBA2's tests
-        /// (018) give their sources this way.)
-        /// </summary>
-        internal void SetSourceInfo(string sourceID, SourceInfo sourceInfo)
-        {
-            WaitForReady(ReadyForUse.Done);
-            lock (sourceInfoLock)
-            {
-                previousSourceInfoList[sourceID] = sourceInfo;
-            }
-        }
-
         public SourceMbrActivityMode MbrActivityMode(SourceInfo sourceInfo) => _MbrActivityMode(sourceInfo);
 
         public void GetCurrentList(out List<string> currentList) => _GetCurrentList(out currentList);

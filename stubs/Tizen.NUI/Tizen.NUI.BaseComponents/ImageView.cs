@@ -15,6 +15,11 @@ namespace Tizen.NUI.BaseComponents
         private string _resourceUrl = "";
 
         /// <summary>
+        /// The colour the image is multiplied by (kept; nothing is drawn).
+        /// </summary>
+        public Color Color { get; set; }
+
+        /// <summary>
         /// The native property indexes of an image view.
         /// </summary>
         public class Property

@@ -64,6 +64,8 @@ namespace Tizen.NUI.BaseComponents
 
         public float LineSpacing { get; set; }
 
+        public float MinLineSize { get; set; }
+
         public int AutoScrollSpeed { get; set; }
 
         public int AutoScrollLoopCount { get; set; }

@@ -134,6 +134,38 @@ namespace Tizen.NUI.BaseComponents
         /// </summary>
         public System.Collections.Generic.Dictionary<int, int> LastActions { get; } = new System.Collections.Generic.Dictionary<int, int>();
 
+        /// <summary>
+        /// The renderers added to the view (AddRenderer), in order.
+        /// </summary>
+        public System.Collections.Generic.List<Renderer> Renderers { get; } = new System.Collections.Generic.List<Renderer>();
+
+        public uint RendererCount => (uint)Renderers.Count;
+
+        public uint AddRenderer(Renderer renderer)
+        {
+            Renderers.Add(renderer);
+            return (uint)Renderers.Count - 1;
+        }
+
+        public void RemoveRenderer(Renderer renderer) => Renderers.Remove(renderer);
+
+        /// <summary>
+        /// Whether the view keeps getting a touch after the pointer leaves it (kept and read back).
+        /// </summary>
+        public bool GrabTouchAfterLeave { get; set; }
+
+        /// <summary>
+        /// Whether gestures on the view also reach its parents (kept and read back).
+        /// </summary>
+        public bool DispatchParentGestureEvents { get; set; } = true;
+
+        /// <summary>
+        /// How the view's colour combines with its parent's (SetColorMode).
+        /// </summary>
+        public ColorMode ColorMode { get; private set; } = ColorMode.UseOwnMultiplyParentAlpha;
+
+        public void SetColorMode(ColorMode colorMode) => ColorMode = colorMode;
+
         internal void SetVisible(bool visible)
         {
             if (visible)

@@ -15,6 +15,11 @@ namespace Tizen.NUI
 
         public bool IsDisposed => Disposed;
 
+        /// <summary>
+        /// Whether the handle still has its object (it is not disposed).
+        /// </summary>
+        internal bool HasBody() => !Disposed;
+
         private HandleRef swigCPtr;
 
         public BaseHandle()

@@ -17,10 +17,22 @@ namespace Tizen.NUI
             A = a;
         }
 
-        public float R { get; set; }
-        public float G { get; set; }
-        public float B { get; set; }
-        public float A { get; set; }
+        // A colour read from a view's property reports changes to it back to the view.
+        internal delegate void ColorChangedCallback(float r, float g, float b, float a);
+        private readonly ColorChangedCallback callback;
+        private float r, g, b, a;
+
+        internal Color(ColorChangedCallback cb, float r, float g, float b, float a) : this(r, g, b, a)
+        {
+            callback = cb;
+        }
+
+        public float R { get => r; set { r = value; callback?.Invoke(r, g, b, a); } }
+        public float G { get => g; set { g = value; callback?.Invoke(r, g, b, a); } }
+        public float B { get => b; set { b = value; callback?.Invoke(r, g, b, a); } }
+        public float A { get => a; set { a = value; callback?.Invoke(r, g, b, a); } }
+
+        public static global::System.Runtime.InteropServices.HandleRef getCPtr(Color obj) => new global::System.Runtime.InteropServices.HandleRef(obj, global::System.IntPtr.Zero);
 
         public static readonly Color Black = new Color(0, 0, 0, 1);
         public static readonly Color White = new Color(1, 1, 1, 1);

@@ -38,6 +38,9 @@ namespace Tizen.NUI
 
         public static Window GetDefaultWindow() => Window.Instance;
 
+        /// <summary>The application's table of texts by language, set by the application.</summary>
+        public static System.Resources.ResourceManager MultilingualResourceManager { get; set; }
+
         /// <summary>
         /// Runs func on the main loop once the current event is done; a func that returns bool
         /// runs again while it returns true.

@@ -9,6 +9,7 @@ namespace Tizen.NUI
             Value = value;
         }
 
+        public PropertyValue() : this((object)null) { }
         public PropertyValue(int value) : this((object)value) { }
         public PropertyValue(float value) : this((object)value) { }
         public PropertyValue(bool value) : this((object)value) { }
@@ -34,6 +35,17 @@ namespace Tizen.NUI
         public bool Get(Color value)
         {
             if (Value is Color c && value != null) { value.R = c.R; value.G = c.G; value.B = c.B; value.A = c.A; return true; }
+            return false;
+        }
+        public bool Get(Vector2 value)
+        {
+            if (Value is Vector2 v && value != null) { value.X = v.X; value.Y = v.Y; return true; }
+            return false;
+        }
+        public bool Get(Vector4 value)
+        {
+            if (Value is Vector4 v && value != null) { value.X = v.X; value.Y = v.Y; value.Z = v.Z; value.W = v.W; return true; }
+            if (Value is Color c && value != null) { value.X = c.R; value.Y = c.G; value.Z = c.B; value.W = c.A; return true; }
             return false;
         }
         public bool Get(PropertyMap value)

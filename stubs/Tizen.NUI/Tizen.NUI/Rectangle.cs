@@ -15,10 +15,28 @@ namespace Tizen.NUI
             Height = height;
         }
 
-        public int X { get; set; }
-        public int Y { get; set; }
-        public int Width { get; set; }
-        public int Height { get; set; }
+        // A rectangle read from a view's property reports changes to it back to the view.
+        internal delegate void RectangleChangedCallback(int x, int y, int width, int height);
+        private readonly RectangleChangedCallback callback;
+        private int x, y, width, height;
+
+        internal Rectangle(RectangleChangedCallback cb, int x, int y, int width, int height) : this(x, y, width, height)
+        {
+            callback = cb;
+        }
+
+        public Rectangle(Rectangle other) : this(other.X, other.Y, other.Width, other.Height)
+        {
+        }
+
+        public int X { get => x; set { x = value; callback?.Invoke(x, y, width, height); } }
+        public int Y { get => y; set { y = value; callback?.Invoke(x, y, width, height); } }
+        public int Width { get => width; set { width = value; callback?.Invoke(x, y, width, height); } }
+        public int Height { get => height; set { height = value; callback?.Invoke(x, y, width, height); } }
+
+        public void Dispose()
+        {
+        }
 
         public void Set(int x, int y, int width, int height)
         {

@@ -6,5 +6,7 @@ namespace Tizen.NUI
     internal static class Registry
     {
         internal static BaseHandle GetManagedBaseHandleFromNativePtr(IntPtr cPtr) => NativeHandles.Owner(cPtr);
+
+        internal static BaseHandle GetManagedBaseHandleFromNativePtr(BaseHandle baseHandle) => baseHandle == null ? null : NativeHandles.Owner(BaseHandle.getCPtr(baseHandle).Handle) ?? baseHandle;
     }
 }

@@ -16,13 +16,25 @@ namespace Tizen.NUI
             W = w;
         }
 
-        public float X { get; set; }
+        // A vector read from a view's property reports changes to it back to the view.
+        internal delegate void RelativeVector4ChangedCallback(float x, float y, float z, float w);
+        private readonly RelativeVector4ChangedCallback callback;
+        private float x, y, z, w;
 
-        public float Y { get; set; }
+        internal RelativeVector4(RelativeVector4ChangedCallback cb, float x, float y, float z, float w) : this(x, y, z, w)
+        {
+            callback = cb;
+        }
 
-        public float Z { get; set; }
+        public static global::System.Runtime.InteropServices.HandleRef getCPtr(RelativeVector4 obj) => new global::System.Runtime.InteropServices.HandleRef(obj, global::System.IntPtr.Zero);
 
-        public float W { get; set; }
+        public float X { get => x; set { x = value; callback?.Invoke(x, y, z, w); } }
+
+        public float Y { get => y; set { y = value; callback?.Invoke(x, y, z, w); } }
+
+        public float Z { get => z; set { z = value; callback?.Invoke(x, y, z, w); } }
+
+        public float W { get => w; set { w = value; callback?.Invoke(x, y, z, w); } }
 
         public static implicit operator Vector4(RelativeVector4 v) => v == null ? null : new Vector4(v.X, v.Y, v.Z, v.W);
 

@@ -11,5 +11,6 @@ namespace Tizen.NUI
         FitToChildren,
         DimensionDependency,
         UseAssignedSize,
+        KeepSizeFollowingParent,
     }
 }

@@ -1,8 +1,12 @@
 // Stand-in for NUI's integer 2D size (Tizen.NUI.Size2D).
 namespace Tizen.NUI
 {
-    public class Size2D
+    public class Size2D : global::System.IDisposable
     {
+        public void Dispose()
+        {
+        }
+
         public Size2D()
         {
         }

@@ -1,8 +1,24 @@
 // Stand-in for NUI's 2D vector (Tizen.NUI.Vector2).
 namespace Tizen.NUI
 {
-    public class Vector2
+    public class Vector2 : global::System.IDisposable
     {
+        // A vector read from a view's property reports changes to it back to the view.
+        internal delegate void Vector2ChangedCallback(float x, float y);
+        private readonly Vector2ChangedCallback callback;
+        private float x, y;
+
+        internal Vector2(Vector2ChangedCallback cb, float x, float y) : this(x, y)
+        {
+            callback = cb;
+        }
+
+        public static global::System.Runtime.InteropServices.HandleRef getCPtr(Vector2 obj) => new global::System.Runtime.InteropServices.HandleRef(obj, global::System.IntPtr.Zero);
+
+        public void Dispose()
+        {
+        }
+
         public Vector2()
         {
         }
@@ -13,8 +29,8 @@ namespace Tizen.NUI
             Y = y;
         }
 
-        public float X { get; set; }
-        public float Y { get; set; }
+        public float X { get => x; set { x = value; callback?.Invoke(x, y); } }
+        public float Y { get => y; set { y = value; callback?.Invoke(x, y); } }
 
         public static Vector2 Zero => new Vector2(0, 0);
 

@@ -3,8 +3,24 @@ using System.Globalization;
 
 namespace Tizen.NUI
 {
-    public class Vector4
+    public class Vector4 : global::System.IDisposable
     {
+        // A vector read from a view's property reports changes to it back to the view.
+        internal delegate void Vector4ChangedCallback(float x, float y, float z, float w);
+        private readonly Vector4ChangedCallback callback;
+        private float x, y, z, w;
+
+        internal Vector4(Vector4ChangedCallback cb, float x, float y, float z, float w) : this(x, y, z, w)
+        {
+            callback = cb;
+        }
+
+        public static global::System.Runtime.InteropServices.HandleRef getCPtr(Vector4 obj) => new global::System.Runtime.InteropServices.HandleRef(obj, global::System.IntPtr.Zero);
+
+        public void Dispose()
+        {
+        }
+
         public Vector4()
         {
         }
@@ -19,10 +35,10 @@ namespace Tizen.NUI
 
         public static Vector4 Zero => new Vector4(0, 0, 0, 0);
 
-        public float X { get; set; }
-        public float Y { get; set; }
-        public float Z { get; set; }
-        public float W { get; set; }
+        public float X { get => x; set { x = value; callback?.Invoke(x, y, z, w); } }
+        public float Y { get => y; set { y = value; callback?.Invoke(x, y, z, w); } }
+        public float Z { get => z; set { z = value; callback?.Invoke(x, y, z, w); } }
+        public float W { get => w; set { w = value; callback?.Invoke(x, y, z, w); } }
 
         public float R { get => X; set => X = value; }
         public float G { get => Y; set => Y = value; }

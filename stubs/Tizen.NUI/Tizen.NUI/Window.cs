@@ -59,6 +59,14 @@ namespace Tizen.NUI
 
         public static Window Instance => s_instance ?? (s_instance = new Window());
 
+        /// <summary>Whether the default window has been made.</summary>
+        internal static bool IsInstalled() => s_instance != null;
+
+        /// <summary>How long (seconds) frames are asked for though nothing changes; nothing is drawn here.</summary>
+        internal float KeepRenderingDuration { get; private set; }
+
+        public void KeepRendering(float durationSeconds) => KeepRenderingDuration = durationSeconds;
+
         public event EventHandler<KeyEventArgs> KeyEvent;
 
         /// <summary>
@@ -178,6 +186,11 @@ namespace Tizen.NUI
         /// The next frame counts as presented on the main loop's next turn: the callback runs then, once.
         /// </summary>
         public void AddFramePresentedCallback(FrameCallbackType callback, int frameId) => Tizen.Applications.MainLoop.AddTimer(0, () => { callback(frameId); return false; });
+
+        /// <summary>
+        /// The next frame counts as rendered on the main loop's next turn: the callback runs then, once.
+        /// </summary>
+        public void AddFrameRenderedCallback(FrameCallbackType callback, int frameId) => Tizen.Applications.MainLoop.AddTimer(0, () => { callback(frameId); return false; });
 
         private readonly List<FrameUpdateCallbackInterface> _frameUpdateCallbacks = new List<FrameUpdateCallbackInterface>();
         private int _frameTimerId;

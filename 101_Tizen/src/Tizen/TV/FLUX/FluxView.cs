@@ -38,6 +38,10 @@ namespace Tizen.TV.FLUX
         {
         }
 
+        protected FluxView(IntPtr cPtr, bool cMemoryOwn) : base(cPtr, cMemoryOwn)
+        {
+        }
+
         public UnitPosition UnitPosition
         {
             get => new UnitPosition(unitPosition.X, unitPosition.Y);

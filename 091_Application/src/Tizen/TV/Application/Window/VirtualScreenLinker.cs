@@ -30,6 +30,86 @@ namespace Tizen.TV.Application.Window
         }
 
         /// <summary>
+        /// Told when a virtual screen's state change ends.
+        /// </summary>
+        public delegate void StateChangeCallback(string previousStateName, string currentStateName, StateChangeResult result, IntPtr data);
+
+        /// <summary>
+        /// Told when a virtual screen's window (vsid) is resized.
+        /// </summary>
+        public delegate void WindowResizeCallback(int vsid, int pid, int resid, int width, int height, IntPtr data);
+
+        // The native callbacks are kept here so that they live as long as they are set.
+        private Interop.VirtualScreenLinker.StateChangeCallback nativeStateChangeCallback;
+        private Interop.VirtualScreenLinker.WindowResizeCallback nativeWindowResizeCallback;
+        private WindowResizeCallback windowResizeCallbacks;
+
+        private static void Check(int ret, string what)
+        {
+            if (ret < 0)
+            {
+                throw new InvalidOperationException(string.Format("[{0}] failed to {1}", ret, what));
+            }
+        }
+
+        public void SetVirtualScreenStateChangeCallback(StateChangeCallback callback, IntPtr data)
+        {
+            nativeStateChangeCallback = (previous, current, result, userData) => callback?.Invoke(previous, current, (StateChangeResult)result, userData);
+            Check(Interop.VirtualScreenLinker.SetStateChangeCallback(nativeStateChangeCallback, data), "set the state change callback");
+        }
+
+        /// <summary>
+        /// Adds a window resize callback (the native one is set with the first).
+        /// </summary>
+        public void SetVirtualScreenWindowResizeCallback(WindowResizeCallback callback)
+        {
+            windowResizeCallbacks += callback;
+            if (nativeWindowResizeCallback == null)
+            {
+                nativeWindowResizeCallback = (vsid, pid, resid, width, height, data) => windowResizeCallbacks?.Invoke(vsid, pid, resid, width, height, data);
+                Check(Interop.VirtualScreenLinker.SetWindowResizeCallback(nativeWindowResizeCallback, IntPtr.Zero), "set the window resize callback");
+            }
+        }
+
+        /// <summary>
+        /// Removes a window resize callback (the native one is unset with the last).
+        /// </summary>
+        public void RemoveVirtualScreenWindowResizeCallback(WindowResizeCallback callback)
+        {
+            windowResizeCallbacks -= callback;
+            if (windowResizeCallbacks == null && nativeWindowResizeCallback != null)
+            {
+                nativeWindowResizeCallback = null;
+                Check(Interop.VirtualScreenLinker.UnsetWindowResizeCallback(), "unset the window resize callback");
+            }
+        }
+
+        public void VirtualScreenScreenSaverOff(int id) => Check(Interop.VirtualScreenLinker.ScreenSaverOff(id), "turn the screen saver off");
+
+        public void VirtualScreenScreenSaverOn(int id) => Check(Interop.VirtualScreenLinker.ScreenSaverOn(id), "turn the screen saver on");
+
+        public void SetVirtualScreenFocus(int id) => Check(Interop.VirtualScreenLinker.SetFocus(id), "focus the virtual screen");
+
+        public void SetVirtualScreenMoveResizeSyncOn(int id, int x, int y, int width, int height) => Check(Interop.VirtualScreenLinker.SetMoveResizeSyncOn(id, x, y, width, height), "turn move-resize sync on");
+
+        public void SetVirtualScreenMoveResizeSyncOff(int id) => Check(Interop.VirtualScreenLinker.SetMoveResizeSyncOff(id), "turn move-resize sync off");
+
+        public void DeleteVirtualScreen(int id) => Check(Interop.VirtualScreenLinker.Delete(id), "delete the virtual screen");
+
+        public void RequestVirtualScreenStateChange(string stateName) => Check(Interop.VirtualScreenLinker.RequestStateChange(stateName), "request the state change");
+
+        /// <summary>
+        /// Gives the virtual screen its place in the state; rect points at a VirtualScreenRect.
+        /// </summary>
+        public void SetVirtualScreenGeometry(string stateName, int id, IntPtr rect) => Check(Interop.VirtualScreenLinker.SetGeometry(stateName, id, rect), "set the geometry");
+
+        public void SetVirtualScreenDimAlpha(int id, int depth) => Check(Interop.VirtualScreenLinker.SetDimAlpha(id, depth), "set the dim alpha");
+
+        public void EnableVirtualScreenDim(int id, int x, int y, int width, int height, int alpha) => Check(Interop.VirtualScreenLinker.EnableDim(id, x, y, width, height, alpha), "enable the dim");
+
+        public void DisableVirtualScreenDim(int id) => Check(Interop.VirtualScreenLinker.DisableDim(id), "disable the dim");
+
+        /// <summary>
         /// Lets the window manager remove a virtual screen when another window is restacked above it.
         /// </summary>
         /// <exception cref="InvalidOperationException">The request failed.</exception>
