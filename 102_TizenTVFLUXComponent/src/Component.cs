@@ -702,6 +702,11 @@ namespace Tizen.TV.FLUX.Component
         }
 
         /// <summary>
+        /// The colour the component is multiplied by (kept and read back).
+        /// </summary>
+        public Color Color { get; set; }
+
+        /// <summary>
         /// The colour of the line drawn around the component.
         /// </summary>
         internal Color BorderColor

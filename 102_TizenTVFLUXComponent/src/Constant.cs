@@ -7,9 +7,10 @@ namespace Tizen.TV.FLUX.Component
     {
         internal const int T28 = 28;
 
-        // A picker's unit size: its width for 1..4 spins (20 units each, 3 between two spins) and
-        // its height (a spin's).
-        internal static readonly int[] PickerWidth = { 20, 43, 66, 89 };
+        // A picker's unit size: its width for 1..5 spins (20 units each, 3 between two spins) and
+        // its height (a spin's); a picker has at most SPINCONTROL_MAX_COUNT spins.
+        internal static readonly int[] PickerWidth = { 20, 43, 66, 89, 112 };
+        internal const int SPINCONTROL_MAX_COUNT = 5;
         internal const int PickerHeight = 9;
         // The pixel width of a text's outline.
         internal const float OutStrokeWidth = 2.0f;

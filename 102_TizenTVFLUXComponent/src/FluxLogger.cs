@@ -45,7 +45,7 @@ namespace Tizen.TV.FLUX.Component
         // numbers %f1.. (e.g. InfoP("%s1 idx = %d1", name, idx)).
         internal static void DebugP(string format, params object[] args) => Log.Debug(Tag, FormatP(format, args));
 
-        internal static void InfoP(string format, params object[] args) => Log.Info(Tag, FormatP(format, args));
+        internal static void InfoP(string format = "", params object[] args) => Log.Info(Tag, FormatP(format, args));
 
         internal static void WarnP(string format, params object[] args) => Log.Warn(Tag, FormatP(format, args));
 

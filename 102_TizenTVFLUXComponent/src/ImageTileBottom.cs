@@ -752,7 +752,7 @@ namespace Tizen.TV.FLUX.Component
                         // already propagates is left as it is.
                         if (value.EnablePropagateState)
                         {
-                            GetElement("AdditionalInfo2").EnablePropagateState = true;
+                            ((ComponentBase)GetElement("AdditionalInfo2")).EnablePropagateState = true;
                         }
                         GetElement("AdditionalInfo2").Add(value);
                     }

@@ -3,7 +3,6 @@ using Tizen.NUI;
 using Tizen.NUI.BaseComponents;
 using Tizen.NUI.Accessibility;
 using Tizen.NUI.Binding;
-using Tizen.TV.TVKey;
 
 namespace Tizen.TV.FLUX.Component
 {

@@ -20,5 +20,10 @@ namespace Tizen.TV.FLUX.Component
         /// Runs the action (with the state left and the state entered) each time the state is entered.
         /// </summary>
         public void AddStateAction(System.Action<string, string> action) => owner.AddStateAction(stateName, action);
+
+        /// <summary>
+        /// The values the state gives (its animatable and unanimatable property values).
+        /// </summary>
+        public static implicit operator StateProperty(StatePropertyTable table) => table?.owner.GetStateProperty(table.stateName);
     }
 }

@@ -2734,7 +2734,7 @@ namespace Tizen.TV.FLUX.Component
             if (pointSize <= Constant.T144 && pointSize >= Constant.T12)
             {
                 // A unit height is converted to pixels. Example: 7 units with PPU 4 give 28.
-                minLineSize = GetMinUnitHeight(pointSize) * DisplayMetrics.Instance.PPU;
+                minLineSize = (int)(GetMinUnitHeight(pointSize) * DisplayMetrics.Instance.PPU);
                 MinLineSizeImpl = minLineSize;
             }
         }
@@ -2838,7 +2838,7 @@ namespace Tizen.TV.FLUX.Component
             // so it truncates: 70 px with PPU 8 gives 8 units.
             if (UnitSizeHeight == 0)
             {
-                UnitSizeHeight = TextBoxNaturalHeight / DisplayMetrics.Instance.PPU;
+                UnitSizeHeight = (int)(TextBoxNaturalHeight / DisplayMetrics.Instance.PPU);
             }
         }
 
@@ -2905,6 +2905,11 @@ namespace Tizen.TV.FLUX.Component
         /// on: fitting, scrolling and height-by-ratio. Ellipsis is only set here, by option 1, and
         /// no other option clears it.
         /// </summary>
+        /// <summary>
+        /// Whether the box keeps its height in step with its text (set by OverFlowOption3 only).
+        /// </summary>
+        internal bool KeepHeightByRatio { get; set; }
+
         private void SetOverflowOption(int overflowOption)
         {
             // Cleared first so that only OverFlowOption3 leaves it on.

@@ -13,11 +13,76 @@ namespace Tizen.TV.FLUX.Component
     {
         private TextTilePreset textTilePreset;
         private readonly SelectionTypes selectionType;
+        private readonly bool enableUIPlate;
+        private bool uiPlateShadowEnabled = true;
 
         public TextTileBase(string preset, bool enableUIPlate = true, SelectionTypes selectionType = SelectionTypes.None) : base(preset)
         {
             textTilePreset = Preset as TextTilePreset;
             this.selectionType = selectionType;
+            this.enableUIPlate = enableUIPlate;
+        }
+
+        /// <summary>
+        /// The main image's url; setting one shows the image.
+        /// </summary>
+        public string MainImageResourceURL
+        {
+            get => textTilePreset?.MainImage?.ResourceUrl;
+            set
+            {
+                if (textTilePreset?.MainImage != null)
+                {
+                    textTilePreset.MainImage.ResourceUrl = value;
+                    textTilePreset.MainImage.Show();
+                    UpdateLayoutWithoutSize();
+                }
+            }
+        }
+
+        public bool ImageBoxVisibility
+        {
+            get => textTilePreset?.MainImage?.Visibility ?? false;
+            set
+            {
+                if (textTilePreset?.MainImage != null)
+                {
+                    if (value)
+                    {
+                        textTilePreset.MainImage.Show();
+                    }
+                    else
+                    {
+                        textTilePreset.MainImage.Hide();
+                    }
+                    UpdateLayoutWithoutSize();
+                }
+            }
+        }
+
+        /// <summary>
+        /// Whether the focused plate of a tile made with one casts its shadows.
+        /// </summary>
+        public bool UIPlateShadowEnabled
+        {
+            get => uiPlateShadowEnabled;
+            set
+            {
+                uiPlateShadowEnabled = value;
+                if (enableUIPlate && commonUIplate != null)
+                {
+                    commonUIplate.UpdateStatePropertyInternal(StateUtility.Focused, "Shadow1Visible", value);
+                    commonUIplate.UpdateStatePropertyInternal(StateUtility.Focused, "Shadow2Visible", value);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Gives the main text and the sub texts the one colour preset.
+        /// </summary>
+        public void ChangeTextColorPreset(string textColorPreset)
+        {
+            ChangeTextColorPreset(textColorPreset, textColorPreset);
         }
 
         /// <summary>
@@ -155,6 +220,18 @@ namespace Tizen.TV.FLUX.Component
                 if (value != null && textTilePreset?.MainText != null)
                 {
                     SetChangeableProperty(textTilePreset.MainText, value);
+                }
+            }
+        }
+
+        public HorizontalAlignment MainTextHorizontalAlignment
+        {
+            get => textTilePreset?.MainText?.HorizontalAlign ?? HorizontalAlignment.Begin;
+            set
+            {
+                if (textTilePreset?.MainText != null)
+                {
+                    textTilePreset.MainText.HorizontalAlign = value;
                 }
             }
         }

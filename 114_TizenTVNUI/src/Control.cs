@@ -51,6 +51,7 @@ namespace Tizen.TV.NUI
         protected string style;
 
         private Attributes pendingAttrs;
+        private string pendingStyle;
         private EnlargeType enlargeType = EnlargeType.TextOnly;
         private string[] voiceTexts;
         private string[] translatableVoiceTexts;
@@ -70,8 +71,9 @@ namespace Tizen.TV.NUI
         {
         }
 
-        public Control(string style, string name) : this(StyleSet.GetAttribute(style), style)
+        public Control(string style, string name) : this((Attributes)null, style)
         {
+            pendingStyle = style;
             if (name != null)
             {
                 Name = name;
@@ -180,6 +182,7 @@ namespace Tizen.TV.NUI
         public void Update(Attributes attributes)
         {
             pendingAttrs = null;
+            pendingStyle = null;
             OnUpdate(attributes);
         }
 
@@ -276,6 +279,13 @@ namespace Tizen.TV.NUI
 
         private void OnAddedToWindowUpdate(object sender, EventArgs e)
         {
+            // A style name is looked up here, with the size the caller has given the control by
+            // now (none yet: the style's own default), not in the constructor, which runs before.
+            if (pendingStyle != null)
+            {
+                pendingAttrs = StyleSet.GetAttribute(pendingStyle, Size.Width != 0 || Size.Height != 0 ? Size : null);
+                pendingStyle = null;
+            }
             if (pendingAttrs != null)
             {
                 Attributes a = pendingAttrs;

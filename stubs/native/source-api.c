@@ -2,8 +2,9 @@
  * detected, kept in memory. A source appears when its detected name and device type are set;
  * its edit name and device type are then read back, it can be connected to, and every change is
  * reported to the registered source-list callbacks. A source's setting method is Manual once its
- * name is edited, else AutoDetection, unless the setup wizard set it up (tvnative_source_set_up). Unknown sources answer false / NULL / -1;
- * no USB device is known. The list is JSON with the names percent-escaped. */
+ * name is edited, else AutoDetection, unless the setup wizard set it up (tvnative_source_set_up).
+ * Unknown sources answer false / NULL / -1; no USB device is known. The list is JSON with the
+ * names percent-escaped. */
 #include <ctype.h>
 #include <pthread.h>
 #include <stdio.h>

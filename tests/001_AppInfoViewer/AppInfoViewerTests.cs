@@ -324,14 +324,7 @@ namespace Tests.P001
         [Fact]
         public void DebugInfo_ReturnOpensDeviceFields_BackClosesIt()
         {
-            // The popup's style is registered by 114's ComponentEntry.Initialize, which nothing runs at start yet:
-            // registered here as it would.
-            var styleSet = typeof(StyleSet);
-            if (styleSet.GetMethod("GetAttribute", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Invoke(null, new object[] { "C_PopupBasic_WhiteRight", null, false, EnlargeType.TextOnly, false }) == null)
-            {
-                StyleSet.RegisterStyle("C_PopupBasic_WhiteRight", (Tizen.TV.NUI.Style)styleSet.Assembly.GetType("Tizen.TV.NUI.PopupStyle").GetProperty("Instance").GetValue(null));
-            }
-            InfoAreaView info = Start().panelView.InfoArea;
+            InfoAreaView info = Start().panelView.InfoArea; // the program's start registers the popup's style (TVUIApplication)
             FocusManager.Instance.SetCurrentFocusView(Tree(info).OfType<Button>().First(b => b.Text == "DebugInfo"));
 
             setenv("TV_SYSTEM_INFO", "com.quavilor/featureconf/epop.webid=NONE", 1); // the TV's feature key: no ePOP web app

@@ -8,6 +8,7 @@ using Tizen.TV.FLUX.Component;
 using Tizen.TV.FLUX.Component.Extension;
 using Tizen.TV.FLUX.Component.Extension.Internal;
 using Xunit;
+using Recycler = Tizen.TV.FLUX.Component.Extension.Recycler; // 102 has a Recycler of its own
 
 namespace Tests.P103
 {

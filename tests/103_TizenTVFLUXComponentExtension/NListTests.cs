@@ -1,5 +1,3 @@
-// Enabled once 103's NList builds (P103_NLIST): it waits for 102's Divider, MouseArrow and FrameImageBox.
-#if P103_NLIST
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
@@ -112,4 +110,3 @@ namespace Tests.P103
         }
     }
 }
-#endif

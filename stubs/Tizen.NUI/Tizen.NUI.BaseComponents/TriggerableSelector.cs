@@ -10,6 +10,16 @@ namespace Tizen.NUI.BaseComponents
         private readonly Selector<T> selector;
         private Action<T> apply;
 
+        public TriggerableSelector(View view, Selector<T> selector, Action<T> apply, bool resetWhenNotApplicable) : this(view, selector, apply)
+        {
+            ResetWhenNotApplicable = resetWhenNotApplicable;
+        }
+
+        /// <summary>
+        /// Whether the view's value is reset when the selector has none for its state.
+        /// </summary>
+        public bool ResetWhenNotApplicable { get; }
+
         public TriggerableSelector(View view, Selector<T> selector, Action<T> apply)
         {
             this.selector = selector;

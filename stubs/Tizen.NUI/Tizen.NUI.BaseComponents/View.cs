@@ -546,6 +546,56 @@ namespace Tizen.NUI.BaseComponents
         internal void RaiseFocusLost() => FocusLost?.Invoke(this, EventArgs.Empty);
 
         /// <summary>
+        /// The colour the view is mixed with.
+        /// </summary>
+        public Color Color { get; set; } = new Color(1, 1, 1, 1);
+
+        /// <summary>
+        /// Takes the view's background (colour and image) away.
+        /// </summary>
+        internal void ClearBackground()
+        {
+            BackgroundColor = null;
+            BackgroundImage = null;
+        }
+
+        /// <summary>
+        /// Whether the view was made from XAML.
+        /// </summary>
+        internal bool IsCreateByXaml { get; set; }
+
+        /// <summary>
+        /// The size the view's content asks for. Nothing is measured: a view on a native text label
+        /// (its text kept by index) gives one line of its text at 0.6 point sizes a character and
+        /// 1.3 point sizes high; any other view its own size.
+        /// </summary>
+        public Vector3 NaturalSize => GetNaturalSize();
+
+        public Vector3 GetNaturalSize()
+        {
+            if (NativeHandles.Get(SwigCPtr.Handle, Interop.TextLabel.TextGet()) is string text)
+            {
+                float pointSize = NativeHandles.Get(SwigCPtr.Handle, Interop.TextLabel.PointSizeGet()) is float size && size > 0 ? size : 10;
+                return new Vector3(text.Length * pointSize * 0.6f, text.Length > 0 ? pointSize * 1.3f : 0, 0);
+            }
+            return new Vector3(SizeWidth, SizeHeight, 0);
+        }
+
+        /// <summary>
+        /// The height the view's content needs at the width: its natural width cut into lines of the
+        /// width, each of its natural height.
+        /// </summary>
+        public float GetHeightForWidth(float width)
+        {
+            Vector3 natural = GetNaturalSize();
+            if (width <= 0 || natural.X <= width)
+            {
+                return natural.Y;
+            }
+            return (float)Math.Ceiling(natural.X / width) * natural.Y;
+        }
+
+        /// <summary>
         /// Whether the view stands (through its parents) in a layer of a window.
         /// </summary>
         internal bool IsOnWindow

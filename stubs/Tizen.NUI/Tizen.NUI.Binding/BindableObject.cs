@@ -44,7 +44,18 @@ namespace Tizen.NUI.Binding
             {
                 return value;
             }
-            return property.DefaultValueCreator != null ? property.DefaultValueCreator(this) : property.DefaultValue;
+            if (property.DefaultValueCreator == null)
+            {
+                return property.DefaultValue;
+            }
+            // A created default is kept, as NUI keeps it: later reads get the same object.
+            object created = property.DefaultValueCreator(this);
+            if (values.TryGetValue(property, out value))
+            {
+                return value;
+            }
+            values[property] = created;
+            return created;
         }
 
         public void SetValue(BindableProperty property, object value)
@@ -61,7 +72,8 @@ namespace Tizen.NUI.Binding
             {
                 value = property.CoerceValue(this, value);
             }
-            object old = GetValue(property);
+            // The old value is read without running a default creator (which may itself set the value).
+            object old = values.TryGetValue(property, out object stored) ? stored : property.DefaultValue;
             bool changed = !Equals(old, value);
             if (changed)
             {
