@@ -10,7 +10,7 @@ namespace Tizen.TV.FLUX.Component
     /// views. The distance along the direction counts once and the offset across it twice, so a
     /// view straight ahead wins over a nearer one off to the side.
     /// </summary>
-    internal class AutoFocusAlgorithm
+    internal class AutoFocusAlgorithm : FocusManager.ICustomFocusAlgorithm
     {
         private static readonly AutoFocusAlgorithm instance = new AutoFocusAlgorithm();
 

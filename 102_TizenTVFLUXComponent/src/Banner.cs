@@ -494,7 +494,7 @@ namespace Tizen.TV.FLUX.Component
             {
                 // Fixes the banner layout height to the computed item height instead of letting it
                 // fill its parent.
-                bannerLayout.LayoutParam.HeightResizePolicy = Tizen.TV.UIFW.UIConfig.ResizePolicyTypes.Reserved;
+                bannerLayout.LayoutParam.HeightResizePolicy = ResizePolicyTypes.Reserved;
                 bannerLayout.UnitSizeHeight = bannerItemHeight;
             }
 

@@ -29,7 +29,7 @@ namespace Tizen.TV.FLUX.Component
         private ListOption listOption;
         private ListOptionTypes listOptionType;
         private Component dimView;
-        private EventHandler<ListOption.ItemClickEventArgs> listOptionItemClickEvent;
+        private EventHandler<ListBase.ItemClickEventArgs> listOptionItemClickEvent;
         private PanGestureDetector panGestureDetector;
 
         private IndicatorDirectionType indicatordirection = IndicatorDirectionType.Up;
@@ -188,7 +188,7 @@ namespace Tizen.TV.FLUX.Component
                 instance.privateListOptionFocusedItemIndex = (int)newValue;
             });
 
-        public event EventHandler<ListOption.ItemClickEventArgs> ListOptionItemClickEvent
+        public event EventHandler<ListBase.ItemClickEventArgs> ListOptionItemClickEvent
         {
             add
             {
@@ -813,7 +813,7 @@ namespace Tizen.TV.FLUX.Component
             NUIWindow.Instance.Resized += OnWindowResized;
         }
 
-        private void OnListOptionItemClickEvent(object sender, ListOption.ItemClickEventArgs e)
+        private void OnListOptionItemClickEvent(object sender, ListBase.ItemClickEventArgs e)
         {
             // The clicked item is marked as selected before outside listeners are called, so they
             // see the new selection.

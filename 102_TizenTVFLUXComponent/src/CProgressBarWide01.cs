@@ -2,7 +2,6 @@ using Tizen.NUI;
 using Tizen.NUI.BaseComponents;
 using Tizen.NUI.Binding;
 using Tizen.TV.UIFW.UIConfig;
-using Tizen.TV.FLUX.ResourceManager;
 using Tizen.Uix.Tts;
 using Tizen.NUI.Components;
 

@@ -4,7 +4,6 @@ using Tizen.NUI.BaseComponents;
 using Tizen.NUI.Binding;
 using Tizen.TV.UIFW.UIConfig;
 using Tizen.Uix.Tts;
-using Tizen.TV.FLUX.ResourceManager;
 
 namespace Tizen.TV.FLUX.Component
 {

@@ -4,7 +4,6 @@ using Tizen.NUI.BaseComponents;
 using Tizen.NUI.Components;
 
 using Tizen.TV.UIFW.UIConfig;
-using GridVerticalAlign = Tizen.TV.FLUX.VerticalAlignment;
 
 namespace Tizen.TV.FLUX.Component
 {
@@ -30,7 +29,7 @@ namespace Tizen.TV.FLUX.Component
             // RootLayout
             if (RootLayout != null)
             {
-                RootLayout.Type = LayoutTypes.FlexH;
+                RootLayout.LayoutType = LayoutTypes.FlexH;
             }
 
             // MainRoot

@@ -160,7 +160,7 @@ namespace Tizen.TV.FLUX.Component
                 // strips the plate from the focused one.
                 if (sharedUIPlate != null && sharedUIPlateAdded)
                 {
-                    if (((Container)sharedUIPlate).GetParent() is View parentView)
+                    if (((Tizen.NUI.Container)sharedUIPlate).GetParent() is View parentView)
                     {
                         if (rootLayout?.ID != parentView.ID)
                         {

@@ -109,12 +109,19 @@ namespace Tizen.TV.FLUX.Component
         /// <summary>
         /// The component's preset; null when the name was unknown.
         /// </summary>
-        internal PresetBase Preset { get; private set; }
+        internal PresetBase Preset { get; set; }
 
         /// <summary>
         /// The component's preset (Preset), as the components read it.
         /// </summary>
         internal PresetBase preset => Preset;
+
+        /// <summary>
+        /// The preset's elements by tree index, and the tree index of each element name.
+        /// </summary>
+        internal System.Collections.Generic.Dictionary<string, View> elements => Preset.elements;
+
+        internal System.Collections.Generic.Dictionary<string, string> elementName => Preset.ElementName;
 
         /// <summary>
         /// The element of the preset's tree under the name, or null.
@@ -282,8 +289,26 @@ namespace Tizen.TV.FLUX.Component
         public override void UpdateLayout()
         {
             PreUpdateLayout();
+            if (LayoutParam?.EnableGetHeightByWidth == true)
+            {
+                UnitSizeHeight = GetHeightByWidth();
+            }
             base.UpdateLayout();
+            PostUpdateLayout();
             OnUpdate();
+        }
+
+        /// <summary>
+        /// The unit height the component needs at its current width (used when
+        /// LayoutParam.EnableGetHeightByWidth is set).
+        /// </summary>
+        internal virtual int GetHeightByWidth() => UnitSizeHeight;
+
+        /// <summary>
+        /// Run after each layout, once the new sizes are known.
+        /// </summary>
+        internal virtual void PostUpdateLayout()
+        {
         }
 
         /// <summary>
@@ -541,6 +566,41 @@ namespace Tizen.TV.FLUX.Component
         /// Run before a state's values are applied, with the animation that will move them.
         /// </summary>
         internal virtual void PrepareStateMotion(FluxAnimationPlayer animator)
+        {
+        }
+
+        /// <summary>
+        /// Lays the component out again at its present size.
+        /// </summary>
+        internal void UpdateLayoutWithoutSize()
+        {
+            float width = SizeWidth;
+            float height = SizeHeight;
+            UpdateLayout();
+            if (SizeWidth != width || SizeHeight != height)
+            {
+                SizeWidth = width;
+                SizeHeight = height;
+            }
+        }
+
+        /// <summary>
+        /// Adds the tree of the preset the component took after it was made (Preset).
+        /// </summary>
+        internal void CreateTree()
+        {
+            if (Preset?.RootLayout != null && Preset.RootLayout.GetParent() != this)
+            {
+                Preset.RootLayout.LayoutParam.WidthResizePolicy = ResizePolicyTypes.MatchParent;
+                Preset.RootLayout.LayoutParam.HeightResizePolicy = ResizePolicyTypes.MatchParent;
+                Add(Preset.RootLayout);
+            }
+        }
+
+        /// <summary>
+        /// Run when the animation of a state change has finished.
+        /// </summary>
+        internal virtual void onStateChangeAnimationFinished(object sender, EventArgs e)
         {
         }
 

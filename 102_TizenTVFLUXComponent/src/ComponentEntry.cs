@@ -1,3 +1,4 @@
+extern alias TVNUI;
 using System;
 using System.Globalization;
 using System.IO;
@@ -8,6 +9,8 @@ using Tizen.NUI;
 using Tizen.TV.Application.Window;
 using Tizen.TV.FLUX;
 using Tizen.TV.UIFW.UIConfig;
+using NUIAnalyzer = TVNUI::Tizen.TV.NUI.NUIAnalyzer;
+using TtsService = TVNUI::Tizen.TV.NUI.TtsService;
 
 namespace Tizen.TV.FLUX.Component
 {

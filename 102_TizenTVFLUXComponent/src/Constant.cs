@@ -11,6 +11,13 @@ namespace Tizen.TV.FLUX.Component
         // its height (a spin's); a picker has at most SPINCONTROL_MAX_COUNT spins.
         internal static readonly int[] PickerWidth = { 20, 43, 66, 89, 112 };
         internal const int SPINCONTROL_MAX_COUNT = 5;
+        internal const int INT_ZERO = 0;
+        internal const int INT_ONE = 1;
+        internal const int INT_NEGATIVE_ONE = -1;
+        internal const float FLOAT_ZERO = 0.0f;
+        // The control points of the basic curve (CurveValues.BasicCurve).
+        internal static readonly Tizen.NUI.Vector2 CURVE_BASIC_V1 = new Tizen.NUI.Vector2(0.17f, 0.17f);
+        internal static readonly Tizen.NUI.Vector2 CURVE_BASIC_V2 = new Tizen.NUI.Vector2(0.3f, 1.0f);
         internal const int PickerHeight = 9;
         // The pixel width of a text's outline.
         internal const float OutStrokeWidth = 2.0f;
@@ -41,6 +48,8 @@ namespace Tizen.TV.FLUX.Component
 
         // Pixels per millisecond that a long-pressed list scrolls.
         internal const float LONGPRESS_SCROOL_SPPED = 4.0f;
+        internal const int DOUBLETAP_TIMEOUT = 300;
+        internal const int MINIMUM_LONGPRESS_HOLDTIME = 500;
 
         // Text point sizes (each is its size).
         internal const int T12 = 12;
@@ -66,6 +75,15 @@ namespace Tizen.TV.FLUX.Component
 
         // Element names of the presets' trees.
         internal const string RootLayout = "RootLayout";
+        internal const string Text = "Text";
+        internal const string Button = "Button";
+        internal const string More = "More";
+        internal const string ScrollableText = "ScrollableText";
+        internal const string TopShadow = "TopShadow";
+        internal const string BottomShadow = "BottomShadow";
+        internal const string ScrollShadowTop = "ScrollShadowTop";
+        internal const string ScrollShadowBottom = "ScrollShadowBottom";
+        internal const string ScrollBar = "ScrollBar";
         internal const string ComponentArea = "ComponentArea";
         internal const string MainImage = "MainImage";
         internal const string AdditionalInfo = "AdditionalInfo";

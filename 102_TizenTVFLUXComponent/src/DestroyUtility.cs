@@ -46,6 +46,41 @@ namespace Tizen.TV.FLUX.Component
             }
         }
 
+        internal static void DestroyAnimation<T>(ref T animation) where T : Animation
+        {
+            if (animation != null)
+            {
+                animation.Stop();
+                animation.Clear();
+                animation.Dispose();
+                animation = null;
+            }
+        }
+
+        internal static void DestroyLayer(ref Layer layer)
+        {
+            if (layer != null)
+            {
+                layer.Window?.RemoveLayer(layer);
+                layer.Dispose();
+                layer = null;
+            }
+        }
+
+        internal static void DestroyViewLinkedList<T>(ref LinkedList<T> views) where T : View
+        {
+            if (views != null)
+            {
+                foreach (T view in new List<T>(views))
+                {
+                    T item = view;
+                    DestroyView(ref item);
+                }
+                views.Clear();
+                views = null;
+            }
+        }
+
         internal static void DestroyTimer(ref Timer timer)
         {
             if (timer != null)

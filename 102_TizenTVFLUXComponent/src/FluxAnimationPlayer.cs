@@ -23,7 +23,7 @@ namespace Tizen.TV.FLUX.Component
             }
         }
 
-        public MotionTypes MotionType { get; }
+        public MotionTypes MotionType { get; set; }
 
         /// <summary>
         /// Adds the change that a named motion makes to the target, on that motion's timing,
@@ -92,6 +92,11 @@ namespace Tizen.TV.FLUX.Component
                 AnimateTo(target, property.Key, destination, 0, Duration, DefaultAlphaFunction);
             }
         }
+
+        /// <summary>
+        /// Adds this player's own motion on the target.
+        /// </summary>
+        public void AnimateTo(Tizen.NUI.BaseComponents.View target) => AnimateTo(target, MotionType);
 
         /// <summary>
         /// Plays this player's own motion on the target, dropping what was set up before.

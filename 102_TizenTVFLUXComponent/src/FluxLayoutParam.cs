@@ -44,5 +44,10 @@ namespace Tizen.TV.FLUX.Component
         public bool EnableRTL { get; set; } = true;
 
         public bool ExpandWidthToUIArea { get; set; }
+
+        /// <summary>
+        /// The component's height follows from its width (Component.GetHeightByWidth) at each layout.
+        /// </summary>
+        public bool EnableGetHeightByWidth { get; set; }
     }
 }

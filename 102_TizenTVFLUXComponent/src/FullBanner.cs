@@ -677,7 +677,7 @@ namespace Tizen.TV.FLUX.Component
         /// <param name="sender">Event generator.</param>
         /// <param name="e">Direction changed event.</param>
         /// <since_tizen> 11 </since_tizen>
-        private void ChangedUIDirection(object sender, DirectionChangedEventArgs e)
+        private void ChangedUIDirection(object sender, EventArgs e)
         {
             // A direction change swaps which arrow is front and which is rear, so the layout is
             // rebuilt.

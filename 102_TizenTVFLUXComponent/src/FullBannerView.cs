@@ -96,7 +96,7 @@ namespace Tizen.TV.FLUX.Component
                 BannerUtil.ClearItems(itemList);
 
             //Initialize the scale factor because it applies to all items in all cases.
-            focusedScaleOffset = Constant.FLOAT_ZERO;
+            focusedScaleOffset = Constant.INT_ZERO;
 
             // Setting item positions in looping mode.
             if (Looping == true)

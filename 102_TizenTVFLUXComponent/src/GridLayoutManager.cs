@@ -35,6 +35,10 @@ namespace Tizen.TV.FLUX.Component
         /// A spanCount of -1 turns on auto-fit, where the count is derived from the item size in
         /// GetSpanCount. Any other value is kept as given.
         /// </summary>
+        public GridLayoutManager(int orientation) : this(INVIALID_SPAN_COUNT, orientation)
+        {
+        }
+
         public GridLayoutManager(int spanCount, int orientation) : base(orientation)
         {
             if(spanCount == -1)

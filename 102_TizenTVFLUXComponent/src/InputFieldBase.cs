@@ -1,3 +1,4 @@
+extern alias TVNUI;
 using System;
 using System.ComponentModel;
 using System.Collections.Generic;
@@ -5,9 +6,10 @@ using System.Text.Json;
 using Tizen.NUI;
 using Tizen.NUI.BaseComponents;
 using Tizen.NUI.Binding;
-using Tizen.NUI.InputMethod;
+using static Tizen.NUI.InputMethod;
 using Tizen.NUI.Text;
 using Tizen.TV.UIFW.UIConfig;
+using TtsService = TVNUI::Tizen.TV.NUI.TtsService;
 
 namespace Tizen.TV.FLUX.Component
 {
@@ -785,7 +787,7 @@ namespace Tizen.TV.FLUX.Component
             get
             {
                 return inputFieldBasePreset.Inputbox != null ? inputFieldBasePreset.Inputbox.InputMethodType :
-                    InputBox.InputMethodTypes.NORMAL;
+                    InputBox.InputMethodTypes.Normal;
             }
             set
             {

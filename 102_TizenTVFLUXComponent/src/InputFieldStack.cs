@@ -1,6 +1,5 @@
 using Tizen.NUI;
 using Tizen.NUI.Binding;
-using Tizen.TV.FLUX.Component.Internal;
 
 using System;
 using System.Collections.Generic;

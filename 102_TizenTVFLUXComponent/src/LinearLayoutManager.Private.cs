@@ -54,6 +54,20 @@ namespace Tizen.TV.FLUX.Component
         }
 
         /// <summary>
+        /// Turns the layout to the given direction with a new helper for it, starting again from
+        /// the start padding.
+        /// </summary>
+        internal void SetOrientation(int orientation)
+        {
+            if (orientation == this.orientation)
+                return;
+
+            this.orientation = orientation;
+            this.orientationHelper = OrientationHelper.CreateOrientationHelper(this, orientation);
+            this.layoutState.Offset = this.orientationHelper.GetStartAfterPadding();
+        }
+
+        /// <summary>
         /// Destory instances related to this class.
         /// </summary>
         public override void Dispose()
@@ -2648,7 +2662,7 @@ namespace Tizen.TV.FLUX.Component
         internal static readonly float MAX_SCROLL_FACTOR = 1.0f / 3.0f;
 
         internal int orientation;
-        internal readonly OrientationHelper orientationHelper;
+        internal OrientationHelper orientationHelper;
 
         internal AnchorInfo anchorInfo = new AnchorInfo();
         internal readonly LayoutChunkResult layoutChunkResultInst = new LayoutChunkResult();

@@ -1995,6 +1995,16 @@ namespace Tizen.TV.FLUX.Component
         /// string not matched below falls through with no clipping change, but the scroll shadow is
         /// still updated.
         /// </summary>
+        /// <summary>
+        /// Places the list's scroll bar and shadows again after its layout manager turned to
+        /// another orientation.
+        /// </summary>
+        protected void UpdateOrientation(int orientation)
+        {
+            listBasePreset.List?.UpdateScrollBar();
+            listBasePreset.List?.UpdateScrollShadow();
+        }
+
         private void ExpandClippingArea()
         {
             Extents clippingOffset = null;
@@ -2041,7 +2051,7 @@ namespace Tizen.TV.FLUX.Component
         /// The parameters are used only when ExpandingClippingArea is null. In that case, clipping
         /// falls back to the internal fields passed in from UpdateLayout.
         /// </summary>
-        private void ExpandClippingArea(bool expandClippingWidthToUIArea = false, Extents clippingOffset = null)
+        protected void ExpandClippingArea(bool expandClippingWidthToUIArea = false, Extents clippingOffset = null)
         {
             // An ExpandingClippingArea object, once set, takes precedence over the
             // expandClippingWidthToUIArea flag and clippingPixelOffset.

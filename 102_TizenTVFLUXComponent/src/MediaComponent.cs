@@ -1,4 +1,5 @@
 extern alias TVSystem;
+extern alias TizenSystem;
 using System;
 using System.Linq;
 using Tizen.NUI;
@@ -7,7 +8,7 @@ using Tizen.NUI.Binding;
 using TVSystem::Tizen.TV.System;
 using Tizen.TV.UIFW.UIConfig;
 using Tizen.TV.FLUX;
-using Tizen.System;
+using TizenSystem::Tizen.System;
 using Tizen.TV;
 
 namespace Tizen.TV.FLUX.Component

@@ -468,7 +468,7 @@ namespace Tizen.TV.FLUX.Component {
             scrollBar.MaxValue = (uint)(contentSize - viewAreaSize);
             // The content position is zero or negative while in bounds, so its absolute value is
             // the scrolled distance, limited to MaxValue.
-            scrollBar.CurrentValue = MathUtil.Clamp((uint)System.Math.Abs(contentPosition), scrollBar.MaxValue, 0);
+            scrollBar.CurrentValue = MathUtil.Clamp((uint)System.Math.Abs(contentPosition), scrollBar.MaxValue, 0u);
 
             // update size of scroll bar's knob
             var knobSize = DisplayMetrics.Instance.PixelToUnit((int)(((scrollBarSize * viewAreaSize) / contentSize)));

@@ -69,7 +69,7 @@ namespace Tizen.TV.FLUX.Component
 
         internal override Divider OnCreateGroupDivider(int groupIndex)
         {
-            Divider divider = new Divider(preset: "DividerAuto");
+            Divider divider = new Divider("DividerAuto");
 
             divider.Name = "Divider";
             divider.UnitSizeWidth = 11;

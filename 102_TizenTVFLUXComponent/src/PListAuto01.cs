@@ -72,7 +72,7 @@ namespace Tizen.TV.FLUX.Component
 
         internal override Divider OnCreateGroupDivider(int groupIndex)
         {
-            Divider divider = new Divider(preset: "DividerAuto");
+            Divider divider = new Divider("DividerAuto");
 
             divider.Name = "Divider";
             divider.UnitSizeWidth = 11;
@@ -90,7 +90,7 @@ namespace Tizen.TV.FLUX.Component
         /// </summary>
         internal override Divider OnCreateItemDivider(int groupIndex)
         {
-            Divider divider = new Divider(preset: "DividerAuto");
+            Divider divider = new Divider("DividerAuto");
 
             divider.Name = "Divider";
             divider.UnitSizeWidth = 2;

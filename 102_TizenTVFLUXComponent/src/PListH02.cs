@@ -4,7 +4,6 @@ using Tizen.NUI.BaseComponents;
 using Tizen.NUI.Components;
 
 using Tizen.TV.UIFW.UIConfig;
-using GridVerticalAlign = Tizen.TV.FLUX.VerticalAlignment;
 
 namespace Tizen.TV.FLUX.Component
 {

@@ -24,5 +24,10 @@ namespace Tizen.TV.FLUX.Component
         public int Top { get; set; }
 
         public int Bottom { get; set; }
+
+        /// <summary>
+        /// Sets all four sides at once.
+        /// </summary>
+        public int All { set { Left = Right = Top = Bottom = value; } }
     }
 }

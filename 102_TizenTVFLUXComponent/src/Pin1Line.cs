@@ -219,8 +219,7 @@ namespace Tizen.TV.FLUX.Component
             // every later GetElement lookup finds nothing.
             if (PresetManager.GetPreset(presetName) is CPin1Line preset)
             {
-                elements = preset.elements;
-                elementName = preset.ElementName;
+                Preset = preset;
 
                 // Pin boxes must exist before CreateTree so that the tree includes them.
                 for (int i = 0; i < pinBoxCount; ++i)

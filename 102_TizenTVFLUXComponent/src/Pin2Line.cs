@@ -6,6 +6,7 @@ using Tizen.NUI;
 using Tizen.NUI.BaseComponents;
 using Tizen.NUI.Components;
 using Tizen.NUI.Binding;
+using Object = System.Object;
 
 namespace Tizen.TV.FLUX.Component
 {
@@ -451,8 +452,7 @@ namespace Tizen.TV.FLUX.Component
 
             if (preset != null)
             {
-                elements = preset.elements;
-                elementName = preset.ElementName;
+                Preset = preset;
 
                 // Enter boxes get global indices 1 to N. Confirm boxes continue from N+1 to 2N, so
                 // with N = 4 they are 5 to 8. The two loops must share one numbering so that no

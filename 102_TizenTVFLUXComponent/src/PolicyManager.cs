@@ -17,9 +17,17 @@ namespace Tizen.TV.FLUX.Component
 
         public static PolicyManager Instance => instance ?? (instance = new PolicyManager());
 
+        // The responsive rule version the components follow (ComponentEntry.ResponsiveRuleMinimumVersion).
+        public float Version { get; set; } = 1.0f;
+
         public UnitSize UIAreaUnitSize { get; set; } = new UnitSize(DisplayMetrics.ScreenUnitWidth, DisplayMetrics.ScreenUnitWidth * 9 / 16);
 
         public Vector2 Margin { get; set; } = new Vector2(0, 0);
+
+        /// <summary>
+        /// The number of grid columns the UI area is split into.
+        /// </summary>
+        public int ColumnCount { get; set; } = 24;
 
         /// <summary>
         /// Whether the window is being resized now (the components are laid out for the new size).

@@ -93,6 +93,26 @@ namespace Tizen.TV.FLUX.Component
         }
 
         /// <summary>
+        /// A new frame image box put at the tree index.
+        /// </summary>
+        internal FrameImageBox CreateFrameImageBox(string treeIndex)
+        {
+            FrameImageBox box = new FrameImageBox();
+            AddToElementTree(treeIndex, box, null);
+            return box;
+        }
+
+        /// <summary>
+        /// Puts an empty component at the tree index, an area for content the component adds later.
+        /// </summary>
+        internal Component CreateComponentArea(string treeIndex)
+        {
+            Component area = new Component();
+            AddToElementTree(treeIndex, area, null);
+            return area;
+        }
+
+        /// <summary>
         /// The element at the tree index the name stands for (ElementName), or null.
         /// </summary>
         public View GetElement(string name)
@@ -118,6 +138,10 @@ namespace Tizen.TV.FLUX.Component
             {
                 component.MinimumUnitSize = MinimumUnitSize;
             }
+            if (MaximumUnitSize != null)
+            {
+                component.MaximumUnitSize = MaximumUnitSize;
+            }
             if (ThemeBackgroundColorChip != null)
             {
                 component.ThemeBackgroundColorChip = ThemeBackgroundColorChip;
@@ -131,6 +155,8 @@ namespace Tizen.TV.FLUX.Component
         public UnitSize UnitSize { get; set; }
 
         public UnitSize MinimumUnitSize { get; set; }
+
+        public UnitSize MaximumUnitSize { get; set; }
 
         /// <summary>
         /// Releases what the preset holds; run when its component is disposed.

@@ -23,7 +23,7 @@ namespace Tizen.TV.FLUX.Component
         {
             if (name != null && presets.TryGetValue(name, out Type presetType))
             {
-                return Activator.CreateInstance(presetType) as PresetBase;
+                return Activator.CreateInstance(presetType, true) as PresetBase;
             }
             return null;
         }

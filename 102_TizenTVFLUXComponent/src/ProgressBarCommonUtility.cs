@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Tizen.NUI.BaseComponents;
 using FluxColor = Tizen.NUI.Color;
 using FluxVector4 = Tizen.NUI.Vector4;
 

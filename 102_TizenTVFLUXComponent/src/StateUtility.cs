@@ -58,7 +58,7 @@ namespace Tizen.TV.FLUX.Component
         /// <summary>
         /// Gives the component the opacity in every disabled state.
         /// </summary>
-        internal static void UpdateDisabledOpacityValue(Component component, float opacity)
+        internal static void UpdateDisabledOpacityValue(this Component component, float opacity)
         {
             foreach (string state in new[] { Disabled, DisabledFocused, DisabledChecked, DisabledFocusedChecked, DisabledPressed, DisabledFocusedPressed })
             {

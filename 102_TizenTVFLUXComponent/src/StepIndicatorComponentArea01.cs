@@ -3,7 +3,6 @@ using System.Linq;
 using Tizen.NUI;
 using Tizen.NUI.BaseComponents;
 using Tizen.NUI.Accessibility;
-using Preset = Tizen.TV.FLUX.Preset;
 namespace Tizen.TV.FLUX.Component
 {
     internal class StepIndicatorComponentArea01 : PaginationBase

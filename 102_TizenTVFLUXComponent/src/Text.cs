@@ -9,6 +9,8 @@ namespace Tizen.TV.FLUX.Component
         public enum Overflow
         {
             Ellipsis = 1,
+            // OverFlowOption3: a multi-line box grows with its text between its minimum and maximum height.
+            EllipsisSlow = 3,
             AutoScroll = 4,
         }
     }

@@ -1740,6 +1740,14 @@ namespace Tizen.TV.FLUX.Component
         public const int OverFlowOption4 = 4;
 
         /// <summary>
+        /// Named overflow options: MarqueeIfNeeded is OverFlowOption4.
+        /// </summary>
+        public static class TextOverflowOption
+        {
+            public const int MarqueeIfNeeded = OverFlowOption4;
+        }
+
+        /// <summary>
         /// A constant value that will be used when the user wants to specify OverflowOption5 in TextBox.<br />
         /// Specify the option by checking the constant value before using. If you don't want to specify a specific value into the method, then you should set without specifying a constant variable.<br />
         /// The text shall be scrolled, when the string doesn't fit.<br />

@@ -306,21 +306,6 @@ namespace Tizen.TV.FLUX.Component
         internal virtual Dictionary<int, List<HorizontalAlignment>> GetSubTextHorizontalAlignment(int lineIndex) => null;
 
         /// <summary>
-        /// Lays the tile out again at its present size.
-        /// </summary>
-        internal void UpdateLayoutWithoutSize()
-        {
-            float width = SizeWidth;
-            float height = SizeHeight;
-            UpdateLayout();
-            if (SizeWidth != width || SizeHeight != height)
-            {
-                SizeWidth = width;
-                SizeHeight = height;
-            }
-        }
-
-        /// <summary>
         /// The main info area takes the width the selection, image and component area leave: the
         /// main text's row gives the main text what its other shown texts don't take.
         /// </summary>

@@ -18,6 +18,21 @@ namespace Tizen.TV.FLUX.Component
     {
         private TextTileSingleLinePresetBase textTilePreset = null;
 
+        /// <summary>
+        /// Gets or sets the UnitSize given to the preset's ComponentArea.
+        /// </summary>
+        public UnitSize ComponentAreaUnitSize
+        {
+            get => textTilePreset?.GetComponentArea()?.UnitSize;
+            set
+            {
+                if (textTilePreset != null)
+                {
+                    textTilePreset.ComponentArea.UnitSize = value;
+                }
+            }
+        }
+
         public TextTileSingleLine(string preset, bool enableUIPlte = true) : base(preset, enableUIPlte)
         {
             Initialize();

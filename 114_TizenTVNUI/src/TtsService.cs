@@ -19,10 +19,14 @@ namespace Tizen.TV.NUI
             return instance;
         }
 
+        public static TtsService Instance => GetInstance();
+
         public static void CleanUp()
         {
             instance = null;
         }
+
+        public void Terminate() => CleanUp();
 
         public global::System.Collections.Generic.IReadOnlyList<string> Spoken => spoken;
 

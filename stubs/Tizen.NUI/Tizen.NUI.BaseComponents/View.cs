@@ -364,6 +364,12 @@ namespace Tizen.NUI.BaseComponents
 
         public bool PositionUsesPivotPoint { get; set; }
 
+        /// <summary>Whether the view takes its parent's position (true by default).</summary>
+        public bool InheritPosition { get; set; } = true;
+
+        /// <summary>Whether the view takes its parent's scale (true by default).</summary>
+        public bool InheritScale { get; set; } = true;
+
         public Color BackgroundColor { get; set; }
 
         public string BackgroundImage { get; set; }
@@ -421,6 +427,22 @@ namespace Tizen.NUI.BaseComponents
         public Extents Margin { get; set; } = new Extents();
 
         public Extents Padding { get; set; } = new Extents();
+
+        /// <summary>
+        /// Sets Padding from a PaddingType (start, end, top, bottom).
+        /// </summary>
+        public void SetPadding(PaddingType padding) => Padding = new Extents((ushort)padding.Start, (ushort)padding.End, (ushort)padding.Top, (ushort)padding.Bottom);
+
+        /// <summary>
+        /// Copies Padding into the given PaddingType.
+        /// </summary>
+        public void GetPadding(PaddingType padding)
+        {
+            padding.Start = Padding.Start;
+            padding.End = Padding.End;
+            padding.Top = Padding.Top;
+            padding.Bottom = Padding.Bottom;
+        }
 
         /// <summary>
         /// The margin the view keeps in a flex container (start, top, end, bottom).

@@ -75,6 +75,8 @@ namespace Tizen.NUI
 
         public static bool operator false(BaseHandle handle) => handle is null || handle.Disposed;
 
+        public static bool operator !(BaseHandle handle) => handle is null || handle.Disposed;
+
         protected virtual void Dispose(DisposeTypes type)
         {
         }

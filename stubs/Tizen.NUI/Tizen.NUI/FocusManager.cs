@@ -43,6 +43,19 @@ namespace Tizen.NUI
             return true;
         }
 
+        /// <summary>The focus search an app sets in place of the default one (null: default).</summary>
+        public interface ICustomFocusAlgorithm
+        {
+            View GetNextFocusableView(View current, View proposed, View.FocusDirection direction);
+        }
+
+        internal ICustomFocusAlgorithm CustomAlgorithm { get; private set; }
+
+        public void SetCustomAlgorithm(ICustomFocusAlgorithm arg0)
+        {
+            CustomAlgorithm = arg0;
+        }
+
         public View GetCurrentFocusView()
         {
             return _current != null && !_current.Disposed ? _current : null;

@@ -32,6 +32,17 @@ namespace Tizen.NUI
             }
         }
 
+        public static class WindowUtil
+        {
+            // The screen is the default window's area here (no display: 1920x1080 unless resized).
+            public static void GetScreenSize(out int width, out int height)
+            {
+                Size2D size = Tizen.NUI.Window.Instance.WindowSize;
+                width = size.Width;
+                height = size.Height;
+            }
+        }
+
         public static class Actor
         {
             public static void InternalSetPropertyInt(HandleRef actor, int index, int value) => NativeHandles.Set(actor.Handle, index, value);

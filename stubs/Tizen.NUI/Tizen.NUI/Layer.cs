@@ -25,6 +25,26 @@ namespace Tizen.NUI
 
         public void LowerToBottom() => ParentWindow?.MoveLayer(this, 0);
 
+        /// <summary>Puts this layer just below the given one in the same window.</summary>
+        public void LowerBelow(Layer target)
+        {
+            if (ParentWindow == null || target?.ParentWindow != ParentWindow)
+            {
+                return;
+            }
+            int from = -1, to = -1;
+            for (uint i = 0; i < ParentWindow.LayerCount; i++)
+            {
+                if (ParentWindow.GetLayer(i) == this) from = (int)i;
+                if (ParentWindow.GetLayer(i) == target) to = (int)i;
+            }
+            // Already below stays; otherwise it goes in at the target's place, pushing it up one.
+            if (from > to)
+            {
+                ParentWindow.MoveLayer(this, to);
+            }
+        }
+
         internal override Size ResolvedSize => ParentWindow != null ? new Size(ParentWindow.WindowSize.Width, ParentWindow.WindowSize.Height) : new Size(1920, 1080);
     }
 }

@@ -86,9 +86,23 @@ namespace Tizen.NUI
             OnPreCreate();
         }
 
-        protected override void HostResume() => OnResume();
+        /// <summary>Raised when the application is resumed, after OnResume.</summary>
+        public event EventHandler Resumed;
 
-        protected override void HostPause() => OnPause();
+        /// <summary>Raised when the application is paused, after OnPause.</summary>
+        public event EventHandler Paused;
+
+        protected override void HostResume()
+        {
+            OnResume();
+            Resumed?.Invoke(this, EventArgs.Empty);
+        }
+
+        protected override void HostPause()
+        {
+            OnPause();
+            Paused?.Invoke(this, EventArgs.Empty);
+        }
 
         protected override void HostLine(string line)
         {

@@ -52,8 +52,11 @@ namespace Tizen.NUI
         private readonly List<WindowOrientation> _orientations = new List<WindowOrientation>();
         private Size2D _size = new Size2D(1920, 1080);
 
+        internal static readonly List<Window> AllWindows = new List<Window>();
+
         public Window()
         {
+            AllWindows.Add(this);
             AddLayer(new Layer());
         }
 
@@ -283,6 +286,28 @@ namespace Tizen.NUI
         public string GetAuxiliaryHintValue(uint id) => id == 0 || id > _auxiliaryHints.Count ? "" : _auxiliaryHints[(int)id - 1].Value;
 
         public void SetTransparency(bool transparent) => IsTransparent = transparent;
+
+        private bool _maximized;
+        private bool _minimized;
+
+        public bool IsMaximized() => _maximized;
+
+        public void Maximize(bool max) => _maximized = max;
+
+        public bool IsMinimized() => _minimized;
+
+        public void Minimize(bool min) => _minimized = min;
+
+        /// <summary>The window's position and size together.</summary>
+        public Rectangle WindowPositionSize
+        {
+            get => new Rectangle(WindowPosition.X, WindowPosition.Y, _size.Width, _size.Height);
+            set
+            {
+                WindowPosition = new Position2D(value.X, value.Y);
+                WindowSize = new Size2D(value.Width, value.Height);
+            }
+        }
 
         public bool SetNotificationLevel(NotificationLevel level)
         {

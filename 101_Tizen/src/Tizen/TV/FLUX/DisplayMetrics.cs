@@ -40,7 +40,7 @@ namespace Tizen.TV.FLUX
 
         public event EventHandler<ScaleFactorChangedEventArgs> ScaleFactorChanged;
 
-        public float ScaleFactor => scaleFactor;
+        public float ScaleFactor { get => scaleFactor; set => scaleFactor = value; }
 
         /// <summary>
         /// Pixels per unit.

@@ -14,5 +14,13 @@ namespace Tizen.TV.FLUX
         public FluxAnimation(int durationMilliSeconds) : base(durationMilliSeconds)
         {
         }
+
+        /// <summary>
+        /// Sets the duration in seconds.
+        /// </summary>
+        public void SetDuration(float seconds)
+        {
+            Duration = (int)(seconds * 1000);
+        }
     }
 }

@@ -9,6 +9,16 @@ namespace Tizen.TV.FLUX
     /// </summary>
     public class FluxApplication : NUIApplication
     {
+        internal static bool Preinitialized { get; private set; }
+
+        /// <summary>
+        /// Prepares the FLUX core ahead of the application (ComponentEntry.PreInitializeAsync).
+        /// </summary>
+        public static void Preinitialize()
+        {
+            Preinitialized = true;
+        }
+
         public FluxApplication() : this("", WindowMode.Opaque)
         {
         }

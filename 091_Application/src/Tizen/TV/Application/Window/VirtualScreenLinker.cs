@@ -84,6 +84,34 @@ namespace Tizen.TV.Application.Window
             }
         }
 
+        private FluxResizeCB fluxResizeCallbacks;
+
+        /// <summary>
+        /// Adds a FLUX resize callback: it runs with the new size whenever a window resize arrives.
+        /// </summary>
+        public void SetVirtualScreenFluxResizeCallback(FluxResizeCB callback)
+        {
+            if (fluxResizeCallbacks == null)
+            {
+                SetVirtualScreenWindowResizeCallback(OnFluxWindowResize);
+            }
+            fluxResizeCallbacks += callback;
+        }
+
+        public void RemoveVirtualScreenFluxResizeCallback(FluxResizeCB callback)
+        {
+            fluxResizeCallbacks -= callback;
+            if (fluxResizeCallbacks == null)
+            {
+                RemoveVirtualScreenWindowResizeCallback(OnFluxWindowResize);
+            }
+        }
+
+        private void OnFluxWindowResize(int vsid, int pid, int resid, int width, int height, IntPtr data)
+        {
+            fluxResizeCallbacks?.Invoke(width, height, true);
+        }
+
         public void VirtualScreenScreenSaverOff(int id) => Check(Interop.VirtualScreenLinker.ScreenSaverOff(id), "turn the screen saver off");
 
         public void VirtualScreenScreenSaverOn(int id) => Check(Interop.VirtualScreenLinker.ScreenSaverOn(id), "turn the screen saver on");
