@@ -185,35 +185,11 @@ namespace Tests.P018
     public class CommandManagerTests
     {
         // A presentation that hands the requests of its entity views to the handler CoBA gives it.
-        private sealed class Presentation : BPIBase2
+        private sealed class Presentation : Tests.P120.TreePresentation
         {
-            private readonly int thread = Thread.CurrentThread.ManagedThreadId;
             public RequestHandler Request;
-            public readonly List<string> Added = new List<string>();
 
             public override void SetRequestHandler(RequestHandler handler) => Request = handler;
-            public override object AddItem(object parent, Entity entity)
-            {
-                Added.Add(entity.ID);
-                return "node:" + entity.ID;
-            }
-            public override int MainThreadID() => thread;
-            public override void RegisterEvent(OnBPIListener listener) { }
-            public override void UnregisterEvent(OnBPIListener listener) { }
-            public override void AddItem(Entity parent, Entity entity, object childList, bool force = false) { }
-            public override void UpdateItem(Entity entity, Entity replace = null) { }
-            public override void UpdateChild(Entity entity, object childList) { }
-            public override bool SetFocus(object curr) => false;
-            public override void Create() { }
-            public override void Destroy() { }
-            public override void Start() { }
-            public override void Stop() { }
-            public override void Pause() { }
-            public override void SetWindowVisible(bool visible, bool keepVisible) { }
-            public override void RegisterApp(BPIMain app) { }
-            public override void RunApplication(string[] args) { }
-            public override void Show(VisibleType type) { }
-            public override void Hide(VisibleType type) { }
         }
 
         private sealed class Listener : IComponentListener
@@ -238,7 +214,7 @@ namespace Tests.P018
             presentation.Request(RequestType.Create, "p018.unknown@one", null, true);
 
             Assert.Equal(new[] { (CompNotifyType.ADD, "p018.unknown@one") }, listener.Got);
-            Assert.Contains("p018.unknown@one", presentation.Added);
+            Assert.Contains(presentation.Added, added => added.id == "p018.unknown@one");
         }
     }
 }
