@@ -1,11 +1,11 @@
 namespace Tizen.TV.FLUX.Component
 {
     /// <summary>
-    /// The layout settings of a component: how its parent layout sizes it (resize policies,
-    /// weight) and, when it is a layout itself, how it places its own children (type, align,
-    /// padding and gap in units, right-to-left mirroring).
+    /// The layout settings of a component: how its parent layout sizes it (LayoutItemParam) and,
+    /// when it is a layout itself, how it places its own children (type, align, padding and gap in
+    /// units, right-to-left mirroring).
     /// </summary>
-    public class FluxLayoutParam
+    public class FluxLayoutParam : LayoutItemParam
     {
         public FluxLayoutParam()
         {
@@ -18,10 +18,6 @@ namespace Tizen.TV.FLUX.Component
 
         public LayoutTypes Type { get; set; } = LayoutTypes.Frame;
 
-        public ResizePolicyTypes WidthResizePolicy { get; set; } = ResizePolicyTypes.Fixed;
-
-        public ResizePolicyTypes HeightResizePolicy { get; set; } = ResizePolicyTypes.Fixed;
-
         public Aligns Align { get; set; } = Aligns.TopLeft;
 
         /// <summary>
@@ -33,8 +29,6 @@ namespace Tizen.TV.FLUX.Component
 
         public int ItemGap { get; set; }
 
-        public float Weight { get; set; } = 1;
-
         public int Priority { get; set; }
 
         public RearrangeRules Rearrange { get; set; } = RearrangeRules.On;
@@ -42,8 +36,6 @@ namespace Tizen.TV.FLUX.Component
         public OmissionRules Omission { get; set; } = OmissionRules.Off;
 
         public bool EnableRTL { get; set; } = true;
-
-        public bool ExpandWidthToUIArea { get; set; }
 
         /// <summary>
         /// The component's height follows from its width (Component.GetHeightByWidth) at each layout.

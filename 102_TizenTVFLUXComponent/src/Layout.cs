@@ -109,7 +109,7 @@ namespace Tizen.TV.FLUX.Component
             return shown;
         }
 
-        private static FluxLayoutParam ParamOf(View child) => (child as ComponentBase)?.LayoutParam;
+        private static LayoutItemParam ParamOf(View child) => child is ComponentBase component ? component.LayoutParam : (child as FluxView)?.LayoutParam;
 
         private static int ChildUnitWidth(View child)
         {
@@ -196,7 +196,7 @@ namespace Tizen.TV.FLUX.Component
             int used = 0;
             for (int i = 0; i < count; i++)
             {
-                FluxLayoutParam param = ParamOf(shown[i]);
+                LayoutItemParam param = ParamOf(shown[i]);
                 ResizePolicyTypes wp = param?.WidthResizePolicy ?? ResizePolicyTypes.Fixed;
                 ResizePolicyTypes hp = param?.HeightResizePolicy ?? ResizePolicyTypes.Fixed;
                 w[i] = Fills(wp) || (wp == ResizePolicyTypes.Shared && !row) ? width : ChildUnitWidth(shown[i]);
@@ -218,7 +218,7 @@ namespace Tizen.TV.FLUX.Component
                 for (int i = 0; i < count && overflow > 0; i++)
                 {
                     // Reserved children give up what does not fit, down to their minimum.
-                    FluxLayoutParam param = ParamOf(shown[i]);
+                    LayoutItemParam param = ParamOf(shown[i]);
                     if ((row ? param?.WidthResizePolicy : param?.HeightResizePolicy) == ResizePolicyTypes.Reserved)
                     {
                         ComponentBase component = (ComponentBase)shown[i];
@@ -243,7 +243,7 @@ namespace Tizen.TV.FLUX.Component
                 int total = gaps;
                 for (int i = 0; i < count; i++)
                 {
-                    FluxLayoutParam param = ParamOf(shown[i]);
+                    LayoutItemParam param = ParamOf(shown[i]);
                     bool shared = row ? param?.WidthResizePolicy == ResizePolicyTypes.Shared : param?.HeightResizePolicy == ResizePolicyTypes.Shared;
                     if (shared)
                     {

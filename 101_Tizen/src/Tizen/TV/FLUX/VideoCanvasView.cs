@@ -1,0 +1,15 @@
+namespace Tizen.TV.FLUX
+{
+    /// <summary>
+    /// The FLUX view the TV shows video in, placed in units like any FluxView; keeps whether its
+    /// drawing is paused (Pause/Resume).
+    /// </summary>
+    public class VideoCanvasView : FluxView
+    {
+        public bool Paused { get; private set; }
+
+        public void Pause() => Paused = true;
+
+        public void Resume() => Paused = false;
+    }
+}
