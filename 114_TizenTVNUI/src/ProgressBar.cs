@@ -1,4 +1,3 @@
-using System;
 using Tizen.NUI;
 using Tizen.NUI.BaseComponents;
 
@@ -7,18 +6,15 @@ namespace Tizen.TV.NUI
     /// <summary>
     /// ProgressBar shows how far a value stands between MinValue and MaxValue: a track with a
     /// progress bar over it whose length follows CurrentValue (and a buffer bar behind it).
-    /// It is inherited from Control.
+    /// It is inherited from RangeBar.
     /// </summary>
-    public class ProgressBar : Control
+    public class ProgressBar : RangeBar
     {
         private ProgressBar.Attributes progressBarAttrs = null;
         private ImageView trackView = null;
         private ImageView bufferView = null;
         private ImageView progressView = null;
 
-        private uint minValue = 0;
-        private uint maxValue = 100;
-        private uint currentValue = 0;
         private uint bufferValue = 0;
 
         /// <summary>
@@ -48,15 +44,6 @@ namespace Tizen.TV.NUI
         }
 
         /// <summary>
-        /// The direction of the bar.
-        /// </summary>
-        public enum DirectionType
-        {
-            Horizontal,
-            Vertical
-        }
-
-        /// <summary>
         /// The look of the bar.
         /// </summary>
         public enum Style
@@ -69,45 +56,6 @@ namespace Tizen.TV.NUI
             BlackBuffering,
             BlackRecording,
             BlackTimeShift
-        }
-
-        /// <summary>
-        /// The min value; CurrentValue never goes below it.
-        /// </summary>
-        public uint MinValue
-        {
-            get => minValue;
-            set
-            {
-                minValue = value;
-                UpdateValue();
-            }
-        }
-
-        /// <summary>
-        /// The max value; CurrentValue never goes above it.
-        /// </summary>
-        public uint MaxValue
-        {
-            get => maxValue;
-            set
-            {
-                maxValue = value;
-                UpdateValue();
-            }
-        }
-
-        /// <summary>
-        /// The current value, kept between MinValue and MaxValue.
-        /// </summary>
-        public uint CurrentValue
-        {
-            get => currentValue;
-            set
-            {
-                currentValue = value;
-                UpdateValue();
-            }
         }
 
         /// <summary>
@@ -150,23 +98,18 @@ namespace Tizen.TV.NUI
             UpdateValue();
         }
 
-        private void UpdateValue()
+        protected override void UpdateValue()
         {
             if (progressView == null)
             {
                 return;
             }
-            currentValue = Math.Min(Math.Max(currentValue, minValue), Math.Max(maxValue, minValue));
-            bufferValue = Math.Min(Math.Max(bufferValue, minValue), Math.Max(maxValue, minValue));
+            float ratio = CurrentRatio();
+            bufferValue = Clamp(bufferValue);
             bool vertical = progressBarAttrs?.Direction == DirectionType.Vertical;
             float length = vertical ? SizeHeight : SizeWidth;
-            progressView.Size = BarSize(vertical, length * Ratio(currentValue));
+            progressView.Size = BarSize(vertical, length * ratio);
             bufferView.Size = BarSize(vertical, length * Ratio(bufferValue));
-        }
-
-        private float Ratio(uint value)
-        {
-            return maxValue > minValue ? (float)(value - minValue) / (maxValue - minValue) : 0f;
         }
 
         private Size BarSize(bool vertical, float length)

@@ -1,4 +1,3 @@
-using System;
 using Tizen.NUI;
 using Tizen.NUI.BaseComponents;
 
@@ -7,17 +6,13 @@ namespace Tizen.TV.NUI
     /// <summary>
     /// ScrollBar shows where a scrolled view stands: a track with a thumb of ThumbSize on it whose
     /// position follows CurrentValue between MinValue and MaxValue.
-    /// It is inherited from Control.
+    /// It is inherited from RangeBar.
     /// </summary>
-    public class ScrollBar : Control
+    public class ScrollBar : RangeBar
     {
         private ScrollBar.Attributes scrollBarAttrs = null;
         private View trackView = null;
         private View thumbView = null;
-
-        private uint minValue = 0;
-        private uint maxValue = 100;
-        private uint currentValue = 0;
 
         /// <summary>
         /// Create an instance of ScrollBar.
@@ -46,15 +41,6 @@ namespace Tizen.TV.NUI
         }
 
         /// <summary>
-        /// The direction of the bar.
-        /// </summary>
-        public enum DirectionType
-        {
-            Horizontal,
-            Vertical
-        }
-
-        /// <summary>
         /// The size of the thumb.
         /// </summary>
         public Size ThumbSize
@@ -63,45 +49,6 @@ namespace Tizen.TV.NUI
             set
             {
                 thumbView.Size = value;
-                UpdateValue();
-            }
-        }
-
-        /// <summary>
-        /// The value at the start of the track.
-        /// </summary>
-        public uint MinValue
-        {
-            get => minValue;
-            set
-            {
-                minValue = value;
-                UpdateValue();
-            }
-        }
-
-        /// <summary>
-        /// The value at the end of the track.
-        /// </summary>
-        public uint MaxValue
-        {
-            get => maxValue;
-            set
-            {
-                maxValue = value;
-                UpdateValue();
-            }
-        }
-
-        /// <summary>
-        /// The value the thumb stands at, kept between MinValue and MaxValue.
-        /// </summary>
-        public uint CurrentValue
-        {
-            get => currentValue;
-            set
-            {
-                currentValue = value;
                 UpdateValue();
             }
         }
@@ -129,14 +76,13 @@ namespace Tizen.TV.NUI
             Add(thumbView);
         }
 
-        private void UpdateValue()
+        protected override void UpdateValue()
         {
             if (thumbView == null)
             {
                 return;
             }
-            currentValue = Math.Min(Math.Max(currentValue, minValue), Math.Max(maxValue, minValue));
-            float ratio = maxValue > minValue ? (float)(currentValue - minValue) / (maxValue - minValue) : 0f;
+            float ratio = CurrentRatio();
             if (scrollBarAttrs?.Direction == DirectionType.Vertical)
             {
                 thumbView.Position = new Position(0, (SizeHeight - thumbView.SizeHeight) * ratio, 0);

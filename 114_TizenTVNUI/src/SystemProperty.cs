@@ -15,7 +15,11 @@ namespace Tizen.TV.NUI
 
         public UIDirection UIDirection { get; set; } = CultureInfo.CurrentUICulture.TextInfo.IsRightToLeft ? UIDirection.RTL : UIDirection.LTR;
 
-        public bool HighContrast { get; set; }
+        public bool HighContrast
+        {
+            get => AccessibilityManager.Instance.HighContrast;
+            set => AccessibilityManager.Instance.HighContrast = value;
+        }
 
         public bool Enlarge
         {
