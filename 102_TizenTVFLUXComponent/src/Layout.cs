@@ -51,6 +51,16 @@ namespace Tizen.TV.FLUX.Component
             {
                 UnitSizeHeight = MeasureUnitHeight();
             }
+            // A size its owner set in pixels (ListOption's fitted height, a popup's root) is laid
+            // out in units.
+            if ((int)SizeWidth != DisplayMetrics.Instance.UnitToPixel(UnitSizeWidth))
+            {
+                UnitSizeWidth = DisplayMetrics.Instance.PixelToUnit(SizeWidth);
+            }
+            if ((int)SizeHeight != DisplayMetrics.Instance.UnitToPixel(UnitSizeHeight))
+            {
+                UnitSizeHeight = DisplayMetrics.Instance.PixelToUnit(SizeHeight);
+            }
             ArrangeChildren();
             base.UpdateLayout();
         }

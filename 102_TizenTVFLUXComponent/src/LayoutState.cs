@@ -30,7 +30,18 @@ namespace Tizen.TV.FLUX.Component
 
         internal int CurrentItemIndex { get; set; }
 
-        internal int CurrentItemType { get; set; }
+        /// <summary>
+        /// The type of the element laid next. An anchor with no position in its group (TYPE_NONE)
+        /// starts at the group's first element, its title (NO_POSITION), as NextIndex steps back
+        /// from item 0 to it.
+        /// </summary>
+        internal int CurrentItemType
+        {
+            get => currentItemType;
+            set => currentItemType = value == (int)ScrollableItem.Type.TYPE_NONE ? (int)ScrollableItem.Type.TYPE_GROUP_TITLE : value;
+        }
+
+        private int currentItemType;
 
         internal int ItemDirection { get; set; } = ITEM_DIRECTION_TAIL;
 
