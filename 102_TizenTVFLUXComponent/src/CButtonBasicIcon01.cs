@@ -1,7 +1,8 @@
 namespace Tizen.TV.FLUX.Component
 {
     /// <summary>
-    /// Icon button preset: the round-rect plate of the text button, square (9×9 units), no label.
+    /// Icon button preset: the round-rect plate of the text button, square (9×9 units), no label,
+    /// and a 5×5 icon in its middle.
     /// </summary>
     public class CButtonBasicIcon01 : ButtonBasicPreset
     {
@@ -14,6 +15,11 @@ namespace Tizen.TV.FLUX.Component
             Background.ThemeBackgroundPlaneColorPreset = null;
             ThemeBackgroundColorPreset = "CP_Plane230";
             AddToElementTree("1-1", Background, "Background");
+
+            RootLayout.LayoutParam.Align = Aligns.Center;
+            Icon = new ImageBox() { UnitSizeWidth = 5, UnitSizeHeight = 5, PressedStateEnabled = true };
+            StateUtility.UpdateDisabledOpacityValue(Icon, Constant.OPACITY_DIM);
+            AddToElementTree("1-2", Icon, "Icon");
         }
 
         internal override void SetComponentProperty(Component component)

@@ -20,11 +20,13 @@ namespace Tizen.TV.FLUX.Component
             set => ThemeColor[PlaneThemeColor].ColorPreset = value;
         }
 
+        private ThemeColor themeColor;
+
         private static object CreateThemeColor(BindableObject bindable)
         {
-            ThemeColor themeColor = new ThemeColor((Component)bindable);
-            bindable.SetValue(ThemeColorProperty, themeColor);
-            return themeColor;
+            // The property reads through its creator each time: the one ThemeColor is kept here.
+            Component component = (Component)bindable;
+            return component.themeColor ??= new ThemeColor(component);
         }
     }
 }

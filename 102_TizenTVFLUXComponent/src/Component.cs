@@ -7,7 +7,8 @@ namespace Tizen.TV.FLUX.Component
     /// <summary>
     /// The base of the FLUX components: a frame layout that shows its preset's tree (the preset
     /// named when it is made, from PresetManager) filling it, takes the preset's settings, and
-    /// answers keys: OnKey sees each key; the OK key (Return) released on it raises Execute.
+    /// answers keys: OnKey sees each key no KeyEvent handler consumed; the OK key (Return) released
+    /// on it raises Execute.
     /// </summary>
     public partial class Component : Layout
     {
@@ -50,7 +51,7 @@ namespace Tizen.TV.FLUX.Component
             {
                 Preset.RootLayout.LayoutParam.WidthResizePolicy = ResizePolicyTypes.MatchParent;
                 Preset.RootLayout.LayoutParam.HeightResizePolicy = ResizePolicyTypes.MatchParent;
-                Add(Preset.RootLayout);
+                base.Add(Preset.RootLayout); // the tree is the component's own, not content for an Add override (ScrollView, OpenView)
             }
             if (Preset != null)
             {
@@ -137,12 +138,14 @@ namespace Tizen.TV.FLUX.Component
 
         /// <summary>
         /// Sees every key that reaches the component; true consumes it. The default raises Execute
-        /// when Return is released.
+        /// when Return is released after it was pressed on this component (a release whose press
+        /// went to another view, e.g. one that moved the focus here, executes nothing).
         /// </summary>
         public virtual bool OnKey(Key key)
         {
-            if (key.State == Key.StateType.Up && key.KeyPressedName == "Return")
+            if (key.State == Key.StateType.Up && key.KeyPressedName == "Return" && okKeyHeld)
             {
+                okKeyHeld = false;
                 OnExecute();
                 return true;
             }
@@ -295,8 +298,15 @@ namespace Tizen.TV.FLUX.Component
             }
             base.UpdateLayout();
             PostUpdateLayout();
-            OnUpdate();
+            // Not again while the component's own OnUpdate runs (a tooltip's lays itself out anew).
+            if (!inOnUpdate)
+            {
+                inOnUpdate = true;
+                try { OnUpdate(); } finally { inOnUpdate = false; }
+            }
         }
+
+        private bool inOnUpdate;
 
         /// <summary>
         /// The unit height the component needs at its current width (used when
@@ -417,7 +427,17 @@ namespace Tizen.TV.FLUX.Component
                 pressed = e.Key.State == Key.StateType.Down;
                 UpdateCurrentState();
             }
-            return OnKey(e.Key);
+            return false;
+        }
+
+        // OnKey runs after the KeyEvent handlers, only when none of them consumed the key (as NUI
+        // runs a custom view's OnKey): a popup's button handler that takes Return raises no Execute,
+        // nor does a press a handler took (a toggle button that steps on the press), one that
+        // moved the focus away or one on a disabled component.
+        internal override bool OnKeyAfterHandlers(Key key)
+        {
+            okKeyHeld |= key.KeyPressedName == "Return" && key.State == Key.StateType.Down && HasFocus() && !disabled;
+            return OnKey(key);
         }
 
         private void OnFocusGainedEvent(object sender, EventArgs e)
@@ -429,6 +449,7 @@ namespace Tizen.TV.FLUX.Component
         private void OnFocusLostEvent(object sender, EventArgs e)
         {
             pressed = false;
+            okKeyHeld = false;
             UpdateCurrentState();
             OnFocusLost();
         }
@@ -437,6 +458,7 @@ namespace Tizen.TV.FLUX.Component
         private bool disabled;
         private bool isChecked;
         private bool pressed;
+        private bool okKeyHeld;
 
         /// <summary>
         /// The component's visual state (see ComponentState); it follows Selected, Disabled,

@@ -504,8 +504,9 @@ namespace Tizen.TV.FLUX.Component
 
         private void UpdateSpinControlsCurrentValue()
         {
-            // The day limit must be set before the day is assigned, so that the spin never
-            // receives a day above the days in that month, such as 31 in April.
+            // The day is clamped and given to the spin before its limit drops, as a looping spin
+            // left above a lowered limit wraps to 1, such as 31 in April.
+            pickerPreset.SpinArray[2].CurrentValue = day = Math.Min(day, DateTime.DaysInMonth(year, month));
             pickerPreset.SpinArray[2].MaxValue = DateTime.DaysInMonth(year, month);
 
             if (day > pickerPreset.SpinArray[2].MaxValue)

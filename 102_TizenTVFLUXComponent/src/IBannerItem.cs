@@ -4,8 +4,8 @@ namespace Tizen.TV.FLUX.Component
     /// A banner item that holds a button; the banner makes that button unfocusable so focus stays
     /// on the item.
     /// </summary>
-    internal interface IBannerItem
+    public interface IBannerItem
     {
-        Component GetButton();
+        ButtonBase GetButton();
     }
 }

@@ -65,9 +65,11 @@ namespace Tizen.TV.FLUX.Component
             base.UpdateLayout();
         }
 
+        // A fixed layout whose unit size was never set is sized by its content, as Wrap (a popup's
+        // info area takes its title's and buttons' width).
         internal override int MeasureUnitWidth()
         {
-            if (LayoutParam.WidthResizePolicy != ResizePolicyTypes.Wrap)
+            if (LayoutParam.WidthResizePolicy != ResizePolicyTypes.Wrap && (LayoutParam.WidthResizePolicy != ResizePolicyTypes.Fixed || AskedUnitWidth != 0))
             {
                 return base.MeasureUnitWidth();
             }
@@ -77,7 +79,7 @@ namespace Tizen.TV.FLUX.Component
 
         internal override int MeasureUnitHeight()
         {
-            if (LayoutParam.HeightResizePolicy != ResizePolicyTypes.Wrap)
+            if (LayoutParam.HeightResizePolicy != ResizePolicyTypes.Wrap && (LayoutParam.HeightResizePolicy != ResizePolicyTypes.Fixed || AskedUnitHeight != 0))
             {
                 return base.MeasureUnitHeight();
             }
@@ -106,10 +108,28 @@ namespace Tizen.TV.FLUX.Component
             return extent;
         }
 
+        // The order the layout places its children in: the order they were added (AddToFirst puts
+        // one first). Raising or lowering a child (a focused button is raised to draw on top) only
+        // changes the drawing order, so a row of buttons keeps its order when one takes focus.
+        private readonly List<View> placeOrder = new List<View>();
+
+        public override void Add(View child)
+        {
+            base.Add(child);
+            if (child != null && child.GetParent() == this)
+            {
+                placeOrder.Remove(child);
+                placeOrder.Add(child);
+            }
+        }
+
         private List<View> ShownChildren()
         {
             List<View> shown = new List<View>();
-            foreach (View child in Children)
+            placeOrder.RemoveAll(child => child.GetParent() != this);
+            List<View> ordered = new List<View>(placeOrder);
+            ordered.AddRange(Children.FindAll(child => !placeOrder.Contains(child)));
+            foreach (View child in ordered)
             {
                 if (child.Visibility && !Attached.Contains(child))
                 {
@@ -184,6 +204,8 @@ namespace Tizen.TV.FLUX.Component
         {
             Add(child);
             child.LowerToBottom();
+            placeOrder.Remove(child);
+            placeOrder.Insert(0, child);
         }
 
         internal void ArrangeChildren()

@@ -3,7 +3,7 @@ namespace Tizen.TV.FLUX.Component
     /// <summary>
     /// Full banner preset: a layout "1-1" (FullBannerLayout, whose top padding FullBanner keeps
     /// free for the floating header) holding the shared-height banner area "1-1-1" (BannerView)
-    /// above the pagination strip "1-1-2". It brings no arrows (FullBanner runs without them).
+    /// above the pagination strip "1-1-2", with the left and right arrows in the banner area.
     /// </summary>
     public class PFullBanner01 : PBannerBase
     {
@@ -24,6 +24,21 @@ namespace Tizen.TV.FLUX.Component
             Layout bannerLayout = CreateLayout("1-1-1", LayoutTypes.Frame);
             bannerLayout.LayoutParam.WidthResizePolicy = ResizePolicyTypes.MatchParent;
             bannerLayout.LayoutParam.HeightResizePolicy = ResizePolicyTypes.Shared;
+
+            // The arrows at both sides of the banner area, which FullBanner shows or hides by the
+            // focused item (and moves the banner on when they are executed).
+            FrameImageBox arrowLeft = CreateFrameImageBox("1-1-1-1");
+            arrowLeft.UnitSize = new UnitSize(6, 6);
+            arrowLeft.ParentOrigin = Tizen.NUI.ParentOrigin.CenterLeft;
+            arrowLeft.PivotPoint = Tizen.NUI.PivotPoint.CenterLeft;
+            arrowLeft.PositionUsesPivotPoint = true;
+            ElementName["ArrowLeft"] = "1-1-1-1";
+            FrameImageBox arrowRight = CreateFrameImageBox("1-1-1-2");
+            arrowRight.UnitSize = new UnitSize(6, 6);
+            arrowRight.ParentOrigin = Tizen.NUI.ParentOrigin.CenterRight;
+            arrowRight.PivotPoint = Tizen.NUI.PivotPoint.CenterRight;
+            arrowRight.PositionUsesPivotPoint = true;
+            ElementName["ArrowRight"] = "1-1-1-2";
 
             Pagination paginationArea = CreateBannerPagination("1-1-2");
             paginationArea.LayoutParam.WidthResizePolicy = ResizePolicyTypes.MatchParent;

@@ -67,6 +67,18 @@ namespace Tizen.TV.FLUX.Component
                 return;
             }
             elementsByIndex[treeIndex] = view;
+            // Elements put at child indexes before this one (a popup's title "1-2-1" before its
+            // area "1-2") join it now, in index order.
+            List<string> waiting = new List<string>();
+            foreach (KeyValuePair<string, View> element in elementsByIndex)
+            {
+                if (element.Key.StartsWith(treeIndex + "-") && element.Key.IndexOf('-', treeIndex.Length + 1) < 0 && element.Value.GetParent() == null)
+                {
+                    waiting.Add(element.Key);
+                }
+            }
+            waiting.Sort((a, b) => int.TryParse(a.Substring(treeIndex.Length + 1), out int x) && int.TryParse(b.Substring(treeIndex.Length + 1), out int y) ? x.CompareTo(y) : string.CompareOrdinal(a, b));
+            waiting.ForEach(index => view.Add(elementsByIndex[index]));
             int last = treeIndex.LastIndexOf('-');
             if (last < 0)
             {

@@ -488,7 +488,7 @@ namespace Tizen.TV.FLUX.Component
             }
             if (e.Key.State == Key.StateType.Down)
             {
-                if (e.Key.KeyPressedName == "Left")
+                if (e.Key.KeyPressedName == "Right")
                 {
                     if (UIDirection == UIDirection.Rtl)
                     {
@@ -501,7 +501,7 @@ namespace Tizen.TV.FLUX.Component
                     }
                     return true;
                 }
-                else if (e.Key.KeyPressedName == "Right")
+                else if (e.Key.KeyPressedName == "Left")
                 {
                     if (UIDirection == UIDirection.Rtl)
                     {

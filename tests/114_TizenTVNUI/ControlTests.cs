@@ -61,6 +61,7 @@ namespace Tests.P114
             popup.PopupEvent += (s, e) => clicked.Add(e.ButtonIndex);
             popup.FocusChangedEvent += (s, e) => focused.Add((e.FromIndex, e.ToIndex));
             Window.Instance.Add(popup);
+            FocusManager.Instance.SetCustomAlgorithm(null); // a FLUX test's ComponentEntry may have left its focus search on
             try
             {
                 FocusManager.Instance.SetCurrentFocusView(popup);

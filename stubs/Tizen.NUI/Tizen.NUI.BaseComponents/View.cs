@@ -646,7 +646,8 @@ namespace Tizen.NUI.BaseComponents
         }
 
         /// <summary>
-        /// Gives the key to this view's KeyEvent handlers; true when one consumed it.
+        /// Gives the key to this view's KeyEvent handlers, then, when none consumed it, to the view's
+        /// own key handling (OnKeyAfterHandlers, as NUI runs a custom view's OnKey); true when consumed.
         /// </summary>
         internal bool EmitKeyEvent(Key key)
         {
@@ -658,8 +659,13 @@ namespace Tizen.NUI.BaseComponents
                     consumed |= handler(this, new KeyEventArgs { Key = key });
                 }
             }
-            return consumed;
+            return consumed || OnKeyAfterHandlers(key);
         }
+
+        /// <summary>
+        /// The view's own key handling (NUI's CustomView.OnKey), run after the KeyEvent handlers.
+        /// </summary>
+        internal virtual bool OnKeyAfterHandlers(Key key) => false;
 
         internal override Size ResolvedSize
         {

@@ -1,6 +1,7 @@
 // Stand-in for NUI's bindable object (Tizen.NUI.Binding.BindableObject): keeps the values set per
-// bindable property; an unset property reads its default (or its creator's); a set that changes the
-// value runs the property's changed callback and raises PropertyChanged.
+// bindable property; a property with a default creator is read through it, another reads its set
+// value or default; every set runs the property's changed callback and raises PropertyChanged (as
+// NUI does when nothing is bound).
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -40,22 +41,15 @@ namespace Tizen.NUI.Binding
             {
                 throw new ArgumentNullException(nameof(property));
             }
-            if (values.TryGetValue(property, out object value))
+            if (property.DefaultValueCreator != null)
             {
-                return value;
+                // As NUI does, a property with a creator is read through it each time (it reports the
+                // object's own state, e.g. a popup's button count); the read value is kept.
+                object created = property.DefaultValueCreator(this);
+                values[property] = created;
+                return created;
             }
-            if (property.DefaultValueCreator == null)
-            {
-                return property.DefaultValue;
-            }
-            // A created default is kept, as NUI keeps it: later reads get the same object.
-            object created = property.DefaultValueCreator(this);
-            if (values.TryGetValue(property, out value))
-            {
-                return value;
-            }
-            values[property] = created;
-            return created;
+            return values.TryGetValue(property, out object value) ? value : property.DefaultValue;
         }
 
         public void SetValue(BindableProperty property, object value)
@@ -74,17 +68,12 @@ namespace Tizen.NUI.Binding
             }
             // The old value is read without running a default creator (which may itself set the value).
             object old = values.TryGetValue(property, out object stored) ? stored : property.DefaultValue;
-            bool changed = !Equals(old, value);
-            if (changed)
-            {
-                property.PropertyChanging?.Invoke(this, old, value);
-            }
+            // As NUI does for an object with no bindings, every set runs the callbacks, also one of
+            // the same value (e.g. a drop-down's ListOptionType = Type01, the default, builds its list).
+            property.PropertyChanging?.Invoke(this, old, value);
             values[property] = value;
-            if (changed)
-            {
-                property.PropertyChanged?.Invoke(this, old, value);
-                OnPropertyChanged(property.PropertyName);
-            }
+            property.PropertyChanged?.Invoke(this, old, value);
+            OnPropertyChanged(property.PropertyName);
         }
 
         public void ClearValue(BindableProperty property) => values.Remove(property);

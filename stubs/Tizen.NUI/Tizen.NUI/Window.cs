@@ -1,7 +1,8 @@
 // Stand-in for NUI's window (Tizen.NUI.Window): the one window of the program (Instance), with its
 // layers and views, its settings (kept and read back) and its key handlers. FeedKey gives a key to
 // the focused view and its parents, then, if none consumed it, to the window's KeyEvent handlers
-// (an arrow key then moves the focus to the focused view's FocusableView of that side);
+// (an arrow key then moves the focus to the focused view's FocusableView of that side, or else to
+// the one the custom focus algorithm finds);
 // PrintTree prints the shown views for the main loop's "screen" command.
 using System;
 using System.Collections.Generic;
@@ -375,6 +376,11 @@ namespace Tizen.NUI
             {
                 View next = keyEvent.KeyPressedName == "Up" ? focused.UpFocusableView : keyEvent.KeyPressedName == "Down" ? focused.DownFocusableView
                     : keyEvent.KeyPressedName == "Left" ? focused.LeftFocusableView : keyEvent.KeyPressedName == "Right" ? focused.RightFocusableView : null;
+                // With no neighbour set, the app's focus search (FocusManager.SetCustomAlgorithm) picks one.
+                if (next == null && FocusManager.Instance.CustomAlgorithm != null && keyEvent.KeyPressedName is "Up" or "Down" or "Left" or "Right")
+                {
+                    next = FocusManager.Instance.CustomAlgorithm.GetNextFocusableView(focused, null, Enum.Parse<View.FocusDirection>(keyEvent.KeyPressedName));
+                }
                 if (next != null)
                 {
                     FocusManager.Instance.SetCurrentFocusView(next);

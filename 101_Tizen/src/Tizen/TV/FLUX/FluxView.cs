@@ -74,7 +74,7 @@ namespace Tizen.TV.FLUX
 
         public UnitSize UnitSize
         {
-            get => new UnitSize(unitSize.Width, unitSize.Height);
+            get => new UnitSize(unitSize.Width, unitSize.Height) { Changed = size => UnitSize = size };
             set
             {
                 UnitSizeWidth = value.Width;

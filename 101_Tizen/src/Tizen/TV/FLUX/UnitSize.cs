@@ -15,9 +15,17 @@ namespace Tizen.TV.FLUX
             Height = height;
         }
 
-        public int Width { get; set; }
+        private int width;
+        private int height;
 
-        public int Height { get; set; }
+        /// <summary>
+        /// Set on the size a view hands out (FluxView.UnitSize): setting Width or Height resizes the view.
+        /// </summary>
+        internal global::System.Action<UnitSize> Changed;
+
+        public int Width { get => width; set { width = value; Changed?.Invoke(this); } }
+
+        public int Height { get => height; set { height = value; Changed?.Invoke(this); } }
 
         public static bool operator ==(UnitSize a, UnitSize b) => ReferenceEquals(a, b) || (a is object && a.Equals(b));
 

@@ -87,7 +87,8 @@ namespace Tizen.TV.Application.Window
         private FluxResizeCB fluxResizeCallbacks;
 
         /// <summary>
-        /// Adds a FLUX resize callback: it runs with the new size whenever a window resize arrives.
+        /// Adds a FLUX resize callback: it runs with the new size whenever this process's window is resized
+        /// (another app's window in a virtual screen this app shows is not this app's to fit).
         /// </summary>
         public void SetVirtualScreenFluxResizeCallback(FluxResizeCB callback)
         {
@@ -109,7 +110,10 @@ namespace Tizen.TV.Application.Window
 
         private void OnFluxWindowResize(int vsid, int pid, int resid, int width, int height, IntPtr data)
         {
-            fluxResizeCallbacks?.Invoke(width, height, true);
+            if (pid == Environment.ProcessId)
+            {
+                fluxResizeCallbacks?.Invoke(width, height, true);
+            }
         }
 
         public void VirtualScreenScreenSaverOff(int id) => Check(Interop.VirtualScreenLinker.ScreenSaverOff(id), "turn the screen saver off");
