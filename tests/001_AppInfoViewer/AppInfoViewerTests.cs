@@ -14,6 +14,7 @@ using Tizen.TV.NUI;
 using Tizen.TV.System;
 using Tizen.TV.System.Information;
 using Xunit;
+using static Tests.TestInput;
 
 namespace Tests.P001
 {
@@ -56,12 +57,6 @@ namespace Tests.P001
             Directory.CreateDirectory(Path.Combine(dir, id));
             File.WriteAllText(Path.Combine(dir, id, "tizen-manifest.xml"),
                 "<manifest package=\"" + id + "\"><tv-info api-version=\"" + api + "\"/><infolink>" + infolink + "</infolink><description>" + description + "</description></manifest>");
-        }
-
-        private static void Press(string key)
-        {
-            Window.Instance.FeedKey(new Key(key, Key.StateType.Down));
-            Window.Instance.FeedKey(new Key(key, Key.StateType.Up));
         }
 
         private static Program Start(params string[] args)

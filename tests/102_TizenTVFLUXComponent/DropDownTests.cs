@@ -1,9 +1,8 @@
 using System.Collections.Generic;
-using System.IO;
 using Tizen.NUI;
 using Tizen.TV.FLUX.Component;
-using Tizen.TV.UIFW.UIConfig;
 using Xunit;
+using static Tests.TestInput;
 
 namespace Tests.P102
 {
@@ -17,9 +16,7 @@ namespace Tests.P102
         {
             ComponentEntry.Initialize();
             // the platform's common arrow frames, which the drop-down's indicator loads
-            string frames = ResourceUtility.GetCommonResourcePath("i_img_buttonarrow_01");
-            Directory.CreateDirectory(frames);
-            File.WriteAllBytes(Path.Combine(frames, "i_img_buttonarrow_01_00.png"), new byte[0]);
+            CommonFrames("i_img_buttonarrow_01", 1);
             ButtonDropDown button = new ButtonDropDown("C_ButtonDropdown_01") { Text = "Air" };
             button.ListOptionType = ButtonDropDown.ListOptionTypes.Type01;
             button.ListOptionItemHeight = 9;
@@ -66,12 +63,6 @@ namespace Tests.P102
             };
             FocusManager.Instance.SetCurrentFocusView(button);
             return button;
-        }
-
-        private static void Press(string key)
-        {
-            Window.Instance.FeedKey(new Key(key, Key.StateType.Down));
-            Window.Instance.FeedKey(new Key(key, Key.StateType.Up));
         }
 
         [Fact]

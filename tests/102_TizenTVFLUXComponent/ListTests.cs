@@ -3,6 +3,7 @@ using Tizen.NUI;
 using Tizen.NUI.BaseComponents;
 using Tizen.TV.FLUX.Component;
 using Xunit;
+using static Tests.TestInput;
 
 namespace Tests.P102
 {
@@ -23,12 +24,6 @@ namespace Tests.P102
             list.AddData(datas);
             list.UpdateLayout();
             return list;
-        }
-
-        private static void Press(string key)
-        {
-            Window.Instance.FeedKey(new Key(key, Key.StateType.Down));
-            Window.Instance.FeedKey(new Key(key, Key.StateType.Up));
         }
 
         private static int FocusedItem(ListOption list)

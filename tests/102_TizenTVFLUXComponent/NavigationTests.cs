@@ -1,25 +1,18 @@
 using System.Collections.Generic;
 using System.Diagnostics;
-using System.IO;
 using System.Threading;
 using Tizen.Applications;
 using Tizen.NUI;
 using Tizen.NUI.BaseComponents;
 using Tizen.TV.FLUX.Component;
-using Tizen.TV.UIFW.UIConfig;
 using Xunit;
+using static Tests.TestInput;
 
 namespace Tests.P102
 {
     [Collection("NUI focus")] // these tests move the one window's focus, so they run one at a time
     public class NavigationTests
     {
-        private static void Press(string key)
-        {
-            Window.Instance.FeedKey(new Key(key, Key.StateType.Down));
-            Window.Instance.FeedKey(new Key(key, Key.StateType.Up));
-        }
-
         // Runs the main loop (timers, animations) for the given time, as the program's loop does between keys.
         private static void Frames(int ms)
         {
@@ -41,9 +34,7 @@ namespace Tests.P102
         // The platform's common frame folder the banners' pagination dots load their images from.
         private static void PaginationFrames()
         {
-            string frames = ResourceUtility.GetCommonResourcePath("i_img_pagination_nf");
-            Directory.CreateDirectory(frames);
-            File.WriteAllBytes(Path.Combine(frames, "i_img_pagination_nf_00.png"), new byte[0]);
+            CommonFrames("i_img_pagination_nf", 1);
         }
 
         private static T Shown<T>(T view, View focus) where T : View
@@ -95,8 +86,8 @@ namespace Tests.P102
             }
         }
 
-        [Fact]
-        public void BannerLoopsWithLeftRightAndKeepsItsPaginationAndListenersInStep()
+        // A banner of three items, shown and focused, reporting each move into moves.
+        private static Banner ShownBanner(List<int> moves)
         {
             ComponentEntry.Initialize();
             PaginationFrames();
@@ -105,10 +96,17 @@ namespace Tests.P102
             {
                 banner.AddItem(new Component());
             }
-            var moves = new List<int>();
             banner.FocusChangedEvent += (s, index) => moves.Add(index);
             banner.UpdateLayout();
             Shown(banner, null);
+            return banner;
+        }
+
+        [Fact]
+        public void BannerLoopsWithLeftRightAndKeepsItsPaginationAndListenersInStep()
+        {
+            var moves = new List<int>();
+            Banner banner = ShownBanner(moves);
             try
             {
                 PressAndSettle("Left");
@@ -127,17 +125,8 @@ namespace Tests.P102
         [Fact]
         public void BannerWithAutoScrollRollsOnToTheNextItemOnItsTimer()
         {
-            ComponentEntry.Initialize();
-            PaginationFrames();
-            Banner banner = new Banner("P_Banner_01") { UnitSizeWidth = 100, UnitSizeHeight = 40 };
-            for (int i = 0; i < 3; i++)
-            {
-                banner.AddItem(new Component());
-            }
             var moves = new List<int>();
-            banner.FocusChangedEvent += (s, index) => moves.Add(index);
-            banner.UpdateLayout();
-            Shown(banner, null);
+            Banner banner = ShownBanner(moves);
             try
             {
                 banner.AutoScrollTimerInterval = 50;

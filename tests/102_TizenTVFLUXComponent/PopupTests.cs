@@ -5,18 +5,13 @@ using Tizen.NUI;
 using Tizen.NUI.BaseComponents;
 using Tizen.TV.FLUX.Component;
 using Xunit;
+using static Tests.TestInput;
 
 namespace Tests.P102
 {
     [Collection("NUI focus")] // these tests move the one window's focus, so they run one at a time
     public class PopupTests
     {
-        private static void Press(string key)
-        {
-            Window.Instance.FeedKey(new Key(key, Key.StateType.Down));
-            Window.Instance.FeedKey(new Key(key, Key.StateType.Up));
-        }
-
         private static Layer Open()
         {
             // As a FLUX app starts (ComponentEntry.Initialize, once per process, sets the focus search).

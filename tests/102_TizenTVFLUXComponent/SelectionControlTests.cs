@@ -3,8 +3,8 @@ using System.IO;
 using Tizen.NUI;
 using Tizen.NUI.BaseComponents;
 using Tizen.TV.FLUX.Component;
-using Tizen.TV.UIFW.UIConfig;
 using Xunit;
+using static Tests.TestInput;
 
 namespace Tests.P102
 {
@@ -16,30 +16,12 @@ namespace Tests.P102
             ComponentEntry.Initialize();
         }
 
-        // The platform's common frame folders the selection presets show (one png per frame).
-        private static string Frames(string name, int count)
-        {
-            string folder = ResourceUtility.GetCommonResourcePath(name);
-            Directory.CreateDirectory(folder);
-            for (int i = 0; i < count; i++)
-            {
-                File.WriteAllBytes(Path.Combine(folder, $"{name}_{i:D2}.png"), new byte[0]);
-            }
-            return folder;
-        }
-
         private static T Focused<T>(T component) where T : Component
         {
             component.Focusable = true;
             Window.Instance.Add(component);
             FocusManager.Instance.SetCurrentFocusView(component);
             return component;
-        }
-
-        private static void Press(string key)
-        {
-            Window.Instance.FeedKey(new Key(key, Key.StateType.Down));
-            Window.Instance.FeedKey(new Key(key, Key.StateType.Up));
         }
 
         // The frame a frame image box shows: its image view's picture, by file name.
@@ -59,7 +41,7 @@ namespace Tests.P102
         [Fact]
         public void ReturnTogglesACheckBoxBetweenItsImagesAndReportsEachChange()
         {
-            string off = Frames("i_img_checkbox_unchecked", 1), on = Frames("i_img_checkbox_checked", 1);
+            string off = CommonFrames("i_img_checkbox_unchecked", 1), on = CommonFrames("i_img_checkbox_checked", 1);
             var reported = new List<bool>();
             try
             {
@@ -85,8 +67,8 @@ namespace Tests.P102
         [Fact]
         public void TheSwitchAndTheRadioPlayTheirOnAndOffFrames()
         {
-            Frames("i_img_switch_nf", 51);
-            Frames("i_img_radiobutton_nf", 20);
+            CommonFrames("i_img_switch_nf", 51);
+            CommonFrames("i_img_radiobutton_nf", 20);
             try
             {
                 Switch toggle = Focused(new Switch());
@@ -114,7 +96,7 @@ namespace Tests.P102
         [Fact]
         public void ADisabledSelectionSwallowsReturnWithoutToggling()
         {
-            Frames("i_img_switch_nf", 51);
+            CommonFrames("i_img_switch_nf", 51);
             var reported = new List<bool>();
             int parentSaw = 0;
             try
@@ -141,8 +123,8 @@ namespace Tests.P102
         [Fact]
         public void CheckedSetByTheProgramIsReportedOnlyWhenItChanges()
         {
-            Frames("i_img_checkbox_unchecked", 1);
-            Frames("i_img_checkbox_checked", 1);
+            CommonFrames("i_img_checkbox_unchecked", 1);
+            CommonFrames("i_img_checkbox_checked", 1);
             var reported = new List<bool>();
             CheckBox box = new CheckBox();
             box.StateChangeEvent += (s, e) => reported.Add(e.CheckState);

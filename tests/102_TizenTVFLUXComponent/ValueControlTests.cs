@@ -1,11 +1,10 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using Tizen.NUI;
 using Tizen.NUI.BaseComponents;
 using Tizen.TV.FLUX.Component;
-using Tizen.TV.UIFW.UIConfig;
 using Xunit;
+using static Tests.TestInput;
 
 namespace Tests.P102
 {
@@ -19,19 +18,8 @@ namespace Tests.P102
             ComponentEntry.Initialize();
             foreach (string name in new[] { "i_icon_arrow_s", "i_icon_arrow_m", "i_img_handle_nf", "i_img_buttonarrow_01", "i_img_progresscircle_01_m", "i_img_stepindicator_checked", "i_img_pagination_nf" })
             {
-                string folder = ResourceUtility.GetCommonResourcePath(name);
-                Directory.CreateDirectory(folder);
-                for (int i = 0; i <= 60; i++)
-                {
-                    File.WriteAllBytes(Path.Combine(folder, $"{name}_{i:D2}.png"), new byte[0]);
-                }
+                CommonFrames(name, 61);
             }
-        }
-
-        private static void Press(string key)
-        {
-            Window.Instance.FeedKey(new Key(key, Key.StateType.Down));
-            Window.Instance.FeedKey(new Key(key, Key.StateType.Up));
         }
 
         // Focuses a control (in a parent, as on a screen) so that the window's keys reach it.

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Tizen.NUI;
 using Tizen.TV.NUI;
 using Xunit;
+using static Tests.TestInput;
 
 namespace Tests.P114
 {
@@ -11,12 +12,6 @@ namespace Tests.P114
     /// </summary>
     public class ControlTests
     {
-        private static void Press(string key)
-        {
-            Window.Instance.FeedKey(new Key(key, Key.StateType.Down));
-            Window.Instance.FeedKey(new Key(key, Key.StateType.Up));
-        }
-
         private static RadioButton NewRadio(RadioButtonGroup group)
         {
             var attrs = RadioButtonStyle.Instance.GetAttr("C_RadioButton_WhiteText", new Size(400, 80), false, EnlargeType.TextOnly, false) as RadioButton.Attributes;

@@ -5,6 +5,7 @@ using Tizen.NUI;
 using Tizen.NUI.BaseComponents;
 using Tizen.TV.NUI;
 using Xunit;
+using static Tests.TestInput;
 
 namespace Tests.P114
 {
@@ -14,12 +15,6 @@ namespace Tests.P114
     /// </summary>
     public class ListControlTests
     {
-        private static void Press(string key)
-        {
-            Window.Instance.FeedKey(new Key(key, Key.StateType.Down));
-            Window.Instance.FeedKey(new Key(key, Key.StateType.Up));
-        }
-
         private class RowBridge : ListBridge
         {
             public readonly List<(int, bool)> FocusChanges = new List<(int, bool)>();
