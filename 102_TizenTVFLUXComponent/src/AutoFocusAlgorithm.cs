@@ -54,14 +54,7 @@ namespace Tizen.TV.FLUX.Component
         /// <summary>
         /// The nearest view to originView among container's descendants (the items of a list).
         /// </summary>
-        internal View FindFocusableSiblingsFluxView(View container, View.FocusDirection direction, View originView)
-        {
-            if (container == null || originView == null)
-            {
-                return null;
-            }
-            return FindBest(container, GetRect(originView), direction, originView);
-        }
+        internal View FindFocusableSiblingsFluxView(View container, View.FocusDirection direction, View originView) => FindNextFocusableView(container, originView, direction);
 
         /// <summary>
         /// The nearest view to a screen rectangle among root's descendants.

@@ -47,12 +47,7 @@ namespace Tizen.TV.FLUX.Component
             }
             presetName = preset;
             Preset = PresetManager.GetPreset(preset);
-            if (Preset?.RootLayout != null)
-            {
-                Preset.RootLayout.LayoutParam.WidthResizePolicy = ResizePolicyTypes.MatchParent;
-                Preset.RootLayout.LayoutParam.HeightResizePolicy = ResizePolicyTypes.MatchParent;
-                base.Add(Preset.RootLayout); // the tree is the component's own, not content for an Add override (ScrollView, OpenView)
-            }
+            CreateTree();
             if (Preset != null)
             {
                 Preset.SetComponentProperty(this);
@@ -507,7 +502,7 @@ namespace Tizen.TV.FLUX.Component
         /// </summary>
         private string ComposeState() =>
             (disabled ? StateUtility.Disabled : selected ? StateUtility.Selected : StateUtility.Normal)
-            + (HasFocus() || focusedForced ? StateUtility.Focused : "") + (isChecked ? StateUtility.Checked : "") + (pressed ? StateUtility.Pressed : "");
+            + (Focused ? StateUtility.Focused : "") + (isChecked ? StateUtility.Checked : "") + (pressed ? StateUtility.Pressed : "");
 
         private void UpdateCurrentState() => PropagateState(ComposeState());
 
@@ -607,7 +602,7 @@ namespace Tizen.TV.FLUX.Component
         }
 
         /// <summary>
-        /// Adds the tree of the preset the component took after it was made (Preset).
+        /// Adds the tree of the preset (Preset), filling the component, unless it is there.
         /// </summary>
         internal void CreateTree()
         {
@@ -615,7 +610,7 @@ namespace Tizen.TV.FLUX.Component
             {
                 Preset.RootLayout.LayoutParam.WidthResizePolicy = ResizePolicyTypes.MatchParent;
                 Preset.RootLayout.LayoutParam.HeightResizePolicy = ResizePolicyTypes.MatchParent;
-                Add(Preset.RootLayout);
+                base.Add(Preset.RootLayout); // the tree is the component's own, not content for an Add override (ScrollView, OpenView)
             }
         }
 

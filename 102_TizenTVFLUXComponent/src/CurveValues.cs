@@ -10,7 +10,7 @@ namespace Tizen.TV.FLUX.Component
     {
         internal static AlphaFunction Linear => new AlphaFunction(AlphaFunction.BuiltinFunctions.Linear);
 
-        internal static AlphaFunction BasicCurve => new AlphaFunction(new Vector2(0.17f, 0.17f), new Vector2(0.3f, 1.0f));
+        internal static AlphaFunction BasicCurve => new AlphaFunction(Constant.CURVE_BASIC_V1, Constant.CURVE_BASIC_V2);
 
         internal static AlphaFunction ElasticCurve => new AlphaFunction(AlphaFunction.BuiltinFunctions.EaseOutBack);
 

@@ -103,8 +103,7 @@ namespace Tizen.TV.FLUX.Component
         /// </summary>
         public void Play(Tizen.NUI.BaseComponents.View target)
         {
-            Stop(EndActions.Cancel);
-            Clear();
+            Reset();
             AnimateTo(target, MotionType);
             Play();
         }

@@ -10,7 +10,6 @@ namespace Tizen.TV.FLUX.Component
     /// </summary>
     internal static class FluxLogger
     {
-
         private const string Tag = "FLUX.Component";
         private const long Unset = 9999999L;
 
@@ -76,7 +75,6 @@ namespace Tizen.TV.FLUX.Component
             }
             return FormatP(format, d, s, f);
         }
-
 
         private static string FormatP(string format, long[] d, string[] s, double[] f)
         {

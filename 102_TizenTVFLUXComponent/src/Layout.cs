@@ -185,9 +185,6 @@ namespace Tizen.TV.FLUX.Component
         private static int Place(int part, int space, int size) => part == 0 ? 0 : part == 1 ? (space - size) / 2 : space - size;
 
         /// <summary>
-        /// Sizes and places the shown children in the padded area.
-        /// </summary>
-        /// <summary>
         /// The child at index in the order the layout places them, or null.
         /// </summary>
         public FluxView GetChild(uint index) => index < ChildCount ? Children[(int)index] as FluxView : null;
@@ -208,6 +205,9 @@ namespace Tizen.TV.FLUX.Component
             placeOrder.Insert(0, child);
         }
 
+        /// <summary>
+        /// Sizes and places the shown children in the padded area.
+        /// </summary>
         internal void ArrangeChildren()
         {
             Padding padding = LayoutParam.Padding ?? new Padding();

@@ -1990,12 +1990,6 @@ namespace Tizen.TV.FLUX.Component
         }
 
         /// <summary>
-        /// Used when an ExpandingClippingArea object has been set. The type string selects the
-        /// mode, and an empty or null type leaves the layout from UpdateLayout untouched. Any
-        /// string not matched below falls through with no clipping change, but the scroll shadow is
-        /// still updated.
-        /// </summary>
-        /// <summary>
         /// Places the list's scroll bar and shadows again after its layout manager turned to
         /// another orientation.
         /// </summary>
@@ -2005,6 +1999,12 @@ namespace Tizen.TV.FLUX.Component
             listBasePreset.List?.UpdateScrollShadow();
         }
 
+        /// <summary>
+        /// Used when an ExpandingClippingArea object has been set. The type string selects the
+        /// mode, and an empty or null type leaves the layout from UpdateLayout untouched. Any
+        /// string not matched below falls through with no clipping change, but the scroll shadow is
+        /// still updated.
+        /// </summary>
         private void ExpandClippingArea()
         {
             Extents clippingOffset = null;

@@ -44,16 +44,11 @@ namespace Tizen.TV.FLUX.Component
         {
             foreach (var element in elements)
             {
-                if (element.Value != view)
+                if (element.Value == view)
                 {
-                    continue;
+                    AddToParentIndex(element.Key, view);
+                    return;
                 }
-                int last = element.Key.LastIndexOf('-');
-                if (last >= 0 && elements.TryGetValue(element.Key.Substring(0, last), out View parent) && view.GetParent() != parent)
-                {
-                    parent.Add(view);
-                }
-                return;
             }
         }
     }

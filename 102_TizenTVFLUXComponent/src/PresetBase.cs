@@ -69,29 +69,39 @@ namespace Tizen.TV.FLUX.Component
             elementsByIndex[treeIndex] = view;
             // Elements put at child indexes before this one (a popup's title "1-2-1" before its
             // area "1-2") join it now, in index order.
+            string childPrefix = treeIndex + "-";
             List<string> waiting = new List<string>();
             foreach (KeyValuePair<string, View> element in elementsByIndex)
             {
-                if (element.Key.StartsWith(treeIndex + "-") && element.Key.IndexOf('-', treeIndex.Length + 1) < 0 && element.Value.GetParent() == null)
+                if (element.Key.StartsWith(childPrefix) && element.Key.IndexOf('-', childPrefix.Length) < 0 && element.Value.GetParent() == null)
                 {
                     waiting.Add(element.Key);
                 }
             }
-            waiting.Sort((a, b) => int.TryParse(a.Substring(treeIndex.Length + 1), out int x) && int.TryParse(b.Substring(treeIndex.Length + 1), out int y) ? x.CompareTo(y) : string.CompareOrdinal(a, b));
+            waiting.Sort((a, b) => int.TryParse(a.Substring(childPrefix.Length), out int x) && int.TryParse(b.Substring(childPrefix.Length), out int y) ? x.CompareTo(y) : string.CompareOrdinal(a, b));
             waiting.ForEach(index => view.Add(elementsByIndex[index]));
+            if (!AddToParentIndex(treeIndex, view) && RootLayout == null && view is Layout layout)
+            {
+                RootLayout = layout;
+            }
+        }
+
+        /// <summary>
+        /// Adds the view to the element at the parent index (the index less its last part), unless
+        /// it is there already; false for a root index, which has no parent part.
+        /// </summary>
+        private bool AddToParentIndex(string treeIndex, View view)
+        {
             int last = treeIndex.LastIndexOf('-');
             if (last < 0)
             {
-                if (RootLayout == null && view is Layout layout)
-                {
-                    RootLayout = layout;
-                }
-                return;
+                return false;
             }
             if (elementsByIndex.TryGetValue(treeIndex.Substring(0, last), out View parent) && view.Parent != parent)
             {
                 parent.Add(view);
             }
+            return true;
         }
 
         /// <summary>

@@ -2909,15 +2909,15 @@ namespace Tizen.TV.FLUX.Component
         }
 
         /// <summary>
-        /// Applies one overflow behaviour. Each case resets what the other cases may have turned
-        /// on: fitting, scrolling and height-by-ratio. Ellipsis is only set here, by option 1, and
-        /// no other option clears it.
-        /// </summary>
-        /// <summary>
         /// Whether the box keeps its height in step with its text (set by OverFlowOption3 only).
         /// </summary>
         internal bool KeepHeightByRatio { get; set; }
 
+        /// <summary>
+        /// Applies one overflow behaviour. Each case resets what the other cases may have turned
+        /// on: fitting, scrolling and height-by-ratio. Ellipsis is only set here, by option 1, and
+        /// no other option clears it.
+        /// </summary>
         private void SetOverflowOption(int overflowOption)
         {
             // Cleared first so that only OverFlowOption3 leaves it on.

@@ -277,12 +277,7 @@ namespace Tizen.TV.NUI
         /// </summary>
         private void LoadItems()
         {
-            for (int i = 0; i < itemViews.Count; i++)
-            {
-                itemGroup.Remove(itemViews[i]);
-                bridge?.UnloadItem(i, itemViews[i]);
-            }
-            itemViews.Clear();
+            UnloadItems();
             int count = NumOfItem;
             for (int i = 0; i < count; i++)
             {
@@ -300,6 +295,19 @@ namespace Tizen.TV.NUI
             {
                 ShowFocus(focusItemIndex, true);
             }
+        }
+
+        /// <summary>
+        /// Takes every row out of the list and hands its view back to the bridge.
+        /// </summary>
+        private void UnloadItems()
+        {
+            for (int i = 0; i < itemViews.Count; i++)
+            {
+                itemGroup.Remove(itemViews[i]);
+                bridge?.UnloadItem(i, itemViews[i]);
+            }
+            itemViews.Clear();
         }
 
         private void LayoutItems()
@@ -368,12 +376,7 @@ namespace Tizen.TV.NUI
                 {
                     bridge.DataChanged -= OnDataChanged;
                 }
-                for (int i = 0; i < itemViews.Count; i++)
-                {
-                    itemGroup.Remove(itemViews[i]);
-                    bridge?.UnloadItem(i, itemViews[i]);
-                }
-                itemViews.Clear();
+                UnloadItems();
                 topShadow?.Dispose();
                 bottomShadow?.Dispose();
                 itemGroup?.Dispose();

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using Tizen.Applications;
+using ServiceDataTag = Tizen.TV.Broadcast.TVService.Types.ServiceDataTag;
 
 namespace Tizen.TV.Service.CoBA.Common
 {
@@ -16,10 +17,10 @@ namespace Tizen.TV.Service.CoBA.Common
 
         // Service-list columns (TV service ServiceDataTag values) the engine's TV-service
         // manager (120) queries by.
-        public const int ID = 12;
-        public const int CHANNEL_TYPE = 1;
-        public const int DELETED = 25;
-        public const int ANTENNA_TYPE = 115;
+        public const int ID = (int)ServiceDataTag.ServiceID;
+        public const int CHANNEL_TYPE = (int)ServiceDataTag.ChannelType;
+        public const int DELETED = (int)ServiceDataTag.Eliminated;
+        public const int ANTENNA_TYPE = (int)ServiceDataTag.RelatedAntennaMode;
 
         private static string _PATH_DATA = null;
 

@@ -26,17 +26,24 @@ int system_info_get_platform_int(const char *key, int *value) { return system_in
 int system_info_get_platform_double(const char *key, double *value) { return system_info_none(value, sizeof(*value)); }
 int system_info_get_platform_string(const char *key, char **value) { return system_info_none(value, sizeof(*value)); }
 int system_info_get_custom_bool(const char *key, int *value) { return system_info_none(value, sizeof(*value)); }
-/* A custom (FMS) int key set for this machine in TV_SYSTEM_INFO ("key=value;key=value...") is
- * answered with its value. */
-int system_info_get_custom_int(const char *key, int *value)
+/* The value of a custom (FMS) key set for this machine in TV_SYSTEM_INFO ("key=value;key=value..."):
+ * the text after its '=' (running to the end of the variable), or NULL when the key is not set. */
+static const char *system_info_custom(const char *key)
 {
     const char *set = getenv("TV_SYSTEM_INFO");
     size_t len = key ? strlen(key) : 0;
-    for (const char *p = set; p && *p && len; p = strchr(p, ';') ? strchr(p, ';') + 1 : NULL) {
-        if (strncmp(p, key, len) == 0 && p[len] == '=') {
-            *value = atoi(p + len + 1);
-            return 0;
-        }
+    for (const char *p = set; p && *p && len; p = strchr(p, ';') ? strchr(p, ';') + 1 : NULL)
+        if (strncmp(p, key, len) == 0 && p[len] == '=')
+            return p + len + 1;
+    return NULL;
+}
+/* A custom int key set in TV_SYSTEM_INFO is answered with its value. */
+int system_info_get_custom_int(const char *key, int *value)
+{
+    const char *v = system_info_custom(key);
+    if (v) {
+        *value = atoi(v);
+        return 0;
     }
     return system_info_none(value, sizeof(*value));
 }
@@ -44,14 +51,11 @@ int system_info_get_custom_double(const char *key, double *value) { return syste
 /* A custom (FMS) string key set in TV_SYSTEM_INFO is answered with its text (up to the next ';'). */
 int system_info_get_custom_string(const char *key, char **value)
 {
-    const char *set = getenv("TV_SYSTEM_INFO");
-    size_t len = key ? strlen(key) : 0;
-    for (const char *p = set; p && *p && len; p = strchr(p, ';') ? strchr(p, ';') + 1 : NULL) {
-        if (strncmp(p, key, len) == 0 && p[len] == '=') {
-            const char *end = strchr(p + len + 1, ';');
-            *value = end ? strndup(p + len + 1, end - (p + len + 1)) : strdup(p + len + 1);
-            return 0;
-        }
+    const char *v = system_info_custom(key);
+    if (v) {
+        const char *end = strchr(v, ';');
+        *value = end ? strndup(v, end - v) : strdup(v);
+        return 0;
     }
     return system_info_none(value, sizeof(*value));
 }

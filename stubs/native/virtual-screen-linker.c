@@ -108,13 +108,14 @@ int virtual_screen_linker_request_state_change(const char *state)
     return 0;
 }
 
-static int virtual_screen_find_dim(int id, int add)
+/* The dim kept for a screen, or a new one in a free slot; -1 when none is free. */
+static int virtual_screen_find_dim(int id)
 {
     int i = -1;
     for (int j = 0; j < VIRTUAL_SCREEN_MAX; j++)
         if (virtual_screen_dims[j].used && virtual_screen_dims[j].id == id)
             return j;
-    for (int j = 0; add && i < 0 && j < VIRTUAL_SCREEN_MAX; j++)
+    for (int j = 0; i < 0 && j < VIRTUAL_SCREEN_MAX; j++)
         if (!virtual_screen_dims[j].used)
             i = j;
     if (i >= 0)
@@ -128,7 +129,7 @@ static int virtual_screen_find_dim(int id, int add)
 
 int virtual_screen_linker_enable_dim(int id, int x, int y, int width, int height, int alpha)
 {
-    int i = virtual_screen_find_dim(id, 1);
+    int i = virtual_screen_find_dim(id);
     if (i < 0)
         return -1;
     virtual_screen_dims[i].enabled = 1;
@@ -138,7 +139,7 @@ int virtual_screen_linker_enable_dim(int id, int x, int y, int width, int height
 
 int virtual_screen_linker_disable_dim(int id)
 {
-    int i = virtual_screen_find_dim(id, 1);
+    int i = virtual_screen_find_dim(id);
     if (i < 0)
         return -1;
     virtual_screen_dims[i].enabled = 0;
@@ -147,7 +148,7 @@ int virtual_screen_linker_disable_dim(int id)
 
 int virtual_screen_linker_set_dim_alpha(int id, int depth)
 {
-    int i = virtual_screen_find_dim(id, 1);
+    int i = virtual_screen_find_dim(id);
     if (i < 0)
         return -1;
     virtual_screen_dims[i].depth = depth;

@@ -32,18 +32,7 @@ namespace Tests.P018
             File.WriteAllText("/run/user/5001/mbr_service_ready", "");
             LibMbr.Mbr.SetActivity((int)SourceType.HDMI2, (int)LibMbr.MbrDeviceType.DeviceSTBCable, "Box", "C1", false, LibMbr.MBRSettingType.ManualOBE);
             LibMbr.Mbr.GetActivityInfoBySource((int)SourceType.HDMI2, out LibMbr.ActivityInfoUnit boxActivity);
-            SynchronizationContext previous = SynchronizationContext.Current;
-            SynchronizationContext.SetSynchronizationContext(new SynchronizationContext());
-            FSEventManager.Initialize(); // the source manager (120) posts its events through it, here on the thread pool
-            SynchronizationContext.SetSynchronizationContext(previous);
-            DB.Initialize("p120.coba"); // and keeps its source cache in the data folder
-            try
-            {
-                FSParallelThread.Initialize(4);
-            }
-            catch (Exception e) when (e.Message.Contains("created already"))
-            {
-            }
+            Tests.P120.Engine.StartThreads(); // the source manager (120) posts its events on the thread pool and keeps its source cache
             SourceManager sources = SourceManager.GetInstance();
             // HDMI4 comes last, under a new name each run, so its listing shows all four.
             string name = "P018-" + Guid.NewGuid().ToString("N");

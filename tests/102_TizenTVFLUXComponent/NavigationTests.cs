@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using System.Diagnostics;
-using System.Threading;
-using Tizen.Applications;
 using Tizen.NUI;
 using Tizen.NUI.BaseComponents;
 using Tizen.TV.FLUX.Component;
@@ -13,17 +11,6 @@ namespace Tests.P102
     [Collection("NUI focus")] // these tests move the one window's focus, so they run one at a time
     public class NavigationTests
     {
-        // Runs the main loop (timers, animations) for the given time, as the program's loop does between keys.
-        private static void Frames(int ms)
-        {
-            var clock = Stopwatch.StartNew();
-            while (clock.ElapsedMilliseconds < ms)
-            {
-                MainLoop.RunPending();
-                Thread.Sleep(2);
-            }
-        }
-
         // A key, then the time the banner's move animation takes (the banners drop keys while it plays).
         private static void PressAndSettle(string key)
         {

@@ -1,12 +1,12 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
-using Tizen.Applications;
 using Tizen.NUI;
 using Tizen.TV.FLUX;
 using Tizen.TV.FLUX.Component;
 using Tizen.TV.FLUX.Component.Extension;
 using Xunit;
+using static Tests.TestInput;
 
 namespace Tests.P103
 {
@@ -24,16 +24,6 @@ namespace Tests.P103
             [System.Obsolete]
             public override int GetExpectedWidth(int groupIndex, int itemIndex) => 20;
             public override UnitSize ExpectedItemUnitSize(int groupIndex, int itemIndex) => new UnitSize(20, 20);
-        }
-
-        private static void Frames(int ms)
-        {
-            var clock = System.Diagnostics.Stopwatch.StartNew();
-            while (clock.ElapsedMilliseconds < ms)
-            {
-                MainLoop.RunPending();
-                Thread.Sleep(2);
-            }
         }
 
         private readonly SynchronizationContext saved = SynchronizationContext.Current;

@@ -47,7 +47,21 @@ namespace Tests.P120
 
             // The steps of CoBA.Initialize up to ComponentManager.Sync (Initialize itself runs once per process and
             // throws where another test has made the worker threads already).
-            // No main loop runs here: the events the engine posts run on the thread pool, so none is left queued.
+            StartThreads();
+            FSLazyThread.Initialize();
+            // The platform's setting for the folder of the TV API assemblies (the core's texts among them).
+            FSConfigAdapter.GetInstance().SetConfigStr(FSConfigAdapter.StrKey.TizenApiPath, AppContext.BaseDirectory.TrimEnd('/'));
+            ComponentManager.GetInstance().PreStart();
+            ComponentManager.GetInstance().Start();
+            ComponentManager.GetInstance().Sync();
+        }
+
+        // The engine's event queue, the package it runs as and its worker threads, as the engine's and its
+        // managers' tests start them. No main loop runs here: the events the engine posts run on the thread pool,
+        // so none is left queued. The first DB.Initialize in a process wins (the source cache is kept in its data
+        // folder); the worker threads are made once per process, perhaps by another test already.
+        internal static void StartThreads()
+        {
             SynchronizationContext previous = SynchronizationContext.Current;
             SynchronizationContext.SetSynchronizationContext(new SynchronizationContext());
             FSEventManager.Initialize();
@@ -60,12 +74,6 @@ namespace Tests.P120
             catch (Exception e) when (e.Message.Contains("created already"))
             {
             }
-            FSLazyThread.Initialize();
-            // The platform's setting for the folder of the TV API assemblies (the core's texts among them).
-            FSConfigAdapter.GetInstance().SetConfigStr(FSConfigAdapter.StrKey.TizenApiPath, AppContext.BaseDirectory.TrimEnd('/'));
-            ComponentManager.GetInstance().PreStart();
-            ComponentManager.GetInstance().Start();
-            ComponentManager.GetInstance().Sync();
         }
 
         public void Dispose()

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Threading;
-using Tizen.TV.Service.CoBA.Common;
 using Tizen.TV.Service.CoBA.Core.Manager;
 using Xunit;
 using PlatformSourceList = Tizen.TV.Service.SourceList.SourceList;
@@ -18,20 +17,7 @@ namespace Tests.P120
         {
             Directory.CreateDirectory(Path.GetDirectoryName(SourceServiceReady));
             File.WriteAllText(SourceServiceReady, "");
-            // The events the manager posts run on the thread pool.
-            SynchronizationContext previous = SynchronizationContext.Current;
-            SynchronizationContext.SetSynchronizationContext(new SynchronizationContext());
-            FSEventManager.Initialize();
-            SynchronizationContext.SetSynchronizationContext(previous);
-            // The package the engine tests run as (the first call wins); the source cache is kept in its data folder.
-            DB.Initialize("p120.coba");
-            try
-            {
-                FSParallelThread.Initialize(4);
-            }
-            catch (Exception e) when (e.Message.Contains("created already"))
-            {
-            }
+            Engine.StartThreads(); // the events the manager posts run on the thread pool
             return SourceManager.GetInstance();
         }
 

@@ -66,15 +66,7 @@ namespace Tizen.NUI.BaseComponents
         /// </summary>
         public bool FeedWheel(Wheel wheel)
         {
-            bool consumed = false;
-            if (WheelEvent != null)
-            {
-                foreach (EventHandlerWithReturnType<object, WheelEventArgs, bool> handler in WheelEvent.GetInvocationList())
-                {
-                    consumed |= handler(this, new WheelEventArgs { Wheel = wheel });
-                }
-            }
-            return consumed;
+            return ReturnEvents.EmitAll(WheelEvent, this, () => new WheelEventArgs { Wheel = wheel });
         }
 
         private Position _position = new Position(0, 0, 0);
@@ -168,13 +160,11 @@ namespace Tizen.NUI.BaseComponents
 
         internal void SetVisible(bool visible)
         {
-            if (visible)
+            bool changed = Visibility != visible;
+            Visibility = visible;
+            if (changed)
             {
-                Show();
-            }
-            else
-            {
-                Hide();
+                VisibilityChanged?.Invoke(this, new VisibilityChangedEventArgs { View = this, Visibility = visible });
             }
         }
 
@@ -510,19 +500,9 @@ namespace Tizen.NUI.BaseComponents
         /// <summary>Turns the view by the angle (about the axis given); the turns add up.</summary>
         public void RotateBy(Degree angle, Vector3 axis) => _rotationDegrees = (_rotationDegrees + angle.Value) % 360;
 
-        public void Show() => SetVisibility(true);
+        public void Show() => SetVisible(true);
 
-        public void Hide() => SetVisibility(false);
-
-        private void SetVisibility(bool visibility)
-        {
-            bool changed = Visibility != visibility;
-            Visibility = visibility;
-            if (changed)
-            {
-                VisibilityChanged?.Invoke(this, new VisibilityChangedEventArgs { View = this, Visibility = visibility });
-            }
-        }
+        public void Hide() => SetVisible(false);
 
         public void Unparent() => ParentContainer?.Remove(this);
 
@@ -552,15 +532,7 @@ namespace Tizen.NUI.BaseComponents
         /// </summary>
         public bool FeedTouch(Touch touch)
         {
-            bool consumed = false;
-            if (TouchEvent != null)
-            {
-                foreach (EventHandlerWithReturnType<object, TouchEventArgs, bool> handler in TouchEvent.GetInvocationList())
-                {
-                    consumed |= handler(this, new TouchEventArgs { Touch = touch });
-                }
-            }
-            return consumed;
+            return ReturnEvents.EmitAll(TouchEvent, this, () => new TouchEventArgs { Touch = touch });
         }
 
         internal void RaiseFocusGained() => FocusGained?.Invoke(this, EventArgs.Empty);
@@ -593,12 +565,18 @@ namespace Tizen.NUI.BaseComponents
         /// </summary>
         public Vector3 NaturalSize => GetNaturalSize();
 
+        /// <summary>
+        /// The stand-in's text measure (also TextPageUtil's): a character's width and a line's height
+        /// in point sizes, and the point size of a text that sets none.
+        /// </summary>
+        internal const float TextCharWidth = 0.6f, TextLineHeight = 1.3f, TextDefaultPointSize = 10;
+
         public Vector3 GetNaturalSize()
         {
             if (NativeHandles.Get(SwigCPtr.Handle, Interop.TextLabel.TextGet()) is string text)
             {
-                float pointSize = NativeHandles.Get(SwigCPtr.Handle, Interop.TextLabel.PointSizeGet()) is float size && size > 0 ? size : 10;
-                return new Vector3(text.Length * pointSize * 0.6f, text.Length > 0 ? pointSize * 1.3f : 0, 0);
+                float pointSize = NativeHandles.Get(SwigCPtr.Handle, Interop.TextLabel.PointSizeGet()) is float size && size > 0 ? size : TextDefaultPointSize;
+                return new Vector3(text.Length * pointSize * TextCharWidth, text.Length > 0 ? pointSize * TextLineHeight : 0, 0);
             }
             return new Vector3(SizeWidth, SizeHeight, 0);
         }
@@ -620,18 +598,7 @@ namespace Tizen.NUI.BaseComponents
         /// <summary>
         /// Whether the view stands (through its parents) in a layer of a window.
         /// </summary>
-        internal bool IsOnWindow
-        {
-            get
-            {
-                Container c = ParentContainer;
-                while (c is View v)
-                {
-                    c = v.ParentContainer;
-                }
-                return c is Layer layer && layer.ParentWindow != null;
-            }
-        }
+        internal bool IsOnWindow => Tizen.NUI.Window.Get(this) != null;
 
         /// <summary>
         /// Raises AddedToWindow (added true) or RemovedFromWindow on the view and its children.
@@ -651,15 +618,7 @@ namespace Tizen.NUI.BaseComponents
         /// </summary>
         internal bool EmitKeyEvent(Key key)
         {
-            bool consumed = false;
-            if (KeyEvent != null)
-            {
-                foreach (EventHandlerWithReturnType<object, KeyEventArgs, bool> handler in KeyEvent.GetInvocationList())
-                {
-                    consumed |= handler(this, new KeyEventArgs { Key = key });
-                }
-            }
-            return consumed || OnKeyAfterHandlers(key);
+            return ReturnEvents.EmitAll(KeyEvent, this, () => new KeyEventArgs { Key = key }) || OnKeyAfterHandlers(key);
         }
 
         /// <summary>

@@ -19,9 +19,9 @@ namespace Tizen.NUI.Utility
             {
                 return 0;
             }
-            float pointSize = textLabel.PointSize > 0 ? textLabel.PointSize : 10;
-            int charsPerLine = Math.Max(1, (int)(textLabel.SizeWidth / (pointSize * 0.6f)));
-            int linesPerPage = Math.Max(1, (int)(textLabel.SizeHeight / (pointSize * 1.3f + textLabel.LineSpacing)));
+            float pointSize = textLabel.PointSize > 0 ? textLabel.PointSize : View.TextDefaultPointSize;
+            int charsPerLine = Math.Max(1, (int)(textLabel.SizeWidth / (pointSize * View.TextCharWidth)));
+            int linesPerPage = Math.Max(1, (int)(textLabel.SizeHeight / (pointSize * View.TextLineHeight + textLabel.LineSpacing)));
 
             List<string> lines = new List<string>();
             foreach (string paragraph in text.Split('\n'))

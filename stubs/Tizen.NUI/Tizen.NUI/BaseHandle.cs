@@ -35,11 +35,11 @@ namespace Tizen.NUI
             NativeHandles.Register(cPtr, this);
         }
 
+        public string GetTypeName() => GetType().Name;
+
         /// <summary>
         /// The native object under this handle; one is made when first asked for.
         /// </summary>
-        public string GetTypeName() => GetType().Name;
-
         public HandleRef SwigCPtr
         {
             get

@@ -126,13 +126,7 @@ namespace Tizen.NUI
 
             public static void DeleteImageView(HandleRef view) => NativeHandles.Delete(view.Handle);
 
-            public static void SetImage(HandleRef view, string url)
-            {
-                PropertyMap map = new PropertyMap();
-                map.Add("url", new PropertyValue(url ?? ""));
-                NativeHandles.Set(view.Handle, ImageGet(), new PropertyValue(map));
-                ViewResourceReadySignal.Emit(view.Handle);
-            }
+            public static void SetImage(HandleRef view, string url) => SetImage(view, url, default(HandleRef));
 
             /// <summary>
             /// Sets the image with the size it is to be loaded at (kept as "desiredWidth/Height").

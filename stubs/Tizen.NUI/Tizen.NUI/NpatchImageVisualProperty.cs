@@ -4,7 +4,7 @@ namespace Tizen.NUI
     public struct NpatchImageVisualProperty
     {
         public static readonly int URL = ImageVisualProperty.URL;
-        public static readonly int BorderOnly = 1007;
+        public static readonly int BorderOnly = ImageVisualProperty.BorderOnly;
         public static readonly int Border = 1011;
     }
 }

@@ -83,15 +83,7 @@ namespace Tizen.NUI
         /// </summary>
         public bool FeedInterceptTouch(Touch touch)
         {
-            bool consumed = false;
-            if (InterceptTouchEvent != null)
-            {
-                foreach (EventHandlerWithReturnType<object, TouchEventArgs, bool> handler in InterceptTouchEvent.GetInvocationList())
-                {
-                    consumed |= handler(this, new TouchEventArgs { Touch = touch });
-                }
-            }
-            return consumed;
+            return ReturnEvents.EmitAll(InterceptTouchEvent, this, () => new TouchEventArgs { Touch = touch });
         }
 
         public event EventHandler<FocusChangedEventArgs> FocusChanged;
