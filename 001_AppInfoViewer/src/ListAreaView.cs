@@ -158,7 +158,7 @@ namespace AppInfoViewer
 			{
 				foreach (DownloadableApp was in new AppDB().GetAllAppList())
 				{
-					var app = new DotNetApp { AppID = was.AppId, Title = was.Title, AppVersion = was.Version, RunTitle = was.Runtitle, StoreID = was.StoreId, ApiVersion = "-", InfoLinkVersion = "-", Description = "-", InstallArea = "", AppType = "webapp", InstallState = InstallStates.Installed };
+					var app = new DotNetApp { AppID = was.AppId, Title = was.Title, AppVersion = was.Version, RunTitle = was.Runtitle, StoreID = was.StoreId, ApiVersion = "-", InfoLinkVersion = "-", Description = "-", InstallArea = "", AppType = "webapp", AOTType = AOTTypes.None, InstallState = InstallStates.Installed };
 					app.SetWASApp();
 					apps.Add(app);
 				}
@@ -275,8 +275,17 @@ namespace AppInfoViewer
 			}
 		}
 
+		/// <summary>
+		/// Focuses the row at focusedIndex; an empty list keeps the focus itself, so that the keys
+		/// still reach the screen.
+		/// </summary>
 		private void FocusRow()
 		{
+			if (rows.Count == 0)
+			{
+				FocusManager.Instance.SetCurrentFocusView(this);
+				return;
+			}
 			if (focusedIndex - pageTop < 0 || focusedIndex - pageTop >= rows.Count)
 			{
 				return;

@@ -1,6 +1,7 @@
 /* Stand-in for the TV's libaul-extension (app context, app control, app manager and app info
  * extensions): keeps the virtual geometries, UI type and listeners the jobs set, and calls the
- * registered callbacks when a request changes them. Knows no other running app; the installed apps
+ * registered callbacks when a request changes them. Knows no other running app but the full-screen
+ * one that a run sets (TV_FULLSCREEN_APP, the "fullscreen <appid>" input line); the installed apps
  * are those of the application registry (applications.json). */
 #define _GNU_SOURCE
 #include <dlfcn.h>
@@ -29,6 +30,8 @@ static int aulx_ui_type = -1;
 static aulx_ui_type_cb aulx_ui_cb;
 static void *aulx_ui_data;
 static aulx_fullscreen_cb aulx_fs_cb;
+static void *aulx_fs_data;
+static char *aulx_fullscreen;
 static aulx_status_cb aulx_st_cb;
 static int aulx_st_sid;
 
@@ -145,14 +148,27 @@ int app_context_extension_unregister_ui_type_changed_cb(aulx_ui_type_cb cb)
     return 0;
 }
 
+/* The full-screen app: the one the host's "fullscreen <appid>" input line set last, else the one
+ * TV_FULLSCREEN_APP names; none when neither is set. */
 char *app_context_extension_get_current_fullscreen_appid(void)
 {
-    return NULL;
+    const char *appid = aulx_fullscreen ? aulx_fullscreen : getenv("TV_FULLSCREEN_APP");
+    return appid && *appid ? strdup(appid) : NULL;
+}
+
+/* Another app comes to full screen (the host's "fullscreen <appid>" line): the listener hears of it. */
+void aulx_set_current_fullscreen_appid(const char *appid)
+{
+    free(aulx_fullscreen);
+    aulx_fullscreen = strdup(appid ? appid : "");
+    if (aulx_fs_cb)
+        aulx_fs_cb(aulx_fullscreen, aulx_fs_data);
 }
 
 int app_context_extension_register_current_fullscreen_appid_cb(aulx_fullscreen_cb cb, void *data)
 {
     aulx_fs_cb = cb;
+    aulx_fs_data = data;
     return 0;
 }
 

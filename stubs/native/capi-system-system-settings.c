@@ -1,7 +1,8 @@
 /* Stand-in for the platform's libcapi-system-system-settings (the TV's settings by key number):
  * the values live in this process's memory. A value set is read back and calls the key's changed
  * callback; a key never set answers SYSTEM_SETTINGS_ERROR_NOT_SUPPORTED (value 0, false or
- * NULL), a key set with another type SYSTEM_SETTINGS_ERROR_INVALID_PARAMETER. */
+ * NULL), a key set with another type SYSTEM_SETTINGS_ERROR_INVALID_PARAMETER. TV_SYSTEM_SETTINGS
+ * presets keys (below). */
 #include <pthread.h>
 #include <stdlib.h>
 #include <string.h>
@@ -132,4 +133,26 @@ int system_settings_unset_changed_cb(int key)
     }
     pthread_mutex_unlock(&ss_lock);
     return SYSTEM_SETTINGS_ERROR_NONE;
+}
+
+/* Keys that the TV holds before any app runs can be given in TV_SYSTEM_SETTINGS, stored when the
+ * library is loaded: "number=b:1;number=i:3;number=s:text" (the key's number, then bool, int or string). */
+__attribute__((constructor)) static void ss_seed(void)
+{
+    const char *set = getenv("TV_SYSTEM_SETTINGS");
+    char *copy, *item, *save = NULL;
+    if (!set || !*set)
+        return;
+    copy = strdup(set);
+    for (item = strtok_r(copy, ";", &save); item; item = strtok_r(NULL, ";", &save)) {
+        char *eq = strchr(item, '=');
+        if (!eq || !eq[1] || eq[2] != ':')
+            continue;
+        switch (eq[1]) {
+        case 'b': ss_set(atoi(item), SS_BOOL, atoi(eq + 3) ? 1 : 0, NULL); break;
+        case 'i': ss_set(atoi(item), SS_INT, atoi(eq + 3), NULL); break;
+        case 's': ss_set(atoi(item), SS_STRING, 0, eq + 3); break;
+        }
+    }
+    free(copy);
 }

@@ -130,7 +130,10 @@ namespace Tests.P001
         [Fact]
         public void Launch_DebugModeExitsAtOnce_ElseShowsFocusedPanel()
         {
-            Assert.Null(Start("vs_debug=on").panelView);
+            // Debug mode exits in OnAppControlReceived: the main loop is not entered, so input that never ends doesn't hold it.
+            Task<Program> debug = Task.Run(() => Start(new OpenInput(), "vs_debug=on"));
+            Assert.True(debug.Wait(30000));
+            Assert.Null(debug.Result.panelView);
 
             Program program = Start();
             Assert.NotNull(program.panelView);
@@ -167,12 +170,12 @@ namespace Tests.P001
         public void ColourKeys_SwitchLists()
         {
             PanelView panel = Start().panelView;
-            FocusManager.Instance.SetCurrentFocusView(panel.TitleArea);
+            FocusManager.Instance.SetCurrentFocusView(panel.ListArea); // a row takes the focus
 
             Press("XF86Green");
             Assert.Equal("XF86Green", panel.ListArea.CurrentListKey);
             Assert.Empty(Ids(panel.ListArea)); // the store server listed none
-            Press("XF86Red");
+            Press("XF86Red"); // the empty list keeps the focus, so the key still arrives
             Assert.Equal(2, Ids(panel.ListArea).Length);
         }
 
@@ -242,7 +245,7 @@ namespace Tests.P001
         }
 
         [Fact]
-        public async Task StoreCheck_NotSignedIn_SendsNoRequestToTheStore()
+        public async Task StoreCheck_FillsTheListsKeepsTheETag_ExpiredTokenSendsNothing()
         {
             var probe = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
             probe.Start();
@@ -251,24 +254,51 @@ namespace Tests.P001
             using var listener = new HttpListener();
             listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
             listener.Start();
-            int requests = 0;
+            var seen = new List<string>();
             _ = Task.Run(async () =>
             {
                 while (listener.IsListening)
                 {
                     HttpListenerContext context = await listener.GetContextAsync();
-                    Interlocked.Increment(ref requests);
-                    context.Response.Headers.Add("ETag", "\"1\"");
+                    string etag = context.Request.Headers["If-None-Match"];
+                    lock (seen)
+                    {
+                        seen.Add(context.Request.Headers["AToken"] + " " + etag);
+                    }
+                    context.Response.StatusCode = etag == "\"e1\"" ? 304 : 200;
+                    context.Response.Headers.Add("ETag", "\"e1\"");
+                    byte[] body = System.Text.Encoding.UTF8.GetBytes(etag == "\"e1\"" ? "" :
+                        "{\"rsp\":{\"stat\":\"ok\",\"apps\":[{\"packageId\":\"org.test.alpha\",\"version\":\"1.1.0\"},{\"packageId\":\"org.test.beta\",\"version\":\"2.0.0\"}]}}");
+                    context.Response.OutputStream.Write(body, 0, body.Length);
                     context.Response.Close();
                 }
             });
             Vconf.SetString("rtc/db/comss/gpmurl/store", "http://127.0.0.1:" + port);
+            SystemSettings.SetValueString(SystemSettingsKey.AccountAccessToken, "token-1");
+            try
+            {
+                SystemSettings.SetValueString(SystemSettingsKey.AccountATokenExpiredTime, "1000"); // long past
+                await ServerAdapter.Instance.LoadAppListAsync();
+                Assert.Equal(ServerAdapter.ResponseStatus.Failed, ServerAdapter.Instance.Response);
+                Assert.Empty(seen);
 
-            await ServerAdapter.Instance.LoadAppListAsync();
+                SystemSettings.SetValueString(SystemSettingsKey.AccountATokenExpiredTime, DateTimeOffset.UtcNow.AddHours(1).ToUnixTimeSeconds().ToString());
+                await ServerAdapter.Instance.LoadAppListAsync();
+                await ServerAdapter.Instance.LoadAppListAsync(); // the kept ETag: 304, the kept answer is read again
+                Assert.Equal(ServerAdapter.ResponseStatus.Ok, ServerAdapter.Instance.Response);
+                Assert.Equal(new[] { "token-1 ", "token-1 \"e1\"" }, seen);
 
-            Assert.Equal(ServerAdapter.ResponseStatus.Failed, ServerAdapter.Instance.Response);
-            Assert.Equal(0, requests);
-            Assert.Empty(ServerAdapter.Instance.AppInfoList);
+                PanelView panel = Start().panelView;
+                Press("XF86Green");
+                Assert.Equal(new[] { "org.test.alpha", "org.test.beta" }, Ids(panel.ListArea));
+                Press("XF86Yellow");
+                Assert.Equal(new[] { "org.test.alpha" }, Ids(panel.ListArea)); // the server has another version
+            }
+            finally
+            {
+                ServerAdapter.Instance.AppInfoList.Clear();
+                Preference.RemoveAll();
+            }
         }
 
         [Fact]
@@ -277,9 +307,18 @@ namespace Tests.P001
             Vconf.SetString("db/dotnet-tv/tizen_api_version", "10.0");
             Vconf.SetInt("memory/was/boot_status", 5);
             SystemSettings.SetValueString(SystemSettingsKey.SystemInformationInfoLink, "T-INFOLINK2026-0001");
-            InfoAreaView info = Start().panelView.InfoArea;
+            setenv("TV_SYSTEM_INFO", (uint)Tizen.TV.System.Config.SystemInfoKeye.TV_BUILD_DEVELOPING_LEVEL + "=1", 1);
+            InfoAreaView info;
+            try
+            {
+                info = Start().panelView.InfoArea;
+            }
+            finally
+            {
+                unsetenv("TV_SYSTEM_INFO");
+            }
 
-            Assert.Equal("OPERATING", info.serverTypeText.Text);
+            Assert.Equal("DEVELOPMENT", info.serverTypeText.Text);
             Assert.Equal("T-INFOLINK2026-0001", info.infolinkText.Text);
             Assert.Equal("10.0", info.fwkVersionText.Text);
             Assert.Equal("Running", info.appSyncStatus.Text);

@@ -105,16 +105,23 @@ namespace Tests.P080
         }
 
         [Fact]
-        public void FullscreenChangeAppliesThatAppsMetadata()
+        public void FullscreenAppsMetadataChoosesThePillar()
         {
             SetRatio(1);
-            string black = Run("screen\n", () => FullscreenChanged("com.test.nodisplay"), "BGColor=#00FF00");
-            string game = Run("screen\n", () => FullscreenChanged("com.test.game"));
-            string own = Run("screen\n", () => FullscreenChanged("com.test.own"));
+            SystemConfigUtil.Instance.SetEnvironmentVariable("TV_FULLSCREEN_APP", "com.test.game", 1);
+            try
+            {
+                string game = Run("screen\n", null);
+                string changed = Run("fullscreen com.test.own\nscreen\nfullscreen com.test.nodisplay\nscreen\nfullscreen\n", null);
 
-            Assert.Contains("PillarView name=\"\" pos=(0,0) size=(1920,1080) color=(0,0,0,1)", black);
-            Assert.Matches("PillarView .* image=\\S*/res/images/pillarbox-image_-219-home-game\\.png", game);
-            Assert.Matches("PillarView .* image=\\S*/apps/com\\.test\\.own/shared/res/bg/own\\.png", own);
+                Assert.Matches("PillarView .* image=\\S*/res/images/pillarbox-image_-219-home-game\\.png", game);
+                Assert.Matches("PillarView .* image=\\S*/apps/com\\.test\\.own/shared/res/bg/own\\.png", changed);
+                Assert.Contains("PillarView name=\"\" pos=(0,0) size=(1920,1080) color=(0,0,0,1)", changed);
+            }
+            finally
+            {
+                SystemConfigUtil.Instance.SetEnvironmentVariable("TV_FULLSCREEN_APP", "", 1);
+            }
         }
 
         [Fact]

@@ -1,11 +1,13 @@
 // Stand-in for the Tizen platform's core application (Tizen.Applications.CoreApplication) and the
 // host of every program: Run(args) calls OnCreate, then OnAppControlReceived with an app control
 // whose extra data are the key=value arguments ("operation=" sets its operation, "appid=" the
-// caller), then runs the main loop (MainLoop) until "quit", the end of input or Exit(); then
+// caller), then runs the main loop (MainLoop) until "quit", the end of input or Exit() (an Exit() before
+// the loop ends the program without entering it); then
 // OnTerminate. HostPreCreate/HostResume/HostLine/HostPause are where the UI application
 // (NUIApplication) adds its steps.
 using System;
 using System.Globalization;
+using System.Runtime.InteropServices;
 
 namespace Tizen.Applications
 {
@@ -48,6 +50,8 @@ namespace Tizen.Applications
         {
             base.Run(args);
             TizenSynchronizationContext.Initialize();
+            MainLoop.Reset();
+            MainLoop.AddCommand("fullscreen", words => SetCurrentFullscreenApplicationId(words.Length > 0 ? words[0] : ""));
             HostPreCreate();
             OnCreate();
             OnAppControlReceived(new AppControlReceivedEventArgs(LaunchAppControl(args)));
@@ -56,6 +60,11 @@ namespace Tizen.Applications
             HostPause();
             OnTerminate();
         }
+
+        // The TV's app-context library (stubs/native/aul-extension.c): the input line "fullscreen <appid>"
+        // brings that app to full screen.
+        [DllImport("libaul-extension.so", EntryPoint = "aulx_set_current_fullscreen_appid")]
+        private static extern void SetCurrentFullscreenApplicationId(string applicationId);
 
         public override void Exit()
         {

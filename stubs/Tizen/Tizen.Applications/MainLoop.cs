@@ -86,11 +86,19 @@ namespace Tizen.Applications
         }
 
         /// <summary>
-        /// Ends the loop after the current line.
+        /// Ends the loop after the current line; asked before the loop runs, the loop is not entered.
         /// </summary>
         public static void Quit()
         {
             s_quit = true;
+        }
+
+        /// <summary>
+        /// Drops a Quit() left from before a program starts.
+        /// </summary>
+        internal static void Reset()
+        {
+            s_quit = false;
         }
 
         /// <summary>
@@ -154,7 +162,6 @@ namespace Tizen.Applications
                 }
                 lines.CompleteAdding();
             }) { IsBackground = true, Name = "stdin" };
-            s_quit = false;
             IsRunning = true;
             reader.Start();
             try
@@ -189,6 +196,7 @@ namespace Tizen.Applications
             finally
             {
                 IsRunning = false;
+                s_quit = false;
             }
         }
     }
