@@ -27,7 +27,7 @@ namespace Tizen.Tv.App.FirstScreen.Common
         public static string PATH_RES = null;
         public static bool flag = false;
 
-        public static void Initialize(string packageName, Tizen.Applications.DirectoryInfo info)
+        public static void Initialize(string packageName, Tizen.Applications.DirectoryInfo info = null)
         {
             // One-shot: later calls, even with a different package, change nothing.
             if (flag == true)

@@ -55,7 +55,7 @@ namespace Tizen.Tv.App.FirstScreen.Common
         /// </summary>
         /// <param name="callback"> it will be executed by main </param>
         /// <param name="obj"></param>
-        public static void Send<T>(FunctionCallback<T> callback, T obj,
+        public static void Send<T>(FunctionCallback<T> callback, T obj = default,
                             Priority priority = Priority.Low,
                             [CallerMemberName] string memberName = "",
                             [CallerFilePath] string sourceFilePath = "",

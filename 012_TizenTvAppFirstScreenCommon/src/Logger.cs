@@ -36,7 +36,7 @@ namespace Tizen.Tv.App.FirstScreen.Common
 
             public void Print(CoBA.LogLevel level, string tag, string s, string memberName, string sourceFilePath, int sourceLineNumber, int threadId, long time)
             {
-                parent.Print(level, s, memberName, sourceFilePath, sourceLineNumber, threadId, time);
+                parent.Print((LogLevel)level, s, memberName, sourceFilePath, sourceLineNumber, threadId, time);
             }
         }
 

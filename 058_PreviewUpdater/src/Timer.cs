@@ -53,7 +53,8 @@ namespace PreviewUpdater
         Semaphore semWakeup = new Semaphore(0, 50);
         public Timer()
         {
-            Thread thread = new Thread(m_Main);
+            // In the background: nothing ends the worker, and it must not hold the process once the service exits.
+            Thread thread = new Thread(m_Main) { IsBackground = true };
             thread.Start();
 
         }

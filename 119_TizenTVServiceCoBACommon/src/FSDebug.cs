@@ -175,6 +175,15 @@ namespace Tizen.TV.Service.CoBA.Common
         }
 
         /// <summary>
+        /// Initialize, as the first-screen programs ask for it in a development build.
+        /// </summary>
+        [Conditional("DEBUG")]
+        public static void ForDevelop()
+        {
+            Initialize();
+        }
+
+        /// <summary>
         /// Finish the part needed for FOS debugging.
         /// </summary>
         public static void Finish()

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Tizen.Tv.App.FirstScreen.Common.Wrapper.Network;
 using Tizen.Tv.App.FirstScreen.Common.Wrapper.Config;
 using Tizen.Tv.App.FirstScreen.Common.Util;
 

@@ -87,7 +87,7 @@ namespace Tizen.Tv.App.FirstScreen.Common.Manager
                 Logger.Error($"PmState {changedValue}");
                 // The change is forwarded through EventManager at low priority, and the state is
                 // read again there instead of trusting changedValue.
-                EventManager.Send(new EventManager.FunctionCallback<EventManager.Object>(InvokePowerStateEvent), new EventManager.Object(), EventManager.Priority.Low);
+                EventManager.Send(new EventManager.FunctionCallback<EventManager.Object>(InvokePowerStateEvent), new EventManager.Object(null), EventManager.Priority.Low);
             }
 
             private void InvokePowerStateEvent(EventManager.Object obj)

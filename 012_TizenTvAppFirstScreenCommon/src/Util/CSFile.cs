@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using Tizen.Tv.Common.Util;
 
 namespace Tizen.Tv.App.FirstScreen.Common.Util
 {

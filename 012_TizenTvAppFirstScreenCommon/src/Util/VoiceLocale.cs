@@ -10,7 +10,7 @@ namespace Tizen.Tv.App.FirstScreen.Common.Util
     /// Created through Singleton, so the supported language list is filled once and never refreshed
     /// afterward.
     /// </summary>
-    public sealed class VoiceLocale : Singleton<VoiceLocale>
+    public sealed class VoiceLocale : Tizen.TV.Service.CoBA.Common.Singleton<VoiceLocale>
     {
         private List<string> SupportedLanguageList = new List<string>();
 

@@ -1,6 +1,7 @@
 // Stand-in for the Tizen platform's package manager (Tizen.Applications.PackageManager): looks
 // packages up in the application registry (applications.json). Nothing installs, updates or
-// uninstalls a package while a program runs here, so the progress events are never raised.
+// uninstalls a package while a program runs here: the progress events come only from the input line
+// "package install|update|uninstall <id>".
 using System;
 using System.Collections.Generic;
 
@@ -13,6 +14,18 @@ namespace Tizen.Applications
         public static event EventHandler<PackageManagerEventArgs> UpdateProgressChanged;
 
         public static event EventHandler<PackageManagerEventArgs> UninstallProgressChanged;
+
+        // The input line "package install|update|uninstall <id>" tells the listeners that the installer has
+        // finished that request (a run lists the package in the registry file first, or drops it after).
+        static PackageManager()
+        {
+            MainLoop.AddCommand("package", words =>
+            {
+                string request = words.Length > 0 ? words[0] : "";
+                var e = new PackageManagerEventArgs(PackageType.Tpk, words.Length > 1 ? words[1] : "", 100, PackageEventState.Completed);
+                (request == "install" ? InstallProgressChanged : request == "update" ? UpdateProgressChanged : UninstallProgressChanged)?.Invoke(null, e);
+            });
+        }
 
         /// <summary>
         /// Every package the registry lists (once each, in registry order).
@@ -47,6 +60,14 @@ namespace Tizen.Applications
                 throw new ArgumentException("Package not found: " + packageId, nameof(packageId));
             }
             return new Package(entry.Package, entry.Version);
+        }
+
+        /// <summary>
+        /// The package of the app with this id; throws ArgumentException when the registry lists no such app.
+        /// </summary>
+        public static string GetPackageIdByApplicationId(string applicationId)
+        {
+            return ApplicationRegistry.Find(applicationId)?.Package ?? throw new ArgumentException("Application not found: " + applicationId, nameof(applicationId));
         }
 
         /// <summary>

@@ -435,6 +435,8 @@ namespace Tizen.Tv.App.FirstScreen.Common.Wrapper.Config
             BuildString,
             PluginPath,
             SystemInfoKeyEnd,
+
+            PREFRONT_LAUNCH_LIST = LauncherList, // the name the preview updater reads it by
         }
 
         public enum EIntKey
@@ -540,6 +542,8 @@ namespace Tizen.Tv.App.FirstScreen.Common.Wrapper.Config
             CountrySetting,
 
             SystemSettingKeyEnd,
+
+            SYSTEM_INFO_DDR_SIZE = DdrMemorySize, // the name the preview updater reads it by
         }
     }
 

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Tizen.TV.System.Information;
 
-using Tizen.Tv.Common.Wrapper.Config;
 
 namespace Tizen.Tv.App.FirstScreen.Common.Wrapper.Config
 {

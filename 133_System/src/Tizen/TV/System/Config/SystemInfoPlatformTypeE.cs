@@ -11,5 +11,6 @@ namespace Tizen.TV.System.Config
         SystemInfoPlatformTypeFull = 0, /**< HighEnd Chip */
         SystemInfoPlatformTypeEntry = 1, /**< Entry Chip */
         Lite = SystemInfoPlatformTypeEntry, /**< the name the apps use for Entry */
+        LITE = SystemInfoPlatformTypeEntry,
     }
 }

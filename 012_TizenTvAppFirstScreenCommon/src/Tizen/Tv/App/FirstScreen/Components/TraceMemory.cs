@@ -9,7 +9,7 @@ namespace Tizen.Tv.App.FirstScreen.Components
     /// Memory tracer: when started, a background thread logs the managed heap size every `gap`
     /// milliseconds until SetExit or Finish sets `escape`.
     /// </summary>
-    public class TraceMemory : Common.Util.Singleton<TraceMemory>
+    public class TraceMemory : Tizen.TV.Service.CoBA.Common.Singleton<TraceMemory>
     {
         private bool escape = false;
         private int gap = 10;
@@ -54,7 +54,7 @@ namespace Tizen.Tv.App.FirstScreen.Components
         private async void InitializeAsync()
         {
             // initialize lazy runner
-            Common.LazyThread.Initialize();
+            LazyThread.Initialize();
 
             // The file read runs on a pool thread; the await resumes here afterwards, so
             // `startFlag` is read after InitializeStartFlag has finished.

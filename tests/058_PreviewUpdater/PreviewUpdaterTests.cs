@@ -1,0 +1,117 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Security.Cryptography;
+using System.Threading;
+using Xunit;
+
+namespace Tests.P058
+{
+    /// <summary>
+    /// Runs PreviewUpdater's Main on the host stand-in with a registry that lists a preview plug-in package
+    /// (README's example plug-in, built into packages/org.example.preview, copied into a package of the test's
+    /// own so that each test sees only its own updates).
+    /// </summary>
+    public class PreviewUpdaterTests : IDisposable
+    {
+        private const string BlockList = "/tmp/preview-updater-blacklist.json";
+        private readonly string dir = Path.Combine(Path.GetTempPath(), "p058-" + Guid.NewGuid().ToString("N"));
+        private readonly string package = "p058.preview" + Guid.NewGuid().ToString("N");
+        private readonly string library;
+
+        public PreviewUpdaterTests()
+        {
+            string res = Path.Combine(dir, package, "shared", "res");
+            Directory.CreateDirectory(res);
+            library = Path.Combine(res, "UpdatePreviewExample.dll");
+            File.Copy(Path.Combine(AppContext.BaseDirectory, "../../../../packages/org.example.preview/shared/res/UpdatePreviewExample.dll"), library);
+        }
+
+        public void Dispose()
+        {
+            Environment.SetEnvironmentVariable("TV_APPLICATIONS", null);
+            File.WriteAllText(BlockList, "{}");
+        }
+
+        private string Preview => Path.Combine(Path.GetDirectoryName(library), "preview.txt");
+
+        private void Registry(bool force)
+        {
+            File.WriteAllText(Path.Combine(dir, "apps.json"), "[{\"id\":\"com.quavilor.tv.preview-updater\",\"exec\":\"PreviewUpdater\",\"package\":\"com.quavilor.tv.preview-updater\"}," +
+                "{\"id\":\"" + package + "\",\"package\":\"" + package + "\",\"root\":\"" + Path.Combine(dir, package) + "\",\"metadata\":{" +
+                (force ? "\"http://developer.quavilor.com/tizen/metadata/preview-updater-force\":\"true\"," : "") +
+                "\"http://developer.quavilor.com/tizen/metadata/preview-updater-support\":\"UpdatePreviewExample.dll\"," +
+                "\"http://developer.quavilor.com/tizen/metadata/preview-updater-interval\":\"1\"}}]");
+            Environment.SetEnvironmentVariable("TV_APPLICATIONS", Path.Combine(dir, "apps.json"));
+        }
+
+        // Main with these input lines, each after a wait of 1.2 s; then the input ends.
+        private static void Run(params string[] lines)
+        {
+            TextReader oldIn = Console.In;
+            Console.SetIn(new SlowInput(lines));
+            try
+            {
+                typeof(PreviewUpdater.Program).GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { new string[0] });
+            }
+            finally
+            {
+                Console.SetIn(oldIn);
+            }
+        }
+
+        private class SlowInput : TextReader
+        {
+            private readonly string[] lines;
+            private int next;
+
+            public SlowInput(string[] lines)
+            {
+                this.lines = lines;
+            }
+
+            public override string ReadLine()
+            {
+                Thread.Sleep(1200);
+                return next < lines.Length ? lines[next++] : null;
+            }
+        }
+
+        [Fact]
+        public void ForcedPackage_PluginIsLoadedAndUpdatedOnItsTimer()
+        {
+            Registry(force: true);
+            Run("", "");
+
+            Assert.True(File.Exists(Preview));
+            Assert.True(File.ReadAllLines(Preview).Length >= 1);
+        }
+
+        [Fact]
+        public void PluginInTheBlockList_IsSkipped_ReplacedLibraryIsNot()
+        {
+            Registry(force: true);
+            string md5;
+            using (var stream = File.OpenRead(library))
+            {
+                md5 = Convert.ToHexString(MD5.Create().ComputeHash(stream)).ToLowerInvariant();
+            }
+            File.WriteAllText(BlockList, "{\"" + package + "\":\"" + md5 + "\"}");
+            Run("", "");
+            Assert.False(File.Exists(Preview));
+
+            File.WriteAllText(BlockList, "{\"" + package + "\":\"0123456789abcdef0123456789abcdef\"}");
+            Run("", "");
+            Assert.True(File.Exists(Preview));
+        }
+
+        [Fact]
+        public void InstallEvent_AddsTheWorkerOfThatPackage()
+        {
+            Registry(force: false);
+            Run("", "package install " + package, "", "");
+
+            Assert.True(File.Exists(Preview));
+        }
+    }
+}
