@@ -309,7 +309,7 @@ namespace Tizen.Tv.App.CoBA.Widget.Source
             return false;
         }
 
-        private void InputFieldExecute(object sender, Component.ExecuteEventArgs e)
+        private void InputFieldExecute(object sender, Tizen.TV.FLUX.Component.Component.ExecuteEventArgs e)
         {
             // Same as the Return key path: the timer pauses while the input panel is shown.
             timer?.Stop(true);
@@ -354,8 +354,8 @@ namespace Tizen.Tv.App.CoBA.Widget.Source
             // items and the indices run 0..3.
             editSourceUserData.editSourceInfo.sourceData.index = 0;
             dataList.Add(new DeviceListItemData(editSourceUserData.editSourceInfo.sourceData));
-            List<Component.ListOption.ItemData> itemDataList = new List<Component.ListOption.ItemData>();
-            Component.ListOption.ItemData itemDatatypes = new Component.ListOption.ItemData()
+            List<ListOption.ItemData> itemDataList = new List<ListOption.ItemData>();
+            ListOption.ItemData itemDatatypes = new ListOption.ItemData()
             {
                 MainText = editSourceUserData.editSourceInfo.sourceData.name,
             };
@@ -370,7 +370,7 @@ namespace Tizen.Tv.App.CoBA.Widget.Source
                 deviceData.index = index + 1;
                 dataList.Add(new DeviceListItemData(deviceData));
 
-                Component.ListOption.ItemData itemDatatype = new Component.ListOption.ItemData()
+                ListOption.ItemData itemDatatype = new ListOption.ItemData()
                 {
                     MainText = editSourceUserData.deviceDataList[index].name,
                 };

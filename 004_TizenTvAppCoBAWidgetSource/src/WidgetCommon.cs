@@ -24,6 +24,20 @@ namespace Tizen.Tv.App.CoBA.Widget.Source
         }
 
         /// <summary>
+        /// The same for a component: hidden, unparented, disposed and the caller's reference reset.
+        /// </summary>
+        public static void DisposeAndEraseComponent<T>(ref T component) where T : Tizen.NUI.BaseComponents.View
+        {
+            if (component != null)
+            {
+                component.Hide();
+                component.Unparent();
+                component.Dispose();
+                component = default(T);
+            }
+        }
+
+        /// <summary>
         /// Digit keys 0 to 9 are grabbed in shared mode, so other windows still receive them. Each
         /// grab should be paired with SetUnGrabKey.
         /// </summary>
@@ -90,7 +104,7 @@ namespace Tizen.Tv.App.CoBA.Widget.Source
             // so typing stops at the same length in both places.
             MaximumInputtedTextLength = 30;
             Focusable = true;
-            AutoCapitalType = AutoCapitalTypes.None;
+            AutoCapitalType = InputBox.AutoCapitalTypes.None;
             Text = text;
             SendSpecificDataToInputPanel("entrylimit=30");
         }

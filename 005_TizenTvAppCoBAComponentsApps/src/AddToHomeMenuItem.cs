@@ -5,9 +5,7 @@ using Tizen.TV.Service.CoBA.Common;
 
 using Tizen.TV.Service.CoBA.Core;
 
-using Tizen.TV.Service.CoBA.Core.Logging;
 
-using Tizen.TV.Service.CoBA.Core.Multilingual;
 
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -21,13 +19,13 @@ namespace Tizen.Tv.App.CoBA.Components.Apps
 
 		public AddToHomeMenuItem(string id) : base()
 		{
-			this.VoiceType = Tizen.TV.Service.CoBA.BPI.MenuItem.VoiceMenuType.ADD_TO_HOME;
+			this.VoiceType = Tizen.TV.Service.CoBA.BPI.MenuItem.VoiceMenuType.AddToHome;
 			childId = id;
 		}
 
 		public override void Update()
 		{
-			this.Title = ResourceApps.Text(ResourceApps.TextType.ADD_TO_HOME);
+			this.Title = ResourceApps.Text(ResourceApps.TextType.AddToHome);
 		}
 
 		public override void OnSelected()

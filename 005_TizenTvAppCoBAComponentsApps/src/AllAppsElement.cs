@@ -21,7 +21,7 @@ namespace Tizen.Tv.App.CoBA.Components.Apps
 
         private string UIData()
         {
-            return ResourceApps.Data(ResourceApps.UIType.ALL_APPS);
+            return ResourceApps.Data(ResourceApps.UIType.ALLAPPS);
         }
     }
 }

@@ -8,7 +8,6 @@ using Tizen.TV.Service.CoBA.Common;
 using Tizen.TV.Service.CoBA.Core;
 using Tizen.TV.Service.CoBA.Core.Util;
 using Newtonsoft.Json.Linq;
-using Tizen.Tv.App.CoBA.Utils;
 
 namespace Tizen.Tv.App.CoBA.Components.Apps
 {
@@ -38,7 +37,7 @@ namespace Tizen.Tv.App.CoBA.Components.Apps
         /// </summary>
         internal string GetStoreIdByAppsReentChanged(string changedValue)
         {
-            FSConfigAdapter.GetInstance().GetConfigStr(FSConfigAdapter.StrKey.WIZARD_MODE_STATE, out string wizardMode);
+            FSConfigAdapter.GetInstance().GetConfigStr(FSConfigAdapter.StrKey.WizardMode, out string wizardMode);
 
             FSLogger.DebugC($"wizardMode:{wizardMode} / chagneValue:{changedValue}");
 
@@ -107,7 +106,7 @@ namespace Tizen.Tv.App.CoBA.Components.Apps
 
             // Smart Hub에서 Apps Sync중 일때
             bool check = AppSyncManager.CheckAppsSyncState();          // TRUE: Apps.syncState = TRUE , Apps Sync 완료
-            FSConfigAdapter.GetInstance().GetConfigInt(FSConfigAdapter.IntKey.APPS_SYNC_STATE, out int appsSyncState);
+            FSConfigAdapter.GetInstance().GetConfigInt(FSConfigAdapter.IntKey.AppSyncState, out int appsSyncState);
             FSConfigAdapter.GetInstance().GetConfigBool(FSConfigAdapter.BoolKey.IS_EMUL, out bool isEmul);
 
             FSLogger.DebugC($"appsSyncState:{(check == true ? "TRUE" : "FALSE")} / isEmul:{appsSyncState} / isForCP:{(isEmul == true ? "TRUE" : "FALSE")}");
@@ -251,7 +250,7 @@ namespace Tizen.Tv.App.CoBA.Components.Apps
         {
             FSLogger.DebugC("GetIsStoreMode");
 
-            FSConfigAdapter.GetInstance().GetConfigInt(FSConfigAdapter.IntKey.MODEL_TYPE_IS_DEMO, out int StoreMode);
+            FSConfigAdapter.GetInstance().GetConfigInt(FSConfigAdapter.IntKey.TvModelType, out int StoreMode);
             bool disclaimerAgree = Singleton<Disclaimer>.GetInstance().IsDisclaimerAgreeDefault();
             FSLogger.DebugC($"disclaimerAgree:{(disclaimerAgree == true ? "TRUE" : "FALSE")} StoreMode :{StoreMode}");
 
@@ -308,7 +307,7 @@ namespace Tizen.Tv.App.CoBA.Components.Apps
                     FSLogger.DebugC($"IsLocked:{(appsInfo.IsLocked ? "TRUE" : "FALSE")}");
 
                     // TOP10 apps identification
-                    if (appsInfo.Featured == DownloadableApp.AppsFeature.TOP_10)
+                    if (appsInfo.Featured == DownloadableApp.AppsFeature.APP_INFO_FEATURED_RECOMMONDED)
                     {
                         isRecommendedApp = true;
                     }
@@ -361,9 +360,9 @@ namespace Tizen.Tv.App.CoBA.Components.Apps
                     appsData.packageName2 = packageName2;
                     appsData.storeId = storeId;
                     appsData.title = appsInfo.Title;
-                    appsData.normalIcon = FSWebApp.GetWasIcon(appsInfo, FSWebApp.WasIconType.NORNAL);
-                    appsData.focusedIcon = FSWebApp.GetWasIcon(appsInfo, FSWebApp.WasIconType.FOCUSED);
-                    appsData.acceleratorIcon = FSWebApp.GetWasIcon(appsInfo, FSWebApp.WasIconType.ACCELERATOR);
+                    appsData.normalIcon = FSWebApp.GetWasIcon(appsInfo, FSWebApp.WasIconType.WasLauncherNormalSize);
+                    appsData.focusedIcon = FSWebApp.GetWasIcon(appsInfo, FSWebApp.WasIconType.WasLauncherFocusedSize);
+                    appsData.acceleratorIcon = FSWebApp.GetWasIcon(appsInfo, FSWebApp.WasIconType.WasAcceleratorNormalSize);
                     appsData.installedSourceType = appsInfo.InstalledSourceType;
                     // Entries built here are always visible, so ReverseShowCacheData keeps them.
                     appsData.visible = true;

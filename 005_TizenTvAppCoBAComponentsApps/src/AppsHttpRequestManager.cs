@@ -139,7 +139,7 @@ namespace Tizen.Tv.App.CoBA.Components.Apps
                 }
                 // The fetch runs on a parallel task; DoHttpAsync is async void, so its exceptions
                 // are caught inside it and never reach the catch below.
-                FSParallelThread.Task((o) => { DoHttpAsync(); return null; }, isCached: false, timeout: 5000);
+                FSParallelThread.Task((o) => { DoHttpAsync(); return null; }, syncflag: false, waitMs: 5000);
             }
             catch (Exception e)
             {
@@ -160,7 +160,7 @@ namespace Tizen.Tv.App.CoBA.Components.Apps
             // Model and country codes are read from config only once and reused by later requests.
             if (string.IsNullOrEmpty(modelId))
             {
-                FSConfigAdapter.GetInstance().GetConfigStr(FSConfigAdapter.StrKey.MODEL_NUM, out modelId);
+                FSConfigAdapter.GetInstance().GetConfigStr(FSConfigAdapter.StrKey.ModelId, out modelId);
             }
             if (string.IsNullOrEmpty(countrycode))
             {
@@ -171,7 +171,7 @@ namespace Tizen.Tv.App.CoBA.Components.Apps
             CurlManager.GetInfoLinkFirmcodeout(out firmcodeKey, out firmcodeValue);
             string timestamp = DateTimeOffset.Now.ToUnixTimeMilliseconds().ToString();
             int panelResolutionHeight;
-            var result = FSConfigAdapter.GetInstance().GetConfigInt(FSConfigAdapter.IntKey.PANEL_RESOLUTION_HEIGTH,
+            var result = FSConfigAdapter.GetInstance().GetConfigInt(FSConfigAdapter.IntKey.PanelResolutionHeight,
                 out panelResolutionHeight);
             // When the panel height cannot be read, 1080 is sent as the resolution.
             if (!result)
@@ -196,7 +196,7 @@ namespace Tizen.Tv.App.CoBA.Components.Apps
                 var httpRequest = new HttpRequest();
                 // The third argument is passed to RequestData as a cache key path alongside the
                 // API path.
-                jsonData = await httpRequest.RequestData(inputData, RequestMethodType.METHOD_GET,
+                jsonData = await httpRequest.RequestData(inputData, RequestMethodType.GET,
                     inputData.API + "/firstscreen/cachekey");
                 FSLogger.DebugC("JSON DATA // : %s1", s1: jsonData);
                 bool ret = ParseJson(jsonData);
@@ -257,9 +257,9 @@ namespace Tizen.Tv.App.CoBA.Components.Apps
                     if (!string.IsNullOrEmpty(data.launcherAppType) && data.launcherAppType == "SS1") continue;
 
                     var wasApp = FSWebApp.GetAppInfoByStoreIdOrAppId(data.storeId);
-                    data.normalIcon = FSWebApp.GetWasIcon(wasApp, FSWebApp.WasIconType.NORMAL);
-                    data.focusedIcon = FSWebApp.GetWasIcon(wasApp, FSWebApp.WasIconType.FOCUSED);
-                    data.acceleratorIcon = FSWebApp.GetWasIcon(wasApp, FSWebApp.WasIconType.ACCELERATOR);
+                    data.normalIcon = FSWebApp.GetWasIcon(wasApp, FSWebApp.WasIconType.WasLauncherNormalSize);
+                    data.focusedIcon = FSWebApp.GetWasIcon(wasApp, FSWebApp.WasIconType.WasLauncherFocusedSize);
+                    data.acceleratorIcon = FSWebApp.GetWasIcon(wasApp, FSWebApp.WasIconType.WasAcceleratorNormalSize);
 
                     // When the installed app provides no normal icon, the icons are requested by
                     // store id; only the accelerator slot carries iconResult, so listeners hear
@@ -433,9 +433,9 @@ namespace Tizen.Tv.App.CoBA.Components.Apps
             {
                 return;
             }
-            var normalIcon = FSWebApp.GetWasIcon(wasAppInfo, FSWebApp.WasIconType.NORMAL);
-            var focusedIcon = FSWebApp.GetWasIcon(wasAppInfo, FSWebApp.WasIconType.FOCUSED);
-            var acceleratorIcon = FSWebApp.GetWasIcon(wasAppInfo, FSWebApp.WasIconType.ACCELERATOR);
+            var normalIcon = FSWebApp.GetWasIcon(wasAppInfo, FSWebApp.WasIconType.WasLauncherNormalSize);
+            var focusedIcon = FSWebApp.GetWasIcon(wasAppInfo, FSWebApp.WasIconType.WasLauncherFocusedSize);
+            var acceleratorIcon = FSWebApp.GetWasIcon(wasAppInfo, FSWebApp.WasIconType.WasAcceleratorNormalSize);
 
             isAppCacheListUpdated = false;
             //------- Lock --------

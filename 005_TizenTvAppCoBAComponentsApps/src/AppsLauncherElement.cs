@@ -22,7 +22,7 @@ namespace Tizen.Tv.App.CoBA.Components.Apps
 
             private string UIData()
             {
-                return ResourceApps.Data(ResourceApps.UIType.INSTALLED_APPS);
+                return ResourceApps.Data(ResourceApps.UIType.LAUNCHER);
             }
     }
 }

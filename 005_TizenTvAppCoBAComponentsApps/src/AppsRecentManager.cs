@@ -107,24 +107,24 @@ namespace Tizen.Tv.App.CoBA.Components.Apps
         public void RegisterConfigChange()
         {
             FSConfigAdapter.GetInstance().RegisterConfigIntChanged(FSConfigAdapter.IntKey.USE_MODE, this);
-            FSConfigAdapter.GetInstance().RegisterConfigStrChanged(FSConfigAdapter.StrKey.APP_INSTALL, this);
-            FSConfigAdapter.GetInstance().RegisterConfigStrChanged(FSConfigAdapter.StrKey.APP_UNINSTALL, this);
-            FSConfigAdapter.GetInstance().RegisterConfigStrChanged(FSConfigAdapter.StrKey.APP_NEW_LAUNCH, this);
+            FSConfigAdapter.GetInstance().RegisterConfigStrChanged(FSConfigAdapter.StrKey.AppInstall, this);
+            FSConfigAdapter.GetInstance().RegisterConfigStrChanged(FSConfigAdapter.StrKey.AppUnInstall, this);
+            FSConfigAdapter.GetInstance().RegisterConfigStrChanged(FSConfigAdapter.StrKey.AppRecentChanged, this);
             FSConfigAdapter.GetInstance()
-                           .RegisterConfigIntChanged(FSConfigAdapter.IntKey.CONTENT_DISCLAIMER_TYPE, this);
+                           .RegisterConfigIntChanged(FSConfigAdapter.IntKey.DISCLAIMER_IS_AGREE, this);
         }
 
 
         public void OnChange(FSConfigAdapter.StrKey key, string changedValue)
         {
             switch (key) {
-                case FSConfigAdapter.StrKey.APP_INSTALL:
+                case FSConfigAdapter.StrKey.AppInstall:
                     OnAppInstallChange(key, changedValue);
                     break;
-                case FSConfigAdapter.StrKey.APP_UNINSTALL:
+                case FSConfigAdapter.StrKey.AppUnInstall:
                     OnAppUnInstallChange(key, changedValue);
                     break;
-                case FSConfigAdapter.StrKey.APP_NEW_LAUNCH:
+                case FSConfigAdapter.StrKey.AppRecentChanged:
                     OnAppRecentChanged(key, changedValue);
                     break;
                 // Only the keys registered in RegisterConfigChange are expected; any other key
@@ -137,7 +137,7 @@ namespace Tizen.Tv.App.CoBA.Components.Apps
         public void OnChange(FSConfigAdapter.IntKey key, int changedValue)
         {
             switch (key) {
-                case FSConfigAdapter.IntKey.CONTENT_DISCLAIMER_TYPE:
+                case FSConfigAdapter.IntKey.DISCLAIMER_IS_AGREE:
                     OnDisclaimerAgree(key, changedValue);
                     break;
                 case FSConfigAdapter.IntKey.USE_MODE:
@@ -151,11 +151,11 @@ namespace Tizen.Tv.App.CoBA.Components.Apps
         public void UnRegisterConfigChange()
         {
             FSConfigAdapter.GetInstance().UnregisterConfigIntChanged(FSConfigAdapter.IntKey.USE_MODE, this);
-            FSConfigAdapter.GetInstance().UnregisterConfigStrChanged(FSConfigAdapter.StrKey.APP_INSTALL, this);
-            FSConfigAdapter.GetInstance().UnregisterConfigStrChanged(FSConfigAdapter.StrKey.APP_UNINSTALL, this);
-            FSConfigAdapter.GetInstance().UnregisterConfigStrChanged(FSConfigAdapter.StrKey.APP_NEW_LAUNCH, this);
+            FSConfigAdapter.GetInstance().UnregisterConfigStrChanged(FSConfigAdapter.StrKey.AppInstall, this);
+            FSConfigAdapter.GetInstance().UnregisterConfigStrChanged(FSConfigAdapter.StrKey.AppUnInstall, this);
+            FSConfigAdapter.GetInstance().UnregisterConfigStrChanged(FSConfigAdapter.StrKey.AppRecentChanged, this);
             FSConfigAdapter.GetInstance()
-                           .UnregisterConfigIntChanged(FSConfigAdapter.IntKey.CONTENT_DISCLAIMER_TYPE, this);
+                           .UnregisterConfigIntChanged(FSConfigAdapter.IntKey.DISCLAIMER_IS_AGREE, this);
         }
 
 
@@ -192,7 +192,7 @@ namespace Tizen.Tv.App.CoBA.Components.Apps
 
         public void OnAppInstallChange(FSConfigAdapter.StrKey key, string storeId)
         {
-            FSConfigAdapter.GetInstance().GetConfigStr(FSConfigAdapter.StrKey.WIZARD_MODE, out var wizardMode);
+            FSConfigAdapter.GetInstance().GetConfigStr(FSConfigAdapter.StrKey.WizardMode, out var wizardMode);
             FSLogger.DebugC("wizardMode:%s1", wizardMode);
             // if wizard mode is either SmartHub tutorial or PNPsetup, skip on install change
             if (wizardMode.Equals("SMARTHUB_SETUP") || wizardMode.Equals("PNP_SETUP")) {

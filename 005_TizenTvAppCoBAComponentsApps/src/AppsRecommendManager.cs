@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Tizen.TV.DownloadableApplications;
 using Tizen.TV.Service.CoBA.Common;
 using Tizen.TV.Service.CoBA.Core;
 
@@ -138,7 +139,7 @@ namespace Tizen.Tv.App.CoBA.Components.Apps
         {
             string wizardMode;
 
-            FSConfigAdapter.GetInstance().GetConfigStr(FSConfigAdapter.StrKey.SYSTEM_WIZARD_MODE, out wizardMode);
+            FSConfigAdapter.GetInstance().GetConfigStr(FSConfigAdapter.StrKey.WizardMode, out wizardMode);
             FSLogger.DebugC("wizardMode:%s1", wizardMode);
 
             // Installs that happen during these setup wizards do not change the recommend list.
@@ -279,7 +280,7 @@ namespace Tizen.Tv.App.CoBA.Components.Apps
                     {
                         if (data.visible && data.appsLayerType == AppsLayerType.Recommend)
                         {
-                            if (idList.Contains(Core.Component.ComponentID(CompAppsRecommend.CLASS_ID, data.storeId)))
+                            if (idList.Contains(Component.ComponentID(CompAppsRecommend.CLASS_ID, data.storeId)))
                             {
                                 FSLogger.DebugC("already add item : %s1", data.title);
                                 continue;
@@ -290,13 +291,13 @@ namespace Tizen.Tv.App.CoBA.Components.Apps
                                 if (data.installedSourceType == (int)DownloadableApplication.Source.PNP)
                                 {
                                     FSLogger.DebugC("add storeId :%s1", data.storeId);
-                                    idList.Add(Core.Component.ComponentID(CompAppsRecommend.CLASS_ID, data.storeId));
+                                    idList.Add(Component.ComponentID(CompAppsRecommend.CLASS_ID, data.storeId));
                                 }
                             }
                             else
                             {
                                 FSLogger.DebugC("add storeId :%s1", data.storeId);
-                                idList.Add(Core.Component.ComponentID(CompAppsRecommend.CLASS_ID, data.storeId));
+                                idList.Add(Component.ComponentID(CompAppsRecommend.CLASS_ID, data.storeId));
                             }
                         }
                     }

@@ -6,9 +6,7 @@ using Tizen.TV.Service.CoBA.Common;
 
 using Tizen.TV.Service.CoBA.Core;
 using Tizen.TV.Service.CoBA.Core.Util;
-using Tizen.TV.Service.CoBA.Core.Logging;
 
-using Tizen.TV.Service.CoBA.Core.Multilingual;
 
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -21,13 +19,13 @@ namespace Tizen.Tv.App.CoBA.Components.Apps
 
 		public ClearAllMenuItem(string id) : base()
 		{
-			this.VoiceType = Tizen.TV.Service.CoBA.BPI.MenuItem.VoiceMenuType.CLEAR_ALL;
+			this.VoiceType = Tizen.TV.Service.CoBA.BPI.MenuItem.VoiceMenuType.ClearAll;
 			instanceId = id;
 		}
 
 		public override void Update()
 		{
-			this.Title = ResourceApps.Text(ResourceApps.TextType.CLEAR_ALL);
+			this.Title = ResourceApps.Text(ResourceApps.TextType.RemoveAllTitle);
 		}
 
 		public override void OnSelected()
@@ -35,7 +33,7 @@ namespace Tizen.Tv.App.CoBA.Components.Apps
 			base.OnSelected();
 
 			// The popup title and confirm button both use the CLEAR_ALL text.
-			TextInfo textInfo = new TextInfo(ResourceApps.Text(ResourceApps.TextType.CLEAR_ALL), ResourceApps.Text(ResourceApps.TextType.CLEAR_ALL), ResourceApps.Text(ResourceApps.TextType.CONTENTS_CLEAR_ALL));
+			TextInfo textInfo = new TextInfo(ResourceApps.Text(ResourceApps.TextType.RemoveAllTitle), ResourceApps.Text(ResourceApps.TextType.RemoveAllTitle), ResourceApps.Text(ResourceApps.TextType.RemoveAllMessage));
 			PopupCommon.ShowConfirmMessageBox(OnConfirmButtonSelected, textInfo);
 		}
 
@@ -90,7 +88,7 @@ namespace Tizen.Tv.App.CoBA.Components.Apps
 			{
 				string title = textInfo.title;
 				string confirmButton = textInfo.confirmButton;
-				string cancelButton = ResourceApps.Text(ResourceApps.TextType.CANCEL);
+				string cancelButton = ResourceApps.Text(ResourceApps.TextType.Cancel);
 				string contents = textInfo.contents;
 
 				if (instanceId != null)
@@ -106,7 +104,7 @@ namespace Tizen.Tv.App.CoBA.Components.Apps
 
 				// The 1 here is passed to MessageBox alongside the two-button list (confirm first,
 				// cancel second).
-				MessageBox msgBox = new MessageBox(title, contents, buttons, 1, DimType.THREE_FOURTH_DIM);
+				MessageBox msgBox = new MessageBox(title, contents, buttons, 1, DimType.Dim);
 				msgBox.Show();
 			}
 			catch (Exception e)

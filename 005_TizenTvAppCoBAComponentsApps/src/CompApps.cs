@@ -8,11 +8,9 @@ using Newtonsoft.Json.Linq;
 using Tizen.TV.Service.CoBA.Common;
 using Tizen.TV.Service.CoBA.Core;
 using Tizen.TV.Service.CoBA.BPI;
-using Tizen.TV.Service.CoBA.BPI.MessageBox;
-using Tizen.TV.Service.CoBA.Plugin;
+using static Tizen.TV.Service.CoBA.BPI.MessageBox;
 using Tizen.TV.Service.CoBA.Core.Manager;
 using Tizen.TV.Service.CoBA.Core.Util;
-using Tizen.TV.Service.CoBA.Core.Interface;
 
 namespace Tizen.Tv.App.CoBA.Components.Apps
 {
@@ -32,10 +30,10 @@ namespace Tizen.Tv.App.CoBA.Components.Apps
                 Elements = new Element[] { new AppsLauncherElement(this) };
                 CurrentElement = Elements[0];
 
-                m_control = new ComponentControl(this);
+                m_control = new ComponentControl(this, null);
 
                 // The handler sets APP_BUILD_DONE to true; OnExit sets it back to false.
-                FSEventManager.Send(obj => RegisterUpdateHandler());
+                FSEventManager.Send<FSEventManager.Object>(obj => RegisterUpdateHandler());
             }
         }
         ~CompApps()
@@ -57,7 +55,7 @@ namespace Tizen.Tv.App.CoBA.Components.Apps
 		public override bool WantToFocus(ref int priority)
 		{
             SourceServiceType serviceType = SourceManager.GetInstance().CurrentSourceServiceType();
-			FSConfigAdapter.GetInstance().GetConfigStr(FSConfigAdapter.StrKey.LAST_SERVICE_APP, out string lastServiceApp);
+			FSConfigAdapter.GetInstance().GetConfigStr(FSConfigAdapter.StrKey.LastServiceAppBooting, out string lastServiceApp);
             FSLogger.DebugC("CompWebApp LastServiceAppBooting: %s1, serviceType:%s2", s1: lastServiceApp, s2: FSLogger.GetEnumName(serviceType));
 			// The foreground store check comes first, so it wins with priority 100 even while the
 			// apps source is active, which only gets 4.
@@ -67,7 +65,7 @@ namespace Tizen.Tv.App.CoBA.Components.Apps
                 FSLogger.DebugC("CompApps :%s1 priority:%d1", s1: lastServiceApp, d1: priority);
                 return true;
 			}
-            else if (serviceType == SourceServiceType.APPS)
+            else if (serviceType == SourceServiceType.AppSource)
 			{
 				priority = 4;
                 FSLogger.DebugC("CompApps :%s1 priority:%d1", s1: lastServiceApp, d1: priority);
@@ -83,7 +81,7 @@ namespace Tizen.Tv.App.CoBA.Components.Apps
 
             // A true result ends selection here: the store is not launched and no not-ready
             // message appears.
-            if (Util.Valsalin.ShowPopup())
+            if (Valsalin.ShowPopup())
             {
             }
             else if (AppManagerExtension.IsApplicationInstalled(APP_STORE))
@@ -107,12 +105,12 @@ namespace Tizen.Tv.App.CoBA.Components.Apps
         {
             var buttons = new List<Button>
             {
-                new Button(ResourceApps.Text(ResourceApps.TextType.BTN_OK), null)
+                new Button(ResourceApps.Text(ResourceApps.TextType.OK), null)
             };
 
-            string title = ResourceApps.Text(ResourceApps.TextType.MSGBOX_SOURCE_SERVICE_NOT_READY);
-            string content = ResourceApps.Text(ResourceApps.TextType.MSGBOX_SOURCE_SERVICE_NOT_READY_UPDATING);
-            MessageBox msg = new MessageBox(title, content, buttons, 0, DimType.LOCAL);
+            string title = ResourceApps.Text(ResourceApps.TextType.Information);
+            string content = ResourceApps.Text(ResourceApps.TextType.UpdateingTryAgain);
+            MessageBox msg = new MessageBox(title, content, buttons, 0, DimType.DefaultDim);
             msg.Show();
          }
 
@@ -159,7 +157,7 @@ namespace Tizen.Tv.App.CoBA.Components.Apps
         {
             // Reloaded from the resource on every update, so the edits below never stack on a
             // previous result.
-            UIJson = ResourceApps.Data(ResourceApps.UIType.APP_BASIC_VIRTUAL_LIST, 0);
+            UIJson = ResourceApps.Data(ResourceApps.UIType.LAUNCHER, 0);
 
             JObject uiJson = JObject.Parse(UIJson);
             uiJson["type"] = "SysSingleLayer";

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Tizen.TV.Application;
 using Tizen.TV.Service.CoBA.BPI;
-using Tizen.TV.Service.CoBA.BPI.MessageBox;
+using static Tizen.TV.Service.CoBA.BPI.MessageBox;
 using Tizen.TV.Service.CoBA.Common;
 using Tizen.TV.Service.CoBA.Core;
 using Tizen.TV.Service.CoBA.Core.Manager;
@@ -35,7 +35,7 @@ namespace Tizen.Tv.App.CoBA.Components.Apps
         {
             SourceServiceType type = SourceManager.GetInstance().CurrentSourceServiceType();
             // appId is read only for logging and does not affect the decision.
-            FSConfigAdapter.GetInstance().GetConfigStr(FSConfigAdapter.StrKey.LAST_SERVICE_APP_RUNNING, out string appId);
+            FSConfigAdapter.GetInstance().GetConfigStr(FSConfigAdapter.StrKey.LastServiceAppBooting, out string appId);
             FSLogger.DebugC("CompWebApp LastServiceAppBooting: %s1 , serviceType:%s2",
                              s1: appId, s2: FSLogger.GetEnumName(type));
 
@@ -45,7 +45,7 @@ namespace Tizen.Tv.App.CoBA.Components.Apps
                 FSLogger.DebugC("CompApps :%s1 priority:%d1", d1: priority, s1: appId);
                 return true;
             }
-            else if (type == SourceServiceType.OTA_HOME)
+            else if (type == SourceServiceType.AppSource)
             {
                 priority = 4;
                 FSLogger.DebugC("CompApps :%s1 priority:%d1", d1: priority, s1: appId);
@@ -87,9 +87,9 @@ namespace Tizen.Tv.App.CoBA.Components.Apps
         }
         private static void ShowMsgSourceServiceNotReady()
         {
-            List<Button> buttons = new List<Button>() { new Button(ResourceApps.Text(ResourceApps.TextType.APP_CLOSE), null) };
-            string title = ResourceApps.Text(ResourceApps.TextType.APP_ERROR);
-            string content = ResourceApps.Text(ResourceApps.TextType.APP_NOT_AVAILABLE);
+            List<Button> buttons = new List<Button>() { new Button(ResourceApps.Text(ResourceApps.TextType.OK), null) };
+            string title = ResourceApps.Text(ResourceApps.TextType.Information);
+            string content = ResourceApps.Text(ResourceApps.TextType.UpdateingTryAgain);
             MessageBox msgBox = new MessageBox(title, content, buttons);
             msgBox.Show();
         }
@@ -126,7 +126,7 @@ namespace Tizen.Tv.App.CoBA.Components.Apps
                 // wherever this child is looked up.
                 allAppsLayerID = new string[1] { Component.ComponentID(CompAppsAllApps.CLASS_ID, "123456") };
             }
-            catch (System.Exception e)
+            catch (global::System.Exception e)
             {
                 FSLogger.Exception(e);
             }

@@ -8,11 +8,6 @@ using Tizen.TV.Service.CoBA.BPI;
 using Tizen.TV.Service.CoBA.Core;
 using Tizen.TV.Service.CoBA.Common;
 using Tizen.TV.Service.CoBA.Core.Util;
-using Tizen.TV.Service.CoBA.Core.Data;
-using Tizen.TV.Service.CoBA.Core.Utils;
-using Tizen.TV.Service.CoBA.BPI.Event;
-using Tizen.TV.Service.CoBA.BPI.Event.AcceleratorArgs;
-using Tizen.TV.Service.CoBA.Core.Multilingual;
 
 namespace Tizen.Tv.App.CoBA.Components.Apps
 {
@@ -226,7 +221,7 @@ namespace Tizen.Tv.App.CoBA.Components.Apps
 			res.focused_icon = appsRecentData.acceleratorIcon;
 			res.type = "ImagePreview";
 
-			string uiJson = ResourceApps.Data(ResourceApps.UIType.COMP_APP_RECENT_ELEMENT, res);
+			string uiJson = ResourceApps.Data(ResourceApps.UIType.PREVIEW, res);
 
 			return uiJson;
 		}

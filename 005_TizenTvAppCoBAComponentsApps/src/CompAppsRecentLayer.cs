@@ -173,7 +173,7 @@ namespace Tizen.Tv.App.CoBA.Components.Apps
         /// <returns><c>string</c></returns>
         private string UIData()
         {
-            return ResourceApps.Data(ResourceApps.UIType.Layer);
+            return ResourceApps.Data(ResourceApps.UIType.RECENT_LAYER);
         }
     }
 }

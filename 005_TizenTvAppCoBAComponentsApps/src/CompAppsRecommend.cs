@@ -57,7 +57,7 @@ namespace Tizen.Tv.App.CoBA.Components.Apps
                     AppLauncher.LaunchDownloadApps(InstanceID);
                 }
             }
-            catch (System.Exception e)
+            catch (global::System.Exception e)
             {
                 FSLogger.Exception(e);
             }

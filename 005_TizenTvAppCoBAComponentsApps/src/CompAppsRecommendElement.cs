@@ -111,7 +111,7 @@ namespace Tizen.Tv.App.CoBA.Components.Apps
             extension.focused_icon = appsRecommendData.acceleratorIcon;
             extension.type = "ImagePreview";
 
-            return ResourceApps.Data(ResourceApps.UIType.CompAppsRecommendPreview, extension);
+            return ResourceApps.Data(ResourceApps.UIType.PREVIEW, extension);
         }
 
         private bool IconImageExist(AppsData appsRecommendData)

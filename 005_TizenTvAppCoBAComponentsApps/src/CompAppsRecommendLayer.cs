@@ -41,7 +41,7 @@ namespace Tizen.Tv.App.CoBA.Components.Apps
 
                 // Handlers are registered through the event queue, not inline, so registration
                 // runs after construction has finished.
-                FSEventManager.Send(o => {
+                FSEventManager.Send<FSEventManager.Object>(o => {
                     RegisterUpdateHandler();
                 } );
             }
@@ -123,7 +123,7 @@ namespace Tizen.Tv.App.CoBA.Components.Apps
 			try {
                 // Failures here are logged and swallowed so Run still completes after base.Run.
                 Singleton<AppsRecommendManager>.GetInstance().HasUpdateAppsConfiguration();
-			} catch (System.Exception e) {
+			} catch (Exception e) {
 				FSLogger.Exception(e);
 			}
 		}

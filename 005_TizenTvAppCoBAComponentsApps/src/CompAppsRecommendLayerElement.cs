@@ -31,7 +31,7 @@ namespace Tizen.Tv.App.CoBA.Components.Apps
 
 		private string UIData()
 		{
-			return ResourceApps.Data( ResourceApps.UIType.Apps, 0);
+			return ResourceApps.Data( ResourceApps.UIType.RECOMMEND_LAYER, 0);
 		}
 	}	
 }

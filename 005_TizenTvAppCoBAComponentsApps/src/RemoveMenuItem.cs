@@ -5,9 +5,7 @@ using Tizen.TV.Service.CoBA.BPI;
 using Tizen.TV.Service.CoBA.Common;
 
 using Tizen.TV.Service.CoBA.Core;
-using Tizen.TV.Service.CoBA.Core.Logging;
 
-using Tizen.TV.Service.CoBA.Core.Multilingual;
 
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
@@ -21,21 +19,21 @@ namespace Tizen.Tv.App.CoBA.Components.Apps
 
 		public RemoveMenuItem(string id) : base()
 		{
-			this.VoiceType = Tizen.TV.Service.CoBA.BPI.MenuItem.VoiceMenuType.REMOVE;
+			this.VoiceType = Tizen.TV.Service.CoBA.BPI.MenuItem.VoiceMenuType.Remove;
 			instanceId = id;
 		}
 
 		public override void Update()
 		{
-			this.Title = ResourceApps.Text(ResourceApps.TextType.REMOVE_FROM_RECENT);
+			this.Title = ResourceApps.Text(ResourceApps.TextType.Remove);
 		}
 
 		public override void OnSelected()
 		{
 			base.OnSelected();
-			// The title and confirm button both use the REMOVE text, while the menu entry itself
-			// reads REMOVE_FROM_RECENT.
-			TextInfo textInfo = new TextInfo(ResourceApps.Text(ResourceApps.TextType.REMOVE), ResourceApps.Text(ResourceApps.TextType.REMOVE), ResourceApps.Text(ResourceApps.TextType.CONTENTS_REMOVE));
+			// The title and confirm button both use the PopupRemove text, while the menu entry itself
+			// reads Remove.
+			TextInfo textInfo = new TextInfo(ResourceApps.Text(ResourceApps.TextType.PopupRemove), ResourceApps.Text(ResourceApps.TextType.PopupRemove), ResourceApps.Text(ResourceApps.TextType.RemoveMessage));
 			PopupCommon.ShowConfirmMessageBox(OnConfirmButtonSelected, textInfo, instanceId);
 		}
 

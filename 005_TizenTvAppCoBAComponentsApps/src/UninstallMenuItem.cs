@@ -4,7 +4,6 @@ using Tizen.TV.Service.CoBA.BPI;
 using Tizen.TV.Service.CoBA.Core;
 using Tizen.TV.Service.CoBA.Core.Util;
 
-using Tizen.TV.Service.CoBA.Core.Multilingual;
 
 namespace Tizen.Tv.App.CoBA.Components.Apps
 {
@@ -15,21 +14,21 @@ namespace Tizen.Tv.App.CoBA.Components.Apps
 		public UninstallMenuItem(string id) : base()
 		{
 			// Uses the same voice type as the remove-from-recent entry.
-			this.VoiceType = Tizen.TV.Service.CoBA.BPI.MenuItem.VoiceMenuType.REMOVE;
+			this.VoiceType = Tizen.TV.Service.CoBA.BPI.MenuItem.VoiceMenuType.Remove;
 			instanceId = id;
 		}
 
 
 		public override void Update()
 		{
-			this.Title = ResourceApps.Text(ResourceApps.TextType.UNINSTALL);
+			this.Title = ResourceApps.Text(ResourceApps.TextType.Delete);
 		}
 
 		public override void OnSelected()
 		{
 			base.OnSelected();
 
-			TextInfo textInfo = new TextInfo(ResourceApps.Text(ResourceApps.TextType.UNINSTALL), ResourceApps.Text(ResourceApps.TextType.UNINSTALL), ResourceApps.Text(ResourceApps.TextType.CONTENTS_UNINSTALL));
+			TextInfo textInfo = new TextInfo(ResourceApps.Text(ResourceApps.TextType.Delete), ResourceApps.Text(ResourceApps.TextType.Delete), ResourceApps.Text(ResourceApps.TextType.DeleteMessage));
 			PopupCommon.ShowConfirmMessageBox(OnConfirmButtonSelected, textInfo, instanceId);
 		}
 

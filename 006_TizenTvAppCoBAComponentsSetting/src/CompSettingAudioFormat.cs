@@ -2,11 +2,11 @@ namespace Tizen.Tv.App.CoBA.Components.Setting
 {
     using System.Linq;
     using Tizen.TV.Service.CoBA.Core;
+    using Component = Tizen.TV.Service.CoBA.Core.Component;
     using Tizen.TV.Service.CoBA.Core.Manager;
 
     using static Tizen.TV.Service.CoBA.Common.FSConfigAdapter;
     using System;
-    using static Tizen.TV.Service.CoBA.Common.UiUtil;
     using System.Collections.Generic;
     using Tizen.TV.Service.CoBA.BPI;
     using static Tizen.TV.Service.CoBA.Common.FSLogger;
@@ -153,7 +153,7 @@ namespace Tizen.Tv.App.CoBA.Components.Setting
                 {
                     // Only AVOC_ERROR_INVALID_PARAM excludes a mode; any other result, including
                     // other errors, keeps it in the list.
-                    if (Avocd.AvocCheckAudioFormat(item.Key) == LibavocEnum.AvocErrore.AVOC_ERROR_INVALID_PARAM)
+                    if (Avocd.AvocCheckAudioFormat((LibavocEnum.AvocAudioFormate)item.Key) == LibavocEnum.AvocErrore.AVOC_ERROR_INVALID_PARAM)
                     {
                         FSLogger.DebugC("audioFormatMode disalbe: %s1", s1: FSLogger.GetEnumName(item.Key));
                         continue;
@@ -300,7 +300,7 @@ namespace Tizen.Tv.App.CoBA.Components.Setting
             {
                 try
                 {
-                    if (Avocd.AvocSetAudioFormat(audioFormatData[currentIndex]) != LibavocEnum.AvocErrore.AVOC_ERROR_NONE)
+                    if (Avocd.AvocSetAudioFormat((LibavocEnum.AvocAudioFormate)audioFormatData[currentIndex]) != LibavocEnum.AvocErrore.AVOC_ERROR_NONE)
                     {
                         FSLogger.ErrorC("AvocSetColorToneMode is failed");
                     }

@@ -6,9 +6,9 @@ using Tizen.TV.Service.CoBA.BPI;
 using Tizen.TV.Service.CoBA.BPI.Library;
 using Tizen.TV.Service.CoBA.Common;
 using Tizen.TV.Service.CoBA.Core;
+using Component = Tizen.TV.Service.CoBA.Core.Component;
 using Tizen.TV.Service.CoBA.Core.Manager;
 using Tizen.TV.System.Avoc;
-using Tizen.TV.System.HdmiCec;
 
 namespace Tizen.Tv.App.CoBA.Components.Setting
 {
@@ -292,7 +292,7 @@ namespace Tizen.Tv.App.CoBA.Components.Setting
                 {
                     // The enum value (0, 2 or 4), not the list index, is what gets passed to
                     // Avocd.
-                    if (Avocd.AvocSetAutoMotionPlus((int)autoMotionData[currentIndex], LibavocEnum.AvocSaveTypee.AvocSaveTypeBm) != (int)Avoc.Ret.Ok)
+                    if (Avocd.AvocSetAutoMotionPlus((LibavocEnum.AvocAutoMotionPluse)autoMotionData[currentIndex], LibavocEnum.AvocSaveTypee.AvocSaveTypeBm) != LibavocEnum.AvocErrore.AvocExitSuccess)
                     {
                         FSLogger.ErrorC("AvocSetAutoMotionPlus is failed");
                     }

@@ -4,6 +4,7 @@ using System.Linq;
 using Tizen.TV.Service.CoBA.BPI;
 using Tizen.TV.Service.CoBA.BPI.Library;
 using Tizen.TV.Service.CoBA.Core;
+using Component = Tizen.TV.Service.CoBA.Core.Component;
 using Tizen.TV.Service.CoBA.Common;
 using Tizen.TV.Service.CoBA.Core.Manager;
 using Tizen.TV.System.Avoc;
@@ -299,8 +300,8 @@ namespace Tizen.Tv.App.CoBA.Components.Setting
 			{
 				try
 				{
-					var ret = Avocd.AvocSetColorSpace((LibavocEnum.AvocColorSpace)colorSpaceData[currentIndex], LibavocEnum.AvocSaveTypee.AVOC_SAVE_TYPE_CUR);
-					if (ret != LibavocEnum.AvocReturn.SUCCESS)
+					var ret = Avocd.AvocSetColorSpace((LibavocEnum.AvocColorSpaceTypee)colorSpaceData[currentIndex], LibavocEnum.AvocSaveTypee.AVOC_SAVE_TYPE_CUR);
+					if (ret != LibavocEnum.AvocErrore.AvocExitSuccess)
 					{
 						FSLogger.ErrorC("AvocSetColorSpace is failed");
 					}

@@ -1,5 +1,6 @@
 using System;
 using System.Threading;
+using ITimer = Tizen.TV.Service.CoBA.BPI.Library.ITimer;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -8,9 +9,11 @@ using Tizen.TV.Service.CoBA.BPI;
 using Tizen.TV.Service.CoBA.Common;
 using Tizen.TV.Service.CoBA.BPI.Library;
 using Tizen.TV.Service.CoBA.Core;
+using Component = Tizen.TV.Service.CoBA.Core.Component;
 using Tizen.TV.Service.CoBA.Core.Manager;
 using Tizen.TV.Service.Settings;
 using Tizen.TV.System;
+using Config = Tizen.TV.System.Config;
 using Tizen.TV.System.Avoc;
 
 namespace Tizen.Tv.App.CoBA.Components.Setting
@@ -145,7 +148,7 @@ namespace Tizen.Tv.App.CoBA.Components.Setting
             {
                 foreach (var colorToneUiType in colorToneUiTypeData)
                 {
-                    if (Avocd.AvocCheckColorToneMode(colorToneUiType.Key) != LibavocEnum.AvocErrore.Enable)
+                    if (Avocd.AvocCheckColorToneMode((LibavocEnum.AvocColorToneModee)colorToneUiType.Key) != LibavocEnum.AvocErrore.Enable)
                     {
                         FSLogger.DebugC("colorToneMode disalbe: %s1", FSLogger.GetEnumName(colorToneUiType.Key));
                         continue;
@@ -303,7 +306,7 @@ namespace Tizen.Tv.App.CoBA.Components.Setting
             {
                 try
                 {
-                    if (Avocd.AvocSetColorToneMode(colorToneData[currentIndex], LibavocEnum.AvocSaveTypee.Current) != LibavocEnum.AvocErrore.AvocSuccess)
+                    if (Avocd.AvocSetColorToneMode((LibavocEnum.AvocColorToneModee)colorToneData[currentIndex], LibavocEnum.AvocSaveTypee.Current) != LibavocEnum.AvocErrore.AvocSuccess)
                     {
                         FSLogger.ErrorC("AvocSetColorToneMode is failed");
                     }

@@ -4,6 +4,7 @@ using System.Linq;
 using Tizen.TV.Service.CoBA.BPI;
 using Tizen.TV.Service.CoBA.BPI.Library;
 using Tizen.TV.Service.CoBA.Core;
+using Component = Tizen.TV.Service.CoBA.Core.Component;
 using Tizen.TV.Service.CoBA.Common;
 using Tizen.TV.Service.CoBA.Core.Manager;
 using Tizen.TV.Broadcast.TVService;
@@ -315,7 +316,7 @@ namespace Tizen.Tv.App.CoBA.Components.Setting
                 {
                     // A non-zero return is only logged; currentIndex has already moved on, and the
                     // SetCurrentElement that follows resyncs it.
-                    if (Avocd.AvocSetDynamicContrast(contrastEnhancerData[currentIndex]) != 0)
+                    if (Avocd.AvocSetDynamicContrast((LibavocEnum.AvocDynamicContrastTypee)contrastEnhancerData[currentIndex], LibavocEnum.AvocSaveTypee.AVOC_USER_CHANGE) != 0)
                     {
                         FSLogger.ErrorC("AvocSetDynamicContrast is failed");
                     }

@@ -309,7 +309,7 @@ namespace Tizen.Tv.App.CoBA.Components.Setting
             string contents = string.Format(ResourcePictureMode.Text(ResourcePictureMode.TextType.ReferPictureMode), option);
             // The box is built inside the event callback, but title, contents and buttons are
             // captured here.
-            FSEventManager.Send(o =>
+            FSEventManager.Send<FSEventManager.Object>(o =>
             {
                 MessageBox messageBox = new MessageBox(title, contents, listButtons, 0, DimType.DIM_1);
                 messageBox.Show();

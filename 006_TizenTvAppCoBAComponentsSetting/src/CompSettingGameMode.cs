@@ -1,15 +1,18 @@
 using System;
 using System.Collections.Generic;
 using System.Threading;
+using ITimer = Tizen.TV.Service.CoBA.BPI.Library.ITimer;
 using Tizen.TV.Broadcast.TVService.Types;
 using Tizen.TV.Service.CoBA.BPI;
 using Tizen.TV.Service.CoBA.BPI.Library;
 using static Tizen.TV.Service.CoBA.BPI.MessageBox;
 using Tizen.TV.Service.CoBA.Common;
 using Tizen.TV.Service.CoBA.Core;
+using Component = Tizen.TV.Service.CoBA.Core.Component;
 using Tizen.TV.Service.CoBA.Core.Manager;
 using Tizen.TV.System;
 using Tizen.TV.System.Avoc;
+using static Tizen.TV.System.Avoc.LibavocEnum;
 
 namespace Tizen.Tv.App.CoBA.Components.Setting
 {

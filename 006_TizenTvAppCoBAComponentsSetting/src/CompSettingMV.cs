@@ -144,7 +144,7 @@ namespace Tizen.Tv.App.CoBA.Components.Setting
         private void LaunchMV()
         {
             Dictionary<string, string> param = new Dictionary<string, string> { { "entry_point", "multiview_key" } };
-            Util.AppLauncher.LaunchApp("com.quavilor.tv.csfs", param, false);
+            Tizen.TV.Service.CoBA.Core.Util.AppLauncher.LaunchApp("com.quavilor.tv.csfs", param, false);
             KPIManager.SendSelect(this);
         }
 

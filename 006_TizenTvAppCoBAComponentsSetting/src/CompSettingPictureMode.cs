@@ -1,4 +1,3 @@
-using Tizen.System;
 using Tizen.Applications;
 using Tizen.TV.System;
 using Tizen.TV.Service.CoBA.BPI;
@@ -686,7 +685,7 @@ namespace Tizen.Tv.App.CoBA.Components.Setting
             {
                 // Saved as a user change. The AVOC return value is only logged, and the menu moves
                 // on to the new index whether or not the set succeeded.
-                int avocRet = Avocd.AvocSetPictureMode(pictureModeData[currentIndex].pictureMode, LibavocEnum.AvocSaveTypee.AVOC_USER_CHANGE);
+                int avocRet = Avocd.AvocSetPictureMode((LibavocEnum.AvocPictureModee)pictureModeData[currentIndex].pictureMode, LibavocEnum.AvocSaveTypee.AVOC_USER_CHANGE);
                 FSLogger.DebugC("AvocSetPictureMode return: %d1", d1: avocRet);
             }
             // The data can change size between rebuilds. In that case Elements is rebuilt here so

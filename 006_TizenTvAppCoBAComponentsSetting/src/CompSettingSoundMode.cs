@@ -1,13 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using ResourceSoundMode=ResourceEdenSetting.ResourceSoundMode;
 using Tizen.TV.Service.CoBA.Core;
 using Tizen.TV.Service.CoBA.Core.Manager;
 using Tizen.TV.Service.CoBA.BPI;
 using Tizen.TV.Service.CoBA.Common;
 using Tizen.TV.System.Avoc;
-using Tizen.TV.System.Avoc.LibavocEnum;
+using static Tizen.TV.System.Avoc.LibavocEnum;
 using AvocError = Tizen.TV.System.Avoc.LibavocEnum.AvocErrore;
 using ssc = Tizen.TV.Connectivity.ExternalSpeaker;
 
@@ -16,11 +15,11 @@ using Vconf = Tizen.TV.System.Vconf;
 using SystemInfo = Tizen.TV.System.Config.system_info;
 using BPILibrary = Tizen.TV.Service.CoBA.BPI.Library;
 using Runtime = System.Runtime.InteropServices;
-using Multimedia = Tizen.TV.Multimedia;
 using SignalType = Tizen.TV.Broadcast.TVService.Types.SignalType;
 
 namespace Tizen.Tv.App.CoBA.Components.Setting
 {
+    using Multimedia = Tizen.TV.Multimedia;
     public class CompSettingSoundMode : CompSettingAcceleratorBase,
         IConfigStrListener, IConfigIntListener,
         Tizen.TV.Service.CoBA.BPI.Library.ITimer,
@@ -637,7 +636,7 @@ namespace Tizen.Tv.App.CoBA.Components.Setting
                 using (CheckDeadlock checkDeadlock = new CheckDeadlock("AvocGetSoundMode"))
                 {
                     AvocAudioSoundModee currentMode = AvocAudioSoundModee.AUDIO_SOUND_MODE_STANDARD;
-                    if (Avocd.AvocGetSoundMode(out currentMode, AvocSaveTypee.AVOC_SAVE_TYPEE_CUR) != AvocErrore.AVOC_OK)
+                    if ((AvocErrore)Avocd.AvocGetSoundMode(out currentMode, AvocSaveTypee.AVOC_SAVE_TYPEE_CUR) != AvocErrore.AVOC_OK)
                     {
                         FSLogger.ErrorC("AvocGetSoundMode is failed");
                     }
@@ -714,7 +713,7 @@ namespace Tizen.Tv.App.CoBA.Components.Setting
         {
             using (CheckDeadlock checkDeadlock = new CheckDeadlock("AvocSetSoundMode"))
             {
-                if (Avocd.AvocSetSoundMode((AvocAudioSoundModee)copySoundModeData[currentIndex].soundMode, AvocSaveTypee.AVOC_SAVE_TYPEE_CUR) != AvocErrore.AVOC_OK)
+                if ((AvocErrore)Avocd.AvocSetSoundMode((AvocAudioSoundModee)copySoundModeData[currentIndex].soundMode, AvocSaveTypee.AVOC_SAVE_TYPEE_CUR) != AvocErrore.AVOC_OK)
                 {
                     FSLogger.ErrorC("AvocSetSoundMode is failed");
                 }
@@ -789,7 +788,7 @@ namespace Tizen.Tv.App.CoBA.Components.Setting
             // UpdateCurrentElement does.
             using (CheckDeadlock checkDeadlock = new CheckDeadlock("AvocSetSoundMode"))
             {
-                if (Avocd.AvocSetSoundMode((AvocAudioSoundModee)copySoundModeData[currentIndex].soundMode, AvocSaveTypee.AVOC_SAVE_TYPEE_CUR) != AvocErrore.AVOC_OK)
+                if ((AvocErrore)Avocd.AvocSetSoundMode((AvocAudioSoundModee)copySoundModeData[currentIndex].soundMode, AvocSaveTypee.AVOC_SAVE_TYPEE_CUR) != AvocErrore.AVOC_OK)
                 {
                     FSLogger.Error("AvocSetSoundMode is failed");
                 }

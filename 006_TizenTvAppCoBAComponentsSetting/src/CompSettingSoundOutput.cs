@@ -10,7 +10,7 @@ namespace Tizen.Tv.App.CoBA.Components.Setting
     using Tizen.TV.Network.Speaker;
     using Tizen.TV.Service.CoBA.BPI;
     using Tizen.TV.Service.CoBA.BPI.Library;
-    using Tizen.TV.Service.CoBA.BPI.MessageBox;
+    using static Tizen.TV.Service.CoBA.BPI.MessageBox;
     using Tizen.TV.Service.CoBA.Common;
     using Tizen.TV.Service.CoBA.Core;
     using Tizen.TV.Service.CoBA.Core.Manager;
@@ -545,7 +545,7 @@ namespace Tizen.Tv.App.CoBA.Components.Setting
                 this.currentIndex = (this.currentIndex + 1) % this.soundOutputData.Count;
                 if (SoundOutputCommon.FlagCenterSpeaker)
                 {
-                    SoundTvOutputRoute currentSpeaker = this.soundOutputData[this.currentIndex].soundOutputData.soundOutputType;
+                    SoundTvOutputRoute currentSpeaker = (SoundTvOutputRoute)this.soundOutputData[this.currentIndex].soundOutputData.soundOutputType;
                     if (currentSpeaker == SoundTvOutputRoute.TV_OUTPUT_RECEIVER) {
                         this.needCheckCM = true;
                     }
@@ -591,7 +591,7 @@ namespace Tizen.Tv.App.CoBA.Components.Setting
             lock (this.autoLock)
             {
                 this.currentIndex = (this.currentIndex + 1) % this.soundOutputData.Count;
-                SoundTvOutputRoute currentSpeaker = this.soundOutputData[this.currentIndex].soundOutputData.soundOutputType;
+                SoundTvOutputRoute currentSpeaker = (SoundTvOutputRoute)this.soundOutputData[this.currentIndex].soundOutputData.soundOutputType;
                 if (currentSpeaker == SoundTvOutputRoute.TV_OUTPUT_WALL_CENTERMODE_RECEIVER || currentSpeaker == SoundTvOutputRoute.TV_OUTPUT_WALL_CENTERMODE_EXT_SPEAKER){
                     FSLogger.ErrorC("Selected mode is Center mode, Move to next mode");
                     this.currentIndex =  (this.currentIndex + 1) % this.soundOutputData.Count;
@@ -653,7 +653,7 @@ namespace Tizen.Tv.App.CoBA.Components.Setting
                 FSLogger.DebugC("currentSoundOutput: %s1", s1: FSLogger.GetEnumName(currentSoundOutput));
 
                 FSLogger.ErrorC("currentIndex: %d1, previousIndex: %d2, toSelectIndexByTimer: %d3", this.currentIndex, this.previousIndex, this.toSelectIndexByTimer);
-                SoundTvOutputRoute speakerSelection = this.soundOutputData[this.toSelectIndexByTimer].soundOutputData.soundOutputType;
+                SoundTvOutputRoute speakerSelection = (SoundTvOutputRoute)this.soundOutputData[this.toSelectIndexByTimer].soundOutputData.soundOutputType;
                 FSLogger.ErrorC("soundOutput: %s1, speakerSelection: %s2", s1: FSLogger.GetEnumName(this.soundOutputData[this.toSelectIndexByTimer].soundOutputData.soundOutputType), s2: FSLogger.GetEnumName(speakerSelection));
                 // Casting both enums to int assumes SoundOutput and SoundTvOutputRoute share
                 // values. Same output and same index as before means the presses cycled back, so

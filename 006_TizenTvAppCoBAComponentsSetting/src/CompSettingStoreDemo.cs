@@ -1,10 +1,8 @@
 using System.Collections.Generic;
 using Newtonsoft.Json.Linq;
 using Tizen.TV.Application;
-using Tizen.TV.Application.VoiceControlAgentAPI;
 using Tizen.TV.Service.CoBA.BPI;
 using Tizen.TV.Service.CoBA.Common;
-using Tizen.TV.Service.CoBA.Component.Setting;
 using Tizen.TV.Service.CoBA.Core;
 using Tizen.TV.Service.CoBA.Core.Util;
 using Tizen.TV.Service.Settings;

@@ -7,6 +7,7 @@ using Tizen.TV.Broadcast.TVService.Utils;
 using Tizen.TV.Service.CoBA.BPI;
 using Tizen.TV.Service.CoBA.Common;
 using Tizen.TV.Service.CoBA.Core;
+using Component = Tizen.TV.Service.CoBA.Core.Component;
 using Tizen.TV.Service.CoBA.Core.Manager;
 using Tizen.TV.Service.ServiceElementData;
 using static Tizen.TV.Service.CoBA.Common.FSConfigAdapter;

@@ -70,7 +70,7 @@ namespace Tizen.Tv.App.CoBA.Components.Setting
                 title,
                 contents,
                 buttons,
-                defaultIndex: 1);
+                focusButtonIndex: 1);
             confirmMessageBox.Show();
         }
 
@@ -126,7 +126,7 @@ namespace Tizen.Tv.App.CoBA.Components.Setting
                 title,
                 ContentsText(result),
                 buttons,
-                defaultIndex: 0);
+                focusButtonIndex: 0);
             messageBox.Show();
         }
 

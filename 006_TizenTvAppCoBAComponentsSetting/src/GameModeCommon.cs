@@ -7,11 +7,9 @@ using Tizen.TV.Service.CoBA.Common;
 using Tizen.TV.Service.CoBA.Core.Util;
 using Tizen.TV.System.Avoc;
 using Tizen.TV.System.Config;
-using Tizen.TV.System.EnumType;
-using static Tizen.TV.System.EnumType.Device;
-using static Tizen.TV.System.EnumType.Config;
 using Tizen.TV.Service.Settings;
-using static Tizen.TV.Broadcast.TVService.Types;
+using Tizen.TV.Broadcast.TVService.Types;
+using Types = Tizen.TV.Broadcast.TVService.Types;
 using Core = Tizen.TV.Service.CoBA.Core;
 
 namespace Tizen.Tv.App.CoBA.Components.Setting

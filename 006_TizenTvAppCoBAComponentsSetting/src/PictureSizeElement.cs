@@ -17,7 +17,7 @@ namespace Tizen.Tv.App.CoBA.Components.Setting
         public PictureSizeElement(Component parent, ResourcePictureSize.UIType type, bool enable)
             : base(parent)
         {
-            FSLogger.DebugC("UIType: %s1, enable: %s2", ResourcePictureSize.GetEnumName(type), enable ? "T" : "F");
+            FSLogger.DebugC("UIType: %s1, enable: %s2", FSLogger.GetEnumName(type), enable ? "T" : "F");
             Menu = new List<MenuItem> { new PictureSizeMenuItem(this, enable) };
 
             uiType = type;

@@ -1,13 +1,12 @@
 using System.Collections.Generic;
 using Tizen.TV.Service.CoBA.BPI;
-using Tizen.TV.Service.CoBA.BPI.MessageBox;
+using static Tizen.TV.Service.CoBA.BPI.MessageBox;
 using Tizen.TV.Service.CoBA.Common;
 using Tizen.TV.Service.CoBA.Core;
-using Tizen.TV.Service.CoBA.Core.Job;
 using Tizen.TV.Service.CoBA.Core.Util;
 using Tizen.TV.Multimedia;
 using Tizen.TV.System.Avoc;
-using Tizen.TV.System.Avoc.LibavocEnum;
+using static Tizen.TV.System.Avoc.LibavocEnum;
 
 namespace Tizen.Tv.App.CoBA.Components.Setting
 {

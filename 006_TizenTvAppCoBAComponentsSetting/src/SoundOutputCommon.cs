@@ -80,7 +80,7 @@ namespace Tizen.Tv.App.CoBA.Components.Setting
             appControlData.Add("window", "eden");
             appControlData.Add("__K_EX_FORCE_BOOST", "enable");
             appControlData.Add("__K_RELOCATE_BELOW", CompSettingCommon.GetProcessName());
-            AppLauncher.LaunchApp("org.tizen.NetworkSpeaker", appControlData, needBoost: false);
+            AppLauncher.LaunchApp("org.tizen.NetworkSpeaker", appControlData, false);
         }
 
         /// <summary>

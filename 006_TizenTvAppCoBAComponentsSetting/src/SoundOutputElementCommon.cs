@@ -1,7 +1,6 @@
 using Newtonsoft.Json.Linq;
 using Tizen.TV.Network.BluetoothDevice;
 using Tizen.TV.Service.CoBA.Common;
-using Tizen.TV.Service.CoBA.Component.Setting;
 using Tizen.TV.Service.Settings;
 using Tizen.TV.System;
 
@@ -13,6 +12,16 @@ namespace Tizen.Tv.App.CoBA.Components.Setting
     /// </summary>
     public sealed class SoundOutputElementCommon
     {
+        /// <summary>
+        /// What the headphone/line jack (system info MrtHpLine) has.
+        /// </summary>
+        public enum MrtHpLine
+        {
+            MRT_HAS_NOTHING = 0,
+            MRT_HAS_OTHER_DEVICE = 1,
+            MRT_JACK_SUPPORT = 2,
+        }
+
         public enum DualType
         {
             None = 0,

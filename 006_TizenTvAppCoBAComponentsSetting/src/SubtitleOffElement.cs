@@ -1,6 +1,5 @@
 using Tizen.TV.Service.CoBA.Common;
 using Tizen.TV.Service.CoBA.Core;
-using ResourceSetting;
 
 namespace Tizen.Tv.App.CoBA.Components.Setting
 {

@@ -6,6 +6,7 @@ namespace Tizen.Tv.App.CoBA.Components.Setting
     using System.Collections.Generic;
     using Tizen.TV.Service.CoBA.BPI;
     using Tizen.TV.Service.CoBA.Core;
+    using Manager = Tizen.TV.Service.CoBA.Core.Manager;
     using Tizen.TV.Service.CoBA.Common;
     using Tizen.Network.Bluetooth;
     #endregion

@@ -165,7 +165,7 @@ namespace Tizen.Tv.App.CoBA.Components.Home
                     return null;
                 }, null, false, 5000);
 
-                new ToastPopup(ResourceLauncher.Text(ResourceLauncher.TextType.MediaMenuToastPopup), ToastPopup.Type.Long, ToastPopup.Position.Bottom).Show();
+                new ToastPopup(ResourceLauncher.Text(ResourceLauncher.TextType.MediaMenuToastPopup), ToastPopup.Type.Toast, ToastPopup.Position.Bottom).Show();
             }
             // The edit menu is always requested for the last child of the launcher layer.
             Component comp = childs.Last();

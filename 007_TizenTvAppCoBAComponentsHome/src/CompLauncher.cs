@@ -106,7 +106,7 @@ namespace Tizen.Tv.App.CoBA.Components.Home
             FSLogger.DEBUG("%s, %s", FSLogger.GetEnumName(type), comp.ID);
             switch (type)
             {
-                case ChildEvent.Focused:
+                case ChildEvent.FocusGained:
                 {
                     // Only focus events are reported; every other child event is handled by the
                     // base class alone.

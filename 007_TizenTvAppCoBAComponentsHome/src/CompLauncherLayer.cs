@@ -128,7 +128,7 @@ namespace Tizen.Tv.App.CoBA.Components.Home
                 string old_kpi_listname = "";
                 int old_kpi_krnindex = 0;
                 Component comp = m_control.listComponent[from];
-                comp.SetStatus(Tizen.TV.Service.CoBA.Core.Component.Status.TOBE_REMOVED);
+                comp.SetStatus(Tizen.TV.Service.CoBA.Core.Component.Status.WaitingForUserResponse);
                 comp.PositionIndex(ref old_kpi_index, ref old_kpi_listname, ref old_kpi_krnindex);
                 base.OnMove(from, to);
                 comp.UpdateElements();
@@ -192,7 +192,7 @@ namespace Tizen.Tv.App.CoBA.Components.Home
             FSLogger.DebugC("%s1, %s2", FSLogger.GetEnumName(type), comp.ID);
             switch (type)
             {
-                case ChildEvent.ADD:
+                case ChildEvent.Add:
                     // A pending "added to home" id is matched by prefix; the streaming-channel
                     // tile switches the service on and clears the key so it happens only once.
                     var addedidString = Singleton<Vdb>.GetInstance().DataCustomKey("AddedToHomeSourceID")?.ToString();
@@ -206,7 +206,7 @@ namespace Tizen.Tv.App.CoBA.Components.Home
                     }
                     OnAddChild(comp);
                     break;
-                case ChildEvent.UPDATE:
+                case ChildEvent.Show:
                     {
                         // Updates are passed up so the parent can redraw.
                         if (Parent != null) {
@@ -230,7 +230,7 @@ namespace Tizen.Tv.App.CoBA.Components.Home
             FSLogger.ErrorC(" %s1, %s2, %s3, move(%s4)", FSLogger.GetEnumName(args.type), args.id, args.newID, args.move?"t":"f");
             switch (args.type)
             {
-                case ChangeType.EDIT:
+                case ChangeType.Rename:
                     {
                         // A rename changes the tile's id in place and redraws it without reloading
                         // the whole row; if the old id is not found, the row falls through to a
@@ -253,7 +253,7 @@ namespace Tizen.Tv.App.CoBA.Components.Home
                     }
                 // End of a drag: reload the row, then send the pending move report once, only if
                 // OnMove recorded one.
-                case ChangeType.UPDATE_DRAG:
+                case ChangeType.Move:
                     ReloadChild();
                     if (compKPI != null && fromKPI != -1)
                     {

@@ -50,7 +50,7 @@ namespace Tizen.Tv.App.CoBA.Components.Home
             base.OnSelected(element);
             FSLogger.ErrorC("%s1 Selected", ID);
 
-            Singleton<Disclaimer>.GetInstance().Launch(disclaimer:null);
+            Singleton<Disclaimer>.GetInstance().Launch(Disclaimer.LaunchType.SmartHubSetup);
         }
 
         public void OnDisclaimerChanged(object arg)

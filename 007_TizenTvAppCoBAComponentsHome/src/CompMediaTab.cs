@@ -134,7 +134,7 @@ namespace Tizen.Tv.App.CoBA.Components.Home
         {
             switch (current)
             {
-                case FSPowerManager.State.LCD_OFF:
+                case FSPowerManager.State.INSTANT_OFF:
                     // Turning the panel off resets the counter, so the next focus request in shop
                     // mode gets the raised priority again.
                     focusCount = 0;
@@ -149,7 +149,7 @@ namespace Tizen.Tv.App.CoBA.Components.Home
 
             // Registration waits for the launcher child to exist, so list updates never arrive
             // before there is a child to reload.
-            if (type == ChildEvent.Created && comp.ClassID == CompLauncher.CLASS_ID)
+            if (type == ChildEvent.Add && comp.ClassID == CompLauncher.CLASS_ID)
             {
                 Singleton<LauncherListManager>.GetInstance().RegisterListener(LauncherType.Media, this);
                 registered = true;

@@ -8,6 +8,7 @@ using Tizen.TV.Service.CoBA.BPI;
 using Tizen.TV.Service.CoBA.Common;
 using Tizen.TV.Service.CoBA.Core;
 using Tizen.TV.System;
+using Component = Tizen.TV.Service.CoBA.Core.Component;
 
 namespace Tizen.Tv.App.CoBA.Components.Home
 {
@@ -236,7 +237,7 @@ namespace Tizen.Tv.App.CoBA.Components.Home
             {
                 // A new source control is created for each query and disposed of afterwards;
                 // failures are logged and give NoSource.
-                using (var sourceCtrl = TVServiceAPI.Instance().CreateSourceControl(Profile.Instance_0, 0))
+                using (var sourceCtrl = TVServiceAPI.Instance().CreateSourceControl(Profile.Main, 0))
                 {
                     Source curSource = NoSource;
                     int sourceRet = sourceCtrl.GetCurrentSourceInfo(ref curSource);
@@ -259,7 +260,7 @@ namespace Tizen.Tv.App.CoBA.Components.Home
         {
             try
             {
-                using (var sourceCtrl = TVServiceAPI.Instance().CreateSourceControl(Profile.Instance_0, 0))
+                using (var sourceCtrl = TVServiceAPI.Instance().CreateSourceControl(Profile.Main, 0))
                 {
                     Source beforePreviewSource = NoSource;
                     int sourceRet = sourceCtrl.GetCurrentSourceInfoBeforePreview(ref beforePreviewSource);
@@ -282,7 +283,7 @@ namespace Tizen.Tv.App.CoBA.Components.Home
         {
             try
             {
-                using (var sourceCtrl = TVServiceAPI.Instance().CreateSourceControl(Profile.Instance_0, 0))
+                using (var sourceCtrl = TVServiceAPI.Instance().CreateSourceControl(Profile.Main, 0))
                 {
                     // The switch is requested under the csfs app name. The return code is only
                     // logged and not checked.

@@ -6,7 +6,6 @@ using Tizen.TV.Service.CoBA.Core;
 using Tizen.TV.Service.CoBA.Core.Util;
 using Tizen.TV.System;
 using Tizen.TV.System.Config;
-using CoBA;
 
 namespace Tizen.Tv.App.CoBA.Components.Home
 {
@@ -177,7 +176,7 @@ namespace Tizen.Tv.App.CoBA.Components.Home
         public override void OnSelected(Element element)
         {
             base.OnSelected(element);
-            Singleton<Disclaimer>.GetInstance().Launch();
+            Singleton<Disclaimer>.GetInstance().Launch(Disclaimer.LaunchType.SmartHubSetup);
         }
 
         public bool OnTimer()

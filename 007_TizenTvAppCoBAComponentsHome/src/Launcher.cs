@@ -1,7 +1,6 @@
 using System;
 using Tizen.TV.Service.CoBA.Common;
 using Tizen.TV.Service.CoBA.Core;
-using Tizen.TVSystem;
 using Tizen.TV.Service.CoBA.BPI;
 using Tizen.TV.Service.CoBA2.Core;
 
@@ -10,6 +9,14 @@ namespace Tizen.Tv.App.CoBA.Components.Home
     internal class LauncherType
     {
         internal static readonly String Media = "Media";
+    }
+
+    /// <summary>
+    /// The focus priority the launcher row asks for (above a tab's default 10).
+    /// </summary>
+    internal enum Priority
+    {
+        Launcher = 20
     }
 
     /// <summary>

@@ -226,7 +226,7 @@ namespace Tizen.Tv.App.CoBA.Components.LiveTV
                 }
                 FSLogger.InfoC("{0} is exist in tvservice cache", component.ID);
 
-                if (LiveTVUtil.IsRecentChannel(SourceType.Tv, dispID))
+                if (LiveTVUtil.IsRecentChannel(SourceType.TV, dispID))
                 {
                     FSLogger.InfoC("{0} recent channel", component.ID);
                     break;
@@ -285,7 +285,7 @@ namespace Tizen.Tv.App.CoBA.Components.LiveTV
 
                     // Only TV sources contribute here; any other source type adds no context-aware
                     // tiles.
-                    if (sourceType == SourceType.Tv)
+                    if (sourceType == SourceType.TV)
                     {
                         // Channels missing from the TV service cache are skipped, since they could
                         // not be tuned.
@@ -298,7 +298,7 @@ namespace Tizen.Tv.App.CoBA.Components.LiveTV
 
                         // The recent channel already has its own tile, so it is never duplicated
                         // as a default.
-                        if (LiveTVUtil.IsRecentChannel(SourceType.Tv, data.ServiceID))
+                        if (LiveTVUtil.IsRecentChannel(SourceType.TV, data.ServiceID))
                         {
                             FSLogger.ErrorC("Skip {0} - {1} becase it is recent channel",
                                 FSLogger.GetEnumName(chType), data.ServiceID);
@@ -313,7 +313,7 @@ namespace Tizen.Tv.App.CoBA.Components.LiveTV
 
         private void AddDefaultChannelList(ref Dictionary<string, ParamDefChType> channelList)
         {
-            if (sourceType == SourceType.Tv)
+            if (sourceType == SourceType.TV)
             {
                 FSLogger.DebugC("Add default channel by TVService");
                 List<Tizen.TV.Broadcast.TVService.Types.ServiceData> list = Singleton<TVServiceManager>.GetInstance()
@@ -330,7 +330,7 @@ namespace Tizen.Tv.App.CoBA.Components.LiveTV
 
                     string serviceID = data.GetServiceId().ToString();
 
-                    if (LiveTVUtil.IsRecentChannel(SourceType.Tv, serviceID))
+                    if (LiveTVUtil.IsRecentChannel(SourceType.TV, serviceID))
                     {
                         FSLogger.ErrorC("Skip {0} - becase it is recent channel", serviceID);
                         continue;

@@ -103,7 +103,7 @@ namespace Tizen.Tv.App.CoBA.Components.LiveTV
                 }
 
             }
-            catch (System.Exception e)
+            catch (global::System.Exception e)
             {
                 // A failed delete is only logged, so the flag stays and the recent tile remains
                 // hidden.

@@ -1,18 +1,13 @@
 using System;
 using System.Collections.Generic;
-using Tizen.TV.Client.ActionEx;
 using Tizen.TV.ContextAware;
 using Tizen.TV.Service.CoBA.BPI;
-using Tizen.TV.Service.CoBA.BPI.Controller;
 using Tizen.TV.Service.CoBA.BPI.Library;
-using Tizen.TV.Service.CoBA.BPI.Tune;
 using Tizen.TV.Service.CoBA.Common;
-using Tizen.TV.Service.CoBA.Common.FSEventManager;
+using static Tizen.TV.Service.CoBA.Common.FSEventManager;
 using Tizen.TV.Service.CoBA.Core;
 using Tizen.TV.Service.CoBA.Core.Manager;
 using Tizen.TV.Service.CoBA.Core.Util;
-using Tizen.TV.Service.ScreenOnScreen;
-using static Tizen.TV.Service.CoBA.Core.Util.CustomComparer;
 
 namespace Tizen.Tv.App.CoBA.Components.LiveTV
 {

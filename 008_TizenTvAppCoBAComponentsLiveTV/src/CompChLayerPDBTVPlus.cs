@@ -125,7 +125,7 @@ namespace Tizen.Tv.App.CoBA.Components.LiveTV
                 ReloadTimer = BPIFactory.GetInstance().GetLibrary().GetTimer(TIMER_DELAY);
                 ReloadTimer.SetHandler(this);
             }
-            catch (System.Exception e)
+            catch (global::System.Exception e)
             {
                 FSLogger.Error("Can't create timer " + e.Message);
             }
@@ -204,7 +204,7 @@ namespace Tizen.Tv.App.CoBA.Components.LiveTV
                     }
                 }
             }
-            catch (System.Exception e)
+            catch (global::System.Exception e)
             {
                 FSLogger.Error("Invalid section title. " + ID + ", " + e.Message);
             }

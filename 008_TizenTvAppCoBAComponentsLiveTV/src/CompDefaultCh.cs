@@ -6,6 +6,7 @@ using Tizen.TV.Broadcast.TVService.Types;
 using Tizen.TV.Service.CoBA.BPI;
 using Tizen.TV.Service.CoBA.Common;
 using Tizen.TV.Service.CoBA.Core;
+using Component = Tizen.TV.Service.CoBA.Core.Component;
 using Tizen.TV.Service.CoBA.Core.Manager;
 
 namespace Tizen.Tv.App.CoBA.Components.LiveTV

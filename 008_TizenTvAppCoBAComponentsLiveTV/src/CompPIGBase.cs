@@ -1,14 +1,10 @@
 using System;
 using System.Collections.Generic;
 using Tizen.TV.Service.CoBA.Common;
-using Tizen.TV.Service.CoBA.Common.Module.FSMod.FSSync;
-using Tizen.TV.Service.CoBA.Common.Util;
 using Tizen.TV.Service.CoBA.Core;
-using Tizen.TV.Service.CoBA.Core.KPIManager;
-using Tizen.TV.Service.CoBA.Core.Model;
+using static Tizen.TV.Service.CoBA.Core.KPIManager;
 using Tizen.TV.Service.CoBA.BPI;
 using System.Globalization;
-using Tizen.TV.Service.CoBA.Common.Const.OnNow;
 
 namespace Tizen.Tv.App.CoBA.Components.LiveTV
 {

@@ -347,7 +347,7 @@ namespace Tizen.Tv.App.CoBA.Components.LiveTV
             }
 
             //set changed current content info to coba vdb
-            var recentInfo = Singleton<Vdb>.GetInstance().DataCustomKey("RecentSourceInfo") as System.Collections.Generic.Dictionary<string, string>;
+            var recentInfo = Singleton<Vdb>.GetInstance().DataCustomKey("RecentSourceInfo") as global::System.Collections.Generic.Dictionary<string, string>;
             if (recentInfo != null)
             {
                 string sourceType, action;
@@ -363,7 +363,7 @@ namespace Tizen.Tv.App.CoBA.Components.LiveTV
 
             // A new dictionary is stored rather than mutating the cached one, so readers holding
             // the earlier instance do not see it change.
-            recentInfo = new System.Collections.Generic.Dictionary<string, string>();
+            recentInfo = new global::System.Collections.Generic.Dictionary<string, string>();
             recentInfo.Add("SourceType", tileData.SourceType.ToString());
             recentInfo.Add("ActionData", tileData.ActionData);
 

@@ -1,5 +1,4 @@
 using Tizen.TV.Service.CoBA.Common;
-using Tizen.TV.Service.CoBA.Components;
 using Tizen.TV.Service.CoBA.Core;
 using Tizen.TV.Broadcast.TVService.API.Interface;
 

@@ -6,7 +6,6 @@ using Newtonsoft.Json;
 using Tizen.TV.ContextAware;
 
 using Tizen.TV.Service.CoBA.Common;
-using Tizen.TV.Service.CoBA.Core.Data.Player;
 using Tizen.TV.Service.CoBA.Core.Manager;
 
 namespace Tizen.Tv.App.CoBA.Components.LiveTV
@@ -60,7 +59,7 @@ namespace Tizen.Tv.App.CoBA.Components.LiveTV
 
             // The sync runs on its own thread, so the constructor returns before the service
             // answers. The callback is invoked on that thread, not on the caller's.
-            System.Threading.Thread syncThread = new System.Threading.Thread(() =>
+            global::System.Threading.Thread syncThread = new global::System.Threading.Thread(() =>
             {
                 bool cacheUpdated = this.Sync();
                 if (cacheUpdated)
@@ -282,7 +281,7 @@ namespace Tizen.Tv.App.CoBA.Components.LiveTV
                 // InvalidOperationException is logged only as a debug line. Any other exception is
                 // logged in full. A null Source string on a channel makes ToUpperInvariant throw,
                 // so it also ends here and fails the whole fetch.
-                if (e is System.InvalidOperationException)
+                if (e is global::System.InvalidOperationException)
                 {
                     FSLogger.DebugC("FAILED to get Channel List.");
                 }

@@ -18,7 +18,7 @@ namespace Tizen.Tv.App.CoBA.Components.LiveTV {
         private static readonly object AutoLock = new object();
 
         // Members
-        Dictionary<SourceType, List<System.WeakReference<IContextAwareEventListener>>> listContextAwareEventNotify = new Dictionary<SourceType, List<System.WeakReference<IContextAwareEventListener>>>();
+        Dictionary<SourceType, List<global::System.WeakReference<IContextAwareEventListener>>> listContextAwareEventNotify = new Dictionary<SourceType, List<global::System.WeakReference<IContextAwareEventListener>>>();
         Dictionary<SourceType, ContextAwareChCache> Caches = new Dictionary<SourceType, ContextAwareChCache>();
 
         // Constructors
@@ -78,7 +78,7 @@ namespace Tizen.Tv.App.CoBA.Components.LiveTV {
 
                 // A weak reference lets a screen be collected even if it never unregisters. The
                 // same handler registered twice is stored twice and notified twice per event.
-                listContextAwareEventNotify[source].Add(new System.WeakReference<IContextAwareEventListener>(handler));
+                listContextAwareEventNotify[source].Add(new global::System.WeakReference<IContextAwareEventListener>(handler));
                 FSLogger.DebugC("RegisterEventHandler %s1 Total : %d1", listContextAwareEventNotify.Count, handler?.ToString());
             }
         }

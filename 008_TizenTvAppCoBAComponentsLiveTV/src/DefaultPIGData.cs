@@ -78,18 +78,18 @@ namespace Tizen.Tv.App.CoBA.Components.LiveTV
         {
             string[] split = instanceID.Split('.');
             SourceID = split[0];
-            defaultChType = (ParamDefChType)System.Enum.Parse(typeof(ParamDefChType), split[1]);
+            defaultChType = (ParamDefChType)global::System.Enum.Parse(typeof(ParamDefChType), split[1]);
 
             // The "type/index" form also sets MbrIndex; a plain source name leaves it unchanged.
             if (SourceID.Contains("/"))
             {
                 string[] split2 = SourceID.Split('/');
-                SourceType = (SourceType)System.Enum.Parse(typeof(SourceType), split2[0]);
+                SourceType = (SourceType)global::System.Enum.Parse(typeof(SourceType), split2[0]);
                 MbrIndex = (SourceMbrActivityIndex)int.Parse(split2[1], NumberStyles.Number, CultureInfo.InvariantCulture);
             }
             else
             {
-                SourceType = (SourceType)System.Enum.Parse(typeof(SourceType), SourceID);
+                SourceType = (SourceType)global::System.Enum.Parse(typeof(SourceType), SourceID);
             }
 
             ActionData = (SourceType == SourceType.TUNER) ? split[3] : split[2];

@@ -16,6 +16,7 @@ using Tizen.TV.Service.CoBA.BPI.Library;
 using Tizen.TV.Service.CoBA.Common;
 using Tizen.TV.Service.CoBA.Core.Manager;
 using Tizen.TV.Service.SourceList;
+using SourceType = Tizen.TV.Service.CoBA.Core.Manager.SourceType;
 
 namespace Tizen.Tv.App.CoBA.Components.LiveTV
 {
@@ -583,7 +584,7 @@ namespace Tizen.Tv.App.CoBA.Components.LiveTV
                     }
                 }
             }
-            catch (System.Exception e)
+            catch (global::System.Exception e)
             {
                 FSLogger.Error(e);
             }

@@ -1,11 +1,9 @@
 using Tizen.TV.Service.CoBA.Common;
 using Tizen.TV.Broadcast.TVService.API.Interface;
-using Tizen.TV.Broadcast.TVService.Tdn;
 using Tizen.Tv.App.CoBA.Components;
 using Tizen.TV.Broadcast.Hybridcast;
-using Tizen.TV.Broadcast.Hybridcast.Data;
 using Newtonsoft.Json.Linq;
-using Tizen.TV.Service.ScreenOnScreen.MVLaunchData;
+using Tizen.TV.ScreenOnScreen.MVLaunchData;
 using Tizen.TV.Service.CoBA.Core.Manager;
 
 namespace Tizen.Tv.App.CoBA.Components.LiveTV {

@@ -33,7 +33,7 @@ namespace Tizen.Tv.App.CoBA.Components.LiveTV
                 switch (this.Source)
                 {
                     case ParamSource.RF:
-                        return SourceType.Tv;
+                        return SourceType.TV;
                     case ParamSource.AV:
                         return SourceType.Av;
                     case ParamSource.COMP:
@@ -128,7 +128,7 @@ namespace Tizen.Tv.App.CoBA.Components.LiveTV
                 case ParamSource.RF:
                 case ParamSource.TVPlus:
                 case ParamSource.TVKey:
-                    return SourceType.Tv;
+                    return SourceType.TV;
                 case ParamSource.AV:
                     return SourceType.Av;
                 case ParamSource.COMP:

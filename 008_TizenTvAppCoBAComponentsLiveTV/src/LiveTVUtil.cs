@@ -12,11 +12,9 @@ using Tizen.TV.Broadcast.TVService;
 using Tizen.TV.Broadcast.TVService.API.Interface;
 using Tizen.TV.Broadcast.TVService.Types;
 using Tizen.TV.Service.CoBA.Common;
-using Tizen.TV.Service.CoBA.Common.ThreadExtra;
 using Tizen.TV.Service.CoBA.Core;
 using Tizen.TV.Service.CoBA.Core.Manager;
 using Tizen.TV.System.Config;
-using Tizen.TV.Service.CoBA.BPI.LiveTV;
 using static Tizen.TV.Service.CoBA.Common.FSEventManager;
 using static Tizen.TV.Service.CoBA.Common.FSSystemProperty;
 using static Tizen.TV.Service.CoBA.Core.Manager.SourceManager;
@@ -538,7 +536,7 @@ namespace Tizen.Tv.App.CoBA.Components.LiveTV
 
             switch (sourceType)
             {
-                case SourceType.UNKNOWN:
+                case SourceType.Undefined:
                     {
                         nameAndIcon = new Tuple<string, string>("", "");
                         break;
@@ -764,7 +762,7 @@ namespace Tizen.Tv.App.CoBA.Components.LiveTV
                     return SourceType.RVU;
             }
 
-            return SourceType.UNKNOWN;
+            return SourceType.Undefined;
         }
 
         public static void DecodeChToMajorMinor(string chNumber, out int major, out int minor)
@@ -779,8 +777,8 @@ namespace Tizen.Tv.App.CoBA.Components.LiveTV
                     // 2. With "7.2" it gives 7 and 2. With "12" it gives 12 and 0. A leading
                     // separator, as in "-5", is not at an index above 0, so it is parsed whole as
                     // -5.
-                    var dashIdx = chNumber.IndexOf("-", System.StringComparison.InvariantCulture);
-                    var dotIdx = chNumber.IndexOf(".", System.StringComparison.InvariantCulture);
+                    var dashIdx = chNumber.IndexOf("-", global::System.StringComparison.InvariantCulture);
+                    var dotIdx = chNumber.IndexOf(".", global::System.StringComparison.InvariantCulture);
                     if (dashIdx > 0)
                     {
                         major = int.Parse(chNumber.Substring(0, dashIdx), NumberStyles.Any, CultureInfo.InvariantCulture);

@@ -204,7 +204,7 @@ namespace Tizen.Tv.App.CoBA.Components.LiveTV
             numOfLiveTV = Singleton<TVServiceManager>.GetInstance().GetRFChannelCount();
             if (numOfLiveTV > 0)
             {
-                onNowSections.Add(Component.ComponentID("s/livetv.pig_layer", $"Default.{SourceType.Tv}.{maxChNum}"));
+                onNowSections.Add(Component.ComponentID("s/livetv.pig_layer", $"Default.{SourceType.TV}.{maxChNum}"));
             }
         }
 
@@ -259,7 +259,7 @@ namespace Tizen.Tv.App.CoBA.Components.LiveTV
                             // sorts as a number: "00003,x" comes before "00012,y". The child name
                             // appended to the key keeps positions that are equal but belong to
                             // different children from colliding.
-                            int.TryParse(LiveTVUtil.GetJsonValue(data, "position"), System.Globalization.NumberStyles.Any, CultureInfo.InvariantCulture, out int position);
+                            int.TryParse(LiveTVUtil.GetJsonValue(data, "position"), global::System.Globalization.NumberStyles.Any, CultureInfo.InvariantCulture, out int position);
                             string key = string.Format("{0:D5}", position) + "," + child;
                             // Add throws if the same child name appears twice. The catch skips
                             // that child and logs it, and the rest are still added.

@@ -113,7 +113,7 @@ namespace Tizen.Tv.App.CoBA.Components.LiveTV{
                 // a move.
                 previousFocusedId = LastFocusedComponent;
             }
-            catch (System.Exception e){
+            catch (global::System.Exception e){
                 FSLogger.Exception(e);
             }
             return false;

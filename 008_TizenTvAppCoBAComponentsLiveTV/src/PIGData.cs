@@ -22,7 +22,7 @@ namespace Tizen.Tv.App.CoBA.Components.LiveTV
         public bool AppPlayable = false;
         public bool AppLock = false;
 
-        public SourceType SourceType = SourceType.UNDEFINED;
+        public SourceType SourceType = SourceType.Undefined;
         public SourceMbrActivityIndex MbrIndex = SourceMbrActivityIndex.UNDEFINED;
         public bool IsTVPlus = false;
         public string ActionData = "";
@@ -269,7 +269,7 @@ namespace Tizen.Tv.App.CoBA.Components.LiveTV
                 AppStoreID = "";
                 AppPlayable = false;
                 AppLock = false;
-                SourceType = SourceType.UNDEFINED;
+                SourceType = SourceType.Undefined;
                 MbrIndex = SourceMbrActivityIndex.UNDEFINED;
                 IsTVPlus = false;
                 ActionData = "";

@@ -42,7 +42,7 @@ namespace Tizen.Tv.App.CoBA.Components.LiveTV{
                 }
                 FSLogger.CheckTime($"[After] ActionType: {actionType}, SourceType: {sourceType}, ActionData: {actionData}");
             }
-            catch (System.Exception e){
+            catch (global::System.Exception e){
                 FSLogger.Error(e);
             }
         }
@@ -93,7 +93,7 @@ namespace Tizen.Tv.App.CoBA.Components.LiveTV{
                 using(ISourceControl sourceControl = Tizen.TV.Broadcast.TVService.TVServiceAPI.Instance().CreateSourceControl(
                         Tizen.TV.Broadcast.TVService.Types.Profile.Zero, 0)) {
                     if (!string.IsNullOrEmpty(actionID)) {
-                        ret = sourceControl.SetPreviewSource(source, ulong.Parse(actionID, System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture), "com.quavilor.tv.csfs");
+                        ret = sourceControl.SetPreviewSource(source, ulong.Parse(actionID, global::System.Globalization.NumberStyles.Any, global::System.Globalization.CultureInfo.InvariantCulture), "com.quavilor.tv.csfs");
                     }
                     else {
                         ret = sourceControl.SetPreviewSource(source, "com.quavilor.tv.csfs");

@@ -33,7 +33,7 @@ namespace Tizen.Tv.App.CoBA.Components.LiveTV
                     // Clamps the progress position to display_until. If the current time stamp is
                     // 1200 and display_until is "1000", display_current becomes "1000". Only
                     // LiveTV preview components with a progress bar do this.
-                    PreviewChData.extension.display_current = Math.Min(LiveTVUtil.GetCurrentTimeStamp(), Int32.Parse(PreviewChData.extension.display_until, System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture)).ToString();
+                    PreviewChData.extension.display_current = Math.Min(LiveTVUtil.GetCurrentTimeStamp(), Int32.Parse(PreviewChData.extension.display_until, global::System.Globalization.NumberStyles.Any, global::System.Globalization.CultureInfo.InvariantCulture)).ToString();
                 }
             }
             UIJson = ResourcePreviewCh.GeneratePreviewCh(PreviewChData);

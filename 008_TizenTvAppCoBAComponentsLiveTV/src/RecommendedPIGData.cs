@@ -1,6 +1,5 @@
 using System;
 using Tizen.TV.Service.CoBA.Common;
-using Tizen.TV.Service.CoBA.BPI.PIG;
 using Tizen.TV.Service.CoBA.Core;
 using Tizen.TV.Broadcast.TVService;
 using Tizen.TV.Broadcast.TVService.Types;

@@ -205,7 +205,7 @@ namespace Tizen.Tv.App.CoBA.Components.LiveTV
                         }
                     }
                 }
-                catch (System.Exception e)
+                catch (global::System.Exception e)
                 {
                     FSLogger.ErrorC("Can't retrieve logo path %s1: %s2", chKey, e.Message);
                 }
@@ -247,7 +247,7 @@ namespace Tizen.Tv.App.CoBA.Components.LiveTV
                     logoPath = null;
                 }
             }
-            catch (System.Exception e)
+            catch (global::System.Exception e)
             {
                 FSLogger.ErrorC("Can't retrieve logo path %d1: %s1", downloadID, e.Message);
             }

@@ -11,18 +11,13 @@ using Tizen.TV.Broadcast.Pvr;
 using Tizen.TV.Broadcast.TVService;
 
 using Tizen.TV.Service.CoBA.Common;
-using Common = Tizen.TV.Service.CoBA.Common.Data;
-using CorePlugin = Tizen.TV.Service.CoBA.Core.Plugin;
 using static Tizen.TV.Broadcast.Hybridcast.HybridcastAPIFactory;
 using Tizen.TV.Broadcast.Hybridcast.Types;
-using LiveTVResource;
 using Tizen.TV.Broadcast.Hybridcast.Live;
 using Tizen.TV.Broadcast.Hybridcast.TVPlus;
 using Tizen.Applications;
-using Tizen.TV.Broadcast.Hybridcast.System;
 
 using Tizen.TV.Service.CoBA.Core;
-using static Tizen.TV.Service.CoBA.BPI.BroadcastAppManager;
 
 namespace Tizen.Tv.App.CoBA.Components.LiveTV
 {

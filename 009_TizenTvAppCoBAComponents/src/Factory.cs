@@ -93,7 +93,7 @@ namespace Tizen.Tv.App.CoBA.Components
         {
             try
             {
-                ResourceSearch.Prepare();
+                ResourceSearch.ResourceSearch.Prepare();
             }
             catch (Exception ex)
             {

@@ -4,7 +4,6 @@ using Tizen.TV.Service.CoBA.BPI;
 using Tizen.TV.Service.CoBA.Core;
 using Tizen.TV.Service.CoBA.Core.Manager;
 using Tizen.TV.Service.CoBA.Common;
-using Tizen.TV.System.CEC;
 
 namespace Tizen.Tv.App.CoBA.Components.Source
 {

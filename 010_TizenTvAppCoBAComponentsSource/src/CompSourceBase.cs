@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using ResourceSource;
+using static Tizen.Tv.App.CoBA.Components.Source.ResourceSource;
 using Tizen.TV.Service.CoBA.Common;
 using Tizen.TV.Service.CoBA.Core;
 using Tizen.TV.Service.CoBA.Core.Util;
@@ -68,7 +68,7 @@ namespace Tizen.Tv.App.CoBA.Components.Source
                 FSLogger.ErrorC("Unavailable Instance ID : [%s1]", instanceId);
                 return null;
             }
-            return System.Activator.CreateInstance(sourceType, new object[] { parent, instanceId, sourceInfo }) as Component;
+            return global::System.Activator.CreateInstance(sourceType, new object[] { parent, instanceId, sourceInfo }) as Component;
         }
 
         public override void Run(int syncCount = 0)
@@ -81,7 +81,7 @@ namespace Tizen.Tv.App.CoBA.Components.Source
             // once against the manager's current copy.
             SourceManager.GetInstance().RegisterEventHandler(delegateSourceListChangedEvent, false);   // do not notify in this section
 
-            if (SourceInfo != null && SourceInfo.SourceType != SourceType.Unknown)
+            if (SourceInfo != null && SourceInfo.SourceType != SourceType.Undefined)
             {
                 SourceInfo sourceInfo;
                 SourceManager.GetInstance().GetSourceInfo(InstanceID, out sourceInfo);
@@ -500,9 +500,9 @@ namespace Tizen.Tv.App.CoBA.Components.Source
                     case SourceType.Tuner:
                     case SourceType.Atv:
                     case SourceType.Dtv:
-                    case SourceType.Hdmi1:
-                    case SourceType.Hdmi2:
-                    case SourceType.Hdmi3:
+                    case SourceType.HDMI1:
+                    case SourceType.HDMI2:
+                    case SourceType.HDMI3:
                         if (sourceInfo != null)
                         {
                             UpdateSourceInfo(sourceInfo, true);
@@ -599,7 +599,7 @@ namespace Tizen.Tv.App.CoBA.Components.Source
             if (SourceInfo == null)
                 throw new Exception($"[{ID}] Invalid Source Info");
 
-            CompSourceCommon.ChangeSource(InstanceID, supportMSLayer: IsSupportMSLayer);
+            CompSourceCommon.ChangeSource(InstanceID, viaMultiScreen: IsSupportMSLayer);
         }
 
         #endregion
@@ -615,7 +615,7 @@ namespace Tizen.Tv.App.CoBA.Components.Source
             if (SourceManager.GetInstance().IsMbrSupported() && IsOriginalComponent() != true && SourceInfo.SourceCategory == SourceCategory.Stb)
                 return Globals.SourceLocation.AppLayerForSetupTV;
 
-            if ((SourceInfo.Conditions & HdmiCecCommon.SourceCondition.UHD) == HdmiCecCommon.SourceCondition.UHD)
+            if ((SourceInfo.Conditions & SourceCondition.UHD) == SourceCondition.UHD)
                 return Globals.SourceLocation.AppLayerForUHDBD;
 
             switch (SourceInfo.MbrActivityMode)

@@ -426,7 +426,7 @@ namespace Tizen.Tv.App.CoBA.Components.Source
                         editMenu = ResourceSource.EditMenuItem.SoundbarOrReceiver.ToString();
                         if (!string.IsNullOrEmpty(sourceInfo.IconPath))
                         {
-                            string iconFileName = System.IO.Path.GetFileName(sourceInfo.IconPath);
+                            string iconFileName = global::System.IO.Path.GetFileName(sourceInfo.IconPath);
                             // Either the edit name or the icon file name prefix picks the receiver
                             // icon. Only the focused slot is filled.
                             if (editName == "Soundbar" || iconFileName.StartsWith("i_icon_device_m_soundbar"))
@@ -730,7 +730,7 @@ namespace Tizen.Tv.App.CoBA.Components.Source
                     // This is resolved once per process. Creating or removing the file later has
                     // no effect until restart.
                     string path = DB.PATH_ROOT + "shared/res/SidebarMode";
-                    sidebarMode = System.IO.File.Exists(path);
+                    sidebarMode = global::System.IO.File.Exists(path);
                     FSLogger.ErrorC("SidebarMode : %s1", s1: sidebarMode.Value ? "T" : "F");
                 }
 

@@ -1,4 +1,3 @@
-using Tizen.TV.Service.ScreenOnScreen;
 using System;
 using System.Collections.Generic;
 using Tizen.TV.Service.CoBA.BPI;
@@ -77,7 +76,7 @@ namespace Tizen.Tv.App.CoBA.Components.Source
 			{
 				// MBR ability holds only for a source whose activity index is Last; a missing
 				// SourceInfo yields false.
-				ret = SourceInfo?.MbrActivityIndex == MbrActivityIndex.Last;
+				ret = SourceInfo?.MbrActivityIndex == SourceMbrActivityIndex.Last;
 			}
 			
 			return ret;

@@ -1,3 +1,4 @@
+using Tizen.TV.Service.CoBA.Common;
 using System;
 using Tizen.TV.Service.CoBA.BPI;
 using Tizen.TV.Service.CoBA.Core;

@@ -3,9 +3,10 @@ using System.Collections.Generic;
 using System.IO;
 using Newtonsoft.Json.Linq;
 using Tizen.TV.Service.CoBA.BPI;
+using MenuItem = Tizen.TV.Service.CoBA.BPI.MenuItem;
 using Tizen.TV.Service.CoBA.Common;
 using Tizen.TV.Service.CoBA.Core.Manager;
-using static ResourceSource;
+using static Tizen.Tv.App.CoBA.Components.Source.ResourceSource;
 using System.Linq;
 
 namespace Tizen.Tv.App.CoBA.Components.Source
@@ -48,7 +49,7 @@ namespace Tizen.Tv.App.CoBA.Components.Source
             {
                 // Every element needs a CompSourceBase owner, because the rest of the class
                 // dereferences parent without a null check.
-                throw new System.ArgumentException("Invalid Entity : "+entity.ID);
+                throw new global::System.ArgumentException("Invalid Entity : "+entity.ID);
             }
 
             // MultiView
@@ -305,9 +306,9 @@ namespace Tizen.Tv.App.CoBA.Components.Source
             // Both MDCEverConnectedIn and PcOn must be set. When they are, the title becomes the
             // edit name only if HasEditName is set, and otherwise null, replacing the name chosen
             // above.
-            if (sourceInfo.SourceCategory == SourceCategory.HDMI && (sourceInfo.Conditions & (HdmiCondition.MDCEverConnectedIn | HdmiCondition.PcOn)) == (HdmiCondition.MDCEverConnectedIn | HdmiCondition.PcOn))
+            if (sourceInfo.SourceCategory == SourceCategory.HDMI && (sourceInfo.Conditions & (SourceCondition.MDCEverConnectedIn | SourceCondition.PcOn)) == (SourceCondition.MDCEverConnectedIn | SourceCondition.PcOn))
             {
-                previewData.title = ((sourceInfo.Conditions & HdmiCondition.HasEditName) == HdmiCondition.HasEditName) ? sourceInfo.EditName : null; // Update title using edit name
+                previewData.title = ((sourceInfo.Conditions & SourceCondition.HasEditName) == SourceCondition.HasEditName) ? sourceInfo.EditName : null; // Update title using edit name
                 FSLogger.InfoC("Update title. " + previewData.title);
             }
 
@@ -325,9 +326,9 @@ namespace Tizen.Tv.App.CoBA.Components.Source
             previewData.unfocused_icon = this.launcherUnfocusedIconPath;
             // This assignment is repeated from a few lines above with the same value.
             previewData.connection_state = sourceInfo.ConnectionState;
-            if (sourceInfo.SourceCategory == SourceCategory.HDMI && (sourceInfo.Conditions & (HdmiCondition.MDCEverConnectedIn | HdmiCondition.PcOn)) == (HdmiCondition.MDCEverConnectedIn | HdmiCondition.PcOn))
+            if (sourceInfo.SourceCategory == SourceCategory.HDMI && (sourceInfo.Conditions & (SourceCondition.MDCEverConnectedIn | SourceCondition.PcOn)) == (SourceCondition.MDCEverConnectedIn | SourceCondition.PcOn))
             {
-                previewData.title = ((sourceInfo.Conditions & HdmiCondition.HasEditName) == HdmiCondition.HasEditName) ? sourceInfo.EditName : null; // Update title using edit name
+                previewData.title = ((sourceInfo.Conditions & SourceCondition.HasEditName) == SourceCondition.HasEditName) ? sourceInfo.EditName : null; // Update title using edit name
                 FSLogger.InfoC("Update title. " + previewData.title);
             }
 

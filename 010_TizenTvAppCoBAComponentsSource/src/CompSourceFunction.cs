@@ -149,7 +149,7 @@ namespace Tizen.Tv.App.CoBA.Components.Source
                     // A timed-out send is only logged. The Pause call below still runs.
                     if (false == FSTimeoutCall.Run(delegate (object o)
                     {
-                        Mbr.SendKeyIndex((int)functionType, deviceType);
+                        Mbr.SendKeyIndex((MbrKeyIndex)functionType, deviceType, false);
                     }))
                     {
                         FSLogger.ErrorC("Timeout - Mbr.SendKeyIndex");

@@ -159,7 +159,7 @@ namespace Tizen.Tv.App.CoBA.Components.Source
             {
                 FSLogger.InfoD($"  my user data : [{hotplugTag}]");
                 // A non-string user data yields null here, so fromHotplug stays false.
-                fromHotplug = hotplugTag == Globals.HOTPLUG_POSTFIX;
+                fromHotplug = hotplugTag == Tizen.TV.Service.CoBA.Core.Manager.Globals.HOTPLUG_POSTFIX;
                 if (fromHotplug)
                 {
                     FSLogger.ErrorD($"  AddToHome from Hotplug : [{ID}]   fromHotplug:[{FSLogger.Boolean2String(fromHotplug)} | {FSLogger.Boolean2String(FromHotplug)}]");

@@ -6,7 +6,8 @@ using System.Collections.Generic;
 using Newtonsoft.Json;
 
 using Tizen.TV.Service.CoBA.Common;
-using ResourceSource;
+using Tizen.TV.Service.CoBA.Core.Manager;
+using static Tizen.Tv.App.CoBA.Components.Source.ResourceSource;
 
 namespace Tizen.Tv.App.CoBA.Components.Source
 {
@@ -38,8 +39,8 @@ namespace Tizen.Tv.App.CoBA.Components.Source
                     {
                         switch (parent.SourceInfo.SourceType)
                         {
-                            case Core.Manager.SourceType.HDMI_3:
-                            case Core.Manager.SourceType.HDMI_4:
+                            case Core.Manager.SourceType.HDMI3:
+                            case Core.Manager.SourceType.HDMI4:
                             case Core.Manager.SourceType.TMDS_3:
                             case Core.Manager.SourceType.TMDS_4:
                                 isSupportBottomBadgeIcon = true;
@@ -64,7 +65,7 @@ namespace Tizen.Tv.App.CoBA.Components.Source
             }
         }
 
-        public CompSourceHdmiElement(BPI.Entity entity) : base(entity, isBase: true)
+        public CompSourceHdmiElement(BPI.Entity entity) : base(entity, hasMenu: true)
         {
         }
         public override void OnExit()

@@ -67,7 +67,7 @@ namespace Tizen.Tv.App.CoBA.Components.Source
 				layerID = component.ID;
 				// The multiscreen app's own layer shows the full list; only other packages with
 				// this feature get the multiview filtering.
-				if (isSupportMSLayer && Common.DB.PACKAGE_NAME != Globals.APP_ID_MULTISCREEN)
+				if (isSupportMSLayer && DB.PACKAGE_NAME != Globals.APP_ID_MULTISCREEN)
 				{
 					isMultiviewSourceLayer = true;
 				}
@@ -274,7 +274,7 @@ namespace Tizen.Tv.App.CoBA.Components.Source
 						continue;
 					}
 
-					if (sourceInfo.SourceType == SourceType.UNDEFINED)
+					if (sourceInfo.SourceType == SourceType.Undefined)
 					{
 						FSLogger.ErrorC("Undefined sourceType! - sourceID : {0}", sourceID);
 						continue;
@@ -476,7 +476,7 @@ namespace Tizen.Tv.App.CoBA.Components.Source
 					}
 
 					var sourceType = sourceInfo.SourceType;
-					if (sourceType == SourceType.UNDEFINED)
+					if (sourceType == SourceType.Undefined)
 					{
 						FSLogger.ErrorC("Undefined sourceType! - sourceID : {0}", sourceId);
 						continue;

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Timers;
 using System.Web;
 using Newtonsoft.Json;
-using ResourceSource;
+using static Tizen.Tv.App.CoBA.Components.Source.ResourceSource;
 using System.Runtime.Loader;
 using Tizen.TV.Service.CoBA.BPI;
 using Tizen.TV.Service.CoBA.Common;

@@ -45,7 +45,7 @@ namespace Tizen.Tv.App.CoBA.Components.Source
             base.Run(syncCount);
 
             // Watch the key so later changes rebuild the list.
-            Vconf.NotifyKeyChanged(Globals.VCONF_KEY_TV_TO_LUXO_INSTANCEID_LIST, OnLuxoVconfCallback, System.IntPtr.Zero);
+            Vconf.NotifyKeyChanged(Globals.VCONF_KEY_TV_TO_LUXO_INSTANCEID_LIST, OnLuxoVconfCallback, global::System.IntPtr.Zero);
         }
 
         /// <summary>

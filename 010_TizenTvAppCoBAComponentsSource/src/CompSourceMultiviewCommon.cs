@@ -1,3 +1,4 @@
+using Core = Tizen.TV.Service.CoBA.Core;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;
@@ -6,7 +7,7 @@ using Tizen.TV.ScreenOnScreen;
 using Tizen.TV.ScreenOnScreen.Common.MVInfo;
 using Tizen.TV.ScreenOnScreen.MVLaunchData;
 using Tizen.TV.Service.CoBA.BPI;
-using Tizen.TV.Service.CoBA.BPI.MessageBox;
+using static Tizen.TV.Service.CoBA.BPI.MessageBox;
 using Tizen.TV.Service.CoBA.Common;
 using Tizen.TV.Service.CoBA.Core.Manager;
 using Tizen.TV.Service.CoBA.Core.Util;
@@ -316,7 +317,7 @@ namespace Tizen.Tv.App.CoBA.Components.Source
                     targetAppID = launchAppID;
 
                     // convert to multiview launchdata for change source
-                    if (sourceType == (int)Core.Manager.SourceType.UsbCamera)
+                    if (sourceType == (int)Core.Manager.SourceType.USBCAM)
                     {
                         FSLogger.ErrorC("[MVP] Launch UsbCam");
                     }
@@ -469,7 +470,7 @@ namespace Tizen.Tv.App.CoBA.Components.Source
         {
             // Any source type other than the USB camera falls back to the default TV viewer.
             string appID = DefaultTVViewerAppID;
-            if(sourceType == (int)Core.Manager.SourceType.UsbCamera)
+            if(sourceType == (int)Core.Manager.SourceType.USBCAM)
             {
                 appID = UsbCamAppID;
             }

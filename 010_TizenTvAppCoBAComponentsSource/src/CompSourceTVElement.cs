@@ -1,6 +1,6 @@
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using ResourceSource;
+using static Tizen.Tv.App.CoBA.Components.Source.ResourceSource;
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -1,3 +1,4 @@
+using Core = Tizen.TV.Service.CoBA.Core;
 using Newtonsoft.Json;
 using System.Collections.Generic;
 using Tizen.TV.Service.CoBA.BPI;

@@ -1,4 +1,3 @@
-using Tizen.TV.CoBA.Components.Source;
 using Tizen.TV.Service.CoBA.BPI;
 using Tizen.TV.Service.CoBA.Core.Manager;
 using Tizen.TV.Service.CoBA.Common;

@@ -4,7 +4,7 @@ using Tizen.TV.Service.CoBA.Common;
 using Tizen.TV.Service.CoBA.Core;
 using Tizen.TV.Service.CoBA.Core.Manager;
 using Tizen.TV.Service.CoBA.Core.Util;
-using ResourceSource;
+using static Tizen.Tv.App.CoBA.Components.Source.ResourceSource;
 
 namespace Tizen.Tv.App.CoBA.Components.Source
 {

@@ -1,5 +1,4 @@
 using Tizen.TV.Service.CoBA.BPI;
-using Tizen.TV.Service.CoBA.BPI.Property;
 using Tizen.TV.Service.CoBA.Core.Manager;
 using System.Collections.Generic;
 

@@ -1,6 +1,7 @@
+using Core = Tizen.TV.Service.CoBA.Core;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using ResourceSource;
+using static Tizen.Tv.App.CoBA.Components.Source.ResourceSource;
 using System;
 using Tizen.TV.Service.CoBA.BPI;
 using Tizen.TV.Service.CoBA.Common;

@@ -1,5 +1,4 @@
 using Tizen.TV.Service.CoBA.BPI;
-using Tizen.TV.Service.CoBA.BPI.Property;
 using System.Collections.Generic;
 
 namespace Tizen.Tv.App.CoBA.Components.Source

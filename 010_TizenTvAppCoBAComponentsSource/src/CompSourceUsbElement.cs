@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Tizen.TV.Service.CoBA.BPI;
-using Tizen.TV.Service.CoBA.BPI.Property;
 
 namespace Tizen.Tv.App.CoBA.Components.Source
 {

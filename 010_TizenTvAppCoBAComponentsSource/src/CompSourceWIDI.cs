@@ -1,4 +1,5 @@
-using ResourceSource;
+using Core = Tizen.TV.Service.CoBA.Core;
+using static Tizen.Tv.App.CoBA.Components.Source.ResourceSource;
 using Tizen.TV.Service.CoBA.BPI;
 using Tizen.TV.Service.CoBA.Common;
 using Tizen.TV.Service.CoBA.Core.Manager;

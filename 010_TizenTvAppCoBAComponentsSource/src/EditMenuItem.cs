@@ -1,6 +1,6 @@
 using Core = Tizen.TV.Service.CoBA.Core;
 using System.Collections.Generic;
-using ResourceSource;
+using static Tizen.Tv.App.CoBA.Components.Source.ResourceSource;
 
 using Tizen.TV.Service.CoBA.Common;
 using static Tizen.Tv.App.CoBA.Components.Source.SourceMenuCreator;

@@ -189,9 +189,9 @@ namespace Tizen.Tv.App.CoBA.Components.Source
             { SourceType.AV1,          CompSourceAV.CLASS_ID},
             { SourceType.AV2,          CompSourceAV.CLASS_ID},
             { SourceType.AV3,          CompSourceAV.CLASS_ID},
-            { SourceType.Component1,   CompSourceComponent.CLASS_ID},
-            { SourceType.Component2,   CompSourceComponent.CLASS_ID},
-            { SourceType.Component3,   CompSourceComponent.CLASS_ID},
+            { SourceType.COMP1,   CompSourceComponent.CLASS_ID},
+            { SourceType.COMP2,   CompSourceComponent.CLASS_ID},
+            { SourceType.COMP3,   CompSourceComponent.CLASS_ID},
             { SourceType.HDMI1,        CompSourceHdmi.CLASS_ID},
             { SourceType.HDMI2,        CompSourceHdmi.CLASS_ID},
             { SourceType.HDMI3,        CompSourceHdmi.CLASS_ID},
@@ -200,14 +200,14 @@ namespace Tizen.Tv.App.CoBA.Components.Source
             { SourceType.HDMI7,        CompSourceHdmi.CLASS_ID},
             { SourceType.HDMI1_DVI,    CompSourceHdmi.CLASS_ID},
             { SourceType.HDMI2_DVI,    CompSourceHdmi.CLASS_ID},
-            { SourceType.USBCamera,    CompSourceUsbCam.CLASS_ID },
+            { SourceType.USBCAM,    CompSourceUsbCam.CLASS_ID },
             { SourceType.USB,          CompSourceUsb.CLASS_ID },
             { SourceType.USB_C,        CompSourceUsbC.CLASS_ID },
             { SourceType.PTP,          CompSourcePtp.CLASS_ID },
             { SourceType.DLNA,         CompSourceDlna.CLASS_ID},
             { SourceType.RVU,          CompSourceRvu.CLASS_ID},
-            { SourceType.Wi_Di,        CompSourceWIDI.CLASS_ID},
-            { SourceType.DisplayPort,  CompSourceDisplayPort.CLASS_ID},
+            { SourceType.WIDI,        CompSourceWIDI.CLASS_ID},
+            { SourceType.DISPLAYPORT,  CompSourceDisplayPort.CLASS_ID},
             { SourceType.SDI1,         CompSourceSDI.CLASS_ID},
             { SourceType.SDI2,         CompSourceSDI.CLASS_ID},
             { SourceType.SDI3,         CompSourceSDI.CLASS_ID},
@@ -245,7 +245,7 @@ namespace Tizen.Tv.App.CoBA.Components.Source
         public readonly static List<SourceType> liveTVSupportSourceTypes = new List<SourceType>()
         {
             SourceType.TV, SourceType.AV1, SourceType.AV2, SourceType.AV3,
-            SourceType.Component1, SourceType.Component2, SourceType.Component3,
+            SourceType.COMP1, SourceType.COMP2, SourceType.COMP3,
             SourceType.HDMI1, SourceType.HDMI2, SourceType.HDMI3, SourceType.HDMI4, SourceType.HDMI6, SourceType.HDMI7,
             SourceType.HDMI1_DVI, SourceType.HDMI2_DVI,
             SourceType.RVU,
@@ -342,7 +342,7 @@ namespace Tizen.Tv.App.CoBA.Components.Source
             {
                 FSLogger.InfoC("AppControl LaunchRejectedException!: %s1", e.Message);
             }
-            catch (System.TimeoutException e)
+            catch (global::System.TimeoutException e)
             {
                 FSLogger.InfoC("AppControl TimeoutException: %s1", e.Message);
             }

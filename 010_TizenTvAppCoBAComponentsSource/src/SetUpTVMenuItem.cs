@@ -2,7 +2,7 @@ using BPI = Tizen.TV.Service.CoBA.BPI;
 using Core = Tizen.TV.Service.CoBA.Core;
 using System.Collections.Generic;
 using Newtonsoft.Json;
-using ResourceSource;
+using static Tizen.Tv.App.CoBA.Components.Source.ResourceSource;
 
 using Tizen.TV.Service.CoBA.Common;
 using static Tizen.Tv.App.CoBA.Components.Source.SourceMenuCreator;

@@ -1,18 +1,14 @@
 using Newtonsoft.Json.Linq;
-using ResourceSource.NetUtility.Http.JsonParser;
-using ResourceSource;
+using static Tizen.Tv.App.CoBA.Components.Source.ResourceSource;
 using System;
 using System.Collections.Generic;
-using System.ComponentModel.Components.Common;
 using Tizen.TV.Broadcast.TVService.API.Interface;
 using Tizen.TV.Broadcast.TVService;
 using Tizen.TV.Service.CoBA.BPI;
-using Tizen.TV.Service.CoBA.BPI.OnlineHelp;
 using Tizen.TV.Service.CoBA.Common;
-using Tizen.TV.Service.CoBA.Core.Common;
-using Tizen.TV.Service.CoBA.Core.Interface;
 using Tizen.TV.Service.CoBA.Core.Manager;
 using Tizen.TV.Service.SourceList;
+using SourceType = Tizen.TV.Service.CoBA.Core.Manager.SourceType;
 
 namespace Tizen.Tv.App.CoBA.Components.Source
 {
@@ -92,13 +88,13 @@ namespace Tizen.Tv.App.CoBA.Components.Source
                     // The control is disposed right after SetSource, so no handle outlives a
                     // single switch.
                     using (ISourceControl aMainControl = TVServiceAPI.Instance().CreateSourceControl(
-                                Profile.MAIN_BROADCASTING_DTV, 0))
+                                Tizen.TV.Broadcast.TVService.Types.Profile.MAIN_BROADCASTING_DTV, 0))
                     {
                         // A non-NONE result is only logged. The caller is not told that the switch
                         // failed.
-                        int iResult = aMainControl.SetSource(sourceInfo.SourceType, "NoAppId");
+                        int iResult = aMainControl.SetSource((Tizen.TV.Broadcast.TVService.Types.Source)sourceInfo.SourceType, "NoAppId");
 
-                        if (iResult != ErrorType.NONE)
+                        if (iResult != (int)Tizen.TV.Broadcast.TVService.API.Exception.Result.OK)
                         {
                             FSLogger.ErrorC($"Cannot get SetSource!!! result : {iResult}");
                         }
@@ -154,7 +150,7 @@ namespace Tizen.Tv.App.CoBA.Components.Source
                             var commonData = new SourceCommonData();
                             commonData.source = sourceInfo.SourceType.ToString();
                             commonData.title = sourceInfo.UsbDeviceName;
-                            parameters.Add("device_name", commonData.SourceRawTitle(ComponentType.UsbConnected).Text());
+                            parameters.Add("device_name", SourceRawTitle(commonData, ComponentType.UsbConnected));
                         }
                         else
                         {

@@ -38,9 +38,9 @@ namespace Tizen.Tv.App.CoBA.Components.Source
                         break;
                     }
                 case SourceType.DVI:
-                case SourceType.DVI_1:
-                case SourceType.DVI_2:
-                case SourceType.DVI_3:
+                case SourceType.DVI1:
+                case SourceType.DVI2:
+                case SourceType.DVI3:
                 case SourceType.HDMI:
                 case SourceType.HDMI1:
                 case SourceType.HDMI2:
@@ -182,7 +182,7 @@ namespace Tizen.Tv.App.CoBA.Components.Source
 
             bool isProd = false;
             // Production mode is decided only by whether this file exists, not by its content.
-            System.IO.FileInfo fileInfo = new System.IO.FileInfo("/tmp/FACTORY_PRODCUTION");
+            global::System.IO.FileInfo fileInfo = new global::System.IO.FileInfo("/tmp/FACTORY_PRODCUTION");
             isProd = fileInfo.Exists;
             FSLogger.ErrorC("  Production Mode : %s1", s1: isProd ? "T" : "F");
 

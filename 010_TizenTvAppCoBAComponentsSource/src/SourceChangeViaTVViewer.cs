@@ -62,7 +62,7 @@ namespace Tizen.Tv.App.CoBA.Components.Source
                 // goes ahead.
                 var isNotTimeout = FSTimeoutCall.Run<object>(delegate (Object o)
                 {
-                    Mbr.SetActivityIndex(sourceInfo.MbrActivityIndex);
+                    Mbr.SetActivityIndex((MbrActivityIndex)sourceInfo.MbrActivityIndex);
                 }, null, 5000);
 
                 if (!isNotTimeout)
@@ -103,7 +103,7 @@ namespace Tizen.Tv.App.CoBA.Components.Source
                             {
                                 String currentAppId;
                                 FSConfigAdapter.GetInstance().GetConfigStr(FSConfigAdapter.StrKey.CURRENT_APP_ID, out currentAppId);
-                                int ret = sourceControl.SetSource(sourceInfo.SourceType, currentAppId);
+                                int ret = sourceControl.SetSource((Tizen.TV.Broadcast.TVService.Types.Source)sourceInfo.SourceType, currentAppId);
                                 FSLogger.InfoC("SetSource[%s1], ret[%d1], appId[%s2]", ret, s1: FSLogger.GetEnumName(sourceInfo.SourceType), s2: currentAppId);
                             }
                         }

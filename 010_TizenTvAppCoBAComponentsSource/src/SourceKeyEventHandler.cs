@@ -9,7 +9,6 @@ using Tizen.TV.Service.CoBA.Core.Manager;
 using Tizen.TV.Service.CoBA.Core.Util;
 using Tizen.TV.Service.CoBA.Common;
 
-using Tizen.TV.Service.ScreenOnScreen;
 using Tizen.TV.System.Config;
 
 namespace Tizen.Tv.App.CoBA.Components.Source

@@ -1,7 +1,6 @@
 using System;
 using Tizen.TV.Service.CoBA.Core;
 using Tizen.TV.Service.CoBA.Core.Manager;
-using Tizen.TV.Service.CoBA.Core.Resource;
 using Tizen.TV.Service.CoBA.Common;
 using static Tizen.TV.Service.CoBA.Common.FSConfigAdapter;
 using Tizen.TV.Service.CoBA.BPI;

@@ -40,12 +40,24 @@ namespace Tizen.TV.Service.SourceList
         Other = 54,
     }
 
+    /// <summary>
+    /// The device types that mark a PC source: PC (as in DeviceType), and PC_USB, a PC on the USB-C
+    /// input, on the first number DeviceType leaves free.
+    /// </summary>
+    public enum NameType
+    {
+        PC = DeviceType.PC,
+        PC_USB = 55,
+    }
+
     public enum SourceChangedEventType
     {
         invalid = -1,
         changed = 0,
         // Name the CoBA engine (120) uses for invalid.
         Unknown = invalid,
+        // The source list going away, which ContentSharing (121) ignores.
+        Destroyed = 1,
     }
 
     /// <summary>

@@ -33,6 +33,13 @@ namespace Tizen.TV.Service.CoBA.BPI
         WindowVisibilityOn,
         ShowMenuByArrow,
         ProcessTerminated,
+        // Names the view-DB presentation (073) gives the events it receives by name.
+        NONE = Unknown, KEY_BACK = KeyBack, KEY_HOME = KeyHome, KEY_SOURCE = KeySource, KEY_EXIT = KeyExit,
+        SHOW = Show, SHOW_FINISHED = ShowFinished, HIDE = Hide, HIDE_TIMEOUT = HideTimeOut, SHOW_POPUP = ShowPopup,
+        HIDE_POPUP = HidePopup, SHOW_CONTENT_BROWSER = ShowContentBrowser, HIDE_CONTENT_BROWSER = HideContentBrowser,
+        KEY_MULTIVIEW = KeyMultiView, PAGE_LOADING_COMPLETED = PageLoadingCompleted, SIDEBAR_OPEN = SideBarOpen,
+        SIDEBAR_CLOSE = SidebarClose, SHOW_MENU_BY_LONG_PRESS = ShowMenuByLongPress,
+        WINDOW_VISIBLILITY_ON = WindowVisibilityOn, SHOW_MENU_BY_ARROW = ShowMenuByArrow,
         // Names the CoBA engine (120) uses: the same events, and its own ones.
         EVT_KEY_BACK = KeyBack,
         EVT_HOME = KeyHome,
@@ -50,6 +57,15 @@ namespace Tizen.TV.Service.CoBA.BPI
         SYSTEM_LAYER_INFO_UPDATED,
         // Told by the engine's TV-service cache (120) when a channel search ends.
         E_CHANNEL_SEARCH,
+        // Names the Setting package (006) uses.
+        EFEntityHide = 106,
+        EFEntityDone = 107,
+        // Named by the home package (007).
+        FAVORITE = 108,
+        // Names the Source component (010) uses.
+        SOURCE = KeySource,
+        // Sent to the home Sidebar service (070) to switch to the page where a waiting tile is added.
+        RequestSwitchPage = 109,
     }
 
     public delegate void BPIEventDelegate(BPIEvent e);
@@ -61,7 +77,11 @@ namespace Tizen.TV.Service.CoBA.BPI
         Mouse,
         STB,
         NORMAL,
-        _1_2_X
+        _1_2_X,
+        // Named by the ViewPlugin key checker (127) as "no remote seen yet".
+        None,
+        // The name the ViewPlugin page part (128) uses.
+        Normal = NORMAL
     };
 
     public interface OnBPIListener
@@ -80,6 +100,20 @@ namespace Tizen.TV.Service.CoBA.BPI
         Black,
         Light,
         AppsDim,
+        // Names the Setting package (006) uses.
+        DIMMED = 9,
+        DimType2 = 10,
+        DIM = Dim,
+        DIM_1 = Dim,
+        Small = 11,
+        SIMPLE = 12,
+        ThemeDefaultDim = 13,
+        // Names the source widget (004) uses.
+        BLACK = Black,
+        Default = DefaultDim,
+        Instant = 14,
+        // Names the virtual remote's presentation (142) uses.
+        QAVIEW = 15,
     };
 
     public enum EntityEventType
@@ -89,7 +123,10 @@ namespace Tizen.TV.Service.CoBA.BPI
         Selected,
         MenuSet,
         Show,
-        Hide
+        Hide,
+        // Names the view-DB presentation (073) uses (a move is gated as a menu selection there).
+        OnFocused = Focused, OnUnfocused = Unfocused, OnSelected = Selected, OnMenuSelected = MenuSet,
+        OnShow = Show, OnHide = Hide,
     }
 
     public enum VisibleType

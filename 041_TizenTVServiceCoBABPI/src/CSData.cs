@@ -64,6 +64,14 @@ namespace Tizen.TV.Service.CoBA.BPI
     /// </summary>
     public abstract class Element
     {
+        /// <summary>
+        /// Indexes of a component's elements (MAIN: its first).
+        /// </summary>
+        public enum Index
+        {
+            MAIN = 0,
+        }
+
         public class Attribute
         {
             public Entity Parent;

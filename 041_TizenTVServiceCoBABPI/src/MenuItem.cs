@@ -23,7 +23,9 @@ namespace Tizen.TV.Service.CoBA.BPI
             Remove,
             AddToHome,
             ClearAll,
-            Information
+            Information,
+            // Names the Source component (010) uses.
+            ShowDetailInfo = Information,
         }
 
         public string ID { get; protected set; }

@@ -17,13 +17,17 @@ namespace Tizen.TV.Service.CoBA.BPI
             Center,
             Banner,
             TopLeft,
-            Setting
+            Setting,
+            // Names the Setting package (006) uses.
+            Bottom = 4,
         }
 
         public enum Type
         {
             Always,
-            Debug
+            Debug,
+            // Names the Setting package (006) uses.
+            Toast = 2,
         }
 
         private string message;

@@ -11,7 +11,14 @@ namespace Tizen.TV.Service.CoBA2.BPI
         Create,
         Destroy,
         Cancel,
-        CreateUrgent
+        CreateUrgent,
+        // Kinds the page framework's RequestManager is asked for; it hands the four above on.
+        RESPONSE,
+        DELETE,
+        LOCAL_MODIFY,
+        REQUEST_URGENT,
+        EXISTING,
+        ADJACENT
     }
 
     /// <summary>

@@ -175,9 +175,9 @@ namespace Tizen.TV.Service.Ambient.Util
         {
             string res = "";
 
-            using (var sha1 = new System.Security.Cryptography.SHA1CryptoServiceProvider())
+            using (var sha1 = new global::System.Security.Cryptography.SHA1CryptoServiceProvider())
             {
-                var bytes = sha1.ComputeHash(System.Text.Encoding.UTF8.GetBytes(cont));
+                var bytes = sha1.ComputeHash(global::System.Text.Encoding.UTF8.GetBytes(cont));
 
                 foreach (byte b in bytes)
                     res += b.ToString("X2");

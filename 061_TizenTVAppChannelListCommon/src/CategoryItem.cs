@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Tizen.TV.App.ChannelList.ChannelListTextResources;
+using TextResources = Tizen.TV.App.ChannelList.ChannelListTextResources.TextResources;
 namespace Tizen.TV.App.ChannelList.Common
 {
 	/// <summary>

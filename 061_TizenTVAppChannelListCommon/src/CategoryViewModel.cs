@@ -5,7 +5,7 @@ using Tizen.TV.UIFW.UIConfig;
 using Tizen.TV.FLUX.Component;
 using System.Collections.Generic;
 using System;
-using Tizen.TV.App.ChannelList.ChannelListTextResources;
+using TextResources = Tizen.TV.App.ChannelList.ChannelListTextResources.TextResources;
 
 namespace Tizen.TV.App.ChannelList.Common
 {
@@ -143,7 +143,7 @@ namespace Tizen.TV.App.ChannelList.Common
 		private void CategoryFocusedEvent(object sender, ListBase.ListEventArgs e)
 		{
 			Logger.Debug($"e.EventType={e.EventType}");
-			if (e.EventType == ListBase.ListEventType.GroupItemFocused)
+			if (e.EventType == ListBase.ListEventType.FocusChange)
 			{
 				Logger.Debug($"e.param={e.param}");
 

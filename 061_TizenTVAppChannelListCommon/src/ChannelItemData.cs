@@ -86,7 +86,7 @@ namespace Tizen.TV.App.ChannelList.Common
         this.data = d;
         ServiceId = d.GetServiceId();
         // Set only here, from the channel type. MainIcon uses it to pick the default logo.
-        IsVirtualChannel = d.GetChannelType() == ChannelType.ViatualChannel;
+        IsVirtualChannel = d.GetChannelType() == ChannelType.Virtual;
     }
     public string ChannelName
     {
@@ -99,7 +99,7 @@ namespace Tizen.TV.App.ChannelList.Common
             // cache failed
             Logger.Debug("GetMultilanguageServiceName", "ChannelName");
             // The utility is disposed once the name lookup finishes.
-            using (IServiceDataUtility su = TVServiceAPI.Instance().CreateServiceDataUtility(Profile.ATSC, 1))
+            using (IServiceDataUtility su = TVServiceAPI.Instance().CreateServiceDataUtility(Profile.Main, 1))
             {
                 string tmpName = "";
                 if(!su.GetMultilanguageServiceName(data, ref tmpName, TVSUtil.GetPreferredLanguage()))
@@ -212,7 +212,7 @@ namespace Tizen.TV.App.ChannelList.Common
                 Logger.Fatal("s", "IsFavorite");
 
                 // Any positive value counts as a favourite, not just 1.
-                int r = (int)data.Get(ServiceDataTag.IS_FAVORITE); //built-in
+                int r = (int)data.Get(ServiceDataTag.ServiceFav); //built-in
                 Logger.Fatal("e r=" + r, "IsFavorite");
                 return r > 0;
             }
@@ -235,7 +235,7 @@ namespace Tizen.TV.App.ChannelList.Common
         {
             get
             {
-                return (DynamicStatus)data.Get(ServiceDataTag.DYNAMIC_SERVICE);
+                return (DynamicStatus)data.Get(ServiceDataTag.ServiceState);
             }
         }
 
@@ -253,7 +253,7 @@ namespace Tizen.TV.App.ChannelList.Common
         {
             get
             {
-                return data.GetLockedMode() != Locked.NONE;
+                return data.GetLockedMode() != LockedMode.Off;
             }
         }
 
@@ -271,7 +271,7 @@ namespace Tizen.TV.App.ChannelList.Common
         {
             get
             {
-                int status = (int)data.Get(ServiceDataTag.IS_SCRAMBLED);
+                int status = (int)data.Get(ServiceDataTag.Scrambled);
                 // Only a status of exactly 1 counts as scrambled.
                 return status == 1 ? true : false;
             }
@@ -307,7 +307,7 @@ namespace Tizen.TV.App.ChannelList.Common
          * @param   : Long time [in] seconds
          * @return  : DateTime structure
          */
-        public static System.DateTime GetDTCTime(ulong seconds) {
+        public static DateTime GetDTCTime(ulong seconds) {
             // Takes seconds since 1970-01-01 UTC. For example, 86400 gives 1970-01-02 00:00 UTC.
             DateTime dt = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
             return dt.AddSeconds(seconds);
@@ -327,7 +327,7 @@ namespace Tizen.TV.App.ChannelList.Common
         {
             get
             {
-                return (ChannelType)data.Get(ServiceDataTag.CHANNEL_TYPE);
+                return (ChannelType)data.Get(ServiceDataTag.ChannelType);
             }
         }
 

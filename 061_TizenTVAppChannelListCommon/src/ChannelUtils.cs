@@ -5,7 +5,6 @@ using System.Linq;
 using Tizen.TV.Broadcast.TVService;
 using Tizen.TV.Broadcast.TVService.Types;
 using Tizen.TV.Broadcast.TVService.API.Interface;
-using Tizen.TV.Broadcast.TVService.API.Wrapper;
 
 namespace Tizen.TV.App.ChannelList.Common
 {
@@ -18,32 +17,30 @@ namespace Tizen.TV.App.ChannelList.Common
         private static CriteriaHelper CriteriaFetch()
         {
            CriteriaHelper criteria = new CriteriaHelper();
-            criteria.Fetch(CriteriaField.SVCE_SERVICE_ID);
-            criteria.Fetch(CriteriaField.SVCE_MAJOR);
-            criteria.Fetch(CriteriaField.SVCE_MINOR);
-            criteria.Fetch(CriteriaField.SVCE_HD_SKIP);
-            criteria.Fetch(CriteriaField.SVCE_NAME);
-            criteria.Fetch(CriteriaField.SVCE_FAVORITE);
-            criteria.Fetch(CriteriaField.SVCE_SERVICE_TYPE);
-            criteria.Fetch(CriteriaField.SVCE_MANUAL_BLOCK);
-            criteria.Fetch(CriteriaField.SVCE_ECAS_CA_MODE);
-            criteria.Fetch(CriteriaField.SVCE_ECAS_SCRAMBLED);
-            criteria.Fetch(CriteriaField.TP_FREQUENCY);
+            criteria.Fetch((int)ServiceDataTag.ServiceID);
+            criteria.Fetch((int)ServiceDataTag.Major);
+            criteria.Fetch((int)ServiceDataTag.Minor);
+            criteria.Fetch((int)ServiceDataTag.ServiceName);
+            criteria.Fetch((int)ServiceDataTag.ServiceFav);
+            criteria.Fetch((int)ServiceDataTag.ServiceType);
+            criteria.Fetch((int)ServiceDataTag.LockedMode);
+            criteria.Fetch((int)ServiceDataTag.Scrambled);
+            criteria.Fetch((int)ServiceDataTag.Frequency);
             return criteria;
         }
 
         internal static ServiceData GetServiceData(UInt64 serviceId)
         {
             var criteria = CriteriaFetch();
-            criteria.Where(CriteriaField.SVCE_SERVICE_ID, serviceId);
+            criteria.Where((int)ServiceDataTag.ServiceID, serviceId);
             // Adds the navigation filter for all channels after the service id filter, so hidden
             // or skipped channels are still found.
-            NavigationModeHelper.GetNavigationCriteria(NavigationMode.ALL, ref criteria);
+            NavigationModeHelper.GetNavigationCriteria(NavigationMode.All, ref criteria);
 
             var servicesData = new List<ServiceData>();
             // The navigation is disposed right after the query, so each lookup opens its own and
             // none is kept between calls.
-            using (IServiceNavigation navigation = TVServiceAPI.Instance().CreateServiceNavigation(Profile.FIRST, 0))
+            using (IServiceNavigation navigation = TVServiceAPI.Instance().CreateServiceNavigation(Profile.Main, 0))
             {
                 navigation.GetServiceList(criteria, servicesData);
             }
@@ -62,11 +59,11 @@ namespace Tizen.TV.App.ChannelList.Common
         internal static List<ServiceData> GetServicesData(List<ulong> services)
         {
             var criteria = CriteriaFetch();
-            criteria.WhereIn(CriteriaField.SVCE_SERVICE_ID, services);
-            NavigationModeHelper.GetNavigationCriteria(NavigationMode.ALL, ref criteria);
+            criteria.WhereIn((int)ServiceDataTag.ServiceID, services);
+            NavigationModeHelper.GetNavigationCriteria(NavigationMode.All, ref criteria);
 
             var servicesData = new List<ServiceData>();
-            using (IServiceNavigation navigation = TVServiceAPI.Instance().CreateServiceNavigation(Profile.FIRST, 0))
+            using (IServiceNavigation navigation = TVServiceAPI.Instance().CreateServiceNavigation(Profile.Main, 0))
             {
                 navigation.GetServiceList(criteria, servicesData);
             }

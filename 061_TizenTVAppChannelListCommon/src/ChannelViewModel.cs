@@ -6,8 +6,6 @@ using Tizen.TV.FLUX.Component;
 using Tizen.NUI;
 using Tizen.NUI.Binding;
 using Tizen.NUI.BaseComponents;
-using Tizen.NUI.UIComponents;
-using Tizen.TV.TVService;
 using Tizen.TV.System;
 
 namespace Tizen.TV.App.ChannelList.Common
@@ -124,7 +122,7 @@ namespace Tizen.TV.App.ChannelList.Common
         private void ChannelListFocusedEvent(object sender, ListBase.ListEventArgs e)
         {
             Logger.Debug($"e.EventType={e.EventType}");
-            if (e.EventType == ListBase.ListEventType.Focus)
+            if (e.EventType == ListBase.ListEventType.FocusChange)
             {
                 Logger.Debug($"e.param={e.param}");
                 foreach (var param in e.param)

@@ -1,6 +1,5 @@
 using System;
 using System.Timers;
-using Tizen.TV.TVService;
 
 namespace Tizen.TV.App.ChannelList.Common
 {
@@ -37,8 +36,10 @@ namespace Tizen.TV.App.ChannelList.Common
         void TimerElapsed(object source, ElapsedEventArgs e)
         {
             Logger.Debug("Timeout occured number=" + number);
-            timer.Stop();
+            // Sent before the timer stops, as Return does: the receivers take a number only while
+            // the input is in progress.
             NumberEntered?.Invoke(this, number);
+            timer.Stop();
             number = "";
         }
 

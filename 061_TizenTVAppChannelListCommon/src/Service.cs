@@ -1,8 +1,6 @@
-using ChannelList;
 using System;
 using Tizen.Applications;
 using Tizen.NUI;
-using Tizen.TV.TVService;
 
 namespace Tizen.TV.App.ChannelList.Common
 {

@@ -4,7 +4,6 @@ using System.Runtime.InteropServices;
 using System.Text.Json;
 using Tizen.TV.Broadcast.TVService;
 using Tizen.TV.Broadcast.TVService.Types;
-using Logger = Tizen.TV.App.ChannelList.Common.Logger;
 
 namespace Tizen.TV.App.ChannelList.Common
 {

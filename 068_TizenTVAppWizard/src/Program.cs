@@ -101,7 +101,7 @@ namespace Tizen.TV.App.Wizard
             base.OnTerminate();
             wizardMng.OnTerminate();
         }
-        public void OnCommand(string command, System.Collections.Generic.Dictionary<string, string> values, ServiceManager.ReplyCallback callback)
+        public void OnCommand(string command, global::System.Collections.Generic.Dictionary<string, string> values, ServiceManager.ReplyCallback callback)
         {
             FSLogger.Info($"Command : {command}");
             // The catch keeps a failing Exit or log call from escaping back into the service

@@ -115,7 +115,7 @@ namespace Com.Quavilor.TV.Home.Media
         FSLogger.DebugC("msoSource[%s1]", s1: FSLogger.GetEnumName(msoSource));
 
         string metaComp = null;
-        if (msoSource != SourceType.Tv && msoSource != SourceType.Na)
+        if (msoSource != SourceType.TV && msoSource != SourceType.Undefined)
         {
           // The provider tile is found by the source type name inside the component ID, so the
           // first ID holding that text wins.
@@ -516,7 +516,7 @@ namespace Com.Quavilor.TV.Home.Media
           {
             if (Singleton<TVServiceManager>.GetInstance().GetRFChannelCount() != 0)
             {
-              if (mso == SourceType.Tv) // Meta RF
+              if (mso == SourceType.TV) // Meta RF
               {
                 FSLogger.InfoC("Add RF at the head (Meta RF)");
                 frontSourceList.Insert(0, LIVETV_TV_ID);

@@ -11,6 +11,7 @@ namespace Com.Quavilor.TV.Home.Media
     using Tizen.TV.Application;
     using Tizen.TV.System;
     using Tizen.Applications;
+    using DirectoryInfo = System.IO.DirectoryInfo;
 
     /// <summary>
     /// Detects media resets by comparing two config counters against the values saved at the

@@ -113,7 +113,7 @@ namespace Com.Quavilor.TV.Home.Sidebar
                     // back.
                     int size = list.Count;
                     writer.WriteLine(size.ToString());
-                    FSLogger.DebugC(size);
+                    FSLogger.DebugC(size.ToString());
                     foreach (string item in list)
                     {
                         writer.WriteLine(item);

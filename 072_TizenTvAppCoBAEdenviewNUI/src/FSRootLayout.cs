@@ -10,9 +10,9 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
         /// <summary>
         /// Raised after every base layout pass so listeners see the updated geometry.
         /// </summary>
-        private EventHandler<System.EventArgs> updateLaout;
+        private EventHandler<global::System.EventArgs> updateLaout;
 
-        public event EventHandler<System.EventArgs> UpdateLayoutEventHandler
+        public event EventHandler<global::System.EventArgs> UpdateLayoutEventHandler
         {
             add
             {

@@ -465,7 +465,7 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
             return library;
         }
 
-        public override DirectoryInfo DirInfo()
+        public override Tizen.Applications.DirectoryInfo DirInfo()
         {
             return nuiApp.DirectoryInfo;
         }
@@ -502,7 +502,7 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
             return false;
         }
 
-        public override System.IDisposable NewBulkOperation()
+        public override global::System.IDisposable NewBulkOperation()
         {
             CheckMainThread();
             return new BulkOperationTracker(this);

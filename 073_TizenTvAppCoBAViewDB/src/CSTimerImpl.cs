@@ -188,6 +188,16 @@ namespace Tizen.Tv.App.CoBA.ViewDB
 
 		// Virtual Methods of BPI
 
+		public override void Start([CallerMemberName] string memberName = "", [CallerFilePath] string sourceFilePath = "", [CallerLineNumber] int sourceLineNumber = 0)
+		{
+			FSEventManager.Send(CbStart, new FSEventManager.Object(this), FSEventManager.Priority.High, memberName + "/CSTimer.Start", sourceFilePath, sourceLineNumber);
+		}
+
+		public override void Stop(bool sync = true)
+		{
+			FSEventManager.Send(CbStop, new FSEventManager.Object(this), FSEventManager.Priority.High, nameof(Stop));
+		}
+
 		public override void Delete()
 		{
 			timer.Elapsed -= CbTimerElapsed;

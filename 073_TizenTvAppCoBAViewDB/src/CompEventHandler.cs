@@ -36,7 +36,8 @@ namespace Tizen.Tv.App.CoBA.ViewDB
 		{
 			if (thread == null)
 			{
-				thread = new Thread(unused => EventThread());
+				// A background thread: the service ends when its application does.
+				thread = new Thread(unused => EventThread()) { IsBackground = true };
 				thread.Start();
 			}
 		}

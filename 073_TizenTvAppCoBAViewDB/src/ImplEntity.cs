@@ -9,6 +9,11 @@ namespace Tizen.Tv.App.CoBA.ViewDB
     /// </summary>
     class ImplEntity
     {
+        /// <summary>
+        /// The UID of an entity not stored yet (and a list index not found).
+        /// </summary>
+        public enum emDefaultValue { Invalid = -1 }
+
         public ImplEntity Parent = null;
         public List<ImplEntity> Children = null;
         public Entity entity = null;

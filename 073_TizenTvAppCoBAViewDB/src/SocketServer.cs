@@ -10,6 +10,7 @@ using System.Threading;
 using Tizen.TV.Service.CoBA.BPI;
 using Tizen.TV.Service.CoBA.Common;
 using System.Globalization;
+using CustomIPC = Tizen.TV.Service.CoBA.Common.CustomIPC;
 
 namespace Tizen.Tv.App.CoBA.ViewDB
 {
@@ -30,7 +31,8 @@ namespace Tizen.Tv.App.CoBA.ViewDB
             // CreateUnixSocket assigns the field can each start a thread.
             if (serverSocket == null)
             {
-                var thread = new Thread(() => Start());
+                // A background thread: the service ends when its application does.
+                var thread = new Thread(() => Start()) { IsBackground = true };
                 thread.Start();
             }
         }

@@ -2,19 +2,16 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.Serialization.Formatters.Binary;
-using Tizen.TV.Service.CoBA.BasicPropertyInterface;
 using Tizen.TV.Service.CoBA.BPI;
 using Tizen.TV.Service.CoBA.BusinessData;
 using Tizen.TV.Service.CoBA.Common;
 using Tizen.TV.System;
 using Newtonsoft.Json;
 
-using Tizen.TV.Service.CoBA.ViewDB;
 using System.Diagnostics;
 
 
 
-using Com.Quavilor.Tv.Service.Coba.Viewdb;
 
 
 

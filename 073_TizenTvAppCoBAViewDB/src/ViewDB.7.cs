@@ -9,7 +9,6 @@ namespace Tizen.Tv.App.CoBA.ViewDB
 {
     partial class ViewDB
     {
-        private IBusinessData businessData;
 
         /// <summary>
         /// Writes the new count and list only when either one differs from the stored element.
@@ -95,8 +94,8 @@ namespace Tizen.Tv.App.CoBA.ViewDB
                         retVal = true;
                     }
                 }
-                businessData.DeleteAllEntity(handler, entityUID);
-                // The cache entry is removed only after the database delete. If DeleteAllEntity
+                businessData.DeleteEntity(handler, entityUID);
+                // The cache entry is removed only after the database delete. If DeleteEntity
                 // throws, the cache still holds the entity.
                 Singleton<EntityCache>.GetInstance().DeleteEntity(entityUID);
                 // Once the parent delete succeeds, the result is true whatever the children

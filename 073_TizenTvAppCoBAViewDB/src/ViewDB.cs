@@ -180,7 +180,7 @@ namespace Tizen.Tv.App.CoBA.ViewDB
         {
             try
             {
-                ControlDB<TableEntity> entityControlDB = new ControlDB<TableEntity>(queryLog: false);
+                ControlDB<TableEntity> entityControlDB = new ControlDB<TableEntity>();
                 List<TableEntity> tableEntityList = null;
                 
                 for (int i = 0; i < retryCount; ++i)

@@ -9,6 +9,7 @@ using Tizen.Applications;
 using Tizen.Applications.NotificationEventListener;
 using Tizen.NUI;
 using Tizen.System;
+using SystemSettings = Tizen.TV.System.Information.SystemSettings;
 using Tizen.TV.Application;
 using Tizen.TV.Application.Utility;
 using Tizen.TV.Application.Window;
@@ -322,7 +323,7 @@ namespace Com.Quavilor.TV.NotificationApp
                 if (e.Locale != null)
                 {
                     NotificationAppTextResources.Resources.Culture
-                        = new CultureInfo(LanguageUtil.ConvertTizenLocaleToDotnetLocale(e.Locale));
+                        = new CultureInfo(Tizen.TV.Service.CoBA.Common.LanguageUtil.ConvertTizenLocaleToDotnetLocale(e.Locale));
                 }
             }
             catch

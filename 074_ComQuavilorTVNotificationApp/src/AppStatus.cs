@@ -109,7 +109,7 @@ namespace Com.Quavilor.TV.NotificationApp
 
         public static event Action PreExit;
 
-        internal static void TryExitAfter(uint second)
+        internal static void TryExitAfter(uint second = 3)
         {
             if (IsViewShowing)
             {

@@ -1,6 +1,4 @@
-using Com.Quavilor.TV.NotificationApp.UI.ViewModel;
 using Com.Quavilor.TV.NotificationApp.UI;
-using Com.Quavilor.TV.NotificationApp.UI.Builder;
 using Tizen.NUI;
 using Tizen.NUI.BaseComponents;
 using Tizen.TV.FLUX;

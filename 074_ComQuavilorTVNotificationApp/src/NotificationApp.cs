@@ -13,7 +13,7 @@ using Com.Quavilor.TV.NotificationApp.Common;
 using Com.Quavilor.TV.NotificationApp.Models;
 using Com.Quavilor.TV.NotificationApp.Views;
 using Tizen.TV.UIFW.UIConfig;
-using TextID = Com.Quavilor.TV.NotificationApp.NotificationAppTextResources;
+using TextID = NotificationAppTextResources.Resources;
 using Tizen.Applications;
 
 namespace Com.Quavilor.TV.NotificationApp

@@ -84,7 +84,7 @@ namespace Com.Quavilor.TV.NotificationApp
                 // The listener record is removed first, then the provider's list is synchronized;
                 // an invalid operation is logged and the list is left unchanged.
                 NotificationListenerManager.Delete(appID, uniqueId);
-                NotificationDataProvider.SyncronizeNotificationList(uniqueId, sendDeleteEvent: NotificationDataProvider.EventType.Deleted);
+                NotificationDataProvider.SyncronizeNotificationList(uniqueId, null, NotificationDataProvider.EventType.Deleted);
             }
             catch(InvalidOperationException)
             {
@@ -183,7 +183,7 @@ namespace Com.Quavilor.TV.NotificationApp
                     // notification is needed to build the event.
                     SendEvent(info, UserEventType.DeleteNotification);
                     NotificationListenerManager.Delete(info.AppID, info.UniqueId);
-                    NotificationDataProvider.SyncronizeNotificationList(info.UniqueId, sendDeleteEvent: NotificationDataProvider.EventType.Deleted);
+                    NotificationDataProvider.SyncronizeNotificationList(info.UniqueId, null, NotificationDataProvider.EventType.Deleted);
                 }
             }
         }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using NUILauncher.Scripts;
 using Tizen.NUI.BaseComponents;
 using Tizen.NUI;
 using Com.Quavilor.TV.NotificationApp.Views;

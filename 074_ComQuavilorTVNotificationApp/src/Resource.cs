@@ -1,5 +1,6 @@
 using Tizen.System;
 using Tizen.TV.FLUX;
+using Tizen.TV.FLUX.Component;
 using Tizen.TV.UIFW.UIConfig;
 using System.IO;
 

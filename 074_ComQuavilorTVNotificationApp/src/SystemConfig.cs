@@ -4,7 +4,7 @@ using LitJson;
 using Tizen.TV.System;
 using Tizen.TV.System.Information;
 using Tizen.TV.System.Manager;
-using static Tizen.TV.System.Config;
+using Tizen.TV.System.Config;
 using static Tizen.TV.System.Information.SystemSettings;
 using static Tizen.TV.System.Vconf;
 
@@ -153,7 +153,7 @@ namespace Com.Quavilor.TV.NotificationApp
                     JsonData jsonObject = JsonMapper.ToObject(result);
                     if (jsonObject?.ContainsKey("mode") == true)
                     {
-                        JsonData jsonData = jsonObject.GetValue("mode");
+                        JsonData jsonData = jsonObject["mode"];
 
                         // Only the exact, case-sensitive string "on" counts. A missing "mode" key
                         // means false.

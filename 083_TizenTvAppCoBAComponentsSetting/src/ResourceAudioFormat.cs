@@ -13,7 +13,11 @@ namespace Tizen.Tv.App.CoBA.Components.Setting
         public enum UIType {
             Pcm,
             Auto,
-            PassThrough
+            PassThrough,
+            // Names the Setting package (006) uses.
+            PCM = Pcm,
+            AUTO = Auto,
+            PASS_THROUGH = PassThrough,
         };
         /// <summary>
         /// Returns an empty string, not JSON, for a value outside UIType, so callers must handle ""

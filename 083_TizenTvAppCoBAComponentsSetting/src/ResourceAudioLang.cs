@@ -42,7 +42,30 @@ namespace Tizen.Tv.App.CoBA.Components.Setting
                 ,DRA_1_0,DRA_2_0,DRA_2_1,DRA_3_0,DRA_3_1
                 ,DRA_4_0,DRA_4_1,DRA_5_0,DRA_5_1,
                 MPEGH, TRUEHD,HE_ACC_INDICATOR_ACC, AC4,
-                Unknown
+                Unknown,
+                // Names the Setting package (006) uses.
+                MPEG = 30,
+                E_AC3 = 31,
+                DTS_HD = DTSHD,
+                DTS_EXPRESS = 32,
+                MPEG_H = MPEGH,
+                MP3 = 33,
+                WMA = 34,
+                WMA_PRO = 35,
+                WMA_LOSSLESS = 36,
+                OGG_VORBIS = 37,
+                FLAC = 38,
+                ALAC = 39,
+                AMR_NB = 40,
+                AMR_WB = 41,
+                G711 = 42,
+                G723 = 43,
+                G726 = 44,
+                G729 = 45,
+                ADPCM = 46,
+                OPUS = 47,
+                PCM = 48,
+                UNKNOWN = Unknown,
 		};
 		public enum UIType {
 			Normal

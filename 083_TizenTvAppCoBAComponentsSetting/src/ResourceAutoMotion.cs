@@ -10,7 +10,9 @@ namespace Tizen.Tv.App.CoBA.Components.Setting
 	public sealed class ResourceAutoMotion
 	{
 		public enum TextType {
-			AutoMotionSetting
+			AutoMotionSetting,
+			// Names the Setting package (006) uses.
+			VOICE_RECEIVED = 1,
 		};
 		public enum UIType {
 			Off,Auto,Custom

@@ -1,7 +1,6 @@
 using Newtonsoft.Json;
 using Tizen.Applications;
 using Tizen.TV.System;
-using Tizen.TV.Service.Internal.CoBA;
 using Tizen.TV.UIFW.UIConfig;
 using System;
 using Tizen.TV.UIFW;

@@ -10,7 +10,9 @@ namespace Tizen.Tv.App.CoBA.Components.Setting
 	public sealed class ResourceCaption
 	{
 		public enum TextType {
-			CaptionOption
+			CaptionOption,
+			// Names the Setting package (006) uses.
+			TITLE_CAPTION = 1,
 		};
 		public enum UIType {
 			Off,On

@@ -10,10 +10,16 @@ namespace Tizen.Tv.App.CoBA.Components.Setting
 	public sealed class ResourceColorSpace
 	{
 		public enum TextType {
-			ColorSpaceSetting
+			ColorSpaceSetting,
+			// Names the Setting package (006) uses.
+			COLOR_SPACE_MENU_ITEM_BASIC = 1,
 		};
 		public enum UIType {
-			Auto,Native,Custom
+			Auto,Native,Custom,
+			// Names the Setting package (006) uses.
+			AUTO = Auto,
+			NATIVE = Native,
+			CUSTOM = Custom,
 		};
 		/// <summary>
 		/// Returns "" for values outside TextType.

@@ -10,7 +10,14 @@ namespace Tizen.Tv.App.CoBA.Components.Setting
 	public sealed class ResourceColorTone
 	{
 		public enum UIType {
-			Off,Cool,Standard,Warm1,Warm2,Natural
+			Off,Cool,Standard,Warm1,Warm2,Natural,
+			// Names the Setting package (006) uses.
+			OFF = Off,
+			COOL = Cool,
+			STANDARD = Standard,
+			WARM_1 = Warm1,
+			WARM_2 = Warm2,
+			NATURAL = Natural,
 		};
 		/// <summary>
 		/// Returns "" instead of JSON for an unknown UIType.

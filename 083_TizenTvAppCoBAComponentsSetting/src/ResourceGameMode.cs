@@ -23,6 +23,18 @@ namespace Tizen.Tv.App.CoBA.Components.Setting
             Auto,
             EnergyRegulation,
             GameModePerformance,
+            // Names the Setting package (006) uses.
+            PopupOptionOn = 12,
+            PopupOptionAuto = 13,
+            OkLowerSelectBtn = 14,
+            CancelLowerSelectBtn = 15,
+            PopupTitle = 16,
+            PopupContent = 17,
+            INFO_MESSAGE_DEDICATED_CONTAINER = 18,
+            INFO_MESSAGE_CLOUD_GAME = 19,
+            BUTTON_CLOSE = 20,
+            INFO_TITLE_DEDICATED_CONTAINER = 21,
+            MENUITEM_GAME_MODE_SETTING = 22,
         }
 
         public enum UIType
@@ -30,6 +42,9 @@ namespace Tizen.Tv.App.CoBA.Components.Setting
             Off,
             On,
             Auto,
+            // Names the Setting package (006) uses.
+            SETTING = 3,
+            INFO = 4,
         }
 
         /// <summary>

@@ -13,6 +13,11 @@ namespace Tizen.Tv.App.CoBA.Components.Setting
             MinimapZoomMultiView,
             Continue,
             Cancel,
+            // Names the Setting package (006) uses.
+            MSGBOX_CONTINUE = 4,
+            MSGBOX_CLOSE = 5,
+            MSGBOX_TITLE = 6,
+            MSGBOX_CONTENTS = 7,
         }
 
         /// <summary>

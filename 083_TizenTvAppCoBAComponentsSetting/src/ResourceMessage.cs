@@ -1,5 +1,6 @@
 using Tizen.TV.Service.CoBA.Common;
 using Tizen.TV.System;
+using Config = Tizen.TV.System.Config;
 
 namespace Tizen.Tv.App.CoBA.Components.Setting
 {
@@ -18,6 +19,8 @@ namespace Tizen.Tv.App.CoBA.Components.Setting
 			 * @brief 기능을 지원하지 않습니다/사용할 수 없습니다.
 			 */
 			FunctionNotAvailable,
+			// Names the Setting package (006) uses.
+			UNAVAILABLE_WHEN_BROADCASTING_PLAYBACK = 1,
 		}
 
 		/**

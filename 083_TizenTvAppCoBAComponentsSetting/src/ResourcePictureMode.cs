@@ -33,7 +33,27 @@ namespace Tizen.Tv.App.CoBA.Components.Setting
             Information,
             EnergyRegulation,
             Dynamic,
-            NeedTimeSet
+            NeedTimeSet,
+            // Names the Setting package (006) uses.
+            Cancel = 19,
+            ConfirmPictureMode = 20,
+            ReferPictureMode = 21,
+            ContinueOK = 22,
+            CONTINUE_KEEP = 23,
+            WARNING = 24,
+            CONTINUE_CHANGE_PIC_MODE = 25,
+            Energy_confirm = 26,
+            Energy_cancel = 27,
+            Energy_title = 28,
+            Energy_content = 29,
+            BtnClose = 30,
+            MsgTitleInformation = 31,
+            MsgBoxModeMsg = 32,
+            MenuName_DynamicContrast = 33,
+            Value_On = 34,
+            Value_UsbHdd = 35,
+            Unavailable = 36,
+            ClockSet = 37,
         }
 
         /// <summary>
@@ -63,7 +83,17 @@ namespace Tizen.Tv.App.CoBA.Components.Setting
             ComfortPicture,
             ComfortPictureHdr,
             FilmMaker,
-            Eco
+            Eco,
+            // Names the Setting package (006) uses.
+            GameHdrAmd = 22,
+            Entertain = 23,
+            PcStandard = 24,
+            GameHdr1oph = 25,
+            Filmmaker = FilmMaker,
+            MultiRetailBright = 26,
+            MultiRetailDark = 27,
+            MultiEnterTainMent = 28,
+            EnterTainMent = 29,
         }
 
         /// <summary>
@@ -76,7 +106,13 @@ namespace Tizen.Tv.App.CoBA.Components.Setting
             HDR,
             HDR10Plus,
             HDR10PlusGame,
-            HDRFreeSync
+            HDRFreeSync,
+            // Names the Setting package (006) uses.
+            Sdr = 5,
+            Hdr10P = 6,
+            Hlg = 7,
+            DolbyVision = 8,
+            Auto = 9,
         }
 
         /// <summary>

@@ -9,7 +9,11 @@ namespace Tizen.Tv.App.CoBA.Components.Setting
         {
             PictureSetup,
             FunctionNotAvailable,
-            Ok  
+            Ok,
+            // Names the Setting package (006) uses.
+            HomeSettingMenuSettingPictureMsgOk = 3,
+            HomeSettingMenuSettingPictureMsgTitle = 4,
+            HomeSettingMenuSettingPictureMsgText = 5,
         }
 
         /// <summary>

@@ -8,7 +8,9 @@ namespace Tizen.Tv.App.CoBA.Components.Setting
     {
         public enum TextType 
         {
-            GotoPictureSetup  
+            GotoPictureSetup,
+            // Names the Setting package (006) uses.
+            TITLE = 1,
         }
         public enum UIType
         {
@@ -16,7 +18,13 @@ namespace Tizen.Tv.App.CoBA.Components.Setting
             Ratio16to9,
             Custom,
             Ratio21to9,
-            Ratio32to9
+            Ratio32to9,
+            // Names the Setting package (006) uses.
+            Ratio16x9 = 5,
+            CUSTOM = Custom,
+            Ratio4x3 = 6,
+            Ratio21x9 = 7,
+            Ratio32x9 = 8,
         }
 
         /// <summary>

@@ -10,12 +10,20 @@ namespace Tizen.Tv.App.CoBA.Components.Setting
             PipSetup,
             Pip  ,
             PipIsNotAvaliable,
-            Ok
+            Ok,
+            // Names the Setting package (006) uses.
+            POPUP_BUTTON = 4,
+            POPUP_DESCRIPTION = 5,
+            POPUP_INFORMATION = 6,
+            TITLE = 7,
         }
         public enum UIType
         {
             Off,
-            On
+            On,
+            // Names the Setting package (006) uses.
+            OFF = Off,
+            ON = On,
         }
 
         /// <summary>

@@ -18,6 +18,8 @@ namespace Tizen.Tv.App.CoBA.Components.Setting
             /// Setup sleep timer
             /// </summary>
             SetupSleepTimer,
+            // Names the Setting package (006) uses.
+            Title = 1,
         }
 
         /// <summary>
@@ -63,6 +65,11 @@ namespace Tizen.Tv.App.CoBA.Components.Setting
             /// 	Sleep time Off
             /// </summary>
             TimerOff,
+            // Names the Setting package (006) uses.
+            Timer30Min = Timer30,
+            Timer60Min = Timer60,
+            Timer120Min = Timer120,
+            Timer180Min = Timer180,
         }
 
         /// <summary>

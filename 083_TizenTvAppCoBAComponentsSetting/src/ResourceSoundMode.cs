@@ -38,6 +38,13 @@ namespace Tizen.Tv.App.CoBA.Components.Setting
             /// Ok
             /// </summary>
             Ok,
+            // Names the Setting package (006) uses.
+            Common_BUTTON_OK = 6,
+            Common_TITLE_02 = 7,
+            Common_MESSAGE_TITLE_01 = 8,
+            Common_MESSAGE_CONTENTS_02 = 9,
+            Common_MESSAGE_CONTENTS_01 = 10,
+            Common_MESSAGE_CONTENTS_03 = 11,
         }
 
         /// <summary>
@@ -152,6 +159,28 @@ namespace Tizen.Tv.App.CoBA.Components.Setting
             /// Soundbar Adative+
             /// </summary>
             SoundbarAdaptivePlus,
+            // Names the Setting package (006) uses.
+            SOUNDBAR_STANDARD = SoundbarStandard,
+            STANDARD = Standard,
+            MUSIC = Music,
+            MOVIE = Movie,
+            CLEAR_VOICE2 = 21,
+            OPTIMIZE = Optimize,
+            ADAPTIVE = 22,
+            AMPLIFY = Amplify,
+            GAME_MODE = 23,
+            SOUNDBAR_DTSVIRTUALX = SoundbarDtsVirtualX,
+            SOUNDBAR_MUSIC = SoundbarMusic,
+            SOUNDBAR_SPEECH = SoundbarSpeech,
+            SOUNDBAR_SPORT = SoundbarSport,
+            SOUNDBAR_MOVIE = SoundbarMovie,
+            SOUNDBAR_NIGHT = SoundbarNight,
+            SOUNDBAR_SURROUND = SoundbarSurround,
+            SOUNDBAR_SMART = SoundbarSmart,
+            SOUNDBAR_GAME = SoundbarGame,
+            SOUNDBAR_ADAPTIVE = SoundbarAdaptive,
+            SOUNDBAR_BASSBOOST = SoundbarBassBoost,
+            SOUNDBAR_ADAPTIVEPLUS = SoundbarAdaptivePlus,
         }
 
         /// <summary>

@@ -29,7 +29,9 @@ namespace Tizen.Tv.App.CoBA.Components.Setting
         /// </summary>
         public enum TextType
         {
-            SubtitleSetup
+            SubtitleSetup,
+            // Names the Setting package (006) uses.
+            Subtitle = 1,
         }
         /// <summary>
         /// UIType

@@ -97,7 +97,7 @@ namespace Tizen.Tv.App.CoBA.Components.HomeNotification
 
                 // The menu language arrives as a Tizen locale and is converted twice, once here
                 // for the culture and once inside the loader for the folder name.
-                FSConfigAdapter.GetInstance().GetConfigStr(FSConfigAdapter.StrKey.MENU_LANGUAGE, out string menuLanguage);
+                FSConfigAdapter.GetInstance().GetConfigStr(FSConfigAdapter.StrKey.MenuLanguage, out string menuLanguage);
                 CultureInfo culture = new CultureInfo(LanguageUtil.ConvertTizenLocaleToDotnetLocale(menuLanguage));
                 // Loads the satellite assembly for the menu language before the lookup, so
                 // ResourceManager can find that culture's strings; without it the lookup falls

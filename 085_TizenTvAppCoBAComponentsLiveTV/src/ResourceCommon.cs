@@ -2,8 +2,6 @@ using System;
 
 // JSON (using Json.net)
 using Newtonsoft.Json;
-using TizenTVUIFramework;
-using TizenTVUIFrameworkUtility;
 
 using Tizen.TV.Service.CoBA.Common;
 

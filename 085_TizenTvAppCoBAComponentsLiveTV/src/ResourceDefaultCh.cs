@@ -5,7 +5,7 @@ using Newtonsoft.Json.Linq;
 
 using Tizen.TV.Broadcast.TVService;
 using Tizen.TV.Service.CoBA.Common;
-using static Tizen.TV.UIFW.UIConfig;
+using Tizen.TV.UIFW.UIConfig;
 
 namespace Tizen.Tv.App.CoBA.Components.LiveTV
 {

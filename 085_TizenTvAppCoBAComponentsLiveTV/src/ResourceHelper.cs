@@ -142,7 +142,7 @@ namespace Tizen.Tv.App.CoBA.Components.LiveTV
                 // Load TextResourceLiveTV.resources.dll
                 string dllPath = ResourceLiveTV.RESOURCE_BASE_PATH + "/" + dotnetLocale + "/";
                 FSLogger.DebugC($"Load dll path : {dllPath}");
-                var assembly = System.Runtime.Loader.AssemblyLoadContext.Default.LoadFromAssemblyPath(dllPath + TEXT_RESOURCE_LOCAL_DLL);
+                var assembly = global::System.Runtime.Loader.AssemblyLoadContext.Default.LoadFromAssemblyPath(dllPath + TEXT_RESOURCE_LOCAL_DLL);
                 if (assembly == null)
                 {
                     FSLogger.ErrorC($"Failed LoadFromAssemblyPath");

@@ -1,4 +1,3 @@
-using Tizen.TV.Application.CoBA.Utility;
 using Tizen.TV.Service.CoBA.Common;
 
 using System;

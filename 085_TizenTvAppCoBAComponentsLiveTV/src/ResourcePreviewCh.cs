@@ -1,7 +1,7 @@
 using System;
 
 using Tizen.TV.Service.CoBA.Common;
-using static Tizen.TV.UIFW.UIConfig;
+using Tizen.TV.UIFW.UIConfig;
 
 namespace Tizen.Tv.App.CoBA.Components.LiveTV
 {

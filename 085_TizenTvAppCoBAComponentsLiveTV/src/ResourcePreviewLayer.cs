@@ -1,4 +1,4 @@
-using static Tizen.TV.UIFW.UIConfig;
+using Tizen.TV.UIFW.UIConfig;
 
 namespace Tizen.Tv.App.CoBA.Components.LiveTV
 {

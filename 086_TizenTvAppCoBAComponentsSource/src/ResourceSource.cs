@@ -10,6 +10,7 @@ using Tizen.TV.Application.Utility;
 using Tizen.TV.System.Config;
 
 using Tizen.TV.Service.CoBA.Core.Manager;
+using PowerState = Tizen.TV.Service.CoBA.Core.Manager.SourcePowerState;
 using Tizen.Tv.App.CoBA.Text.Source;
 
 using System.Reflection;
@@ -171,28 +172,28 @@ namespace Tizen.Tv.App.CoBA.Components.Source
                                     new Tuple<string, string, string, string, string>("UID_SOURCE_COMPONENT", string.Concat(PRINCIPLE_PATH, "i_icon_device_m_component.svg"), null, null, null)},
 
                 {new Tuple<ComponentType, string>(ComponentType.SourcePreview, "HDMI1"),
-                                    new Tuple<string, string, string, string, string>(IsOneHdmiPort ? "COM_SID_HDMI" : "COM_SID_HDMI1", string.Concat(PRINCIPLE_PATH, SourceTypeConverter.CheckReplacedWithMicroHdmi(SourceType.Hdmi1) ? "i_icon_device_m_microhdmi.svg" : IsOneHdmiPort ? "i_icon_device_m_hdmi.svg" : "i_icon_device_m_hdmi1.svg"), null, null, null)},
+                                    new Tuple<string, string, string, string, string>(IsOneHdmiPort ? "COM_SID_HDMI" : "COM_SID_HDMI1", string.Concat(PRINCIPLE_PATH, SourceTypeConverter.CheckReplacedWithMicroHdmi(SourceType.HDMI1) ? "i_icon_device_m_microhdmi.svg" : IsOneHdmiPort ? "i_icon_device_m_hdmi.svg" : "i_icon_device_m_hdmi1.svg"), null, null, null)},
 
                 {new Tuple<ComponentType, string>(ComponentType.SourcePreview, "HDMI2"),
-                                    new Tuple<string, string, string, string, string>(IsOneHdmiPort ? "COM_SID_HDMI" : "COM_SID_HDMI2", string.Concat(PRINCIPLE_PATH, SourceTypeConverter.CheckReplacedWithMicroHdmi(SourceType.Hdmi2) ? "i_icon_device_m_microhdmi.svg" : IsOneHdmiPort ? "i_icon_device_m_hdmi.svg" : "i_icon_device_m_hdmi2.svg"), null, null, null)},
+                                    new Tuple<string, string, string, string, string>(IsOneHdmiPort ? "COM_SID_HDMI" : "COM_SID_HDMI2", string.Concat(PRINCIPLE_PATH, SourceTypeConverter.CheckReplacedWithMicroHdmi(SourceType.HDMI2) ? "i_icon_device_m_microhdmi.svg" : IsOneHdmiPort ? "i_icon_device_m_hdmi.svg" : "i_icon_device_m_hdmi2.svg"), null, null, null)},
 
 		        {new Tuple<ComponentType, string>(ComponentType.SourcePreview, "HDMI3"),
-                                    new Tuple<string, string, string, string, string>(IsOneHdmiPort ? "COM_SID_HDMI" : "COM_SID_HDMI3", string.Concat(PRINCIPLE_PATH, SourceTypeConverter.CheckReplacedWithMicroHdmi(SourceType.Hdmi3) ? "i_icon_device_m_microhdmi.svg" : IsOneHdmiPort ? "i_icon_device_m_hdmi.svg" : "i_icon_device_m_hdmi3.svg"), null, null, null)},
+                                    new Tuple<string, string, string, string, string>(IsOneHdmiPort ? "COM_SID_HDMI" : "COM_SID_HDMI3", string.Concat(PRINCIPLE_PATH, SourceTypeConverter.CheckReplacedWithMicroHdmi(SourceType.HDMI3) ? "i_icon_device_m_microhdmi.svg" : IsOneHdmiPort ? "i_icon_device_m_hdmi.svg" : "i_icon_device_m_hdmi3.svg"), null, null, null)},
 
                 {new Tuple<ComponentType, string>(ComponentType.SourcePreview, "HDMI4"),
-                                    new Tuple<string, string, string, string, string>(IsOneHdmiPort ? "COM_SID_HDMI" : "COM_SID_HDMI4", string.Concat(PRINCIPLE_PATH, SourceTypeConverter.CheckReplacedWithMicroHdmi(SourceType.Hdmi4) ? "i_icon_device_m_microhdmi.svg" : IsOneHdmiPort ? "i_icon_device_m_hdmi.svg" : "i_icon_device_m_hdmi4.svg"), null, null, null)},
+                                    new Tuple<string, string, string, string, string>(IsOneHdmiPort ? "COM_SID_HDMI" : "COM_SID_HDMI4", string.Concat(PRINCIPLE_PATH, SourceTypeConverter.CheckReplacedWithMicroHdmi(SourceType.HDMI4) ? "i_icon_device_m_microhdmi.svg" : IsOneHdmiPort ? "i_icon_device_m_hdmi.svg" : "i_icon_device_m_hdmi4.svg"), null, null, null)},
 
                 {new Tuple<ComponentType, string>(ComponentType.SourcePreview, "HDMI5"),
-                                    new Tuple<string, string, string, string, string>(IsOneHdmiPort ? "COM_SID_HDMI" : "COM_SID_HDMI5", string.Concat(PRINCIPLE_PATH, SourceTypeConverter.CheckReplacedWithMicroHdmi(SourceType.Hdmi5) ? "i_icon_device_m_microhdmi.svg" : IsOneHdmiPort ? "i_icon_device_m_hdmi.svg" : "i_icon_device_m_hdmi5.svg"), null, null, null)},
+                                    new Tuple<string, string, string, string, string>(IsOneHdmiPort ? "COM_SID_HDMI" : "COM_SID_HDMI5", string.Concat(PRINCIPLE_PATH, SourceTypeConverter.CheckReplacedWithMicroHdmi(SourceType.HDMI5) ? "i_icon_device_m_microhdmi.svg" : IsOneHdmiPort ? "i_icon_device_m_hdmi.svg" : "i_icon_device_m_hdmi5.svg"), null, null, null)},
 
                 {new Tuple<ComponentType, string>(ComponentType.SourcePreview, "HDMI6"),
-                                    new Tuple<string, string, string, string, string>(IsOneHdmiPort ? "COM_SID_HDMI" : "COM_SID_HDMI6", string.Concat(PRINCIPLE_PATH, SourceTypeConverter.CheckReplacedWithMicroHdmi(SourceType.Hdmi6) ? "i_icon_device_m_microhdmi.svg" : IsOneHdmiPort ? "i_icon_device_m_hdmi.svg" : "i_icon_device_m_hdmi6.svg"), null, null, null)},
+                                    new Tuple<string, string, string, string, string>(IsOneHdmiPort ? "COM_SID_HDMI" : "COM_SID_HDMI6", string.Concat(PRINCIPLE_PATH, SourceTypeConverter.CheckReplacedWithMicroHdmi(SourceType.HDMI6) ? "i_icon_device_m_microhdmi.svg" : IsOneHdmiPort ? "i_icon_device_m_hdmi.svg" : "i_icon_device_m_hdmi6.svg"), null, null, null)},
 
                 {new Tuple<ComponentType, string>(ComponentType.SourcePreview, "HDMI7"),
-                                    new Tuple<string, string, string, string, string>(IsOneHdmiPort ? "COM_SID_HDMI" : "COM_SID_HDMI7", string.Concat(PRINCIPLE_PATH, SourceTypeConverter.CheckReplacedWithMicroHdmi(SourceType.Hdmi7) ? "i_icon_device_m_microhdmi.svg" : IsOneHdmiPort ? "i_icon_device_m_hdmi.svg" : "i_icon_device_m_hdmi7.svg"), null, null, null)},
+                                    new Tuple<string, string, string, string, string>(IsOneHdmiPort ? "COM_SID_HDMI" : "COM_SID_HDMI7", string.Concat(PRINCIPLE_PATH, SourceTypeConverter.CheckReplacedWithMicroHdmi(SourceType.HDMI7) ? "i_icon_device_m_microhdmi.svg" : IsOneHdmiPort ? "i_icon_device_m_hdmi.svg" : "i_icon_device_m_hdmi7.svg"), null, null, null)},
 
                 {new Tuple<ComponentType, string>(ComponentType.SourcePreview, "HDMI8"),
-                                    new Tuple<string, string, string, string, string>(IsOneHdmiPort ? "COM_SID_HDMI" : "COM_SID_HDMI8", string.Concat(PRINCIPLE_PATH, SourceTypeConverter.CheckReplacedWithMicroHdmi(SourceType.Hdmi8) ? "i_icon_device_m_microhdmi.svg" : IsOneHdmiPort ? "i_icon_device_m_hdmi.svg" : "i_icon_device_m_hdmi8.svg"), null, null, null)},
+                                    new Tuple<string, string, string, string, string>(IsOneHdmiPort ? "COM_SID_HDMI" : "COM_SID_HDMI8", string.Concat(PRINCIPLE_PATH, SourceTypeConverter.CheckReplacedWithMicroHdmi(SourceType.HDMI8) ? "i_icon_device_m_microhdmi.svg" : IsOneHdmiPort ? "i_icon_device_m_hdmi.svg" : "i_icon_device_m_hdmi8.svg"), null, null, null)},
 
                 {new Tuple<ComponentType, string>(ComponentType.SourcePreview, "USB"),
                                     new Tuple<string, string, string, string, string>("UID_SOURCE_USB", string.Concat(PRINCIPLE_PATH, "i_icon_device_m_usb.svg"), null, null, null)},
@@ -280,28 +281,28 @@ namespace Tizen.Tv.App.CoBA.Components.Source
                                     new Tuple<string, string, string, string, string>("UID_SOURCE_COMPONENT", string.Concat(PRINCIPLE_PATH, "i_icon_device_m_component.svg"), null, null, null)},
 
                 {new Tuple<ComponentType, string>(ComponentType.SourceLauncher, "HDMI1"),
-                                    new Tuple<string, string, string, string, string>(IsOneHdmiPort ? "COM_SID_HDMI" : "COM_SID_HDMI1", string.Concat(PRINCIPLE_PATH, SourceTypeConverter.CheckReplacedWithMicroHdmi(SourceType.Hdmi1) ? "i_icon_device_m_microhdmi.svg" : IsOneHdmiPort ? "i_icon_device_m_hdmi.svg" : "i_icon_device_m_hdmi1.svg"), null, null, null)},
+                                    new Tuple<string, string, string, string, string>(IsOneHdmiPort ? "COM_SID_HDMI" : "COM_SID_HDMI1", string.Concat(PRINCIPLE_PATH, SourceTypeConverter.CheckReplacedWithMicroHdmi(SourceType.HDMI1) ? "i_icon_device_m_microhdmi.svg" : IsOneHdmiPort ? "i_icon_device_m_hdmi.svg" : "i_icon_device_m_hdmi1.svg"), null, null, null)},
 
                 {new Tuple<ComponentType, string>(ComponentType.SourceLauncher, "HDMI2"),
-                                    new Tuple<string, string, string, string, string>(IsOneHdmiPort ? "COM_SID_HDMI" : "COM_SID_HDMI2", string.Concat(PRINCIPLE_PATH, SourceTypeConverter.CheckReplacedWithMicroHdmi(SourceType.Hdmi2) ? "i_icon_device_m_microhdmi.svg" : IsOneHdmiPort ? "i_icon_device_m_hdmi.svg" : "i_icon_device_m_hdmi2.svg"), null, null, null)},
+                                    new Tuple<string, string, string, string, string>(IsOneHdmiPort ? "COM_SID_HDMI" : "COM_SID_HDMI2", string.Concat(PRINCIPLE_PATH, SourceTypeConverter.CheckReplacedWithMicroHdmi(SourceType.HDMI2) ? "i_icon_device_m_microhdmi.svg" : IsOneHdmiPort ? "i_icon_device_m_hdmi.svg" : "i_icon_device_m_hdmi2.svg"), null, null, null)},
 
 		        {new Tuple<ComponentType, string>(ComponentType.SourceLauncher, "HDMI3"),
-                                    new Tuple<string, string, string, string, string>(IsOneHdmiPort ? "COM_SID_HDMI" : "COM_SID_HDMI3", string.Concat(PRINCIPLE_PATH, SourceTypeConverter.CheckReplacedWithMicroHdmi(SourceType.Hdmi3) ? "i_icon_device_m_microhdmi.svg" : IsOneHdmiPort ? "i_icon_device_m_hdmi.svg" : "i_icon_device_m_hdmi3.svg"), null, null, null)},
+                                    new Tuple<string, string, string, string, string>(IsOneHdmiPort ? "COM_SID_HDMI" : "COM_SID_HDMI3", string.Concat(PRINCIPLE_PATH, SourceTypeConverter.CheckReplacedWithMicroHdmi(SourceType.HDMI3) ? "i_icon_device_m_microhdmi.svg" : IsOneHdmiPort ? "i_icon_device_m_hdmi.svg" : "i_icon_device_m_hdmi3.svg"), null, null, null)},
 
                 {new Tuple<ComponentType, string>(ComponentType.SourceLauncher, "HDMI4"),
-                                    new Tuple<string, string, string, string, string>(IsOneHdmiPort ? "COM_SID_HDMI" : "COM_SID_HDMI4", string.Concat(PRINCIPLE_PATH, SourceTypeConverter.CheckReplacedWithMicroHdmi(SourceType.Hdmi4) ? "i_icon_device_m_microhdmi.svg" : IsOneHdmiPort ? "i_icon_device_m_hdmi.svg" : "i_icon_device_m_hdmi4.svg"), null, null, null)},
+                                    new Tuple<string, string, string, string, string>(IsOneHdmiPort ? "COM_SID_HDMI" : "COM_SID_HDMI4", string.Concat(PRINCIPLE_PATH, SourceTypeConverter.CheckReplacedWithMicroHdmi(SourceType.HDMI4) ? "i_icon_device_m_microhdmi.svg" : IsOneHdmiPort ? "i_icon_device_m_hdmi.svg" : "i_icon_device_m_hdmi4.svg"), null, null, null)},
 
                 {new Tuple<ComponentType, string>(ComponentType.SourceLauncher, "HDMI5"),
-                                    new Tuple<string, string, string, string, string>(IsOneHdmiPort ? "COM_SID_HDMI" : "COM_SID_HDMI5", string.Concat(PRINCIPLE_PATH, SourceTypeConverter.CheckReplacedWithMicroHdmi(SourceType.Hdmi5) ? "i_icon_device_m_microhdmi.svg" : IsOneHdmiPort ? "i_icon_device_m_hdmi.svg" : "i_icon_device_m_hdmi5.svg"), null, null, null)},
+                                    new Tuple<string, string, string, string, string>(IsOneHdmiPort ? "COM_SID_HDMI" : "COM_SID_HDMI5", string.Concat(PRINCIPLE_PATH, SourceTypeConverter.CheckReplacedWithMicroHdmi(SourceType.HDMI5) ? "i_icon_device_m_microhdmi.svg" : IsOneHdmiPort ? "i_icon_device_m_hdmi.svg" : "i_icon_device_m_hdmi5.svg"), null, null, null)},
 
                 {new Tuple<ComponentType, string>(ComponentType.SourceLauncher, "HDMI6"),
-                                    new Tuple<string, string, string, string, string>(IsOneHdmiPort ? "COM_SID_HDMI" : "COM_SID_HDMI6", string.Concat(PRINCIPLE_PATH, SourceTypeConverter.CheckReplacedWithMicroHdmi(SourceType.Hdmi6) ? "i_icon_device_m_microhdmi.svg" : IsOneHdmiPort ? "i_icon_device_m_hdmi.svg" : "i_icon_device_m_hdmi6.svg"), null, null, null)},
+                                    new Tuple<string, string, string, string, string>(IsOneHdmiPort ? "COM_SID_HDMI" : "COM_SID_HDMI6", string.Concat(PRINCIPLE_PATH, SourceTypeConverter.CheckReplacedWithMicroHdmi(SourceType.HDMI6) ? "i_icon_device_m_microhdmi.svg" : IsOneHdmiPort ? "i_icon_device_m_hdmi.svg" : "i_icon_device_m_hdmi6.svg"), null, null, null)},
 
                 {new Tuple<ComponentType, string>(ComponentType.SourceLauncher, "HDMI7"),
-                                    new Tuple<string, string, string, string, string>(IsOneHdmiPort ? "COM_SID_HDMI" : "COM_SID_HDMI7", string.Concat(PRINCIPLE_PATH, SourceTypeConverter.CheckReplacedWithMicroHdmi(SourceType.Hdmi7) ? "i_icon_device_m_microhdmi.svg" : IsOneHdmiPort ? "i_icon_device_m_hdmi.svg" : "i_icon_device_m_hdmi7.svg"), null, null, null)},
+                                    new Tuple<string, string, string, string, string>(IsOneHdmiPort ? "COM_SID_HDMI" : "COM_SID_HDMI7", string.Concat(PRINCIPLE_PATH, SourceTypeConverter.CheckReplacedWithMicroHdmi(SourceType.HDMI7) ? "i_icon_device_m_microhdmi.svg" : IsOneHdmiPort ? "i_icon_device_m_hdmi.svg" : "i_icon_device_m_hdmi7.svg"), null, null, null)},
 
                 {new Tuple<ComponentType, string>(ComponentType.SourceLauncher, "HDMI8"),
-                                    new Tuple<string, string, string, string, string>(IsOneHdmiPort ? "COM_SID_HDMI" : "COM_SID_HDMI8", string.Concat(PRINCIPLE_PATH, SourceTypeConverter.CheckReplacedWithMicroHdmi(SourceType.Hdmi8) ? "i_icon_device_m_microhdmi.svg" : IsOneHdmiPort ? "i_icon_device_m_hdmi.svg" : "i_icon_device_m_hdmi8.svg"), null, null, null)},
+                                    new Tuple<string, string, string, string, string>(IsOneHdmiPort ? "COM_SID_HDMI" : "COM_SID_HDMI8", string.Concat(PRINCIPLE_PATH, SourceTypeConverter.CheckReplacedWithMicroHdmi(SourceType.HDMI8) ? "i_icon_device_m_microhdmi.svg" : IsOneHdmiPort ? "i_icon_device_m_hdmi.svg" : "i_icon_device_m_hdmi8.svg"), null, null, null)},
 
                 {new Tuple<ComponentType, string>(ComponentType.SourceLauncher, "USB"),
                                     new Tuple<string, string, string, string, string>("UID_SOURCE_USB", string.Concat(PRINCIPLE_PATH, "i_icon_device_m_usb.svg"), null, null, null)},
@@ -1716,13 +1717,19 @@ namespace Tizen.Tv.App.CoBA.Components.Source
         #endregion
 
         #region Type
-        public enum ComponentType { System, SourcePreviewLayer, SourcePreview, SourceLauncher, SourceLauncherMovable, SourceLauncherText, SourceLauncherIcon, SourceLauncherPreviewLayer, SourceLauncherPreview, BrandLogo, FeaturedPreviewLayer };
+        public enum ComponentType { System, SourcePreviewLayer, SourcePreview, SourceLauncher, SourceLauncherMovable, SourceLauncherText, SourceLauncherIcon, SourceLauncherPreviewLayer, SourceLauncherPreview, BrandLogo, FeaturedPreviewLayer,
+            // The names the Source component (010) uses: the source tables (keyed by source name) and the launcher views.
+            SOURCE = SourcePreview, TV_SOURCE = SourcePreview, SubSource = SourcePreview, OPS = SourcePreview, Type2 = SourcePreview, layer = SourcePreview,
+            Source = SourceLauncher, SourceSourceLauncher = SourceLauncher, UsbConnected = SourceLauncher, SourceSourceListHdmiNoTitle = SourceLauncherIcon };
 
         public enum MenuItem { AddToHome, AnynetPlus, Edit, UniversalRemote, ViewInformation, SetUpTV };
 
-        public enum ReceiverType { SoundBar, Receiver };
+        public enum ReceiverType { SoundBar, Receiver, SOUNDBAR = SoundBar, RECEIVER = Receiver };
 
-        public enum TextType { Information, Ok, UpdateingTryAgain, Cancel, COM_SID_INFORMATION_KR_AENNAE, TV_SID_MVIEW_MIX_CANOV_CURRENT_FUNCTION_UNAVAIL_APP_INSTEAD, TV_SID_CHI_HOME_MIX_CCJJUL_CURRENT_FUNCTION_UNAVAIL_INSTEAD, TV_SID_MULTIVIEW_CAOCT_LAUNCH, TV_SID_MULTI_VIEW_NAME_KR_REMOTE, TV_SID_ACC_MIX_CAOCT_FUNCTION_NOT_AVAIL_USING_KR_MULTIVIEW, TV_SID_SETTINGS_CCJUL_MAGNIFICATION }
+        public enum TextType { Information, Ok, UpdateingTryAgain, Cancel, COM_SID_INFORMATION_KR_AENNAE, TV_SID_MVIEW_MIX_CANOV_CURRENT_FUNCTION_UNAVAIL_APP_INSTEAD, TV_SID_CHI_HOME_MIX_CCJJUL_CURRENT_FUNCTION_UNAVAIL_INSTEAD, TV_SID_MULTIVIEW_CAOCT_LAUNCH, TV_SID_MULTI_VIEW_NAME_KR_REMOTE, TV_SID_ACC_MIX_CAOCT_FUNCTION_NOT_AVAIL_USING_KR_MULTIVIEW, TV_SID_SETTINGS_CCJUL_MAGNIFICATION,
+            // The names the Source component (010) uses; GetText answers the ones without a case as written.
+            OK = Ok, NOW_SEARCHING_RECEIVER, PLEASE_TRY_AGAIN, STR_MSG_CANNOT_SPLIT_SCREEN, STR_MSG_SWITCH_MULTIVIEW_MODE, STR_MSG_SWITCH_MULTIVIEW_MODE_SUB,
+            STR_MSG_SWITCH_MULTIVIEW_MODE_SUB_AOT, STR_MULTIVIEW, TITLE_ALREADY_USED, TITLE_NO, TITLE_YES }
 
         public enum DetailInfoItem { Title, DeviceType, Name, PictureMode, Space, OK }
 
@@ -1736,7 +1743,9 @@ namespace Tizen.Tv.App.CoBA.Components.Source
             GAME_CONSOLE,
             PC,
             DISC_PLAYER,
-            HOME_THEATER
+            HOME_THEATER,
+            // The name the Source component (010) uses for a soundbar or receiver on HDMI.
+            SoundbarOrReceiver = HOME_THEATER
         }
 
         public enum MbrActivityMode {

@@ -172,7 +172,7 @@ namespace Tizen.TV.Broadcast.TVService
         /// Create instance of VideoControl.
         /// </summary>
         /// <returns> instance of VideoControl.</returns>
-        public IVideoControl CreateVideoControl(Profile profileId, ushort screenId)
+        public IVideoControl CreateVideoControl(Profile profileId = Profile.Main, ushort screenId = 0)
         {
             Logger.Debug("Create VideoControl profileId=" + profileId + ", screenId=" + screenId);
 

@@ -772,7 +772,7 @@ namespace Tizen.TV.FLUX.Component
         /// <summary>
         /// The width of the line drawn around the component, in pixels.
         /// </summary>
-        internal uint BorderWidth
+        public uint BorderWidth
         {
             get => (uint)BorderlineWidth;
             set => BorderlineWidth = value;

@@ -3,9 +3,9 @@ namespace Tizen.TV.FLUX.Component
     /// <summary>
     /// The values the components share: text point sizes (T28 is the 28 text size).
     /// </summary>
-    internal static class Constant
+    public static class Constant
     {
-        internal const int T28 = 28;
+        public const int T28 = 28;
 
         // A picker's unit size: its width for 1..5 spins (20 units each, 3 between two spins) and
         // its height (a spin's); a picker has at most SPINCONTROL_MAX_COUNT spins.
@@ -54,7 +54,7 @@ namespace Tizen.TV.FLUX.Component
         // Text point sizes (each is its size).
         internal const int T12 = 12;
         internal const int T16 = 16;
-        internal const int T20 = 20;
+        public const int T20 = 20;
         internal const int T24 = 24;
         internal const int T32 = 32;
         internal const int T36 = 36;

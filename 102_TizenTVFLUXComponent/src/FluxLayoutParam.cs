@@ -33,8 +33,6 @@ namespace Tizen.TV.FLUX.Component
 
         public RearrangeRules Rearrange { get; set; } = RearrangeRules.On;
 
-        public OmissionRules Omission { get; set; } = OmissionRules.Off;
-
         public bool EnableRTL { get; set; } = true;
 
         /// <summary>

@@ -83,7 +83,8 @@ namespace Tizen.TV.FLUX.Component
             /// </summary>
             /// <since_tizen> 3 </since_tizen>
             /// <hide />
-            Fit = 1
+            Fit = 1,
+            Crop = Fill,
         };
 
         /// <summary>

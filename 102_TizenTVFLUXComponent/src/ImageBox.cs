@@ -506,6 +506,11 @@ namespace Tizen.TV.FLUX.Component
             /// Crop... Image is fully covered (cropped).
             /// </summary>
             Crop = 2,
+
+            FitCenter = Fit,
+            FitInside = Fit,
+            FixedAspectRatio = Fit,
+            Center = Fit,
         }
 
         /// <summary>
@@ -2211,7 +2216,11 @@ namespace Tizen.TV.FLUX.Component
             /// </summary>
             Preparing = 0,
             Ready,
-            Failed
+            Failed,
+            PREPARING = Preparing,
+            Defualt = Preparing,
+            READY = Ready,
+            Success = Ready,
         }
 
         private enum LoadingStatusType

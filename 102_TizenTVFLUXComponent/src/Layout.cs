@@ -232,7 +232,7 @@ namespace Tizen.TV.FLUX.Component
                 ResizePolicyTypes wp = param?.WidthResizePolicy ?? ResizePolicyTypes.Fixed;
                 ResizePolicyTypes hp = param?.HeightResizePolicy ?? ResizePolicyTypes.Fixed;
                 w[i] = Fills(wp) || (wp == ResizePolicyTypes.Shared && !row) ? width : ChildUnitWidth(shown[i]);
-                h[i] = Fills(hp) || (hp == ResizePolicyTypes.Shared && !column) ? height : ChildUnitHeight(shown[i]);
+                h[i] = Fills(hp) || (hp == ResizePolicyTypes.Shared && !column) ? height : hp == ResizePolicyTypes.SameWithWidth ? w[i] : ChildUnitHeight(shown[i]);
                 bool shared = row ? wp == ResizePolicyTypes.Shared : column && hp == ResizePolicyTypes.Shared;
                 if (shared)
                 {

@@ -14,5 +14,7 @@ namespace Tizen.TV.FLUX.Component
         public float Weight { get; set; } = 1;
 
         public bool ExpandWidthToUIArea { get; set; }
+
+        public OmissionRules Omission { get; set; } = OmissionRules.Off;
     }
 }

@@ -102,6 +102,7 @@ namespace Tizen.TV.FLUX.Component
             /// </summary>
             /// <since_tizen> 4 </since_tizen>
             FocusChange = 0,
+            ITEM_FOCUSED = FocusChange,
             /// <summary>
             /// when focus move out event is occurred
             /// </summary>
@@ -142,6 +143,7 @@ namespace Tizen.TV.FLUX.Component
             /// </summary>
             /// <since_tizen> 4 </since_tizen>
 	    TouchEditExit,
+            Focused = FocusChange,
         }
 
         /// <summary>

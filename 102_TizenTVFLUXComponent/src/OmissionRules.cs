@@ -7,5 +7,8 @@ namespace Tizen.TV.FLUX.Component
     {
         Off,
         On,
+        Auto = On,
+        None = Off,
+        NONE = Off,
     }
 }

@@ -225,7 +225,13 @@ namespace Tizen.TV.FLUX.Component
             /// <summary>
             /// Event type for button clicked event.
             /// </summary>
-            ButtonClicked
+            ButtonClicked,
+            ButtonClick = ButtonClicked,
+            // Names the source widget (004) uses.
+            ButtonSelected = ButtonClicked,
+            MAIN_BUTTON_SELECTED = ButtonClicked,
+            BUTTON_FOCUSED = ButtonFocusChanged,
+            Closed = 2,
         }
 
         private PopupUtility popupUtility;
@@ -555,6 +561,18 @@ namespace Tizen.TV.FLUX.Component
                 // After the buttons are rebuilt, focus always moves back to the first button. With
                 // zero buttons the index setter rejects 0, so the focus stays as it was.
                 FocusedButtonIndex = 0;
+            }
+        }
+
+        /// <summary>
+        /// Moves the focus to the focused button (the source widget (004) calls it).
+        /// </summary>
+        public void FocusButton()
+        {
+            ButtonBasicText button = GetButton(focusedButtonIndex);
+            if (button != null)
+            {
+                FocusManager.Instance.SetCurrentFocusView(button);
             }
         }
 

@@ -7,5 +7,12 @@ namespace Tizen.TV.FLUX.Component
     {
         On,
         Off,
+        None = Off,
+        Rearrange = On,
+        RearrangeLeftToRight = On,
+        Default = Off,
+        HORIZONTAL = On,
+        Keep = Off,
+        NO_REARRANGE = Off,
     }
 }

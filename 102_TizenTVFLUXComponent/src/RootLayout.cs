@@ -10,6 +10,30 @@ namespace Tizen.TV.FLUX.Component
     {
         private readonly Layer layer;
 
+        /// <summary>
+        /// Passed when the root layout has laid out its tree.
+        /// </summary>
+        public class UpdateLayoutFinishedEventArgs : System.EventArgs
+        {
+        }
+
+        /// <summary>
+        /// Raised after each UpdateLayout of the root layout.
+        /// </summary>
+        public event System.EventHandler<UpdateLayoutFinishedEventArgs> UpdateLayoutFinished;
+
+        /// <summary>
+        /// Raised when the window turns to portrait or to landscape (the window here never turns).
+        /// </summary>
+        public event System.EventHandler PortraitHandler;
+
+        public event System.EventHandler LandscapeHandler;
+
+        /// <summary>
+        /// Whether the screen's default background is shown.
+        /// </summary>
+        public bool BackgroundEnabled { get; set; }
+
         public RootLayout(Layer layer) : this(layer, LayoutTypes.Frame)
         {
         }
@@ -39,6 +63,7 @@ namespace Tizen.TV.FLUX.Component
         {
             FitToLayer();
             base.UpdateLayout();
+            UpdateLayoutFinished?.Invoke(this, new UpdateLayoutFinishedEventArgs());
         }
 
         /// <summary>

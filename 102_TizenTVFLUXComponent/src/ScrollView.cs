@@ -62,6 +62,9 @@ namespace Tizen.TV.FLUX.Component
                 /// Fit to bottom
                 /// </summary>
                 FitToBottom,
+
+                // The page part's (128) default, a layer that slides whole.
+                Slider,
             }
 
             /// <summary>

@@ -1,16 +1,23 @@
+extern alias TVNUI;
 using System.Globalization;
 
 namespace Tizen.TV.FLUX.Component
 {
     /// <summary>
-    /// The system settings the components read: the UI direction, from the UI language unless set.
+    /// The system settings the components read: the UI direction, from the UI language unless set,
+    /// and high contrast.
     /// </summary>
-    internal class SystemProperty
+    public class SystemProperty
     {
         private static readonly SystemProperty instance = new SystemProperty();
 
-        internal static SystemProperty Instance => instance;
+        public static SystemProperty Instance => instance;
 
-        internal UIDirection UIDirection { get; set; } = CultureInfo.CurrentUICulture.TextInfo.IsRightToLeft ? UIDirection.RTL : UIDirection.LTR;
+        public UIDirection UIDirection { get; set; } = CultureInfo.CurrentUICulture.TextInfo.IsRightToLeft ? UIDirection.RTL : UIDirection.LTR;
+
+        /// <summary>
+        /// Whether high contrast is on (the accessibility setting).
+        /// </summary>
+        internal bool HighContrast => TVNUI::Tizen.TV.NUI.AccessibilityManager.Instance.HighContrast;
     }
 }

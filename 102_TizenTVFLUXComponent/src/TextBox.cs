@@ -1740,11 +1740,15 @@ namespace Tizen.TV.FLUX.Component
         public const int OverFlowOption4 = 4;
 
         /// <summary>
-        /// Named overflow options: MarqueeIfNeeded is OverFlowOption4.
+        /// Named overflow options: MarqueeIfNeeded is OverFlowOption4; Ellipsis, WrapEllipsis and
+        /// ShowTextWithEllipsis are OverFlowOption1.
         /// </summary>
         public static class TextOverflowOption
         {
             public const int MarqueeIfNeeded = OverFlowOption4;
+            public const int Ellipsis = OverFlowOption1;
+            public const int WrapEllipsis = OverFlowOption1;
+            public const int ShowTextWithEllipsis = OverFlowOption1;
         }
 
         /// <summary>

@@ -28,7 +28,9 @@ namespace Tizen.TV.FLUX.Component
             BottomLeft,
             BottomRight,
             LeftCenter,
-            RightCenter
+            RightCenter,
+            LeftBottom = BottomLeft,
+            RightBottom = BottomRight,
         }
 
         /// <summary>

@@ -169,7 +169,7 @@ namespace Tizen.TV.Service.Ambient
             SerialLog.E("NotiFirstRenderFinished : " + isCompleted);
             // True reports the setting as finished and false reports it as cancelled. Both are
             // sent with no payload.
-            EMessageToAmbientApp type = isCompleted ? EMessageToAmbientApp.E_MESSAGE_SETTING_FINISH : EMessageToAmbientApp.E_MESSAGE_SETTING_CANCEL ;
+            EMessageToAmbientApp type = isCompleted ? EMessageToAmbientApp.E_MESSAGE_SETTING_FINISH_COMPLETED : EMessageToAmbientApp.E_MESSAGE_SETTING_FINISH_UNCOMPLETED ;
             baseControl.SendMessageToAmbientApp(type , null);
         }
 
@@ -553,7 +553,7 @@ namespace Tizen.TV.Service.Ambient
         protected void NotiMusicStatusChanged(bool isPlayed) {
             // True maps to the play-complete event and false to the stop-complete event. The event
             // is raised through the control, not sent to the service.
-            EContentAppEvent eventType = isPlayed ? EContentAppEvent.E_EVENT_MUSIC_PLAY_COMPLETE : EContentAppEvent.E_EVENT_MUSIC_STOP_PLAY_COMPLETE ;
+            EContentAppEvent eventType = isPlayed ? EContentAppEvent.E_EVENT_BG_MUSIC_START : EContentAppEvent.E_EVENT_BG_MUSIC_END ;
             SerialLog.E(string.Format("Music status : {0} , event : {1}" , isPlayed , eventType));
             ContentAppEventArgs msg = new ContentAppEventArgs();
             msg.eventType = eventType;
@@ -791,7 +791,7 @@ namespace Tizen.TV.Service.Ambient
                 // The window neither takes focus nor receives key events here. Keys reach the app
                 // through "TemplateAppKey" messages instead.
                 Tizen.NUI.Window.Instance.SetAcceptFocus(false);
-                FLUX.TVWindow.IgnoreKeyEvent(NUI.Window.Instance);
+                FLUX.TVWindow.IgnoreKeyEvent(Tizen.NUI.Window.Instance);
             }
             catch (Exception e)
             {

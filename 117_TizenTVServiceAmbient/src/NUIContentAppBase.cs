@@ -97,7 +97,7 @@ namespace Tizen.TV.Service.Ambient
         {
             SerialLog.E("NotiFirstRenderFinished : " + isCompleted);
             // Setup complete is sent when true, setup cancel when false.
-            EMessageToAmbientApp type = (isCompleted == true) ?EMessageToAmbientApp.E_MESSAGE_SETUP_COMPLETE : EMessageToAmbientApp.E_MESSAGE_SETUP_CANCEL;
+            EMessageToAmbientApp type = (isCompleted == true) ?EMessageToAmbientApp.E_MESSAGE_SETTING_FINISH_COMPLETED : EMessageToAmbientApp.E_MESSAGE_SETTING_FINISH_UNCOMPLETED;
             baseControl.SendMessageToAmbientApp(type, null);
         }
 
@@ -175,7 +175,7 @@ namespace Tizen.TV.Service.Ambient
             string orientationString = string.Empty;
             // The null-conditional together with "== true" treats missing metadata the same as a
             // missing key, and rotation stays off.
-            if (Application.Current.ApplicationInfo.Metadata?.TryGetValue("http://developer.quavilor.com/tizen/metadata/support-ambient-screen-rotation", out orientationString) == true)
+            if (Tizen.Applications.Application.Current.ApplicationInfo.Metadata?.TryGetValue("http://developer.quavilor.com/tizen/metadata/support-ambient-screen-rotation", out orientationString) == true)
             {
                 SerialLog.E("http://developer.quavilor.com/tizen/metadata/support-ambient-screen-rotation : " + orientationString);
                 // Full rotation allows all four orientations. The window resize then drives
@@ -206,7 +206,7 @@ namespace Tizen.TV.Service.Ambient
 
             // orientationString is reused here. The dim effect is added only when this second key
             // exists and is exactly "true".
-            if (Application.Current.ApplicationInfo.Metadata?.TryGetValue("http://developer.quavilor.com/tizen/metadata/need-ambient-rotation-effect", out orientationString)==true && orientationString == "true")
+            if (Tizen.Applications.Application.Current.ApplicationInfo.Metadata?.TryGetValue("http://developer.quavilor.com/tizen/metadata/need-ambient-rotation-effect", out orientationString)==true && orientationString == "true")
             {
                 SerialLog.E("Add window hint : wm.screencontroller.rotation.effect , dim");
                 NUIWindow.Instance.AddAuxiliaryHint("wm.screencontroller.rotation.effect", "dim");
@@ -290,7 +290,7 @@ namespace Tizen.TV.Service.Ambient
                 try
                 {
                     HWLog.H("[HW][TOMATO][ContentAppBase] Start Launch Timer");
-                    var id = Application.Current.ApplicationInfo.ApplicationId;
+                    var id = Tizen.Applications.Application.Current.ApplicationInfo.ApplicationId;
                     baseControl.StartLaunchTimer(id);
 
                 }
@@ -415,7 +415,7 @@ namespace Tizen.TV.Service.Ambient
         {
             // The change goes through OnUtilEvent, not straight to the host, with the event set to
             // started or stopped.
-            EContentAppEvent eventType = (isPlayed == true) ? EContentAppEvent.E_EVENT_MUSIC_PLAYBACK_STARTED : EContentAppEvent.E_EVENT_MUSIC_PLAYBACK_STOPPED;
+            EContentAppEvent eventType = (isPlayed == true) ? EContentAppEvent.E_EVENT_BG_MUSIC_START : EContentAppEvent.E_EVENT_BG_MUSIC_END;
 
             SerialLog.E($"Music status : {isPlayed} , event : {eventType}");
 
@@ -427,7 +427,7 @@ namespace Tizen.TV.Service.Ambient
         [Obsolete("This method is obsolete. Please do NOT use it.", false)]
         protected string GetAppConfigPath()
         {
-            var path = "/home/owner/share/AmbientConfigs/" + Application.Current.ApplicationInfo.ApplicationId + "/Configfile.json";
+            var path = "/home/owner/share/AmbientConfigs/" + Tizen.Applications.Application.Current.ApplicationInfo.ApplicationId + "/Configfile.json";
             Console.WriteLine(" Config Path : " + path);
             HWLog.H("[HW][TOMATO][ContentAppBase] GetAppConfigPath ");
             return path;

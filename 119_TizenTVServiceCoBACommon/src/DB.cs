@@ -33,5 +33,9 @@ namespace Tizen.TV.Service.CoBA.Common
         RemoveItem = 4,
         MoveItem = 5,
         UpdateChild = 6,
+        // Names the view-DB presentation (073) uses: its requests, and its notifier's batches (a root or
+        // an added item is created, a removed item goes with its tree, a batch of changes updates the tree).
+        ADD = AddItem, INSERT = InsertItem, UPDATE = UpdateItem, REMOVE = RemoveItem, MOVE = MoveItem,
+        Create = AddItem, RemoveTree = RemoveItem, UpdateTree = UpdateChild,
     }
 }

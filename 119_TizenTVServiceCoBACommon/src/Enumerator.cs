@@ -11,7 +11,9 @@ namespace Tizen.TV.Service.CoBA.Common
     /// <summary>
     /// An enumeration of FSDLResult
     /// </summary>
-    public enum FSDLResult { Unknown = 0, Success, Fail, Equal, Cancel }
+    public enum FSDLResult { Unknown = 0, Success, Fail, Equal, Cancel,
+        // Names the home Media service (069) compares: a success, and a download kept with an invalid DRM.
+        SUCCEEDED = Success, WARN_INVALID_DRM }
 
     /// <summary>
     /// An enumeration of LogLevel

@@ -44,6 +44,16 @@ namespace Tizen.TV.Service.CoBA.Common
         /// <summary>
         /// Define BoolKey enum
         /// </summary>
+        /// <summary>
+        /// Values of the low-memory key (IntKey.LowMemory) that the home services compare.
+        /// </summary>
+        public enum IntValue
+        {
+            MEMORY_LOW_NORMAL = 1,
+            MEMORY_LOW_SOFT_WARNING = 2,
+            MEMORY_LOW_HARD_WARNING = 4,
+        }
+
         public enum BoolKey
         {
             /// <summary>
@@ -54,6 +64,7 @@ namespace Tizen.TV.Service.CoBA.Common
             CommonKeyStart,
             PartnerRelease = 1,
             Tts = 2,
+            TtsOn = Tts,
             BrowserRecentUpdate = 3,
             ChannelSearchActivate = 4,
             MemoryLack = 5,
@@ -78,11 +89,27 @@ namespace Tizen.TV.Service.CoBA.Common
             IsLockedWasApp = 101,
             JUST_GET_CONTENTS = 102,
             ViraConnectEnable = 103,
+            // Read by the Setting resources (083); no mapped path in this commit.
+            IS_DEID_ON = 104,
+            // Read by the search components (009); no mapped path in this commit.
+            SETTING_SSA_PARENTAL_APP_INSTALLATION_LOCK = 105,
+            // Read and set by the apps components (005); no mapped path in this commit.
+            IS_EMUL = 106,
+            APP_BUILD_DONE = 107,
+            // Read by the home components (007); no mapped path in this commit.
+            IS2023 = 108,
             // Keys the engine's source and TV-service managers (120) read.
             CHANNEL_SEARCH_ACTIVATED = ChannelSearchActivate,
             MODIFY_CHANNEL_INFO = ModifyChannelInfo,
             FS_CONFIG_BOOL_MBR_SUPPORT = MbrSupport,
             CheckRecordingServiceIdAvailableOnSourceChange = 180,
+            // Read by the Live TV resources (085); no mapped path in this commit.
+            FS_CONFIG_KEY_IS_RATING_LOCK_SUPPORT = 150,
+            FS_CONFIG_KEY_IS_LIVETVAPP_LOCK_SUPPORT = 151,
+            // Read by the home Media service (069); no mapped path in this commit.
+            LIVETV_USAGE_STATE = 152,
+            // Read by the ViewPlugin page part (128).
+            BOOL_TTS_ON = Tts,
             CommonKeyEnd = 2000,
             /// <summary>
             /// The range 2001 to 4999 is checked against the FMS adaptee first, so a key here may
@@ -127,7 +154,24 @@ namespace Tizen.TV.Service.CoBA.Common
             VoiceRecognitionSupported = 5002,
             PvrSupported = 5003,
             ConnectionGuideIconSupport = 5004,
-            FMSKeyEnd = 8000
+            FMSKeyEnd = 8000,
+            // Names the Setting package (006) uses.
+            BOOL_SUPPORT_CUSTOM_COLOR_SPACE = 1500,
+            KEY_VOLUME_TRIGGER_MENU = 1501,
+            MS_GO_TO_SETTING_SUPPORT = 1502,
+            IsSupportHdr = 1503,
+            SPDIF_SUPPORT = SpdifSupport,
+            PROP_BOOL_PLATFORM_REFERENCE_ENVIRONMENT_ROOMIZING_ENABLE = 1504,
+            // Read by the Source component (010); no mapped path in this commit.
+            ACCESSIBILITY__IS_VOICE_GUIDE = 1700,
+            CONFIGAPP_CameraModuleSupportedValue = 1701,
+            IR_BLASTING = 1702,
+            IsReducedMemoryModel = 1703,
+            MinuteMinderTimerEnabled = 1704,
+            SUPPORT_CLONECODING_ONE_REMOTE = 1705,
+            SUPPORT_CX_CORE_HOTPLUG_AUTO_DETECTION = 1706,
+            SUPPORT_CX_ONE_REMOTE = 1707,
+            SUPPORT_USE_ONE_REMOTE_VOICE = 1708,
         }
 
         /// <summary>
@@ -287,14 +331,52 @@ namespace Tizen.TV.Service.CoBA.Common
             DDR_MEMORY_SIZE = DdrMemorySize,
             VARIANT_INFO_HDMI_COUNT = NumberOfHdmi,
             hdmiNum = NumberOfHdmi,
+            NumberOfHDMI = NumberOfHdmi,
+            // Read by the Source resources (086).
+            EDEN_SRC_NUMBER_OF_HDMI_PORT = NumberOfHdmi,
             EPG_COUNTRY_MODE = 180,
             RUNTIME_INFO_MBR_SETUP_RUNNING = 181,
             SETUP_ADD_TO_HOME_IS_FIRST_SETUP = 182,
+            // Read by the search and favorite components (009); no mapped path in this commit.
+            SETTING_SSA_PARENTAL_RATING = 190,
+            SEARCH_IMAGE_ID = 191,
+            FAVORITE_INDEX = 192,
+            // Read by the apps components (005); no mapped path in this commit.
+            DOWNLOAD_APPLICATIONS_SUPPORT = 193,
+            // Read by the home components (007); no mapped path in this commit.
+            HYBRIDCAST_TERRA_FIRST_ACTIVATION_CHECK = 194,
+            SAV_SHOP = 195,
+            SystemBizTvLastSourceType = 196,
             // Keys CoBA2 (018) reads; they have no mapped path in this commit.
             CONFIG_TILE_DRM_ALLOW = 122,
             FACTORY_MODE = 123,
             NOT_SET = 124,
             ResetAppLayerCacheToDefault = 125,
+            // Keys the wizard (130) reads.
+            SYS_REGION_KIND = RegionKindEnum,
+            SYS_COUNTRY = Country,
+            // Names the home Work service (071) reads: the low-memory level and the reset counts.
+            WORK_AVAIL_MEM = LowMemory,
+            CONFIG_COBA_RESET = FactoryResetCount,
+            CONFIG_COBA_SERVICE_RESET = ServiceResetCount,
+            // Names the home Media service (069) reads.
+            MEMORY_LEVEL = LowMemory,
+            NUMBER_OF_VIRTUAL_SERVICE = NumOfVirtualService,
+            AGREED_DEFAULT_DISCLAIMER = DefaultDisclaimerAgree,
+            // The counters its reset check compares; no mapped path in this commit.
+            EPG_ACCESS_FAIL_COUNT = 197,
+            EPG_SEARCH_FAIL_COUNT = 198,
+            // Names the home Sidebar service (070) reads; the keys from INT_KEY_SERVICE_RESET_COUNT_D on have no
+            // mapped path in this commit.
+            CSFS_SHOW = KEY_CSFS_MODE,
+            PANEL_RESOLUTION = PanelResolutionHeight,
+            INT_KEY_SERVICE_RESET_COUNT_D = 199,
+            INT_KEY_SERVICE_RESET_COUNT_S = 200,
+            POWERINFO = 201,
+            // Read by the ViewPlugin page part (128); the memory and preloading keys have no mapped path in this commit.
+            INT_WINDOW_ID = FsWindowId,
+            CONFIG_KEY_OPTIMAL_MEMORY = 160,
+            PARTNER_KEY_API_PRE_LOADING = 161,
             CommonKeyEnd = 2000,
             SystemInfoKeyStart = 2001,
             InfoLinkServerType = 2002,
@@ -338,7 +420,60 @@ namespace Tizen.TV.Service.CoBA.Common
             /// </summary>
             FMSKeyStart = 5001,
             TheWallVersion = 5002,
-            FMSKeyEnd = 7000
+            FMSKeyEnd = 7000,
+            // Names the Setting package (006) uses.
+            KEY_COUNTRY_SETTING = CountrySetting,
+            AUDIO_CURRENT_LANGUAGE_INDEX = 1500,
+            TVSROUTER_CURRENT_SERVICE_TYPE = 1501,
+            CORE_APP_STATUS = CoreAppStatus,
+            CORE_APP_AUDIO_LANGUAGE_INDEX = 1502,
+            AutoMotionPlus = 1503,
+            KEY_SOUND_MODE_VAL = 1504,
+            KEY_REGION_KIND = RegionKind,
+            KEY_CSFS_MODE = 1505,
+            Dim = 1506,
+            AiBrightness = 1507,
+            MMFW_PLAYER_FOREGROUND_STATE = 1508,
+            DM_INTERNAL_SELECTED_PORT = 1509,
+            MMFW_INTERNAL_PICTURE_SIZE_SETTING = 1510,
+            PIP_ONOFF = PipOnOff,
+            EXTERNAL_INPUT = 1511,
+            KEY_SLEEPTIMER_SAVETIME = SleepTimerSaveTime,
+            AVOC_AUDIOMAN_MODE = 1512,
+            SSC_RESPONSE_SOUND_MODE = 1513,
+            SSC_RESPONSE_CONNECTPOPUPFLAG = 1514,
+            INT_SETTING_3D_SYNC_ENABLE_INT = 1515,
+            INT_SETTING_NETWORK_DEVICE_STATUS = 1516,
+            INT_SETTING_HDMIARC_DEVICE_ID = 1517,
+            INT_SETTING_NETWORK_DEVICE_SELECT = 1518,
+            PROP_INT_DEMO_LAUNCH_ONCE = 1519,
+            PROP_INT_TEST_STORE_MODE = 1520,
+            SETTING_SUBTITLE_SUPPORT = 1521,
+            SETTING_SUBTITLE_SELECT_HYBRID = 1522,
+            SETTING_SUBTITLE_MODE_TYPE = 1523,
+            BROADCAST_SUBTITLE_LANGUAGE_LIST_UPDATE = 1524,
+            SETTING_SUBTITLE_SELECT = 1525,
+            TVS_CAPABILITY_NUM_DVB_TUNER = 1526,
+            TVS_CAPABILITY_NUM_ANALOG_TUNER = 1527,
+            TV_SETTING_SUPPORT = 1528,
+            KEY_NUM_OF_DTV = 1529,
+            KEY_NUM_OF_ATV = 1530,
+            APP_NF33_EXTERNAL_SPEAKER_HANDSHAKING = 1531,
+            AUDIO_OUTPUT_PUSH_DIRECT = 1532,
+            MRT_HP_LINE = MrtHpLine,
+            MULTIROOM_SPEAKER_CHANGE_LOADING = 1533,
+            HIER_HEARING_IMPAIRED_CAPTION_ON_OFF = 1534,
+            FOCUS_MODE = 1535,
+            // Read by the Source component (010); no mapped path in this commit.
+            DEVICE_LAYER = 1700,
+            FS_GENERAL_SYSTEM = 1701,
+            HDMI_TO_MOBILE = 1702,
+            HOTPLUG_DETECTION = 1703,
+            IPTV_TV_CONNECTION = 1704,
+            OPERATION_MODE = 1705,
+            SIGNAGEHOME_SOURCELIST_VIRTUAL_COUNT = 1706,
+            TVPLUS = 1707,
+            kConfigTwplusInputListCount = 1708,
         }
 
         /// <summary>
@@ -356,6 +491,7 @@ namespace Tizen.TV.Service.CoBA.Common
             LastServiceAppResume = 7,
             LastService = 8,
             TvviewerStatus = 9, 
+            GetTVViewerStatus = TvviewerStatus,
             CurrentSource = 10,
             SourceType = 11,
             AtokenState = 12,
@@ -494,6 +630,39 @@ namespace Tizen.TV.Service.CoBA.Common
             CONFIG_HTS_PANEL_SIZE = 138,
             CONFIG_SMART_SEARCH = 139,
             ResetAppId = 140,
+            // Key the ViewPlugin common part (127) reads; it has no mapped path in this commit.
+            TV_MULTIVIEW = 141,
+            // Name the home Work service (071) reads: the home's current page (its category).
+            FAVORITE_ID = CurrentPage,
+            // Names the home Media service (069) reads; the keys from OOBE_WIZARD_STATE on have no mapped path in this commit.
+            CURRENT_CATEGORY_ID = CurrentPage,
+            ACCESS_TOKEN = Atoken,
+            MAKE_YOUR_SMARTHUB = MakeYourSmartHub,
+            OOBE_WIZARD_STATE = 193,
+            LAST_URL = 194,
+            SERVICE_MODE = 195,
+            RELATED_APP_ID = 196,
+            CHANNEL_LOCK_UNLOCK_BY_V5_CHANGED_INFO = 197,
+            APP_TERMINATION_REASON = 198,
+            // Names the home Sidebar service (070) reads; the keys from CoBAPackageName on have no mapped path in
+            // this commit.
+            MODEL = MODEL_ID,
+            COUNTRY_ISO = CountryCode,
+            COBA_MC_ACCESS_TOKEN = Atoken,
+            CoBAPackageName = 199,
+            CoBALogLoadPath = 200,
+            CoBALauncherPackageName = 201,
+            HOMESIDEBAR_PACKAGEID = 202,
+            // Watched by the apps components (005); no mapped path in this commit.
+            PREDICATE_INSTALL_APP_LIST = 150,
+            PREDICATE_UNINSTALL_APP_LIST = 151,
+            PREDICATE_APP_LIST_RECENT = 152,
+            // Read and set by the home components (007); no mapped path in this commit.
+            PP = 153,
+            EDEN_LAST_SYNC_HOME = 154,
+            // Read and set by the ViewPlugin page part (128); the page title has no mapped path in this commit.
+            CURRENT_SHOW_STATE = EdenShowStatus,
+            SELECTED_PAGE_TITLE = 160,
             CommonKeyEnd = 2000,
             SystemInfoKeyStart = 2001,
             LocalSet = 2002,
@@ -510,7 +679,30 @@ namespace Tizen.TV.Service.CoBA.Common
             SystemInfoKeyEnd = 4000,
             FMSKeyStart = 4001,
             ChipSet = 4002,
-            FMSKeyEnd = 6000
+            FMSKeyEnd = 6000,
+            // Names the Setting package (006) uses.
+            KEY_EMP_AUDIO_MULTI_CHANNEL_ROLE = 1500,
+            KEY_MEDIA_DEVICEINFO_JSON_MULTISCREEN = 1501,
+            DM_PICTURE_SIZE_ENABLE_SETTING = 1502,
+            DM_PICTURE_SIZE_STATUS = 1503,
+            DM_CAPABILITY_DTV_INFO = 1504,
+            DM_PICTURE_SIZE_SETTING = 1505,
+            KEY_SLEEPTIMER_REMAINTIME = 1506,
+            TV_SOUND_MODE = 1507,
+            TV_DTV_SOUND_MODE = 1508,
+            STR_SETTING_EXTERNAL_SPEAKER_NAME_SELECT = 1509,
+            ECW_DATA = 1510,
+            // Read by the Source component (010); no mapped path in this commit.
+            APP_ID_LAUNCHER = 1700,
+            CURRENT_APP_ID = 1701,
+            CX_DETECTION_MENU_STATUS = 1702,
+            DEFAULT_SRC_APP_ID = 1703,
+            FULLSCREEN_ID = 1704,
+            IPTV_BRAND_NAME = 1705,
+            SERVICE_PROVIDER_SETTING = 1706,
+            STR_MULTI_HDMI_PIP = 1707,
+            STR_MULTI_VIEW_INFO = 1708,
+            STR_SIDE_BY_SIDE_SOURCE_SELECT = 1709,
         }
 
         /// <summary>
@@ -594,6 +786,15 @@ namespace Tizen.TV.Service.CoBA.Common
                     return commonConfigAdaptee.UnregisterConfigBoolChanged(key, handler);
             }
             return false;
+        }
+
+        /// <summary>
+        /// The value of the given IntKey (0 where it can't be read).
+        /// </summary>
+        public int GetConfigInt(IntKey key)
+        {
+            GetConfigInt(key, out int value);
+            return value;
         }
 
         /// <summary>

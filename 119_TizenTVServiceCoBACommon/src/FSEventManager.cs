@@ -63,6 +63,9 @@ namespace Tizen.TV.Service.CoBA.Common
             HIGH = High, Hight = High, UPDATE_FIRST = High, Middle = Mid, Default = Low,
             // Name the engine's source manager (120) uses.
             Top = High,
+            // Names the Setting package (006) uses.
+            kContants = 4,
+            MID = Mid,
         }
 
         /// <summary>
@@ -204,6 +207,16 @@ namespace Tizen.TV.Service.CoBA.Common
                                     [CallerLineNumber]int sourceLineNumber = 0) {
             Send<T>(callback, obj, true, priority, memberName, sourceFilePath, sourceLineNumber);
 
+        }
+        /// <summary>
+        /// Send with an untyped callback (o) => ...: its argument is an Object label.
+        /// </summary>
+        static public void Send(FunctionCallback<Object> callback, Object obj = null,
+                                    Priority priority = Priority.Low,
+                                    [CallerMemberName]string memberName = "",
+                                    [CallerFilePath]string sourceFilePath = "",
+                                    [CallerLineNumber]int sourceLineNumber = 0) {
+            Send<Object>(callback, obj, true, priority, memberName, sourceFilePath, sourceLineNumber);
         }
         static public void Send<T>(FunctionCallback<T> callback, T obj,
                                     bool checkdeadlock,

@@ -53,7 +53,8 @@ namespace Tizen.TV.Service.CoBA.Common
             }
 
             flag = true;
-            Thread t = new Thread(sm_Main);
+            // Like the parallel workers, it ends with the process.
+            Thread t = new Thread(sm_Main) { IsBackground = true };
             t.Start();
             return true;
         }

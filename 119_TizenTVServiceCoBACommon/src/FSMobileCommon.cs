@@ -11,7 +11,11 @@ namespace Tizen.TV.Service.CoBA.Common
         /// The values are explicit, and OCF, being 0, is the default.
         /// </summary>
         OCF = 0,
-        MSF = 1
+        MSF = 1,
+        /// <summary>
+        /// A direct TCP channel: no control routes it here, so the manager's calls for it return false.
+        /// </summary>
+        Tcp = 2
     }
 
     /// <summary>

@@ -68,7 +68,8 @@ namespace Tizen.TV.Service.CoBA.Common
             for (int cnt = 0; cnt < numberOfTasks; cnt++)
             {
                 FSLogger.DebugC("[%d1] Task is created", cnt);
-                th[cnt] = new Thread((unused) => mThread());
+                // Workers wait for jobs for the app's whole life; they end with the process.
+                th[cnt] = new Thread((unused) => mThread()) { IsBackground = true };
                 th[cnt].Start();
             }
         }

@@ -219,7 +219,9 @@ namespace Tizen.TV.Service.CoBA.Common
         public enum ImageResolution
         {
             Image2K = 0,
-            Image4K = 1
+            Image4K = 1,
+            // The name the Live TV resources (085) use.
+            K4 = Image4K,
         }
         public static ImageResolution Resolution
         {

@@ -120,5 +120,14 @@ namespace Tizen.TV.Service.CoBA.Common
 		{
 			return Run (func, obj, DefaultTimeout, false, memberName, sourceFilePath, sourceLineNumber);
 		}
+
+		/// <summary>
+		/// Run the specified func with no argument (null) and the default time limit; the Source component (010) calls it.
+		/// </summary>
+		public static bool Run (FunctionCall<object> func, [CallerMemberName]string memberName = "",
+			[CallerFilePath]string sourceFilePath = "", [CallerLineNumber]int sourceLineNumber = 0)
+		{
+			return Run<object> (func, null, DefaultTimeout, false, memberName, sourceFilePath, sourceLineNumber);
+		}
     }
 }

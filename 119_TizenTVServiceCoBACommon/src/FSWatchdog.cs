@@ -27,7 +27,7 @@ namespace Tizen.TV.Service.CoBA.Common
 		/// <param name="memberName">Member name.</param>
 		/// <param name="sourceFilePath">Source file path.</param>
 		/// <param name="sourceLineNumber">Source line number.</param>
-		public CheckDeadlock(string name, [CallerMemberName]string memberName = "",
+		public CheckDeadlock(string name = "", [CallerMemberName]string memberName = "",
 			[CallerFilePath]string sourceFilePath = "", [CallerLineNumber]int sourceLineNumber = 0)
 		{
 			// The privilege check runs before registration, so a denied caller leaves nothing in

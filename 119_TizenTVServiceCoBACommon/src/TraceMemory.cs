@@ -57,7 +57,7 @@ namespace Tizen.TV.Service.CoBA.Common
         {
             FSLazyThread.Initialize();
             // Task - > 2.0 thread로 변경, 이유 : > 메모리 문제로 Task가 무한히 대기하는 문제가 중종 있음 .
-            Thread th = new Thread(new ParameterizedThreadStart(unused => MonitorMemory()));
+            Thread th = new Thread(new ParameterizedThreadStart(unused => MonitorMemory())) { IsBackground = true };
             th.Start();
         }
         private void InitializeStartFlag()

@@ -18,7 +18,11 @@ namespace Tizen.TV.Service.CoBA.Core
         {
             None,
             App,
-            Source
+            Source,
+            // Names the Source component (010) uses.
+            SwitchToPageAndAdd = 10,
+            // Names the home Sidebar service (070) uses for an app waiting to be added.
+            ADD_TO_HOME = App, Tile = App,
         }
 
         public enum AddToHomeFrom
@@ -30,7 +34,11 @@ namespace Tizen.TV.Service.CoBA.Core
             Factory,
             ChannelScan,
             AudioOn,
-            AppInstall
+            AppInstall,
+            // Names the Source component (010) uses.
+            SourceList = 20,
+            // Names the home Media service (069) is sent (as text) and passes on.
+            INTERNAL, APPS, SOURCE,
         }
 
         internal class AddInfo

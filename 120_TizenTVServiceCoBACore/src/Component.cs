@@ -60,7 +60,9 @@ namespace Tizen.TV.Service.CoBA.Core
         public enum Status
         {
             Normal,
-            WaitingForUserResponse
+            WaitingForUserResponse,
+            // Names the Source component (010) uses.
+            WAITING_USER_INPUT = WaitingForUserResponse,
         }
 
         public enum ChildEvent

@@ -70,7 +70,7 @@ namespace Tizen.TV.Service.CoBA.Core
                 FSLogger.DebugC("After Wait : %s1", comp?.ID);
             }
         }
-        public ComponentControl(Component component, ComponentCache list)
+        public ComponentControl(Component component, ComponentCache list = null)
         {
             // create ComponentControl
             FSPrivilegeUtil.PrivilegeChecker();

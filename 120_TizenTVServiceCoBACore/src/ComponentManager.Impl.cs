@@ -1147,6 +1147,10 @@ namespace Tizen.TV.Service.CoBA.Core
                 return cvm.Add(id, new ComponentAgent(callback, version));
             }
         }
+        public bool AddComponent(string id, DelegateFork callback, ComponentCategory category)
+        {
+            return AddComponent(id, callback);
+        }
         public bool AvailableClassID(string id)
         {
             lock (this)

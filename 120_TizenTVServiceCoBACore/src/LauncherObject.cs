@@ -11,7 +11,7 @@ namespace Tizen.TV.Service.CoBA.Core
 		public LauncherManagerBase Manager = null;
 		public string CategoryId = "";
 
-		public LauncherObject(LauncherManagerBase manager, string categoryId)
+		public LauncherObject(LauncherManagerBase manager, string categoryId = "")
 		{
 			FSPrivilegeUtil.PrivilegeChecker();
 			Manager = manager;

@@ -53,8 +53,9 @@ namespace Tizen.TV.Service.CoBA.Core
           FSEventManager.Send<FSEventManager.Object>(o =>
             {
               DebugC("");
-              // The thread loops until escape is set, and nothing here sets escape.
-              this.saveTask = new Thread((unused) => this.SaveLater());
+              // The thread loops until escape is set, and nothing here sets escape: it runs in the
+              // background, so that it does not hold the process after the application has ended.
+              this.saveTask = new Thread((unused) => this.SaveLater()) { IsBackground = true };
               this.saveTask.Start();
               DebugC("");
               if (this.saveTimer == null)

@@ -56,6 +56,9 @@ namespace Tizen.TV.Service.CoBA.Core
         /// CompEventType Max
         /// </summary>
         Max,
+        // Names the Source component (010) uses.
+        SHOW = Show,
+        HIDE = Hide,
     }
     /// <summary>
     /// Commpent Notify Type
@@ -178,6 +181,8 @@ namespace Tizen.TV.Service.CoBA.Core
         /// Action Inserted (told after an insert is placed, by CoBA2's media launcher)
         /// </summary>
         Inserted,
+        // Names the home Media service (069) notifies with (a source tile renamed in place is reset).
+        MOVED = Move, DELETED = Remove, INSERTED = Inserted, RESETED = Rename,
 
     }
 

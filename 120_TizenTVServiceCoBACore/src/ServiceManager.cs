@@ -82,7 +82,7 @@ namespace Tizen.TV.Service.CoBA.Core
         /// <summary>
         /// The last component that registered the command receives it; without one the host is asked.
         /// </summary>
-        public bool InvokeService(string command, Dictionary<string, string> values, ReplyCallback callback = null)
+        public bool InvokeService(string command, Dictionary<string, string> values = null, ReplyCallback callback = null)
         {
             Command item;
             lock (listCommand)

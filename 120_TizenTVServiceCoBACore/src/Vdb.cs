@@ -22,6 +22,10 @@ namespace Tizen.TV.Service.CoBA.Core
             Idle,
             DISCONNECTED_FROM_CE,
             SYSTEM_USAGE_STATUS,
+            // Name the home Media service (069) uses.
+            CHANGE_APP_LAYER = ChangeAppLayer,
+            // The remote-view state the home Sidebar service (070) sets and watches.
+            RVU,
         }
 
         /* Values of SYSTEM_USAGE_STATUS: a key never set reads 0, so the system counts as idle */
@@ -37,6 +41,13 @@ namespace Tizen.TV.Service.CoBA.Core
             AppControlData,
             AppControlReplyData,
             BixbySetFocusCompID,
+            // Names the Setting package (006) uses.
+            EnumVoiceUserCommand = 4,
+            CallerAppID = CallerAppId,
+            CALLER_APP_ID = CallerAppId,
+            AppId = 5,
+            // Names the Source component (010) uses.
+            APP_CONTROL_REPLY_DATA = AppControlReplyData,
         }
 
         /// <summary>

@@ -7,7 +7,7 @@ namespace Tizen.TV.Service.ContentSharing
 	/// Private and Share are single-bit flags. PrivateNone equals Private | Share (3), and
 	/// ShareNone (4) is a separate bit with no shared bit.
 	/// </summary>
-	[System.Flags]
+	[global::System.Flags]
 	public enum CacheMode
 	{
       None = 0,
@@ -115,6 +115,8 @@ namespace Tizen.TV.Service.ContentSharing
       Auto =  0,
       Standalone = 1,
       Service = 2,
+      // A process other than the CoSS service (PackageInfo.RuntimeMode).
+      Client = 3,
   	};
   
   	/// <summary>
@@ -147,7 +149,7 @@ namespace Tizen.TV.Service.ContentSharing.Provider
 	public delegate bool DelegateSetCache(string contentProviderID, string contentID, string contentKeyInfo, string value);
   	public delegate void DelegateUnregisterEvent(string eventType, IContentProvider provider);
 
-  	public interface IContentProvider : System.IDisposable
+  	public interface IContentProvider : global::System.IDisposable
   	{
     	void SetListener(IContentProviderListener listener);
     	void SetUserConfigurationInfo(UserConfigurationInfo configurationInfo);
@@ -201,7 +203,7 @@ namespace Tizen.TV.Service.ContentSharing.Provider
   	/// <summary>
   	/// These are bit flags, so values can be combined, for example UpdateCache | Done = 5.
   	/// </summary>
-  	[System.Flags]
+  	[global::System.Flags]
   	public enum InternalParam
   	{
       None = 0,
@@ -213,7 +215,7 @@ namespace Tizen.TV.Service.ContentSharing.Provider
 
 namespace Tizen.TV.Service.ContentSharing.Resolver
 {
-	internal interface IContentResolver : System.IDisposable
+	internal interface IContentResolver : global::System.IDisposable
 	{
 		void GetContentSharingFrameworkInfo(out ContentSharingFrameworkInfo cossInfo);
 		void GetContentProviderInfo(out ContentProviderInfo cpInfo);

@@ -8,13 +8,14 @@ using Tizen.TV.Service.CoBA.BPI;
 using Tizen.TV.Service.CoBA.Common;
 using Tizen.TV.Service.ViewPlugin.Common;
 using Tizen.TV.FLUX.Component;
-using NUI = Tizen.NUI.BaseComponents;
 using Tizen.NUI;
 using Tizen.TV.UIFW.UIConfig ;
 using Tizen.TV.System;
 
 namespace Tizen.TV.Service.ViewPlugin
 {
+    using NUI = Tizen.NUI.BaseComponents;
+
     /// <summary>
     /// Base for view plugins. An instance is bound either to a JSON object (IsEntityMode false) or
     /// to an Entity (IsEntityMode true), depending on which Create overload ran last.
@@ -199,7 +200,7 @@ namespace Tizen.TV.Service.ViewPlugin
                 else
                 {
                     FSLogger.DebugC("ViewPlugin.Focused");
-                    Singleton<IPCManager>.GetInstance().SendEvent(IPCEvent.SE_FOCUSED, json["UID"]?.ToString(), json["bp_id"]?.ToString());
+                    Singleton<IPCManager>.GetInstance().SendEvent(IPCEvent.OnFocused, json["UID"]?.ToString(), json["bp_id"]?.ToString());
                 }
             }
 
@@ -234,7 +235,7 @@ namespace Tizen.TV.Service.ViewPlugin
                 }
                 else
                 {
-                    Singleton<IPCManager>.GetInstance().SendEvent(IPCEvent.SE_UNFOCUSED, json["UID"]?.ToString(), json["bp_id"]?.ToString());
+                    Singleton<IPCManager>.GetInstance().SendEvent(IPCEvent.OnUnfocused, json["UID"]?.ToString(), json["bp_id"]?.ToString());
                 }
             }
 
@@ -304,7 +305,7 @@ namespace Tizen.TV.Service.ViewPlugin
 
                 // Only on 3840x2160 are the assets taken from the "4k/" subfolder. All other
                 // resolutions use the base folder.
-                string resourcePath = (FSSystemProperty.Resolution == FSSystemProperty.ImageResolution.R3840x2160) ? "4k/" : "";
+                string resourcePath = (FSSystemProperty.Resolution == FSSystemProperty.ImageResolution.Image4K) ? "4k/" : "";
 
                 switch (FocusLine)
                 {
@@ -341,11 +342,11 @@ namespace Tizen.TV.Service.ViewPlugin
                 string bpid = json["bp_id"]?.ToString();
                 if (String.IsNullOrWhiteSpace(uid) && String.IsNullOrWhiteSpace(bpid))
                 {
-                    if (Singleton<EntityObserver>.GetInstance().CheckPreCondition(EntityEventType.OnSelected, MyEntity.CurrentElement))
+                    if (Singleton<EntityObserver>.GetInstance().CheckPreCondition(EntityEventType.Selected, MyEntity.CurrentElement))
                         return ;
 
                     MyEntity.OnSelected(MyEntity.CurrentElement);
-                    Singleton<EntityObserver>.GetInstance().SetPostCondition(EntityEventType.OnSelected, MyEntity.CurrentElement);
+                    Singleton<EntityObserver>.GetInstance().SetPostCondition(EntityEventType.Selected, MyEntity.CurrentElement);
                 }
                 else
                 {

@@ -10,6 +10,7 @@ using Tizen.Applications.Exceptions;
 
 using Tizen.TV.Application.Fiber;
 using Tizen.TV.Dotnet;
+using ReflectionEliminator = Tizen.TV.Dotnet.ReflectionEliminator;
 using Tizen.TV.FLUX;
 using Tizen.TV.FLUX.Component;
 
@@ -90,7 +91,7 @@ namespace Tizen.TV.Service.ViewPlugin
                 // failed attempt. A successful attempt leaves through the break.
                 for (int i = 0; i < 5; i++, FSLogger.ErrorC("SESSION_BUS isn't Ready!!!! -> retry:%d1", i))
                 {
-                    int ret = SysEvent.WaitDbusReady(SysEvent.BusType.SESSION_BUS);
+                    int ret = SysEvent.WaitDbusReady(SysEvent.BusType.SESSION_BUS, 10000);
                     if (ret == 1)
                     {
                         FSLogger.InfoC("SESSION_BUS is Ready");

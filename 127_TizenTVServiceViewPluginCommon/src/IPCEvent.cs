@@ -14,5 +14,7 @@ namespace Tizen.TV.Service.ViewPlugin.Common
         OnMenuSelected,
         OnBPIEvent,
         OnMove,
+        OnBeginShow,
+        OnBeginHide,
     }
 }

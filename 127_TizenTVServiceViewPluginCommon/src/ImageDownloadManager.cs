@@ -83,7 +83,7 @@ namespace Tizen.TV.Service.ViewPlugin.Common
             {
                 FSLogger.DebugC("Request Again");
                 var o = new FSDownloadManager.FSUrl(DB.PACKAGE_NAME, "", srcUrl);
-                dm.RequestDownloadImage(o);
+                dm.RequestDownloadImage(o, (FSListener)null);
                 reqDownloadNotify.Add(srcUrl);
             }
             return result;
@@ -100,7 +100,7 @@ namespace Tizen.TV.Service.ViewPlugin.Common
                 FSLogger.DebugC("Request Again");
                 // Large images pass 1048576 to FSUrl; other images use the overload without it.
                 var o = isLarge ? new FSDownloadManager.FSUrl(DB.PACKAGE_NAME, "", srcUrl, 1048576) : new FSDownloadManager.FSUrl(DB.PACKAGE_NAME, "", srcUrl);
-                dm.RequestDownloadImage(o);
+                dm.RequestDownloadImage(o, (FSListener)null);
                 reqDownloadNotify.Add(srcUrl);
             }
             return result;
@@ -111,7 +111,7 @@ namespace Tizen.TV.Service.ViewPlugin.Common
         {
             // Failed downloads leave the URL in reqDownloadNotify, so the caller is not notified
             // and a later success still can be.
-            if (result != FSDLResult.SUCCESS)
+            if (result != FSDLResult.Success)
             {
                 return;
             }

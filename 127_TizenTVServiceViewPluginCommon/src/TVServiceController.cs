@@ -444,7 +444,7 @@ namespace Tizen.TV.Service.ViewPlugin.Common
                             if (toSystem)
                             {
                                 MbrActivityIndex mbrIndex = Tizen.TV.System.Mbr.Mbr.GetActivityIndex();
-                                SourceType sourceId = curSource;
+                                Source sourceId = curSource;
                                 // An activity index from 0 to 4 is appended to the source name, as
                                 // in "HDMI1/2" for index 2; any other index uses the bare source
                                 // name.

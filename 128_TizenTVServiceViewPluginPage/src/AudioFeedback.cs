@@ -95,7 +95,7 @@ namespace Tizen.TV.Service.ViewPlugin.Page
 				FSLogger.DebugC("powerState : %s1", FSLogger.GetEnumName(powerState));
 				// Cues are dropped silently in every power state other than ON.
 				if (powerState == FSPowerManager.State.ON) {
-					Feedback.FeedbackPlay(pattern);
+					Feedback.FeedbackPlay((FeedbackPattern)pattern);
 				}
 			}
 			catch (Exception e)

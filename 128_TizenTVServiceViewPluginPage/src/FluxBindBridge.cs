@@ -29,7 +29,7 @@ namespace Tizen.TV.Service.ViewPlugin.Page
 
         private class GroupTile
         {
-            [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
+            [global::System.Diagnostics.DebuggerBrowsable(global::System.Diagnostics.DebuggerBrowsableState.Never)]
             private D tile;
 
             public D Tile { get => tile; set => tile = value; }

@@ -192,7 +192,7 @@ namespace Tizen.TV.Service.ViewPlugin.Page
                 if (window_unit_size == null)
                 {
                     // Window unit size is read once and cached for the process lifetime.
-                    window_unit_size = TVWindow.GetWindowUnitSize(NUI.Window.Instance);
+                    window_unit_size = TVWindow.GetWindowUnitSize(Tizen.NUI.Window.Instance);
                 }
                 return window_unit_size.Height;
             }

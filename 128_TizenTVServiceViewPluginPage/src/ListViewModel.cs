@@ -1,9 +1,9 @@
 namespace Tizen.TV.Service.ViewPlugin.Page
 {
-    using System;
-    using System.Collections.Generic;
-    using System.Diagnostics;
-    using System.Linq;
+    using global::System;
+    using global::System.Collections.Generic;
+    using global::System.Diagnostics;
+    using global::System.Linq;
     using Tizen.TV.Service.CoBA.Common;
 
     /// <summary>
@@ -326,7 +326,7 @@ namespace Tizen.TV.Service.ViewPlugin.Page
             base.OnNotify(args);
             switch (args.Type)
             {
-                case PageEventArgs.PageEventType.RefModelChanged:
+                case PageEventArgs.PageEventType.ModelDataChanged:
                     // Changes are handled only when they come from root, a shown group, or a
                     // hidden group. Other parents do not affect this list.
                     if (root == args.Parent || FindGroupIndex(args.Parent) != -1 || hiddenGroups.Contains(args.Parent))

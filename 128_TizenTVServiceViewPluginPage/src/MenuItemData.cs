@@ -22,6 +22,18 @@ namespace Tizen.TV.Service.ViewPlugin.Page
 
 		public DelegateMenuNoParam Hide = null;
 
+		// An item without context data (no UID or bp_id): the host service is not told.
+		public MenuItemData(MenuItem item)
+		{
+			Title = item.Title;
+			Enable = item.Enable;
+			Visible = item.Visible;
+			IsShowLoading = (item.SelectLoadingTime != -1);
+			Selected = item.OnSelected;
+			Show = item.OnShow;
+			Hide = item.OnHide;
+		}
+
 		public MenuItemData(MenuItem item, string componentId, string elementUID, string bpId, int index)
 		{
 			Title = item.Title;

@@ -110,6 +110,37 @@ namespace Tizen.TV.Service.ViewPlugin.Page
         {
             return ID ?? "ID is null";
         }
+        /// <summary>
+        /// Fills the tile from the entity: identity, current element, the callbacks that reach the
+        /// entity, and the image addresses not loaded yet handed to registerUnloadedUrl.
+        /// </summary>
+        public static void FillTile(Tile tile, Entity entity, Action<Entity, List<string>> registerUnloadedUrl)
+        {
+            tile.ID = entity.ID;
+            tile.ClassID = entity.ClassID;
+            tile.InstanceID = entity.InstanceID;
+            tile.ViewPluginEntity = entity;
+            tile.Visible = entity.Visible;
+            tile.Dummy = false;
+            tile.Version++;
+            tile.CurrentElement?.Clear();
+            tile.CurrentElement = new TileElement(entity.CurrentElement, entity.Elements);
+            tile.Expired = IsExpiredItem(tile.CurrentElement.ExpireTime);
+
+            tile.Focused = () => entity.OnFocused(entity.CurrentElement);
+            tile.Unfocused = () => entity.OnUnfocused(entity.CurrentElement);
+            tile.Selected = () => entity.OnSelected(entity.CurrentElement);
+            tile.Prepare = entity.OnPrepare;
+            tile.Show = entity.OnShow;
+            tile.Hide = entity.OnHide;
+            tile.Move = entity.OnMove;
+            tile.Remove = entity.OnRemove;
+
+            if (tile.CurrentElement.UnloadedUrls?.Count > 0)
+            {
+                registerUnloadedUrl?.Invoke(entity, tile.CurrentElement.UnloadedUrls);
+            }
+        }
         private bool IsAdTile(string tileID)
         {
             // Any substring match counts, so an ID such as "head1" also qualifies.

@@ -20,7 +20,7 @@ namespace Tizen.TV.Service.ViewPlugin.Page
         /// This is interface
         /// </summary>
         /// <param name="root"></param>
-        public abstract void CreateViewModel(Base.BPI.Tile root);
+        public abstract void CreateViewModel(Tile root);
 
         /// <summary>
         /// The design for view holder
@@ -58,7 +58,7 @@ namespace Tizen.TV.Service.ViewPlugin.Page
         /// View holder can get the current root tile
         /// If it is null, Create should be called before
         /// </summary>
-        public Base.BPI.Tile RootTile { get; protected set; }
+        public Tile RootTile { get; protected set; }
 
         /// <summary>
         /// The design for viewholder
@@ -97,7 +97,7 @@ namespace Tizen.TV.Service.ViewPlugin.Page
         /// It is virtual function
         /// </summary>
         /// <param name="bgView"></param>
-        public virtual void Create(FLUX.FluxView bgView, Base.BPI.Tile root)
+        public virtual void Create(FLUX.FluxView bgView, Tile root)
         {
             // Both fields are only set here; a subclass override should call this base first so
             // that RootTile is available to the focus and selection handlers.
@@ -112,7 +112,7 @@ namespace Tizen.TV.Service.ViewPlugin.Page
         /// <param name="oldFocus"></param>
         /// <param name="newFocus"></param>
         /// <param name="animate"></param>
-        public virtual void OnFocusTransition(Base.BPI.FocusState oldFocus, Base.BPI.FocusState newFocus, bool animate)
+        public virtual void OnFocusTransition(FocusState oldFocus, FocusState newFocus, bool animate)
         {
             // Lifecycle and focus calls are forwarded through a null-conditional, so they do
             // nothing before MainView is assigned or after Destroy clears it.
@@ -149,7 +149,7 @@ namespace Tizen.TV.Service.ViewPlugin.Page
         /// <summary>
         /// Tile update function
         /// </summary>
-        public virtual void Update(Base.BPI.Tile entity)
+        public virtual void Update(Tile entity)
         {
             // Replaces the root tile only; the view is not told, so an override must refresh
             // MainView itself if the new tile should change what is shown.
@@ -235,7 +235,7 @@ namespace Tizen.TV.Service.ViewPlugin.Page
         /// <summary>
         /// This function request move mode
         /// </summary>
-        public virtual bool RequestMove(Base.BPI.Tile tile, bool timeout = false)
+        public virtual bool RequestMove(Tile tile, bool timeout = false)
         {
             // Without a view the request is reported as not handled by returning false.
             return MainView?.RequestMove(tile, timeout) ?? false;
@@ -244,7 +244,7 @@ namespace Tizen.TV.Service.ViewPlugin.Page
         /// <summary>
         /// This function request menu
         /// </summary>
-        public virtual bool RequestMenu(Base.BPI.Tile tile)
+        public virtual bool RequestMenu(Tile tile)
         {
             return MainView?.RequestMenu(tile) ?? false;
         }
@@ -267,7 +267,7 @@ namespace Tizen.TV.Service.ViewPlugin.Page
         /// <summary>
         /// This function set the view model's focus
         /// </summary>
-        public virtual bool SetFocus(bool defaultFocus, Base.BPI.Tile curr, bool withAni)
+        public virtual bool SetFocus(bool defaultFocus, Tile curr, bool withAni)
         {
             // Returns false when no view exists, so callers can treat a missing view as focus not
             // taken.
@@ -291,7 +291,7 @@ namespace Tizen.TV.Service.ViewPlugin.Page
         /// </summary>
         /// <param name="preset"></param>
         /// <param name="presetType"></param>
-        public virtual void GetPresetInfo(out string preset, out System.Type presetType)
+        public virtual void GetPresetInfo(out string preset, out global::System.Type presetType)
         {
             // The default result is a null preset with typeof(void), which marks the preset type
             // as unknown.

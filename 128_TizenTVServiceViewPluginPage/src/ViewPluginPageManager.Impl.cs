@@ -58,7 +58,7 @@ namespace Tizen.TV.Service.ViewPlugin.Page
                 for (int retry = 0; retry < 5; retry++)
                 {
                     int ret = SysEvent.WaitDbusReady(SysEvent.BusType.SESSION_BUS, 10000);
-                    if (ret == (int)SysEvent.ReadyState.READY)
+                    if (ret == SysEvent.ready)
                     {
                         FSLogger.InfoC("SESSION_BUS is Ready");
                         packageEventHandler = CbProgessChanged;

@@ -322,7 +322,7 @@ namespace Tizen.TV.Service.VoiceInteraction
             string command = string.Empty;
             if(e.Message != null)
             {
-                e.Message.TryGetItem<string>(COMMAND, out command);
+                e.Message.TryGetItem(COMMAND, out command);
             }
             return command;
         }
@@ -332,7 +332,7 @@ namespace Tizen.TV.Service.VoiceInteraction
             string data = string.Empty;
             if (e.Message != null)
             {
-                e.Message.TryGetItem<string>(DATA, out data);
+                e.Message.TryGetItem(DATA, out data);
             }
             return data;
         }

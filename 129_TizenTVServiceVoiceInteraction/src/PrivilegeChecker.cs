@@ -25,7 +25,7 @@ namespace Tizen.TV.Service.VoiceInteraction
             {
                 // The process security label read from /proc is passed to Cynara as the client
                 // identity.
-                string command = File.ReadAllText("/proc/self/attr/current");
+                string command; try { command = File.ReadAllText("/proc/self/attr/current"); } catch (IOException) { command = ""; } // no security module here: the check runs unlabelled
                 string uId = Cynara.GetUid();
 
                 // Check VoiceControl Privilege

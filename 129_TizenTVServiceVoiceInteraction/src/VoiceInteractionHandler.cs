@@ -30,7 +30,7 @@ namespace Tizen.TV.Service.VoiceInteraction
         /// Read during construction, so an instance can only be created once Application.Current is
         /// set.
         /// </summary>
-        private string applicationId = Application.Current.ApplicationInfo.ApplicationId;
+        private string applicationId = Tizen.Applications.Application.Current.ApplicationInfo.ApplicationId;
         private string initEventName = "event.com.quavilor.tv.vif.InitEvent";
         private string version = "0";
         private string logTag = "VIHandler";

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Tizen.Applications;
 using Tizen.NUI;
 using Tizen.TV.Service.CoBA.Common;
-using Tizen.TV.Service.CoBA.Interface;
 using Tizen.TV.Service.Wizard.Core;
 
 namespace Tizen.TV.Service.Wizard

@@ -10,16 +10,12 @@ using Tizen.TV.FLUX.Component;
 using Tizen.TV.Service.CoBA.BPI;
 using Tizen.TV.Service.CoBA.BPI.Extension;
 using Tizen.TV.Service.CoBA.Common;
-using Tizen.TV.Service.CoBA.Common.Extension;
 using Tizen.TV.Service.ViewPlugin;
 using Tizen.TV.UIFW.UIConfig;
 using Tizen.TV.UIFW.UIConfig.BaseTypes;
 using Tizen.TV.UIFW.UIConfig.XmlRuleApplier;
 
 using Tizen.TV.Service.ViewPlugin.Common;
-using Tizen.TV.Service.CoBA.CoAPI.Common.Extension;
-using Tizen.TV.Service.CoBA.Common.Extension.UIConfig;
-using Tizen.TV.Service.CoBA.CoAPI;
 namespace Tizen.TV.Service.ViewPlugin
 {
     /// <summary>

@@ -10,11 +10,15 @@ using Tizen.TV.Service.CoBA.BPI;
 using Tizen.TV.Service.ViewPlugin.Common;
 using Tizen.TV.FLUX;
 using Tizen.NUI.Binding;
+using Tizen.TV.NUI;
 
 namespace Tizen.TV.Service.ViewPlugin
 {
     internal class VPAppsImageTileBottom06 : VPAppsIndicatorView
     {
+        // Unfocused the text stays still; it scrolls only when focused and it doesn't fit.
+        private const int UnfocusedOverflowAction = FLUX_COMP.TextBox.OverFlowOption4;
+
         protected FLUX_COMP.ImageTileBottom imageTile = null;
         /// <summary>
         /// The unfocused size is 32 wide and 26 high. UpdateView resets the view to it whenever the

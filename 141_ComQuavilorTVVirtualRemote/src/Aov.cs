@@ -1,8 +1,5 @@
 using System;
 
-using Tizen.TV.UIControl;
-using Tizen.TV.TVContent;
-using Tizen.TV.TVContent.Setting;
 using Tizen.TV.UIFW.UIConfig;
 using Tizen.TV.Application;
 using Tizen.TV.Application.Window;

@@ -9,9 +9,7 @@ using Tizen.NUI.Components;
 using Tizen.TV.System;
 using Tizen.TV.NUI.GraphicsUtility;
 using Tizen.Uix.Tts;
-using VirtualRemoteTextResources = VirtualRemoteTextResources;
 using Tizen.TV.System.Hdmicec;
-using Tizen.TV.Hybridcast;
 
 namespace Com.Quavilor.TV.VirtualRemote
 {

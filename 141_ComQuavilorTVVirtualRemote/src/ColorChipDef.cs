@@ -2,8 +2,6 @@ using Newtonsoft.Json;
 using Tizen.NUI;
 using Tizen.NUI.BaseComponents;
 using Tizen.TV.FLUX.Component;
-using VTv.Log;
-using NUIApplication = Tizen.NUI.CoreApplication;
 using tizen = Tizen;
 using Tizen.TV.FLUX;
 

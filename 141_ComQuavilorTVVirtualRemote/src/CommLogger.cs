@@ -63,5 +63,9 @@ namespace Com.Quavilor.TV.VirtualRemote
         [System.Runtime.CompilerServices.CallerFilePath] string file = "",
         [System.Runtime.CompilerServices.CallerMemberName] string func = "",
         [System.Runtime.CompilerServices.CallerLineNumber] int line = 0) { }
+        // The caller's place, for the calls that hand file, member and line on by hand.
+        public static string GetFileName([System.Runtime.CompilerServices.CallerFilePath] string file = "") => file;
+        public static string GetMethodName([System.Runtime.CompilerServices.CallerMemberName] string func = "") => func;
+        public static int GetLineNumber([System.Runtime.CompilerServices.CallerLineNumber] int line = 0) => line;
     }
 }

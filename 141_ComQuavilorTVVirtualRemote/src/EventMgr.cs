@@ -1,6 +1,5 @@
 using Tizen.TV;
 using System;
-using Tizen.TV.UIControl;
 using Com.Quavilor.TV.VirtualRemote;
 
 namespace Com.Quavilor.TV.VirtualRemote

@@ -1,4 +1,3 @@
-using CommonLib.Log;
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -12,7 +12,6 @@ using Tizen.TV.FLUX;
 using Tizen.TV.FLUX.Component;
 using Tizen.TV;
 using Tizen.Applications;
-using Tizen.NUI.Components.Native;
 using Tizen.TV.System;
 using System.Threading.Tasks;
 

@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using Tizen.Applications.Common;
 using Tizen.NUI.BaseComponents;
 using Tizen.NUI.Constants;
 using Tizen.NUI.Binding;
@@ -10,7 +9,7 @@ using Tizen.TV.Service.Settings;
 using Tizen.NUI.Accessibility;
 using Tizen.NUI;
 using Tizen.TV.Broadcast.TVService;
-using XmlParse;
+using static Com.Quavilor.TV.VirtualRemote.XmlParse;
 namespace Com.Quavilor.TV.VirtualRemote
 {
     class KeyPadCirclePostion : KeyPadBase

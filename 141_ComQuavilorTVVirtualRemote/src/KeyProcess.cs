@@ -4,19 +4,15 @@ using System.Collections.Generic;
 using Tizen.NUI.BaseComponents;
 using Tizen.NUI;
 using Tizen.Applications;
-using Tizen.TV.TextResource;
 using Tizen.TV.System;
-using Tizen.TV.NUIComponent.NUIControl;
-using Com.Quavilor.TV.ContentMgr;
 using Tizen.TV.Broadcast.TVService;
 
 using System.Runtime.InteropServices;
 
 using Tizen.TV.System.Mbr;
 
-using CB.LitJson;
+using LitJson;
 
-using VirtualRemoteTextResource;
 
 namespace Com.Quavilor.TV.VirtualRemote
 {

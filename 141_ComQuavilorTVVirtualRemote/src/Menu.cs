@@ -4,7 +4,6 @@ using Tizen.NUI.BaseComponents;
 using Tizen.TV.FLUX;
 using Tizen.TV.FLUX.Component;
 using Tizen.TV.UIFW.UIConfig;
-using Tizen.TV.TVService;
 using static Com.Quavilor.TV.VirtualRemote.ResourceDef;
 
 namespace Com.Quavilor.TV.VirtualRemote

@@ -9,7 +9,6 @@ using Tizen.TV.Broadcast.TVService.API.Interface;
 using Tizen.TV.Broadcast.Hybridcast.Types;
 using Newtonsoft.Json;
 
-using CV = VirtualRemoteTextResources.VirtualRemoteTextResource;
 using Tizen.TV.Broadcast.Hybridcast;
 using Tizen.TV.Broadcast.Hybridcast.Live;
 using ST = Tizen.TV.Broadcast.TVService.Types;

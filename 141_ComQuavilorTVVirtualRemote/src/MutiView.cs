@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using Tizen.TV.Application;
 using Tizen.TV.System;
-using Tizen.TV.TVContent;
 using Tizen.TV.System.RscManCenter;
 namespace Com.Quavilor.TV.VirtualRemote
 {

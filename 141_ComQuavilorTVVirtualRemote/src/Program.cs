@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.Globalization;
 using Tizen.TV.System;
 using Tizen.TV.System.Boost;
+using Config = Tizen.TV.System.Config;
 using Tizen.TV.Service.CoBA.BPI;
 using Tizen.TV.Service.CoBA.Common;
 using Tizen.TV.Service.CoBA.Core;

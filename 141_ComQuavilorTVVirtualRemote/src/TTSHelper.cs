@@ -2,9 +2,7 @@ using System;
 using Tizen.NUI.BaseComponents;
 using Tizen.NUI.Accessibility;
 using System.Threading.Tasks;
-using VTv.Log;
 
-using NUIApplication = Tizen.NUI.CoreApplication;
 using Datetime = System.DateTime;
 using tizen = Tizen;
 namespace Com.Quavilor.TV.VirtualRemote

@@ -5,7 +5,6 @@ using VirtualRemoteTextResources;
 using Tizen.TV.Application.Window;
 using Tizen.TV.Application;
 
-using Tizen.TV.Log;
 
 namespace Tizen.Tv.App.CoBA.VRView.NUI
 {

@@ -18,10 +18,7 @@ using Tizen.TV.UIFW.UIConfig.Util;
 using System.Collections.Generic;
 using Tizen.TV.NUI.Component;
 using System;
-using VirtualRemote;
 using Tizen.TV.UIFW.UIConfig.Locator;
-using Tizen.TV.Service.Sso.Preference;
-using VirtualRemote.Input;
 
 namespace Tizen.Tv.App.CoBA.VRView.NUI
 {

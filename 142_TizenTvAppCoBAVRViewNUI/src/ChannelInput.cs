@@ -1,8 +1,6 @@
 using System;
 using System.Collections;
 
-using Tizen.Tv.App.CoBA.Commons;
-using Tizen.Tv.App.CoBA.VRView.Widget;
 using Tizen.TV.System;
 
 namespace Tizen.Tv.App.CoBA.VRView.NUI

@@ -9,7 +9,6 @@ using Tizen.TV.System;
 using Tizen.TV.System.Config;
 using Tizen.TV.System.Manager;
 using Tizen.TV.Security.CA;
-using Tizen.TV.Service.ContextAware;
 using Tizen.TV.Service.ContentService;
 using Tizen.TV.System.Mbr;
 using Tizen.Tv.App.CoBA.VRView.NUI;

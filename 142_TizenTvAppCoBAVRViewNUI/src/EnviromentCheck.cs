@@ -2,7 +2,6 @@ using System;
 using System.Runtime.CompilerServices;
 using System.Linq;
 using System.Text;
-using Tizen.TV.Service.Settings.SystemSettings;
 using Tizen.TV.NUI.Component;
 
 namespace Tizen.Tv.App.CoBA.VRView.NUI

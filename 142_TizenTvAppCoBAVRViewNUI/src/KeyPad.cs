@@ -5,8 +5,6 @@ using Tizen.TV.FLUX;
 using Tizen.TV.FLUX.Component;
 using Tizen.TV.System;
 using Size = Tizen.NUI.Size;
-using TextAlignment = Tizen.NUI.TextAlignment;
-using TouchData = Tizen.TV.FLUX.TouchData;
 using View = Tizen.NUI.BaseComponents.View;
 
 namespace Tizen.Tv.App.CoBA.VRView.NUI

@@ -6,7 +6,6 @@ using Tizen.NUI.Components;
 using Tizen.TV.FLUX;
 
 using Tizen.NUI.BaseComponents;
-using Tizen.Tv.App.CoBA.VRView.FLUX.NUI;
 using Tizen.Tv.App.CoBA.VRView.NUI;
 
 namespace Tizen.Tv.App.CoBA.VRView.NUI

@@ -1,18 +1,14 @@
 using Tizen.TV.Application.Window;
 using Tizen.TV.System;
 using Tizen.TV.DownloadableApplications;
-using Tizen.TV.System.Api;
 using System.Collections.Generic;
 using Tizen.TV.System.Mbr;
 using Tizen.Applications;
 using Tizen.TV.Service.ContentService;
 using Tizen.TV.Device.Terms;
 
-using Tizen.Flux.Utils;
-using Tizen.Flux.Media;
 using Tizen.TV.UIFW.UIConfig;
 using VirtualRemoteTextResources;
-using SecuritySolution = Tizen.TV.Security.CA.Solution;
 
 namespace Tizen.Tv.App.CoBA.VRView.NUI
 {

@@ -5,7 +5,6 @@ using Tizen.TV.FLUX.Component;
 using Tizen.NUI;
 using Tizen.NUI.BaseComponents;
 using Tizen.TV.FLUX;
-using Tizen.TV.FLUX.Transition;
 using Tizen.NUI.Components;
 
 namespace Tizen.Tv.App.CoBA.VRView.NUI

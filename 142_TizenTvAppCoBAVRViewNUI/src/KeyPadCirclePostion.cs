@@ -6,7 +6,6 @@ using Tizen.NUI.BaseComponents;
 using Tizen.TV.Application.Window;
 using Tizen.TV.FLUX;
 using Tizen.TV.FLUX.Component;
-using Tizen.TV.Framework;
 
 namespace Tizen.Tv.App.CoBA.VRView.NUI
 {

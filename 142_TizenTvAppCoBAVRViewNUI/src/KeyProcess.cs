@@ -1,7 +1,8 @@
+extern alias TizenSystem;
 using System;
 using System.Collections.Generic;
 using System.Text;
-using Tizen.System;
+using TizenSystem::Tizen.System;
 using Tizen.TV.System.Mbr;
 using Tizen.NUI;
 

@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using Tizen.Applications;
-using Tizen.TV.NUIComponents;
 
 namespace Tizen.Tv.App.CoBA.VRView.NUI
 {

@@ -7,7 +7,6 @@ using Newtonsoft.Json.Linq;
 using Tizen.TV.Broadcast.TVService.API.Interface;
 using Tizen.TV.Broadcast.TVService.Types;
 using Tizen.TV.ContextAware;
-using StateManager = Tizen.TV.Broadcast.TVService.StateManager;
 
 namespace Tizen.Tv.App.CoBA.VRView.NUI
 {

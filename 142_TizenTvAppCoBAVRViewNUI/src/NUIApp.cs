@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Threading;
 using Tizen.Applications;
-using Tizen.Log;
 using Tizen.NUI;
 using Tizen.TV.Service.CoBA.Common;
 using Tizen.TV.FLUX;

@@ -1,3 +1,4 @@
+extern alias TizenSystem;
 using System;
 using Tizen.Applications;
 using Tizen.NUI;
@@ -6,18 +7,13 @@ using Tizen.NUI.BaseComponents;
 using Tizen.TV.FLUX;
 using Tizen.TV.FLUX.Component;
 using Tizen.NUI.Components;
-using Tizen.System;
+using TizenSystem::Tizen.System;
 using Tizen.NUI.Constants;
 using Tizen.TV.Service.CoBA.BPI;
 using Tizen.TV.Application;
 using Tizen.Uix.Tts;
 using Tizen.TV.Service.CoBA.Common;
 using Tizen.TV.Service.CoBA.Core;
-using Tizen.TV.Service.CoBA.BPI.Voice;
-using Tizen.TV.Service.CoBA.Core.NUI;
-using Tizen.TV.Service.CoBA.Renderer;
-using Tizen.TV.Service.CoBA.Core.ULM;
-using Tizen.TV.Service.CoBA.Core.VoiceRecognition;
 using Tizen.TV.System.Mbr;
 
 namespace Tizen.Tv.App.CoBA.VRView.NUI

@@ -6,8 +6,6 @@ using Tizen.TV.Service.CoBA.Common;
 using Tizen.TV.System;
 using Tizen.TV.System.Manager;
 using Tizen.TV.UIFW.UIConfig;
-using UIApp = Tizen.TV.NUI.Component.NUIApp;
-using ga = Tizen.TV.Log.GALogger;
 using Tizen.Tv.App.CoBA.VRView.NUI;
 using Tizen.TV.NUI.Component;
 using Tizen.TV.FLUX.Component;

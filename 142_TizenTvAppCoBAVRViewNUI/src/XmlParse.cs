@@ -6,14 +6,10 @@ using System.Xml;
 using System.Globalization;
 using Tizen.Uix.Tts;
 using Tizen.Applications;
-using Tizen.TV.Service.VTTSpeech;
 using Tizen.NUI.Components;
 using Tizen.NUI.BaseComponents;
 using Tizen.NUI;
-using rmGoExitGateWay;
-using rmCommon;
 
-using TizenLauncher = Tizen.Tv.App.CoBA.VRView.Launcher.Launcher;
 
 namespace Tizen.Tv.App.CoBA.VRView.NUI
 {

@@ -8,6 +8,33 @@ namespace Tizen.TV.Service.Sso
     {
         public delegate void RequestAuthcodeCallback(IntPtr userData, int result, string responseData);
 
+        public enum ApiError
+        {
+            Sso_API_ERROR_None = 0,
+            Sso_API_ERROR_NotLoggedIn = -1,
+        }
+
+        public enum LoginStatus
+        {
+            NotLoggedIn = 0,
+            Succeeded = 1,
+        }
+
+        public struct LoginInfo
+        {
+            public string LoginId;
+            public string UserIcon;
+        }
+
+        /// <summary>
+        /// The signed-in account: none, as no one is signed in (NotLoggedIn).
+        /// </summary>
+        public static int GetLoginInfo(out LoginInfo loginInfo)
+        {
+            loginInfo = default;
+            return (int)ApiError.Sso_API_ERROR_NotLoggedIn;
+        }
+
         /// <summary>
         /// 1 when signed in; 0 here.
         /// </summary>

@@ -17,5 +17,14 @@ namespace Tizen.TV.System.Boost
             info.csfsEvent = BoostCsfsEvent.OpenApp;
             info.boostingTimeMs = 0;
         }
+
+        public void BoostRequestByPid(int pid, out BoostGenericInfo info)
+        {
+            LastAppId = null;
+            LastPid = pid;
+            info = default;
+            info.parent.frameworkType = BoostTypeFramework.FRAMEWORK_APP_LAUNCH;
+            info.boostingTimeMs = 0;
+        }
     }
 }

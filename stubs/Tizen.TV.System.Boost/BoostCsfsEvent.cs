@@ -4,5 +4,7 @@ namespace Tizen.TV.System.Boost
     public enum BoostCsfsEvent
     {
         OpenApp = 0,
+        // Names the Setting package (006) uses.
+        LAUNCH = 1,
     }
 }

@@ -190,9 +190,10 @@ void appmanager_extension_stop_listening_app_status(int sid)
         aulx_st_cb = NULL;
 }
 
+/* The focused app: the full-screen one (overlays here take no focus); none when none is set. */
 char *appmanager_extension_get_focused_appid(void)
 {
-    return NULL;
+    return app_context_extension_get_current_fullscreen_appid();
 }
 
 /* The application registry (as Tizen.Applications.ApplicationRegistry reads it): the file

@@ -1,6 +1,6 @@
 /* Stand-in for the platform's libcapi-system-info (the TV's model and feature information): this
  * machine is no TV and holds no such information, so every key answers
- * SYSTEM_INFO_ERROR_NOT_SUPPORTED with the value left 0, false or NULL, save the custom int and
+ * SYSTEM_INFO_ERROR_NOT_SUPPORTED with the value left 0, false or NULL, save the custom int, bool and
  * string keys and the numbered int, bool and string keys that TV_SYSTEM_INFO sets. */
 #include <stddef.h>
 #include <stdio.h>
@@ -26,7 +26,6 @@ int system_info_get_platform_bool(const char *key, int *value) { return system_i
 int system_info_get_platform_int(const char *key, int *value) { return system_info_none(value, sizeof(*value)); }
 int system_info_get_platform_double(const char *key, double *value) { return system_info_none(value, sizeof(*value)); }
 int system_info_get_platform_string(const char *key, char **value) { return system_info_none(value, sizeof(*value)); }
-int system_info_get_custom_bool(const char *key, int *value) { return system_info_none(value, sizeof(*value)); }
 /* The value of a custom (FMS) key set for this machine in TV_SYSTEM_INFO ("key=value;key=value..."):
  * the text after its '=' (running to the end of the variable), or NULL when the key is not set. */
 static const char *system_info_custom(const char *key)
@@ -54,6 +53,12 @@ int system_info_get_custom_int(const char *key, int *value)
         return 0;
     }
     return system_info_none(value, sizeof(*value));
+}
+/* A custom bool key set in TV_SYSTEM_INFO is answered true for "1" or "true". */
+int system_info_get_custom_bool(const char *key, int *value)
+{
+    const char *v = system_info_custom(key);
+    return v ? (*value = atoi(v) != 0 || strncmp(v, "true", 4) == 0, 0) : system_info_none(value, sizeof(*value));
 }
 int system_info_get_custom_double(const char *key, double *value) { return system_info_none(value, sizeof(*value)); }
 /* A custom (FMS) string key set in TV_SYSTEM_INFO is answered with its text (up to the next ';'). */

@@ -4,7 +4,7 @@
  * reported to the registered source-list callbacks. A source's setting method is Manual once its
  * name is edited, else AutoDetection, unless the setup wizard set it up (tvnative_source_set_up).
  * Unknown sources answer false / NULL / -1; no USB device is known. The list is JSON with the
- * names percent-escaped. */
+ * names percent-escaped. TV_SOURCES gives the sources detected before any app runs. */
 #include <ctype.h>
 #include <pthread.h>
 #include <stdio.h>
@@ -220,4 +220,39 @@ char *get_source_list(void)
     sprintf(p, "]");
     pthread_mutex_unlock(&source_lock);
     return json;
+}
+
+/* The connected source's type, for the TV service's GetCurrentSourceInfo (tvs-api-lite.c); -1
+ * when none is connected. */
+int tvnative_source_current(void)
+{
+    pthread_mutex_lock(&source_lock);
+    int type = source_current >= 0 ? sources[source_current].source_type : -1;
+    pthread_mutex_unlock(&source_lock);
+    return type;
+}
+
+/* Sources the TV has detected before any app runs can be given in TV_SOURCES, stored when the
+ * library is loaded: "type=name;type=name" (the TV service's source numbers, e.g. "13=HDMI1");
+ * the first one is connected. */
+__attribute__((constructor)) static void source_seed(void)
+{
+    const char *set = getenv("TV_SOURCES");
+    char *copy, *item, *save = NULL;
+    int first = -1;
+    if (!set || !*set)
+        return;
+    copy = strdup(set);
+    for (item = strtok_r(copy, ";", &save); item; item = strtok_r(NULL, ";", &save)) {
+        char *eq = strchr(item, '=');
+        if (!eq)
+            continue;
+        *eq = '\0';
+        set_source_detetedname_and_devicetype(atoi(item), eq + 1, 0, -1);
+        if (first < 0)
+            first = atoi(item);
+    }
+    free(copy);
+    if (first >= 0)
+        connect_source(first);
 }

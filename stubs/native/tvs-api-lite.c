@@ -1,5 +1,7 @@
 /* Stand-in for the TV service client library libtvs-api-lite (the IPC connection to the TV
- * service and its sessions). No TV service runs: every call and wait fails. Match rules and
+ * service and its sessions). No TV service runs: every call and wait fails (save the navigation's
+ * GetServiceList while a channel table is set: channel-provider.c, and the source control's
+ * GetCurrentSourceInfo while a source is connected: source-api.c). Match rules and
  * callbacks are kept; tvnative_tvs_emit_signal raises a signal the way the service would, to
  * the connections whose rule matches it. The last request of each interface and function is
  * kept too, and tvnative_tvs_last_call reads it back. */
@@ -129,9 +131,39 @@ int TCIPCConnection_RemoveMatchRule(struct tc_ipc_connection *conn, int type, in
     return 0;
 }
 
+int tvnative_channel_service_list(void *output);
+int tvnative_source_current(void);
+
+/* The source control's GetCurrentSourceInfo answer: 1 and the connected source (source-api.c);
+ * fails while none is connected. */
+static int tc_current_source(void *output)
+{
+    int values[2] = { 1, tvnative_source_current() }, size = 2 * 10, four = 4;
+    short header = 0x800;
+    unsigned char buf[6 + 2 * 10], *p = buf;
+    if (values[1] < 0)
+        return 0;
+    memcpy(p, &header, 2);
+    memcpy(p + 2, &size, 4);
+    for (int i = 0; i < 2; i++) {
+        p += i ? 10 : 6;
+        memcpy(p, &header, 2);
+        memcpy(p + 2, &four, 4);
+        memcpy(p + 6, &values[i], 4);
+    }
+    return TCMessageBuffer_PushConcatenated(output, sizeof(buf), buf);
+}
+
+/* The navigation's GetServiceList (31) is answered from the channel table (channel-provider.c)
+ * while TV_CHANNELS is set, the source control's GetCurrentSourceInfo (4) while a source is
+ * connected; every other call fails. */
 int TCIPCConnection_Call(void *conn, const char *interface_name, short function_code, void *input, void *output)
 {
     tc_ipc_record(interface_name, function_code, input);
+    if (function_code == 31 && interface_name && strcmp(interface_name, "com.quavilor.IServiceNavigation") == 0)
+        return tvnative_channel_service_list(output);
+    if (function_code == 4 && interface_name && strcmp(interface_name, "com.quavilor.ISourceControl") == 0)
+        return tc_current_source(output);
     return 0;
 }
 

@@ -1,14 +1,15 @@
 using System;
 using System.IO;
-using System.Reflection;
+using System.Diagnostics;
 using System.Security.Cryptography;
 using System.Threading;
+using System.Threading.Tasks;
 using Xunit;
 
 namespace Tests.P058
 {
     /// <summary>
-    /// Runs PreviewUpdater's Main on the host stand-in with a registry that lists a preview plug-in package
+    /// Runs the built PreviewUpdater program on the host stand-in with a registry that lists a preview plug-in package
     /// (README's example plug-in, built into packages/org.example.preview, copied into a package of the test's
     /// own so that each test sees only its own updates).
     /// </summary>
@@ -45,35 +46,29 @@ namespace Tests.P058
             Environment.SetEnvironmentVariable("TV_APPLICATIONS", Path.Combine(dir, "apps.json"));
         }
 
-        // Main with these input lines, each after a wait of 1.2 s; then the input ends.
+        // The built program in a process of its own (its workers and loaded plug-ins are the process's), with
+        // these input lines, each after a wait of 1.2 s; then the input ends.
         private static void Run(params string[] lines)
         {
-            TextReader oldIn = Console.In;
-            Console.SetIn(new SlowInput(lines));
-            try
+            var start = new ProcessStartInfo(Path.Combine(AppContext.BaseDirectory, "PreviewUpdater"))
             {
-                typeof(PreviewUpdater.Program).GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { new string[0] });
-            }
-            finally
+                RedirectStandardInput = true,
+                RedirectStandardOutput = true,
+                RedirectStandardError = true,
+            };
+            using (Process updater = Process.Start(start))
             {
-                Console.SetIn(oldIn);
-            }
-        }
-
-        private class SlowInput : TextReader
-        {
-            private readonly string[] lines;
-            private int next;
-
-            public SlowInput(string[] lines)
-            {
-                this.lines = lines;
-            }
-
-            public override string ReadLine()
-            {
+                var output = updater.StandardOutput.ReadToEndAsync();
+                var error = updater.StandardError.ReadToEndAsync();
+                foreach (string line in lines)
+                {
+                    Thread.Sleep(1200);
+                    updater.StandardInput.WriteLine(line);
+                }
                 Thread.Sleep(1200);
-                return next < lines.Length ? lines[next++] : null;
+                updater.StandardInput.Close();
+                Assert.True(updater.WaitForExit(60000));
+                Task.WaitAll(output, error);
             }
         }
 

@@ -48,6 +48,9 @@ namespace Tests.P120
             // The steps of CoBA.Initialize up to ComponentManager.Sync (Initialize itself runs once per process and
             // throws where another test has made the worker threads already).
             StartThreads();
+            // The engine's list of each package's Comp*.dll paths stays in the data folder from run to run: a run from
+            // another output folder would load the packages from the paths an earlier run left there.
+            Array.ForEach(Directory.GetFiles(DB.PATH_DATA, "componentfile.cache*"), File.Delete);
             FSLazyThread.Initialize();
             // The platform's setting for the folder of the TV API assemblies (the core's texts among them).
             FSConfigAdapter.GetInstance().SetConfigStr(FSConfigAdapter.StrKey.TizenApiPath, AppContext.BaseDirectory.TrimEnd('/'));

@@ -21,8 +21,10 @@ namespace Tests.P133
             SystemSettings.UnsetChangedCb(SystemSettingsKey.SYSTEM_SETTINGS_KEY_COMSS_ATOKEN);
 
             // Keys the list lacked are keys of their own, not another setting.
-            Assert.Equal(0, SystemSettings.SetValueInt(SystemSettingsKey.ResetNotiAnyUserDataReset, 1));
-            Assert.NotEqual(0, SystemSettings.GetValueInt(SystemSettingsKey.ResetNotiOldNotiExist, out _));
+            SystemSettings.GetValueInt(SystemSettingsKey.ResetNotiOldNotiExist, out int before);
+            Assert.Equal(0, SystemSettings.SetValueInt(SystemSettingsKey.ResetNotiAnyUserDataReset, before + 1));
+            SystemSettings.GetValueInt(SystemSettingsKey.ResetNotiOldNotiExist, out int after);
+            Assert.Equal(before, after);
         }
     }
 }

@@ -1,6 +1,7 @@
 using Newtonsoft.Json.Linq;
 using System.Collections.Generic;
-using static Tizen.Tv.App.CoBA.Components.Search.ResourceSearch;
+using ResourceSearch;
+using static ResourceSearch.ResourceSearch;
 using Tizen.TV.Service.CoBA.BPI;
 using Tizen.TV.Service.CoBA.Common;
 using Tizen.TV.Service.CoBA.Core;
@@ -19,7 +20,7 @@ namespace Tizen.Tv.App.CoBA.Components.Favorite
 
         public AddToFavoriteMenuItem(Component parentComponent)
         {
-            VoiceType = VoiceMenuType.GENERIC;
+            VoiceType = VoiceMenuType.None;
             this.parentComponent = parentComponent;
             ID = "Menu_AddFavorite";
             Title = "Add To Favorite";
@@ -84,7 +85,7 @@ namespace Tizen.Tv.App.CoBA.Components.Favorite
 
         public RemoveFavoriteMenuItem(Component parentComponent)
         {
-            VoiceType = VoiceMenuType.GENERIC;
+            VoiceType = VoiceMenuType.None;
             this.parentComponent = parentComponent;
             ID = "Menu_RemoveFavorite";
             Title = "Remove Favorite";
@@ -443,9 +444,9 @@ namespace Tizen.Tv.App.CoBA.Components.Favorite
             FSLogger.DebugC("eventType: %s1", FSLogger.GetEnumName(eventType));
             switch (eventType)
             {
-                case CompEventType.OnFirstShown:
-                case CompEventType.OnClassChanged:
-                case CompEventType.OnInstanceChanged:
+                case CompEventType.Show:
+                case CompEventType.MenuSet:
+                case CompEventType.UpdateItem:
                     InsertMenu(obj as Component);
                     break;
             }

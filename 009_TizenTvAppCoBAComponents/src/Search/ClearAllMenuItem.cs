@@ -5,6 +5,8 @@ using Tizen.TV.Service.CoBA.Core;
 
 namespace Tizen.Tv.App.CoBA.Components.Search
 {
+    using ResourceSearch = global::ResourceSearch.ResourceSearch;
+
     /// <summary>
     /// Menu entry that deletes every recent search after the user confirms.
     /// </summary>
@@ -12,9 +14,9 @@ namespace Tizen.Tv.App.CoBA.Components.Search
     {
         private Component parentComponent = null;
 
-        public ClearAllMenuItem(Core.Component parentComponent)
+        public ClearAllMenuItem(Component parentComponent)
         {
-            VoiceType = MenuItem.VoiceMenuType.PlayTextOnly;
+            VoiceType = MenuItem.VoiceMenuType.ClearAll;
             this.parentComponent = parentComponent;
         }
 
@@ -43,7 +45,7 @@ namespace Tizen.Tv.App.CoBA.Components.Search
             string title = ResourceSearch.Text((ResourceSearch.TextType.CLEAR_ALL));
             string contents = ResourceSearch.Text((ResourceSearch.TextType.ARE_YOU_SURE_REMOVE_ALL));
             // The 1 is passed with two buttons, presumably choosing which one starts focused.
-            var messageBox = new MessageBox(title, contents, buttonList, 1, DimType.PopUp);
+            var messageBox = new MessageBox(title, contents, buttonList, 1, DimType.DefaultDim);
             messageBox.Show();
         }
 

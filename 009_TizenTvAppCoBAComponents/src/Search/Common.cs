@@ -80,7 +80,7 @@ namespace Tizen.Tv.App.CoBA.Components.Search
                     {
                         // Only a tuner type of 0 counts as ATSC; every other value gives false.
                         int tvType;
-                        FSConfigAdapter.GetInstance().GetConfigInt(FSConfigAdapter.IntKey.FS_INT__BROADCAST_TUNER_TYPE, out tvType);
+                        FSConfigAdapter.GetInstance().GetConfigInt(FSConfigAdapter.IntKey.DtvType, out tvType);
 
                         // TV_TYPE_ATSC : 0
                         if (tvType == 0)

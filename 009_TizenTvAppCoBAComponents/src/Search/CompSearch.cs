@@ -28,7 +28,7 @@ namespace Tizen.Tv.App.CoBA.Components.Search
             this.Elements = new Element[] { new SearchLauncherElement(this) };
             this.CurrentElement = this.Elements[0];
 
-            m_control = new ComponentControl(this);
+            m_control = new ComponentControl(this, null);
         }
 
         ~CompSearch()
@@ -72,7 +72,7 @@ namespace Tizen.Tv.App.CoBA.Components.Search
                 AppControl appControl = new AppControl();
                 appControl.ApplicationId = "com.quavilor.tv.searchall";
                 appControl.ExtraData.Add("preloading", "true");
-                AppControl.SendLaunchRequestAsync(appControl, null);
+                AppControl.SendLaunchRequestAsync(appControl);
             }
         }
 

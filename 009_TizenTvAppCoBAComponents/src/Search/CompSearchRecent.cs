@@ -11,7 +11,7 @@ namespace Tizen.Tv.App.CoBA.Components.Search
     /// One recent-search tile on the home screen. It reads its data from SearchManager using the
     /// component's instance id.
     /// </summary>
-    public sealed class CompSearchRecent : Core.Component
+    public sealed class CompSearchRecent : Component
         , IConfigIntListener
         , IConfigBoolListener
     {
@@ -24,13 +24,13 @@ namespace Tizen.Tv.App.CoBA.Components.Search
         private bool       adultFlag = false;
 
 
-        public CompSearchRecent(Core.Component parent, string instanceId) : base(parent, CLASS_ID, instanceId)
+        public CompSearchRecent(Component parent, string instanceId) : base(parent, CLASS_ID, instanceId)
         {
-            Elements    = new BPI.Element[] { new RecentElement(this, instanceId) };
+            Elements    = new Element[] { new RecentElement(this, instanceId) };
             CurrentElement = Elements[0];
         }
 
-        public static Core.Component Alloc(Core.Component parent, string instanceId)
+        public static Component Alloc(Component parent, string instanceId)
         {
             return new CompSearchRecent(parent, instanceId);
         }
@@ -62,7 +62,7 @@ namespace Tizen.Tv.App.CoBA.Components.Search
         {
             if (adultFlag) {
                 FSConfigAdapter.GetInstance().RegisterConfigIntChanged(FSConfigAdapter.IntKey.SETTING_SSA_PARENTAL_RATING, this);
-                FSConfigAdapter.GetInstance().RegisterConfigBoolChanged(FSConfigAdapter.BoolKey.SETTING_SSA_PARENTAL_LOCK, this);
+                FSConfigAdapter.GetInstance().RegisterConfigBoolChanged(FSConfigAdapter.BoolKey.ParentalLock, this);
                 FSConfigAdapter.GetInstance().RegisterConfigBoolChanged(FSConfigAdapter.BoolKey.SETTING_SSA_PARENTAL_APP_INSTALLATION_LOCK, this);				
             }
         }
@@ -71,7 +71,7 @@ namespace Tizen.Tv.App.CoBA.Components.Search
         {
             if (adultFlag) {
                 FSConfigAdapter.GetInstance().UnregisterConfigIntChanged(FSConfigAdapter.IntKey.SETTING_SSA_PARENTAL_RATING, this);
-                FSConfigAdapter.GetInstance().UnregisterConfigBoolChanged(FSConfigAdapter.BoolKey.SETTING_SSA_PARENTAL_LOCK, this);
+                FSConfigAdapter.GetInstance().UnregisterConfigBoolChanged(FSConfigAdapter.BoolKey.ParentalLock, this);
                 FSConfigAdapter.GetInstance().UnregisterConfigBoolChanged(FSConfigAdapter.BoolKey.SETTING_SSA_PARENTAL_APP_INSTALLATION_LOCK, this);
             }
         }
@@ -90,7 +90,7 @@ namespace Tizen.Tv.App.CoBA.Components.Search
             UpdateAll();
         }
 
-        public override void OnSelected(BPI.Element element)
+        public override void OnSelected(Element element)
         {
             base.OnSelected(element);
             // If a popup is shown, the launch is skipped entirely.

@@ -134,7 +134,7 @@ namespace Tizen.Tv.App.CoBA.Components.Search
                 }
                 if (TVSystemInfo.IsKOR)
                 {
-                    FSConfigAdapter.GetInstance().GetConfigBool(FSConfigAdapter.BoolKey.CHANNEL_LOCK, out bool isChannelLockEnabled);
+                    FSConfigAdapter.GetInstance().GetConfigBool(FSConfigAdapter.BoolKey.ChannelLock, out bool isChannelLockEnabled);
                     FSLogger.DebugC("channelLock: %s1", s1: isChannelLockEnabled ? "T" : "F");
 
                     // In Korea any enabled channel lock flags every item with a non-negative
@@ -146,7 +146,7 @@ namespace Tizen.Tv.App.CoBA.Components.Search
                 }
                 else
                 {
-                    FSConfigAdapter.GetInstance().GetConfigInt(FSConfigAdapter.IntKey.DVB_RATING, out int ratingLockDvb);
+                    FSConfigAdapter.GetInstance().GetConfigInt(FSConfigAdapter.IntKey.RatingLockDvb, out int ratingLockDvb);
                     FSLogger.DebugC("ratingLockDvb: %d1", d1: ratingLockDvb);
 
                     // convertedRating조건 1) -299, -399, PID및 mmp의 경우 null 및 범위 밖의 값이 리턴됨.

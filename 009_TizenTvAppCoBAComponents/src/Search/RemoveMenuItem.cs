@@ -5,6 +5,8 @@ using Tizen.TV.Service.CoBA.Common;
 
 namespace Tizen.Tv.App.CoBA.Components.Search
 {
+    using ResourceSearch = global::ResourceSearch.ResourceSearch;
+
     /// <summary>
     /// Menu entry that removes one recent search, identified by its cache instance id, after
     /// confirmation.
@@ -14,9 +16,9 @@ namespace Tizen.Tv.App.CoBA.Components.Search
         private string id = null;
         private Component parentComponent = null;
 
-        public RemoveMenuItem(string instanceId, Core.Component parentComponent)
+        public RemoveMenuItem(string instanceId, Component parentComponent)
         {
-            VoiceType = MenuItem.VoiceMenuType.PlayText;
+            VoiceType = MenuItem.VoiceMenuType.Remove;
             this.id = instanceId;
             this.parentComponent = parentComponent;
         }
@@ -44,7 +46,7 @@ namespace Tizen.Tv.App.CoBA.Components.Search
             };
             string title = ResourceSearch.Text((ResourceSearch.TextType.REMOVE_BUTTON));
             string contents = ContentsText();
-            var messageBox = new MessageBox(title, contents,  buttonList, 1, DimType.PopUp);
+            var messageBox = new MessageBox(title, contents,  buttonList, 1, DimType.DefaultDim);
             messageBox.Show();
         }
 

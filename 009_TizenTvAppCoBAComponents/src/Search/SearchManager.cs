@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
-using Tizen.Applications.MessagePort;
 using Tizen.Applications.Messages;
 using Tizen.TV.Service.CoBA.Common;
-using Tizen.TV.Service.CoBA.Common.Tool;
 using Tizen.TV.System;
 
 namespace Tizen.Tv.App.CoBA.Components.Search

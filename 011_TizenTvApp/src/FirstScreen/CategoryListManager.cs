@@ -39,7 +39,7 @@ namespace Tizen.Tv.App.FirstScreen
 
         internal static readonly string CATEGORY_DB_PATH = DB.PATH_DATA + ".categoryCache";
         private List<string> itemList = null;
-        private List<System.WeakReference<ICategoryChanged>> listListener = new List<System.WeakReference<ICategoryChanged>>();
+        private List<global::System.WeakReference<ICategoryChanged>> listListener = new List<global::System.WeakReference<ICategoryChanged>>();
 
         /// <summary>
         /// The first server check runs 15 * 1000 ms = 15 s after construction, unless an atoken

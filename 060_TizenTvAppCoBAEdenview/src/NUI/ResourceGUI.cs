@@ -219,7 +219,7 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
 
                 FSLogger.Debug($"Load dll path : {dllPath}");
 
-                Assembly agreementAssembly = System.Runtime.Loader.AssemblyLoadContext.Default.LoadFromAssemblyPath(dllPath + Globals.TEXT_RESOURCE_LOCAL_DLL);
+                Assembly agreementAssembly = global::System.Runtime.Loader.AssemblyLoadContext.Default.LoadFromAssemblyPath(dllPath + Globals.TEXT_RESOURCE_LOCAL_DLL);
                 if (agreementAssembly == null)
                 {
                     FSLogger.Error("Failed LoadFromAssemblyPath");

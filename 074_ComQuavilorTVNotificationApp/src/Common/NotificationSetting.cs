@@ -141,10 +141,10 @@ namespace Com.Quavilor.TV.NotificationApp.Common
                 // When the field is missing, the model keeps its default of true and
                 // AllowAllNotifications is not applied. Only jsonData is changed here, and it is
                 // not passed on to registration.
-                if ((jsonData != null) && jsonData.GetValue("service_default_option") is null)
+                if ((jsonData != null) && !jsonData.ContainsKey("service_default_option"))
                 {
                     NotiLogger.Info("isallowed is null");
-                    jsonData.Add("service_default_option", true);
+                    jsonData["service_default_option"] = true;
                 }
                 else if (jsonData != null && serviceInfo.service_default_option != AllowAllNotifications)
                 {

@@ -2,7 +2,6 @@ using Tizen.NUI;
 using Tizen.NUI.BaseComponents;
 using Tizen.TV.FLUX;
 using Tizen.TV.FLUX.Component;
-using Com.Quavilor.TV.NotificationApp.Manager;
 using Com.Quavilor.TV.NotificationApp.Models;
 
 namespace Com.Quavilor.TV.NotificationApp.UI

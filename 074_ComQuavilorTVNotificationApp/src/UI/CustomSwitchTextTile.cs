@@ -1,4 +1,5 @@
 using Tizen.NUI;
+using Tizen.TV.FLUX;
 using Tizen.TV.FLUX.Component;
 
 namespace Com.Quavilor.TV.NotificationApp.UI
@@ -96,7 +97,7 @@ namespace Com.Quavilor.TV.NotificationApp.UI
             // Weight 1 lets the label take the remaining row width after the 5-unit switch and the
             // 3-unit gap, with ellipsis when it overflows.
             mainText.LayoutParam.Weight = 1;
-            mainText.OverflowOption = TextBase.OverflowOptions.ShowTextWithEllipsis;
+            mainText.OverflowOption = TextBox.TextOverflowOption.ShowTextWithEllipsis;
         }
 
         private Switch CreateSwitch(string name)

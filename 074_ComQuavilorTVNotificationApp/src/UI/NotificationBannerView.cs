@@ -1,7 +1,5 @@
 using System;
-using Com.Quavilor.TV.NotificationApp.ConfigSubscribe;
 using Com.Quavilor.TV.NotificationApp.Models;
-using Com.Quavilor.TV.NotificationApp.Media;
 using Com.Quavilor.TV.NotificationApp.Voice;
 using Tizen.NUI;
 using Tizen.TV.FLUX;

@@ -6,6 +6,7 @@ using Com.Quavilor.TV.NotificationApp.Voice;
 using Tizen.Applications;
 using Tizen.NUI;
 using Tizen.NUI.BaseComponents;
+using Tizen.TV.FLUX;
 using Tizen.TV.FLUX.Component;
 using static Tizen.TV.FLUX.Component.ListBase;
 using static Tizen.TV.FLUX.Component.Component;
@@ -185,7 +186,7 @@ namespace Com.Quavilor.TV.NotificationApp.UI
 			}
 		}
 
-		public FluxView PopupOKButton => GetElement("Button1");
+		public FluxView PopupOKButton => GetElement("Button1") as FluxView;
 
 		public void AddServices(List<ServiceInfo> services)
 		{
@@ -373,7 +374,7 @@ namespace Com.Quavilor.TV.NotificationApp.UI
 		{
 			messageTextInListArea = CreateTextBox(NotificationAppTextResources.Resources.TV_SID_NOTI_CCNOV_SELELCT_SERVICES_DEVICES_NOTI,
 				new UnitSize(140, 5), Constant.T24, "CC_Basic1100", VerticalAlignment.Center, HorizontalAlignment.Begin);
-			messageTextInListArea.OverflowOption = TextOverflowOption.WrapEllipsis;
+			messageTextInListArea.OverflowOption = TextBox.TextOverflowOption.WrapEllipsis;
 			messageTextInListArea.LayoutParam.WidthResizePolicy = ResizePolicyTypes.FitToParent;
 			messageTextInListArea.SetFocus();
 			listAreaLayout.Add(messageTextInListArea);
@@ -389,7 +390,7 @@ namespace Com.Quavilor.TV.NotificationApp.UI
 				Text = NotificationAppTextResources.Resources.TV_SID_NOTI_SERVICE_PROVIDES_NOTI_NOT_USED,
 				UnitSize = new UnitSize(140, 6),
 				PointSize = Constant.T28,
-				OverflowOption = TextOverflowOption.Ellipsis,
+				OverflowOption = TextBox.TextOverflowOption.Ellipsis,
 				ThemeTextColorPreset = "CP_Info1100",
 				TextWeight = "QuavilorOneUI_400",
 				VerticalAlign = VerticalAlignment.Center,

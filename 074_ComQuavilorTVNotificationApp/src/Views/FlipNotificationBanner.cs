@@ -295,7 +295,7 @@ namespace Com.Quavilor.TV.NotificationApp.Views
         protected override void OnUpdate()
         {
             ViewManager.Instance.ResetHideTimer();
-            notificationPopup?.Update();
+            notificationPopup?.UpdateLayout();
         }
 
         protected override void OnFocusGained()

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Tizen.Applications.Notification;
 using Tizen.NUI.BaseComponents;
 using Tizen.NUI;
 using Tizen.TV.Application.Window;
@@ -149,7 +148,7 @@ namespace Com.Quavilor.TV.NotificationApp.Views
 
         protected override void OnCreate()
         {
-            AppStatus.CurrentStatus = AppStatus.STATUS.BANNER;
+            AppStatus.CurrentStatus = AppStatus.StatusValue.Banner;
             if (AppStatus.firstShownNotificationTime == -1)
             {
                 AppStatus.firstShownNotificationTime = info.CreateTime;
@@ -185,7 +184,7 @@ namespace Com.Quavilor.TV.NotificationApp.Views
         {
             NotiLogger.Info("OnDestory");
             DestroyNoDisplayInCenterNoti();
-            AppStatus.CurrentStatus = AppStatus.STATUS.DESTROYED;
+            AppStatus.CurrentStatus = AppStatus.StatusValue.None;
             AppStatus.IsNewNotification = false;
             if (bannerView != null)
             {
@@ -234,7 +233,7 @@ namespace Com.Quavilor.TV.NotificationApp.Views
             }
             NotiLogger.Info($"Set focus to button{defaultBtn}");
             FocusManager.Instance.SetCurrentFocusView(bannerView.contents?.Buttons[defaultBtn]);
-            AppStatus.CurrentStatus = AppStatus.STATUS.BANNER;
+            AppStatus.CurrentStatus = AppStatus.StatusValue.Banner;
         }
 
         protected override void OnPause()

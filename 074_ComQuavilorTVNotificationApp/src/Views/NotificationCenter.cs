@@ -27,7 +27,7 @@ namespace Com.Quavilor.TV.NotificationApp.Views
         /// Uses the "NotiCenterHome" name with 60000 passed as the timeout value, and shows the
         /// exit button; OnTimeOut closes the center with the Timeout close type.
         /// </summary>
-        public NotificationCenter() : base("NotiCenterHome", 60000, hasExitButton: true)
+        public NotificationCenter() : base("NotiCenterHome", 60000)
         {
         }
 
@@ -125,7 +125,7 @@ namespace Com.Quavilor.TV.NotificationApp.Views
         /// </summary>
         protected override void OnCreate()
         {
-            AppStatus.CurrentStatus = CurStatus.NOTI_CENTER;
+            AppStatus.CurrentStatus = AppStatus.StatusValue.Center;
             AppStatus.IsFirstEnterIntoNotificationCenter = true;
 
             // Any earlier delay timer is disposed first, so only one tick can load the list.
@@ -233,7 +233,7 @@ namespace Com.Quavilor.TV.NotificationApp.Views
                 closeType = (KPILogger.CloseType)hint;
             SendKpiPG002(closeType);
 
-            AppStatus.CurrentStatus = CurStatus.NO_UI;
+            AppStatus.CurrentStatus = AppStatus.StatusValue.None;
             // IsListLoaded is cleared before the view disappears, so notification callbacks that
             // arrive during the animation are ignored.
             IsListLoaded = false;
@@ -275,7 +275,7 @@ namespace Com.Quavilor.TV.NotificationApp.Views
         protected override void OnFocusGained()
         {
             NotiLogger.Info("OnFocusGained");
-            AppStatus.CurrentStatus = CurStatus.NOTI_CENTER;
+            AppStatus.CurrentStatus = AppStatus.StatusValue.Center;
             ViewManager.Instance.RegisterUsedKeys();
 
             // Focus is restored only after the list is loaded. Before that, only the status and
@@ -393,7 +393,7 @@ namespace Com.Quavilor.TV.NotificationApp.Views
                 }
             }
 
-            AppStatus.CurrentStatus = CurStatus.TRYTO_KILL;
+            AppStatus.CurrentStatus = AppStatus.StatusValue.Exit;
             Destroy(closeType);
         }
 

@@ -52,7 +52,7 @@ namespace Com.Quavilor.TV.NotificationApp.Views
         }
 
         public NotificationSettingPopup()
-            : base("NotiCenterSetting", 60000, hasExitButton: false)
+            : base("NotiCenterSetting", 60000)
         {
         }
 
@@ -101,7 +101,7 @@ namespace Com.Quavilor.TV.NotificationApp.Views
 
         protected override void OnCreate()
         {
-            AppStatus.CurrentStatus = CurStatus.SETTING_POPUP;
+            AppStatus.CurrentStatus = AppStatus.StatusValue.Setting;
 
             centerLayout = new Layout(LayoutTypes.ColumnFixedAscending) { Name = "centerLayout" };
             centerLayout.LayoutParam.Align = Aligns.AlignCenter;
@@ -172,7 +172,7 @@ namespace Com.Quavilor.TV.NotificationApp.Views
             // if there is no notification center now
             if (ViewManager.Instance.NotiCenter == null)
             {
-                AppStatus.CurrentStatus = CurStatus.NO_UI;
+                AppStatus.CurrentStatus = AppStatus.StatusValue.None;
             }
 
             if (lazyLoadTimer != null)
@@ -219,7 +219,7 @@ namespace Com.Quavilor.TV.NotificationApp.Views
         protected override void OnFocusGained()
         {
             popup.SetFocusTo(null);
-            AppStatus.CurrentStatus = CurStatus.SETTING_POPUP;
+            AppStatus.CurrentStatus = AppStatus.StatusValue.Setting;
         }
 
         /// <summary>

@@ -104,7 +104,7 @@ namespace Com.Quavilor.TV.NotificationApp.Voice
             NotiLogger.Info("StateRequest");
             // Reports "noticenter" only while the notification center is showing; in every other
             // state a single space is sent.
-            e.ApplicationState = AppStatus.CurrentStatus == CurrentStatus.NotificationCenter ? notiCenter : " ";
+            e.ApplicationState = AppStatus.CurrentStatus == AppStatus.StatusValue.Center ? notiCenter : " ";
         }
 
         /// <summary>
@@ -188,7 +188,7 @@ namespace Com.Quavilor.TV.NotificationApp.Voice
         /// The result code is sent as the enum name, "SUCCESS" or "FAIL", not the number. Errors
         /// while sending are ignored so a handler never throws back into the voice assistant.
         /// </summary>
-        private static void SendResponse(int actionHandlerKey, Response response)
+        private static void SendResponse(long actionHandlerKey, Response response)
         {
             try
             {
@@ -196,7 +196,7 @@ namespace Com.Quavilor.TV.NotificationApp.Voice
                 {
                     ["result_code"] = response.ToString()
                 };
-                bixby.CompleteExecutionRequestHandler(actionHandlerKey, json.ToString());
+                bixby.CompleteExecutionRequestHandler(actionHandlerKey, json.ToJson());
                 NotiLogger.Info(json.ToJson());
             }
             catch(Exception)

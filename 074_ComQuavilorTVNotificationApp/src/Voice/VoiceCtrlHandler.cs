@@ -18,11 +18,11 @@ namespace Com.Quavilor.TV.NotificationApp.Voice
         /// </summary>
         protected override VoiceApplicationState AppState()
         {
-            if (AppStatus.CurrentStatus == AppStatus.Status.Foreground)
+            if (AppStatus.IsViewShowing)
             {
-                return VoiceApplicationState.SameStateApp;
+                return VoiceApplicationState.STATE_LIST;
             }
-            return VoiceApplicationState.DifferentStateApp;
+            return VoiceApplicationState.STATE_UNKNOWN;
         }
     }
 }

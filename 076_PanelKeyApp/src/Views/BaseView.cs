@@ -1,6 +1,5 @@
 using Tizen.Applications;
 using Tizen.TV.Service.SourceList;
-using Tizen.TV.System.AccessPermission;
 
 namespace PanelKeyApp.Views
 {

@@ -5,7 +5,6 @@ using Com.Quavilor.TV.PanelKeyApp;
 using PanelKeyApp.Views.Component;
 using Tizen.NUI;
 using Tizen.TV.Service.SourceList;
-using Tizen.TV.System.AccessPermission;
 using Tizen.Applications;
 using Tizen.TV.System;
 
@@ -128,7 +127,7 @@ namespace PanelKeyApp.Views
 
                 iconText1 = new IconTextLabel(Resource.LocalPressHoldIcon,
                     PanelKeyAppTextResource.Resources.TV_SID_SMNAT_CBSEP_PRESS_HOLE_SETTINGS_GAME_BAR_GAME_MODE,
-                    62, 4, fromLeft: true) { UnitSize = new UnitSize(54, 6) };
+                    62, 4, Central_align: false) { UnitSize = new UnitSize(54, 6) };
                 gameBarGuide.Add(iconText1);
 
                 gameBarGuide.LayoutParam.Align = Aligns.Center;

@@ -4,7 +4,6 @@ using Tizen.NUI;
 using Tizen.NUI.Accessibility;
 using Tizen.System;
 
-using Tizen.TV.Accessibility;
 using Tizen.TV.FLUX;
 using Tizen.TV.FLUX.Component;
 

@@ -39,7 +39,7 @@ namespace PanelKeyApp.Core.Infrastructures
 
         void LaunchSettingApp();
 
-        void LaunchGameSettingApp();
+        bool LaunchGameSettingApp();
 
         void LaunchSourceApp();
 
@@ -48,5 +48,7 @@ namespace PanelKeyApp.Core.Infrastructures
         bool IsWindowPortrait();
 
         bool IsOsdDisplaying();
+
+        bool UnlockPanelKey();
     }
 }

@@ -25,5 +25,8 @@ namespace PanelKeyApp.Core.Shared
         FocusLeft,
         FocusRight,
         Menu,
+
+        AirplayOnOff,
+        Gear360,
     }
 }

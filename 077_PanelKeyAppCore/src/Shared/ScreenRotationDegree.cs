@@ -9,5 +9,15 @@ namespace PanelKeyApp.Core.Shared
         CW90,
         CW180,
         CW270,
+
+        // the names the TizenTV side uses
+        Degree0 = CW0,
+        Degree90 = CW90,
+        Degree180 = CW180,
+        Degree270 = CW270,
+        Left = CW0,
+        Down = CW90,
+        Right = CW180,
+        Up = CW270,
     }
 }

@@ -188,6 +188,8 @@ namespace PanelKeyApp.Core.ViewModels
             return result;
         }
 
+        public string GetItemTTSText(MenuItemId id) => GetItemText(id);
+
         private void Initialize()
         {
             // Non-smart monitors have no Home, so Settings and Source move forward and

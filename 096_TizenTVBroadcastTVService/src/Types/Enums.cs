@@ -103,7 +103,36 @@ namespace Tizen.TV.Broadcast.TVService.Types
         MPEGH,
         TRUEHD,
         HE_ACC_INDICATOR_ACC,
-        MAX
+        MAX,
+        // Names the Setting package (006) uses.
+        AUDIO_ENCODE_TYPE_MPEG = 29,
+        AUDIO_ENCODE_TYPE_AC3 = 30,
+        AUDIO_ENCODE_TYPE_AAC = 31,
+        AUDIO_ENCODE_TYPE_HE_AAC = 32,
+        AUDIO_ENCODE_TYPE_E_AC3 = 33,
+        AUDIO_ENCODE_TYPE_DTS = 34,
+        AUDIO_ENCODE_TYPE_DTS_HD = 35,
+        AUDIO_ENCODE_TYPE_DTS_EXPRESS = 36,
+        AUDIO_ENCODE_TYPE_TRUEHD = 37,
+        AUDIO_ENCODE_TYPE_AC4 = 38,
+        AUDIO_ENCODE_TYPE_MPEG_H = 39,
+        AUDIO_ENCODE_TYPE_MP3 = 40,
+        AUDIO_ENCODE_TYPE_WMA = 41,
+        AUDIO_ENCODE_TYPE_WMA_PRO = 42,
+        AUDIO_ENCODE_TYPE_WMA_LOSSLESS = 43,
+        AUDIO_ENCODE_TYPE_OGG_VORBIS = 44,
+        AUDIO_ENCODE_TYPE_FLAC = 45,
+        AUDIO_ENCODE_TYPE_ALAC = 46,
+        AUDIO_ENCODE_TYPE_AMR_NB = 47,
+        AUDIO_ENCODE_TYPE_AMR_WB = 48,
+        AUDIO_ENCODE_TYPE_G711 = 49,
+        AUDIO_ENCODE_TYPE_G723 = 50,
+        AUDIO_ENCODE_TYPE_G726 = 51,
+        AUDIO_ENCODE_TYPE_G729 = 52,
+        AUDIO_ENCODE_TYPE_ADPCM = 53,
+        AUDIO_ENCODE_TYPE_OPUS = 54,
+        AUDIO_ENCODE_TYPE_DRA = 55,
+        AUDIO_ENCODE_TYPE_PCM = 56,
     }
 
     public enum AudioType : int
@@ -283,7 +312,10 @@ namespace Tizen.TV.Broadcast.TVService.Types
     {
         Invalid = -1,
         Digital,
-        Analog
+        Analog,
+        // Names the Setting package (006) uses.
+        AUI_CCD_INVALID = 2,
+        AUI_CCD_ANALOG = 3,
     }
 
     public enum ChannelType : int
@@ -323,6 +355,12 @@ namespace Tizen.TV.Broadcast.TVService.Types
         T_ISDB_C_SERVICE,
         T_OPENTV_SERVICE,
         T_RADIO_SERVICE,
+        // Names the Source component (010) uses.
+        None = Unknown,
+        TVPlus = TvPlus,
+        // Names the virtual remote (141, 142) uses.
+        RfAnalog = ATV,
+        Cable = CATV,
     }
 
     public enum CommonTag : short
@@ -677,7 +715,16 @@ namespace Tizen.TV.Broadcast.TVService.Types
         /// give either.
         /// </summary>
         Undefined = 8026747,
-        DigitalMax = 8026747
+        DigitalMax = 8026747,
+        // Names the Setting package (006) uses.
+        LANGUAGE_CODE_UNKNOWN = 8026748,
+        RUM = 8026749,
+        CYM = 8026750,
+        GDH = 8026751,
+        YYY = 8026752,
+        SCA = 8026753,
+        _888 = 8026754,
+        Invalid = 8026755,
     }
 
     public enum LockedMode : int

@@ -10,6 +10,8 @@ namespace Tizen.TV.Broadcast.TVService.Types
         /// </summary>
         Unknown = 0,
         Main = 1,
+        MAIN = Main,
+        TV = Main,
         PIP = 101,
         Dual = 201,
         Record = 301,
@@ -26,5 +28,16 @@ namespace Tizen.TV.Broadcast.TVService.Types
         MW_APPLICATION = 1101,
         Current = 1201,
         All = 1301,
+        // Named by the ViewPlugin TV-service controller (127).
+        Profile0 = Main,
+        // Names the Setting package (006) uses.
+        TV_AV = 65536,
+        DTV_EXTERNAL_AUDIO = 65537,
+        DVB = 65538,
+        PROFILE_TV = 65539,
+        SourceControlNormal = Main,
+        // Names the Source component (010) uses.
+        EDEN_FVP = 65600,
+        MAIN_BROADCASTING_DTV = Main,
     }
 }

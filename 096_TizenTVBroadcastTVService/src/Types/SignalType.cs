@@ -279,6 +279,22 @@ namespace Tizen.TV.Broadcast.TVService.Types
         /// Upper bound of the whole signal space. Every member above, including the block after
         /// SignalTypeB2bEnd, must stay below 0x0FFF.
         /// </summary>
-        End = 0x0FFF
+        End = 0x0FFF,
+        // Names the Setting package (006) uses.
+        SIGNAL_AUDIO_PROFILE_CHANGED = 4096,
+        TVS_SIGNAL_TYPE_AUDIO_CHANGED = 4097,
+        TVS_SIGNAL_TYPE_EXT_AUDIO_LANG_CHANGED = 4098,
+        PictureModeChanged = 4099,
+        PICTURE_MODE_INFO_CHANGED = 4100,
+        ANCILLARY_INFO_SETTINGS_CHANGED = 4101,
+        AvocStateChanged = 4102,
+        PowerStateChanged = 4103,
+        ProfessionalModeStatus = 4104,
+        PictureInfoChanged = 4105,
+        PipStateChanged = 4106,
+        ENVIRONMENT_HDMI_CEC_DEVICE_INFO = 4107,
+        ENVIRONMENT_HDMI_ARC_STATUS = 4108,
+        TVS_SGN_DATA_OSD_SETTING_UPDATE = 4109,
+        RequestChangePfmWhenStandbyOutFor4K = 4110,
     }
 }

@@ -86,7 +86,7 @@ namespace Tizen.TV.Service.Ambient.Util
                     player.Start();
                     SendBGMusicPlaybackStatus(true);
                 }
-                catch (System.Exception err)
+                catch (global::System.Exception err)
                 {
                     SerialLog.E(err.ToString());
                     // Any failure while creating or starting the player is logged and ends in
@@ -139,7 +139,7 @@ namespace Tizen.TV.Service.Ambient.Util
                     startPlayTimer.Elapsed += OnPlayBgMusic;
                     startPlayTimer.Start();
                 }
-                catch (System.Exception err)
+                catch (global::System.Exception err)
                 {
                     SerialLog.E(err.ToString());
                     DisposePlayer();

@@ -63,8 +63,8 @@ namespace Tizen.TV.Service.Ambient.Util
         {
         }
 
-        [System.Runtime.InteropServices.DllImport("libglib-2.0.so.0", EntryPoint = "prctl")]
-        private static extern int prctl(int opt, [System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.LPStr)] string input, int size);
+        [global::System.Runtime.InteropServices.DllImport("libglib-2.0.so.0", EntryPoint = "prctl")]
+        private static extern int prctl(int opt, [global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.LPStr)] string input, int size);
 
         public void SetStartHWTime()
         {

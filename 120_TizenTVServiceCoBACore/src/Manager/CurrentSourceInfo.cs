@@ -15,6 +15,11 @@ namespace Tizen.TV.Service.CoBA.Core.Manager
             None,
             Selected,
             Selected_TVPlus,
+            // Names the Source component (010) uses.
+            SourceChanged = Selected,
+            TVPLUS = Selected_TVPlus,
+            MbrDone = 3,
+            External = 4,
         }
 
         public class SourceInfoStatus

@@ -55,7 +55,18 @@ namespace Tizen.TV.Service.CoBA.Core.Manager
         /// <summary>
         /// SourceMbrActivityMode Max
         /// </summary>
-        Max = 10
+        Max = 10,
+        // Names the Source component (010) uses.
+        MbrSTB = STB,
+        MbrBD = BD,
+        MbrHTS = HTSOut,
+        MBR_ACTIVITY_MODE_DEFAULT = None,
+        HardwareSTB = 20,
+        HardwareBD = 21,
+        MBR_ACTIVITY_MODE_TV_EXIST = 22,
+        MBR_ACTIVITY_MODE_TV_SECOND_DEVICE = 23,
+        MBR_ACTIVITY_MODE_DISPLAY_EXIST = 24,
+        MBR_ACTIVITY_MODE_DISPLAY_SECOND_DEVICE = 25,
     }
 
     /// <summary>
@@ -94,7 +105,12 @@ namespace Tizen.TV.Service.CoBA.Core.Manager
         /// <summary>
         /// SourceMbrActivityIndex Max
         /// </summary>
-        Max = 5
+        Max = 5,
+        // The names the Source (010) and Live TV (008) components use: the last index is the one no activity holds.
+        Last = Invalid,
+        UNDEFINED = Invalid,
+        None = Invalid, NONE = Invalid,
+        Error = Invalid
     }
 
     /// <summary>
@@ -130,7 +146,10 @@ namespace Tizen.TV.Service.CoBA.Core.Manager
         /// MbrStateEvent UNDEFINED
         ///</summary>
         [UseDefaultValue]
-        UNDEFINED = 99
+        UNDEFINED = 99,
+        // Names the Setting package (006) uses.
+        MbrStateEvent_Huc = 100,
+        MbrStateEvent_Source = 101,
     }
 
     /// <summary>
@@ -154,7 +173,11 @@ namespace Tizen.TV.Service.CoBA.Core.Manager
         /// <summary>
         /// ReceiverConnectionState Detected2nd
         /// </summary>
-        Detected2nd = 2
+        Detected2nd = 2,
+        // Names the Source component (010) uses.
+        CEC_RECEIVER_UNKNOWN = Unknown,
+        CEC_RECEIVER_CONNECTED = Receiver,
+        CEC_RECEIVER_ONLY = 3,
     }
 
     /// <summary>

@@ -60,10 +60,25 @@ namespace Tizen.TV.Service.CoBA.Core.Manager
         /// SourceCategory LiveTV (named by CoBA2's CategoryManager, 018)
         /// </summary>
         LiveTV = 8,
+        // Name the home Media service (069) uses.
+        LIVETV_INPUT = LiveTV,
         /// <summary>
         /// SourceCategory MISC (left out of the add-to-home list)
         /// </summary>
         MISC = 9,
+        // Names the Source (010) and Live TV (008) components use.
+        SOURCECATEGORY_DVD_BLURAY = DISC_PLAYER,
+        Stb = CABLE_BOX,
+        STB = CABLE_BOX,
+        HDMI = 20,
+        SOURCECATEGORY_HDMI = HDMI,
+        Internal = 21,
+        External = 22,
+        Streaming = 23,
+        MBR = 24,
+        TVPLUS = 25,
+        Cable = CABLE_BOX,
+        All = 26,
     }
 
     /// <summary>
@@ -244,6 +259,13 @@ namespace Tizen.TV.Service.CoBA.Core.Manager
         HDMIRACBCHBONDED,
         UrlSource,
         OpticalDiscService,
+        /* Sources and groups the Source (010) and Live TV (008) components name that the engine has no number for */
+        Tuner = 100020, Atv, Dtv, DTV, FAV_CHANNEL, TVPLUS, RF, COMPONENT, VIDEO, VIDEO2, VIDEO3, HDMI_ARC, HDMI_ARC1, HDMI_ARC2,
+        DISPLAYPORT1, DISPLAYPORT2, HDMI1_DVI, HDMI2_DVI, HDMI1_PC, HDMI2_PC, DVI_PC, DVI_DTV_PC, TMDS_3, TMDS_4, CAMERA,
+        MAGICINFO, MYCONTENTS, MYCONTENTS_MAGICINFO, MYCONTENTS_RECMEDIA, SAT, STB, STB_HDMI1, STB_HDMI2,
+        NONE, MIRACAST, SLIVE, TUNER, OtherApp, MAX,
+        /* Kinds the home Media service (069) names that the engine has no number for */
+        X3d = 100200, Pc, Cofdm, Digitalmedia, Camcorder, Screenshare, App,
     }
 
     /// <summary>
@@ -445,7 +467,11 @@ namespace Tizen.TV.Service.CoBA.Core.Manager
         /// <summary>
         /// SourcePowerState Off
         /// </summary>
-        Off         = 2
+        Off         = 2,
+        /* The names the Source component (010, 086) uses; no signal is a state of its own */
+        NormalOn = On,
+        CompletelyOff = Off,
+        NoSignal = 3,
     }
 
     /// <summary>
@@ -491,6 +517,21 @@ namespace Tizen.TV.Service.CoBA.Core.Manager
         /// Source is available (left out when two infos are compared)
         /// </summary>
         IsAvailable = 0x80,
+        // Names the Source component (010) uses.
+        UHD = UltraHD,
+        HasEditName = Edited,
+        CONDITION_EDIT_NAME = Edited,
+        CONDITION_MBR = Mbr,
+        CONDITION_HDMI_NAME = IsSourceNameReplaced,
+        HasIcon = BrandLogo,
+        MDCEverConnectedIn = 0x100,
+        PcOn = 0x200,
+        UseEditInfo = 0x400,
+        UseMediaModule = 0x800,
+        UserWantChange = 0x1000,
+        HasNoTitleInfo = 0x2000,
+        CONN_IN_TUNNELLED = 0x4000,
+        CONDITION_MANUAL_TUNING = 0x8000,
     }
 
     /// <summary>
@@ -536,7 +577,11 @@ namespace Tizen.TV.Service.CoBA.Core.Manager
           /// <summary>
         /// CurrentSource Selected
         /// </summary>
-        Selected    = 1
+        Selected    = 1,
+        // Names the Source component (010) uses.
+        On = Selected,
+        Off = Unselected,
+        LaunchApp = 2,
     }
 
     /// <summary>
@@ -687,5 +732,7 @@ namespace Tizen.TV.Service.CoBA.Core.Manager
         /// TVSourceType TVPlus
         /// </summary>
         TVPlus,
+        // Name the home Media service (069) uses for the tuner.
+        TV = RF,
     };
 }

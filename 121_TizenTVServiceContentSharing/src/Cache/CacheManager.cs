@@ -45,7 +45,7 @@ namespace Tizen.TV.Service.ContentSharing.Cache
                     {
                         if (instance.userCacheMode != mode && instance.userCacheSize != size)
                         {
-                            throw new System.InvalidOperationException(
+                            throw new global::System.InvalidOperationException(
                                 "[CoSS] User Cache Mode & Size are already set!!!");
                         }
                     }

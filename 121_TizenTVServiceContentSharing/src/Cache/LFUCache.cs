@@ -23,22 +23,22 @@ namespace Tizen.TV.Service.ContentSharing.Cache
 
         public override bool Get(string type, string key, out string value)
         {
-            throw new System.NotSupportedException("[CoSS] LFU cache strategy is not supported");
+            throw new global::System.NotSupportedException("[CoSS] LFU cache strategy is not supported");
         }
 
         public override bool Set(string type, string key, string value)
         {
-            throw new System.NotSupportedException("[CoSS] LFU cache strategy is not supported");
+            throw new global::System.NotSupportedException("[CoSS] LFU cache strategy is not supported");
         }
 
         public override void EvictNode(NodeType type, long evictSize)
         {
-            throw new System.NotSupportedException("[CoSS] LFU cache strategy is not supported");
+            throw new global::System.NotSupportedException("[CoSS] LFU cache strategy is not supported");
         }
 
         public override void GetRecentlyUsedNode(out NodeType type)
         {
-            throw new System.NotSupportedException("[CoSS] LFU cache strategy is not supported");
+            throw new global::System.NotSupportedException("[CoSS] LFU cache strategy is not supported");
         }
     }
 }

@@ -92,5 +92,13 @@ namespace Tizen.TV.Service.ContentSharing.Common {
     private void UpdateLegacyReset()
     {
     }
+
+    /// <summary>
+    /// The legacy mode keeps no history (UpdateLegacyReset stores none), so no reset is seen.
+    /// </summary>
+    private bool CheckLegacyReset()
+    {
+      return false;
+    }
   }
 }

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Tizen.TV.Service.CoBA.Common;
 using System.Threading;
-using Tizen.TV.Service.ContentSharing.Data;
 
 namespace Tizen.TV.Service.ContentSharing.Common 
 {
@@ -35,7 +34,7 @@ working = false;
       public
 InternalResponseInfo(ResponseInfo info)
       {
-         this.Timestamp = System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+         this.Timestamp = global::System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
          this.Info = new ResponseInfo()
                      {
                        RequestID = info.RequestID
@@ -117,7 +116,7 @@ MonitorExpiredResponseInfo()
      while(working)
      {
         Thread.Sleep(MONITORING_PERIOD);
-        long currentTime = System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+        long currentTime = global::System.DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
 
         // Keys are collected first and removed afterwards because a dictionary cannot be changed
         // while it is being enumerated.

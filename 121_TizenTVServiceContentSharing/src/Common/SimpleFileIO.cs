@@ -45,7 +45,7 @@ namespace Tizen.TV.Service.ContentSharing.Common
                         }
                     }
                 }
-                catch (System.Security.SecurityException e)
+                catch (global::System.Security.SecurityException e)
                 {
                     // Access errors delete the file. A missing file is logged at info level and is
                     // not deleted.

@@ -34,7 +34,7 @@ IsSourceServiceReady()
       if (SourceServiceReady == false)
       {
          // Wait for SourceList initialization
-         if (ServiceReadyChecker.WaitServiceReady("/run/user/5001/source_service_ready", 30000))
+         if (Common.ServiceReadyChecker.WaitServiceReady("/run/user/5001/source_service_ready", 30000))
          {
             FSLogger.Info("[CoSS] Ready to use SourceList");
             SourceServiceReady = true;

@@ -9,7 +9,6 @@ using Tizen.Applications;
 using Tizen.TV.Service.CoBA.Common;
 using Tizen.TV.Service.ContentSharing.Common;
 using Tizen.TV.Service.ContentSharing.Resolver;
-using Tizen.TV.Service.ContentSharing.Resolver.External;
 
 namespace Tizen.TV.Service.ContentSharing.Provider
 {
@@ -397,10 +396,10 @@ namespace Tizen.TV.Service.ContentSharing.Provider
 
         public void LoadDllContentProvider(String packageId, String path)
         {
-            FSLogger.Info("[CoSS] DIRECTORY:" + System.IO.Directory.GetCurrentDirectory() + "        " + path);
+            FSLogger.Info("[CoSS] DIRECTORY:" + global::System.IO.Directory.GetCurrentDirectory() + "        " + path);
             // The pattern's wildcard characters let several plugin prefixes match. An error from
             // GetFiles, such as a missing folder, reaches the caller's catch.
-            String[] tempArr = System.IO.Directory.GetFiles(path, CONTENT_PROVIDER_PLUGIN_DLL);
+            String[] tempArr = global::System.IO.Directory.GetFiles(path, CONTENT_PROVIDER_PLUGIN_DLL);
 
             foreach (string plugInFilePath in tempArr)
             {

@@ -41,7 +41,7 @@ namespace Tizen.TV.Service.ContentSharing.Provider
                     dic = JsonConvert.DeserializeObject<Dictionary<string, Object>>(s);
                 }
             }
-            catch(System.Exception e)
+            catch(global::System.Exception e)
             {
                 FSLogger.Error("[CoSS] Can't read " + CACHE_FILE_PATH + " : " + e.Message);
                 dic = null;
@@ -88,7 +88,7 @@ namespace Tizen.TV.Service.ContentSharing.Provider
                     writer.WriteLine(s);
                 }
             }
-            catch(System.Exception e)
+            catch(global::System.Exception e)
             {
                 FSLogger.Error("[CoSS] Can't write " + CACHE_FILE_PATH + " : " + e.Message);
             }

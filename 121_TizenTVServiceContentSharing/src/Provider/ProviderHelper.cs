@@ -1,7 +1,5 @@
-using Tizen.TV.Service.CoPM;
 using Tizen.TV.Service.ContentSharing.Cache;
 using Tizen.TV.Service.ContentSharing.Common;
-using Tizen.TV.Service.ContentSharing.Session;
 
 namespace Tizen.TV.Service.ContentSharing.Provider
 {

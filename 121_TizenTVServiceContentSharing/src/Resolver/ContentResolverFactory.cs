@@ -38,7 +38,7 @@ namespace Tizen.TV.Service.ContentSharing.Resolver
                     }
                     else
                     {
-                        FSConfigAdapter.GetInstance().GetConfigInt(FSConfigAdapter.IntKey.SYSTEMINFO_DDRMEMORYSIZE, out int ddrsize);
+                        FSConfigAdapter.GetInstance().GetConfigInt(FSConfigAdapter.IntKey.DDR_MEMORY_SIZE, out int ddrsize);
                         SystemInfoDdrE memory_size = (SystemInfoDdrE)ddrsize;
 
                         FSLogger.Info($"[CoSS] DDR Memory Size : {memory_size}");

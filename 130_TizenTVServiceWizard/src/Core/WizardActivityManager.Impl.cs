@@ -233,7 +233,7 @@ namespace Tizen.TV.Service.Wizard.Core
                         continue;
                     }
 
-                    object objF = System.Activator.CreateInstance(type);
+                    object objF = global::System.Activator.CreateInstance(type);
                     MethodInfo mi = objF.GetType().GetTypeInfo().GetMethod("GetWizardActivity");
                     if (mi == null)
                     {

@@ -39,7 +39,7 @@ namespace Tizen.TV.Service.Wizard.Core
                         dic = JsonConvert.DeserializeObject<Dictionary<string, Object>>(json);
                     }
                 }
-                catch (System.Exception e)
+                catch (global::System.Exception e)
                 {
                     FSLogger.Error("Can't read the exteionCache, " + DB.PATH_DATA + FILENAME_CACHE + " : " + e.Message);
                     dic = null;
@@ -85,7 +85,7 @@ namespace Tizen.TV.Service.Wizard.Core
                     fsw.WriteLine(json);
                 }
             }
-            catch (System.Exception e)
+            catch (global::System.Exception e)
             {
                 FSLogger.Error("Can't write the exteionCache, " + DB.PATH_DATA + FILENAME_CACHE + " : " + e.Message);
             }

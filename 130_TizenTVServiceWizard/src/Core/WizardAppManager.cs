@@ -5,7 +5,7 @@ using Tizen.NUI;
 using Tizen.Applications;
 using Tizen.TV.Service.CoBA.Common;
 using Tizen.TV.Service.CoBA.Core;
-using Tizen.TV.Service.Wizard.Tizen.TV.Service.Wizard.Core.Dto;
+using Tizen.TV.Service.Wizard.Core.Dto;
 using Tizen.TV.Service.Wizard.Core.Legacy;
 using Tizen.TV.Service.Wizard.Core.Utils;
 using Tizen.TV.Service.Wizard.Core.Webapis;
@@ -803,7 +803,7 @@ namespace Tizen.TV.Service.Wizard.Core
 			FSLogger.Info("waitDifferStylePageProc start");
 		}
 
-		private bool WaitDifferStyleFinishMotion(System.Object o, EventArgs args)
+		private bool WaitDifferStyleFinishMotion(object o, EventArgs args)
 		{
 			FSLogger.Info("WaitDifferStyleFinishMotion");
 

@@ -124,7 +124,7 @@ namespace Tizen.TV.Service.Wizard.Core {
                     wizardParsedData.pageInfoList.Clear();
                     wizardParsedData.pageInfoList = JsonConvert.DeserializeObject<List<PageData>>(jobj[SECTION_PAGES].ToString());
                 }
-            } catch(System.Exception e) {
+            } catch(global::System.Exception e) {
                 FSLogger.Exception(e);
             }
         }

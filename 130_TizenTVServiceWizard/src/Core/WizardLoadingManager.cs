@@ -14,7 +14,7 @@ namespace Tizen.TV.Service.Wizard.Core
             FSLogger.Info(string.Format("GetWizardType:{0}", Singleton<WizardContext>.GetInstance().WizardType));
             // Keep this type check identical to the one in FinishLoading so a launched loading
             // screen can always get its finish flag.
-            if (Singleton<WizardContext>.GetInstance().WizardType != SetupTypes.PnP &&
+            if (Singleton<WizardContext>.GetInstance().WizardType != SetupTypes.OOBE &&
                 SetupTypes.Initial != Singleton<WizardContext>.GetInstance().WizardType &&
                 SetupTypes.Sample_Hybrid2 != Singleton<WizardContext>.GetInstance().WizardType)
             {
@@ -28,7 +28,7 @@ namespace Tizen.TV.Service.Wizard.Core
         public void FinishLoading()
         {
             FSLogger.Info(string.Format("GetWizardType:{0}", Singleton<WizardContext>.GetInstance().WizardType));
-            if (Singleton<WizardContext>.GetInstance().WizardType != SetupTypes.PnP &&
+            if (Singleton<WizardContext>.GetInstance().WizardType != SetupTypes.OOBE &&
                 SetupTypes.Initial != Singleton<WizardContext>.GetInstance().WizardType &&
                 SetupTypes.Sample_Hybrid2 != Singleton<WizardContext>.GetInstance().WizardType)
             {

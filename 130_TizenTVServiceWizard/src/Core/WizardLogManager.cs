@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using Tizen.TV.Logger;
 using Tizen.TV.Service.CoBA.Common;
-using Tizen.TV.Service.Wizard.Tizen.TV.Service.Wizard.Core.Dto;
+using Tizen.TV.Service.Wizard.Core.Dto;
 using Tizen.TV.System;
 
 namespace Tizen.TV.Service.Wizard.Core

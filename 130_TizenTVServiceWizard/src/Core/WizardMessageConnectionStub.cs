@@ -8,7 +8,7 @@ using Tizen.TV.Service.CoBA.Core;
 using System.Collections.Generic;
 using Tizen.NUI;
 
-using static Tizen.TV.Service.Wizard.Core.WizardPageControl;
+using static Tizen.TV.Service.Wizard.WizardPageControl;
 using static Tizen.TV.Service.Wizard.Core.WizardContext;
 
 namespace Tizen.TV.Service.Wizard.Core

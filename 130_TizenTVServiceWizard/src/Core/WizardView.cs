@@ -4,7 +4,7 @@ using Tizen.TV.FLUX;
 using Tizen.TV.FLUX.Component;
 using Tizen.TV.Service.CoBA.Common;
 using Tizen.TV.Service.Wizard.Core.Utils;
-using Tizen.TV.Service.Wizard.Text;
+using TextResource = Tizen.TV.Service.Wizard.Text.TextResource;
 using Tizen.TV.UIFW.UIConfig;
 
 namespace Tizen.TV.Service.Wizard.Core

@@ -54,6 +54,9 @@ namespace Tizen.NUI.BaseComponents
 
         public Rectangle Border { get; set; }
 
+        /// <summary>Whether the image is loaded at once when its url is set (the platform's spelling); kept and read back.</summary>
+        public bool SynchronosLoading { get; set; }
+
         /// <summary>
         /// The image as a property map (a visual description); kept and read back.
         /// </summary>

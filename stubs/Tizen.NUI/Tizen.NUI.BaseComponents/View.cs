@@ -37,6 +37,10 @@ namespace Tizen.NUI.BaseComponents
             public bool Visibility { get; set; }
         }
 
+        public class LayoutDirectionChangedEventArgs : EventArgs
+        {
+        }
+
         /// <summary>
         /// The direction focus moves in.
         /// </summary>
@@ -59,6 +63,9 @@ namespace Tizen.NUI.BaseComponents
         public event EventHandlerWithReturnType<object, HoverEventArgs, bool> HoverEvent;
 
         public event EventHandler<VisibilityChangedEventArgs> VisibilityChanged;
+
+        // Never raised: the stand-in has no layout direction to change.
+        public event EventHandler<LayoutDirectionChangedEventArgs> LayoutDirectionChanged;
 
         /// <summary>
         /// Gives a wheel turn to this view's WheelEvent handlers (there is no mouse here; a program
@@ -364,6 +371,9 @@ namespace Tizen.NUI.BaseComponents
 
         public string BackgroundImage { get; set; }
 
+        // Named by compiled XAML as the target of a background image it sets.
+        public static readonly Binding.BindableProperty BackgroundImageProperty = Binding.BindableProperty.Create(nameof(BackgroundImage), typeof(string), typeof(View));
+
         public float Opacity { get; set; } = 1.0f;
 
         public Vector3 Scale { get; set; } = new Vector3(1, 1, 1);
@@ -391,6 +401,26 @@ namespace Tizen.NUI.BaseComponents
         /// <summary>
         /// Where the view's top left stands on the screen: its position plus its parents' positions.
         /// </summary>
+        public Position WorldPosition => new Position(ScreenPosition.X, ScreenPosition.Y, 0);
+
+        /// <summary>The first view of that name in this view's tree (itself included), or null.</summary>
+        public View FindChildByName(string name)
+        {
+            if (Name == name)
+            {
+                return this;
+            }
+            foreach (View child in Children)
+            {
+                View found = child.FindChildByName(name);
+                if (found != null)
+                {
+                    return found;
+                }
+            }
+            return null;
+        }
+
         public Vector2 ScreenPosition
         {
             get
@@ -547,7 +577,7 @@ namespace Tizen.NUI.BaseComponents
         /// <summary>
         /// Takes the view's background (colour and image) away.
         /// </summary>
-        internal void ClearBackground()
+        public void ClearBackground()
         {
             BackgroundColor = null;
             BackgroundImage = null;
@@ -556,7 +586,12 @@ namespace Tizen.NUI.BaseComponents
         /// <summary>
         /// Whether the view was made from XAML.
         /// </summary>
-        internal bool IsCreateByXaml { get; set; }
+        public bool IsCreateByXaml { get; set; }
+
+        /// <summary>
+        /// The id XAML gives the view (its x:Name).
+        /// </summary>
+        public string StyleId { get; set; }
 
         /// <summary>
         /// The size the view's content asks for. Nothing is measured: a view on a native text label

@@ -1,8 +1,17 @@
-// Stand-in for NUI's key event (Tizen.NUI.Key): the key's name and whether it went down or up.
+// Stand-in for NUI's key event (Tizen.NUI.Key): the key's name and whether it went down or up; a
+// key of the TV's keymap that a program compares by code (the front panel's keys) carries its code.
+using System.Collections.Generic;
+
 namespace Tizen.NUI
 {
     public class Key : BaseHandle
     {
+        private static readonly Dictionary<string, int> codes = new Dictionary<string, int>
+        {
+            { "XF86PanelUp", 610 }, { "XF86PanelDown", 611 }, { "XF86PanelPlus", 612 },
+            { "XF86PanelMinus", 613 }, { "XF86PanelEnter", 614 }, { "XF86PanelExit", 615 },
+        };
+
         public enum StateType
         {
             Down,
@@ -20,6 +29,7 @@ namespace Tizen.NUI
             LogicalKey = keyName;
             KeyPressed = keyName.Length == 1 ? keyName : "";
             State = state;
+            KeyCode = codes.TryGetValue(keyName, out int code) ? code : 0;
         }
 
         public string KeyPressedName { get; set; } = "";

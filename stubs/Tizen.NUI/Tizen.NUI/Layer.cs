@@ -19,6 +19,22 @@ namespace Tizen.NUI
 
         public void Show() => Visibility = true;
 
+        /// <summary>The view of that id in this layer's tree, or null.</summary>
+        public View FindChildById(uint id)
+        {
+            var queue = new System.Collections.Generic.Queue<View>(Children);
+            while (queue.Count > 0)
+            {
+                View view = queue.Dequeue();
+                if (view.ID == id)
+                {
+                    return view;
+                }
+                view.Children.ForEach(queue.Enqueue);
+            }
+            return null;
+        }
+
         public void Hide() => Visibility = false;
 
         public void RaiseToTop() => ParentWindow?.MoveLayer(this, int.MaxValue);

@@ -109,6 +109,7 @@ namespace Tizen.NUI
             if (line == "screen")
             {
                 Window.Instance.PrintTree(Console.Out);
+                WidgetService.PrintTree(Console.Out);
                 Console.Out.Flush();
                 return;
             }

@@ -45,6 +45,9 @@ namespace Tizen.NUI
             PortraitInverse = 180,
             LandscapeInverse = 270,
             NoOrientationPreference = -1,
+            PortraitInverted = PortraitInverse,
+            LandscapeInverted = LandscapeInverse,
+            Invalid = NoOrientationPreference,
         }
 
         private static Window s_instance;
@@ -57,6 +60,13 @@ namespace Tizen.NUI
 
         public Window()
         {
+            if (AllWindows.Count == 0)
+            {
+                // The platform's changes to the program's window, as main loop lines: "focus" (or
+                // "focus out") gives (takes) the window's focus, "resize W H" sets its size.
+                Tizen.Applications.MainLoop.AddCommand("focus", words => FocusChanged?.Invoke(this, new FocusChangedEventArgs { FocusGained = words.Length == 0 || words[0] != "out" }));
+                Tizen.Applications.MainLoop.AddCommand("resize", words => WindowSize = new Size2D(int.Parse(words[0]), int.Parse(words[1])));
+            }
             AllWindows.Add(this);
             AddLayer(new Layer());
         }
@@ -121,7 +131,7 @@ namespace Tizen.NUI
             }
         }
 
-        public Size Size => new Size(_size.Width, _size.Height);
+        public Size2D Size => new Size2D(_size.Width, _size.Height);
 
         public Position2D WindowPosition { get; set; } = new Position2D(0, 0);
 
@@ -280,6 +290,10 @@ namespace Tizen.NUI
 
         public void SetTransparency(bool transparent) => IsTransparent = transparent;
 
+        public bool IsOpaqueState { get; private set; }
+
+        public void SetOpaqueState(bool opaque) => IsOpaqueState = opaque;
+
         private bool _maximized;
         private bool _minimized;
 
@@ -338,6 +352,13 @@ namespace Tizen.NUI
             VisibilityChanged?.Invoke(this, new VisibilityChangedEventArgs { Visibility = false });
         }
 
+        private Key _lastKeyEvent;
+
+        /// <summary>
+        /// The key last given to the window (FeedKey), or null.
+        /// </summary>
+        public Key GetLastKeyEvent() => _lastKeyEvent;
+
         public void Raise() => StackOrder = 1;
 
         public void Lower() => StackOrder = -1;
@@ -355,6 +376,7 @@ namespace Tizen.NUI
         /// </summary>
         public void FeedKey(Key keyEvent)
         {
+            _lastKeyEvent = keyEvent;
             View focused = FocusManager.Instance.GetCurrentFocusView();
             for (View view = focused; view != null; view = view.Parent)
             {

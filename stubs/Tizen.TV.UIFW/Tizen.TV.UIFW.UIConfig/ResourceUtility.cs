@@ -1,6 +1,6 @@
 // Stand-in for the TV UI config library's resource paths (Tizen.TV.UIFW.UIConfig.ResourceUtility):
 // the common UI resources (under TV_UI_RESOURCE, else "res/uifw" beside the program), the sized
-// common icons ("icons/<size>/<name>.png" there) and an app's own resources (its "res" folder in
+// common icons ("icons/<size>/<name>.png" there), a shared service's icons ("service/<tag>/...") and an app's own resources (its "res" folder in
 // the application registry). The display flags (high dimension, high contrast, FLUX) are kept and
 // read back.
 using System;
@@ -34,6 +34,8 @@ namespace Tizen.TV.UIFW.UIConfig
         public static string GetCommonResourcePath(string path) => Path.Combine(CommonRoot, path ?? "");
 
         public static string GetCommonResourcePath(string name, ResourceSizes size) => Path.Combine(CommonRoot, "icons", size.ToString(), (name ?? "") + ".png");
+
+        public static string GetCommonServiceResourcePath(string serviceTag, string path) => Path.Combine(CommonRoot, "service", serviceTag ?? "", (path ?? "").TrimStart('/'));
 
         public static string GetResourcePath(string appId, string path) => ApplicationRegistry.AppRoot(appId) + "res/" + (path ?? "");
     }

@@ -15,7 +15,10 @@ namespace Tizen.TV.UIFW.UIConfig
 
         public static ThemeHelper Instance => s_instance ?? (s_instance = new ThemeHelper());
 
-        public event EventHandler ThemeChanged;
+        /// <summary>
+        /// Raised with the new theme's name.
+        /// </summary>
+        public event EventHandler<string> ThemeChanged;
 
         public void MapColorChip(object view, string propertyName, string colorChip)
         {
@@ -37,10 +40,10 @@ namespace Tizen.TV.UIFW.UIConfig
         /// <summary>
         /// Sets every bound property from the table again and tells the ThemeChanged handlers.
         /// </summary>
-        public void NotifyThemeChanged()
+        public void NotifyThemeChanged(string theme = "")
         {
             Reapply();
-            ThemeChanged?.Invoke(this, EventArgs.Empty);
+            ThemeChanged?.Invoke(this, theme);
         }
 
         internal void Reapply()

@@ -6,5 +6,7 @@ namespace Tizen.Applications.Messages
     public class MessageReceivedEventArgs : EventArgs
     {
         public Bundle Message { get; internal set; }
+
+        public RemoteValues Remote { get; internal set; }
     }
 }

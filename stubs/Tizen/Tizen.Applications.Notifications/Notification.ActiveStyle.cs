@@ -17,6 +17,12 @@ namespace Tizen.Applications.Notifications
 
             public ButtonIndex DefaultButton { get; set; }
 
+            internal int HideTimeout => _hideTimeout;
+
+            internal int DeleteTimeout => _deleteTimeout;
+
+            internal List<ButtonAction> Buttons => _buttons;
+
             public void SetRemoveTime(int hideTime, int deleteTime)
             {
                 if (hideTime < 0 || deleteTime < 0)

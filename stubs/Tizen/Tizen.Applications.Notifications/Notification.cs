@@ -24,6 +24,15 @@ namespace Tizen.Applications.Notifications
 
         public DateTime TimeStamp { get; set; }
 
+        public bool IsVisible { get; set; } = true;
+
+        public ProgressType Progress { get; set; }
+
+        /// <summary>
+        /// The style of that kind, or null.
+        /// </summary>
+        internal T GetStyle<T>() where T : StyleBase => _styles.Find(s => s is T) as T;
+
         /// <summary>
         /// The platform's number of a posted notification (0 before it is posted).
         /// </summary>

@@ -3,6 +3,7 @@
 // NotificationListenerManager reads), found again by its tag. Each post or update is logged.
 using System;
 using System.Collections.Generic;
+using Tizen.Applications.NotificationEventListener;
 
 namespace Tizen.Applications.Notifications
 {
@@ -46,6 +47,7 @@ namespace Tizen.Applications.Notifications
             }
             notification.UniqueNumber = copy.UniqueNumber;
             notification.AppID = copy.AppID;
+            NotificationListenerManager.RaiseAdded(copy);
             Log.Info("NOTIFICATION", string.Format("posted #{0} tag '{1}': '{2}' / '{3}'", copy.UniqueNumber, copy.Tag, copy.Title, copy.Content));
         }
 
@@ -70,6 +72,7 @@ namespace Tizen.Applications.Notifications
                 copy.AppID = s_posted[index].AppID;
                 s_posted[index] = copy;
             }
+            NotificationListenerManager.RaiseUpdated(copy);
             Log.Info("NOTIFICATION", string.Format("updated #{0} tag '{1}': '{2}' / '{3}'", copy.UniqueNumber, copy.Tag, copy.Title, copy.Content));
         }
 
@@ -101,10 +104,13 @@ namespace Tizen.Applications.Notifications
             }
             lock (s_posted)
             {
-                if (s_posted.RemoveAll(n => n.Tag == notification.Tag && n.AppID == CurrentAppId) == 0)
+                Notification found = s_posted.Find(n => n.Tag == notification.Tag && n.AppID == CurrentAppId);
+                if (found == null)
                 {
                     throw new ArgumentException("The notification is not posted: " + notification.Tag);
                 }
+                s_posted.Remove(found);
+                NotificationListenerManager.RaiseDeleted(found.UniqueNumber);
             }
             Log.Info("NOTIFICATION", string.Format("deleted tag '{0}'", notification.Tag));
         }
@@ -116,8 +122,13 @@ namespace Tizen.Applications.Notifications
         {
             lock (s_posted)
             {
-                return s_posted.RemoveAll(n => n.UniqueNumber == uniqueNumber && (appId == null || n.AppID == appId)) > 0;
+                if (s_posted.RemoveAll(n => n.UniqueNumber == uniqueNumber && (appId == null || n.AppID == appId)) == 0)
+                {
+                    return false;
+                }
             }
+            NotificationListenerManager.RaiseDeleted(uniqueNumber);
+            return true;
         }
     }
 }

@@ -49,6 +49,22 @@ namespace Tizen.Applications
             Log.Info("APPCONTROL", "launch request to " + launchRequest.ApplicationId + " (" + launchRequest.Operation + ")");
         }
 
+        /// <summary>
+        /// SendLaunchRequest on a worker task.
+        /// </summary>
+        public static System.Threading.Tasks.Task SendLaunchRequestAsync(AppControl launchRequest)
+        {
+            return System.Threading.Tasks.Task.Run(() => SendLaunchRequest(launchRequest));
+        }
+
+        /// <summary>
+        /// The waiting SendLaunchRequest on a worker task.
+        /// </summary>
+        public static System.Threading.Tasks.Task SendLaunchRequestAsync(AppControl launchRequest, AppControlReplyCallback replyAfterLaunching)
+        {
+            return System.Threading.Tasks.Task.Run(() => SendLaunchRequest(launchRequest, replyAfterLaunching));
+        }
+
         private static readonly System.Collections.Generic.Dictionary<string, (AppControl Request, AppControlReplyCallback Reply)> s_waitingReplies = new System.Collections.Generic.Dictionary<string, (AppControl, AppControlReplyCallback)>();
 
         /// <summary>

@@ -38,6 +38,14 @@ namespace Tizen.Applications
             return System.Threading.Tasks.Task.FromResult<System.Collections.Generic.IEnumerable<ApplicationInfo>>(list);
         }
 
+        /// <summary>
+        /// The other applications running: none, as only this process runs.
+        /// </summary>
+        public static System.Threading.Tasks.Task<System.Collections.Generic.IEnumerable<ApplicationRunningContext>> GetRunningApplicationsAsync()
+        {
+            return System.Threading.Tasks.Task.FromResult<System.Collections.Generic.IEnumerable<ApplicationRunningContext>>(new ApplicationRunningContext[0]);
+        }
+
         public static event EventHandler<ApplicationTerminatedEventArgs> ApplicationTerminated;
 
         // Never raised here: no other application is launched while a program runs.

@@ -21,7 +21,15 @@ namespace Tizen.Applications
             {
                 throw new ArgumentException("applicationId is null or empty");
             }
-            throw new InvalidOperationException("The application is not running: " + applicationId);
+            if (applicationId != ApplicationRegistry.CurrentApplicationId)
+            {
+                throw new InvalidOperationException("The application is not running: " + applicationId);
+            }
+            // This process: in the foreground while its main loop runs.
+            ApplicationId = applicationId;
+            PackageId = new ApplicationInfo(applicationId).PackageId;
+            ProcessId = Environment.ProcessId;
+            State = MainLoop.IsRunning ? AppState.Foreground : AppState.Background;
         }
 
         public string ApplicationId { get; private set; }

@@ -14,11 +14,20 @@ namespace Tizen.Applications
         }
 
         /// <summary>
-        /// A bundle over a native one: the stand-in reads no native bundle, so it starts empty.
+        /// A bundle over a native one: a copy of the bundle whose SafeBundleHandle it is, else empty.
         /// </summary>
         public Bundle(SafeBundleHandle handle)
         {
+            if (handle?.Owner != null)
+            {
+                foreach (var item in handle.Owner._items)
+                {
+                    _items.Add(item.Key, item.Value);
+                }
+            }
         }
+
+        public SafeBundleHandle SafeBundleHandle => new SafeBundleHandle { Owner = this };
 
         public int Count => _items.Count;
 
@@ -28,6 +37,22 @@ namespace Tizen.Applications
         /// Adds an item; a key that is already there throws ArgumentException, as on the platform.
         /// </summary>
         public void AddItem(string key, string value)
+        {
+            if (key == null || value == null)
+            {
+                throw new ArgumentNullException(key == null ? nameof(key) : nameof(value));
+            }
+            if (_items.ContainsKey(key))
+            {
+                throw new ArgumentException("Key already exists: " + key, nameof(key));
+            }
+            _items.Add(key, value);
+        }
+
+        /// <summary>
+        /// Adds a byte array item; a key that is already there throws ArgumentException.
+        /// </summary>
+        public void AddItem(string key, byte[] value)
         {
             if (key == null || value == null)
             {

@@ -52,6 +52,8 @@ namespace Tizen.Applications
             TizenSynchronizationContext.Initialize();
             MainLoop.Reset();
             MainLoop.AddCommand("fullscreen", words => SetCurrentFullscreenApplicationId(words.Length > 0 ? words[0] : ""));
+            // "launch key=value ...": the platform launches the running app again (a new app control).
+            MainLoop.AddCommand("launch", words => OnAppControlReceived(new AppControlReceivedEventArgs(LaunchAppControl(words))));
             HostPreCreate();
             OnCreate();
             OnAppControlReceived(new AppControlReceivedEventArgs(LaunchAppControl(args)));

@@ -15,6 +15,9 @@ namespace Tizen.Applications
             SetHandle(existingHandle);
         }
 
+        // The bundle this handle was taken from (Bundle.SafeBundleHandle), for Bundle(handle) to copy.
+        internal Bundle Owner;
+
         public override bool IsInvalid => handle == IntPtr.Zero;
 
         protected override bool ReleaseHandle()

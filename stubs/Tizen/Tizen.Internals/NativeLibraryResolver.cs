@@ -27,6 +27,21 @@ namespace Tizen.Internals
                 }
                 registered = true;
                 AssemblyLoadContext.Default.ResolvingUnmanagedDll += Resolve;
+                // A plug-in loaded in a context of its own (Assembly.LoadFile) asks that context.
+                AppDomain.CurrentDomain.AssemblyLoad += (sender, e) => Hook(AssemblyLoadContext.GetLoadContext(e.LoadedAssembly));
+            }
+        }
+
+        private static readonly System.Collections.Generic.HashSet<AssemblyLoadContext> hooked = new System.Collections.Generic.HashSet<AssemblyLoadContext>();
+
+        private static void Hook(AssemblyLoadContext context)
+        {
+            lock (hooked)
+            {
+                if (context != null && context != AssemblyLoadContext.Default && hooked.Add(context))
+                {
+                    context.ResolvingUnmanagedDll += Resolve;
+                }
             }
         }
 

@@ -38,6 +38,16 @@ namespace Tizen.Multimedia
 
         public bool Muted { get; set; }
 
+        public bool IsLooping { get; set; }
+
+        /// <summary>The playback volume (0.0 to 1.0); kept and read back.</summary>
+        public float Volume { get; set; } = 1.0f;
+
+        /// <summary>The native player: there is none here.</summary>
+        public IntPtr Handle => IntPtr.Zero;
+
+        public PlayerDisplaySettings DisplaySettings { get; } = new PlayerDisplaySettings();
+
         public Display Display { get; set; }
 
         public StreamControl StreamControl { get; } = new StreamControl();

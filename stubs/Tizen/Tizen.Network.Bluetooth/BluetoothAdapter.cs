@@ -18,5 +18,8 @@ namespace Tizen.Network.Bluetooth
                 return GetState(out state) == 0 && state == 1;
             }
         }
+
+        /// <summary>Raised when the adapter is turned on or off (no radio here: nothing turns it).</summary>
+        public static event System.EventHandler<StateChangedEventArgs> StateChanged;
     }
 }

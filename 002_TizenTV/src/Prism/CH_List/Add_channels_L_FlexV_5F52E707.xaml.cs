@@ -4,7 +4,7 @@ using System.ComponentModel;
 using Tizen.TV.FLUX;
 using Tizen.TV.FLUX.Component;
 
-using Common;
+using Tizen.NUI.EXaml;
 namespace Tizen.TV.Prism.CH_List {
 	[global::Tizen.NUI.Xaml.XamlFilePath("res/layout/Add_channels_L_FlexV_5F52E707.xaml"), global::Tizen.NUI.Xaml.XamlCompilation(global::Tizen.NUI.Xaml.XamlCompilationOptions.Compile)]
 	public partial class Add_channels_L_FlexV_5F52E707 : Tizen.TV.FLUX.Component.Layout {

@@ -4,7 +4,7 @@ using System.ComponentModel;
 using Tizen.TV.FLUX;
 using Tizen.TV.FLUX.Component;
 
-using Common;
+using Tizen.NUI.EXaml;
 namespace Tizen.TV.Prism.CH_List {
 	[global::Tizen.NUI.Xaml.XamlFilePath("res/layout/Component_P_ListV_01_11C5F317.xaml"), global::Tizen.NUI.Xaml.XamlCompilation(global::Tizen.NUI.Xaml.XamlCompilationOptions.Compile)]
 	public partial class Component_P_ListV_01_11C5F317 : Tizen.TV.FLUX.Component.ListV {

@@ -155,14 +155,14 @@ namespace Tizen.TV.Prism.CH_List
          	var layout_1872EEAB = _componentP_ListV_01_1872EEAB.GetElement("RootLayout") as Layout;
             if (layout_1872EEAB != null)
             {
-                layout_1872EEAB.LayoutParam.Align = Aligns.Top;
-                layout_1872EEAB.LayoutParam.Rearrange = RearrangeRules.TopBottom;
+                layout_1872EEAB.LayoutParam.Align = Aligns.TopCenter;
+                layout_1872EEAB.LayoutParam.Rearrange = RearrangeRules.On;
             }
          	var layout_084DAFDE = _componentP_ListV_01_084DAFDE.GetElement("RootLayout") as Layout;
             if (layout_084DAFDE != null)
             {
-                layout_084DAFDE.LayoutParam.Align = Aligns.Top;
-                layout_084DAFDE.LayoutParam.Rearrange = RearrangeRules.TopBottom;
+                layout_084DAFDE.LayoutParam.Align = Aligns.TopCenter;
+                layout_084DAFDE.LayoutParam.Rearrange = RearrangeRules.On;
             }
         }
         

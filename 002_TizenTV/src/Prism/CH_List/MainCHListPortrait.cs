@@ -5,15 +5,11 @@ using Tizen.NUI.Binding;
 using Tizen.NUI.Xaml;
 using System.Runtime.CompilerServices;
 using Tizen.Applications;
-using Tizen.TV.Log;
 using Tizen.TV.FLUX;
 using Tizen.TV.FLUX.Component;
-using Common.DataEntity;
 using Tizen.TV.Prism.CH_List;
 using Tizen.TV.Broadcast.TVService;
-using Tizen.TV.UIControls.Forms;
 using Tizen.NUI.EXaml;
-using Tizen.TV.Prism.CH_List.Resource;
 
 namespace Tizen.TV.Prism.CH_List
 {
@@ -87,19 +83,19 @@ namespace Tizen.TV.Prism.CH_List
 			if (e != null)
 			{
 				e.LayoutParam.Align = Aligns.Center;
-				e.LayoutParam.Rearrange = RearrangeRules.Fit;
+				e.LayoutParam.Rearrange = RearrangeRules.On;
 			}
 			Layout r = _componentP_ListV_01_FD61CBD6.GetElement("RootLayout") as Layout;
 			if (r != null)
 			{
 				r.LayoutParam.Align = Aligns.Center;
-				r.LayoutParam.Rearrange = RearrangeRules.Fit;
+				r.LayoutParam.Rearrange = RearrangeRules.On;
 			}
 			Layout s = _componentP_ListV_01_E366801F.GetElement("RootLayout") as Layout;
 			if (s != null)
 			{
 				s.LayoutParam.Align = Aligns.Center;
-				s.LayoutParam.Rearrange = RearrangeRules.Fit;
+				s.LayoutParam.Rearrange = RearrangeRules.On;
 			}
 		}
 		

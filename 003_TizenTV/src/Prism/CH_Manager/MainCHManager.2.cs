@@ -22,7 +22,7 @@ namespace Tizen.TV.Prism.CH_Manager
 		[global::System.CodeDom.Compiler.GeneratedCodeAttribute("Tizen.NUI.Xaml.Build.Tasks.XamlG", "4.0.0.0")]
 		public Tizen.TV.FLUX.Component.Layout _layout121L_FlexV_D61126C2;
 		[global::System.CodeDom.Compiler.GeneratedCodeAttribute("Tizen.NUI.Xaml.Build.Tasks.XamlG", "4.0.0.0")]
-		public PIG_Program1_L_Frame_DBD03CD2 Layout_1;
+		public Tizen.TV.FLUX.Component.Layout Layout_1;
 		[global::System.CodeDom.Compiler.GeneratedCodeAttribute("Tizen.NUI.Xaml.Build.Tasks.XamlG", "4.0.0.0")]
 		public Tizen.TV.FLUX.Component.Layout _layout122L_FlexV_64DB6531;
 		[global::System.CodeDom.Compiler.GeneratedCodeAttribute("Tizen.NUI.Xaml.Build.Tasks.XamlG", "4.0.0.0")]
@@ -32,7 +32,7 @@ namespace Tizen.TV.Prism.CH_Manager
 		[global::System.CodeDom.Compiler.GeneratedCodeAttribute("Tizen.NUI.Xaml.Build.Tasks.XamlG", "4.0.0.0")]
 		public Tizen.TV.FLUX.Component.Layout _layout1222L_FlexH_AB0BBF00;
 		[global::System.CodeDom.Compiler.GeneratedCodeAttribute("Tizen.NUI.Xaml.Build.Tasks.XamlG", "4.0.0.0")]
-		public Info_Area1_L_FlexH_0833D435 Layout_4;
+		public Tizen.TV.FLUX.Component.Layout Layout_4;
 		[global::System.CodeDom.Compiler.GeneratedCodeAttribute("Tizen.NUI.Xaml.Build.Tasks.XamlG", "4.0.0.0")]
 		public Tizen.TV.FLUX.Component.Layout _layout1223L_FlexH_2D09DD61;
 		[global::System.CodeDom.Compiler.GeneratedCodeAttribute("Tizen.NUI.Xaml.Build.Tasks.XamlG", "4.0.0.0")]
@@ -134,12 +134,12 @@ namespace Tizen.TV.Prism.CH_Manager
 			_layout121L_FlexV_D61126C2 =  this.FindByName<Tizen.TV.FLUX.Component.Layout>("_layout121L_FlexV_D61126C2");
 			// This member is looked up by its layout type, not by Layout. The element in the
 			// layout file must be of that type for the lookup to return it.
-			Layout_1 =  this.FindByName<PIG_Program1_L_Frame_DBD03CD2>("Layout_1");
+			Layout_1 =  this.FindByName<Tizen.TV.FLUX.Component.Layout>("Layout_1");
 			_layout122L_FlexV_64DB6531 =  this.FindByName<Tizen.TV.FLUX.Component.Layout>("_layout122L_FlexV_64DB6531");
 			_layout1221L_FlexH_DE81CD2B =  this.FindByName<Tizen.TV.FLUX.Component.Layout>("_layout1221L_FlexH_DE81CD2B");
 			_componentC_TextBoxSingleLine_01_AAA39C3F =  this.FindByName<Tizen.TV.FLUX.Component.TextBox>("_componentC_TextBoxSingleLine_01_AAA39C3F");
 			_layout1222L_FlexH_AB0BBF00 =  this.FindByName<Tizen.TV.FLUX.Component.Layout>("_layout1222L_FlexH_AB0BBF00");
-			Layout_4 =  this.FindByName<Info_Area1_L_FlexH_0833D435>("Layout_4");
+			Layout_4 =  this.FindByName<Tizen.TV.FLUX.Component.Layout>("Layout_4");
 			_layout1223L_FlexH_2D09DD61 =  this.FindByName<Tizen.TV.FLUX.Component.Layout>("_layout1223L_FlexH_2D09DD61");
 			_componentC_TextBoxMultiLine_01_D5AC46AC =  this.FindByName<Tizen.TV.FLUX.Component.TextBox>("_componentC_TextBoxMultiLine_01_D5AC46AC");
 			_layout13L_FlexH_CF75C659 =  this.FindByName<Tizen.TV.FLUX.Component.Layout>("_layout13L_FlexH_CF75C659");

@@ -50,17 +50,17 @@ namespace Tizen.TV.Prism.CH_Manager
 			var layout1 = ((Component)_componentP_ListV_01_E140D21B).GetElement("RootLayout") as Layout;
 			if (layout1 != null)
 			{
-				layout1.LayoutParam.Align = Aligns.ALIGN_CENTER_POSITION;
+				layout1.LayoutParam.Align = Aligns.Center;
 				// Align and Rearrange are set together, so the centred items are arranged around
 				// the indexed item.
-				layout1.LayoutParam.Rearrange = RearrangeRules.INDEX_CENTERING;
+				layout1.LayoutParam.Rearrange = RearrangeRules.On;
 			}
 
 			var layout2 = ((Component)_componentP_ListV_01_EE220D77).GetElement("RootLayout") as Layout;
 			if (layout2 != null)
 			{
-				layout2.LayoutParam.Align = Aligns.ALIGN_CENTER_POSITION;
-				layout2.LayoutParam.Rearrange = RearrangeRules.INDEX_CENTERING;
+				layout2.LayoutParam.Align = Aligns.Center;
+				layout2.LayoutParam.Rearrange = RearrangeRules.On;
 			}
 		}
 

@@ -18,7 +18,7 @@ namespace Tizen.TV.Prism.CH_Manager {
 		public Layout _layout12L_FlexV_D5798511;
 
 		[GeneratedCode("Tizen.NUI.Xaml.Build.Tasks.XamlG", "4.0.0.0")]
-		public PIG_Program1_sero_L_Frame_BAA3AF09 Layout_7;
+		public Tizen.TV.FLUX.Component.Layout Layout_7;
 
 		[GeneratedCode("Tizen.NUI.Xaml.Build.Tasks.XamlG", "4.0.0.0")]
 		public Layout _layout13L_FlexV_143F0E44;
@@ -36,7 +36,7 @@ namespace Tizen.TV.Prism.CH_Manager {
 		public Layout _layout1222L_FlexH_CF87C8DD;
 
 		[GeneratedCode("Tizen.NUI.Xaml.Build.Tasks.XamlG", "4.0.0.0")]
-		public Info_Area1_L_FlexH_0833D435 Layout_10;
+		public Tizen.TV.FLUX.Component.Layout Layout_10;
 
 		[GeneratedCode("Tizen.NUI.Xaml.Build.Tasks.XamlG", "4.0.0.0")]
 		public Layout _layout1223L_FlexH_58801D7E;
@@ -200,13 +200,13 @@ namespace Tizen.TV.Prism.CH_Manager {
 			_layout11L_FlexV_2F84712C = this.FindByName<Layout>("_layout11L_FlexV_2F84712C");
 			_componentC_Header_01_EA8273B5 = this.FindByName<Header>("_componentC_Header_01_EA8273B5");
 			_layout12L_FlexV_D5798511 = this.FindByName<Layout>("_layout12L_FlexV_D5798511");
-			Layout_7 = this.FindByName<PIG_Program1_sero_L_Frame_BAA3AF09>("Layout_7");
+			Layout_7 = this.FindByName<Tizen.TV.FLUX.Component.Layout>("Layout_7");
 			_layout13L_FlexV_143F0E44 = this.FindByName<Layout>("_layout13L_FlexV_143F0E44");
 			_layout122L_FlexV_C595B2B4 = this.FindByName<Layout>("_layout122L_FlexV_C595B2B4");
 			_layout1221L_FlexH_12FF1DEB = this.FindByName<Layout>("_layout1221L_FlexH_12FF1DEB");
 			_componentC_TextBoxSingleLine_01_76A76299 = this.FindByName<TextBox>("_componentC_TextBoxSingleLine_01_76A76299");
 			_layout1222L_FlexH_CF87C8DD = this.FindByName<Layout>("_layout1222L_FlexH_CF87C8DD");
-			Layout_10 = this.FindByName<Info_Area1_L_FlexH_0833D435>("Layout_10");
+			Layout_10 = this.FindByName<Tizen.TV.FLUX.Component.Layout>("Layout_10");
 			_layout1223L_FlexH_58801D7E = this.FindByName<Layout>("_layout1223L_FlexH_58801D7E");
 			_componentC_TextBoxMultiLine_01_1D49AEB4 = this.FindByName<TextBox>("_componentC_TextBoxMultiLine_01_1D49AEB4");
 			_layout14L_FlexH_9A273ED2 = this.FindByName<Layout>("_layout14L_FlexH_9A273ED2");

@@ -38,16 +38,16 @@ namespace Tizen.TV.Prism.CH_Manager
             var rootLayout1 = _componentP_ListV_01_6E745AF7.GetElement("RootLayout") as Layout;
             if (rootLayout1 != null)
             {
-                rootLayout1.LayoutParam.Align = Aligns.Middle;
+                rootLayout1.LayoutParam.Align = Aligns.Center;
                 // Rearranges the list content so items stack from the top rather than being
                 // centred.
-                rootLayout1.LayoutParam.Rearrange = RearrangeRules.Vertical_Top;
+                rootLayout1.LayoutParam.Rearrange = RearrangeRules.On;
             }
             var rootLayout2 = _componentP_ListV_01_FA6015E8.GetElement("RootLayout") as Layout;
             if (rootLayout2 != null)
             {
-                rootLayout2.LayoutParam.Align = Aligns.Middle;
-                rootLayout2.LayoutParam.Rearrange = RearrangeRules.Vertical_Top;
+                rootLayout2.LayoutParam.Align = Aligns.Center;
+                rootLayout2.LayoutParam.Rearrange = RearrangeRules.On;
             }
         }
 

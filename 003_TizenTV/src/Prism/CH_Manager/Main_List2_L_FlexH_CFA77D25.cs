@@ -18,7 +18,7 @@ namespace Tizen.TV.Prism.CH_Manager {
 		private object eXamlData;
 		private ___Type___For___RemoveEvent___ ___Info_Of_RemoveEvent___;
 
-		public Main_List2_L_FlexH_CFA77D25() : base(LayoutTypes.LayoutFlexH)
+		public Main_List2_L_FlexH_CFA77D25() : base(LayoutTypes.FlexH)
 		{
 			InitializeComponent();
 			SetProperties();
@@ -41,8 +41,8 @@ namespace Tizen.TV.Prism.CH_Manager {
 			var rootLayout1 = _componentP_ListV_01_6FD0AC9B.GetElement("RootLayout") as Layout;
 			if (rootLayout1 != null)
 			{
-				rootLayout1.LayoutParam.Align = Aligns.Middle;
-				rootLayout1.LayoutParam.Rearrange = RearrangeRules.Vertical_Top;
+				rootLayout1.LayoutParam.Align = Aligns.Center;
+				rootLayout1.LayoutParam.Rearrange = RearrangeRules.On;
 			}
 		}
 

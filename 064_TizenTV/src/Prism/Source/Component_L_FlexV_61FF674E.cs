@@ -172,7 +172,7 @@ private ___Type___For___RemoveEvent___ ___Info_Of_RemoveEvent___;
 
             var nameScope = new Tizen.NUI.Binding.Internals.NameScope();
             Tizen.NUI.Binding.Internals.NameScope.SetNameScope(this, nameScope);
-            var namedElements = new (string Name, Element Element)[]
+            var namedElements = new (string Name, Tizen.NUI.BaseComponents.View Element)[]
             {
                 ("mComponent_L_FlexV_61FF674E", this),
                 ("_componentL_FlexH_50CC3901", _componentL_FlexH_50CC3901),
@@ -208,7 +208,7 @@ private ___Type___For___RemoveEvent___ ___Info_Of_RemoveEvent___;
             namespaceResolver.Add("l", "clr-namespace:Tizen.TV.Prism.Source");
             namespaceResolver.Add("scg", "clr-namespace:System.Collections.Generic;assembly=mscorlib");
             namespaceResolver.Add("x", "http://schemas.microsoft.com/winfx/2009/xaml");
-            var xamlAssembly = System.Reflection.IntrospectionExtensions.GetTypeInfo(typeof(Component_L_FlexV_61FF674E)).Assembly;
+            var xamlAssembly = global::System.Reflection.IntrospectionExtensions.GetTypeInfo(typeof(Component_L_FlexV_61FF674E)).Assembly;
 
             Name = "Component_L_FlexV_61FF674E";
             UnitSize = (global::Tizen.TV.FLUX.UnitSize)new UnitSizeTypeConverter().ConvertFromInvariantString("205, 33");
@@ -250,7 +250,7 @@ private ___Type___For___RemoveEvent___ ___Info_Of_RemoveEvent___;
             loadingIconServices.Add(typeof(IXmlLineInfoProvider), new XmlLineInfoProvider(new XmlLineInfo(72, 173)));
             _componentsC_ImageBox_01_7206B5EA.ResourceUrl = ((IMarkupExtension<string>)new Tizen.TV.UIFW.UIConfig.XamlResourceUtility { FileName = "i_icon_circle_bg.svg", IsAppResource = true }).ProvideValue(loadingIconServices);
             _componentsC_ImageBox_01_7206B5EA.ScaleType = ImageBox.ScaleTypes.Fill;
-            _componentsC_ImageBox_01_7206B5EA.LayoutParam = new LayoutItemParam { WidthResizePolicy = ResizePolicyTypes.Fixed, HeightResizePolicy = ResizePolicyTypes.Fixed, Weight = 0 };
+            _componentsC_ImageBox_01_7206B5EA.LayoutParam = new FluxLayoutParam { WidthResizePolicy = ResizePolicyTypes.Fixed, HeightResizePolicy = ResizePolicyTypes.Fixed, Weight = 0 };
             _loadingL_Frame_CE0814FE.Add(_componentsC_ImageBox_01_7206B5EA);
 
             _loadingL_FlexV_271C4678.Name = "_loadingL_FlexV_271C4678";
@@ -265,7 +265,7 @@ private ___Type___For___RemoveEvent___ ___Info_Of_RemoveEvent___;
             _loadingC_Loading_01_D4B7AD60.MaximumUnitSize = (global::Tizen.TV.FLUX.UnitSize)new UnitSizeTypeConverter().ConvertFromInvariantString("0, 0");
             _loadingC_Loading_01_D4B7AD60.RootLayoutAlignment = Aligns.Center;
             _loadingC_Loading_01_D4B7AD60.RootLayoutItemGap = 0;
-            _loadingC_Loading_01_D4B7AD60.LayoutParam = new LayoutItemParam { WidthResizePolicy = ResizePolicyTypes.WrapContent, HeightResizePolicy = ResizePolicyTypes.WrapContent, Weight = 0, ExpandWidthToUIArea = false };
+            _loadingC_Loading_01_D4B7AD60.LayoutParam = new FluxLayoutParam { WidthResizePolicy = ResizePolicyTypes.WrapContent, HeightResizePolicy = ResizePolicyTypes.WrapContent, Weight = 0, ExpandWidthToUIArea = false };
             _loadingL_FlexV_271C4678.Add(_loadingC_Loading_01_D4B7AD60);
 
             _loadingL_Frame_CE0814FE.Add(_loadingL_FlexV_271C4678);
@@ -290,7 +290,7 @@ private ___Type___For___RemoveEvent___ ___Info_Of_RemoveEvent___;
             backgroundIconServices.Add(typeof(IXmlLineInfoProvider), new XmlLineInfoProvider(new XmlLineInfo(115, 173)));
             _componentsC_ImageBox_01_B6F3DE79.ResourceUrl = ((IMarkupExtension<string>)new Tizen.TV.UIFW.UIConfig.XamlResourceUtility { FileName = "i_icon_circle_bg.svg", IsAppResource = true }).ProvideValue(backgroundIconServices);
             _componentsC_ImageBox_01_B6F3DE79.ScaleType = ImageBox.ScaleTypes.Fill;
-            _componentsC_ImageBox_01_B6F3DE79.LayoutParam = new LayoutItemParam { WidthResizePolicy = ResizePolicyTypes.Fixed, HeightResizePolicy = ResizePolicyTypes.Fixed, Weight = 0 };
+            _componentsC_ImageBox_01_B6F3DE79.LayoutParam = new FluxLayoutParam { WidthResizePolicy = ResizePolicyTypes.Fixed, HeightResizePolicy = ResizePolicyTypes.Fixed, Weight = 0 };
             _groupL_Frame_57780AA6.Add(_componentsC_ImageBox_01_B6F3DE79);
 
             _componentsC_ImageBox_01_7C49B2E4.Name = "_componentsC_ImageBox_01_7C49B2E4";
@@ -305,7 +305,7 @@ private ___Type___For___RemoveEvent___ ___Info_Of_RemoveEvent___;
             deviceIconServices.Add(typeof(IXmlLineInfoProvider), new XmlLineInfoProvider(new XmlLineInfo(120, 173)));
             _componentsC_ImageBox_01_7C49B2E4.ResourceUrl = ((IMarkupExtension<string>)new Tizen.TV.UIFW.UIConfig.XamlResourceUtility { FileName = "i_icon_device_m_pc.svg", IsAppResource = false }).ProvideValue(deviceIconServices);
             _componentsC_ImageBox_01_7C49B2E4.ScaleType = ImageBox.ScaleTypes.Fill;
-            _componentsC_ImageBox_01_7C49B2E4.LayoutParam = new LayoutItemParam { WidthResizePolicy = ResizePolicyTypes.Fixed, HeightResizePolicy = ResizePolicyTypes.Fixed, Weight = 0 };
+            _componentsC_ImageBox_01_7C49B2E4.LayoutParam = new FluxLayoutParam { WidthResizePolicy = ResizePolicyTypes.Fixed, HeightResizePolicy = ResizePolicyTypes.Fixed, Weight = 0 };
             _groupL_Frame_57780AA6.Add(_componentsC_ImageBox_01_7C49B2E4);
 
             _layoutsL_Frame_ECEECAA1.Add(_groupL_Frame_57780AA6);
@@ -323,7 +323,7 @@ private ___Type___For___RemoveEvent___ ___Info_Of_RemoveEvent___;
             _componentC_TextBoxSingleLine_01_CB8E1A9D.HorizontalAlign = Tizen.NUI.HorizontalAlignment.Center;
             _componentC_TextBoxSingleLine_01_CB8E1A9D.VerticalAlign = Tizen.NUI.VerticalAlignment.Center;
             _componentC_TextBoxSingleLine_01_CB8E1A9D.OverflowOption = 2;
-            _componentC_TextBoxSingleLine_01_CB8E1A9D.LayoutParam = new LayoutItemParam { WidthResizePolicy = ResizePolicyTypes.Fixed, HeightResizePolicy = ResizePolicyTypes.Fixed, Weight = 0, Omission = OmissionRules.None };
+            _componentC_TextBoxSingleLine_01_CB8E1A9D.LayoutParam = new FluxLayoutParam { WidthResizePolicy = ResizePolicyTypes.Fixed, HeightResizePolicy = ResizePolicyTypes.Fixed, Weight = 0, Omission = OmissionRules.None };
             _componentC_TextBoxSingleLine_01_CB8E1A9D.UnitPadding = new Tizen.NUI.Extents { Start = 0, End = 0, Top = 0, Bottom = 0 };
             _componentL_FlexV_D66A8041.Add(_componentC_TextBoxSingleLine_01_CB8E1A9D);
 
@@ -342,7 +342,7 @@ private ___Type___For___RemoveEvent___ ___Info_Of_RemoveEvent___;
             _componentC_TextBoxSingleLine_01_C39E1389.HorizontalAlign = Tizen.NUI.HorizontalAlignment.Center;
             _componentC_TextBoxSingleLine_01_C39E1389.VerticalAlign = Tizen.NUI.VerticalAlignment.Center;
             _componentC_TextBoxSingleLine_01_C39E1389.OverflowOption = 2;
-            _componentC_TextBoxSingleLine_01_C39E1389.LayoutParam = new LayoutItemParam { WidthResizePolicy = ResizePolicyTypes.Fixed, HeightResizePolicy = ResizePolicyTypes.Fixed, Weight = 0, Omission = OmissionRules.None };
+            _componentC_TextBoxSingleLine_01_C39E1389.LayoutParam = new FluxLayoutParam { WidthResizePolicy = ResizePolicyTypes.Fixed, HeightResizePolicy = ResizePolicyTypes.Fixed, Weight = 0, Omission = OmissionRules.None };
             _componentC_TextBoxSingleLine_01_C39E1389.UnitPadding = new Tizen.NUI.Extents { Start = 0, End = 0, Top = 0, Bottom = 0 };
             Add(_componentC_TextBoxSingleLine_01_C39E1389);
         }

@@ -176,7 +176,7 @@ namespace Tizen.TV.Prism.Source
             _componentsC_ImageBox_01_4BC1F3A6_ServiceProvider.Add(typeof(IXmlLineInfoProvider), new XmlLineInfoProvider(new XmlLineInfo(44, 169)));
             _componentsC_ImageBox_01_4BC1F3A6.ResourceUrl = ((IMarkupExtension<string>)_componentsC_ImageBox_01_4BC1F3A6_Resource).ProvideValue(_componentsC_ImageBox_01_4BC1F3A6_ServiceProvider);
             _componentsC_ImageBox_01_4BC1F3A6.ScaleType = ImageBox.ScaleTypes.Fit;
-            var _componentsC_ImageBox_01_4BC1F3A6_LayoutParam = new LayoutItemParam() {WidthResizePolicy=ResizePolicyTypes.FitWithChildren, HeightResizePolicy=ResizePolicyTypes.FitWithChildren, Weight=0.0f};
+            var _componentsC_ImageBox_01_4BC1F3A6_LayoutParam = new FluxLayoutParam() {WidthResizePolicy=ResizePolicyTypes.FitWithChildren, HeightResizePolicy=ResizePolicyTypes.FitWithChildren, Weight=0.0f};
             _componentsC_ImageBox_01_4BC1F3A6.LayoutParam = _componentsC_ImageBox_01_4BC1F3A6_LayoutParam;
             _loadingL_FlexV_8E335E72.Name = "_loadingL_FlexV_8E335E72";
             _loadingL_FlexV_8E335E72.UnitSize = new UnitSizeTypeConverter().ConvertFromInvariantString("16, 16") as UnitSize;
@@ -192,7 +192,7 @@ namespace Tizen.TV.Prism.Source
             _loadingC_Loading_01_C9A06003.MaximumUnitSize = new UnitSizeTypeConverter().ConvertFromInvariantString("0, 0") as UnitSize;
             _loadingC_Loading_01_C9A06003.RootLayoutAlignment = Aligns.Middle;
             _loadingC_Loading_01_C9A06003.RootLayoutItemGap = 0;
-            var _loadingC_Loading_01_C9A06003_LayoutParam = new LayoutItemParam() {WidthResizePolicy=ResizePolicyTypes.FillToParent, HeightResizePolicy=ResizePolicyTypes.FillToParent, Weight=0.0f
+            var _loadingC_Loading_01_C9A06003_LayoutParam = new FluxLayoutParam() {WidthResizePolicy=ResizePolicyTypes.FillToParent, HeightResizePolicy=ResizePolicyTypes.FillToParent, Weight=0.0f
             , ExpandWidthToUIArea=false};
             _loadingC_Loading_01_C9A06003.LayoutParam = _loadingC_Loading_01_C9A06003_LayoutParam;
             _loadingL_FlexV_8E335E72.Add(_loadingC_Loading_01_C9A06003);
@@ -210,7 +210,7 @@ namespace Tizen.TV.Prism.Source
             _componentC_TextBoxSingleLine_01_46C9FB65.HorizontalAlign = HorizontalAlignment.Center;
             _componentC_TextBoxSingleLine_01_46C9FB65.VerticalAlign = VerticalAlignment.Center;
             _componentC_TextBoxSingleLine_01_46C9FB65.OverflowOption = 3;
-            var _componentC_TextBoxSingleLine_01_46C9FB65_LayoutParam = new LayoutItemParam() {WidthResizePolicy=ResizePolicyTypes.FillToParent, HeightResizePolicy=ResizePolicyTypes.FillToParent, Weight=0.0f
+            var _componentC_TextBoxSingleLine_01_46C9FB65_LayoutParam = new FluxLayoutParam() {WidthResizePolicy=ResizePolicyTypes.FillToParent, HeightResizePolicy=ResizePolicyTypes.FillToParent, Weight=0.0f
             , Omission=OmissionRules.NONE};
             _componentC_TextBoxSingleLine_01_46C9FB65.LayoutParam = _componentC_TextBoxSingleLine_01_46C9FB65_LayoutParam;
             _componentC_TextBoxSingleLine_01_46C9FB65.UnitPadding = new Extents {Start = 0, End = 0, Top = 0, Bottom = 0};

@@ -3,7 +3,6 @@ using Tizen.NUI.BaseComponents;
 using Tizen.NUI.Binding;
 using Com.Quavilor.TV.Wizard.Hotplug.Text;
 using Tizen.TV.FLUX;
-using Tizen.TV.Service.SourceList.Wrapper;
 using Tizen.TV.FLUX.Component;
 using Tizen.NUI.Xaml;
 using Tizen.TV.UIFW.UIConfig;

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using Tizen.NUI;
 using Tizen.NUI.BaseComponents;
 using Tizen.TV.FLUX.Component;
-using Com.Quavilor.TV.Wizard.Hotplug.Text.TextResource;
+using TextResource = Com.Quavilor.TV.Wizard.Hotplug.Text.TextResource;
 using Tizen.TV.FLUX;
 using Tizen.TV.Service.CoBA.Common;
 namespace Tizen.TV.Prism.Source

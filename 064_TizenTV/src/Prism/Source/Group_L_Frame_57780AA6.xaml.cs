@@ -1,7 +1,6 @@
 using Tizen.NUI.Binding;
 using Tizen.TV.FLUX;
 using Tizen.TV.FLUX.Component;
-using Tizen.TV.FLUX.FocusManagement;
 using Tizen.TV.UIFW.UIConfig;
 
 

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Tizen.NUI.Binding;
 using Tizen.TV.FLUX;
 using Tizen.TV.FLUX.Component;
-using Tizen.TV.FLUX.FocusManagement;
 using Tizen.TV.UIFW.UIConfig;
 
 
@@ -69,7 +68,7 @@ namespace Tizen.TV.Prism.Source
             base.Dispose(type);
         }
 
-        void button_FocusGained(object sender, System.EventArgs e)
+        void button_FocusGained(object sender, global::System.EventArgs e)
         {
             // Focus is passed on only when the sender is a ButtonBasicText; other senders are
             // ignored.

@@ -34,7 +34,7 @@ namespace PanelKeyApp.Views.Component
             this.textLabel.UnitSize = new UnitSize(textWidth, textHeight);
             // Text longer than textWidth scrolls as a marquee instead of wrapping, so the row
             // height stays fixed.
-            this.textLabel.OverflowOption = TextOverflowOption.MarqueeEllipsis;
+            this.textLabel.OverflowOption = TextBox.TextOverflowOption.MarqueeIfNeeded;
             this.textLabel.Text = textContent;
             Add(textLabel);
 

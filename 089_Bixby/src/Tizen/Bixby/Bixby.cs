@@ -140,6 +140,9 @@ namespace Tizen.Bixby
             _requestKeyAddressMap.Add(temp, appStateHandler);
             var stateRequestEventArgs = new StateRequestEventArgs(temp);
             _stateRequestHandler(this, stateRequestEventArgs);
+            // A handler that set ApplicationState instead of completing the request is answered with it.
+            if (stateRequestEventArgs.ApplicationState != null)
+                CompleteApplicationStateRequestHandler((int)temp, stateRequestEventArgs.ApplicationState);
         }
 
         /// <summary>

@@ -275,7 +275,7 @@ namespace Tizen.TV.Service.CoBA.Common.CustomIPC.Proxy
         /// <privilege>
         /// http://tizen.org/privilege/tv.rpcservice.coba
         /// </privilege>
-        public Bundle SendSync(string functionID, Bundle param)
+        public Bundle SendSync(string functionID, Bundle param = null)
         {
             if (!online)
             {

@@ -6,7 +6,6 @@ using Tizen.Applications;
 using Tizen.System;
 using Tizen.TV.Service.CoBA.Common;
 using Tizen.TV.Service.Wizard.Core.Dto;
-using Tizen.TV.Service.Wizard.Tizen.TV.Service.Wizard.Core.Dto;
 using Tizen.TV.Service.Wizard.Text;
 using Tizen.TV.System;
 using Tizen.TV.UIFW.UIConfig;

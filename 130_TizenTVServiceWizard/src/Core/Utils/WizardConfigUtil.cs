@@ -2,10 +2,11 @@ using System;
 using Tizen.System;
 using Tizen.TV.Application.Window;
 using Tizen.TV.System;
+using Config = Tizen.TV.System.Config;
 using Tizen.TV.Service.CoBA.Common;
 using Tizen.TV.Service.Wizard;
 using Tizen.TV.Service.Wizard.Core.Dto;
-using Tizen.TV.Service.Wizard.Text;
+using TextResource = Tizen.TV.Service.Wizard.Text.TextResource;
 using Tizen.TV.System.Config;
 
 namespace Tizen.TV.Service.Wizard.Core.Utils

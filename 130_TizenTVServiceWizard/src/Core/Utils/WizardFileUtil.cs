@@ -63,7 +63,7 @@ namespace Tizen.TV.Service.Wizard.Core.Utils
                     else
                     {
                         time += 1;
-                        System.Threading.Thread.Sleep(100);
+                        global::System.Threading.Thread.Sleep(100);
                         FSLogger.Info("Waiting for " + path + "...");
                     }
                 }

@@ -1,4 +1,3 @@
-using Common;
 using Tizen.NUI;
 using Tizen.TV.Service.CoBA.Common;
 

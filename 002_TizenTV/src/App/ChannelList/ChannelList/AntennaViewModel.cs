@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using Tizen.NUI;
 using Tizen.NUI.BaseComponents;
 using Tizen.TV.Broadcast.TVService.Types;
-using Tizen.TV.App.ChannelList.ChannelListTextResources;
+using TextResources = Tizen.TV.App.ChannelList.ChannelListTextResources.TextResources;
 using static Tizen.TV.FLUX.Component.ListBase;
 using static Tizen.TV.FLUX.Component.ListOption;
 using Tizen.TV.FLUX.Component;
@@ -31,7 +31,7 @@ namespace Tizen.TV.App.ChannelList.ChannelList
 
 			//default setting
 			antennaButton.IndicatorDirection = ButtonDropDown.IndicatorDirectionType.Down;
-			antennaButton.ListOptionType = ButtonDropDown.ListOptionTypes.ListView;
+			antennaButton.ListOptionType = ButtonDropDown.ListOptionTypes.Type01;
 			antennaButton.ListOptionItemHeight = 9; //it depends list view list item
 			antennaButton.ListOptionMaxWrapItemNum = 6;
 			antennaButton.KeyEvent += OnDropDownButtonKeyEvent;

@@ -1,4 +1,4 @@
-using Tizen.TV.App.ChannelList.ChannelListTextResources;
+using TextResources = Tizen.TV.App.ChannelList.ChannelListTextResources.TextResources;
 using System;
 using System.Globalization;
 using Tizen.NUI;

@@ -1,6 +1,7 @@
 using Tizen.NUI;
 using Tizen.NUI.BaseComponents;
 using Tizen.TV.FLUX.Component;
+using Tizen.TV.App.ChannelList.Common;
 using Tizen.TV.Prism.CH_List;
 using ListBase = Tizen.TV.FLUX.Component.ListBase;
 
@@ -25,7 +26,7 @@ namespace Tizen.TV.App.ChannelList.ChannelList
         /// The base builds the component tree. The properties below only point at parts of it, so
         /// they stay valid as long as the base tree does.
         /// </summary>
-        public HorizontalChannelListLayout(Layer layer) : base(layer, LayoutTypes.LayoutA, false)
+        public HorizontalChannelListLayout(Layer layer) : base(layer, LayoutTypes.Frame, false)
         {
             RootLayout = mMainCHList;
 

@@ -1,4 +1,5 @@
 using Tizen.TV.FLUX.Component;
+using Tizen.TV.App.ChannelList.Common;
 using Tizen.NUI;
 using Tizen.NUI.BaseComponents;
 

@@ -4,7 +4,7 @@ using System.Linq;
 using Tizen.NUI;
 using Tizen.TV.FLUX.Component;
 using Tizen.TV.App.ChannelList.Common;
-using Tizen.TV.App.ChannelList.ChannelManagerTextResources;
+using TextResources = Tizen.TV.App.ChannelList.ChannelManagerTextResources.TextResources;
 using Tizen.TV.FLUX;
 
 namespace Tizen.TV.App.ChannelList.ChannelManager
@@ -110,7 +110,7 @@ namespace Tizen.TV.App.ChannelList.ChannelManager
                 buttons[visibleButtonIndex].Show();
 				visibleButtonIndex++;
 			}
-			if(TVSUtil.IsSupport(Feature.RestoreTVPlus, category))
+			if(TVSUtil.IsSupport(Feature.RestoreTVPlusChannel, category))
 			{
 				Logger.Debug("show RestoreTVPlus, button " + visibleButtonIndex);
                 buttonsMap[ButtonType.RestoreTVPlus] = buttons[visibleButtonIndex];

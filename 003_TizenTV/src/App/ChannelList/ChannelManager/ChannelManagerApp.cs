@@ -142,14 +142,14 @@ namespace Tizen.TV.App.ChannelList.ChannelManager
             if (Config.IsPortrait())
             {
                 Logger.Debug("Portrait");
-                if (!(GetChannelManagerLayout() is VerticalChannelManagerLayout))
+                if (!(GetChannelManagerLayout() is HorizontalChannelManagerLayout))
                 {
                     GetChannelManagerLayout()?.SetVisibility(false);
                     reset = true;
                     currentChannelManagerLayout = 1;
                     if (channelManagerLayout[currentChannelManagerLayout] == null)
                     {
-                        channelManagerLayout[currentChannelManagerLayout] = new VerticalChannelManagerLayout(Window.Instance.GetDefaultLayer());
+                        channelManagerLayout[currentChannelManagerLayout] = new HorizontalChannelManagerLayout(Window.Instance.GetDefaultLayer());
                     }
                     GetChannelManagerLayout()?.SetVisibility(true);
                 }
@@ -157,7 +157,7 @@ namespace Tizen.TV.App.ChannelList.ChannelManager
             else
             {
                 Logger.Debug("Horizontal");
-                if (!(GetChannelManagerLayout() is HorizontalChannelManagerLayout))
+                if (!(GetChannelManagerLayout() is VerticalChannelManagerLayout))
                 {
                     GetChannelManagerLayout()?.SetVisibility(false);
                     reset = true;

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Tizen.NUI;
 using Tizen.NUI.BaseComponents;
 using Tizen.TV.FLUX.Component;
+using Tizen.TV.App.ChannelList.Common;
 using Tizen.TV.Prism.CH_Manager;
 
 namespace Tizen.TV.App.ChannelList.ChannelManager
@@ -19,7 +20,7 @@ namespace Tizen.TV.App.ChannelList.ChannelManager
 
         public List<ButtonBasicText> ButtonList { get; }
 
-        public HorizontalChannelManagerLayout(Layer layer) : base(layer, LayoutTypes.LandscapeLayout, true)
+        public HorizontalChannelManagerLayout(Layer layer) : base(layer, LayoutTypes.Frame, true)
         {
             RootLayout = mMainPortraitCHManager as RootLayout;
             // Because "as" is used, any component of another type leaves the property null instead

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using Tizen.NUI;
 using Tizen.NUI.BaseComponents;
 using Tizen.TV.FLUX.Component;
+using Tizen.TV.App.ChannelList.Common;
 using Tizen.TV.Prism.CH_Manager;
 
 namespace Tizen.TV.App.ChannelList.ChannelManager
@@ -19,7 +20,7 @@ namespace Tizen.TV.App.ChannelList.ChannelManager
 
         public List<ButtonBasicText> ButtonList { get; }
 
-        public VerticalChannelManagerLayout(Layer layer) : base(layer, LayoutTypes.LandscapeLayout, true)
+        public VerticalChannelManagerLayout(Layer layer) : base(layer, LayoutTypes.Frame, true)
         {
             RootLayout = mMainCHManager as RootLayout;
             CategoryList = _componentP_ListV_01_E140D21B as ListBase;

@@ -206,7 +206,7 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
         /// A primary-button press anywhere on the layout closes the box. It always returns true,
         /// which consumes every touch, so nothing behind the popup receives it.
         /// </summary>
-        private bool BackgroundTouchEvent(System.Object source, NUI.BaseComponents.View.TouchEventArgs e)
+        private bool BackgroundTouchEvent(global::System.Object source, NUI.BaseComponents.View.TouchEventArgs e)
         {
             if (e.Touch.GetMouseButton((uint)0) == NUI.MouseButton.Primary)
             {
@@ -250,7 +250,7 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
             return false;
         }
 
-        private void OnAngleChanged(System.Object sender, NUI.Window.ResizedEventArgs e)
+        private void OnAngleChanged(global::System.Object sender, NUI.Window.ResizedEventArgs e)
         {
             CoBA.Common.FSLogger.InfoC("PortraitMode  = %s1, WINDOW WIDTH = %d1 WINDOW HEIGHT = %d2",
                         ViewPlugin.Page.CurrentState.PortraitMode ?  "T": "F",
@@ -291,7 +291,7 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
             }
         }
 
-        private void OnStateChangeEvent(System.Object sender, FLUX.Component.PopupBase.ButtonEventArgs e)
+        private void OnStateChangeEvent(global::System.Object sender, FLUX.Component.PopupBase.ButtonEventArgs e)
         {
             FLUX.Component.PopupBase popup = sender as FLUX.Component.PopupBase;
             CoBA.Common.FSLogger.InfoC("event=%s1 focusedIndex=%d1",

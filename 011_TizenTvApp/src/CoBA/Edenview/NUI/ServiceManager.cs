@@ -256,13 +256,13 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
                 {
                     FSLogger.DebugC("LoadResources");
 
-                    var basePath = Globals.SHARED_LIB_PATH;
+                    var basePath = CsfsGlobals.SHARED_LIB_PATH;
 
-                    FSLogger.DebugC("Load dll path : %s1 / %s2", basePath, Globals.RESOURCE_LOGIC_DLL);
-                    AssemblyLoadContext.Default.LoadFromAssemblyPath(basePath + Globals.RESOURCE_LOGIC_DLL);
+                    FSLogger.DebugC("Load dll path : %s1 / %s2", basePath, CsfsGlobals.RESOURCE_LOGIC_DLL);
+                    AssemblyLoadContext.Default.LoadFromAssemblyPath(basePath + CsfsGlobals.RESOURCE_LOGIC_DLL);
 
-                    FSLogger.DebugC("Load dll path : %s1 / %s2", basePath, Globals.TEXT_RESOURCE_DLL);
-                    AssemblyLoadContext.Default.LoadFromAssemblyPath(basePath + Globals.TEXT_RESOURCE_DLL);
+                    FSLogger.DebugC("Load dll path : %s1 / %s2", basePath, CsfsGlobals.TEXT_RESOURCE_DLL);
+                    AssemblyLoadContext.Default.LoadFromAssemblyPath(basePath + CsfsGlobals.TEXT_RESOURCE_DLL);
 
                     FSLogger.DebugC("resource load done");
                 }
@@ -279,7 +279,7 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
     /// basePath is still null. The later basePath initializer then resets the cached value to null,
     /// so the next BASE_PATH read queries the package manager again.
     /// </summary>
-    static class Globals
+    static class CsfsGlobals
     {
         public static readonly String PACKAGE_ID = "com.quavilor.tv.csfs";
 

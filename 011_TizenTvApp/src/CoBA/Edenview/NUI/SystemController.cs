@@ -12,7 +12,7 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
     using NUIView = Tizen.NUI.BaseComponents.View;
     using StrKey = Tizen.TV.Service.CoBA.Common.FSConfigAdapter.StrKey;
     using Newtonsoft.Json;
-    using System.IO;
+    using global::System.IO;
     /// <summary>
     /// Hosts the system page inside the panel's background layout; on a lightweight home it also
     /// listens to the fullscreen_app config until another app is seen full screen.

@@ -18,7 +18,7 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
         /// <summary>
         /// Run after each bind, once base.BindData has applied sizes and texts.
         /// </summary>
-        public System.Action SetPosition = null;
+        public global::System.Action SetPosition = null;
 
         /// <summary>
         /// SystemTileView Constructure

@@ -139,5 +139,44 @@ namespace Tizen.TV.App.Hotplug.Common
         INVALID_CODESET_INDEX = -2,
         KEY_TV_INVALID = -1,
     }
+
+    /// <summary>
+    /// The wizard's source types of the HDMI ports (the values of GetHDMISourceByEnum) and of the
+    /// PC on the USB-C input.
+    /// </summary>
+    public enum SetWizard
+    {
+        MBR_SOURCE_HDMI1 = 13,
+        MBR_SOURCE_HDMI2 = 14,
+        MBR_SOURCE_HDMI3 = 15,
+        MBR_SOURCE_HDMI4 = 16,
+        MBR_SOURCE_HDMI5 = 38,
+        MBR_SOURCE_HDMI6 = 39,
+        MBR_SOURCE_HDMI_PC = 41,
+    }
+
+    /// <summary>
+    /// MBR device types a detected device is set up as (the MbrDeviceType numbers).
+    /// </summary>
+    public enum MBRTypeEnum
+    {
+        MBR_TYPE_STB = 0,
+        MBR_TYPE_SOUNDBAR = 1,
+        MBR_TYPE_BD = 2,
+        MBR_TYPE_GAMING = 4,
+    }
+
+    /// <summary>
+    /// The device type and MBR activity index a detected source name is stored with.
+    /// </summary>
+    public enum SOURCE_DETECTED_DEVICE_TYPE
+    {
+        COMMON = 0,
+    }
+
+    public enum SOURCE_DETECTED_INDEX
+    {
+        DISABLED = -1,
+    }
 #endregion MBR
 }

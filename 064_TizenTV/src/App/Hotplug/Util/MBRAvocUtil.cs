@@ -3,6 +3,7 @@ using System.Linq;
 using Tizen.TV.App.Hotplug.Common;
 using Tizen.TV.Service.CoBA.Common;
 using Tizen.TV.System.Avoc;
+using SourceType = Tizen.TV.Service.CoBA.Core.Manager.SourceType;
 
 namespace Tizen.TV.App.Hotplug.Util
 {

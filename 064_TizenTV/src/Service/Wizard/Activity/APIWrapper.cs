@@ -1,6 +1,6 @@
 using System;
 using System.Text;
-using Interop;
+using static Interop;
 using Tizen.TV.Service.CoBA.Common;
 
 namespace Tizen.TV.Service.Wizard.Activity

@@ -24,7 +24,7 @@ using Tizen.TV.Service.Wizard.Activity;
 using Tizen.TV.System;
 using Tizen.TV.System.Mbr;
 using Tizen.TV.UIFW.UIConfig ;
-using Com.Quavilor.TV.Wizard.Hotplug.Text;
+using TextResource = Com.Quavilor.TV.Wizard.Hotplug.Text.TextResource;
 using DetectorAPI = Interop.DetectorAPI;
 
 namespace Tizen.TV.Service.Wizard.Activity
@@ -502,7 +502,7 @@ namespace Tizen.TV.Service.Wizard.Activity
             FSLogger.Info("OnMobileConnected");
         }
 
-        public void OnMobileUnConnected(string mobileName, MobileUnConntionReasons reason = MobileUnConntionReasons.MUCR_UNCONNECTION_NONE)
+        public void OnMobileUnConnected(string mobileName, MobileUnConntionReasons reason = MobileUnConntionReasons.None)
         {
             FSLogger.Info("OnMobileUnConnected");
         }

@@ -4,7 +4,7 @@ using Tizen.NUI;
 using Tizen.NUI.BaseComponents;
 using Tizen.TV.FLUX;
 using FS = Tizen.TV.FLUX.Component;
-using Text = Com.Quavilor.TV.Wizard.Hotplug.Text;
+using TextResource = Com.Quavilor.TV.Wizard.Hotplug.Text.TextResource;
 
 namespace Tizen.TV.Service.Wizard.Activity
 {
@@ -113,8 +113,8 @@ namespace Tizen.TV.Service.Wizard.Activity
             popupBottom = new FS.PopupBottom("P_PopupBasicBottom_01")
             {
                 Name = "P_PopupBasicBottom_01",
-                TitleText = Text.TextResource.Resources.TV_SID_OOBE_CHOOSE_A_TV_SOURCE,
-                MessageText = Text.TextResource.Resources.TV_SID_OOBE_TV_CAN_PROVIDE_RECOMMENDATIONS_TV_SOURCE_SELECT_,
+                TitleText = TextResource.Resources.TV_SID_OOBE_CHOOSE_A_TV_SOURCE,
+                MessageText = TextResource.Resources.TV_SID_OOBE_TV_CAN_PROVIDE_RECOMMENDATIONS_TV_SOURCE_SELECT_,
                 ButtonCount = 1,
             };
 
@@ -123,7 +123,7 @@ namespace Tizen.TV.Service.Wizard.Activity
             // Add customLayout to popupBottom
             popupBottom.AddToCustom(customLayout);
 
-            popupBottom.SetButtonText(0, Text.TextResource.Resources.COM_SID_OK);
+            popupBottom.SetButtonText(0, TextResource.Resources.COM_SID_OK);
 
             // Add popupBottom to popupLayout
             popupLayout.Add(popupBottom);

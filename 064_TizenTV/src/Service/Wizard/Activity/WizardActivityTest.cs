@@ -7,8 +7,6 @@ using Tizen.NUI;
 using Tizen.NUI.BaseComponents;
 using Tizen.NUI.Binding;
 using Tizen.TV.Service.CoBA.Common;
-using Tizen.TV.Service.Wizard.Base;
-using UICommon = Tizen.TV.Service.Wizard.Common;
 using FS = Tizen.TV.FLUX.Component;
 
 namespace Tizen.TV.Service.Wizard.Activity

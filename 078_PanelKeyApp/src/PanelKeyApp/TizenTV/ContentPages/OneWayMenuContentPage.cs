@@ -4,6 +4,7 @@ using PanelKeyApp.Core.ViewModels;
 using PanelKeyApp.TizenTV.Infrastructures;
 using PanelKeyApp.TizenTV.Views;
 using System.Collections.Generic;
+using Tizen.NUI.Binding;
 using Tizen.NUI.BaseComponents;
 using Tizen.TV.FLUX.Component;
 

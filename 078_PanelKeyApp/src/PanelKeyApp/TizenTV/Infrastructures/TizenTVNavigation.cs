@@ -156,7 +156,7 @@ namespace PanelKeyApp.TizenTV.Infrastructures
                 }
                 // The layout is removed from _mainLayer, which means the factory's pages are
                 // expected to add themselves to that layer on Show.
-                _mainLayer.Remove(_currentPage.GetLayout());
+                _mainLayer.Remove(_currentPage.GetLayout() as View);
 
                 _currentPage.Destroy();
             }

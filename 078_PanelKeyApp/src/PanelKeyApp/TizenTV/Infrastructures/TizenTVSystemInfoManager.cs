@@ -9,6 +9,7 @@ using Tizen.TV.Application.Window;
 using Tizen.TV.System;
 using Tizen.TV.System.Avoc;
 using Tizen.TV.System.Config;
+using Config = Tizen.TV.System.Config;
 using Tizen.TV.System.Source;
 using Tizen.NUI;
 using Tizen.TV.DownloadableApplications;

@@ -6,8 +6,6 @@ using PanelKeyApp.Core.Infrastructures;
 using Tizen.TV.FLUX.Component;
 using Tizen.TV.Prism.One;
 
-using Log = PanelKeyApp.TizenTV.Utils.Log;
-
 namespace PanelKeyApp.TizenTV.Views
 {
     public class ControlMenuForScreenEx : ControlMenuForScreen

@@ -13,7 +13,7 @@ namespace PanelKeyApp.TizenTV.Views
         /// Always goes on the window's default layer with an overlap layout, and is never marked as
         /// a home screen.
         /// </summary>
-        public FiveWayInvisibleView() : base(Window.Instance.GetDefaultLayer(), LayoutTypes.FluxOverlapLayout, homescreen:false)
+        public FiveWayInvisibleView() : base(Window.Instance.GetDefaultLayer(), LayoutTypes.FluxOverlapLayout, false)
         {
             this.InitializeComponent();
         }

@@ -9,7 +9,7 @@ namespace PanelKeyApp.TizenTV.Views
 
     public class GuidanceForPanelButtonsSourceEx : GuidanceForPanelButtonsSource
     {
-        public GuidanceForPanelButtonsSourceEx() : base(Window.Instance.GetDefaultLayer(), LayoutTypes.FluxOverlapLayout, homescreen: false)
+        public GuidanceForPanelButtonsSourceEx() : base(Window.Instance.GetDefaultLayer(), LayoutTypes.FluxOverlapLayout, enableDefaultBackground: false)
         {
         }
 

@@ -8,7 +8,7 @@ namespace PanelKeyApp.TizenTV.Views
 
     public class GuidanceForPanelButtonsSourcePCEx : GuidanceForPanelButtonsSourcePC
     {
-        public GuidanceForPanelButtonsSourcePCEx() : base(Window.Instance.GetDefaultLayer(), LayoutTypes.FluxOverlapLayout, homescreen: false)
+        public GuidanceForPanelButtonsSourcePCEx() : base(Window.Instance.GetDefaultLayer(), LayoutTypes.FluxOverlapLayout, enableDefaultBackground: false)
         {
         }
 

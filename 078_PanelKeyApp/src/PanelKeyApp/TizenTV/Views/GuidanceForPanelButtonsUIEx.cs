@@ -8,7 +8,7 @@ namespace PanelKeyApp.TizenTV.Views
 
     public class GuidanceForPanelButtonsUIEx : GuidanceForPanelButtonsUI
     {
-        public GuidanceForPanelButtonsUIEx() : base(Window.Instance.GetDefaultLayer(), LayoutTypes.FluxOverlapLayout, homescreen: false)
+        public GuidanceForPanelButtonsUIEx() : base(Window.Instance.GetDefaultLayer(), LayoutTypes.FluxOverlapLayout, enableDefaultBackground: false)
         {
         }
 

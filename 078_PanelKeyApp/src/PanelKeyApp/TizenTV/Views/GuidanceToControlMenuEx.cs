@@ -8,7 +8,7 @@ namespace PanelKeyApp.TizenTV.Views
 
     public class GuidanceToControlMenuEx : GuidanceToControlMenu
     {
-        public GuidanceToControlMenuEx() : base(Window.Instance.GetDefaultLayer(), LayoutTypes.FluxOverlapLayout, homescreen: false)
+        public GuidanceToControlMenuEx() : base(Window.Instance.GetDefaultLayer(), LayoutTypes.FluxOverlapLayout, enableDefaultBackground: false)
         {
         }
 

@@ -17,7 +17,7 @@ namespace PanelKeyApp.TizenTV.Views
 
         private readonly List<ImageTileBottom> _tiles = new List<ImageTileBottom>();
 
-        public PanelButtonMenuEx() : base(Window.Instance.GetDefaultLayer(), LayoutTypes.FluxOverlapLayout, homescreen: false)
+        public PanelButtonMenuEx() : base(Window.Instance.GetDefaultLayer(), LayoutTypes.FluxOverlapLayout, enableDefaultBackground: false)
         {
 
         }

@@ -17,7 +17,7 @@ namespace PanelKeyApp.TizenTV.Views
 
         private readonly List<ImageTileBottom> _tiles = new List<ImageTileBottom>();
 
-        public PanelButtonMenuForMonitorEx() : base(Window.Instance.GetDefaultLayer(), LayoutTypes.FluxOverlapLayout, homescreen: false)
+        public PanelButtonMenuForMonitorEx() : base(Window.Instance.GetDefaultLayer(), LayoutTypes.FluxOverlapLayout, enableDefaultBackground: false)
         {
 
         }

@@ -22,7 +22,7 @@ namespace PanelKeyApp.TizenTV.Views
         /// The timer is shared with the caller. Touch handlers stop and restart it, so a touch
         /// pauses auto-hide.
         /// </summary>
-        public PanelButtonMenuForSmartMonitorEx(ILogger logger, ITimer durationTimer) : base(Window.Instance.GetDefaultLayer(), LayoutTypes.FluxOverlapLayout, homescreen: false)
+        public PanelButtonMenuForSmartMonitorEx(ILogger logger, ITimer durationTimer) : base(Window.Instance.GetDefaultLayer(), LayoutTypes.FluxOverlapLayout, enableDefaultBackground: false)
         {
             _logger = logger;
             _durationTimer = durationTimer;

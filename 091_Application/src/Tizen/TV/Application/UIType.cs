@@ -29,5 +29,8 @@ namespace Tizen.TV.Application
         /// NOTICE UI.
         /// </summary>
         Notice = 4,
+        Watch = Notice,
+        Notification = Popup,
+        Launcher = Fullscreen,
     }
 }

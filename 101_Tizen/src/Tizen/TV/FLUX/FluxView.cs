@@ -31,6 +31,18 @@ namespace Tizen.TV.FLUX
         /// </summary>
         public event EventHandler<SizeChangedEventArgs> SizeChanged;
 
+        /// <summary>
+        /// Passed when the view's unit position changed (the view's position tells the new one).
+        /// </summary>
+        public class PositionChangedEventArgs : EventArgs
+        {
+        }
+
+        /// <summary>
+        /// Raised when a unit position set on the view changes its x or y.
+        /// </summary>
+        public event EventHandler<PositionChangedEventArgs> PositionChanged;
+
         private UnitPosition unitPosition = new UnitPosition(0, 0);
         private UnitSize unitSize = new UnitSize(0, 0);
 
@@ -44,7 +56,7 @@ namespace Tizen.TV.FLUX
 
         public UnitPosition UnitPosition
         {
-            get => new UnitPosition(unitPosition.X, unitPosition.Y);
+            get => new UnitPosition(UnitPositionX, UnitPositionY);
             set
             {
                 UnitPositionX = value.X;
@@ -54,27 +66,37 @@ namespace Tizen.TV.FLUX
 
         public int UnitPositionX
         {
-            get => unitPosition.X;
+            get => Unit(unitPosition.X, PositionX);
             set
             {
+                bool changed = unitPosition.X != value;
                 unitPosition.X = value;
                 PositionX = DisplayMetrics.Instance.UnitToPixel(value);
+                if (changed)
+                {
+                    PositionChanged?.Invoke(this, new PositionChangedEventArgs());
+                }
             }
         }
 
         public int UnitPositionY
         {
-            get => unitPosition.Y;
+            get => Unit(unitPosition.Y, PositionY);
             set
             {
+                bool changed = unitPosition.Y != value;
                 unitPosition.Y = value;
                 PositionY = DisplayMetrics.Instance.UnitToPixel(value);
+                if (changed)
+                {
+                    PositionChanged?.Invoke(this, new PositionChangedEventArgs());
+                }
             }
         }
 
         public UnitSize UnitSize
         {
-            get => new UnitSize(unitSize.Width, unitSize.Height) { Changed = size => UnitSize = size };
+            get => new UnitSize(UnitSizeWidth, UnitSizeHeight) { Changed = size => UnitSize = size };
             set
             {
                 UnitSizeWidth = value.Width;
@@ -84,7 +106,7 @@ namespace Tizen.TV.FLUX
 
         public int UnitSizeWidth
         {
-            get => unitSize.Width;
+            get => Unit(unitSize.Width, SizeWidth);
             set
             {
                 bool changed = unitSize.Width != value;
@@ -99,7 +121,7 @@ namespace Tizen.TV.FLUX
 
         public int UnitSizeHeight
         {
-            get => unitSize.Height;
+            get => Unit(unitSize.Height, SizeHeight);
             set
             {
                 bool changed = unitSize.Height != value;
@@ -111,6 +133,11 @@ namespace Tizen.TV.FLUX
                 }
             }
         }
+
+        // A unit value set on the view, or the pixel value set after it (as a list lays out its parts in
+        // pixels) in units.
+        private static int Unit(int unit, float pixel) =>
+            DisplayMetrics.Instance.UnitToPixel(unit) == (int)Math.Round(pixel) ? unit : DisplayMetrics.Instance.PixelToUnit(pixel);
 
         /// <summary>
         /// The background image; a leading "*Resource*" is replaced by the application's resource

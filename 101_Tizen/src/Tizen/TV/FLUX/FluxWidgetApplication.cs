@@ -15,5 +15,15 @@ namespace Tizen.TV.FLUX
         }
 
         public IReadOnlyDictionary<Type, string> WidgetTypes { get; }
+
+        /// <summary>
+        /// Hands the widget classes to the platform's widget service, which then makes their
+        /// instances as viewers ask.
+        /// </summary>
+        protected override void OnCreate()
+        {
+            base.OnCreate();
+            Tizen.NUI.WidgetService.Register(WidgetTypes);
+        }
     }
 }

@@ -10,5 +10,13 @@ namespace Tizen.TV.FLUX
         FLUX_LEFT = 90,
         FLUX_BOTTOM = 180,
         FLUX_RIGHT = 270,
+        _0 = FLUX_HORIZONTAL,
+        None = FLUX_HORIZONTAL,
+        _90 = FLUX_LEFT,
+        ClockWise90 = FLUX_LEFT,
+        _180 = FLUX_BOTTOM,
+        Flip = FLUX_BOTTOM,
+        _270 = FLUX_RIGHT,
+        ClockWise270 = FLUX_RIGHT,
     }
 }

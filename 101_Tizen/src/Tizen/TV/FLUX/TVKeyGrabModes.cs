@@ -22,5 +22,6 @@ namespace Tizen.TV.FLUX
         SharedTopPosition = Shared,
         SharedOnTop = Shared,
         TVKeyGrabModeSharedWithOthers = Shared,
+        GrabTopmost = Topmost,
     }
 }

@@ -11,5 +11,13 @@ namespace Tizen.TV.FLUX
         public void Pause() => Paused = true;
 
         public void Resume() => Paused = false;
+
+        /// <summary>
+        /// The video window control (Tizen.TV.NUI's IVideoWindowControl, which FLUX can't name) whose
+        /// output the view shows.
+        /// </summary>
+        public object Player { get; private set; }
+
+        public void SetPlayer(object videoWindowControl) => Player = videoWindowControl;
     }
 }

@@ -17,6 +17,16 @@ namespace Tizen.TV.System
         private static string PlatformPrivilege = "http://tizen.org/privilege/internal/default/platform";
 
         /// <summary>
+        /// The values of the low-memory key (memory/sysman/low_memory) that the home services compare.
+        /// </summary>
+        public enum LowMemoryStatus
+        {
+            VCONFKEY_SYSMAN_LOW_MEMORY_NORMAL = 0x01,
+            VCONFKEY_SYSMAN_LOW_MEMORY_SOFT_WARNING = 0x02,
+            VCONFKEY_SYSMAN_LOW_MEMORY_HARD_WARNING = 0x04,
+        }
+
+        /// <summary>
         /// This is a separate copy with its own static instance and its own Cynara initialization,
         /// independent of the one in Capture.
         /// </summary>

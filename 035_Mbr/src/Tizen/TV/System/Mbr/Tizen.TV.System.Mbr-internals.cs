@@ -30,6 +30,9 @@ namespace Tizen.TV.System.Mbr
         OPTICAL_ADD = ModifyTypeOpticalAdd,
         OPTICAL_DELETE = ModifyTypeOpticalDelete,
         UPDATED_CODESET = ModifyTypeUpdatedByCodeset,
+        // Names the wizard's hotplug activity (064) uses.
+        MODIFY_TYPE_NONE = ModifyTypeNone,
+        MODIFY_TYPE_ADD = ModifyTypeAdd,
     };
     /// <summary>
     /// Defines the DeviceType.
@@ -59,6 +62,11 @@ namespace Tizen.TV.System.Mbr
         // Names the CoBA engine's MBR manager (120) uses.
         TV = DeviceTV,
         RECEIVER = 10,
+        // Names the wizard's hotplug activity (064) uses.
+        STB = DeviceSTBSatellite,
+        INTERNAL_VIDEO = 5,
+        // Names the Source component (010) uses.
+        None = DeviceNone,
     };
 
     /// <summary>
@@ -312,6 +320,15 @@ namespace Tizen.TV.System.Mbr
         DirectTuneMode = 100,
         IntegratedOSDMode = 101,
         First = 102,
+        // Names the Source component (010) uses.
+        MBR_MODE_AMP_ONLY = 200,
+        MBR_MODE_AMP_ONLY_HE = 201,
+        MBR_MODE_AMP_PASS = 202,
+        MBR_MODE_AMP_PASS_HE = 203,
+        MBR_MODE_MOONLIGHT = 204,
+        MBR_MODE_NTV_PASS = 205,
+        MBR_MODE_ONLY_MBR = 206,
+        MBR_MODE_THEATER_ONLY = 207,
     };
 
     /// <summary>

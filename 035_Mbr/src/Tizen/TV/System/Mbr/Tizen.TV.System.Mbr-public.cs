@@ -38,6 +38,8 @@ namespace Tizen.TV.System.Mbr
         ServiceRegisterMBREvent = 2,
         // Names the CoBA engine's MBR manager (120) uses.
         NumAll = AppRegisterMBREvent | ServiceRegisterMBREvent,
+        // Names the wizard's hotplug activity (064) uses.
+        WIZARD_MBR_EVENT_RECEIVED = AppRegisterMBREvent,
     };
 
     /// <summary>
@@ -99,6 +101,8 @@ namespace Tizen.TV.System.Mbr
         MBR_NFY_SET_SVC = MessageSendChannelInfo,
         MBR_NFY_USER_POWERSYNC = 4200,
         MBR_NFY_POWERSYNC_TO_ALL_AUDIO_DEVICES = 4201,
+        // Names the wizard's hotplug activity (064) uses.
+        WIZARD_MBR_EVENT_MBR_ACTIVITY_DATABASE = MessageActivityModified,
     };
 
     /// <summary>
@@ -121,6 +125,8 @@ namespace Tizen.TV.System.Mbr
         /// <summary>
         /// the Hotplug
         /// </summary>
-        Hotplug
+        Hotplug,
+        // Names the wizard's hotplug activity (064) uses.
+        SETTING_TYPE_INTERNAL = Hotplug,
     };
 }

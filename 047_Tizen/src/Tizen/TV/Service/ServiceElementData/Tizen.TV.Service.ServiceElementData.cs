@@ -30,7 +30,10 @@ namespace Tizen.TV.Service.ServiceElementData
         /// <summary>
         /// HEAAV type
         /// </summary>
-        HEAAV = (int)ServiceEncodingType.AudioEncoding.HEAAV
+        HEAAV = (int)ServiceEncodingType.AudioEncoding.HEAAV,
+        // Named by the Setting package (006).
+        AAC = AAV,
+        HEAAC = HEAAV
     };
 
     /// <summary>

@@ -7,10 +7,8 @@ using global::Tizen.NUI.Accessibility;
 using global::Tizen.NUI.Binding;
 using global::Tizen.NUI.BaseComponents;
 using global::Tizen.NUI.Components;
-using global::Tizen.NUI.Constants;
 using global::Tizen.NUI.EXaml;
 using global::Tizen.NUI.Xaml;
-using global::Tizen.NUI.XamlBinding;
 using global::Tizen.TV.FLUX.Component;
 
 

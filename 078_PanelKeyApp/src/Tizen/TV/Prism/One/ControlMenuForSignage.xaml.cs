@@ -124,7 +124,7 @@ namespace Tizen.TV.Prism.One
 		internal void ExitXaml()
 		{
 			this.RemoveEventsInXaml();
-			this.DisposeXamlElements();
+			global::Tizen.NUI.EXaml.EXamlExtensions.DisposeXamlElements(this);
 			// Every field set in __InitComponentRuntime is cleared here. If an element is added to
 			// the markup, it needs a matching line in both places, or the screen will keep holding
 			// a reference to it after close.

@@ -260,7 +260,7 @@ namespace Tizen.TV.Prism.One
                 IsAppResource = true,
             }).ProvideValue(imageResourceServices);
             _componentsC_ImageBox_01_F8EC0F21.ScaleType = global::Tizen.TV.FLUX.Component.ImageBox.ScaleTypes.FitCenter;
-            _componentsC_ImageBox_01_F8EC0F21.LayoutParam = new global::Tizen.TV.FLUX.Component.LayoutItemParam()
+            _componentsC_ImageBox_01_F8EC0F21.LayoutParam = new global::Tizen.TV.FLUX.Component.FluxLayoutParam()
             {
                 WidthResizePolicy = global::Tizen.TV.FLUX.Component.ResizePolicyTypes.UseNaturalSize,
                 HeightResizePolicy = global::Tizen.TV.FLUX.Component.ResizePolicyTypes.UseNaturalSize,
@@ -322,7 +322,7 @@ namespace Tizen.TV.Prism.One
             _componentC_TextBoxSingleLine_01_DDA9FDE5.HorizontalAlign = global::Tizen.NUI.HorizontalAlignment.Center;
             _componentC_TextBoxSingleLine_01_DDA9FDE5.VerticalAlign = global::Tizen.NUI.VerticalAlignment.Center;
             _componentC_TextBoxSingleLine_01_DDA9FDE5.OverflowOption = 2;
-            _componentC_TextBoxSingleLine_01_DDA9FDE5.LayoutParam = new global::Tizen.TV.FLUX.Component.LayoutItemParam()
+            _componentC_TextBoxSingleLine_01_DDA9FDE5.LayoutParam = new global::Tizen.TV.FLUX.Component.FluxLayoutParam()
             {
                 WidthResizePolicy = global::Tizen.TV.FLUX.Component.ResizePolicyTypes.UseNaturalSize,
                 HeightResizePolicy = global::Tizen.TV.FLUX.Component.ResizePolicyTypes.UseNaturalSize,
@@ -370,7 +370,7 @@ namespace Tizen.TV.Prism.One
             _componentC_TextBoxMultiLine_01_2D86AF3B.VerticalAlign = global::Tizen.NUI.VerticalAlignment.Center;
             _componentC_TextBoxMultiLine_01_2D86AF3B.OverflowOption = 1;
             _componentC_TextBoxMultiLine_01_2D86AF3B.Text = @"To unlock it, go to System > Security > Button Lock (Path to the entry point for changing the LOCK status.)";
-            _componentC_TextBoxMultiLine_01_2D86AF3B.LayoutParam = new global::Tizen.TV.FLUX.Component.LayoutItemParam()
+            _componentC_TextBoxMultiLine_01_2D86AF3B.LayoutParam = new global::Tizen.TV.FLUX.Component.FluxLayoutParam()
             {
                 WidthResizePolicy = global::Tizen.TV.FLUX.Component.ResizePolicyTypes.Receded,
                 HeightResizePolicy = global::Tizen.TV.FLUX.Component.ResizePolicyTypes.Fixed,

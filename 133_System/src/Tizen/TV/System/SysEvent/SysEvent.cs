@@ -77,6 +77,14 @@ namespace Tizen.TV.System.SysEvent
         };
 
         /// <summary>
+        /// What WaitDbusReady answers when the bus is ready.
+        /// </summary>
+        public enum DbusReady
+        {
+            READY = 1,
+        }
+
+        /// <summary>
         /// The timeout is passed through unchanged. Compare results with ready.
         /// </summary>
         public static int WaitDbusReady(BusType busType, uint timeout)

@@ -19,6 +19,14 @@ namespace Tizen.Tv.App.CoBA.Components
             {
                 FSLogger.ErrorC("Add Apps.CompApps failed");
             }
+            // The apps layer's rows and tiles, which CompApps and its lists name.
+            cvm.Add(Apps.CompAppsAllAppsLayer.CLASS_ID, new ComponentAgent(Apps.CompAppsAllAppsLayer.Alloc, 3));
+            cvm.Add(Apps.CompAppsAllApps.CLASS_ID, new ComponentAgent(Apps.CompAppsAllApps.Alloc, 3));
+            cvm.Add(Apps.CompAppsRecentLayer.CLASS_ID, new ComponentAgent(Apps.CompAppsRecentLayer.Alloc, 3));
+            cvm.Add(Apps.CompAppsRecent.CLASS_ID, new ComponentAgent(Apps.CompAppsRecent.Alloc, 3));
+            cvm.Add(Apps.CompAppsRecommendLayer.CLASS_ID, new ComponentAgent(Apps.CompAppsRecommendLayer.Alloc, 3));
+            cvm.Add(Apps.CompAppsRecommend.CLASS_ID, new ComponentAgent(Apps.CompAppsRecommend.Alloc, 3));
+            cvm.Add(Apps.CompSystemApps.CLASS_ID, new ComponentAgent(Apps.CompSystemApps.Alloc, 3));
             LoadResources();
             return true;
         }

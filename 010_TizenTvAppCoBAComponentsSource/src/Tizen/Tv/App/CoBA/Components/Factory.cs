@@ -1,10 +1,10 @@
+using Globals = Tizen.Tv.App.CoBA.Components.Source.Globals;
 using System;
 using System.Runtime.Loader;
 using Tizen.TV.Service.CoBA.Core;
 using Tizen.TV.Service.CoBA.Core.Manager;
 using Tizen.TV.Service.CoBA.Common;
 using Tizen.TV.Service.CoBA.BPI;
-using Tizen.TV.Service.CoBA.Common.Timer;
 using Tizen.Tv.App.CoBA.Components.Source;
 
 namespace Tizen.Tv.App.CoBA.Components

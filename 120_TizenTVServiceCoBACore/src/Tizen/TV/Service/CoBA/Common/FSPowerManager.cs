@@ -19,6 +19,13 @@ namespace Tizen.TV.Service.CoBA.Common
             INSTANT_OFF = 3,
             // The name the engine's TV-service cache uses for the on state.
             Active = POWER_ON,
+            // Names the Setting package (006) uses.
+            StandBy = STANDBY,
+            // Names the ViewPlugin page part (128) uses.
+            ON = POWER_ON,
+            // Name the home Sidebar service (070) uses.
+            ACTIVE = POWER_ON,
+            OFF = POWER_OFF,
         }
 
         /// <summary>

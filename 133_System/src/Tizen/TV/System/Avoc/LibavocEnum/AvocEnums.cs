@@ -68,6 +68,7 @@ namespace Tizen.TV.System.Avoc
         AVOC_NG = AvocExitFailure,
         AVOC_ERROR_INVALID_PARAM = AvocExitInvaildParameter,
         Enable = AvocExitCheckEnable,
+        TRUE = AvocExitCheckEnable,
     }
 
     /// <summary>

@@ -997,6 +997,7 @@ namespace Tizen.TV.System.Avoc
         Off = AvocSettingOff,
         On = AvocSettingOn,
         AVOC_ON = AvocSettingOn,
+        ON = AvocSettingOn,
     };
 
     /// <summary>

@@ -1,4 +1,4 @@
-namespace Tizen.TV.Service.Wizard.Tizen.TV.Service.Wizard.Core.Dto
+namespace Tizen.TV.Service.Wizard.Core.Dto
 {
     /// <summary>
     /// Usage log record. The snake_case property names presumably form the serialized field names,

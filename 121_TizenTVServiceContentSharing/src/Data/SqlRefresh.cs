@@ -1,0 +1,9 @@
+namespace Tizen.TV.Service.ContentSharing
+{
+    public class SqlRefresh : SqlBase
+    {
+        public SqlRefresh() : base(SqlType.Refresh)
+        {
+        }
+    }
+}

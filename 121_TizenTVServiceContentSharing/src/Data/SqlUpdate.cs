@@ -1,0 +1,9 @@
+namespace Tizen.TV.Service.ContentSharing
+{
+    public class SqlUpdate : SqlBase
+    {
+        public SqlUpdate() : base(SqlType.Update)
+        {
+        }
+    }
+}

@@ -1,0 +1,8 @@
+// Stand-in for NUI's XAML service interface (Tizen.NUI.Xaml.IReferenceProvider): the compiled XAML names it as a
+// service key only.
+namespace Tizen.NUI.Xaml
+{
+    public interface IReferenceProvider
+    {
+    }
+}

@@ -1,0 +1,144 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using Tizen.Applications;
+using Tizen.NUI;
+using Tizen.TV.App.ChannelList.ChannelList;
+using Tizen.TV.App.ChannelList.Common;
+using Tizen.TV.FLUX;
+using Tizen.TV.System;
+using Xunit;
+
+namespace Tests.P002
+{
+    /// <summary>
+    /// Runs the channel list program on the host stand-in over a channel table (TV_CHANNELS, read by
+    /// the tuner stand-in); each input line comes a little after the one before, as typed, and a
+    /// line "*" runs the test's step on the program's loop.
+    /// </summary>
+    [Collection("Host")]
+    public class ChannelListTests
+    {
+        internal sealed class TypedInput : StringReader
+        {
+            private readonly Action step;
+
+            public TypedInput(string text, Action step) : base(text) => this.step = step;
+
+            public override string ReadLine()
+            {
+                Thread.Sleep(300);
+                string line = base.ReadLine();
+                if (line != "*")
+                    return line;
+                new TizenSynchronizationContext().Post(_ => step(), null);
+                return "";
+            }
+        }
+
+        /// <summary>
+        /// Runs Program with the table and input; returns what it printed and logged.
+        /// </summary>
+        internal static string Run(string table, string input, Action step = null)
+        {
+            SystemConfigUtil.Instance.SetEnvironmentVariable("TV_CHANNELS", table, 1);
+            TextReader oldIn = Console.In;
+            TextWriter oldOut = Console.Out, oldError = Console.Error;
+            var output = new StringWriter();
+            try
+            {
+                Console.SetIn(new TypedInput(input, step));
+                Console.SetOut(output);
+                Console.SetError(output);
+                new Program().Run(new string[0]);
+            }
+            finally
+            {
+                Console.SetIn(oldIn);
+                Console.SetOut(oldOut);
+                Console.SetError(oldError);
+                Window.Instance.GetDefaultLayer().Children.Clear();
+                Ended(typeof(Program).Assembly);
+            }
+            return output.ToString();
+        }
+
+        /// <summary>
+        /// The program's process ends: the handlers it gave the window leave with it.
+        /// </summary>
+        internal static void Ended(Assembly program)
+        {
+            foreach (string name in new[] { "KeyEvent", "Resized", "FocusChanged" })
+            {
+                FieldInfo field = typeof(Window).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance);
+                foreach (Delegate handler in ((Delegate)field.GetValue(Window.Instance))?.GetInvocationList() ?? new Delegate[0])
+                {
+                    if (handler.Method.DeclaringType?.Assembly == program)
+                        field.SetValue(Window.Instance, Delegate.Remove((Delegate)field.GetValue(Window.Instance), handler));
+                }
+            }
+        }
+
+        private static int Screens(string output) => output.Split("Window title=").Length - 1;
+
+        [Fact]
+        public void WithoutChannelListsItExits()
+        {
+            Assert.Equal(0, Screens(Run("", "screen\n")));
+        }
+
+        [Fact]
+        public void ListsComeFromTheTableAndChoosingAChannelTunesAndExits()
+        {
+            string output = Run("201=7-1;202=9,fav;203=11-2", "focus\nscreen\nDown\nReturn\nscreen\n");
+
+            Assert.Equal(1, Screens(output));
+            Assert.Contains("text=\"COM_SID_ALL_CHANNELS_ABBRVIATION\"", output);
+            Assert.Contains("text=\"Favorites 1\"", output);
+            Assert.Contains("text=\"11-2\"", output);
+            Assert.Equal(202ul, TVSUtil.GetCurrentServiceId());
+        }
+
+        [Fact]
+        public void NumberKeysTuneAndANumberWithoutAChannelIsRefused()
+        {
+            string refused = Run("301=7-1;302=9", "5\nReturn\nscreen\n");
+            string tuned = Run("301=7-1;302=9", "7\nminus\n1\n" + new string('\n', 20) + "screen\n");
+
+            Assert.Equal(1, Screens(refused));
+            Assert.Equal(0, Screens(tuned));
+            Assert.Equal(301ul, TVSUtil.GetCurrentServiceId());
+        }
+
+        [Fact]
+        public void BackExitsTheAntennaReloadsEditLaunchesTheManagerFocusReturnsAndRotationTurns()
+        {
+            SystemConfigUtil.Instance.SetEnvironmentVariable("TV_ANTENNAS", "0:0;1:0", 1);
+            string back = Run("401=5;402=6", "XF86Back\nscreen\n");
+            IChannelListLayout layout = null;
+            var steps = new System.Collections.Generic.Queue<Action>(new Action[]
+            {
+                () => FocusManager.Instance.SetCurrentFocusView(layout.AntennaButton),
+                () => FocusManager.Instance.SetCurrentFocusView(layout.EditButton),
+                () => Assert.Same(layout.ChannelList.GetLoadedItemView(0, 0), FocusManager.Instance.GetCurrentFocusView()),
+                () => Vconf.SetInt("db/sysman/rotation_state", 2),
+            });
+            string edit = Run("401=5;402=6", "focus\n*\nReturn\nDown\nReturn\nscreen\n*\nReturn\nfocus out\nDown\nfocus\n*\n*\nresize 1080 1920\nscreen\nXF86Exit\n", () =>
+            {
+                layout ??= Window.Instance.GetDefaultLayer().Children.OfType<IChannelListLayout>().Single();
+                steps.Dequeue()();
+            });
+            SystemConfigUtil.Instance.SetEnvironmentVariable("TV_ANTENNAS", "", 1);
+            Vconf.SetInt("db/sysman/rotation_state", 0);
+            Window.Instance.WindowSize = new Size2D(1920, 1080);
+
+            Assert.Equal(0, Screens(back));
+            Assert.Contains("launch request to org.tizen.channel-manager", edit);
+            Assert.Contains("VerticalChannelListLayout", edit);
+            Assert.Contains("text=\"SID_CABLE_KR_DTV\"", edit);
+            Assert.Equal(2, edit.Split("[BEGIN] LoadCategories").Length - 1);
+        }
+    }
+}

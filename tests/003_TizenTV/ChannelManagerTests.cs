@@ -1,0 +1,87 @@
+using System;
+using System.IO;
+using System.Linq;
+using Tizen.NUI;
+using Tizen.TV.App.ChannelList.ChannelManager;
+using Tizen.TV.App.ChannelList.Common;
+using Tizen.TV.FLUX;
+using Tizen.TV.System;
+using Xunit;
+using static Tests.P002.ChannelListTests;
+
+namespace Tests.P003
+{
+    /// <summary>
+    /// Runs the channel manager program on the host stand-in over a channel table (TV_CHANNELS) and
+    /// the tuner's supported features (TV_CHANNEL_FEATURES), input typed as in the channel list's tests.
+    /// </summary>
+    [Collection("Host")]
+    public class ChannelManagerTests
+    {
+        private static string Run(string table, string features, string input, Action step = null)
+        {
+            SystemConfigUtil.Instance.SetEnvironmentVariable("TV_CHANNELS", table, 1);
+            SystemConfigUtil.Instance.SetEnvironmentVariable("TV_CHANNEL_FEATURES", features, 1);
+            TextReader oldIn = Console.In;
+            TextWriter oldOut = Console.Out, oldError = Console.Error;
+            var output = new StringWriter();
+            try
+            {
+                Console.SetIn(new TypedInput(input, step));
+                Console.SetOut(output);
+                Console.SetError(output);
+                new Program().Run(new string[0]);
+            }
+            finally
+            {
+                Console.SetIn(oldIn);
+                Console.SetOut(oldOut);
+                Console.SetError(oldError);
+                Window.Instance.GetDefaultLayer().Children.Clear();
+                Ended(typeof(Program).Assembly);
+            }
+            return output.ToString();
+        }
+
+        private static int Screens(string output) => output.Split("Window title=").Length - 1;
+
+        [Fact]
+        public void TheScreenShowsTheListsAndTheSupportedFeaturesAndTurnsToPortrait()
+        {
+            string output = Run("601=7-1;602=9,fav", "0,3", "screen\n*\nresize 1080 1920\nscreen\n", () => Vconf.SetInt("db/sysman/rotation_state", 2));
+            Vconf.SetInt("db/sysman/rotation_state", 0);
+            Window.Instance.WindowSize = new Size2D(1920, 1080);
+            string[] screens = output.Split("Window title=");
+
+            Assert.Contains("text=\"COM_SID_ALL_CHANNELS_ABBRVIATION\"", screens[1]);
+            Assert.Contains("text=\"Favorites 1\"", screens[1]);
+            Assert.Contains("text=\"7-1\"", screens[1]);
+            Assert.Contains("text=\"COM_CHANGE_NUMBER_ABBR_13\"", screens[1]);
+            Assert.Contains("text=\"SID_SEARCH\"", screens[1]);
+            Assert.Contains("text=\"TV_SID_CH_SAVE_AND_EXIT\"", screens[1]);
+            Assert.DoesNotContain("text=\"SID_LOCK\"", screens[1]);
+            Assert.Contains("VerticalChannelManagerLayout", screens[1]);
+            // The portrait screen (MainPortraitCHManager) is the one the Horizontal layout holds.
+            Assert.Contains("HorizontalChannelManagerLayout", screens[2]);
+            Assert.DoesNotContain("VerticalChannelManagerLayout", screens[2]);
+        }
+
+        [Fact]
+        public void ANumberIsSentAfterThreeSecondsTunesAndExits()
+        {
+            string output = Run("701=7-1;702=25", "", "2\n5\n" + new string('\n', 12) + "screen\n");
+
+            Assert.Equal(0, Screens(output));
+            Assert.Equal(702ul, TVSUtil.GetCurrentServiceId());
+        }
+
+        [Fact]
+        public void BackFirstDropsATypedNumberThenExits()
+        {
+            string output = Run("901=7-1;902=2", "", "2\nXF86Back\nscreen\nXF86Back\nscreen\n");
+
+            Assert.Equal(1, Screens(output));
+            Assert.Equal(901ul, TVSUtil.GetCurrentServiceId());
+        }
+    }
+}

@@ -1,0 +1,58 @@
+using System.Collections.Generic;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading.Tasks;
+using Tests.P071;
+using Xunit;
+
+namespace Tests.P070
+{
+    /// <summary>
+    /// Starts the Sidebar service as its own process with the home server setting pointing at a listener of the
+    /// test, and reads its sqlite.db.
+    /// </summary>
+    public class HomeSidebarTests
+    {
+        private const string Db = "/home/owner/apps_rw/com.quavilor.tv.home.sidebar/shared/trusted/sqlite.db";
+
+        [Fact]
+        public void StartWritesTheSidebarRowsAndFetchesTheCategories()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            var requests = new List<string>();
+            using (var listener = new HttpListener())
+            {
+                listener.Prefixes.Add($"http://127.0.0.1:{port}/");
+                listener.Start();
+                Task.Run(() =>
+                {
+                    while (listener.IsListening)
+                    {
+                        HttpListenerContext context;
+                        try { context = listener.GetContext(); } catch (HttpListenerException) { return; }
+                        lock (requests) { requests.Add(context.Request.Url.PathAndQuery); }
+                        byte[] body = Encoding.UTF8.GetBytes("{\"categories\":[]}");
+                        context.Response.OutputStream.Write(body, 0, body.Length);
+                        context.Response.Close();
+                    }
+                });
+
+                // The category list is asked for 15 s after the start.
+                HomeWorkTests.RunService("Com.Quavilor.TV.Home.Sidebar.dll", Db, 22000, new Dictionary<string, string>
+                {
+                    ["TV_VCONF"] = $"rtc/db/comss/gpmurl/home=s:http://127.0.0.1:{port}",
+                    ["VDCURL_INFOLINK_FIRMCODE"] = "T-TEST",
+                });
+            }
+
+            var rows = HomeWorkTests.Entities(Db);
+            Assert.Equal("s/firstscreen", rows[0].id);
+            Assert.Contains(rows, row => row.id == "d/media.category");
+            Assert.Contains(requests, request => request.StartsWith("/home/v1/categories?") && request.Contains("firmcode=T-TEST"));
+        }
+    }
+}

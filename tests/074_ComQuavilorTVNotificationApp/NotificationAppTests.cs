@@ -1,0 +1,224 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Reflection;
+using System.Runtime.InteropServices;
+using System.Threading;
+using Com.Quavilor.TV.NotificationApp;
+using Tizen.Applications;
+using Tizen.Applications.NotificationEventListener;
+using Tizen.Applications.Notifications;
+using Tizen.TV.System;
+using Tizen.TV.System.Information;
+using Xunit;
+using static Tests.TestInput;
+using ChannelListTests = Tests.P002.ChannelListTests;
+
+namespace Tests.P074
+{
+    /// <summary>
+    /// Runs the notification app's Main on the host stand-in with launch keys and input lines; notifications come
+    /// from the notification stand-in (posted by the app's own banner launch or by the test on the main loop).
+    /// </summary>
+    [Collection("Host")]
+    public class NotificationAppTests
+    {
+        // The voice assistant's side of the libbixby stand-in.
+        [DllImport("libbixby.so")]
+        private static extern int bixby_standin_request_action(string actionId, out string answer);
+
+        [DllImport("libbixby.so")]
+        private static extern int bixby_standin_request_app_state(out string answer);
+
+        private const string AllowAll = "db/notification_service/allow_all_notification";
+
+        public NotificationAppTests()
+        {
+            CommonFrames("i_img_switch_nf", 51);
+            CommonFrames("i_img_checkbox_unchecked", 1);
+            CommonFrames("i_img_checkbox_checked", 1);
+            // The TV shows notifications (visualize on); nothing is posted yet.
+            Vconf.SetInt("memory/global-notification/visualize", 1);
+            NotificationListenerManager.DeleteAll();
+            NotificationListenerManager.SentEvents.Clear();
+            // A new process's state: the app drops its rotation manager when it terminates, and a reset may have
+            // deleted the service DB under the open connection.
+            RotateManager.Current = new RotateManager();
+            typeof(ServiceDB).GetField("dataManager", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        }
+
+        /// <summary>
+        /// Main with these launch arguments; each input line after a wait of 1 s (the app's timers run between),
+        /// beforeInput on the main loop first. Returns what it printed and logged.
+        /// </summary>
+        private static string Run(string[] args, Action beforeInput, params string[] lines)
+        {
+            TextReader oldIn = Console.In;
+            TextWriter oldOut = Console.Out, oldError = Console.Error;
+            var output = new StringWriter();
+            try
+            {
+                Console.SetIn(new SlowInput(lines));
+                Console.SetOut(TextWriter.Synchronized(output));
+                Console.SetError(Console.Out);
+                if (beforeInput != null)
+                {
+                    new TizenSynchronizationContext().Post(_ => beforeInput(), null);
+                }
+                typeof(AppMain).GetMethod("Main", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { args });
+            }
+            finally
+            {
+                Console.SetIn(oldIn);
+                Console.SetOut(oldOut);
+                Console.SetError(oldError);
+                // The app's window and listener handlers stay with this process's one window and listener:
+                // drop them, as the end of its process would.
+                ChannelListTests.Ended(typeof(AppMain).Assembly);
+                foreach (string name in new[] { "Added", "Updated", "Deleted" })
+                {
+                    FieldInfo field = typeof(NotificationListenerManager).GetField(name, BindingFlags.NonPublic | BindingFlags.Static);
+                    foreach (Delegate handler in ((Delegate)field.GetValue(null))?.GetInvocationList() ?? new Delegate[0])
+                    {
+                        if (handler.Method.DeclaringType?.Assembly == typeof(AppMain).Assembly)
+                            field.SetValue(null, Delegate.Remove((Delegate)field.GetValue(null), handler));
+                    }
+                }
+                typeof(AppMain).Assembly.GetType("Com.Quavilor.TV.NotificationApp.NotificationDataProvider")
+                    .GetProperty("IsInitialized", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+                typeof(AppMain).Assembly.GetType("Com.Quavilor.TV.NotificationApp.ViewManager")
+                    .GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            }
+            return output.ToString();
+        }
+
+        private class SlowInput : TextReader
+        {
+            private readonly string[] lines;
+            private int next;
+
+            public SlowInput(string[] lines)
+            {
+                this.lines = lines;
+            }
+
+            public override string ReadLine()
+            {
+                Thread.Sleep(1000);
+                return next < lines.Length ? lines[next++] : null;
+            }
+        }
+
+        // The window trees printed by "screen", in order.
+        private static string[] Screens(string output) => output.Split("Window title=")[1..];
+
+        [Fact]
+        public void CenterListsTheStoredNotificationsAndBackClosesIt()
+        {
+            string output = Run(new[] { "view=banner", "titleText=Hello", "msgText=World" }, null,
+                "launch view=center", "screen", "XF86Back", "screen");
+
+            string[] screens = Screens(output);
+            Assert.Contains("NotificationCenterView", screens[0]);
+            Assert.Contains("CountBadge", screens[0]);
+            Assert.Contains("TextBox name=\"c\" text=\"1\"", screens[0]);
+            Assert.DoesNotContain("NotificationCenterView", screens[1]);
+            Assert.Equal(0, ViewManager.Instance.ViewCount);
+        }
+
+        [Fact]
+        public void SettingListsARegisteredServiceAndStoresTheChoice()
+        {
+            Vconf.SetBool(AllowAll, false);
+            string output = Run(new[] { "service_register={\"service_id\":\"org.example.svc\",\"service_name\":\"Example service\",\"service_icon\":\"/tmp/svc.png\"}" }, null,
+                "launch view=setting", "screen", "launch view=setting focus_to=org.example.svc", "Return");
+
+            Assert.Contains("SettingPopup", Screens(output)[0]);
+            Assert.Contains("text=\"Example service\"", Screens(output)[0]);
+            Assert.Contains("serviceid : org.example.svc", output);
+            // With every listed service on, "select all" is stored on.
+            Vconf.GetBool(AllowAll, out bool all);
+            Assert.True(all);
+        }
+
+        [Fact]
+        public void ABannerShowsAPostedNotificationAndItsButtonSendsTheEventAndLaunches()
+        {
+            var notification = new Notification { Title = "Meeting", Content = "At ten", IsVisible = true };
+            var style = new Notification.ActiveStyle();
+            var open = new AppControl { ApplicationId = "com.quavilor.tv.appinfoviewer" };
+            style.AddButtonAction(new Notification.ButtonAction { Text = "Open", Action = open, Index = ButtonIndex.First });
+            notification.AddStyle(style);
+
+            string output = Run(new string[0], () => NotificationManager.Post(notification), "screen", "Return");
+
+            Assert.Contains("TextBox name=\"Title\" text=\"Meeting\"", Screens(output)[0]);
+            Assert.Contains("text=\"Open\"", Screens(output)[0]);
+            Assert.Contains(NotificationListenerManager.SentEvents, sent => sent.Type == UserEventType.ButtonClicked01);
+            Assert.Contains("launch request to com.quavilor.tv.appinfoviewer", output);
+        }
+
+        [Fact]
+        public void ServiceRegisterAndUnregisterUpdateTheServiceDb()
+        {
+            Run(new[] { "service_register={\"service_id\":\"org.example.reg\",\"service_name\":\"Reg\",\"service_icon\":\"/tmp/reg.png\"}" }, null);
+            bool registered = ServiceManager.IsExistService("org.example.reg");
+            Run(new[] { "service_unregister=org.example.reg" }, null);
+
+            Assert.True(registered);
+            Assert.False(ServiceManager.IsExistService("org.example.reg"));
+        }
+    
+        [Fact]
+        public void SmarthubResetDeletesTheNotificationsAndPreloadExitsAfterTheClampedWait()
+        {
+            var clock = Stopwatch.StartNew();
+            // A user data reset while the app runs (the platform marks it with 0).
+            string output = Run(new[] { "view=banner", "titleText=Old" }, () => SystemSettings.SetValueInt(SystemSettingsKey.ResetNotiAnyUserDataReset, 0),
+                "launch smarthub_reset=1", "launch preload=1", "screen", "screen", "screen", "screen", "screen", "screen", "screen", "screen");
+
+            Assert.Empty(NotificationListenerManager.GetList());
+            Assert.Contains("DeleteNotification", output);
+            SystemSettings.GetValueInt(SystemSettingsKey.ResetNotiAnyUserDataReset, out int reset);
+            Assert.Equal(1, reset);
+            // preload=1 waits 3 s at least, so the app exits long before its 10 s of input end.
+            Assert.Contains("time's up", output);
+            Assert.True(clock.ElapsedMilliseconds < 8000);
+        }
+    
+        [Fact]
+        public void ListenerUpdatesAndDeletesRedrawAndCloseTheBanner()
+        {
+            var notification = new Notification { Title = "Meeting", Content = "At ten", Tag = "meeting", IsVisible = true };
+            string output = Run(new string[0], () =>
+            {
+                NotificationManager.Post(notification);
+                MainLoop.AddTimer(1500, () => { notification.Content = "At eleven"; NotificationManager.Update(notification); return false; });
+                MainLoop.AddTimer(3500, () => { NotificationManager.Delete(notification); return false; });
+            }, "screen", "", "screen", "", "screen");
+
+            string[] screens = Screens(output);
+            Assert.Contains("text=\"At ten\"", screens[0]);
+            Assert.Contains("text=\"At eleven\"", screens[1]);
+            Assert.DoesNotContain("NotificationBannerView", screens[2]);
+        }
+    
+        [Fact]
+        public void VoiceStateNamesTheOpenCenterAndCloseRemovesIt()
+        {
+            string state = null, closed = null;
+            string output = Run(new[] { "view=center" }, () => MainLoop.AddTimer(1500, () =>
+            {
+                bixby_standin_request_app_state(out state);
+                bixby_standin_request_action("tvLauncher.Close", out closed);
+                return false;
+            }), "screen", "", "screen");
+
+            string[] screens = Screens(output);
+            Assert.Contains("NotificationCenterView", screens[0]);
+            Assert.Equal("noticenter", state);
+            Assert.Contains("SUCCESS", closed);
+            Assert.DoesNotContain("NotificationCenterView", screens[1]);
+        }
+    }
+}

@@ -1,0 +1,106 @@
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Threading;
+using Tizen.NUI;
+using Tizen.NUI.BaseComponents;
+using Tizen.TV.FLUX;
+using Tizen.TV.Service.CoBA.BPI;
+using Tizen.TV.Service.CoBA.Common;
+using Tizen.TV.Service.ViewPlugin;
+using Xunit;
+
+namespace Tests.P126
+{
+    public class ViewPluginTileTests
+    {
+        private sealed class AppElement : Element
+        {
+            public AppElement(Entity parent, string json) : base(parent, json) { }
+            public override void Update() { }
+        }
+
+        // A tile of a data source, as the engine hands it on: its element's UI JSON names the plug-in type.
+        private sealed class AppTile : Entity
+        {
+            public readonly List<string> Got = new List<string>();
+
+            public AppTile(string json)
+            {
+                ClassID = "apps";
+                InstanceID = "1";
+                Set(json);
+            }
+
+            public void Set(string json)
+            {
+                CurrentElement = new AppElement(this, json);
+                Elements = new[] { CurrentElement };
+            }
+
+            public override void OnFocused(Element element) { lock (Got) Got.Add("focused"); }
+            public override void OnSelected(Element element) { lock (Got) Got.Add("selected:" + element.UIJson.Contains("Store")); }
+        }
+
+        private static void Texts(View view, List<string> into)
+        {
+            if (view is Tizen.TV.FLUX.Component.TextBox box && !string.IsNullOrEmpty(box.Text))
+            {
+                into.Add(box.Text);
+            }
+            for (uint i = 0; i < view.ChildCount; i++)
+            {
+                Texts(view.GetChildAt(i), into);
+            }
+        }
+
+        private static bool Until(System.Func<bool> done)
+        {
+            var clock = Stopwatch.StartNew();
+            while (!done() && clock.ElapsedMilliseconds < 10000)
+            {
+                TestInput.Frames(20);
+            }
+            return done();
+        }
+
+        [Fact]
+        public void InstalledPluginIsLoadedFromItsPackageAndItsTileRuns()
+        {
+            SynchronizationContext previous = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(new SynchronizationContext());
+            FSEventManager.Initialize();
+            SynchronizationContext.SetSynchronizationContext(previous);
+            Tizen.TV.FLUX.Component.ComponentEntry.Initialize();
+
+            // The framework lists the packages with the view-plugin metadata and loads their ViewPlugin*.dll.
+            ViewPlugin.Initialize("org.tizen.p126", null, true);
+            var manager = Singleton<ViewPluginManager>.GetInstance();
+            Assert.True(Until(() => manager.Verification("AppsRoundPreview")));
+
+            var tile = new AppTile("{\"type\":\"AppsRoundPreview\",\"title\":\"Apps\",\"subtitle\":\"3 new\"}");
+            var parent = new FluxView();
+            Window.Instance.GetDefaultLayer().Add(parent);
+            ViewPluginBase plugin = manager.Create(null, tile, parent);
+
+            Assert.NotNull(plugin);
+            Assert.Contains("packages/com.quavilor.tv.viewplugin.apps/shared/res/ViewPlugin.Apps.dll", plugin.GetType().Assembly.Location);
+            var texts = new List<string>();
+            Texts(parent, texts);
+            Assert.Contains("Apps", texts);
+
+            // Focus and select reach the tile's data source; an update from it shows its new title.
+            manager.SetFocus(plugin, "default");
+            Assert.True(plugin.Focused);
+            Assert.True(Until(() => { lock (tile.Got) return tile.Got.Count == 1; }));
+            tile.Set("{\"type\":\"AppsRoundPreview\",\"title\":\"Store\",\"subtitle\":\"\"}");
+            Assert.True(manager.Update(null, plugin, tile));
+            manager.OnSelected(plugin);
+            Assert.True(Until(() => { lock (tile.Got) return tile.Got.Count == 2; }));
+            Assert.Equal(new[] { "focused", "selected:True" }, tile.Got);
+            texts.Clear();
+            Texts(parent, texts);
+            Assert.Contains("Store", texts);
+            Assert.DoesNotContain("Apps", texts);
+        }
+    }
+}
