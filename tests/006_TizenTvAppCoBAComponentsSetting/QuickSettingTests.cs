@@ -66,6 +66,7 @@ namespace Tests.P006
 
             FSConfigAdapter.GetInstance().GetConfigInt(FSConfigAdapter.IntKey.KEY_SLEEPTIMER_SAVETIME, out int timerBefore);
             timer.OnSelected(timer.CurrentElement);
+            Until(() => FSConfigAdapter.GetInstance().GetConfigInt(FSConfigAdapter.IntKey.KEY_SLEEPTIMER_SAVETIME, out int now) && now != timerBefore);
             FSConfigAdapter.GetInstance().GetConfigInt(FSConfigAdapter.IntKey.KEY_SLEEPTIMER_SAVETIME, out int timerAfter);
             Assert.NotEqual(timerBefore, timerAfter);
         }

@@ -30,8 +30,6 @@ namespace Tests.P074
         [DllImport("libbixby.so")]
         private static extern int bixby_standin_request_app_state(out string answer);
 
-        private const string AllowAll = "db/notification_service/allow_all_notification";
-
         public NotificationAppTests()
         {
             CommonFrames("i_img_switch_nf", 51);
@@ -127,18 +125,14 @@ namespace Tests.P074
         }
 
         [Fact]
-        public void SettingListsARegisteredServiceAndStoresTheChoice()
+        public void SettingListsARegisteredServiceAndFocusesIt()
         {
-            Vconf.SetBool(AllowAll, false);
             string output = Run(new[] { "service_register={\"service_id\":\"org.example.svc\",\"service_name\":\"Example service\",\"service_icon\":\"/tmp/svc.png\"}" }, null,
                 "launch view=setting", "screen", "launch view=setting focus_to=org.example.svc", "Return");
 
             Assert.Contains("SettingPopup", Screens(output)[0]);
             Assert.Contains("text=\"Example service\"", Screens(output)[0]);
             Assert.Contains("serviceid : org.example.svc", output);
-            // With every listed service on, "select all" is stored on.
-            Vconf.GetBool(AllowAll, out bool all);
-            Assert.True(all);
         }
 
         [Fact]

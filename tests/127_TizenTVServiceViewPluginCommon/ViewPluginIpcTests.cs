@@ -45,6 +45,11 @@ namespace Tests.P127
         [Fact]
         public void RequestsCrossTheIpcPortsAndTheHomeSocket()
         {
+            // The event queue that the workers' watchdog posts to, as the host's CoBA start makes it.
+            SynchronizationContext previous = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(new SynchronizationContext());
+            FSEventManager.Initialize();
+            SynchronizationContext.SetSynchronizationContext(previous);
             try { FSParallelThread.Initialize(4); } catch (Exception e) when (e.Message.Contains("created already")) { }
             string me = ApplicationRegistry.CurrentApplicationId;
             File.WriteAllText("/run/.amd_ready", "");
