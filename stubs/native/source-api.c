@@ -14,7 +14,7 @@
 char *tvnative_strdup(const char *s);
 
 #define SOURCE_MAX 32
-#define SOURCE_CB_MAX 16
+#define SOURCE_CB_MAX 256
 
 typedef void (*sourcelist_changed_cb)(int event_type, void *user_data);
 

@@ -47,6 +47,8 @@ namespace Tests.P006
         {
             // The picture daemon's current mode, as the TV has one set.
             Avocd.AvocSetPictureMode(AvocPictureModee.AvocPictureModeStandard, AvocSaveTypee.AVOC_USER_CHANGE);
+            // The sleep timer off (the saved index 0), as the TV starts.
+            FSConfigAdapter.GetInstance().SetConfigInt(FSConfigAdapter.IntKey.KEY_SLEEPTIMER_SAVETIME, 0);
             Component row = Setting().Child("s/setting.layer");
             Component picture = row.Child("s/setting.layer.picturemode");
             Component sound = row.Child("s/setting.layer.soundmode");
