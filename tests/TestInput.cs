@@ -1,5 +1,8 @@
+using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Reflection;
 using System.Threading;
 using Tizen.Applications;
 using Tizen.NUI;
@@ -29,6 +32,50 @@ namespace Tests
                 Thread.Sleep(2);
             }
         }
+
+        // Runs a built program (its apphost beside the tests) in a process of its own, whose windows, loaded plug-ins and
+        // stand-in state are that process's, with these arguments, settings and input lines; returns what it printed.
+        internal static string RunProgram(string program, string[] args, IDictionary<string, string> settings, params string[] lines)
+        {
+            var start = new ProcessStartInfo(Path.Combine(AppContext.BaseDirectory, program)) { RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true };
+            Array.ForEach(args, start.ArgumentList.Add);
+            foreach (KeyValuePair<string, string> setting in settings)
+            {
+                start.Environment[setting.Key] = setting.Value;
+            }
+            using (Process process = Process.Start(start))
+            {
+                var error = process.StandardError.ReadToEndAsync();
+                process.StandardInput.Write(string.Join("\n", lines) + "\n");
+                process.StandardInput.Close();
+                string output = process.StandardOutput.ReadToEnd();
+                Xunit.Assert.True(process.WaitForExit(60000));
+                error.Wait();
+                return output;
+            }
+        }
+
+        /// <summary>
+        /// A program run in the test's process ends: the handlers it gave these events of the owner's (static events when
+        /// the target is null) leave with it, as they would with its process.
+        /// </summary>
+        internal static void DropHandlers(Type owner, object target, Assembly program, params string[] events)
+        {
+            foreach (string name in events)
+            {
+                FieldInfo field = owner.GetField(name, BindingFlags.NonPublic | (target == null ? BindingFlags.Static : BindingFlags.Instance));
+                foreach (Delegate handler in ((Delegate)field.GetValue(target))?.GetInvocationList() ?? new Delegate[0])
+                {
+                    if (handler.Method.DeclaringType?.Assembly == program)
+                        field.SetValue(target, Delegate.Remove((Delegate)field.GetValue(target), handler));
+                }
+            }
+        }
+
+        /// <summary>
+        /// The handlers a program run in the test's process gave the window leave with it.
+        /// </summary>
+        internal static void Ended(Assembly program) => DropHandlers(typeof(Window), Window.Instance, program, "KeyEvent", "Resized", "FocusChanged");
 
         internal static string CommonFrames(string name, int count)
         {

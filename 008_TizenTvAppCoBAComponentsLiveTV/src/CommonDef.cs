@@ -54,6 +54,8 @@ namespace Tizen.Tv.App.CoBA.Components.LiveTV
         /// values are contiguous.
         /// </summary>
         TvKeyRequest = 4,
+        // A tile with no action of its own beyond its source: the tuner's channel, tuned with the source change.
+        None = TunnerRequest,
         /// <summary>
         /// 99 marks an unrecognised value in this enum and in the enums below; it lies outside the
         /// contiguous range.
@@ -70,6 +72,9 @@ namespace Tizen.Tv.App.CoBA.Components.LiveTV
         AV,
         COMP,
         TVKey,
+        // Named by LiveTVParameter's MBR check; ParseSource gives neither.
+        HDMI2,
+        HDMI3,
         Unknown = 99,
     }
 
@@ -116,7 +121,9 @@ namespace Tizen.Tv.App.CoBA.Components.LiveTV
     {
         AutoPlayAllow,
         AutoPlayDeny,
-        NoRecentApp
+        NoRecentApp,
+        // A recent app plays when its own home recent policy allows it.
+        SystemPolicy
     }
 
     public delegate void OnNowKPIEventReceived(OnNowKPIEventArgs args);

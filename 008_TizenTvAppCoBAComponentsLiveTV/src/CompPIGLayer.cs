@@ -197,7 +197,7 @@ namespace Tizen.Tv.App.CoBA.Components.LiveTV
         /// Refreshes the recommended data before running the action, so the reload sees current
         /// tiles; layers other than Recommended have no recData and do nothing here.
         /// </summary>
-        public void UpdateChildList(ReloadChildAction action, FSEventManager.Priority priority = FSEventManager.Priority.Normal, string ipControlType = null)
+        public void UpdateChildList(ReloadChildAction action = null, FSEventManager.Priority priority = FSEventManager.Priority.Normal, string ipControlType = null)
         {
             if (recData == null)
             {

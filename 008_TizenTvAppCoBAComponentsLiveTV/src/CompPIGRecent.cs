@@ -121,7 +121,7 @@ namespace Tizen.Tv.App.CoBA.Components.LiveTV
                         Singleton<LastWatchedPIG>.GetInstance().UpdateCurrentAppData();
                         // Media category showing forces a fresh lookup; any other status reuses
                         // the cached recent info.
-                        useCache = (LiveTVUtil.GetCurrentHomeShowStatus(updateState: true) == LiveTVUtil.FirstScreenShowStatus.MediaCategoryShow) ? false : true;
+                        useCache = (LiveTVUtil.GetCurrentHomeShowStatus(checkRunTimeFocus: true) == LiveTVUtil.FirstScreenShowStatus.MediaCategoryShow) ? false : true;
                     }
                     else
                     {

@@ -8,6 +8,8 @@ using Tizen.TV.Service.CoBA.BPI;
 using Tizen.TV.Service.CoBA.Common;
 using Tizen.TV.Broadcast.TVService.Types;
 
+using MbrIndex = Tizen.TV.Service.CoBA.Core.Manager.SourceMbrActivityIndex;
+
 namespace Tizen.Tv.App.CoBA.Components.LiveTV
 {
     // This is the information for PIG Live TV

@@ -27,7 +27,11 @@ namespace Tizen.Tv.App.CoBA.Components.LiveTV
         {
             RecentInfoUpdated,
             ProgramInfoChanged,
-            RecentInfoUpdatedByTVPlus
+            RecentInfoUpdatedByTVPlus,
+            // Named by the recent tile (CompPIGRecent); nothing here raises them.
+            APP_ERROR,
+            APP_CHANNEL,
+            APP_SOURCE
         };
         private object cacheLock = new object();
         private PIGSource lastPIG = new PIGSource();
@@ -648,7 +652,7 @@ namespace Tizen.Tv.App.CoBA.Components.LiveTV
             }
             else
             {
-                return LiveTVUtil.GetCurrentSource(subid);
+                return (SourceType)LiveTVUtil.GetCurrentSource(subid);
             }
         }
 

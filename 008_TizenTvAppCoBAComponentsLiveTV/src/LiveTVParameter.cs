@@ -35,9 +35,9 @@ namespace Tizen.Tv.App.CoBA.Components.LiveTV
                     case ParamSource.RF:
                         return SourceType.TV;
                     case ParamSource.AV:
-                        return SourceType.Av;
+                        return SourceType.AV;
                     case ParamSource.COMP:
-                        return SourceType.Comp;
+                        return SourceType.COMP;
                     case ParamSource.HDMI:
                         return SourceTypeConverter.GetHdmiSourceType(this.HdmiPort);
                     case ParamSource.RVU:
@@ -130,9 +130,9 @@ namespace Tizen.Tv.App.CoBA.Components.LiveTV
                 case ParamSource.TVKey:
                     return SourceType.TV;
                 case ParamSource.AV:
-                    return SourceType.Av;
+                    return SourceType.AV;
                 case ParamSource.COMP:
-                    return SourceType.Comp;
+                    return SourceType.COMP;
                 case ParamSource.HDMI:
                     return SourceTypeConverter.GetHdmiSourceType(hdmiPort);
                 default:

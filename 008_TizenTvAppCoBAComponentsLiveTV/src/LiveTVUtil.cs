@@ -570,7 +570,7 @@ namespace Tizen.Tv.App.CoBA.Components.LiveTV
                             SourcelistAPI.GetSourceOSDText((int)sourceType, out name);
                         }
 
-                        var iconPath = sourceInfo?.IconPath ?? SourceResource.GetSourceIconPath(sourceType);
+                        var iconPath = sourceInfo?.IconPath ?? SourceResource.GetSourceIconPath((Source)sourceType);
 
                         nameAndIcon = new Tuple<string, string>(name, iconPath);
                         break;
@@ -944,9 +944,11 @@ namespace Tizen.Tv.App.CoBA.Components.LiveTV
 
                         // Only these tags are fetched, so other fields of the returned ServiceData
                         // are not filled.
-                        svcCriteria.Fetch(ServiceDataTag.Channel | ServiceDataTag.ServiceName | ServiceDataTag.TVPlusChannelNumber |
-                                          ServiceDataTag.ChannelNumberTop | ServiceDataTag.ChannelNumberMiddle | ServiceDataTag.ChannelNumberBottom
-                        );
+                        // The TV service fetches one column (tag) per call: the channel number, name and its parts.
+                        foreach (ServiceDataTag tag in new[] { ServiceDataTag.ChannelNumber, ServiceDataTag.ServiceName, ServiceDataTag.Major, ServiceDataTag.Minor })
+                        {
+                            svcCriteria.Fetch((int)tag);
+                        }
 
                         ret = svcNav.GetCurrentServiceInfo(svcCriteria, data);
                     }
@@ -956,7 +958,7 @@ namespace Tizen.Tv.App.CoBA.Components.LiveTV
                     return null;
                 }
 
-                if (ret != TVService.ReturnValue.SUCCESS)
+                if (ret != TryReturn.TVS_TRY_OK)
                 {
                     FSLogger.ErrorC("Failed GetCurrentServiceInfo. ret[%d1]", ret);
                     return null;
@@ -987,9 +989,11 @@ namespace Tizen.Tv.App.CoBA.Components.LiveTV
                     {
                         CriteriaHelper svcCriteria = TVServiceCache.CreateTVSCriteria(ChannelType.ANY, serviceID);
 
-                        svcCriteria.Fetch(ServiceDataTag.Channel | ServiceDataTag.ServiceName | ServiceDataTag.TVPlusChannelNumber |
-                                          ServiceDataTag.ChannelNumberTop | ServiceDataTag.ChannelNumberMiddle | ServiceDataTag.ChannelNumberBottom
-                        );
+                        // The TV service fetches one column (tag) per call: the channel number, name and its parts.
+                        foreach (ServiceDataTag tag in new[] { ServiceDataTag.ChannelNumber, ServiceDataTag.ServiceName, ServiceDataTag.Major, ServiceDataTag.Minor })
+                        {
+                            svcCriteria.Fetch((int)tag);
+                        }
 
                         using (new CheckTime("IService::FindService ["+serviceID+ "]"))
                         {
@@ -1005,7 +1009,7 @@ namespace Tizen.Tv.App.CoBA.Components.LiveTV
                     return null;
                 }
 
-                if (ret != TVService.ReturnValue.SUCCESS)
+                if (ret != TryReturn.TVS_TRY_OK)
                 {
                     FSLogger.ErrorC("Failed GetServiceInfo. serviceID[%s1] ret[%d1]", serviceID, ret);
                     return null;
@@ -1344,7 +1348,7 @@ namespace Tizen.Tv.App.CoBA.Components.LiveTV
 
                     FSLogger.ErrorC("GetCurrentSourceInfo(Profile:%s1, subID:%d1) ret: %d2, curSource: %s2", Profile.TV, subid, ret, curSource);
 
-                    if (ret == TVService.ReturnValue.SUCCESS)
+                    if (ret == TryReturn.TVS_TRY_OK)
                     {
                         return curSource;
                     }

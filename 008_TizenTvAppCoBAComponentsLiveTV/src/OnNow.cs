@@ -419,7 +419,7 @@ namespace Tizen.Tv.App.CoBA.Components.LiveTV
 
             Tizen.TV.Service.CoBA.Core.Manager.SourceManager.GetInstance().GetProviderSourceType(out Tizen.TV.Service.CoBA.Core.Manager.SourceType bDTVType);
 
-            if (tvplusCount == 0 && (cableBoxCount > 0 || rfCount > 0) && bDTVType == Tizen.TV.Service.CoBA.Core.Manager.SourceType.None)
+            if (tvplusCount == 0 && (cableBoxCount > 0 || rfCount > 0) && bDTVType == Tizen.TV.Service.CoBA.Core.Manager.SourceType.Undefined)
             {
                 Visible = true;
             }

@@ -123,7 +123,7 @@ namespace Tizen.Tv.App.CoBA.Components.LiveTV
 			// length minimums keep Substring within range.
 			if (((sourceName.Length >= 3 && sourceName.Substring(0,2).ToUpperInvariant() == "AV") ||
 				(sourceName.Length >= 5 && sourceName.Substring(0, 4).ToUpperInvariant() == "COMP") || (sourceName.Length >= 5 && sourceName.Substring(0, 4).ToUpperInvariant() == "HDMI")) ||
-				SourceType == SourceType.APP)
+				SourceType == SourceType.App)
 			{
 				string curSource = null;
 				CurrentSourceInfo.Status curSourceStatus;
@@ -152,7 +152,7 @@ namespace Tizen.Tv.App.CoBA.Components.LiveTV
 		{
 			// The tuner always wins. Other sources need a non-negative MbrIndex to be launched as
 			// MbrRequest.
-			if (SourceType == SourceType.SRCT_TUNER)
+			if (SourceType == SourceType.TV)
 			{
 				ActionType = ActionType.TunnerRequest;
 			}

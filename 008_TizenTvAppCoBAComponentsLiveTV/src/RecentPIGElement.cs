@@ -55,7 +55,7 @@ namespace Tizen.Tv.App.CoBA.Components.LiveTV
 				int notSupportUI;
 
 				FSConfigAdapter.GetInstance().GetConfigInt(FSConfigAdapter.IntKey.PIG_STARTUP_NOT_SUPPORT_UI, out notSupportUI);
-				if ((tileData.SourceType == SourceType.SRCT_TUNER) && (notSupportUI <= 0 || string.IsNullOrEmpty(tileData.ActionData)))
+				if ((tileData.SourceType == SourceType.TV) && (notSupportUI <= 0 || string.IsNullOrEmpty(tileData.ActionData)))
 				{
 					uiData.title = ResourceLiveTV.Text(ResourceLiveTV.TextType.NoSignal); // "No Signal";
 					uiData.focused_icon = GetNoSignalImagePath();
@@ -68,7 +68,7 @@ namespace Tizen.Tv.App.CoBA.Components.LiveTV
 			{
 				// Tuner source on a model without a tuner: the config chooses between a
 				// Recommended hint and No Signal.
-				if (!LiveTVUtil.IsTunerSupport && tileData.SourceType == SourceType.SRCT_TUNER)
+				if (!LiveTVUtil.IsTunerSupport && tileData.SourceType == SourceType.TV)
 				{
 					uiData.extension.title_display_mode = "UnfocusedOnly";
 					int notSupportUI;

@@ -319,7 +319,7 @@ namespace Tizen.Tv.App.CoBA.Components.LiveTV
 
             // Only types above None are accepted, so None or a negative parsed value fails the
             // tile.
-            return ((int)SourceType) > (int)Tizen.TV.Service.CoBA.Core.Manager.SourceType.None;
+            return ((int)SourceType) > (int)Tizen.TV.Service.CoBA.Core.Manager.SourceType.Undefined;
         }
         #endregion
 

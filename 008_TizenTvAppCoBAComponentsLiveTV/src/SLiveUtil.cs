@@ -164,7 +164,7 @@ namespace Tizen.Tv.App.CoBA.Components.LiveTV
             if (msoAttr != null)
             {
                 FSLogger.DebugC("MSO IS SET to %s1.", FSLogger.GetEnumName(msoAttr.SourceType));
-                return msoAttr.SourceType;
+                return (SourceType)msoAttr.SourceType;
             }
 
             FSLogger.DebugC("MSO is NOT SET in this target.");

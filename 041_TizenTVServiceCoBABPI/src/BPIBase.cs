@@ -35,7 +35,7 @@ namespace Tizen.TV.Service.CoBA.BPI
         ProcessTerminated,
         // Names the view-DB presentation (073) gives the events it receives by name.
         NONE = Unknown, KEY_BACK = KeyBack, KEY_HOME = KeyHome, KEY_SOURCE = KeySource, KEY_EXIT = KeyExit,
-        SHOW = Show, SHOW_FINISHED = ShowFinished, HIDE = Hide, HIDE_TIMEOUT = HideTimeOut, SHOW_POPUP = ShowPopup,
+        SHOW = Show, SHOW_FINISHED = ShowFinished, SHOW_COMPLETED = ShowFinished, HIDE = Hide, HIDE_TIMEOUT = HideTimeOut, SHOW_POPUP = ShowPopup,
         HIDE_POPUP = HidePopup, SHOW_CONTENT_BROWSER = ShowContentBrowser, HIDE_CONTENT_BROWSER = HideContentBrowser,
         KEY_MULTIVIEW = KeyMultiView, PAGE_LOADING_COMPLETED = PageLoadingCompleted, SIDEBAR_OPEN = SideBarOpen,
         SIDEBAR_CLOSE = SidebarClose, SHOW_MENU_BY_LONG_PRESS = ShowMenuByLongPress,
@@ -66,6 +66,22 @@ namespace Tizen.TV.Service.CoBA.BPI
         SOURCE = KeySource,
         // Sent to the home Sidebar service (070) to switch to the page where a waiting tile is added.
         RequestSwitchPage = 109,
+        // Events the Live TV component (008) listens for: the TV set up, the service list changed, the hotel mode
+        // turned off, a manual (channel) lock done.
+        TvConfigurationFinished = 130, SERVICE_LIST_CHANGED = 131, PowerHotelModeDisabled = 132, ManualLockDone = 133,
+        // Names the home presentation (072 with 011's src/CoBA) uses.
+        EXIT_BUTTON_EVENT = KeyBack,
+        KEY_EVENT = KeyExit,
+        HOME_KEY_EVENT = KeyHome,
+        SOURCE_KEY_EVENT = KeySource,
+        HAMBURGER_BUTTON_EVENT = KeyMultiView,
+        HIDDEN = Hide,
+        AUTO_HIDE_API = HideTimeOut,
+        KeepShow = WindowVisibilityOn,
+        MENU_LAUNCHED = ShowMenuByArrow,
+        PAGE_INIT_FINISH = PageLoadingCompleted,
+        NotifySideBarFold = SidebarClose,
+        NotifySideBarSpread = SideBarOpen,
     }
 
     public delegate void BPIEventDelegate(BPIEvent e);
@@ -81,7 +97,11 @@ namespace Tizen.TV.Service.CoBA.BPI
         // Named by the ViewPlugin key checker (127) as "no remote seen yet".
         None,
         // The name the ViewPlugin page part (128) uses.
-        Normal = NORMAL
+        Normal = NORMAL,
+        // Names the home presentation (072 with 011's src/CoBA) uses.
+        Bti = Bluetooth,
+        // Names the VRView presentation (142) uses.
+        NO_REMOTE = None, BT = Bluetooth, MOUSE = Mouse,
     };
 
     public interface OnBPIListener
@@ -114,6 +134,16 @@ namespace Tizen.TV.Service.CoBA.BPI
         Instant = 14,
         // Names the virtual remote's presentation (142) uses.
         QAVIEW = 15,
+        // Names the home presentation (072) uses.
+        TYPE_FULL = 16,
+        Gradiant = 17,
+        // Names the home presentation (072 with 011's src/CoBA) uses.
+        None = NONE,
+        No_Dim = NONE,
+        Long_Dim = DefaultDim,
+        Silence = 18,
+        // The dim the Live TV component (008) asks for over the app's base.
+        AppBase = 30,
     };
 
     public enum EntityEventType
@@ -127,6 +157,8 @@ namespace Tizen.TV.Service.CoBA.BPI
         // Names the view-DB presentation (073) uses (a move is gated as a menu selection there).
         OnFocused = Focused, OnUnfocused = Unfocused, OnSelected = Selected, OnMenuSelected = MenuSet,
         OnShow = Show, OnHide = Hide,
+        // Told by the Live TV component (008) when its On Now row detects content.
+        DETECTION_ON_NOW = 20,
     }
 
     public enum VisibleType
@@ -134,6 +166,10 @@ namespace Tizen.TV.Service.CoBA.BPI
         Window,
         View,
         All,
+        // Names the home presentation (072 with 011's src/CoBA) uses.
+        WINDOW = Window,
+        UI = View,
+        WINDOW_AND_UI = All,
     }
 
     public delegate string GetPathHandler(string url, bool requestNotify);

@@ -20,7 +20,12 @@ namespace Tizen.TV.Service.CoBA.BPI
             CustomImage = 2,
             CustomRoutine = 3,
             CustomNudge = 4,
-            SmartTV = 5
+            SmartTV = 5,
+            // Names the home presentation (072 with 011's src/CoBA) uses.
+            DEFAULT = Basic,
+            CUSTOM_IMAGE = CustomImage,
+            NUDGE_POPUP = CustomNudge,
+            ACCOUNT_NUDGE = CustomNudge,
         };
 
         /// <summary>

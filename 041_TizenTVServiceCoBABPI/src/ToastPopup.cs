@@ -20,6 +20,8 @@ namespace Tizen.TV.Service.CoBA.BPI
             Setting,
             // Names the Setting package (006) uses.
             Bottom = 4,
+            // Names the home presentation (072 with 011's src/CoBA) uses.
+            BOTTOM = Bottom,
         }
 
         public enum Type
@@ -28,6 +30,8 @@ namespace Tizen.TV.Service.CoBA.BPI
             Debug,
             // Names the Setting package (006) uses.
             Toast = 2,
+            // Names the home presentation (072 with 011's src/CoBA) uses.
+            IMAGE_TOP_TEXT_BOTTOM = 3,
         }
 
         private string message;

@@ -276,6 +276,7 @@ namespace Com.Quavilor.TV.Home.Work
 
             ComponentManager serviceCoBA = Singleton<ComponentManager>.GetInstance();
             serviceCoBA.AddComponent(CompFirstScreen.CLASS_ID, CompFirstScreen.Alloc, 1);
+            serviceCoBA.AddComponent(CompWorkCategory.CLASS_ID, CompWorkCategory.Alloc, 1);
             serviceCoBA.AddComponent(CompSystemLayer.CLASS_ID, CompSystemLayer.Alloc, 1);
             serviceCoBA.AddComponent(CompAppLayer.CLASS_ID, CompAppLayer.Alloc, 1);
             FSLogger.ErrorC("BuildConfiguration END!!!!");

@@ -4,10 +4,10 @@ using Tizen.TV.Service.CoBA.Common;
 using Tizen.TV.FLUX;
 using Tizen.TV.Broadcast.TVService;
 using Tizen.TV.System;
-using Tizen.TV.System.Graphics;
 using Tizen.TV.Broadcast.TVService.Types;
 using Tizen.NUI;
 using System.Threading.Tasks;
+using Page = Tizen.TV.Service.ViewPlugin.Page;
 
 #pragma warning disable CS0649
 

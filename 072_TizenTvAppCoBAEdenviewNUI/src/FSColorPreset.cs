@@ -4,13 +4,11 @@ using System.Linq;
 using Tizen.TV.FLUX.Component;
 using static Tizen.TV.FLUX.Component.StateUtility;
 using Tizen.TV.Service.CoBA.BPI;
-using PageItems = Tizen.TV.Service.ViewPlugin.Page.Configuration.Items;
 using Tizen.TV.Service.CoBA.Core;
 using Tizen.NUI.BaseComponents;
 using Tizen.TV.Service.CoBA.Common;
 using Tizen.TV.UIFW.UIConfig;
 using Tizen.NUI.Components;
-using Items= Tizen.TV.Service.ViewPlugin.Page.Configuration.Items;
 
 namespace Tizen.Tv.App.CoBA.Edenview.NUI
 {
@@ -37,14 +35,14 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
             // Create ColorPreset and register colorPreset
             // colorPreset name is used attribute of preset under ColorPreset tag of UiTheme.json file
             // default value : colorPresetSet each state
-            ColorPresetManager.RegisterColorPreSet("CP_Eden_Info_8100", new FSColorPresetInfo8100());
-            ColorPresetManager.RegisterColorPreSet("CP_Eden_Info_130", new FSColorPresetInfo130());
-            ColorPresetManager.RegisterColorPreSet("CP_Eden_Info_230", new FSColorPresetInfo230());
-            ColorPresetManager.RegisterColorPreSet("CP_Eden_Info_330", new FSColorPresetInfo330());
-            ColorPresetManager.RegisterColorPreSet("CP_Eden_Info_430", new FSColorPresetInfo430());
-            ColorPresetManager.RegisterColorPreSet("CP_Eden_Info_530", new FSColorPresetInfo530());
-            ColorPresetManager.RegisterColorPreSet("CP_Eden_Info_1100", new FSColorPresetInfo1100());
-            ColorPresetManager.RegisterColorPreSet("CP_Eden_OverlayColor", new FSIconOverlayColor());			//Overlay color preset
+            ColorPresetManager.RegisterColorPreset("CP_Eden_Info_8100", new FSColorPresetInfo8100());
+            ColorPresetManager.RegisterColorPreset("CP_Eden_Info_130", new FSColorPresetInfo130());
+            ColorPresetManager.RegisterColorPreset("CP_Eden_Info_230", new FSColorPresetInfo230());
+            ColorPresetManager.RegisterColorPreset("CP_Eden_Info_330", new FSColorPresetInfo330());
+            ColorPresetManager.RegisterColorPreset("CP_Eden_Info_430", new FSColorPresetInfo430());
+            ColorPresetManager.RegisterColorPreset("CP_Eden_Info_530", new FSColorPresetInfo530());
+            ColorPresetManager.RegisterColorPreset("CP_Eden_Info_1100", new FSColorPresetInfo1100());
+            ColorPresetManager.RegisterColorPreset("CP_Eden_OverlayColor", new FSIconOverlayColor());			//Overlay color preset
 
         }
 
@@ -62,7 +60,7 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
             if (!string.IsNullOrEmpty(colorPreset) && colorTableList.Contains(colorPreset) == false)
             {
                 FSLogger.Info("Register ColorPreset : " + colorPreset);
-                ColorPresetManager.RegisterColorPreSet(colorPreset, new FSColorPresetSystemIcon(normal, selected, disabled));		//For system icon
+                ColorPresetManager.RegisterColorPreset(colorPreset, new FSColorPresetSystemIcon(normal, selected, disabled));		//For system icon
                 colorTableList.Add(colorPreset);
             }
         }

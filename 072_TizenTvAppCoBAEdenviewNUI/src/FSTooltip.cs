@@ -64,7 +64,7 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
             if (pos == null) return;
 
             int maxWidth = tooltipWidth;
-            if (Tizen.TV.FLUX.SystemProperty.Instance.UIDirection == UIDirection.LTR)
+            if (Tizen.TV.FLUX.Component.SystemProperty.Instance.UIDirection == UIDirection.LTR)
             {
                 // In left-to-right layouts the bubble extends right of pos.X; e.g. window 192, X
                 // 150 gives 192-150-5 = 37 units.
@@ -93,7 +93,7 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
             };
             bg.Add(tooltip);
 
-            if (Tizen.TV.FLUX.SystemProperty.Instance.UIDirection == UIDirection.LTR)
+            if (Tizen.TV.FLUX.Component.SystemProperty.Instance.UIDirection == UIDirection.LTR)
             {
                 tooltip.ArrowPosition = Tooltip.ArrowImagePosition.BOTTOM_RIGHT;
                 // Arrow at bottom right, offset 5 units so the arrow lines up with pos.X; -3 sits

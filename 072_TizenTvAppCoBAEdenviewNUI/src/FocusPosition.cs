@@ -9,7 +9,6 @@ using Tizen.TV.Service.CoBA.Common;
 using Tizen.NUI.BaseComponents;
 
 using Tizen.TV.Service.ViewPlugin.Page;
-using PageItems = Tizen.TV.Service.ViewPlugin.Page.Configuration.Items;
 
 using Tizen.TV.UIFW.UIConfig;
 

@@ -9,14 +9,12 @@ using Tizen.TV.Service.CoBA.BPI;
 using Tizen.TV.Service.CoBA.Common;
 using Tizen.TV.Service.CoBA.Core;
 using Tizen.TV.Service.CoBA.Core.Util;
-using Tizen.TV.Service.CoBA.Core.Util.RequestCommands;
 using Tizen.TV.Service.ViewPlugin.Common;
 using Tizen.TV.Service.ViewPlugin.Page;
 using Tizen.NUI;
 using BaseComponents = Tizen.NUI.BaseComponents;
 
 using Newtonsoft.Json.Linq;
-using SideBarUtil = Tizen.TV.Service.ViewPlugin.Page.UIExtensionUtil.SideBarUtil;
 
 namespace Tizen.Tv.App.CoBA.Edenview.NUI
 {

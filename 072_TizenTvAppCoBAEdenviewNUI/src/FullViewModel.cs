@@ -10,6 +10,7 @@ using PageListViewModel = Tizen.TV.Service.ViewPlugin.Page.ListViewModel;
 using PageModel = Tizen.TV.Service.ViewPlugin.Page.PageModel;
 using CurrentStateManager = Tizen.TV.Service.ViewPlugin.Page.CurrentStateManager;
 using CurrentState = Tizen.TV.Service.ViewPlugin.Page.CurrentState;
+using RequestManager = Tizen.TV.Service.ViewPlugin.Page.RequestManager;
 using TileElement = Tizen.TV.Service.ViewPlugin.Page.TileElement;
 using TileUtils = Tizen.TV.Service.ViewPlugin.Page.TileUtils;
 
@@ -233,7 +234,7 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI {
             return focusedTile?.CurrentElement?.KeepView ?? false;
         }
 
-        protected override (List<PageTileViewModel> groups, List<List<PageTileViewModel>> items) GenerateGroupsAndItems() {
+        protected override (List<PageTileViewModel>, List<List<PageTileViewModel>>) GenerateGroupsAndItems() {
             // Each pass clears and rebuilds preloadingList from the visible children.
             var items = GetVisibleChildren(root, true);
 

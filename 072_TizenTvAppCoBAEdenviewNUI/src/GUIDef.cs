@@ -208,5 +208,47 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
 		public static string SOURCE_TILE_ID { get => "s/source"; }
 
 		public static UnitSize MENU_UNIT_SIZE { get => new UnitSize(WINDOW_UNIT_WIDTH, WINDOW_UNIT_HEIGHT); }
+
+		// Members of the other copy of this class (011's src/CoBA GUIDef), which stays out of the build.
+		public static int DEFAULT_SYNC_RANGE { get => -1; }
+		public static int RETRY_SLEEP_TIME { get => 500; }
+		public static string FTE_KEY { get => "db/first_screen/fte_status"; }
+		public static string MULTIVIEW_LAUNCHER_ID { get => "d/multiscreenlauncher"; }
+		public static string ROOT_ID { get => "s/firstscreen"; }
+		public static string SIDEBAR_PROCESS { get => "com.quavilor.tv.home.sidebar"; }
+
+		private static bool? hotel_tv_flag = null;
+		public static bool HOTEL_TV_FLAG { get { if (hotel_tv_flag == null) hotel_tv_flag = Tizen.TV.System.Config.system_info.GetCustomBoolean("com.quavilor/featureconf/ep.eden_for_b2btv.support"); return (bool)hotel_tv_flag; } }
+
+		private static bool? oscars_chipset = null;
+		private static bool? su2e_chipset = null;
+		public static bool OSCARS_CHIPSET { get { if (oscars_chipset == null) oscars_chipset = FSSystemProperty.Chipset == "OSCARS"; return (bool)oscars_chipset; } }
+		public static bool SU2E_CHIPSET { get { if (su2e_chipset == null) su2e_chipset = FSSystemProperty.Chipset == "KANTSU2E"; return (bool)su2e_chipset; } }
+
+		private static bool? low_perf_model = null;
+		private static bool? mid_perf_model = null;
+		public static bool LOW_PERF_MODEL { get { if (low_perf_model == null) low_perf_model = FSSystemProperty.IsLightHome; return (bool)low_perf_model; } }
+		public static bool MID_PERF_MODEL { get { if (mid_perf_model == null) mid_perf_model = (SU2E_CHIPSET || OSCARS_CHIPSET) || FSSystemProperty.IsTizenLite; return (bool)mid_perf_model; } }
+
+		private static readonly string FMS_MULTIVIEW_SUPPORT = "com.quavilor/featureconf/multiview.support";
+		private static bool? isMultiviewSupport = null;
+		public static bool IsMultiViewSupport
+		{
+			get
+			{
+				if (isMultiviewSupport != null)
+					return (bool)isMultiviewSupport;
+				try
+				{
+					isMultiviewSupport = (bool)Tizen.TV.System.Config.system_info.GetCustomBoolean(FMS_MULTIVIEW_SUPPORT);
+				}
+				catch (Exception e)
+				{
+					FSLogger.ErrorC("Fail to get [%s1]. error [%s2]", s1: FMS_MULTIVIEW_SUPPORT, s2: e.Message);
+					return false;
+				}
+				return (bool)isMultiviewSupport;
+			}
+		}
 	}
 }

@@ -8,7 +8,7 @@ using System.Runtime.Loader;
 using Tizen.NUI;
 using Tizen.NUI.BaseComponents;
 using Tizen.Applications;
-using ResourceManager = Tizen.TV.Service.ViewPlugin.Page.ResourceManager;
+using ResourceManager = Tizen.TV.Service.ViewPlugin.Common.ResourceManager;
 
 using GUILib = Tizen.TV.Service.ViewPlugin;
 using ViewPlugin = Tizen.TV.Service.ViewPlugin.Page;
@@ -19,7 +19,6 @@ using Tizen.TV.Service.ViewPlugin.Page;
 using Tizen.TV.Service.CoBA.Common;
 using Tizen.TV.Service.ViewPlugin.Common;
 using Tizen.TV.Service.CoBA2.BPI;
-using CoBA.Edenview;
 
 namespace Tizen.Tv.App.CoBA.Edenview.NUI
 {

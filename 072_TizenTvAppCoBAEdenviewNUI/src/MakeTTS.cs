@@ -1,6 +1,7 @@
 using Tizen.TV.Service.CoBA.Common;
 using Tizen.TV.Service.ViewPlugin.Page;
 using Tizen.Tv.App.CoBA.Edenview.ResourceGUI;
+using PowerState = Tizen.TV.Service.CoBA.Common.FSPowerManager.State;
 
 namespace Tizen.Tv.App.CoBA.Edenview.NUI
 {

@@ -87,7 +87,7 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
             currentPage?.Start();
         }
 
-        internal void Stop(bool keepVM)
+        internal void Stop(bool keepVM = false)
         {
             // The preloading flag is read but does not change how Stop behaves.
             var ext = currentPage?.RootTile?.CurrentElement?.UiExtension?.ToObject<PageViewExtension>();

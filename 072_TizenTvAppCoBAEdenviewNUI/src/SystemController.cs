@@ -5,7 +5,6 @@ using Tizen.TV.FLUX;
 using Tizen.TV.FLUX.Component;
 using Tizen.TV.Service.CoBA.Common;
 using Tizen.TV.Service.ViewPlugin.Common;
-using Tizen.TV.Service.ViewPlugin.Component;
 using Tizen.TV.Service.ViewPlugin.Page;
 using Tile = Tizen.TV.Service.ViewPlugin.Page.Tile;
 
@@ -29,7 +28,7 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
         {
         }
 
-        internal override void CreateController(ListViewModel vm, object parent, object secendParent)
+        internal override void CreateController(ListViewModel vm, object parent, object secendParent = null)
         {
             parentVM = vm as FullViewModel;
             bgLayout = parent as Layout;

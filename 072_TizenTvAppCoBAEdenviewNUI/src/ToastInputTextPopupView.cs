@@ -7,7 +7,6 @@ using Tizen.NUI.BaseComponents;
 using Tizen.TV.FLUX;
 using Tizen.TV.FLUX.Component;
 
-using FilmStrip = Tizen.TV.FLUX.Component.FilmStrip;
 
 using Tizen.TV.Service.ViewPlugin.Page;
 using Tizen.TV.Service.CoBA.Common;

@@ -119,7 +119,16 @@ namespace Tizen.Tv.App.CoBA.Components.LiveTV
             TV_SID_17_PVR_MSG_AUDIO_CHANNEL = 58,
 
             SID_NO_SIGNAL = 59,
-            TV_SID_UNIVERSAL_RECENT = 60
+            TV_SID_UNIVERSAL_RECENT = 60,
+            // The names the Live TV component (008) uses for the texts above.
+            SOURCE_LIVE_TV = TV_SID_EDEN_LIVE_TV,
+            SOURCE_LIVE_TV_LAUNCHER = TV_SID_EDEN_LIVE_TV,
+            SOURCE_TVPLUS = TV_SID_QUAVILOR_TV_PLUS,
+            NoSignal = SID_NO_SIGNAL,
+            TEXT_PIG_NO_SIGNAL = SID_NO_SIGNAL,
+            TEXT_PIG_AUDIO_ONLY = TV_SID_17_PVR_MSG_AUDIO_CHANNEL,
+            // Texts 008 names that this table has no entry for (Text gives "" for them).
+            Recommended = 61, CLOSE, CHGCH_NOT_AVAIL_REC, RECORDING, USE_MRC, NOT_AVAIL, RMCMOTION_INFO, ERR, EXCEPTION_TITLE
         }
 
         /// <summary>

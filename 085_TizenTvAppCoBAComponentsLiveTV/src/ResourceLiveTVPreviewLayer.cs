@@ -15,7 +15,9 @@ namespace Tizen.Tv.App.CoBA.Components.LiveTV
         {
             None,
             OnNow,
-            Recent
+            Recent,
+            // Named by the Live TV component (008); no text of its own here (Text gives null).
+            LiveTV
         }
 
         /// <summary>

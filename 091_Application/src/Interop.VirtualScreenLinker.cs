@@ -52,5 +52,11 @@ internal static partial class Interop
 
         [DllImport(Libraries.VirtualScreenLinker, EntryPoint = "virtual_screen_linker_disable_dim", CallingConvention = CallingConvention.Cdecl)]
         internal static extern int DisableDim(int id);
+
+        [DllImport(Libraries.VirtualScreenLinker, EntryPoint = "virtual_screen_linker_set_parent_pid", CallingConvention = CallingConvention.Cdecl)]
+        internal static extern int SetParentPid(int id, int pid);
+
+        [DllImport(Libraries.VirtualScreenLinker, EntryPoint = "virtual_screen_linker_assign_pid", CallingConvention = CallingConvention.Cdecl)]
+        internal static extern int AssignPid(int pid, int id);
     }
 }

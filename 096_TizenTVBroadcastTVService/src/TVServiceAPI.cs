@@ -117,7 +117,7 @@ namespace Tizen.TV.Broadcast.TVService
         /// <param name="profileId">The profileId of SourceControl instance.</param>
         /// <param name="subId">The subId of SourceControl instance.</param>
         /// <returns> instance of SourceControl.</returns>
-        public ISourceControl CreateSourceControl(Profile profileId, ushort subId)
+        public ISourceControl CreateSourceControl(Profile profileId = Profile.Main, ushort subId = 0)
         {
             Logger.Debug("Create SourceControl profileId=" + profileId + ", subid=" + subId);
 
@@ -198,7 +198,7 @@ namespace Tizen.TV.Broadcast.TVService
         /// Create instance of AVControl.
         /// </summary>
         /// <returns> instance of AVControl.</returns>
-        public IAVControl CreateAVControl(Profile profileId, ushort screenId)
+        public IAVControl CreateAVControl(Profile profileId = Profile.Main, ushort screenId = 0)
         {
             Logger.Debug("Create AVControl profileId=" + profileId + ", screenId=" + screenId);
 
@@ -256,7 +256,7 @@ namespace Tizen.TV.Broadcast.TVService
         /// <param name="profileId">[in]The profile ID.</param>
         /// <param name="screenId">[in]The screen ID.</param>
         /// <returns>An instance of ServiceDataUtility.</returns>
-        public IServiceDataUtility CreateServiceDataUtility(Profile profileId, ushort screenId = 0)
+        public IServiceDataUtility CreateServiceDataUtility(Profile profileId = Profile.Main, ushort screenId = 0)
         {
             Logger.Debug("Create ServiceDataUtility profileId=" + profileId + ", screenId=" + screenId);
 
@@ -286,7 +286,7 @@ namespace Tizen.TV.Broadcast.TVService
         /// <param name="profileId">[in]The profile ID.</param>
         /// <param name="screenId">[in]The screen ID.</param>
         /// <returns> The rating util instance.</returns>
-        public IRatingUtil CreateRatingUtil(Profile profileId, ushort screenId)
+        public IRatingUtil CreateRatingUtil(Profile profileId = Profile.Main, ushort screenId = 0)
         {
             Logger.Debug("Create RatingUtil profileId=" + profileId + ", screenId=" + screenId);
 

@@ -41,5 +41,16 @@ namespace Tizen.TV.FLUX.Component
         Default = TopLeft,
         NONE = TopLeft,
         Bottom = BottomCenter,
+        // Names the home presentation (072 with 011's src/CoBA) uses.
+        BOTTOM_CENTER = BottomCenter,
+        BOTTOM_RIGHT = BottomRight,
+        CenterTop = TopCenter,
+        TOP = TopCenter,
+        // Names the ViewPlugin Home tiles (139) use.
+        AlignBottom = BottomCenter, AlignLeft = CenterLeft, AlignVCenter = CenterLeft, BOTTOM = BottomCenter, BelowLeft = BottomLeft,
+        BottomBody = BottomCenter, CenterBody = Center, CenterBottom = BottomCenter, HorizontalVerticalCenter = Center, Right = CenterRight,
+        RightBottom = BottomRight, TOP_RIGHT = TopRight,
+        // Names the VRView presentation (142) uses.
+        HCenter = TopCenter, HorizontalCenter = TopCenter, CenterHorizontal = TopCenter, CenterCenter = Center, End = BottomRight,
     }
 }

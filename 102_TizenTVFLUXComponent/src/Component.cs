@@ -510,7 +510,7 @@ namespace Tizen.TV.FLUX.Component
         /// Sets the value a state gives a property; when the component is in that state (or the
         /// state is Basic or StateAll) the values are applied again.
         /// </summary>
-        internal void UpdateStateProperty(string stateName, string propertyName, object value)
+        public void UpdateStateProperty(string stateName, string propertyName, object value)
         {
             State.ChangeStatePropertyValueInternal(stateName, propertyName, value);
             if (stateName == StateUtility.Basic || stateName == StateUtility.StateAll || stateName == State.CurrentState)

@@ -37,7 +37,7 @@ namespace Tizen.TV.FLUX.Component
         /// <summary>
         /// Raised when UIDirection changes.
         /// </summary>
-        public event EventHandler UIDirectionChangedEvent;
+        public event EventHandler<DirectionChangedEventArgs> UIDirectionChangedEvent;
 
         public FluxLayoutParam LayoutParam
         {
@@ -76,7 +76,7 @@ namespace Tizen.TV.FLUX.Component
                         component.UIDirection = value;
                     }
                 }
-                UIDirectionChangedEvent?.Invoke(this, EventArgs.Empty);
+                UIDirectionChangedEvent?.Invoke(this, new DirectionChangedEventArgs());
                 UIDirectionChanged(this, new DirectionChangedEventArgs());
             }
         }

@@ -59,6 +59,15 @@ namespace Tizen.TV.FLUX.Component
         }
 
         /// <summary>
+        /// A tile is made at its preset's default size; a preset that fixes its own size sets it after this.
+        /// </summary>
+        internal override void SetComponentProperty(Component component)
+        {
+            base.SetComponentProperty(component);
+            component.UnitSize = DefaultUnitSize;
+        }
+
+        /// <summary>
         /// Drops every cached element reference after the base teardown, so each lazy getter below
         /// builds a fresh element if it is read again afterwards.
         /// </summary>

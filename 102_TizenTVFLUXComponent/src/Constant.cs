@@ -16,8 +16,13 @@ namespace Tizen.TV.FLUX.Component
         internal const int INT_NEGATIVE_ONE = -1;
         internal const float FLOAT_ZERO = 0.0f;
         // The control points of the basic curve (CurveValues.BasicCurve).
-        internal static readonly Tizen.NUI.Vector2 CURVE_BASIC_V1 = new Tizen.NUI.Vector2(0.17f, 0.17f);
-        internal static readonly Tizen.NUI.Vector2 CURVE_BASIC_V2 = new Tizen.NUI.Vector2(0.3f, 1.0f);
+        public static readonly Tizen.NUI.Vector2 CURVE_BASIC_V1 = new Tizen.NUI.Vector2(0.17f, 0.17f);
+        public static readonly Tizen.NUI.Vector2 CURVE_BASIC_V2 = new Tizen.NUI.Vector2(0.3f, 1.0f);
+        // The control points of the elastic curve (an ease-out that overshoots, as CurveValues.ElasticCurve).
+        public static readonly Tizen.NUI.Vector2 CURVE_ELASTIC_V1 = new Tizen.NUI.Vector2(0.34f, 1.56f);
+        public static readonly Tizen.NUI.Vector2 CURVE_ELASTIC_V2 = new Tizen.NUI.Vector2(0.64f, 1.0f);
+        // The value a log call passes for an unused number argument.
+        public const int IntError = 9999999;
         internal const int PickerHeight = 9;
         // The pixel width of a text's outline.
         internal const float OutStrokeWidth = 2.0f;
@@ -52,14 +57,25 @@ namespace Tizen.TV.FLUX.Component
         internal const int MINIMUM_LONGPRESS_HOLDTIME = 500;
 
         // Text point sizes (each is its size).
-        internal const int T12 = 12;
-        internal const int T16 = 16;
+        public const int T12 = 12;
+        public const int T16 = 16;
         public const int T20 = 20;
-        internal const int T24 = 24;
-        internal const int T32 = 32;
-        internal const int T36 = 36;
-        internal const int T40 = 40;
-        internal const int T44 = 44;
+        public const int T24 = 24;
+        public const int T32 = 32;
+        public const int T36 = 36;
+        public const int T40 = 40;
+        public const int T42 = 42;
+        public const int T44 = 44;
+        // Names the ViewPlugin Home tiles (139) use: the 60 text size, the text weights and the input kinds.
+        public const int T60 = 60;
+        public const string ONEUI_500 = "QuavilorOneUI_500";
+        public const string ONEUI_700 = "QuavilorOneUI_700";
+
+        public static class CInputEnabler
+        {
+            public const string Touch = "Touch";
+            public const string Tap = "Tap";
+        }
         internal const int T48 = 48;
         internal const int T52 = 52;
         internal const int T56 = 56;

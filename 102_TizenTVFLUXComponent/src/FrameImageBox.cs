@@ -123,7 +123,9 @@ namespace Tizen.TV.FLUX.Component
             /// Motion file from UX should be added to last frame for this action, otherwise animation will look different.
             /// </remarks>
             /// <since_tizen> 3 </since_tizen>
-            StopFinal = 2
+            StopFinal = 2,
+            // Name the ViewPlugin Home tiles (139) use: stop at the current frame.
+            StopCurrent = Cancel,
         }
 
         /// <summary>

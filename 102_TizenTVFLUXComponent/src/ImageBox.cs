@@ -511,6 +511,8 @@ namespace Tizen.TV.FLUX.Component
             FitInside = Fit,
             FixedAspectRatio = Fit,
             Center = Fit,
+            // The name the VRView presentation (142) uses.
+            CROP_TO_KEEP_ASPECT_RATIO = Crop,
         }
 
         /// <summary>

@@ -82,6 +82,8 @@ namespace Tizen.TV.FLUX.Component
             /// Hardware input.
             /// </summary>
             Number,
+            // Names the home presentation (072 with 011's src/CoBA) uses.
+            Text = Normal,
         };
 
         private TapGestureDetector tapGestureDetector = null;

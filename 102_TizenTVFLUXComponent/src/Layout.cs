@@ -7,8 +7,8 @@ namespace Tizen.TV.FLUX.Component
 {
     /// <summary>
     /// A component that places its shown children by its type (LayoutParam.Type): Frame and Box
-    /// put each child in the padded area at the layout's Align; Linear and FlexH put them in a row,
-    /// FlexV in a column, ItemGap units apart, the group placed at Align. Each child is sized by
+    /// put each child in the padded area at the layout's Align; Linear and FlexH put them in a row (Linear
+    /// in a column when a child fills its width), FlexV in a column, ItemGap units apart, the group placed at Align. Each child is sized by
     /// its own resize policies: Fixed and Reserved keep its unit size (bounded by its minimum and
     /// maximum; in a row or column too full, Reserved gives up the excess down to its minimum),
     /// MatchParent and FillToParent take the padded size, Wrap its children's extent, Shared a
@@ -37,9 +37,12 @@ namespace Tizen.TV.FLUX.Component
             set => LayoutParam.Type = value;
         }
 
-        private bool IsRow => LayoutType == LayoutTypes.Linear || LayoutType == LayoutTypes.FlexH;
+        private bool IsRow => LayoutType == LayoutTypes.Linear && !Stacked || LayoutType == LayoutTypes.FlexH;
 
-        private bool IsColumn => LayoutType == LayoutTypes.FlexV;
+        private bool IsColumn => LayoutType == LayoutTypes.FlexV || Stacked;
+
+        // A Linear layout with a child that fills its width (a header above a body) stacks its children.
+        private bool Stacked => LayoutType == LayoutTypes.Linear && ShownChildren().Exists(child => FillsAlong(child, true));
 
         public override void UpdateLayout()
         {
@@ -161,6 +164,23 @@ namespace Tizen.TV.FLUX.Component
 
         private static bool Fills(ResizePolicyTypes policy) => policy == ResizePolicyTypes.MatchParent || policy == ResizePolicyTypes.FillToParent;
 
+        /// <summary>
+        /// A layout sized by its content (Fixed with no size set) whose content fills it along an axis takes
+        /// the space it is given there: the padded size across a row or column, the space left along it.
+        /// </summary>
+        private static bool FillsByContent(View child, bool horizontal)
+        {
+            if (!(child is Layout layout) || (horizontal ? layout.LayoutParam.WidthResizePolicy : layout.LayoutParam.HeightResizePolicy) != ResizePolicyTypes.Fixed
+                || (horizontal ? layout.AskedUnitWidth : layout.AskedUnitHeight) != 0)
+            {
+                return false;
+            }
+            return layout.ShownChildren().Exists(item => FillsAlong(item, horizontal));
+        }
+
+        private static bool FillsAlong(View child, bool horizontal) =>
+            ParamOf(child) is LayoutItemParam param && Fills(horizontal ? param.WidthResizePolicy : param.HeightResizePolicy) || FillsByContent(child, horizontal);
+
         private Aligns ResolvedAlign
         {
             get
@@ -226,14 +246,16 @@ namespace Tizen.TV.FLUX.Component
             bool column = IsColumn;
             float sharedWeight = 0;
             int used = 0;
+            bool[] sharedOf = new bool[count];
             for (int i = 0; i < count; i++)
             {
                 LayoutItemParam param = ParamOf(shown[i]);
                 ResizePolicyTypes wp = param?.WidthResizePolicy ?? ResizePolicyTypes.Fixed;
                 ResizePolicyTypes hp = param?.HeightResizePolicy ?? ResizePolicyTypes.Fixed;
-                w[i] = Fills(wp) || (wp == ResizePolicyTypes.Shared && !row) ? width : ChildUnitWidth(shown[i]);
-                h[i] = Fills(hp) || (hp == ResizePolicyTypes.Shared && !column) ? height : hp == ResizePolicyTypes.SameWithWidth ? w[i] : ChildUnitHeight(shown[i]);
-                bool shared = row ? wp == ResizePolicyTypes.Shared : column && hp == ResizePolicyTypes.Shared;
+                bool contentW = FillsByContent(shown[i], true), contentH = FillsByContent(shown[i], false);
+                w[i] = Fills(wp) || contentW || (wp == ResizePolicyTypes.Shared && !row) ? width : ChildUnitWidth(shown[i]);
+                h[i] = Fills(hp) || contentH || (hp == ResizePolicyTypes.Shared && !column) ? height : hp == ResizePolicyTypes.SameWithWidth ? w[i] : ChildUnitHeight(shown[i]);
+                bool shared = sharedOf[i] = row ? wp == ResizePolicyTypes.Shared || contentW : column && (hp == ResizePolicyTypes.Shared || contentH);
                 if (shared)
                 {
                     sharedWeight += Math.Max(0, param.Weight);
@@ -276,8 +298,7 @@ namespace Tizen.TV.FLUX.Component
                 for (int i = 0; i < count; i++)
                 {
                     LayoutItemParam param = ParamOf(shown[i]);
-                    bool shared = row ? param?.WidthResizePolicy == ResizePolicyTypes.Shared : param?.HeightResizePolicy == ResizePolicyTypes.Shared;
-                    if (shared)
+                    if (sharedOf[i])
                     {
                         int share = sharedWeight > 0 ? (int)(left * Math.Max(0, param.Weight) / sharedWeight) : 0;
                         if (shown[i] is ComponentBase component)

@@ -51,5 +51,21 @@ namespace Tizen.TV.FLUX.Component
         LAYOUT_TYPE_UNKNOWN = Frame,
         LinearLayout = Linear,
         AbsoluteLayout = Frame,
+        // Names the home presentation (072 with 011's src/CoBA) uses.
+        Default = Frame,
+        FLEX_LAYOUT = FlexH,
+        Free = Frame,
+        LAYOUT_LAYER = Frame,
+        LAYOUT_TYPE_HORIZONTAL = FlexH,
+        LAYOUT_TYPE_STACK = Frame,
+        LAYOUT_TYPE_VERTICAL = FlexV,
+        Page = Frame,
+        RelativeLayout = Frame,
+        Table = FlexV,
+        // Names the ViewPlugin Home tiles (139) use.
+        LAYOUT_VERTICAL = FlexV, LayoutFrame = Frame, LayoutLinearHorizontal = FlexH, LinearX = FlexH, LinearY = FlexV, Normal = Frame,
+        Stack = Frame, StackLayout = Frame,
+        // Names the VRView presentation (142) uses.
+        LayoutAbsolute = Frame, VboxLayout = FlexV, VBox = FlexV, HBox = FlexH, LinearHorizontal = FlexH,
     }
 }

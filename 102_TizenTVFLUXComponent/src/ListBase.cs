@@ -144,6 +144,10 @@ namespace Tizen.TV.FLUX.Component
             /// <since_tizen> 4 </since_tizen>
 	    TouchEditExit,
             Focused = FocusChange,
+            // Names the home presentation (072 with 011's src/CoBA) uses.
+            FOCUS_CHANGED = FocusChange,
+            FOCUS_GAINED = FocusMoveIn,
+            FOCUS_LOST = FocusMoveOut,
         }
 
         /// <summary>

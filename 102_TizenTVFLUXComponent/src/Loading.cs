@@ -48,7 +48,9 @@ namespace Tizen.TV.FLUX.Component
             /// <summary>
             /// size changed by user.
             /// </summary>
-            UserDefined
+            UserDefined,
+            // Names the home presentation (072 with 011's src/CoBA) uses.
+            Normal = Medium,
         }
 
         /// <summary>

@@ -232,6 +232,14 @@ namespace Tizen.TV.FLUX.Component
             MAIN_BUTTON_SELECTED = ButtonClicked,
             BUTTON_FOCUSED = ButtonFocusChanged,
             Closed = 2,
+            // Names the home presentation (072 with 011's src/CoBA) uses.
+            Aborte = Closed,
+            FOCUSED = ButtonFocusChanged,
+            SELECTED = ButtonClicked,
+            Select = ButtonClicked,
+            // Names the VRView presentation (142) uses.
+            ENTER = ButtonClicked,
+            FOCUS_CHANGED = ButtonFocusChanged,
         }
 
         private PopupUtility popupUtility;

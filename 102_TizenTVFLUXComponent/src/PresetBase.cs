@@ -20,7 +20,7 @@ namespace Tizen.TV.FLUX.Component
         /// <summary>
         /// The elements by tree index.
         /// </summary>
-        internal Dictionary<string, View> elements => elementsByIndex;
+        protected internal Dictionary<string, View> elements => elementsByIndex;
 
         /// <summary>
         /// The tree index of each element name.
@@ -51,7 +51,7 @@ namespace Tizen.TV.FLUX.Component
         /// Puts the view at the tree index: it is added to the element at the parent index (the
         /// index less its last part) and can be found by the name.
         /// </summary>
-        internal void AddToElementTree(string treeIndex, View view, string name)
+        protected internal void AddToElementTree(string treeIndex, View view, string name)
         {
             if (treeIndex == null)
             {

@@ -10,9 +10,16 @@ namespace Tizen.TV.FLUX.Component
         None = Off,
         Rearrange = On,
         RearrangeLeftToRight = On,
+        WidthToBottom = On,
         Default = Off,
         HORIZONTAL = On,
         Keep = Off,
         NO_REARRANGE = Off,
+        // Names the home presentation (072 with 011's src/CoBA) uses.
+        Enable = On,
+        GIVE_UP_SCALE = Off,
+        TOP_TO_BOTTOM = On,
+        // Names the ViewPlugin Home tiles (139) use.
+        Fixed = Off, Top = On,
     }
 }

@@ -39,5 +39,24 @@ namespace Tizen.TV.FLUX.Component
         UseUnitSize = Fixed,
         UnitSizeSet = Fixed,
         FillParentUnitSize = FillToParent,
+        // Names the home presentation (072 with 011's src/CoBA) uses.
+        FILL_TO_PARENT = FillToParent,
+        FIXED = Fixed,
+        FitToChild = Wrap,
+        HEIGHT_FOLLOW_CONTENTS = Wrap,
+        HEIGHT_MATCH_PARENT = MatchParent,
+        HEIGHT_USE_PROPORTION = Shared,
+        PARENT = MatchParent,
+        RESIZING_TO_PARENT = FillToParent,
+        RESIZING_WITH_SIBLING = Shared,
+        SAME_WITH_CONTENT = Wrap,
+        USE_RESOURCE_SIZE = Fixed,
+        WIDTH_MATCH_PARENT = MatchParent,
+        WIDTH_USE_PROPROTION = Shared,
+        // Names the ViewPlugin Home tiles (139) use.
+        Custom = Fixed, UseHint = Fixed, DiscardSpace = Wrap, Fit = Wrap, FillToParentWithBorder = FillToParent, ParentMax = MatchParent,
+        ParentSize = MatchParent,
+        // Names the VRView presentation (142) uses: AUTO fits the content, Default keeps the unit size.
+        AUTO = Wrap, Default = Fixed, FillToParentWithMargin = FillToParent,
     }
 }

@@ -25,9 +25,9 @@ namespace Tizen.TV.FLUX.Component
         /// <summary>
         /// Raised when the window turns to portrait or to landscape (the window here never turns).
         /// </summary>
-        public event System.EventHandler PortraitHandler;
+        public event System.EventHandler<Tizen.NUI.Window.ResizedEventArgs> PortraitHandler;
 
-        public event System.EventHandler LandscapeHandler;
+        public event System.EventHandler<Tizen.NUI.Window.ResizedEventArgs> LandscapeHandler;
 
         /// <summary>
         /// Whether the screen's default background is shown.

@@ -46,6 +46,18 @@ namespace Tizen.TV.FLUX.Component
             Initialize();
         }
 
+        /// <summary>
+        /// How the card's image is scaled (Equal: as the card), as the ViewPlugin Home tiles (139) name it.
+        /// </summary>
+        public enum ScaleType
+        {
+            Equal,
+        }
+
+        public RoundedCard(string preset, bool limitedFastMode, ScaleType scaleType) : this(preset, limitedFastMode)
+        {
+        }
+
         /// <since_tizen> 10 </since_tizen>
         public string PlaneImageResourceURL
         {

@@ -18,6 +18,6 @@ namespace Tizen.TV.FLUX.Component
         /// <summary>
         /// Whether high contrast is on (the accessibility setting).
         /// </summary>
-        internal bool HighContrast => TVNUI::Tizen.TV.NUI.AccessibilityManager.Instance.HighContrast;
+        public bool HighContrast => TVNUI::Tizen.TV.NUI.AccessibilityManager.Instance.HighContrast;
     }
 }

@@ -1743,12 +1743,37 @@ namespace Tizen.TV.FLUX.Component
         /// Named overflow options: MarqueeIfNeeded is OverFlowOption4; Ellipsis, WrapEllipsis and
         /// ShowTextWithEllipsis are OverFlowOption1.
         /// </summary>
+        /// <summary>
+        /// Named overflow options the ViewPlugin Home tiles (139) use.
+        /// </summary>
+        public static class Option
+        {
+            public const int Ellipsis = OverFlowOption1;
+            public const int Marquee = OverFlowOption4;
+        }
+
+        public static class OverflowOptions
+        {
+            public const int Ellipsis = OverFlowOption1;
+            public const int Marquee = OverFlowOption4;
+        }
+
         public static class TextOverflowOption
         {
             public const int MarqueeIfNeeded = OverFlowOption4;
             public const int Ellipsis = OverFlowOption1;
             public const int WrapEllipsis = OverFlowOption1;
             public const int ShowTextWithEllipsis = OverFlowOption1;
+        }
+
+        /// <summary>
+        /// The overflow option the home presentation (072) names: Shrink fits the text to the box (OverFlowOption2).
+        /// </summary>
+        public static class Overflow
+        {
+            public const int Shrink = OverFlowOption2;
+            // The name the ViewPlugin Home tiles (139) use: scroll the text that doesn't fit.
+            public const int AutoScroll = OverFlowOption5;
         }
 
         /// <summary>

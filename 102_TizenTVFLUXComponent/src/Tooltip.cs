@@ -31,6 +31,13 @@ namespace Tizen.TV.FLUX.Component
             RightCenter,
             LeftBottom = BottomLeft,
             RightBottom = BottomRight,
+            // Names the home presentation (072 with 011's src/CoBA) uses.
+            BOTTOM_LEFT = BottomLeft,
+            BOTTOM_RIGHT = BottomRight,
+            // Names the ViewPlugin Home tiles (139) use.
+            Top = TopCenter, Bottom = BottomCenter, BOTTOM_CENTER = BottomCenter,
+            // Names the VRView presentation (142) uses for the arrow of a tip shown above its button.
+            Left = TopLeft, Right = TopRight,
         }
 
         /// <summary>

@@ -14,6 +14,16 @@ namespace Tizen.TV.FLUX.Component
     public class UIPlate : Component
     {
         /// <summary>
+        /// The plate shapes (PlateType), as the ViewPlugin Home tiles (139) name them.
+        /// </summary>
+        public static class Type
+        {
+            public const string Rect = "Rect";
+            public const string Round = "Round";
+            public const string RoundRect = "RoundRect";
+        }
+
+        /// <summary>
         /// ThemeColor desciption.
         /// </summary>
         public const string Shadow1ThemeColor = "Shadow1PlaneColor";

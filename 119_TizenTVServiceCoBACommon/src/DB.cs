@@ -37,5 +37,12 @@ namespace Tizen.TV.Service.CoBA.Common
         // an added item is created, a removed item goes with its tree, a batch of changes updates the tree).
         ADD = AddItem, INSERT = InsertItem, UPDATE = UpdateItem, REMOVE = RemoveItem, MOVE = MoveItem,
         Create = AddItem, RemoveTree = RemoveItem, UpdateTree = UpdateChild,
+        // Names the home presentation (072 with 011's src/CoBA) uses.
+        ENTITY = 20,
+        ELEMENT = 21,
+        MENUITEM = 22,
+        CHILDENTITYLIST = 23,
+        CHILDELEMENTLIST = 24,
+        CHILDMENUITEMLIST = 25,
     }
 }

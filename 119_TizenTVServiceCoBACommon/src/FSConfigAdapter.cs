@@ -172,6 +172,11 @@ namespace Tizen.TV.Service.CoBA.Common
             SUPPORT_CX_CORE_HOTPLUG_AUTO_DETECTION = 1706,
             SUPPORT_CX_ONE_REMOTE = 1707,
             SUPPORT_USE_ONE_REMOTE_VOICE = 1708,
+            // Keys the Live TV component (008) reads; they have no mapped path in this commit.
+            AppMoveToHomeHideOnCoreaPolicy = 1850, ENABLE_CHANNELS_SOURCES_RECORDS_TIMERS, ENABLE_PARENTAL_RATINGS_USIEM, G_XF_MV1_PROXY_CHANNEL_BLOCK_DISABLE,
+            MULTI_AUDIO_LANG_EXISTED, ParentalControlEnabledChannelKR, ParentalControlEnabledKoreaCable, ParentalControlEnabledProgramKR, ParentalControlEnabledUS,
+            // Keys the ViewPlugin Home tiles (139) read; they have no mapped path in this commit.
+            CH_LOCK_ENABLE = 7201, RATING_LOCK_ENABLE,
         }
 
         /// <summary>
@@ -341,8 +346,8 @@ namespace Tizen.TV.Service.CoBA.Common
             SETTING_SSA_PARENTAL_RATING = 190,
             SEARCH_IMAGE_ID = 191,
             FAVORITE_INDEX = 192,
-            // Read by the apps components (005); no mapped path in this commit.
-            DOWNLOAD_APPLICATIONS_SUPPORT = 193,
+            // Read by the apps components (005): the TV's "apps downloadable" system information.
+            DOWNLOAD_APPLICATIONS_SUPPORT = 2027,
             // Read by the home components (007); no mapped path in this commit.
             HYBRIDCAST_TERRA_FIRST_ACTIVATION_CHECK = 194,
             SAV_SHOP = 195,
@@ -474,6 +479,27 @@ namespace Tizen.TV.Service.CoBA.Common
             SIGNAGEHOME_SOURCELIST_VIRTUAL_COUNT = 1706,
             TVPLUS = 1707,
             kConfigTwplusInputListCount = 1708,
+            // Keys the Live TV component (008) reads; they have no mapped path in this commit.
+            AppRecentRegistration = 1850, BLOCK_ZAPPING, CONFIG_KEY_EPG_ONOFF, DIGITAL_COUNTRY_CODE, IS_DO_NOT_DISTURB_MODE, MAAgeEnabledUS, MAChildrenEnabledUS,
+            MADlgEnabledUS, MAFantasyViolenceEnabledUS, MALanguageEnabledUS, MASexEnabledUS, MATemp001EnabledUS, MAViolenceEnabledUS, MetricPC_Age,
+            PIG_STARTUP_NOT_SUPPORT_UI, SUPPORT_MINI_HOME, SignalingChannelSupportStatus, TVPLUS_TOTAL_STATION_SIZE, TVPlusChNum, TVVIEWER_DTV_PVR_SUPPORT,
+            NUMBER_OF_HDMI = NumberOfHdmi,
+            // Names the home presentation (072 with 011's src/CoBA) uses.
+            Enlarge = FocusZoom,
+            SMART_HUB_AUTO_START = SmartHubAutoStart,
+            AUTO_START = SmartHubAutoStart,
+            AUTOSTART = SmartHubAutoStart,
+            FSDM_MEMORY_STATE = FsdmMemoryFull,
+            MEMORY_STATE = LowMemory,
+            ACTIVATE_WIZARD_SYS = 7101,
+            DEPRECATED_THEME_NUMBER = 7102,
+            DisplayControlWinId = 7103,
+            IsProcessing = 7104,
+            LAUNCH_ORIENTATION = 7105,
+            SET_AUTORUN_LASTAPP = 7106,
+            // Keys the ViewPlugin Home tiles (139) read; they have no mapped path in this commit.
+            INT_AUTO_START = SmartHubAutoStart,
+            INT_TVSTART_STATUS = 7201, BROADCAST_CONFIG_BROADCAST_USEPVR,
         }
 
         /// <summary>
@@ -585,7 +611,8 @@ namespace Tizen.TV.Service.CoBA.Common
             DEBUG_CONNECTIONTYPE = 111,
             DEBUG_SEAMLESSSOURCE = 112,
             DEBUG_SUITATEST_OPERATION = 113,
-            DISCLAIMER_AGREE = 114,
+            // The disclaimer agreements (engine's Disclaimer): the first commit's DisclaimerAgree.
+            DISCLAIMER_AGREE = DisclaimerAgree,
             EDEN_PERF_FOCUS = 115,
             EDEN_PERF_SELECT = 116,
             EasySetupNetType = 117,
@@ -703,6 +730,23 @@ namespace Tizen.TV.Service.CoBA.Common
             STR_MULTI_HDMI_PIP = 1707,
             STR_MULTI_VIEW_INFO = 1708,
             STR_SIDE_BY_SIDE_SOURCE_SELECT = 1709,
+            // Keys the Live TV component (008) reads; they have no mapped path in this commit.
+            CURRENT_SELECTED_MVPD = 1850, CUR_FOCUS, G_VISIBLE_POPUP, LIVETV_STATUS, MultiviewSource, RFCHNum, SOURCE_APP_ID,
+            START_STR_FOR_LIVETV_PROVIDER_SETUP_STATUS, START_STR_FOR_LIVETV_SERVICE_PROVIDER_INFO, ServiceListType,
+            CurrentCountryCode = CountryCode, EDEN_SHOW_STATE = EdenShowStatus, TVPLUS_CALLER = TvPlusCaller,
+            // Names the home presentation (072 with 011's src/CoBA) uses.
+            SETTING_PACKAGE_NAME = 7101,
+            // Keys the ViewPlugin Home tiles (139) read and write; they have no mapped path in this commit.
+            BACKUP_SYNCVIDEO_POSITION = 7201, CURRENT_PAGE, FOCUSED_PACKAGE, FULLSCREEN_SYNCVIDEO_POSITION, LAST_SERVICE,
+        }
+
+        /// <summary>
+        /// Int keys kept apart from IntKey; callers cast them to IntKey (the home presentation, 072,
+        /// reads the boot mode). They have no mapped path in this commit.
+        /// </summary>
+        public enum IntKeyInternal
+        {
+            BootMode = 7107,
         }
 
         /// <summary>

@@ -56,7 +56,7 @@ namespace Tizen.TV.Service.CoBA.Common
             Mid,            // Same as Low but processed before Low.
             HighShortWork,  // Fast but not deadlock monitored and time consumption calculated.
             // Names the engine (120) uses for the same queues.
-            HIGHEST = High, URGENT = High,
+            HIGHEST = High, URGENT = High, IMMEDIATE = High,
             Medium = Mid,
             NORMAL = Low, Normal = Low, DEFAULT = Low, LOW = Low, WAIT = Low, IGNORE_NOW = Low,
             // Names CoBA2.Core (018) uses.
@@ -66,6 +66,10 @@ namespace Tizen.TV.Service.CoBA.Common
             // Names the Setting package (006) uses.
             kContants = 4,
             MID = Mid,
+            // Name the ViewPlugin Home tiles (139) use.
+            UIRedraw = Mid,
+            // Name the VRView presentation (142) uses.
+            CRITICAL = High,
         }
 
         /// <summary>

@@ -429,6 +429,14 @@ namespace Tizen.TV.Service.CoBA.Common
             Print(LogLevel.ERR, Format(format, args), "", "", 0);
         }
 
+        /// <summary>
+        /// An empty error line (a trace mark).
+        /// </summary>
+        public static void ErrorC()
+        {
+            Print(LogLevel.ERR, "", "", "", 0);
+        }
+
         public static void CheckTimeC(string format, long d1 = Param9999999, long d2 = Param9999999, long d3 = Param9999999, long d4 = Param9999999, long d5 = Param9999999, string s1 = null, string s2 = null, string s3 = null, string s4 = null, string s5 = null, double f1 = Param9999999, double f2 = Param9999999, double f3 = Param9999999, double f4 = Param9999999, double f5 = Param9999999, [CallerMemberName] string memberName = "", [CallerFilePath] string sourceFilePath = "", [CallerLineNumber] int sourceLineNumber = 0)
         {
             Print(LogLevel.CKT, Format(format, new long[] { d1, d2, d3, d4, d5 }, new string[] { s1, s2, s3, s4, s5 }, new double[] { f1, f2, f3, f4, f5 }), memberName, sourceFilePath, sourceLineNumber);

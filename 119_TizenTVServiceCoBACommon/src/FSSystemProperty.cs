@@ -222,6 +222,10 @@ namespace Tizen.TV.Service.CoBA.Common
             Image4K = 1,
             // The name the Live TV resources (085) use.
             K4 = Image4K,
+            // The names the Live TV component (008) uses; no resolution of the model's is Low.
+            High = Image4K,
+            Normal = Image2K,
+            Low = 2,
         }
         public static ImageResolution Resolution
         {

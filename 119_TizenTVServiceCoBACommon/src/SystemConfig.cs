@@ -134,6 +134,7 @@ namespace Tizen.TV.Service.CoBA.Common
             this.systemIntKey.Add(FSConfigAdapter.IntKey.DtvType, SystemInfoKeye.hotelmode_dtv_type);
             this.systemIntKey.Add(FSConfigAdapter.IntKey.NumberOfHdmi, SystemInfoKeye.hotelmode_hdmi_input_source_count);
             this.systemIntKey.Add(FSConfigAdapter.IntKey.HotelMode, SystemInfoKeye.system_hotel_mode);
+            this.systemIntKey.Add(FSConfigAdapter.IntKey.DOWNLOAD_APPLICATIONS_SUPPORT, SystemInfoKeye.SystemInfoKeyAppsDownloadable);
         }
         private void InitializeStrKey()
         {

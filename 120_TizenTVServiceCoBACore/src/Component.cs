@@ -54,7 +54,9 @@ namespace Tizen.TV.Service.CoBA.Core
             None,
             Move,
             MoveAndRemove,
-            Remove
+            Remove,
+            // The Live TV component's (008) TV key tiles: their information only, no move or remove.
+            INFO_ONLY
         };
 
         public enum Status

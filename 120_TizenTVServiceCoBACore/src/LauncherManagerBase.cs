@@ -82,7 +82,15 @@ namespace Tizen.TV.Service.CoBA.Core
                     // The entry is queued before the load request, so a success event that arrives
                     // early still finds it in addInfos.
                     addInfos.Add(info);
-                    BPIFactory2.GetInstance().RequestLoadPage(component);
+                    // A CoBA 1 presentation takes the request on its extension, as LauncherCommon's move does.
+                    if (CoBAVersionManager.CoBAVersion == CoBAVersionManager.Version.CoBA_1)
+                    {
+                        BPIFactory.GetExtInstance()?.RequestLoadPage(component.Node);
+                    }
+                    else
+                    {
+                        BPIFactory2.GetInstance().RequestLoadPage(component);
+                    }
                 }
             }
             else

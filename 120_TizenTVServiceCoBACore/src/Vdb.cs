@@ -26,6 +26,8 @@ namespace Tizen.TV.Service.CoBA.Core
             CHANGE_APP_LAYER = ChangeAppLayer,
             // The remote-view state the home Sidebar service (070) sets and watches.
             RVU,
+            // The name the Live TV component (008) reads the usage status by (0: idle).
+            SystemState = SYSTEM_USAGE_STATUS,
         }
 
         /* Values of SYSTEM_USAGE_STATUS: a key never set reads 0, so the system counts as idle */
@@ -48,6 +50,11 @@ namespace Tizen.TV.Service.CoBA.Core
             AppId = 5,
             // Names the Source component (010) uses.
             APP_CONTROL_REPLY_DATA = AppControlReplyData,
+            // Names the home presentation (072 with 011's src/CoBA) uses.
+            AppData = AppControlData,
+            CurrentAppControlData = AppControlData,
+            FocusXPathSvi = BixbySetFocusCompID,
+            LATEST_VIEW = 6,
         }
 
         /// <summary>

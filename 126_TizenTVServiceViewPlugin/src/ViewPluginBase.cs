@@ -78,7 +78,12 @@ namespace Tizen.TV.Service.ViewPlugin
         {
             RoundInnerLine,
             RectInnerLine,
-            None
+            None,
+            // Names the ViewPlugin Home tiles (139) use.
+            NONE = None,
+            Line = RectInnerLine,
+            FocusBackground,
+            UIAdvanced,
         };
 
         public FocusLineEffect FocusLine { get; protected set; } = FocusLineEffect.None;

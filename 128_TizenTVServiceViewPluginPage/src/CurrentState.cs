@@ -52,7 +52,13 @@ namespace Tizen.TV.Service.ViewPlugin.Page
             FromLayer,
             FromBottom,
             FromSidebar,
-            Resume
+            Resume,
+            // Names the ViewPlugin Home tiles (139) use: the auto-play delays.
+            NORMAL = Normal,
+            NONE,
+            FAST,
+            LONG,
+            TwoSecondsForTV,
         }
 
         private static AutoPlayType? autoPlayTimeForTV = null;

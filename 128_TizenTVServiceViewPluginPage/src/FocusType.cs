@@ -15,5 +15,7 @@ namespace Tizen.TV.Service.ViewPlugin.Page
         PartialPage,
         PartialMenu,
         None,
+        // Name the ViewPlugin Home tiles (139) use.
+        FOCUS_TO_PAGE = Page,
     }
 }

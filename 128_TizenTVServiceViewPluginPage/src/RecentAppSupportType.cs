@@ -16,6 +16,10 @@ namespace Tizen.TV.Service.ViewPlugin.Page
         /// <summary>
         /// An app list will be displayed with the AUTOPLAY_REQUEST_DISMISS value.
         /// </summary>
-        WithoutAutoPlay
+        WithoutAutoPlay,
+        // Names the ViewPlugin Home tiles (139) use.
+        NONE = None,
+        TYPE1 = WithAutoPlay,
+        Partial = WithoutAutoPlay,
     }
 }

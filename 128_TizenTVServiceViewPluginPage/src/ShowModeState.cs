@@ -7,6 +7,9 @@ namespace Tizen.TV.Service.ViewPlugin.Page
     {
         None,
         Full,
-        Partial
+        Partial,
+        // Names the ViewPlugin Home tiles (139) use.
+        PARTIAL_FIX = Partial,
+        WAKE_UP,
     }
 }

@@ -92,7 +92,9 @@ namespace Tizen.TV.Service.ViewPlugin.Page
             /// <summary>
             /// Total
             /// </summary>
-            Total = 2
+            Total = 2,
+            // Name the ViewPlugin Home tiles (139) use: a menu item is read as a whole.
+            POSITION_MENU_ITEM = Total,
         }
 
         // Prevent tts from playing twice

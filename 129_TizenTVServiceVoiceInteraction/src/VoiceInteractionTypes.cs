@@ -22,7 +22,9 @@ namespace Tizen.TV.Service.VoiceInteraction
         [Tizen.TV.Core.Since5]
         STATE_CONTENT_DETAILS, // Detail Contents Page or Preview or Information
         [Tizen.TV.Core.Since5]
-        STATE_UNKNOWN   // Unknown Applications State by the application
+        STATE_UNKNOWN,  // Unknown Applications State by the application
+        // Names the home presentation (072 with 011's src/CoBA) uses.
+        VOICE_FORE = STATE_HOME,
     }
 
     [Tizen.TV.Core.Since5]

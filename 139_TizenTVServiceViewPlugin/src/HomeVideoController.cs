@@ -10,10 +10,8 @@ using Tizen.TV.Service.CoBA.Core.Manager;
 using Tizen.TV.Service.ViewPlugin.Common;
 using Tizen.TV.Service.ViewPlugin.Page;
 using Tizen.TV.Service.CoBA.BPI;
-using Tizen.Tv.App.CoBA.Edenview.ResourceGUI.CEF;
 using Tizen.Tv.App.CoBA.Edenview.ResourceGUI;
 using Tizen.TV.System.Config;
-using Tizen.TV.Service.CoBA.Core.Common;
 using Tizen.TV.Service.ViewPlugin;
 
 namespace Tizen.TV.Service.ViewPlugin
@@ -262,6 +260,26 @@ namespace Tizen.TV.Service.ViewPlugin
 
         public void OnTvsSignalReceived(SignalType signal)
         {
+        }
+
+        /// <summary>
+        /// A signal of the focused tile's source: the data carries the source type (SourceConnected)
+        /// or the source state (SignalInformationUpdated); any other signal queries the state again.
+        /// </summary>
+        public void OnTvsSignalReceivedWithSignalData(SignalType signal, Profile profile, ushort screenid, SignalData signaldata)
+        {
+            if (signal == SignalType.SourceConnected && GetSourceTypeFromSignalData(signal, signaldata.ll.ToString(), out Source source))
+            {
+                CheckSourceState(source);
+            }
+            else if (signal == SignalType.SignalInformationUpdated && GetSourceStateFromSignalData(signal, signaldata.ll.ToString(), out SourceState state))
+            {
+                CheckSourceState(Source.None, state, true);
+            }
+            else
+            {
+                CheckSourceState();
+            }
         }
 
         /// <summary>

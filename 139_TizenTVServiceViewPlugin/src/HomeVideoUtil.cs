@@ -382,7 +382,7 @@ namespace Tizen.TV.Service.ViewPlugin
         {
             // Valid only after CurrentState.MainThreadId has been set to the main thread's managed
             // id.
-            return CurrentState.MainThreadId == System.Threading.Thread.CurrentThread.ManagedThreadId;
+            return CurrentState.MainThreadId == global::System.Threading.Thread.CurrentThread.ManagedThreadId;
         }
 
         public static bool IsChannelLockEnabled()

@@ -41,15 +41,15 @@ namespace Tizen.TV.Service.ViewPlugin
             if (isProgress)
             {
               try{
-                this.displayFrom = UInt32.Parse(from, System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture);
-                this.displayUntil = UInt32.Parse(until, System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture);
+                this.displayFrom = UInt32.Parse(from, global::System.Globalization.NumberStyles.Any, global::System.Globalization.CultureInfo.InvariantCulture);
+                this.displayUntil = UInt32.Parse(until, global::System.Globalization.NumberStyles.Any, global::System.Globalization.CultureInfo.InvariantCulture);
                 if (string.IsNullOrEmpty(curr))
                 {
                     this.UsingUTC = true;
                 }
                 else
                 {
-                    this.displayCurrent = UInt32.Parse(curr, System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture);
+                    this.displayCurrent = UInt32.Parse(curr, global::System.Globalization.NumberStyles.Any, global::System.Globalization.CultureInfo.InvariantCulture);
                 }
               } catch (Exception e) {
                 FSLogger.Error(e);

@@ -85,7 +85,7 @@ namespace Tizen.TV.Service.ViewPlugin
         /// <param name="data">Home video source data</param>
         /// <param name="isPlayed">Whether content is already playing</param>
         /// <param name="autoTune">Whether this is auto-tune operation</param>
-        public bool SelectContent(HomeVideoSourceData data, bool isPlayed, bool autoTune)
+        public bool SelectContent(HomeVideoSourceData data, bool isPlayed, bool autoTune = false)
         {
             FSLogger.InfoC("ActionType: %s1, Source: %s2/%s3, isTVPlus: %s4",
                 data.action_type.GetEnumName(), data.source.GetEnumName(), data.mbrIndex.GetEnumName(), (data.isTVPlus ? "T" : "F"));
@@ -108,7 +108,7 @@ namespace Tizen.TV.Service.ViewPlugin
                 TVServiceManager tvServiceMgr = Singleton<TVServiceManager>.GetInstance();
 
                 // Check if TVPlus service exists and tvmode change is required
-                IClosableCollection svcCollection = tvServiceMgr.GetServiceData(data.action_play_url);
+                ServiceData svcCollection = tvServiceMgr.GetServiceData(data.action_play_url);
                 if (svcCollection == null)
                 {
                     FSLogger.InfoC("%s1 is not exist in current tvmode. Need to change tvMode", data.action_play_url);
@@ -147,7 +147,7 @@ namespace Tizen.TV.Service.ViewPlugin
                         // channel key, so "7-" style input that parsed to a negative value still
                         // tunes major 7.
                         minor = (minor < 0) ? 0 : minor;
-                        Singleton<MbrManager>.GetInstance().SendSTBChannelKey(data.source, major, minor);
+                        Singleton<MbrManager>.GetInstance().SendSTBChannelKey((SourceType)data.source, major, minor);
                         break;
 
                     // Tune Action - HTTP Request
@@ -178,7 +178,7 @@ namespace Tizen.TV.Service.ViewPlugin
             using (new CheckTime(string.Format("SetPreviewSource {0},{1}", source, actionID)))
             {
                 int nResult = -1;
-                using (ISourceControl icp = TVServiceAPI.Instance().CreateSourceControl(Profile.Video, SourceControl.ScopeWindow))
+                using (ISourceControl icp = TVServiceAPI.Instance().CreateSourceControl(Profile.Video, 0))
                 {
                     if (!string.IsNullOrEmpty(actionID))
                     {

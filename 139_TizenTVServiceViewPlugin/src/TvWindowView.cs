@@ -63,7 +63,7 @@ namespace Tizen.TV.Service.ViewPlugin
             VideoView().DisableAutoUpdateVideoGeometry = disable;
         }
 
-        internal void AsynchronousPlayerUpdate(bool async)
+        internal void AsynchronousPlayerUpdate(bool async = true)
         {
             // The emulator has no real player, so the async setting is skipped there.
             if (FSSystemProperty.IsSdkEmulator)

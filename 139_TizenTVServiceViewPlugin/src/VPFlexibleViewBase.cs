@@ -64,7 +64,7 @@ namespace Tizen.TV.Service.ViewPlugin
                 {
                     // Rounded up here, unlike the branch above: 400x300 at parent height 26 gives
                     // ceil(34.67) = 35.
-                    viewSize = new UnitSize((int)System.Math.Ceiling((double)width * ParentHeight / height), ParentHeight);
+                    viewSize = new UnitSize((int)global::System.Math.Ceiling((double)width * ParentHeight / height), ParentHeight);
                 }
             }
             return viewSize;

@@ -5,8 +5,6 @@ using Tizen.TV.FLUX.Component;
 using Tizen.TV.Service.CoBA.BPI;
 using Tizen.TV.Service.CoBA.Common;
 using Tizen.TV.Service.ViewPlugin;
-using PointParser = Tizen.TV.Service.ViewPlugin.Common.PointParser;
-using BitmapLoader = Tizen.TV.Service.ViewPlugin.Common.BitmapLoader;
 using EraseUtil = Tizen.TV.Service.ViewPlugin.Common.EraseUtil;
 using Color = Tizen.NUI.Color;
 

@@ -15,6 +15,8 @@ using NuiColor = Tizen.NUI.Color;
 
 namespace Tizen.TV.Service.ViewPlugin
 {
+    using NUI = Tizen.NUI;
+
     /// <summary>
     /// This class provides View of Flexible View
     /// </summary>

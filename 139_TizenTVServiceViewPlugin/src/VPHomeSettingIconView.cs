@@ -438,7 +438,7 @@ namespace Tizen.TV.Service.ViewPlugin
                     // binding stops there, keeping the previous icon state.
                     if (!string.IsNullOrWhiteSpace(uiData?.extension?.ToString()))
                     {
-                        settingExtension = System.Text.Json.JsonSerializer.Deserialize<SettingExtension>(uiData.extension.ToString());
+                        settingExtension = global::System.Text.Json.JsonSerializer.Deserialize<SettingExtension>(uiData.extension.ToString());
                     }
                 }
                 catch

@@ -9,12 +9,9 @@ using Tizen.TV.Service.CoBA.BPI;
 using Tizen.TV.Service.CoBA.Core;
 using Tizen.TV.Service.CoBA.Common;
 using Tizen.TV.Service.ViewPlugin.Page;
-using Tizen.TV.Service.ViewPlugin.Player;
 using Tizen.TV.Service.ViewPlugin.Common;
 using Tizen.TV.System;
 using Tizen.TV.Service.ViewPlugin;
-using Tizen.TV.Service.ViewPlugin.Config;
-using Tizen.TV.System.GraphicsUtil;
 using Tizen.TV.UIFW.UIConfig;
 using CoBASourceType = Tizen.TV.Service.CoBA.Core.Manager.SourceMbrActivityIndex;
 

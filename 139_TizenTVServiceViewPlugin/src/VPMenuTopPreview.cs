@@ -305,17 +305,17 @@ namespace Tizen.TV.Service.ViewPlugin
             if (currentPage.Contains("art") || currentPage.Contains("ambient"))
             {
                 imageTile.ThemeColor["PlaneColorInternal"].ColorChip =
-                    Uifw.UIConfig.ColorChipTable.Instance.ExistColorChip("CC_Home_Icon_5100") ? "CC_Home_Icon_5100" : "CC_Point440";
+                    UIFW.UIConfig.ColorChipTable.Instance.ExistColorChip("CC_Home_Icon_5100") ? "CC_Home_Icon_5100" : "CC_Point440";
             }
             else if (currentPage.Contains("game"))
             {
                 imageTile.ThemeColor["PlaneColorInternal"].ColorChip =
-                    Uifw.UIConfig.ColorChipTable.Instance.ExistColorChip("CC_Home_Icon_3100") ? "CC_Home_Icon_3100" : "CC_Point540";
+                    UIFW.UIConfig.ColorChipTable.Instance.ExistColorChip("CC_Home_Icon_3100") ? "CC_Home_Icon_3100" : "CC_Point540";
             }
             else
             {
                 imageTile.ThemeColor["PlaneColorInternal"].ColorChip =
-                    Uifw.UIConfig.ColorChipTable.Instance.ExistColorChip("CC_Home_Icon_1100") ? "CC_Home_Icon_1100" : "CC_Point440";
+                    UIFW.UIConfig.ColorChipTable.Instance.ExistColorChip("CC_Home_Icon_1100") ? "CC_Home_Icon_1100" : "CC_Point440";
             }
         }
     }

@@ -223,7 +223,7 @@ namespace Tizen.TV.Service.ViewPlugin
             TextBox buttonText = button.GetElement("Label") as TextBox;
             if (buttonText != null)
             {
-                buttonText.OverflowOption = TextLabel.OverflowType.Ellipsis;
+                buttonText.OverflowOption = FSLText.Ellipsis;
             }
 
             buttonLayout.Add(button);

@@ -116,7 +116,7 @@ namespace Tizen.TV.Service.ViewPlugin
             {
                 if (!string.IsNullOrWhiteSpace(entity?.CurrentElement?.UIJson))
                 {
-                    uIData = System.Text.Json.JsonSerializer.Deserialize<UIData>(entity.CurrentElement.UIJson);
+                    uIData = global::System.Text.Json.JsonSerializer.Deserialize<UIData>(entity.CurrentElement.UIJson);
                 }
             } catch (Exception e)
             {
@@ -142,7 +142,7 @@ namespace Tizen.TV.Service.ViewPlugin
                 // and parsed a second time into the typed shape.
                 if (!string.IsNullOrWhiteSpace(uidata?.extension?.ToString()))
                 {
-                    homeExtension = System.Text.Json.JsonSerializer.Deserialize<HomeExtension>(uidata.extension.ToString());
+                    homeExtension = global::System.Text.Json.JsonSerializer.Deserialize<HomeExtension>(uidata.extension.ToString());
                 }
             }
             catch (Exception e)

@@ -2,29 +2,23 @@ using System;
 using Newtonsoft.Json.Linq;
 using Tizen.TV.Application.Window;
 using Tizen.TV.Broadcast;
-using Tizen.TV.Debug;
 using Tizen.TV.FLUX;
 using Tizen.TV.FLUX.Component;
 using Tizen.TV.NUI.GenericComponents;
 using Tizen.TV.Service.CoBA.BPI;
 using Tizen.TV.Service.CoBA.Common;
 using Tizen.TV.Service.CoBA.Core;
-using Tizen.TV.Service.CoBA.Core.Resource;
 using Tizen.TV.Service.ViewPlugin.Common;
 using Tizen.TV.Service.ViewPlugin.Page;
-using Tizen.TV.Service.ViewPlugin.Page.Launcher;
 using Tizen.Applications;
-using NUI = Tizen.NUI;
-using SystemUtil = Tizen.TV.System.Util;
 using static Tizen.TV.FLUX.Component.Constant;
-using static Tizen.TV.Service.CoBA.Common.Constants.General;
 using static Tizen.TV.Service.CoBA.Core.Vdb;
 using static Tizen.TV.Service.ViewPlugin.Page.CurrentState;
-using static Tizen.TV.Service.ViewPlugin.Page.FullHomeUtil;
-using static Tizen.TV.Service.ViewPlugin.Page.UIData;
 
 namespace Tizen.TV.Service.ViewPlugin
 {
+    using NUI = Tizen.NUI;
+
     /// <summary>
     /// VPVirtualScreenView Class.
     /// </summary>

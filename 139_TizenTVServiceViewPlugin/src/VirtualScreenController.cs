@@ -71,7 +71,7 @@ namespace Tizen.TV.Service.ViewPlugin
                      AppManagerExtension.RelocateBelow("com.quavilor.tv.csfs", "org.tizen.tv-viewer");
                      FSLogger.InfoC("RelocateBelow Succeeded.");
                 }
-                catch(System.InvalidOperationException)
+                catch(global::System.InvalidOperationException)
                 {
                      FSLogger.ErrorC("RelocateBelow Failed.");
                 }
@@ -245,7 +245,7 @@ namespace Tizen.TV.Service.ViewPlugin
         private void UpdateWindowHintTvsState()
         {
             if (Page.CurrentState.WindowHintTvsState != "0" &&
-                Page.CurrentState.ShownWithRecentApp == true)
+                Page.CurrentState.ShownWithRecentApp != Page.RecentAppSupportType.None)
             {
                 FSLogger.InfoC("Is not properly updated..!");
                 Singleton<Common.TVServiceController>.GetInstance().MuteAV(1);

@@ -11,7 +11,7 @@ namespace Tizen.TV.Service.ViewPlugin.Page
     /// Tracks every tile of the items shown in one or two horizontal lists and raises an enter or
     /// leave event per tile.
     /// </summary>
-    public class FluxListVisibilityTracker : System.IDisposable
+    public class FluxListVisibilityTracker : global::System.IDisposable
     {
         private readonly Timer updateTimer;
         private readonly ListH list1;

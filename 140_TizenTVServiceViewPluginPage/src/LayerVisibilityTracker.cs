@@ -12,7 +12,7 @@ namespace Tizen.TV.Service.ViewPlugin.Page
     /// Reports which child layers of a layout lie near the focused view, as lists of indices that
     /// left and entered.
     /// </summary>
-    public class LayerVisibilityTracker : System.IDisposable
+    public class LayerVisibilityTracker : global::System.IDisposable
     {
         private readonly Timer updateTimer;
         private Layout bgLayout;
@@ -20,8 +20,8 @@ namespace Tizen.TV.Service.ViewPlugin.Page
         /// <summary>
         /// Arguments are (left indices, entered indices), each sorted by the layer's Y position.
         /// </summary>
-        public event System.Action<List<int>, List<int>> LayerVisibilityChanged;
-        public event System.Action<string> KeyPressedEvent;
+        public event global::System.Action<List<int>, List<int>> LayerVisibilityChanged;
+        public event global::System.Action<string> KeyPressedEvent;
         private List<int> visibleLayerIndexList = new List<int>();
         public LayerVisibilityTracker(Layout layout)
         {

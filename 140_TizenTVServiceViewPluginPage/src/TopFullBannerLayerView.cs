@@ -1,6 +1,6 @@
 namespace Tizen.TV.Service.ViewPlugin.Page
 {
-    using System.Collections.Generic;
+    using global::System.Collections.Generic;
     using TV.FLUX.Component;
     using UIConfig;
     using CoBA.Common;
@@ -105,7 +105,7 @@ namespace Tizen.TV.Service.ViewPlugin.Page
         /// The layer is told it has focus before the tile is, and only when the saved index still
         /// points at an existing tile.
         /// </summary>
-        private void OnBannerFocusGained(object sender, System.EventArgs eventArgs)
+        private void OnBannerFocusGained(object sender, global::System.EventArgs eventArgs)
         {
             if (this.LastFocusItemIndex < this.tileViewList.Count)
             {
@@ -114,7 +114,7 @@ namespace Tizen.TV.Service.ViewPlugin.Page
             }
         }
 
-        private void OnBannerFocusLost(object sender, System.EventArgs eventArgs)
+        private void OnBannerFocusLost(object sender, global::System.EventArgs eventArgs)
         {
             if (this.LastFocusItemIndex < this.tileViewList.Count)
             {

@@ -20,6 +20,17 @@ namespace  Com.Quavilor.TV.VirtualRemote
     /// </summary>
     class Aov
     {
+        // Kept so the registered callback is not collected.
+        private static Vconf.VconfCallBack aovChangeCallBack = AovChangeCB;
+
+        /// <summary>
+        /// Re-checks the level whenever the voice-mode setting changes.
+        /// </summary>
+        public static void RegisterAvoNoti()
+        {
+            Vconf.NotifyKeyChanged("db/multi-assistant/aov_normal_off", aovChangeCallBack, IntPtr.Zero);
+        }
+
 	private static void AovChangeCB (IntPtr node, IntPtr userData)
         {
             CheckAovMode();

@@ -83,7 +83,7 @@ namespace Com.Quavilor.TV.VirtualRemote
         public static int LaunchTimes { get; set; } = 0;
         private AppEntry()
         {
-            Tizen.TV.Logger.CommLogger.Trace("----- << AppEntry >> -----");
+            CommLogger.Trace("----- << AppEntry >> -----");
             InitSuccFlg = false;
             App = null;
             currentFocus = null;
@@ -95,12 +95,12 @@ namespace Com.Quavilor.TV.VirtualRemote
 
         ~AppEntry()
         {
-            Tizen.TV.Logger.CommLogger.Trace("----- << ~AppEntry >> -----");
+            CommLogger.Trace("----- << ~AppEntry >> -----");
         }
 
         private void OnExitEvent()
         {
-            Tizen.TV.Logger.CommLogger.TraceErr("---------<< OnExitEvent >>------------");
+            CommLogger.TraceErr("---------<< OnExitEvent >>------------");
 
             // "TV" is spoken only when the TV viewer holds focus, either as the focused multi-view
             // pane or as the focused app. It plays before the keypad is hidden.
@@ -130,7 +130,7 @@ namespace Com.Quavilor.TV.VirtualRemote
         /// </summary>
         public void OnInit(ref AppMain app)
         {
-            Tizen.TV.Logger.CommLogger.Error("----- << OnInit >> -----");
+            CommLogger.Error("----- << OnInit >> -----");
 
             App = app;
 
@@ -145,7 +145,7 @@ namespace Com.Quavilor.TV.VirtualRemote
             }
             else
             {
-                Tizen.TV.Logger.CommLogger.Error("Init failure, Please check your enviroment!!");
+                CommLogger.Error("Init failure, Please check your enviroment!!");
             }
 
             //for composition
@@ -158,7 +158,7 @@ namespace Com.Quavilor.TV.VirtualRemote
         /// </summary>
         private void OnCreate(string name, BtnFocMgr.Direction dir = BtnFocMgr.Direction.None, KeyPadMgr.GuideType type = KeyPadMgr.GuideType.NONE, KeyPadCheck.ViewType vType = KeyPadCheck.ViewType.E_VIEW_NONE)
         {
-            Tizen.TV.Logger.CommLogger.Error(string.Format("----- << OnCreate: {0}, {1}, {2} >> -----", name, dir, type));
+            CommLogger.Error(string.Format("----- << OnCreate: {0}, {1}, {2} >> -----", name, dir, type));
 
             // When KeyPadMgr failed to initialise, every Show path ends here and shows nothing,
             // with no error returned to the caller.
@@ -173,7 +173,7 @@ namespace Com.Quavilor.TV.VirtualRemote
         /// </summary>
         public void InitPara()
         {
-            Tizen.TV.Logger.CommLogger.Error("");
+            CommLogger.Error("");
             Instance.EntryPara.type = null;
             Instance.EntryPara.appID = null;
             Instance.EntryPara.cmd = null;
@@ -188,7 +188,7 @@ namespace Com.Quavilor.TV.VirtualRemote
 
         public void OnDestory()
         {
-            Tizen.TV.Logger.CommLogger.Error("----- << OnDestory >> -----");
+            CommLogger.Error("----- << OnDestory >> -----");
             // After this the manager reference is dropped, so its view objects can be reclaimed by
             // the collection below.
             if (KeyPadMgr.Instance != null)
@@ -205,7 +205,7 @@ namespace Com.Quavilor.TV.VirtualRemote
             // option, color, playback or secure.
             Tizen.TV.System.Vconf.SetString("memory/function-osd/osd_type", "number");
             KeyPadCheck.viewType = KeyPadCheck.ViewType.E_VIEW_CHANNEL;
-            Tizen.TV.Logger.CommLogger.Debug("ShowChannel: " + KeyPadCheck.realPadType + " ");//channel
+            CommLogger.Debug("ShowChannel: " + KeyPadCheck.realPadType + " ");//channel
             KeyPadMgr.Instance.VoiceGuideType = KeyPadMgr.GuideType.NONE;
             // The voice guide is NONE when the layout has no voice support. It is SINGLE when the
             // 123 toggle key is supported, and MUTI otherwise.
@@ -245,7 +245,7 @@ namespace Com.Quavilor.TV.VirtualRemote
             // Only white and metal have their own layouts. Any other color value falls back to the
             // black layout.
             KeyPadCheck.SCColorType colorType = KeyPadCheck.GetSCColor();
-            Tizen.TV.Logger.CommLogger.Debug(string.Format("ShowPlayBack: {0}", colorType));
+            CommLogger.Debug(string.Format("ShowPlayBack: {0}", colorType));
             if (colorType == KeyPadCheck.SCColorType.EColor_White)
             {
                 this.OnCreate(ResourceDef.LayoutWhiteCirclePlayBack);
@@ -267,7 +267,7 @@ namespace Com.Quavilor.TV.VirtualRemote
         private void ShowVolume()
         {
             KeyPadCheck.SCColorType colorType = KeyPadCheck.GetSCColor();
-            Tizen.TV.Logger.CommLogger.Debug(string.Format("ShowVolume: {0}", colorType));
+            CommLogger.Debug(string.Format("ShowVolume: {0}", colorType));
             if (colorType == KeyPadCheck.SCColorType.EColor_White)
             {
                 this.OnCreate(ResourceDef.LayoutWhiteCircleVolume);
@@ -287,7 +287,7 @@ namespace Com.Quavilor.TV.VirtualRemote
         private void ShowColor()
         {
             KeyPadCheck.SCColorType colorType = KeyPadCheck.GetSCColor();
-            Tizen.TV.Logger.CommLogger.Debug(string.Format("ShowColor: {0}", colorType));
+            CommLogger.Debug(string.Format("ShowColor: {0}", colorType));
             if (colorType == KeyPadCheck.SCColorType.EColor_White)
             {
                 this.OnCreate(ResourceDef.LayoutWhiteColorCircle);
@@ -307,7 +307,7 @@ namespace Com.Quavilor.TV.VirtualRemote
         private void ShowSecur()
         {
             KeyPadCheck.SCColorType colorType = KeyPadCheck.GetSCColor();
-            Tizen.TV.Logger.CommLogger.Debug(string.Format("ShowSecur: {0}", colorType));
+            CommLogger.Debug(string.Format("ShowSecur: {0}", colorType));
             if (colorType == KeyPadCheck.SCColorType.EColor_White)
             {
                 this.OnCreate(ResourceDef.LayoutWhiteSecureCircle);
@@ -326,7 +326,7 @@ namespace Com.Quavilor.TV.VirtualRemote
 
         private void OnShow()
         {
-            Tizen.TV.Logger.CommLogger.Error(string.Format("OnShow: {0}, {1}, {2}", this.EntryPara.type, KeyPadCheck.realPadType, KeyPadCheck.viewType));
+            CommLogger.Error(string.Format("OnShow: {0}, {1}, {2}", this.EntryPara.type, KeyPadCheck.realPadType, KeyPadCheck.viewType));
             // The branches are tested in this order. realPadType is tested first, and the option,
             // color and secret branches test EntryPara.type instead. A value matching an earlier
             // branch never reaches a later one.
@@ -340,7 +340,7 @@ namespace Com.Quavilor.TV.VirtualRemote
             {
                 Tizen.TV.System.Vconf.SetString("memory/function-osd/osd_type", "number");
                 KeyPadCheck.DecideKeyLayout();
-                Tizen.TV.Logger.CommLogger.Error(string.Format("load number keypad, {0}, {1}, {2}, {3}",
+                CommLogger.Error(string.Format("load number keypad, {0}, {1}, {2}, {3}",
                     KeyPadCheck.realPadType, this.DisplayViewType, KeyPadCheck.viewType, CheckApi.isMhegHbbtvTTXType));
 
                 // GetRunningCondtion runs before viewType is set and before the pad is built, in
@@ -385,20 +385,20 @@ namespace Com.Quavilor.TV.VirtualRemote
                 || KeyPadCheck.realPadType == ResourceDef.LayoutNumCHEdit)
             {
                 TvSourceMgr.CheckTVSrouce();
-                Tizen.TV.Logger.CommLogger.Debug("load " + this.EntryPara.type + " keypad");
+                CommLogger.Debug("load " + this.EntryPara.type + " keypad");
                 Tizen.TV.System.Vconf.SetString("memory/function-osd/osd_type", "number");
                 KeyPadCheck.viewType = KeyPadCheck.ViewType.E_VIEW_NUMBER;
                 if (CheckApi.IsPenSeeProduct() && (this.EntryPara.type == ResourceDef.LayoutNumPin
                     || this.EntryPara.type == ResourceDef.LayoutNumIp))
                 {
                     //For pensee
-                    Tizen.TV.Logger.CommLogger.Debug("load pensee Numberpad, Not support now!!");
+                    CommLogger.Debug("load pensee Numberpad, Not support now!!");
                     // viewType is already E_VIEW_NUMBER at this point. Returning here leaves
                     // DisplayViewType, the prev values and the voice guide as they were.
                     return;
                 }
 
-                Tizen.TV.Logger.CommLogger.Debug("load Numberpad");
+                CommLogger.Debug("load Numberpad");
                 //********** RunningCondition ***********
                 KeyPadCheck.GetRunningCondtion(this.EntryPara.launch_mode);
                 ShowNumList();
@@ -406,7 +406,7 @@ namespace Com.Quavilor.TV.VirtualRemote
             }
             else if (KeyPadCheck.CheckTypeIsOption(this.EntryPara.type))
             {
-                Tizen.TV.Logger.CommLogger.Debug("load Option keypad");
+                CommLogger.Debug("load Option keypad");
                 TvSourceMgr.CheckTVSrouce();
                 // switch_color is honoured only on models that support the default color mode.
                 // Otherwise an option request always gets the option pad.
@@ -431,7 +431,7 @@ namespace Com.Quavilor.TV.VirtualRemote
             else if (KeyPadCheck.realPadType == "playback")
             {
                 TvSourceMgr.CheckTVSrouce();
-                Tizen.TV.Logger.CommLogger.Debug("load playback keypad");
+                CommLogger.Debug("load playback keypad");
                 Tizen.TV.System.Vconf.SetString("memory/function-osd/osd_type", "playback");
                 KeyPadCheck.viewType = KeyPadCheck.ViewType.E_VIEW_PLAYBACK;
                 ShowPlayBack();
@@ -439,7 +439,7 @@ namespace Com.Quavilor.TV.VirtualRemote
             else if (this.EntryPara.type == "color")
             {
                 TvSourceMgr.CheckTVSrouce();
-                Tizen.TV.Logger.CommLogger.Debug("load color keypad");
+                CommLogger.Debug("load color keypad");
                 Tizen.TV.System.Vconf.SetString("memory/function-osd/osd_type", "color");
                 KeyPadCheck.viewType = KeyPadCheck.ViewType.E_VIEW_COLOR;
                 ShowColor();
@@ -447,19 +447,19 @@ namespace Com.Quavilor.TV.VirtualRemote
             else if (this.EntryPara.type == "secret")
             {
                 TvSourceMgr.CheckTVSrouce();
-                Tizen.TV.Logger.CommLogger.Debug("load secret keypad");
+                CommLogger.Debug("load secret keypad");
                 Tizen.TV.System.Vconf.SetString("memory/function-osd/osd_type", "secure");
                 KeyPadCheck.viewType = KeyPadCheck.ViewType.E_VIEW_SECRET;
                 ShowSecur();
             }
             else
             {
-                Tizen.TV.Logger.CommLogger.Error("**** invalid type!! Not support now!! ****");
+                CommLogger.Error("**** invalid type!! Not support now!! ****");
                 // In test mode the raw entry type is used as the layout name. The method still
                 // returns, so DisplayViewType and the prev values are not updated.
                 if (ResourceDef.TestLayout)
                 {
-                    Tizen.TV.Logger.CommLogger.Error("Test Mode is true!!");
+                    CommLogger.Error("Test Mode is true!!");
                     KeyPadCheck.realPadType = this.EntryPara.type;
                     ShowNumList();
                 }
@@ -475,7 +475,7 @@ namespace Com.Quavilor.TV.VirtualRemote
 
         public void OnStart()
         {
-            Tizen.TV.Logger.CommLogger.Error("--------<< OnStart >>----------");
+            CommLogger.Error("--------<< OnStart >>----------");
             CheckApi.CheckMbrMode();
             KeyPadCheck.GetSettingsMode();
             Aov.CheckAovMode();
@@ -490,7 +490,7 @@ namespace Com.Quavilor.TV.VirtualRemote
             //force exit
             if (!KeyPadCheck.CheckForceExit(EntryPara.force_exit))
             {
-                Tizen.TV.Logger.CommLogger.Error("App Force exit!!");
+                CommLogger.Error("App Force exit!!");
                 App.Exit();
                 return;
             }
@@ -529,7 +529,7 @@ namespace Com.Quavilor.TV.VirtualRemote
 
         public void OnEnd()
         {
-            Tizen.TV.Logger.CommLogger.Error("--------<< OnEnd >>----------");
+            CommLogger.Error("--------<< OnEnd >>----------");
             // Removing with a new delegate still detaches the handler added in OnInit, because
             // delegate equality compares the target and the method. Without this, a later exit
             // event would still call OnExitEvent on this instance.

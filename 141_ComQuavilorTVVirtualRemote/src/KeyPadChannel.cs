@@ -288,7 +288,7 @@ namespace Com.Quavilor.TV.VirtualRemote
         {
             // The first focus event after creation plays no sound or voice. firstCreated is
             // cleared by any event, IN or OUT.
-            if(state==EventMgr.FocusState.IN && !firstCreated)
+            if(state==EventMgr.FocusState.On && !firstCreated)
             {
                 FeedBack.PlayFocusSound();
                 TTSHelper.Instance.PlayFocusVoiceGuide(name);

@@ -710,7 +710,7 @@ namespace Com.Quavilor.TV.VirtualRemote
         /// </summary>
         private void OnFocusEvent(string name, EventMgr.FocusState state)
         {
-            if (state == EventMgr.FocusState.GET && !firstCreated)
+            if (state == EventMgr.FocusState.On && !firstCreated)
             {
                 FeedBack.PlayFocusSound();
                 TTSHelper.Instance.PlayFocusVoiceGuide(name);

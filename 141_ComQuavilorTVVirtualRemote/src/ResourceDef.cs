@@ -97,9 +97,9 @@ namespace Com.Quavilor.TV.VirtualRemote {
 		public static readonly string BtnRecordings = "RECORDINGS_BTN";
 		public static readonly string BtnChList = "CHLIST_BTN";
 		public static readonly string BtnGuide = "GUIDE_BTN";
-		public static readonly string BtnStbHome = "STB_HOME_BTN";
-		public static readonly string BtnStbRecordings = "STB_RECORDINGS_BTN";
-		public static readonly string BtnStbGuide = "STB_GUIDE_BTN";
+		public const string BtnStbHome = "STB_HOME_BTN";
+		public const string BtnStbRecordings = "STB_RECORDINGS_BTN";
+		public const string BtnStbGuide = "STB_GUIDE_BTN";
 		public static readonly string BtnLine = "LINE";
 		public static readonly string BtnToggleColor = "TOGGLE_COLOR_BTN";
 		/// <summary>
@@ -142,10 +142,10 @@ namespace Com.Quavilor.TV.VirtualRemote {
 		public static readonly string BtnLast = "LAST_BTN";
 		public static readonly string BtnTVKeyAntennaType = "TVKEY_ANTENNA_TYPE_BTN";
 		public static readonly string BtnTVKeyHome = "TVKEY_HOME_BTN";
-		public static readonly string BtnRed = "RED_BTN";
-		public static readonly string BtnGreen = "GREEN_BTN";
-		public static readonly string BtnYellow = "YELLOW_BTN";
-		public static readonly string BtnBlue = "BLUE_BTN";
+		public const string BtnRed = "RED_BTN";
+		public const string BtnGreen = "GREEN_BTN";
+		public const string BtnYellow = "YELLOW_BTN";
+		public const string BtnBlue = "BLUE_BTN";
 		public static readonly string BtnTelText = "TELTEXT_BTN";
 		public static readonly string BtnOption = "OPTION_BTN";
 		public static readonly string BtnOptARed = "OPT_A_RED_BTN";
@@ -171,14 +171,14 @@ namespace Com.Quavilor.TV.VirtualRemote {
 		public static readonly string BtnFastForWardKR = "FASTFORWARD_KR_BTN";
 		public static readonly string BtnDTVPlay = "DTV_PLAY_BTN";
 		public static readonly string BtnBDPower = "BD_POWER_BTN";
-		public static readonly string BtnUHDBDPower = "UHDBD_POWER_BTN";
-		public static readonly string BtnUHDBDPlayDisc = "UHDBD_PLAY_DISC_BTN";
-		public static readonly string BtnUHDBDPlayerSettings = "UHDBD_PLAYER_SETTINGS_BTN";
-		public static readonly string BtnUHDBDTitleMenu = "UHDBD_TITLE_MENU_BTN";
-		public static readonly string BtnUHDBDDiscMenu = "UHDBD_DISC_MENU_BTN";
-		public static readonly string BtnUHDBDSelectDevice = "UHDBD_SELECT_DEVICE_BTN";
-		public static readonly string BtnUHDBDDiscTrayBtn = "UHDBD_DISC_TRAY_BTN";
-		public static readonly string BtnUHDBDToolsBtn = "UHDBD_TOOLS_BTN";
+		public const string BtnUHDBDPower = "UHDBD_POWER_BTN";
+		public const string BtnUHDBDPlayDisc = "UHDBD_PLAY_DISC_BTN";
+		public const string BtnUHDBDPlayerSettings = "UHDBD_PLAYER_SETTINGS_BTN";
+		public const string BtnUHDBDTitleMenu = "UHDBD_TITLE_MENU_BTN";
+		public const string BtnUHDBDDiscMenu = "UHDBD_DISC_MENU_BTN";
+		public const string BtnUHDBDSelectDevice = "UHDBD_SELECT_DEVICE_BTN";
+		public const string BtnUHDBDDiscTrayBtn = "UHDBD_DISC_TRAY_BTN";
+		public const string BtnUHDBDToolsBtn = "UHDBD_TOOLS_BTN";
 		public static readonly string BtnDiscTrayBtn = "DISC_TRAY_BTN";
 		public static readonly string BtnTools = "TOOLS_BTN";
 		public static readonly string BtnCPlayPause = "C_PLAY_PAUSE_BTN";
@@ -204,8 +204,8 @@ namespace Com.Quavilor.TV.VirtualRemote {
 		/// The value has no _BTN suffix, unlike the other button identifiers.
 		/// </summary>
 		public static readonly string BtnCircleBtnsBg = "C_BTNS_BG";
-		public static readonly string BtnPlay = "PLAY_BTN";
-		public static readonly string BtnPause = "PAUSE_BTN";
+		public const string BtnPlay = "PLAY_BTN";
+		public const string BtnPause = "PAUSE_BTN";
 		public static readonly string BtnVolumeDown = "VOLUME_DOWN_BTN";
 		public static readonly string BtnVolumeUp = "VOLUME_UP_BTN";
 		public static readonly string BtnVolumeMute = "VOLUME_MUTE_BTN";

@@ -6,6 +6,17 @@ namespace Tizen.Tv.App.CoBA.VRView.NUI
 {
     class Aov
     {
+        // Kept so the registered callback is not collected.
+        private static Vconf.VconfCallBack aovChangeCallBack = AovChangeCB;
+
+        /// <summary>
+        /// Re-checks the level whenever the voice-mode setting changes.
+        /// </summary>
+        public static void RegisterAvoNoti()
+        {
+            Vconf.NotifyKeyChanged("db/multi-assistant/aov_normal_off", aovChangeCallBack, IntPtr.Zero);
+        }
+
         /// <summary>
         /// Ignores both arguments and recomputes the level from current state on every change.
         /// </summary>

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Tizen.NUI;
 using Tizen.NUI.BaseComponents;
+using Tizen.TV.FLUX.Component;
 using Tizen.Tv.App.CoBA.VRView.NUI;
 
 namespace Tizen.Tv.App.CoBA.VRView.NUI

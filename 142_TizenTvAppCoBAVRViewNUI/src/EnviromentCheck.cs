@@ -3,6 +3,7 @@ using System.Runtime.CompilerServices;
 using System.Linq;
 using System.Text;
 using Tizen.TV.NUI.Component;
+using Tizen.TV.System;
 
 namespace Tizen.Tv.App.CoBA.VRView.NUI
 {

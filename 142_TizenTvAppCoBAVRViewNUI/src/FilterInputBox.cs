@@ -1,4 +1,5 @@
 using System.Text;
+using Tizen.TV.FLUX;
 using Tizen.TV.FLUX.Component;
 using Tizen.NUI;
 using Tizen.NUI.BaseComponents;

@@ -33,6 +33,13 @@ namespace Tizen.Tv.App.CoBA.VRView.NUI
             /// Launch by App
             /// </summary>
             CALL_BY_APP,
+            // The names KPIHelper stores the modes under; a tile launch has no show_type of its
+            // own and reads as "Call by App".
+            BY_XF86More = MOREKEY,
+            BY_VR_FROM_XF86MORE = MOREKEY_TOGGLE,
+            BY_VR_FROM_ARROW_KEY = UPDOWNKEY_TOGGLE,
+            BY_APP_TO_APP = CALL_BY_APP,
+            BY_VR_TILE = CALL_BY_APP + 1,
         };
 
         /// <summary>

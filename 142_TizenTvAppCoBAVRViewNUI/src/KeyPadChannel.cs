@@ -278,7 +278,7 @@ namespace Tizen.Tv.App.CoBA.VRView.NUI
         {
             // The first focus event after creation is silent, whatever its state. Later focus
             // changes play the sound and the voice guide.
-            if ((state == EventMgr.FocusState.Focused) && !firstCreated)
+            if ((state == EventMgr.FocusState.On) && !firstCreated)
             {
                 FeedBack.PlayFocusSound();
                 TTSHelper.Instance.PlayFocusVoiceGuide(name);

@@ -1122,7 +1122,7 @@ namespace Tizen.Tv.App.CoBA.VRView.NUI
         /// </summary>
         private void OnFocusEvent(string name, EventMgr.FocusState state)
         {
-            if (state == EventMgr.FocusState.ON && !firstCreated)
+            if (state == EventMgr.FocusState.On && !firstCreated)
             {
                 FeedBack.PlayFocusSound();
                 TTSHelper.Instance.PlayFocusVoiceGuide(name);

@@ -21,6 +21,11 @@ namespace Tizen.Tv.App.CoBA.VRView.NUI
             KeyPadSetting.Instance.OnDestorySettingList();
         }
 
+        public static void RegisterNotify()
+        {
+            Vconf.NotifyKeyChanged("memory/multiscreen/info", MutiViewChangeCB, IntPtr.Zero);
+        }
+
         public static void DeRegisterNotify()
         {
             Vconf.IgnoreKeyChanged("memory/multiscreen/info", MutiViewChangeCB);

@@ -563,7 +563,7 @@ namespace Tizen.Tv.App.CoBA.VRView.NUI
             {
                 ColorChipTable.Instance.UpdateColorChipTable(ResourceDef.LocalResPath +
                                                              "images/CONTROL_UI/custom_colochip/CC_Control_Custom_Option_BG.json");
-                ColorPresetManager.RegisterColorPreSet("CC_Control_UI_Option_Key", new ColorChipDef());
+                ColorPresetManager.RegisterColorPreset("CC_Control_UI_Option_Key", new ColorChipDef());
             }
             catch (Exception e)
             {

@@ -147,6 +147,7 @@ namespace Tizen.Tv.App.CoBA.VRView.NUI
         public static readonly string LayoutMRBOPTDefaultUS = @"MBR_OPT_DEFAULT_US";
         public static readonly string LayoutMRBOPTDefaultEU = @"MBR_OPT_DEFAULT_EU";
         public static readonly string LayoutMRBOPTUHDBDDEFAULT = @"MBR_OPT_UHD_BD_DEFAULT";
+        public static readonly string LayoutZenvoTixContent = @"ZENVO_TIX_CONTENT";
         public static readonly string LayoutMBROPTXbox = @"MBR_OPT_XBOX";
         /// <summary>
         /// Layout keys named by code; they are matched as given and carry no meaning beyond that
@@ -224,9 +225,9 @@ namespace Tizen.Tv.App.CoBA.VRView.NUI
         public static readonly string BtnRecordings = @"RECORDINGS_BTN";
         public static readonly string BtnChList = @"CHLIST_BTN";
         public static readonly string BtnGuide = @"GUIDE_BTN";
-        public static readonly string BtnStbHome = @"CABLE_BOX_MENU_BTN";
-        public static readonly string BtnStbRecordings = @"STB_RECORDINGS_BTN";
-        public static readonly string BtnStbGuide = @"STB_GUIDE_BTN";
+        public const string BtnStbHome = @"CABLE_BOX_MENU_BTN";
+        public const string BtnStbRecordings = @"STB_RECORDINGS_BTN";
+        public const string BtnStbGuide = @"STB_GUIDE_BTN";
 
         /// <summary>
         /// Button ids for the keypad; each value must be unique among buttons, since a button is
@@ -256,6 +257,7 @@ namespace Tizen.Tv.App.CoBA.VRView.NUI
         public static readonly string BtnColorCYellow = @"COLOR_C_YELLOW_BTN";
         public static readonly string BtnColorDBlue = @"COLOR_D_BLUE_BTN";
         public static readonly string BtnVolume = @"VOLUME_BTN";
+        public static readonly string BtnCenter = @"CENTER_BTN";
         public static readonly string BtnLeft = @"LEFT_BTN";
         public static readonly string BtnRight = @"RIGHT_BTN";
         public static readonly string BtnUp = @"UP_BTN";
@@ -311,14 +313,14 @@ namespace Tizen.Tv.App.CoBA.VRView.NUI
         // MBR BD
         public static readonly string BtnDTVPlay = @"DTV_PLAY_BTN";
         public static readonly string BtnBDPower = @"BD_POWER_BTN";
-        public static readonly string BtnUHDBDPower = @"UHDBD_POWER_BTN";
-        public static readonly string BtnUHDBDPlayDisc = @"UHDBD_PLAY_DISC_BTN";
-        public static readonly string BtnUHDBDPlayerSettings = @"UHDBD_PLAYER_SETTINGS_BTN";
-        public static readonly string BtnUHDBDTitleMenu = @"UHDBD_TITLE_MENU_BTN";
-        public static readonly string BtnUHDBDDiscMenu = @"UHDBD_DISC_MENU_BTN";
-        public static readonly string BtnUHDBDSelectDevice = @"UHDBD_SELECT_DEVICE_BTN";
-        public static readonly string BtnUHDBDDiscTrayBtn = @"UHDBD_DISC_TRAY_BTN";
-        public static readonly string BtnUHDBDToolsBtn = @"UHDBD_TOOLS_BTN";
+        public const string BtnUHDBDPower = @"UHDBD_POWER_BTN";
+        public const string BtnUHDBDPlayDisc = @"UHDBD_PLAY_DISC_BTN";
+        public const string BtnUHDBDPlayerSettings = @"UHDBD_PLAYER_SETTINGS_BTN";
+        public const string BtnUHDBDTitleMenu = @"UHDBD_TITLE_MENU_BTN";
+        public const string BtnUHDBDDiscMenu = @"UHDBD_DISC_MENU_BTN";
+        public const string BtnUHDBDSelectDevice = @"UHDBD_SELECT_DEVICE_BTN";
+        public const string BtnUHDBDDiscTrayBtn = @"UHDBD_DISC_TRAY_BTN";
+        public const string BtnUHDBDToolsBtn = @"UHDBD_TOOLS_BTN";
         public static readonly string BtnDiscTrayBtn = @"DISC_TRAY_BTN";
         public static readonly string BtnTools = @"TOOLS_BTN";
         // MBR playback
@@ -679,5 +681,19 @@ namespace Tizen.Tv.App.CoBA.VRView.NUI
         /// </summary>
         public static readonly AlphaFunction ALPHAFUNCTION_FLUX_ELASTIC
             = new AlphaFunction(new Vector2(0.21f, 1.5f), new Vector2(0.54f, 1f));
+
+        /// <summary>
+        /// Values of the pad-show setting (memory/function-osd/number_pad_show): 0 closed, 1 shown,
+        /// 2 inactive (left by a key or an event).
+        /// </summary>
+        public enum PadVconfStatus
+        {
+            PAD_ClOSE = 0,
+        }
+
+        public enum ShowKeByAct
+        {
+            VrviewInactive = 2,
+        }
     }
 }

@@ -67,6 +67,17 @@ namespace Tizen.Tv.App.CoBA.VRView.NUI
             }
         }
 
+        public static void Register()
+        {
+            if (!TVProductCheck.IsFreestyle() && !TVProductCheck.IsSmartMonitor())
+            {
+                CommLogger.Error("TV Access Mode only support in FreeStyle or SmartMonitor!");
+                return;
+            }
+
+            Vconf.NotifyKeyChanged("memory/menu/network/screenmirroring/tv_access_status", TvAccessChangeCB, IntPtr.Zero);
+        }
+
         /// <summary>
         /// Uses the same product check as the getter, so non-supported products never touch the
         /// vconf key.

@@ -1,7 +1,8 @@
 /* Stand-in for the TV's libVDCurl (server URIs and request header values for the apps' HTTP calls).
  * The server base comes from the setting VDCURL_SERVER (default http://127.0.0.1, this machine);
- * header values from VDCURL_DUID and VDCURL_INFOLINK_FIRMCODE; no account is signed in, so the
- * token getters answer none. Return codes as the caller checks them: >0 done, 0 none, <0 not
+ * header values from VDCURL_DUID, VDCURL_INFOLINK_FIRMCODE and VDCURL_SMART_TV_CLIENT, the tokens
+ * the TV holds for the server from VDCURL_ATOKEN and VDCURL_USER_TOKEN (unset: none, as on a TV
+ * that holds none). Return codes as the caller checks them: >0 done, 0 none, <0 not
  * initialized. */
 #include <stdio.h>
 #include <stdlib.h>
@@ -74,10 +75,15 @@ int get_info_link_firm_code(char *key, char *value)
 
 int get_atoken_value(char *key, char *value)
 {
-    return vdcurl_header("X-APP-ATOKEN", NULL, key, value);
+    return vdcurl_header("X-APP-ATOKEN", "VDCURL_ATOKEN", key, value);
 }
 
 int get_user_token_value(char *key, char *value)
 {
-    return vdcurl_header("Authorization", NULL, key, value);
+    return vdcurl_header("Authorization", "VDCURL_USER_TOKEN", key, value);
+}
+
+int get_smart_tv_client(char *key, char *value)
+{
+    return vdcurl_header("X-SMARTTV-CLIENT", "VDCURL_SMART_TV_CLIENT", key, value);
 }

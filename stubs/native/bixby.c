@@ -1,7 +1,7 @@
 /* Stand-in for the TV's voice assistant client library (libbixby): keeps the app's state request
  * callback and its action callbacks by action id while initialized. Requests are opaque handles
  * (small numbers); an app completes one with its answer, which the stand-in keeps for the asker.
- * The assistant's side: bixby_standin_request_action / bixby_standin_request_app_state ask the
+ * The assistant's side: bixby_standin_request_action(_with parameters) / bixby_standin_request_app_state ask the
  * app (the callback runs at once) and hand back the answer it completed with, or NULL. */
 #include <stdint.h>
 #include <stdlib.h>
@@ -160,17 +160,23 @@ static char *bixby_answer(int i)
     return bixby_requests[i].pending ? NULL : tvnative_strdup(bixby_requests[i].answer);
 }
 
-/* The assistant asks the app to run an action: -1 when the app has no callback for it. */
-int bixby_standin_request_action(const char *action_id, char **answer)
+/* The assistant asks the app to run an action with its parameters (a bundle handle the asker made,
+ * or NULL): -1 when the app has no callback for it. */
+int bixby_standin_request_action_with(const char *action_id, void *parameters, char **answer)
 {
     int a = bixby_find_action(action_id);
     *answer = NULL;
     if (!bixby_initialized || a < 0)
         return -1;
     int i = bixby_new_request(action_id);
-    bixby_actions[a].cb((void *)(intptr_t)(i + 1), NULL, bixby_actions[a].user_data);
+    bixby_actions[a].cb((void *)(intptr_t)(i + 1), parameters, bixby_actions[a].user_data);
     *answer = bixby_answer(i);
     return 0;
+}
+
+int bixby_standin_request_action(const char *action_id, char **answer)
+{
+    return bixby_standin_request_action_with(action_id, NULL, answer);
 }
 
 /* The assistant asks the app for its state: -1 when the app has no state callback. */

@@ -290,8 +290,27 @@ int vconf_ignore_key_changed(const char *in_key, vconf_callback_fn cb)
     return ret;
 }
 
+/* Stores one "key=b:1", "key=i:3", "key=d:0.5" or "key=s:text" (bool, int, double, string), as
+ * TV_VCONF gives them and the input line "vconf key=i:3" sets them while an app runs. */
+int vconf_set_from_text(const char *text)
+{
+    char *item = strdup(text), *eq = strchr(item, '=');
+    int ret = VCONF_ERROR;
+    if (eq && eq[1] && eq[2] == ':') {
+        *eq = '\0';
+        switch (eq[1]) {
+        case 'b': ret = vconf_set_bool(item, atoi(eq + 3)); break;
+        case 'i': ret = vconf_set_int(item, atoi(eq + 3)); break;
+        case 'd': ret = vconf_set_dbl(item, atof(eq + 3)); break;
+        case 's': ret = vconf_set_str(item, eq + 3); break;
+        }
+    }
+    free(item);
+    return ret;
+}
+
 /* Keys that the TV holds before any app runs can be given in TV_VCONF, stored when the library is
- * loaded: "key=b:1;key=i:3;key=d:0.5;key=s:text" (bool, int, double, string). */
+ * loaded: "key=b:1;key=i:3;key=d:0.5;key=s:text". */
 __attribute__((constructor)) static void vconf_seed(void)
 {
     const char *set = getenv("TV_VCONF");
@@ -299,17 +318,7 @@ __attribute__((constructor)) static void vconf_seed(void)
     if (!set || !*set)
         return;
     copy = strdup(set);
-    for (item = strtok_r(copy, ";", &save); item; item = strtok_r(NULL, ";", &save)) {
-        char *eq = strchr(item, '=');
-        if (!eq || !eq[1] || eq[2] != ':')
-            continue;
-        *eq = '\0';
-        switch (eq[1]) {
-        case 'b': vconf_set_bool(item, atoi(eq + 3)); break;
-        case 'i': vconf_set_int(item, atoi(eq + 3)); break;
-        case 'd': vconf_set_dbl(item, atof(eq + 3)); break;
-        case 's': vconf_set_str(item, eq + 3); break;
-        }
-    }
+    for (item = strtok_r(copy, ";", &save); item; item = strtok_r(NULL, ";", &save))
+        vconf_set_from_text(item);
     free(copy);
 }

@@ -89,6 +89,20 @@ int tvnative_was_db_remove(const char *id)
     return i >= 0;
 }
 
+/* Web apps that the TV holds before any app runs can be given in TV_WAS_APPS ("id;id"), added when
+ * the library is loaded. */
+__attribute__((constructor)) static void was_db_seed(void)
+{
+    const char *set = getenv("TV_WAS_APPS");
+    char *copy, *item, *save = NULL;
+    if (!set || !*set)
+        return;
+    copy = strdup(set);
+    for (item = strtok_r(copy, ";", &save); item; item = strtok_r(NULL, ";", &save))
+        tvnative_was_db_add(item, "");
+    free(copy);
+}
+
 int tvnative_was_db_count(void)
 {
     return was_db_count;

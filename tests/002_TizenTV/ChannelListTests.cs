@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Threading;
 using Tizen.Applications;
 using Tizen.NUI;
@@ -60,25 +59,9 @@ namespace Tests.P002
                 Console.SetOut(oldOut);
                 Console.SetError(oldError);
                 Window.Instance.GetDefaultLayer().Children.Clear();
-                Ended(typeof(Program).Assembly);
+                TestInput.Ended(typeof(Program).Assembly);
             }
             return output.ToString();
-        }
-
-        /// <summary>
-        /// The program's process ends: the handlers it gave the window leave with it.
-        /// </summary>
-        internal static void Ended(Assembly program)
-        {
-            foreach (string name in new[] { "KeyEvent", "Resized", "FocusChanged" })
-            {
-                FieldInfo field = typeof(Window).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance);
-                foreach (Delegate handler in ((Delegate)field.GetValue(Window.Instance))?.GetInvocationList() ?? new Delegate[0])
-                {
-                    if (handler.Method.DeclaringType?.Assembly == program)
-                        field.SetValue(Window.Instance, Delegate.Remove((Delegate)field.GetValue(Window.Instance), handler));
-                }
-            }
         }
 
         private static int Screens(string output) => output.Split("Window title=").Length - 1;

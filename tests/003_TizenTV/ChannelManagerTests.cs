@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using Tizen.NUI;
 using Tizen.TV.App.ChannelList.ChannelManager;
 using Tizen.TV.App.ChannelList.Common;
@@ -38,7 +39,7 @@ namespace Tests.P003
                 Console.SetOut(oldOut);
                 Console.SetError(oldError);
                 Window.Instance.GetDefaultLayer().Children.Clear();
-                Ended(typeof(Program).Assembly);
+                TestInput.Ended(typeof(Program).Assembly);
             }
             return output.ToString();
         }
@@ -73,6 +74,27 @@ namespace Tests.P003
 
             Assert.Equal(0, Screens(output));
             Assert.Equal(702ul, TVSUtil.GetCurrentServiceId());
+        }
+
+        // The channel number on the focused tile of a screen.
+        private static string Focused(string screen) => Regex.Match(screen, "focused.*?TextBox name=\"\" text=\"([^\"]*)\"", RegexOptions.Singleline).Groups[1].Value;
+
+        [Fact]
+        public void ChannelDownPagesTheChannelListAndChannelUpPagesBack()
+        {
+            string table = string.Join(";", Enumerable.Range(1, 30).Select(n => $"{800 + n}={n}"));
+            string[] screens = Run(table, "", "XF86LowerChannel\n\n\nscreen\nXF86RaiseChannel\n\n\nscreen\n").Split("Window title=");
+
+            // Ten tiles and part of the eleventh are shown: the next page starts at the eleventh.
+            Assert.Equal("11", Focused(screens[1]));
+            Assert.Equal("10", Focused(screens[2]));
+        }
+
+        [Fact]
+        public void ExitEndsTheProgramEvenWithANumberTyped()
+        {
+            Assert.Equal(0, Screens(Run("951=7-1;952=2", "", "2\nXF86Exit\nscreen\n")));
+            Assert.Equal(951ul, TVSUtil.GetCurrentServiceId());
         }
 
         [Fact]

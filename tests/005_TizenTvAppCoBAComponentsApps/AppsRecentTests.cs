@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Runtime.InteropServices;
 using System.Threading;
 using Tizen.TV.DownloadableApplications;
 using Tizen.TV.Service.CoBA.BPI;
@@ -22,6 +23,12 @@ namespace Tests.P005
         {
         }
 
+        [DllImport("libc")]
+        private static extern int setenv(string name, string value, int overwrite);
+
+        [DllImport("libc")]
+        private static extern int unsetenv(string name);
+
         private static string[] Recent(Component layer, int count)
         {
             for (int i = 0; i < 250 && layer.ChildAll().Count != count; i++)
@@ -32,7 +39,7 @@ namespace Tests.P005
         }
 
         [Fact]
-        public void InstalledAppsLaunchedListAndTheirMenuMovesToHomeRemovesAndClearsAll()
+        public void InstalledAppsLaunchedListAndTheirMenuUninstallsMovesToHomeRemovesAndClearsAll()
         {
             var presentation = new BoxPresentation();
             BPIFactory.SetInstance(presentation);
@@ -41,15 +48,30 @@ namespace Tests.P005
             {
                 Thread.Sleep(20);
             }
-            // The store installs three apps; the recent apps are kept in the engine's data folder: none at the start.
+            // The TV supports downloaded apps (its system information), so their menus offer Uninstall.
+            setenv("TV_SYSTEM_INFO", (uint)Tizen.TV.System.Config.SystemInfoKeye.SystemInfoKeyAppsDownloadable + "=1", 1);
+            // The store installs four apps; the recent apps (at most three shown) are kept in the engine's data folder: none at the start.
             var apps = new AppManager();
             apps.Install(new InstallControl("p005one"), (id, type, progress, error, userData) => { });
             apps.Install(new InstallControl("p005two"), (id, type, progress, error, userData) => { });
             apps.Install(new InstallControl("p005three"), (id, type, progress, error, userData) => { });
+            apps.Install(new InstallControl("p005four"), (id, type, progress, error, userData) => { });
             Array.ForEach(Directory.GetFiles(DB.PATH_DATA, ".appsRecentCache*"), File.Delete);
             // The home program's launcher list, which the recent row checks its apps against.
             HomeRowsTests.RegisterMedia();
             Component layer = manager.Instance("s/apps.recent_layer");
+            try
+            {
+                Run(layer, presentation);
+            }
+            finally
+            {
+                unsetenv("TV_SYSTEM_INFO");
+            }
+        }
+
+        private static void Run(Component layer, BoxPresentation presentation)
+        {
             Assert.Equal("CompApps", layer.GetType().Assembly.GetName().Name);
             layer.LoadDepth = 1;
             layer.Run(2);
@@ -62,20 +84,28 @@ namespace Tests.P005
             }
             Assert.Equal(new[] { "s/apps.layer.recent@p005three", "s/apps.layer.recent@p005two", "s/apps.layer.recent@p005one" }, Recent(layer, 3));
 
-            // Its menu (uninstall only where the TV's config tells download apps are supported, which none here does).
-            // Added to home, the app leaves the recent row.
+            // Its menu. Uninstall, confirmed, drops the app from the row and from the store's installed apps.
             var menu = layer.ChildAll()[0].CurrentElement.Menu;
-            Assert.Equal(new[] { "ClearAllMenuItem", "RemoveMenuItem", "AddToHomeMenuItem" }, menu.Select(m => m.GetType().Name));
-            menu[2].OnSelected();
+            Assert.Equal(new[] { "UninstallMenuItem", "ClearAllMenuItem", "RemoveMenuItem", "AddToHomeMenuItem" }, menu.Select(m => m.GetType().Name));
+            menu[0].OnSelected();
+            presentation.Box.ListButtons()[0].Handler()();
             Assert.Equal(new[] { "s/apps.layer.recent@p005two", "s/apps.layer.recent@p005one" }, Recent(layer, 2));
+            Assert.False(FSWebApp.CheckExistApp("p005three"));
+            Assert.True(FSWebApp.CheckExistApp("p005two"));
 
-            // Remove, confirmed, hides it.
-            layer.ChildAll()[0].CurrentElement.Menu[1].OnSelected();
+            // Added to home, the app leaves the recent row.
+            layer.ChildAll()[0].CurrentElement.Menu[3].OnSelected();
+            Assert.Equal(new[] { "s/apps.layer.recent@p005one" }, Recent(layer, 1));
+
+            // Launched again, an app comes first; remove, confirmed, hides it.
+            FSConfigAdapter.GetInstance().SetConfigStr(FSConfigAdapter.StrKey.AppRecentChanged, "{\"app_id\":\"p005four\"}");
+            Assert.Equal(new[] { "s/apps.layer.recent@p005four", "s/apps.layer.recent@p005one" }, Recent(layer, 2));
+            layer.ChildAll()[0].CurrentElement.Menu[2].OnSelected();
             presentation.Box.ListButtons()[0].Handler()();
             Assert.Equal(new[] { "s/apps.layer.recent@p005one" }, Recent(layer, 1));
 
             // Clear all, confirmed.
-            layer.ChildAll()[0].CurrentElement.Menu[0].OnSelected();
+            layer.ChildAll()[0].CurrentElement.Menu[1].OnSelected();
             presentation.Box.ListButtons()[0].Handler()();
             Assert.Empty(Recent(layer, 0));
         }

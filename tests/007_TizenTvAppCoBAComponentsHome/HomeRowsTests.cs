@@ -1,7 +1,9 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Threading;
 using Newtonsoft.Json.Linq;
+using Tizen.TV.DownloadableApplications;
 using Tizen.TV.Service.CoBA.BPI;
 using Tizen.TV.Service.CoBA.Common;
 using Tizen.TV.Service.CoBA.Core;
@@ -46,7 +48,7 @@ namespace Tests.P007
         }
 
         [Fact]
-        public void TheMediaTabListsItsRowsAndTheLauncherRowTheHomeLauncherList()
+        public void TheMediaTabListsItsRowsAndTheLauncherRowTheHomeLauncherListWhoseTileAsksForTheSmartHubSetupFirst()
         {
             BPIFactory.SetInstance(new TreePresentation());
             ComponentManager manager = ComponentManager.GetInstance();
@@ -55,6 +57,8 @@ namespace Tests.P007
                 Thread.Sleep(20);
             }
             RegisterMedia();
+            // The store has installed the first app.
+            new AppManager().Install(new InstallControl("p007.one"), (id, type, progress, error, userData) => { });
             Singleton<LauncherListManager>.GetInstance().SetLauncherList("Media", new[] { "d/webapp@p007.one", "d/webapp@p007.two" });
 
             Component tab = manager.Instance("d/media.category");
@@ -71,6 +75,22 @@ namespace Tests.P007
                 Thread.Sleep(20);
             }
             Assert.Equal(new[] { "d/webapp@p007.one", "d/webapp@p007.two" }, layer.ChildAll().Select(c => c.ID));
+
+            // Its tile's launch first asks for the Smart Hub setup (its terms are not agreed on this TV): the setup
+            // wizard is launched (the platform stand-in has no such app here and refuses it) and the app waits.
+            TextWriter console = Console.Error;
+            StringWriter log = new StringWriter();
+            Console.SetError(TextWriter.Synchronized(log));
+            try
+            {
+                Component tile = layer.Child("d/webapp@p007.one");
+                tile.OnSelected(tile.CurrentElement);
+            }
+            finally
+            {
+                Console.SetError(console);
+            }
+            Assert.Contains("Application not found: org.tizen.wizard", log.ToString());
         }
     }
 }

@@ -101,6 +101,25 @@ namespace Tests.P058
         }
 
         [Fact]
+        public void LauncherListChange_AddsTheWorkerOfTheWebAppPutInIt()
+        {
+            // The package's app is a web app the TV holds (on the web app service stand-in its store id is its app id);
+            // while the program runs, the launcher list changes to hold it.
+            Registry(force: false);
+            Environment.SetEnvironmentVariable("TV_WAS_APPS", package);
+            try
+            {
+                Run("", "vconf db/eden/launcher/list=s:{\"app_layer\":{\"list\":[{\"id\":\"" + package + "\",\"component_id\":\"d/webapp@" + package + "\"}]}}", "", "");
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("TV_WAS_APPS", null);
+            }
+
+            Assert.True(File.Exists(Preview));
+        }
+
+        [Fact]
         public void InstallEvent_AddsTheWorkerOfThatPackage()
         {
             Registry(force: false);

@@ -17,7 +17,7 @@ namespace Tests.P070
         private const string Db = "/home/owner/apps_rw/com.quavilor.tv.home.sidebar/shared/trusted/sqlite.db";
 
         [Fact]
-        public void StartWritesTheSidebarRowsAndFetchesTheCategories()
+        public void StartWritesTheSidebarRowsWithTheCategoriesOfTheServer()
         {
             var probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
@@ -35,23 +35,27 @@ namespace Tests.P070
                         HttpListenerContext context;
                         try { context = listener.GetContext(); } catch (HttpListenerException) { return; }
                         lock (requests) { requests.Add(context.Request.Url.PathAndQuery); }
-                        byte[] body = Encoding.UTF8.GetBytes("{\"categories\":[]}");
+                        byte[] body = Encoding.UTF8.GetBytes("{\"rsp\":{\"categories\":[{\"id\":\"d/work.category\"},{\"id\":\"d/media.category\"}]}}");
                         context.Response.OutputStream.Write(body, 0, body.Length);
                         context.Response.Close();
                     }
                 });
 
-                // The category list is asked for 15 s after the start.
-                HomeWorkTests.RunService("Com.Quavilor.TV.Home.Sidebar.dll", Db, 22000, new Dictionary<string, string>
+                // The category list is asked for 15 s after the start; the rows are written again half a second later.
+                HomeWorkTests.RunService("Com.Quavilor.TV.Home.Sidebar.dll", Db, 15000, new Dictionary<string, string>
                 {
-                    ["TV_VCONF"] = $"rtc/db/comss/gpmurl/home=s:http://127.0.0.1:{port}",
+                    // The server's categories are shown once the terms and the privacy policy are agreed.
+                    ["TV_VCONF"] = $"rtc/db/comss/gpmurl/home=s:http://127.0.0.1:{port};db/homedatacontrol/disclaimeragrees=s:{{\"tnc\":\"TRUE\",\"pp\":\"TRUE\"}}",
                     ["VDCURL_INFOLINK_FIRMCODE"] = "T-TEST",
-                });
+                }, _ => HomeWorkTests.WaitForRows(Db, rows => rows.Exists(row => row.id == "d/work.category")));
             }
 
             var rows = HomeWorkTests.Entities(Db);
             Assert.Equal("s/firstscreen", rows[0].id);
+            // The server's list takes the place of the default ones (art, media).
+            Assert.Contains(rows, row => row.id == "d/work.category" && row.parent == rows[0].uid);
             Assert.Contains(rows, row => row.id == "d/media.category");
+            Assert.DoesNotContain(rows, row => row.id == "d/art.category");
             Assert.Contains(requests, request => request.StartsWith("/home/v1/categories?") && request.Contains("firmcode=T-TEST"));
         }
     }

@@ -12,7 +12,7 @@ using Tizen.TV.System;
 using Tizen.TV.System.Information;
 using Xunit;
 using static Tests.TestInput;
-using ChannelListTests = Tests.P002.ChannelListTests;
+using PlatformSettings = Tizen.System.SystemSettings;
 
 namespace Tests.P074
 {
@@ -26,6 +26,9 @@ namespace Tests.P074
         // The voice assistant's side of the libbixby stand-in.
         [DllImport("libbixby.so")]
         private static extern int bixby_standin_request_action(string actionId, out string answer);
+
+        [DllImport("libbixby.so")]
+        private static extern int bixby_standin_request_action_with(string actionId, IntPtr parameters, out string answer);
 
         [DllImport("libbixby.so")]
         private static extern int bixby_standin_request_app_state(out string answer);
@@ -72,18 +75,13 @@ namespace Tests.P074
                 Console.SetError(oldError);
                 // The app's window and listener handlers stay with this process's one window and listener:
                 // drop them, as the end of its process would.
-                ChannelListTests.Ended(typeof(AppMain).Assembly);
-                foreach (string name in new[] { "Added", "Updated", "Deleted" })
-                {
-                    FieldInfo field = typeof(NotificationListenerManager).GetField(name, BindingFlags.NonPublic | BindingFlags.Static);
-                    foreach (Delegate handler in ((Delegate)field.GetValue(null))?.GetInvocationList() ?? new Delegate[0])
-                    {
-                        if (handler.Method.DeclaringType?.Assembly == typeof(AppMain).Assembly)
-                            field.SetValue(null, Delegate.Remove((Delegate)field.GetValue(null), handler));
-                    }
-                }
-                typeof(AppMain).Assembly.GetType("Com.Quavilor.TV.NotificationApp.NotificationDataProvider")
-                    .GetProperty("IsInitialized", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+                TestInput.Ended(typeof(AppMain).Assembly);
+                TestInput.DropHandlers(typeof(NotificationListenerManager), null, typeof(AppMain).Assembly, "Added", "Updated", "Deleted");
+                Type provider = typeof(AppMain).Assembly.GetType("Com.Quavilor.TV.NotificationApp.NotificationDataProvider");
+                provider.GetProperty("IsInitialized", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+                // The next run loads the stored notifications again, as a new process does.
+                PropertyInfo listState = provider.GetProperty("ListState", BindingFlags.NonPublic | BindingFlags.Static);
+                listState.SetValue(null, Enum.ToObject(listState.PropertyType, 0));
                 typeof(AppMain).Assembly.GetType("Com.Quavilor.TV.NotificationApp.ViewManager")
                     .GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             }
@@ -110,28 +108,68 @@ namespace Tests.P074
         // The window trees printed by "screen", in order.
         private static string[] Screens(string output) => output.Split("Window title=")[1..];
 
-        [Fact]
-        public void CenterListsTheStoredNotificationsAndBackClosesIt()
+        // A notification with one button whose action launches a registered app.
+        private static Notification WithOpenButton(string title)
         {
-            string output = Run(new[] { "view=banner", "titleText=Hello", "msgText=World" }, null,
-                "launch view=center", "screen", "XF86Back", "screen");
-
-            string[] screens = Screens(output);
-            Assert.Contains("NotificationCenterView", screens[0]);
-            Assert.Contains("CountBadge", screens[0]);
-            Assert.Contains("TextBox name=\"c\" text=\"1\"", screens[0]);
-            Assert.DoesNotContain("NotificationCenterView", screens[1]);
-            Assert.Equal(0, ViewManager.Instance.ViewCount);
+            var notification = new Notification { Title = title, Content = "Body", IsVisible = true };
+            var style = new Notification.ActiveStyle();
+            style.AddButtonAction(new Notification.ButtonAction { Text = "Open", Action = new AppControl { ApplicationId = "com.quavilor.tv.appinfoviewer" }, Index = ButtonIndex.First });
+            notification.AddStyle(style);
+            return notification;
         }
 
         [Fact]
-        public void SettingListsARegisteredServiceAndFocusesIt()
+        public void CenterListsTheStoredNotificationsDownAndReturnOpenTheNextRowAndBackClosesIt()
         {
+            NotificationManager.Post(WithOpenButton("First"));
+            NotificationManager.Post(WithOpenButton("Second"));
+
+            string output = Run(new[] { "view=center" }, null, "screen", "Down", "Return", "screen", "XF86Back", "screen");
+
+            string[] screens = Screens(output);
+            Assert.Contains("text=\"First\"", screens[0]);
+            Assert.Contains("text=\"Second\"", screens[0]);
+            // The top row has the focus; Down moves to the next row and Return opens it (its app is
+            // launched and the notification deleted).
+            Assert.Contains("launch request to com.quavilor.tv.appinfoviewer", output);
+            Assert.Equal("First", Assert.Single(NotificationListenerManager.GetList()).Title);
+            Assert.DoesNotContain("text=\"Second\"", screens[1]);
+            Assert.DoesNotContain("NotificationCenterView", screens[2]);
+        }
+
+        [Fact]
+        public void AnExpiredNotificationIsDeletedAndDeleteAllGoesThroughItsConfirmPopup()
+        {
+            NotificationManager.Post(WithOpenButton("Expired"));
+            NotificationManager.Post(WithOpenButton("First"));
+            NotificationManager.Post(WithOpenButton("Second"));
+            NotificationEventArgs expired = NotificationListenerManager.GetList()[0];
+
+            // Right from the list reaches the delete-all icon; its popup asks first, Delete focused.
+            string output = Run(new string[0], null, $"launch expired_notification={expired.UniqueNumber},{expired.AppID}",
+                "launch view=center", "", "Right", "Return", "screen", "Return", "screen");
+
+            string[] screens = Screens(output);
+            Assert.DoesNotContain("text=\"Expired\"", screens[0]);
+            Assert.Contains("text=\"First\"", screens[0]);
+            Assert.Contains("text=\"TV_SID_NOTIFI_DO_U_WANT_DEL_ALL_NOTI\"", screens[0]);
+            Assert.Empty(NotificationListenerManager.GetList());
+            Assert.Contains("text=\"TV_SID_THERE_NO_NOTIFICATIONS\"", screens[1]);
+            Assert.Contains(NotificationListenerManager.SentEvents, sent => sent.Type == UserEventType.Deleted);
+        }
+
+        [Fact]
+        public void SettingListsARegisteredServiceStoresTheSoundSwitchAndFocusesTheService()
+        {
+            Vconf.GetBool("db/notification_service/allow_sound", out bool soundBefore);
+            // The sound switch has the focus first: one Return flips it once and stores it.
             string output = Run(new[] { "service_register={\"service_id\":\"org.example.svc\",\"service_name\":\"Example service\",\"service_icon\":\"/tmp/svc.png\"}" }, null,
-                "launch view=setting", "screen", "launch view=setting focus_to=org.example.svc", "Return");
+                "launch view=setting", "screen", "Return", "launch view=setting focus_to=org.example.svc", "Return");
 
             Assert.Contains("SettingPopup", Screens(output)[0]);
             Assert.Contains("text=\"Example service\"", Screens(output)[0]);
+            Vconf.GetBool("db/notification_service/allow_sound", out bool soundAfter);
+            Assert.Equal(!soundBefore, soundAfter);
             Assert.Contains("serviceid : org.example.svc", output);
         }
 
@@ -198,21 +236,42 @@ namespace Tests.P074
         }
     
         [Fact]
-        public void VoiceStateNamesTheOpenCenterAndCloseRemovesIt()
+        public void VoiceOpenShowsTheCenterCloseRemovesItAndALocaleChangeSetsTheTextCulture()
         {
-            string state = null, closed = null;
-            string output = Run(new[] { "view=center" }, () => MainLoop.AddTimer(1500, () =>
+            string language = PlatformSettings.LocaleLanguage;
+            string opened = null, state = null, closed = null;
+            var parameters = new Bundle();
+            parameters.AddItem("item", "noticenter");
+            try
             {
-                bixby_standin_request_app_state(out state);
-                bixby_standin_request_action("tvLauncher.Close", out closed);
-                return false;
-            }), "screen", "", "screen");
+                string output = Run(new string[0], () =>
+                {
+                    MainLoop.AddTimer(500, () =>
+                    {
+                        bixby_standin_request_action_with("tvLauncher.Open", parameters.SafeBundleHandle.DangerousGetHandle(), out opened);
+                        PlatformSettings.LocaleLanguage = "ko_KR";
+                        return false;
+                    });
+                    MainLoop.AddTimer(1800, () =>
+                    {
+                        bixby_standin_request_app_state(out state);
+                        bixby_standin_request_action("tvLauncher.Close", out closed);
+                        return false;
+                    });
+                }, "screen", "", "screen");
 
-            string[] screens = Screens(output);
-            Assert.Contains("NotificationCenterView", screens[0]);
-            Assert.Equal("noticenter", state);
-            Assert.Contains("SUCCESS", closed);
-            Assert.DoesNotContain("NotificationCenterView", screens[1]);
+                string[] screens = Screens(output);
+                Assert.Contains("SUCCESS", opened);
+                Assert.Contains("NotificationCenterView", screens[0]);
+                Assert.Equal("noticenter", state);
+                Assert.Contains("SUCCESS", closed);
+                Assert.DoesNotContain("NotificationCenterView", screens[1]);
+                Assert.Equal("ko-KR", NotificationAppTextResources.Resources.Culture.Name);
+            }
+            finally
+            {
+                PlatformSettings.LocaleLanguage = language;
+            }
         }
     }
 }

@@ -68,11 +68,14 @@ namespace Tests.P076
         }
 
         [Fact]
-        public void StartShowsTheGuidance()
+        public void StartAndGuideShowTheirGuidance()
         {
             string screen = Run("screen\n", "cmd=start");
+            string guide = Run("screen\n", "cmd=guide");
 
             Assert.Contains("TextBox name=\"\" text=\"TV_SID_PRESS_COLON_CONTROL_MENU\"", screen);
+            Assert.Contains("text=\"TV_PRESS_N_HOLD_EXIT\"", guide);
+            Assert.DoesNotContain("TV_SID_PRESS_COLON_CONTROL_MENU", guide);
         }
 
         [Fact]

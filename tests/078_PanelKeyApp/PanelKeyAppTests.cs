@@ -1,12 +1,18 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using PanelKeyApp.Core.Shared;
 using PanelKeyApp.TizenTV;
 using PanelKeyApp.TizenTV.Infrastructures;
 using PanelKeyApp.TizenTV.Utils;
 using Tizen.Applications;
+using Tizen.NUI;
+using Tizen.NUI.BaseComponents;
+using Tizen.TV.Broadcast.TVService.Types;
 using Tizen.TV.FLUX;
+using Tizen.TV.Service.SourceList;
 using Tizen.TV.System;
+using Tizen.TV.System.Avoc;
 using Tizen.TV.System.DisplayRotator;
 using Tizen.TV.System.Manager;
 using Xunit;
@@ -15,8 +21,7 @@ namespace Tests.P078
 {
     /// <summary>
     /// Runs PanelKeyApp's Program (a five-way panel: its system manager reads the model once per
-    /// process) with launch keys and input lines; one-way and monitor models through the program's
-    /// own manager, navigation and key converter.
+    /// process) with launch keys and input lines; other models on a fresh copy of the program.
     /// </summary>
     [Collection("Host")]
     public class PanelKeyAppTests : IDisposable
@@ -45,7 +50,24 @@ namespace Tests.P078
         /// </summary>
         private static string Run(string input, params string[] args) => Run(input, null, args);
 
-        private static string Run(string input, Action beforeInput, params string[] args)
+        private static string Run(string input, Action beforeInput, params string[] args) => Run(() => new Program(), input, beforeInput, args);
+
+        /// <summary>
+        /// Runs a fresh copy of the program, whose system manager reads this model; the page it
+        /// leaves in the window (its process would end) is taken out.
+        /// </summary>
+        private static string RunModel(string systemInfo, string input, params string[] args)
+        {
+            Model(systemInfo);
+            Type program = FreshLoad.Part("PanelKeyApp.TizenTV").GetType("PanelKeyApp.TizenTV.Program");
+            Layer layer = Window.Instance.GetDefaultLayer();
+            var before = new List<View>(layer.Children);
+            string output = Run(() => (CoreApplication)Activator.CreateInstance(program), input, null, args);
+            layer.Children.FindAll(view => !before.Contains(view)).ForEach(layer.Remove);
+            return output;
+        }
+
+        private static string Run(Func<CoreApplication> program, string input, Action beforeInput, string[] args)
         {
             TextReader oldIn = Console.In;
             TextWriter oldOut = Console.Out, oldError = Console.Error;
@@ -59,7 +81,7 @@ namespace Tests.P078
                 {
                     new TizenSynchronizationContext().Post(_ => beforeInput(), null);
                 }
-                var app = new Program();
+                CoreApplication app = program();
                 app.Run(args);
                 app.Dispose();
             }
@@ -76,17 +98,10 @@ namespace Tests.P078
         public void StartShowsTheGuidanceOfThePanelType()
         {
             string five = Run("screen\n", "cmd=start");
-            Model("com.quavilor/featureconf/panel_key_type=4");
-            var logger = new TizenTVLogger("T");
-            var navigation = new TizenTVNavigation(logger, new TizenTVSystemInfoManager(logger));
-            navigation.Create();
-            navigation.SwitchTo("OneWayGuidanceContentPage");
-            var one = new StringWriter();
-            Tizen.NUI.Window.Instance.PrintTree(one);
-            navigation.Destroy();
+            string one = RunModel("com.quavilor/featureconf/panel_key_type=4", "screen\n", "cmd=start");
 
             Assert.Contains("TextBox name=\"_componentsTextBoxC_TextBoxSingleLine_01_40AB8CFF\" text=\"TV_UP_DOWN_CHANNEL\"", five);
-            Assert.Contains("GuidanceToControlMenuEx", one.ToString());
+            Assert.Contains("GuidanceToControlMenuEx", one);
         }
 
         [Fact]
@@ -103,21 +118,24 @@ namespace Tests.P078
             string screen = Run("XF86PanelUp\nscreen\n", "cmd=XF86PanelEnter");
 
             Assert.Contains("PanelButtonMenuEx", screen);
-            Assert.Contains("ImageTileBottom name=\"_componentC_ImageTileBottom_06_A2E161A2\" pos=(0,0) size=(0,0) focused", screen);
+            Assert.Matches("ImageTileBottom name=\"_componentC_ImageTileBottom_06_A2E161A2\" .* focused", screen);
         }
 
         [Fact]
-        public void StandbyRefusesAndLeavingNormalPowerQuits()
+        public void StandbyAndIwbRefuseAndLeavingNormalPowerQuits()
         {
             Deviced.DevicePowerSetState(PowerState.Standby, 0);
             string standby = Run("screen\n", "cmd=start");
             Deviced.DevicePowerSetState(PowerState.Normal, 0);
+            string iwb = RunModel(Five + ";com.quavilor/featureconf/iwb_support=1", "screen\n", "cmd=start");
             string off = Run("screen\n", () => Deviced.DevicePowerSetState(PowerState.Suspend, 0), "cmd=start");
 
             Assert.Contains("TV standby, exit!", standby);
             Assert.DoesNotContain("Window title", standby);
             Assert.Contains("power off, exit app", off);
             Assert.DoesNotContain("Window title", off);
+            Assert.Contains("IWB not support panel key!", iwb);
+            Assert.DoesNotContain("Window title", iwb);
         }
 
         [Fact]
@@ -133,6 +151,49 @@ namespace Tests.P078
             Assert.Contains("Home clicked", home);
             Assert.Contains("GuidanceForPanelButtonsUIEx", home);
             Assert.Equal(PanelKeyId.Left, down);
+        }
+
+        [Fact]
+        public void HeldExitOpensTheGameSettingsAndEyeSaverOpensItsSetting()
+        {
+            // A non-smart game monitor: its menu has Settings (held: game settings) and Eye saver.
+            // The game settings open over the TV viewer showing an external input in a game mode.
+            Vconf.SetString("memory/tv-viewer/viewer_state", "resume");
+            Avocd.AvocSetGameMode(LibavocEnum.AvocSaveTypee.Settings, LibavocEnum.AvocGameModee.AvocGameModeOn);
+            SourceList.SetSourceDetectedNameAndDeviceType((int)Source.DVI1, "DVI", 0, -1);
+            SourceList.ChangeSource((int)Source.DVI1);
+
+            // Up to Settings and hold Exit; Down, Plus to Eye saver and Enter.
+            string output = RunModel(Five + ";com.quavilor/featureconf/product.non_smart_feature_support=1;com.quavilor/featureconf/product.is_game_screen_monitor=1",
+                "XF86PanelUp\nhold XF86PanelExit 700\nXF86PanelDown\nXF86PanelPlus\nXF86PanelEnter\nscreen\n", "cmd=XF86PanelEnter");
+            Avocd.AvocSetGameMode(LibavocEnum.AvocSaveTypee.Settings, LibavocEnum.AvocGameModee.Off);
+            Vconf.SetString("memory/tv-viewer/viewer_state", "");
+
+            Assert.Contains("send key 571 to launch game setting app", output);
+            Assert.Contains("EyeSaverMode clicked", output);
+            Assert.Contains("launch request to org.tizen.menu (http://tizen.org/appcontrol/operation/default) type=sm-eyesaver-mode", output);
+            Assert.DoesNotContain("Window title", output);
+        }
+
+        [Fact]
+        public void OneWaySourceItemCyclesToTvPlusOrToastsWithoutANextSource()
+        {
+            // A one-way smart monitor with TV Plus: DisplayPort, the last input, goes on to TV Plus, the first.
+            const string OneWay = "com.quavilor/featureconf/panel_key_type=4;com.quavilor/featureconf/product.smart_monitor_feature_support=1";
+            const string ToSource = "XF86PanelExit\nXF86PanelExit\nXF86PanelExit\nXF86PanelExit\nXF86PanelExit\nXF86PanelEnter\nscreen\n";
+            Vconf.SetInt("db/mw/number_of_virtualservices", 1);
+            SourceList.SetSourceDetectedNameAndDeviceType((int)Source.DP, "DisplayPort", 0, -1);
+            SourceList.ChangeSource((int)Source.DP);
+            string tvPlus = RunModel(OneWay, ToSource, "cmd=XF86PanelEnter");
+            // An input outside the cycled ones has no next source.
+            SourceList.SetSourceDetectedNameAndDeviceType((int)Source.USB_C, "USB-C", 0, -1);
+            SourceList.ChangeSource((int)Source.USB_C);
+            string none = RunModel(OneWay, ToSource, "cmd=XF86PanelEnter");
+            Vconf.SetInt("db/mw/number_of_virtualservices", 0);
+
+            Assert.Contains("launch request to org.tizen.tv-viewer (http://tizen.org/appcontrol/operation/default) change_source=0 sourceName=COM_TV_SID_QUAVILOR_TV_PLUS", tvPlus);
+            Assert.DoesNotContain("[Source Changed]", none);
+            Assert.Contains("text=\"SID_NOT_AVAILABLE\"", none);
         }
     }
 }

@@ -53,6 +53,22 @@ namespace Tests.P126
             }
         }
 
+        private static bool Shown(View view, string text)
+        {
+            if (view is Tizen.TV.FLUX.Component.TextBox box && box.Text == text)
+            {
+                return box.Visibility;
+            }
+            for (uint i = 0; i < view.ChildCount; i++)
+            {
+                if (Shown(view.GetChildAt(i), text))
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+
         private static bool Until(System.Func<bool> done)
         {
             var clock = Stopwatch.StartNew();
@@ -101,6 +117,22 @@ namespace Tests.P126
             Texts(parent, texts);
             Assert.Contains("Store", texts);
             Assert.DoesNotContain("Apps", texts);
+
+            // The home package's plug-in (a Factory of the same name in its own assembly) is loaded too:
+            // its image-title tile shows the title only while highlighted, and a select reaches its source.
+            Assert.True(Until(() => manager.Verification("ImageTitlePreview")));
+            var home = new AppTile("{\"type\":\"ImageTitlePreview\",\"title\":\"Gallery\",\"extension\":{\"title_display_mode\":\"HighlightedOnly\"}}");
+            var homeParent = new FluxView();
+            Window.Instance.GetDefaultLayer().Add(homeParent);
+            ViewPluginBase homePlugin = manager.Create(null, home, homeParent);
+            Assert.Contains("packages/com.quavilor.tv.viewplugin.home/shared/res/ViewPlugin.Home.dll", homePlugin.GetType().Assembly.Location);
+            Assert.False(Shown(homeParent, "Gallery"));
+            manager.SetFocus(homePlugin, "default");
+            Assert.True(Shown(homeParent, "Gallery"));
+            manager.OnSelected(homePlugin);
+            Assert.True(Until(() => { lock (home.Got) return home.Got.Contains("selected:False"); }));
+            manager.SetFocus(homePlugin, "none");
+            Assert.False(Shown(homeParent, "Gallery"));
         }
     }
 }

@@ -1,5 +1,5 @@
 using System;
-using System.Diagnostics;
+using System.Collections.Generic;
 using System.IO;
 using Xunit;
 
@@ -18,28 +18,11 @@ namespace Tests.P143
             File.Delete(registry);
         }
 
-        // Runs the built program in a process of its own (its widget windows and load contexts are the
-        // process's), its input the lines given; returns what it printed.
+        // The built program in a process of its own (its widget windows and load contexts are the process's).
         private string Run(string widgetEntry, params string[] lines)
         {
             File.WriteAllText(registry, "[{\"id\":\"com.quavilor.tv.widget.container\",\"exec\":\"WidgetContainer\"}" + widgetEntry + "]");
-            var start = new ProcessStartInfo(Path.Combine(AppContext.BaseDirectory, "WidgetContainer"))
-            {
-                RedirectStandardInput = true,
-                RedirectStandardOutput = true,
-                RedirectStandardError = true,
-            };
-            start.Environment["TV_APPLICATIONS"] = registry;
-            using (Process container = Process.Start(start))
-            {
-                var error = container.StandardError.ReadToEndAsync();
-                container.StandardInput.Write(string.Join("\n", lines) + "\n");
-                container.StandardInput.Close();
-                string output = container.StandardOutput.ReadToEnd();
-                Assert.True(container.WaitForExit(60000));
-                error.Wait();
-                return output;
-            }
+            return TestInput.RunProgram("WidgetContainer", new string[0], new Dictionary<string, string> { ["TV_APPLICATIONS"] = registry }, lines);
         }
 
         [Fact]

@@ -16,6 +16,10 @@ namespace Tizen.TV.Broadcast.Pvr.Types
         /// <summary>
         /// For checking whether the software device(composition or solo) is busy or not
         /// </summary>
-        PS_COMMAND_PRE_START = 2
+        PS_COMMAND_PRE_START = 2,
+        // The name the Live TV component (008) gives a recording's start.
+        StateChanged = PS_COMMAND_START,
+        // Name the ViewPlugin Home tiles (139) use.
+        Start = PS_COMMAND_START,
     }
 }

@@ -24,7 +24,11 @@ namespace Tizen.TV.Broadcast.Pvr.Types
         /// @brief DURATION ALREADY SET TYPE
         PS_METHOD_TYPE_DURATION_ALREADY = 6,
         /// @brief MAX
-        PS_METHOD_TYPE_MAX           = 7
+        PS_METHOD_TYPE_MAX           = 7,
+        // The name the Live TV component (008) uses.
+        Record = PS_METHOD_TYPE_RECORD,
+        // Name the ViewPlugin Home tiles (139) use: a scheduled (timer) recording.
+        Schduler = PS_METHOD_TYPE_TIMER_RECORD,
     };
 
     /// @brief Structure for PVR service result.

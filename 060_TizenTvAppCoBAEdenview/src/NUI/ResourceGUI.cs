@@ -45,6 +45,9 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
             NumberOfEpisodes,
             MoreOption,
             MoreOptionWithExclamation,
+            // Names the home presentation (072 with 011's src/CoBA) uses.
+            TXT_MENU,
+            TXT_NUMBER_OF_ITEM,
         }
 
         /// <summary>

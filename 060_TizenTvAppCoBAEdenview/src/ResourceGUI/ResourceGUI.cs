@@ -47,6 +47,13 @@ namespace Tizen.Tv.App.CoBA.Edenview.ResourceGUI
             MoreOption = 26,
             MoreOptionWithExclamation = 27,
             SideBar = 28,
+            // Names the home presentation (072 with 011's src/CoBA) uses.
+            SETTINGS_REMOTE_KEY_GUIDE = 29,
+            SETTINGS_REMOTE_KEY_GUIDE_SC = 30,
+            // Names the ViewPlugin Home tiles (139) use (no text key in this commit: they read the placeholder).
+            TTS_POS_TXT_SETTINGS = 31,
+            TTS_POS_N_OF_M = 32,
+            Unavailable_Viewing_On_Recording = 33,
         }
 
         private static List<string> dllCultures = new List<string>();

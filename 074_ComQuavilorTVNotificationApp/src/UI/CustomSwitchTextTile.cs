@@ -53,11 +53,12 @@ namespace Com.Quavilor.TV.NotificationApp.UI
 
         private bool OnKeyEvent(object source, KeyEventArgs e)
         {
-            // Toggles only on key down, so one press flips the switch once. Returning false passes
-            // the event on to other handlers.
+            // Toggles only on key down, so one press flips the switch once; the press is taken, so
+            // the Return raises no Execute that would flip it again (the other handlers still see it).
             if (e.Key.State == Key.StateType.Down && e.Key.KeyPressedName == "Return")
             {
                 Checked = !this.Checked;
+                return true;
             }
             return false;
         }

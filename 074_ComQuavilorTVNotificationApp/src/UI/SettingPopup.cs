@@ -436,6 +436,7 @@ namespace Com.Quavilor.TV.NotificationApp.UI
 			else if (e.IsPressed() && (source is TextTileSingleLine))
 			{
 				OnSelectAllCheckBoxClicked();
+				return true;
 			}
 			return false;
 		}

@@ -28,7 +28,10 @@ namespace Tizen.TV.Broadcast.TVService.Types
         DataService,
         StatusScramble,
         StatusNoScramble,
-        NotAvailableService
+        NotAvailableService,
+        // Names the ViewPlugin Home tiles (139) use: scrambled, and none read yet.
+        AVStatusScrambledState = StatusScramble,
+        AVStatusUnknownState = -1,
     }
 
     public enum AfdScale : int
@@ -56,6 +59,8 @@ namespace Tizen.TV.Broadcast.TVService.Types
         // Named by the CoBA engine's source and TV-service managers (120); they stand after the
         // last member so that no value above changes.
         IPTV,
+        // Names the Live TV component (008) uses.
+        ANTENNA = Air, CABLE = Cable,
     }
 
     public enum AspectRatioType : int
@@ -361,6 +366,8 @@ namespace Tizen.TV.Broadcast.TVService.Types
         // Names the virtual remote (141, 142) uses.
         RfAnalog = ATV,
         Cable = CATV,
+        // Names the Live TV component (008) uses: any type (no filter), TV Plus and the digital radio service.
+        ANY = Unknown, ALL = Unknown, TVPLUS = TvPlus, RadioDigital = T_RADIO_SERVICE,
     }
 
     public enum CommonTag : short
@@ -735,7 +742,10 @@ namespace Tizen.TV.Broadcast.TVService.Types
         Off,
         Normal,
         Time,
-        Max
+        Max,
+        // Names the Live TV component (008) uses: unlocked, locked by the PIN (the normal lock), and a permanent
+        // lock the service has no number for.
+        LOCK_NONE = Off, LOCK_PIN = Normal, LOCK_PERMANENT = Max + 1
     }
 
     public enum MainSize : int

@@ -39,5 +39,12 @@ namespace Tizen.TV.Broadcast.TVService.Types
         // Names the Source component (010) uses.
         EDEN_FVP = 65600,
         MAIN_BROADCASTING_DTV = Main,
+        // Names the home presentation (072 with 011's src/CoBA) uses.
+        Render = Main,
+        // Names the ViewPlugin Home tiles (139) use.
+        CurrentService = Current,
+        Video = Main,
+        // Names the VRView presentation (142) uses for the main screen's navigation.
+        DEFAULT = Main, Domestic = Main, PROFILE_TUNING_MASTER = Main,
     }
 }

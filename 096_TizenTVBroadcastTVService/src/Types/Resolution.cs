@@ -277,5 +277,9 @@ namespace Tizen.TV.Broadcast.TVService.Types
         /// value a group byte plus a 16-bit index can form.
         /// </summary>
         ResolutionMax = 0x00FFFFFF,
+        // Named by the ViewPlugin Home tiles (139): no resolution yet, and audio-only signals.
+        None = Min,
+        Audio = 0x01000000,
+        UnsupportedAudio = 0x01000001,
     }
 }

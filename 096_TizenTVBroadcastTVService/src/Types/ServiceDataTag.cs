@@ -536,5 +536,8 @@ namespace Tizen.TV.Broadcast.TVService.Types
         /// between have no member.
         /// </summary>
         TagMax = 187,
+        // Names the Live TV component (008) reads a service's tags by: the program number (which it reads as the
+        // ATSC 3.0 flag) and the ATSC 3.0 flag.
+        TAG_PROGRAM_NUMBER = ProgramNumber, IS_ATSC3 = FlagATSC3_0,
     }
 }

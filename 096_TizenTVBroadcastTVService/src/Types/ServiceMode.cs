@@ -87,5 +87,8 @@ namespace Tizen.TV.Broadcast.TVService.Types
         All = 103,
         DATA = 104,
         ISDB_TEST = 105,
+        // Names the Live TV component (008) uses: the digital (ATSC) services its Korean antenna count asks for, and
+        // the mode that formats any channel number.
+        DIGITAL = ATSC, MAX = Max,
     }
 }

@@ -296,5 +296,24 @@ namespace Tizen.TV.Broadcast.TVService.Types
         ENVIRONMENT_HDMI_ARC_STATUS = 4108,
         TVS_SGN_DATA_OSD_SETTING_UPDATE = 4109,
         RequestChangePfmWhenStandbyOutFor4K = 4110,
+        // The names the Live TV component (008) uses for the signals above: the present EIT changed, a tune done,
+        // the service being tuned (its id in the signal data), the programme changed, the service list changed.
+        EVENT_EIT = SignalPresentEitChanged,
+        SERVICE_START = SignalTuneSuccess,
+        SERVICE_CHANGE = SignalTuningServiceId,
+        TVSERVICE_TUNE = SignalTuneSuccess,
+        TVSERVICE_PROGRAM_INFO = SignalProgramChanged,
+        TVSERVICE_MODIFY_SERVICE = SignalServiceListChanged,
+        // Signals 008 listens for that the service has no number for here.
+        TVSERVICE_HOMEPAGE_SHOW = 4200,
+        TVSERVICE_UPDATE_STATUS,
+        POWER_HOTEL_MODE,
+        ContextAwareAppFrameworkInfluence,
+        // Named by the ViewPlugin Home tiles (139): a source's state changed, an external source
+        // changed, and two signals of their own.
+        SignalInformationUpdated = SignalSourceStateChanged,
+        SourceConnected = SignalExtSourceChangeStart,
+        RefreshUI = 0x0F00,
+        ST_RecentUpdated,
     }
 }

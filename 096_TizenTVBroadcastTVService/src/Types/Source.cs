@@ -129,5 +129,15 @@ namespace Tizen.TV.Broadcast.TVService.Types
         NotReady = DVI_480I + 1,
         DtvHdmiFive,
         DtvHdmiSix,
+        // Names the Live TV component (008) uses: none yet, the HDBaseT and USB-C inputs, and a DVI input of the DTV
+        // that has no number of its own here.
+        NONE = Undefined, HDBaseT = HDBT, TypeC = USB_C,
+        DVI_DTV = DtvHdmiSix + 1,
+        // Named by the ViewPlugin Home tiles (139).
+        Atv = TV,
+        DTV = TV,
+        Antenna = TV,
+        Max = SOURCE_TYPE_NUM_MAX,
+        SourceMax = SOURCE_TYPE_NUM_MAX,
     }
 }

@@ -14,6 +14,12 @@ namespace Tizen.TV.Broadcast.TVService.Types
         SignalOk = 1, /**< Signal ok */
         NoSignal  = 2, /**< No signal */
         NotSupport = 3, /**< Not support */
-        NoUHDrSource = 4 /**< Source state No UHD-r source*/
+        NoUHDrSource = 4, /**< Source state No UHD-r source*/
+        // Named by the ViewPlugin Home tiles (139): a source that is stopped after the states above.
+        CheckSignal = NoSignal,
+        Scanning = Setting,
+        SignalLocked = SignalOk,
+        SourceStopped = 5,
+        SourceStateMax = 6
     }
 }

@@ -20,6 +20,8 @@ namespace Tizen.TV.Service.CoBA.Core.Manager
             TVPLUS = Selected_TVPlus,
             MbrDone = 3,
             External = 4,
+            // Names the Live TV component (008) uses: a source selected (connected, running), TV Plus playing.
+            FULL_CONN = Selected, Running = Selected, TVPLUS_PLAYING = Selected_TVPlus,
         }
 
         public class SourceInfoStatus

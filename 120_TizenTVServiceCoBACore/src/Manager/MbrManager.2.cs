@@ -67,6 +67,9 @@ namespace Tizen.TV.Service.CoBA.Core.Manager
         MBR_ACTIVITY_MODE_TV_SECOND_DEVICE = 23,
         MBR_ACTIVITY_MODE_DISPLAY_EXIST = 24,
         MBR_ACTIVITY_MODE_DISPLAY_SECOND_DEVICE = 25,
+        // Modes the Live TV component (008) counts set-top boxes by; the engine gives neither.
+        Active = 26,
+        MultiActive = 27,
     }
 
     /// <summary>
@@ -110,7 +113,10 @@ namespace Tizen.TV.Service.CoBA.Core.Manager
         Last = Invalid,
         UNDEFINED = Invalid,
         None = Invalid, NONE = Invalid,
-        Error = Invalid
+        Error = Invalid,
+        Unknown = Invalid,
+        // Name the ViewPlugin Home tiles (139) use.
+        Undefined = Invalid,
     }
 
     /// <summary>

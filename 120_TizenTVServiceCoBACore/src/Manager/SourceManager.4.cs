@@ -264,6 +264,8 @@ namespace Tizen.TV.Service.CoBA.Core.Manager
         DISPLAYPORT1, DISPLAYPORT2, HDMI1_DVI, HDMI2_DVI, HDMI1_PC, HDMI2_PC, DVI_PC, DVI_DTV_PC, TMDS_3, TMDS_4, CAMERA,
         MAGICINFO, MYCONTENTS, MYCONTENTS_MAGICINFO, MYCONTENTS_RECMEDIA, SAT, STB, STB_HDMI1, STB_HDMI2,
         NONE, MIRACAST, SLIVE, TUNER, OtherApp, MAX,
+        // The component input and the provider's (MVPD) source as the Live TV component (008) names them.
+        COMP, Mvdp,
         /* Kinds the home Media service (069) names that the engine has no number for */
         X3d = 100200, Pc, Cofdm, Digitalmedia, Camcorder, Screenshare, App,
     }
@@ -734,5 +736,10 @@ namespace Tizen.TV.Service.CoBA.Core.Manager
         TVPlus,
         // Name the home Media service (069) uses for the tuner.
         TV = RF,
+        // Name the Live TV component (008) uses.
+        TVPLUS = TVPlus,
+        // Names the ViewPlugin Home tiles (139) use: Live TV is the TV Plus service, a video the tuner's.
+        LiveTV = TVPlus,
+        Video = RF,
     };
 }

@@ -58,7 +58,7 @@ namespace Tizen.TV.Service.CoBA.Core.Util
         /// <param name="preloading">Whether the app should be preloaded.</param>
         /// <param name="appControlReplyCallback">AppControl reply callback.</param>
         /// <privilege>http://tizen.org/privilege/appmanager.launch</privilege>
-        public static bool LaunchAppWithResult(string appName, Dictionary<string, string> payLoad, bool preloading, Tizen.Applications.AppControlReplyCallback appControlReplyCallback)
+        public static bool LaunchAppWithResult(string appName, Dictionary<string, string> payLoad, bool preloading = false, Tizen.Applications.AppControlReplyCallback appControlReplyCallback = null)
         {
             return LaunchAppHandler(appName, payLoad, preloading, replyCallback);
         }

@@ -508,6 +508,9 @@ namespace Tizen.NUI.BaseComponents
 
         public bool Focusable { get; set; }
 
+        // Whether gesture events go on to the view's parents (kept and read back; no gesture is made here).
+        public bool DispatchGestureEvents { get; set; } = true;
+
         // The views focus moves to from this one with each arrow key (kept and read back).
         public View UpFocusableView { get; set; }
 

@@ -6,5 +6,7 @@ namespace Tizen.NUI
         Begin,
         Center,
         End,
+        // The name the ViewPlugin Home tiles (139) use for the start.
+        Start = Begin,
     }
 }

@@ -17,7 +17,12 @@ namespace Tizen.NUI
         {
         }
 
-        public event EventHandler<DetectedEventArgs> Detected;
+        public TapGestureDetector(uint tapsRequired)
+        {
+            MinimumTapsRequired = MaximumTapsRequired = tapsRequired;
+        }
+
+        public event DaliEventHandler<object, DetectedEventArgs> Detected;
 
         public uint MinimumTapsRequired { get; set; } = 1;
 

@@ -66,6 +66,18 @@ namespace Tizen.NUI
                 // "focus out") gives (takes) the window's focus, "resize W H" sets its size.
                 Tizen.Applications.MainLoop.AddCommand("focus", words => FocusChanged?.Invoke(this, new FocusChangedEventArgs { FocusGained = words.Length == 0 || words[0] != "out" }));
                 Tizen.Applications.MainLoop.AddCommand("resize", words => WindowSize = new Size2D(int.Parse(words[0]), int.Parse(words[1])));
+                // "hold KEY MS": the key is pressed, held MS milliseconds (the loop's timers run) and released.
+                Tizen.Applications.MainLoop.AddCommand("hold", words =>
+                {
+                    FeedKey(new Key(words[0], Key.StateType.Down));
+                    var held = System.Diagnostics.Stopwatch.StartNew();
+                    while (held.ElapsedMilliseconds < int.Parse(words[1]))
+                    {
+                        Tizen.Applications.MainLoop.RunPending();
+                        System.Threading.Thread.Sleep(5);
+                    }
+                    FeedKey(new Key(words[0], Key.StateType.Up));
+                });
             }
             AllWindows.Add(this);
             AddLayer(new Layer());

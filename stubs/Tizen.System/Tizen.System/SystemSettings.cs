@@ -1,5 +1,6 @@
 // Stand-in for the Tizen platform's system settings (Tizen.System.SystemSettings): the menu language
-// (from LANG, "en_US" if unset) and the font size, kept here; setting one raises its change event.
+// (from LANG, "en_US" if unset) and the font size, kept here; setting one raises its change event
+// (a new locale language also the running application's LocaleChanged, as the platform does).
 using System;
 
 namespace Tizen.System
@@ -28,6 +29,7 @@ namespace Tizen.System
             {
                 localeLanguage = value;
                 LocaleLanguageChanged?.Invoke(null, new LocaleLanguageChangedEventArgs(value));
+                Tizen.Applications.CoreApplication.SystemLocaleChanged(value);
             }
         }
 

@@ -34,7 +34,7 @@ namespace Tizen.Applications
 
         /// <summary>
         /// Sends a launch request: only this process runs here, so a request to an app of the
-        /// registry is logged, and one to an app that is not there is rejected.
+        /// registry is logged with its extra data, and one to an app that is not there is rejected.
         /// </summary>
         public static void SendLaunchRequest(AppControl launchRequest)
         {
@@ -46,7 +46,13 @@ namespace Tizen.Applications
             {
                 throw new System.InvalidOperationException("Application not found: " + launchRequest.ApplicationId);
             }
-            Log.Info("APPCONTROL", "launch request to " + launchRequest.ApplicationId + " (" + launchRequest.Operation + ")");
+            var extra = new System.Text.StringBuilder();
+            foreach (string key in launchRequest.ExtraData.GetKeys())
+            {
+                object value = launchRequest.ExtraData.Get(key);
+                extra.Append(" " + key + "=" + (value as string ?? string.Join(",", (System.Collections.Generic.IEnumerable<string>)value)));
+            }
+            Log.Info("APPCONTROL", "launch request to " + launchRequest.ApplicationId + " (" + launchRequest.Operation + ")" + extra);
         }
 
         /// <summary>
@@ -163,6 +169,13 @@ namespace Tizen.Applications
                 int index = IndexOf(key);
                 value = index >= 0 ? _items[index].Value as System.Collections.Generic.IEnumerable<string> : null;
                 return value != null && !(_items[index].Value is string);
+            }
+
+            // Whether the value under the key is a string list (false for a string or no value).
+            public bool IsCollection(string key)
+            {
+                int index = IndexOf(key);
+                return index >= 0 && !(_items[index].Value is string);
             }
 
             public bool Remove(string key)

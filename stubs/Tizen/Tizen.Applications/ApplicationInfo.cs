@@ -22,7 +22,9 @@ namespace Tizen.Applications
 
         public string Label => _entry?.Label;
 
-        public string ExecutablePath => _entry?.Exec;
+        // An installed app always has one: an entry that names none (a component package) has its
+        // platform place, bin/ under the app's root.
+        public string ExecutablePath => _entry == null ? null : _entry.Exec ?? ApplicationRegistry.AppRoot(ApplicationId) + "bin/" + ApplicationId;
 
         public string ApplicationType => _entry?.Type;
 

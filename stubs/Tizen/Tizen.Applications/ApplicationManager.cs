@@ -71,6 +71,24 @@ namespace Tizen.Applications
             return new System.Collections.Generic.List<RecentApplicationInfo>();
         }
 
+        private static readonly System.Collections.Generic.Dictionary<string, string> attachedBelow = new System.Collections.Generic.Dictionary<string, string>();
+
+        /// <summary>
+        /// Puts the child application's window below the parent's: recorded, as no window is drawn.
+        /// </summary>
+        public static void AttachWindowBelow(string parentAppId, string childAppId)
+        {
+            attachedBelow[childAppId] = parentAppId;
+        }
+
+        /// <summary>
+        /// Detaches an application's window attached with AttachWindowBelow.
+        /// </summary>
+        public static void DetachWindow(string applicationId)
+        {
+            attachedBelow.Remove(applicationId);
+        }
+
         public static string GetAppId(int processId)
         {
             if (processId != Environment.ProcessId)

@@ -14,20 +14,47 @@ namespace Tizen.Applications
         }
 
         /// <summary>
-        /// A bundle over a native one: a copy of the bundle whose SafeBundleHandle it is, else empty.
+        /// A bundle over a native one: a copy of the bundle whose SafeBundleHandle it is (or whose
+        /// handle value native code handed back, e.g. a callback's parameters), else empty.
         /// </summary>
         public Bundle(SafeBundleHandle handle)
         {
-            if (handle?.Owner != null)
+            Bundle owner = handle?.Owner;
+            if (owner == null && handle != null && !handle.IsInvalid)
             {
-                foreach (var item in handle.Owner._items)
+                lock (Handed)
+                {
+                    Handed.TryGetValue(handle.DangerousGetHandle(), out owner);
+                }
+            }
+            if (owner != null)
+            {
+                foreach (var item in owner._items)
                 {
                     _items.Add(item.Key, item.Value);
                 }
             }
         }
 
-        public SafeBundleHandle SafeBundleHandle => new SafeBundleHandle { Owner = this };
+        // The bundles whose handle was taken, by handle value (a number per bundle).
+        private static readonly Dictionary<IntPtr, Bundle> Handed = new Dictionary<IntPtr, Bundle>();
+        private IntPtr handle;
+
+        public SafeBundleHandle SafeBundleHandle
+        {
+            get
+            {
+                lock (Handed)
+                {
+                    if (handle == IntPtr.Zero)
+                    {
+                        handle = new IntPtr(Handed.Count + 1);
+                        Handed[handle] = this;
+                    }
+                }
+                return new SafeBundleHandle(handle, false) { Owner = this };
+            }
+        }
 
         public int Count => _items.Count;
 
@@ -76,6 +103,12 @@ namespace Tizen.Applications
             }
             value = null;
             return false;
+        }
+
+        public bool TryGetItem(string key, out byte[] value)
+        {
+            value = _items.TryGetValue(key, out object item) ? item as byte[] : null;
+            return value != null;
         }
 
         /// <summary>

@@ -54,6 +54,8 @@ namespace Tizen.Applications
             MainLoop.AddCommand("fullscreen", words => SetCurrentFullscreenApplicationId(words.Length > 0 ? words[0] : ""));
             // "launch key=value ...": the platform launches the running app again (a new app control).
             MainLoop.AddCommand("launch", words => OnAppControlReceived(new AppControlReceivedEventArgs(LaunchAppControl(words))));
+            // "vconf key=i:3 ...": the platform changes vconf keys (TV_VCONF's form); their listeners are told.
+            MainLoop.AddCommand("vconf", words => Array.ForEach(words, word => SetVconf(word)));
             HostPreCreate();
             OnCreate();
             OnAppControlReceived(new AppControlReceivedEventArgs(LaunchAppControl(args)));
@@ -67,6 +69,10 @@ namespace Tizen.Applications
         // brings that app to full screen.
         [DllImport("libaul-extension.so", EntryPoint = "aulx_set_current_fullscreen_appid")]
         private static extern void SetCurrentFullscreenApplicationId(string applicationId);
+
+        // The TV's vconf library (stubs/native/vconf.c).
+        [DllImport("libvconf.so.0", EntryPoint = "vconf_set_from_text")]
+        private static extern int SetVconf(string text);
 
         public override void Exit()
         {
@@ -131,5 +137,10 @@ namespace Tizen.Applications
         {
             LocaleChanged?.Invoke(this, e);
         }
+
+        /// <summary>
+        /// The system's locale language changed (the system settings stand-in): the running application is told.
+        /// </summary>
+        internal static void SystemLocaleChanged(string locale) => (Current as CoreApplication)?.OnLocaleChanged(new LocaleChangedEventArgs(locale));
     }
 }

@@ -10,5 +10,14 @@ namespace Tizen.Applications
         }
 
         public string CallerApplicationId { get; set; }
+
+        // The reply this request got (the caller runs elsewhere, so it is only kept and logged).
+        private (AppControl Reply, AppControlReplyResult Result)? reply;
+
+        public void ReplyToLaunchRequest(AppControl replyRequest, AppControlReplyResult result)
+        {
+            reply = (replyRequest, result);
+            Log.Info("APPCONTROL", "reply to " + (CallerApplicationId ?? "") + ": " + result);
+        }
     }
 }

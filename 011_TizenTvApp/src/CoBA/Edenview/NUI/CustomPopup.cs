@@ -9,6 +9,7 @@ using Tizen.TV.FLUX;
 using Tizen.TV.Service.ViewPlugin.Page;
 using System.Collections.Generic;
 using Tizen.TV.Service.CoBA.Common;
+using Page = Tizen.TV.Service.ViewPlugin.Page;
 
 namespace Tizen.Tv.App.CoBA.Edenview.NUI
 {

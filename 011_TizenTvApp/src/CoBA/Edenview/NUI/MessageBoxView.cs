@@ -8,7 +8,7 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
     using UIConfig = Tizen.TV.UIFW.UIConfig;
     using ViewPlugin = Tizen.TV.Service.ViewPlugin;
 
-    public class MessageBoxView
+    internal class MessageBoxView
     {
         private static MessageBoxView instance;
         public static MessageBoxView Instance
@@ -158,7 +158,7 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
                     popup = new FLUX.Component.PopupBottom("P_PopupLargeBottom_02")
                     {
                         UnitSize = ViewPlugin.Page.CurrentState.PortraitMode ? new FLUX.UnitSize(121, 109) : new FLUX.UnitSize(161, 97),
-                        BackgroundImageURL = FLUX.SystemProperty.Instance.HighContrast ?
+                        BackgroundImageURL = FLUX.Component.SystemProperty.Instance.HighContrast ?
                             UIConfig.ResourceUtility.GetResourcePath("com.quavilor.tv.csfs", "account_img_nudge_popup_hc.9.png") :
                             UIConfig.ResourceUtility.GetResourcePath("com.quavilor.tv.csfs", "account_img_nudge_popup.9.png")
                     };

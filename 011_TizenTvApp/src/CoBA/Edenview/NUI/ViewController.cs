@@ -1,4 +1,3 @@
-using NUINativePlugin;
 using System;
 using System.Linq;
 using Tizen.TV.Service.CoBA.Common;
@@ -9,11 +8,9 @@ using Tizen.TV.Service.ViewPlugin.Page;
 using Tizen.NUI;
 using Tizen.NUI.BaseComponents;
 using Tizen.TV.Service.ViewPlugin;
-using ResourceCSFS;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using static Tizen.TV.Service.CoBA.Common.FSEventManager;
-using static Tizen.TV.Service.CoBA.Common.CommonFunctions;
 using Tizen.TV.Service.Settings;
 
 namespace Tizen.Tv.App.CoBA.Edenview.NUI

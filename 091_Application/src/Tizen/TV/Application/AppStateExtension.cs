@@ -26,5 +26,9 @@ namespace Tizen.TV.Application
                 /// Focus.
                 /// </summary>
                 Focus = 4,
+            // Names the home presentation (072 with 011's src/CoBA) uses.
+            VISIBLE = Visible,
+            FOREGROUND = Focus,
+            BACKGROUND = Backgroud,
         }
 }

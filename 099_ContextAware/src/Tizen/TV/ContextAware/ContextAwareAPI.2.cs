@@ -166,7 +166,18 @@ namespace Tizen.TV.ContextAware
         SrcExtTypeHdmi3 = 5,
         SrcExtTypeHdmi4 = 6,
         SrcExtTypeHdmi5 = 7,
-        SrcExtTypeHdmi6 = 8
+        SrcExtTypeHdmi6 = 8,
+        // The names the Live TV component (008) uses.
+        TV_AIR = SrcExtTypeAir, TV_CABLE = SrcExtTypeCable, TV_SATELLITE = SrcExtTypeSatellite,
+        PHYSICAL_HDMI1 = SrcExtTypeHdmi1, PHYSICAL_HDMI2 = SrcExtTypeHdmi2, PHYSICAL_HDMI3 = SrcExtTypeHdmi3,
+        PHYSICAL_HDMI4 = SrcExtTypeHdmi4, PHYSICAL_HDMI5 = SrcExtTypeHdmi5, PHYSICAL_HDMI6 = SrcExtTypeHdmi6,
+        // The names the VRView presentation (142) uses.
+        CA_SRC_EXTTYPE_AIR = SrcExtTypeAir, CA_SRC_EXTTYPE_CABLE = SrcExtTypeCable, CA_SRC_EXTTYPE_SATELLITE = SrcExtTypeSatellite,
+        CA_SRC_EXTTYPE_HDMI1 = SrcExtTypeHdmi1, CA_SRC_EXTTYPE_HDMI2 = SrcExtTypeHdmi2, CA_SRC_EXTTYPE_HDMI3 = SrcExtTypeHdmi3,
+        CA_SRC_EXTTYPE_HDMI4 = SrcExtTypeHdmi4,
+        // The names the older overlay program (141) uses.
+        AIR = SrcExtTypeAir, CABLE = SrcExtTypeCable, SATELLITE = SrcExtTypeSatellite,
+        HDMI1 = SrcExtTypeHdmi1, HDMI2 = SrcExtTypeHdmi2, HDMI3 = SrcExtTypeHdmi3, HDMI4 = SrcExtTypeHdmi4
     };
 
     /// <summary>
@@ -179,6 +190,11 @@ namespace Tizen.TV.ContextAware
         SrcTypeRF = 0,
         SrcTypeSTB = 1,
         SrcTypeAll = 2,
+        // The names the Live TV component (008) uses: the tuner, an external (physical) input, and any other input
+        // (an app), which the native side has no number for.
+        TV = SrcTypeRF, PHYSICAL = SrcTypeSTB, APP = 3,
+        // The names the VRView presentation (142) uses for the tuner and an external input.
+        CA_SRC_TYPE_TV = SrcTypeRF, CA_SRC_TYPE_EXT = SrcTypeSTB,
     };
 
     /// <summary>
@@ -190,5 +206,7 @@ namespace Tizen.TV.ContextAware
         ModelMru = 0,
         ModelMfu = 1,
         ModelSmart = 2,
+        // The name the Live TV component (008) uses for the smart (recommending) model.
+        CONCIERGE = ModelSmart,
     };
 }

@@ -46,7 +46,10 @@ namespace Tizen.TV.ContextAware
         ChannelListChanged = 0,
         ChannelRemoved = 1,
         STBChannelChanged = 2,
-        OCRStatusChanged = 3
+        OCRStatusChanged = 3,
+        // The names the Live TV component (008) uses.
+        ListChanged = ChannelListChanged,
+        ListRemoved = ChannelRemoved
     }
 
     /// <summary>

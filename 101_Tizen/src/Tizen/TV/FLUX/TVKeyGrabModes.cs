@@ -23,5 +23,7 @@ namespace Tizen.TV.FLUX
         SharedOnTop = Shared,
         TVKeyGrabModeSharedWithOthers = Shared,
         GrabTopmost = Topmost,
+        OnTop = Topmost,
+        Default = Topmost,
     }
 }

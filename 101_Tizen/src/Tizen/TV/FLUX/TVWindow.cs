@@ -75,6 +75,27 @@ namespace Tizen.TV.FLUX
             return all;
         }
 
+        // The key lists with a grab mode per key (the home presentation's, 072).
+        public static bool GrabKeyList(Window window, List<KeyValuePair<string, TVKeyGrabModes>> keys)
+        {
+            bool all = true;
+            foreach (var key in keys)
+            {
+                all &= GrabKey(window, key.Key, key.Value);
+            }
+            return all;
+        }
+
+        public static bool UnGrabKeyList(Window window, List<KeyValuePair<string, TVKeyGrabModes>> keys)
+        {
+            bool all = true;
+            foreach (var key in keys)
+            {
+                all &= UnGrabKey(window, key.Key, key.Value);
+            }
+            return all;
+        }
+
 
         public static void IgnoreKeyEvent(Window window) => State(window).IgnoresKeys = true;
 

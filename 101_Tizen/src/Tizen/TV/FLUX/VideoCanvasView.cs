@@ -19,5 +19,15 @@ namespace Tizen.TV.FLUX
         public object Player { get; private set; }
 
         public void SetPlayer(object videoWindowControl) => Player = videoWindowControl;
+
+        /// <summary>
+        /// Whether the video geometry stops following the view's (set by the ViewPlugin Home tiles, 139).
+        /// </summary>
+        public bool DisableAutoUpdateVideoGeometry { get; set; }
+
+        /// <summary>
+        /// Whether the player is updated asynchronously.
+        /// </summary>
+        public bool AsynchronousPlayerUpdate { get; set; }
     }
 }

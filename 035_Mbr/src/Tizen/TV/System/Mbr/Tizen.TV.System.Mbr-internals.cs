@@ -67,6 +67,10 @@ namespace Tizen.TV.System.Mbr
         INTERNAL_VIDEO = 5,
         // Names the Source component (010) uses.
         None = DeviceNone,
+        // Names the VRView presentation (142) uses.
+        DEVICE_TYPE_NONE = DeviceNone, HTS = DeviceHTS,
+        // The name the older overlay program (141) uses.
+        BDPlayerType = DeviceBD,
     };
 
     /// <summary>
@@ -208,6 +212,15 @@ namespace Tizen.TV.System.Mbr
         MBRRewSkip = 36,
         /// <summary>This index is used to enter skip ff.</summary>
         MBRFFSkip = 37,
+        // Names the VRView presentation (142) uses for the same indexes.
+        MbrKeyPowerOn = 10, MbrKeyMenu = 27, MbrKeyGuide = 34, MbrKeySource = 33, MbrKeyPChange = 25,
+        MbrKeyStop = 18, MbrKeyRec = 21, MbrKeyRewind = 22, MbrKeyFf = 23,
+        MbrKeyRed = 39, MbrKeyGreen = 40, MbrKeyYellow = 41, MbrKeyBlue = 42, MbrKeyMinus = 43,
+        MbrKeyTrayBtn = 44, MbrKeyTools = 48, MbrKeyInfo = 49, MbrKeyScrnType = 52, MbrKeyEnter = 54,
+        MbrKeyTTX = 56, MbrKeySoundMode = 61, MbrKeyHomeMenu = 63,
+        // Names the older overlay program (141) uses.
+        KeyIndexPower = 10, KeyIndexGuide = 34, KeyIndexSource = 33, KeyIndexTools = 48, KeyIndexSettings = 59,
+        KeyIndexPlay = 19, KeyIndexMBRDiscTray = 44, KeyIndexDiscMenu = 61, KeyIndexHome = 63,
     };
     /// <summary>
     /// Defines the SourceType.
@@ -237,7 +250,11 @@ namespace Tizen.TV.System.Mbr
         /// <summary>fifth actvity index</summary>
         FifthActivityIndex = 4,
         /// <summary>max actvity index</summary>
-        MaxActivityNumber = 5
+        MaxActivityNumber = 5,
+        // The name the VRView presentation (142) uses.
+        ACTIVITY_INVALID_INDEX = InvalidActivityIndex,
+        // The name the older overlay program (141) uses.
+        ACTIVITY_INDEX_INVALID = InvalidActivityIndex,
     }
     /// <summary>
     /// Defines the VirtualRemoteInfoIndex.

@@ -142,6 +142,16 @@ namespace Tizen.TV.Application.Window
         public void DisableVirtualScreenDim(int id) => Check(Interop.VirtualScreenLinker.DisableDim(id), "disable the dim");
 
         /// <summary>
+        /// Makes process pid the parent of virtual screen id (the ViewPlugin Home tiles, 139).
+        /// </summary>
+        public void SetParentPID(int id, int pid) => Check(Interop.VirtualScreenLinker.SetParentPid(id, pid), "set the parent pid");
+
+        /// <summary>
+        /// Shows the output of process pid on virtual screen id; id -1 takes it off.
+        /// </summary>
+        public void VirtualScreenAssignPID(int pid, int id) => Check(Interop.VirtualScreenLinker.AssignPid(pid, id), "assign the pid");
+
+        /// <summary>
         /// Lets the window manager remove a virtual screen when another window is restacked above it.
         /// </summary>
         /// <exception cref="InvalidOperationException">The request failed.</exception>

@@ -20,6 +20,13 @@ namespace Tizen.TV.Broadcast.Hybridcast
         TvPlusUpdateComplete = 90018,
         ThumbnailDownloadComplete = 90024,
         TvPlusRatingIsChanged = 90036,
+        // The names the Live TV component (008) uses for the live channel list update and a download done.
+        HYBRIDCAST_EVENT_CHANNEL_LIST_UPDATED = LiveUpdateComplete,
+        HYBRIDCAST_EVENT_DOWNLOADED = ThumbnailDownloadComplete,
+        // Events 008 names that the service sends no number for here: a channel change, and the one 008 raises
+        // itself when its channel cache is updated.
+        HYBRIDCAST_EVENT_CHANNEL_CHANGED = -2,
+        CHANNEL_CACHE_UPDATED = -1,
     }
 
     /// <summary>

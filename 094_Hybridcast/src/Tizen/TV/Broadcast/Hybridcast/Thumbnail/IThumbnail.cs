@@ -14,6 +14,11 @@ namespace Tizen.TV.Broadcast.Hybridcast.Thumbnail
 		LocationPermRF,
 		LocationPermATSC30,
 		LocationMax,
+		// Where the Live TV component (008) has a channel's logo downloaded.
+		MULTI_LOGO,
+		// Names the VRView presentation (142) uses.
+		Public = LocationPerm,
+		Temporary = LocationTemp,
 	};
 
 	/// <summary>
@@ -28,6 +33,8 @@ namespace Tizen.TV.Broadcast.Hybridcast.Thumbnail
 		DownloadStatusFail,
 		DownloadStatusSuccess,
 		DownloadStatusMax,
+		// The name the VRView presentation (142) uses.
+		SUCCESS = DownloadStatusSuccess,
 	};
 
 	public interface IThumbnail

@@ -7,5 +7,8 @@ namespace Tizen.TV.Broadcast.Hybridcast.Types
     public enum LiveContentActivity
     {
         SlotUnknown = -1,
+        // The slots the Live TV component (008) asks for: the channel being watched and the HbbTV app.
+        CURRENT_CHANNEL_WATCHING,
+        HBBTV,
     }
 }

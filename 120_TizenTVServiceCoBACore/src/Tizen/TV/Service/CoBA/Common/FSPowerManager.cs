@@ -26,6 +26,13 @@ namespace Tizen.TV.Service.CoBA.Common
             // Name the home Sidebar service (070) uses.
             ACTIVE = POWER_ON,
             OFF = POWER_OFF,
+            // Names the home presentation (072 with 011's src/CoBA) uses.
+            On = POWER_ON,
+            Standby = STANDBY,
+            DEEP_STANDBY = STANDBY,
+            ACTIVE_STANDBY = INSTANT_OFF,
+            // Names the ViewPlugin Home tiles (139) use.
+            RUNNING = POWER_ON, POWERSTATUS_ON = POWER_ON, POWERSTATUS_STANDBY = STANDBY,
         }
 
         /// <summary>
