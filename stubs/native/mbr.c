@@ -10,7 +10,7 @@
 #include <string.h>
 
 #define MBR_MAX_ACTIVITY 5
-#define MBR_MAX_CALLBACK 8
+#define MBR_MAX_CALLBACK 256
 #define MBR_KEY_MAP_LEN 80
 #define MBR_EVENT_ACTIVITY_MODIFIED 4097
 #define MBR_MODIFY_ADD 0

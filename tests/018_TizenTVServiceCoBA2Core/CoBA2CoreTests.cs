@@ -30,6 +30,9 @@ namespace Tests.P018
             Directory.CreateDirectory("/run/user/5001");
             File.WriteAllText("/run/user/5001/source_service_ready", "");
             File.WriteAllText("/run/user/5001/mbr_service_ready", "");
+            // An MBR manager made by an earlier program in this process looks for the ready mark every 100 ms before it
+            // listens to MBR: the box is set up after that.
+            Thread.Sleep(300);
             LibMbr.Mbr.SetActivity((int)SourceType.HDMI2, (int)LibMbr.MbrDeviceType.DeviceSTBCable, "Box", "C1", false, LibMbr.MBRSettingType.ManualOBE);
             LibMbr.Mbr.GetActivityInfoBySource((int)SourceType.HDMI2, out LibMbr.ActivityInfoUnit boxActivity);
             Tests.P120.Engine.StartThreads(); // the source manager (120) posts its events on the thread pool and keeps its source cache

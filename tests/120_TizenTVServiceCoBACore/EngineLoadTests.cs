@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text.Json.Nodes;
+using System.Reflection;
 using System.Threading;
 using Tizen.Applications;
 using Tizen.TV.Service.CoBA.BPI;
@@ -69,6 +70,14 @@ namespace Tests.P120
             SynchronizationContext.SetSynchronizationContext(new SynchronizationContext());
             FSEventManager.Initialize();
             SynchronizationContext.SetSynchronizationContext(previous);
+            // Events queued by programs run before in this process, whose main loops have ended, leave with them (a
+            // queue left holding them is never drained again).
+            Queue<Action> Queue(string name) => (Queue<Action>)typeof(FSEventManager).GetField(name, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            lock (Queue("delayedQueue"))
+            {
+                Queue("delayedQueue").Clear();
+                Queue("delayedQueueMid").Clear();
+            }
             DB.Initialize("p120.coba");
             try
             {

@@ -5,7 +5,6 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using Tizen.Applications;
-using Tizen.TV.Service.CoBA.Common;
 using Tizen.TV.Service.ContentSharing;
 using Tizen.TV.Service.ContentSharing.Resolver;
 using Xunit;
@@ -63,8 +62,8 @@ namespace Tests.P121
         // Queries the folder's files through the example provider and checks the answer; then an unknown provider fails.
         private void ResolveFolder(RuntimeMode mode)
         {
-            // The workers that carry the resolver's callbacks, as the app's CoBA start makes them.
-            try { FSParallelThread.Initialize(4); } catch (Exception e) when (e.Message.Contains("created already")) { }
+            // The event queue and the workers that carry the resolver's callbacks, as the app's CoBA start makes them.
+            Tests.P120.Engine.StartThreads();
             using (var resolver = Connect(mode))
             {
                 resolver.GetContentSharingFrameworkInfo(out ContentSharingFrameworkInfo info);
@@ -88,7 +87,7 @@ namespace Tests.P121
         public void StandaloneMode_ResolvesThroughTheProviderPackage()
         {
             // The caller is an application (the engine runs under its package): one of the test's own, listed in the
-            // registry, started and ended; the engine's events go to an event queue as the app's CoBA start makes it.
+            // registry, started and ended.
             TextReader input = Console.In;
             Application previous = Application.Current;
             Console.SetIn(new StringReader(""));
@@ -96,10 +95,6 @@ namespace Tests.P121
             main.Start();
             main.Join();
             Console.SetIn(input);
-            SynchronizationContext context = SynchronizationContext.Current;
-            SynchronizationContext.SetSynchronizationContext(new SynchronizationContext());
-            FSEventManager.Initialize();
-            SynchronizationContext.SetSynchronizationContext(context);
 
             try
             {
