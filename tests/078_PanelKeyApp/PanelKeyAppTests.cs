@@ -153,6 +153,10 @@ namespace Tests.P078
             Assert.Equal(PanelKeyId.Left, down);
         }
 
+        // The source the source stand-in shows now (the programs after these tests find it as it was).
+        [System.Runtime.InteropServices.DllImport("/usr/lib/libsource-api.so", EntryPoint = "tvnative_source_current")]
+        private static extern int CurrentSource();
+
         [Fact]
         public void HeldExitOpensTheGameSettingsAndEyeSaverOpensItsSetting()
         {
@@ -160,6 +164,7 @@ namespace Tests.P078
             // The game settings open over the TV viewer showing an external input in a game mode.
             Vconf.SetString("memory/tv-viewer/viewer_state", "resume");
             Avocd.AvocSetGameMode(LibavocEnum.AvocSaveTypee.Settings, LibavocEnum.AvocGameModee.AvocGameModeOn);
+            int before = CurrentSource();
             SourceList.SetSourceDetectedNameAndDeviceType((int)Source.DVI1, "DVI", 0, -1);
             SourceList.ChangeSource((int)Source.DVI1);
 
@@ -168,6 +173,7 @@ namespace Tests.P078
                 "XF86PanelUp\nhold XF86PanelExit 700\nXF86PanelDown\nXF86PanelPlus\nXF86PanelEnter\nscreen\n", "cmd=XF86PanelEnter");
             Avocd.AvocSetGameMode(LibavocEnum.AvocSaveTypee.Settings, LibavocEnum.AvocGameModee.Off);
             Vconf.SetString("memory/tv-viewer/viewer_state", "");
+            if (before >= 0) SourceList.ChangeSource(before);
 
             Assert.Contains("send key 571 to launch game setting app", output);
             Assert.Contains("EyeSaverMode clicked", output);
@@ -182,6 +188,7 @@ namespace Tests.P078
             const string OneWay = "com.quavilor/featureconf/panel_key_type=4;com.quavilor/featureconf/product.smart_monitor_feature_support=1";
             const string ToSource = "XF86PanelExit\nXF86PanelExit\nXF86PanelExit\nXF86PanelExit\nXF86PanelExit\nXF86PanelEnter\nscreen\n";
             Vconf.SetInt("db/mw/number_of_virtualservices", 1);
+            int before = CurrentSource();
             SourceList.SetSourceDetectedNameAndDeviceType((int)Source.DP, "DisplayPort", 0, -1);
             SourceList.ChangeSource((int)Source.DP);
             string tvPlus = RunModel(OneWay, ToSource, "cmd=XF86PanelEnter");
@@ -190,6 +197,7 @@ namespace Tests.P078
             SourceList.ChangeSource((int)Source.USB_C);
             string none = RunModel(OneWay, ToSource, "cmd=XF86PanelEnter");
             Vconf.SetInt("db/mw/number_of_virtualservices", 0);
+            if (before >= 0) SourceList.ChangeSource(before);
 
             Assert.Contains("launch request to org.tizen.tv-viewer (http://tizen.org/appcontrol/operation/default) change_source=0 sourceName=COM_TV_SID_QUAVILOR_TV_PLUS", tvPlus);
             Assert.DoesNotContain("[Source Changed]", none);
