@@ -15,10 +15,10 @@ namespace Tests
     internal sealed class FreshLoad : AssemblyLoadContext
     {
         [DllImport("libc")]
-        private static extern int setenv(string name, string value, int overwrite);
+        internal static extern int setenv(string name, string value, int overwrite);
 
         [DllImport("libc")]
-        private static extern int unsetenv(string name);
+        internal static extern int unsetenv(string name);
 
         private readonly string[] names;
 

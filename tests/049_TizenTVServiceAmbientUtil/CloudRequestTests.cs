@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
-using System.Runtime.InteropServices;
 using System.Security.Cryptography;
 using System.Text;
 using System.Threading.Tasks;
@@ -18,12 +17,6 @@ namespace Tests.P049
     /// </summary>
     public class CloudRequestTests
     {
-        // The curl stand-in is native: it reads the settings from the process's own environment.
-        [DllImport("libc")]
-        private static extern int setenv(string name, string value, int overwrite);
-
-        [DllImport("libc")]
-        private static extern int unsetenv(string name);
 
         [Fact]
         public async Task Request_WithNoTokens_FailsAfterItsRetries_ServerIsNotAsked()
@@ -81,7 +74,8 @@ namespace Tests.P049
                 string[] values = { $"http://127.0.0.1:{port}", "a-token", "Bearer user-token", "duid", "client" };
                 for (int i = 0; i < settings.Length; i++)
                 {
-                    setenv(settings[i], values[i], 1);
+                    // The curl stand-in is native: it reads the settings from the process's own environment.
+                    FreshLoad.setenv(settings[i], values[i], 1);
                 }
                 try
                 {
@@ -98,7 +92,7 @@ namespace Tests.P049
                 }
                 finally
                 {
-                    Array.ForEach(settings, setting => unsetenv(setting));
+                    Array.ForEach(settings, setting => FreshLoad.unsetenv(setting));
                 }
             }
         }
