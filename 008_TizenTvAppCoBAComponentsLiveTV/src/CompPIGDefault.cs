@@ -87,7 +87,7 @@ namespace Tizen.Tv.App.CoBA.Components.LiveTV
             base.RegisterEvent();
             // Only tuner tiles follow service-list changes; external sources have nothing to track
             // there.
-            if (tileData.SourceType == SourceType.TUNER)
+            if (tileData.SourceType == SourceType.TV)
             {
                 TVServiceManager.GetInstance().RegisterServiceListChangedHandler(this);
                 BPIFactory.GetInstance().RegisterEvent(this);
@@ -97,7 +97,7 @@ namespace Tizen.Tv.App.CoBA.Components.LiveTV
         protected override void UnregisterEvent()
         {
             base.UnregisterEvent();
-            if (tileData.SourceType == SourceType.TUNER)
+            if (tileData.SourceType == SourceType.TV)
             {
                 TVServiceManager.GetInstance().UnregisterServiceListChangedHandler(this);
                 BPIFactory.GetInstance().UnregisterEvent(this);

@@ -281,7 +281,7 @@ namespace Tizen.Tv.App.CoBA.Components.LiveTV
         private void OnPvrRecordingEvent(PvrResultThirdPart result)
         {
             // Recording changes matter only for tuner tiles; other sources ignore them.
-            if (tileData.SourceType != SourceType.TUNER)
+            if (tileData.SourceType != SourceType.TV)
             {
                 return;
             }

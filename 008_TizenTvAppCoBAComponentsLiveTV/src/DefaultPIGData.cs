@@ -23,7 +23,7 @@ namespace Tizen.Tv.App.CoBA.Components.LiveTV
         {
             ParseInstanceID(instanceID);
 
-            if(SourceType == SourceType.TUNER)
+            if(SourceType == SourceType.TV)
             {
                 ActionType = ActionType.TunnerRequest;
 
@@ -92,7 +92,7 @@ namespace Tizen.Tv.App.CoBA.Components.LiveTV
                 SourceType = (SourceType)global::System.Enum.Parse(typeof(SourceType), SourceID);
             }
 
-            ActionData = (SourceType == SourceType.TUNER) ? split[3] : split[2];
+            ActionData = (SourceType == SourceType.TV) ? split[3] : split[2];
         }
 
         private void UpdateProgramInfo()

@@ -62,7 +62,7 @@ namespace Tizen.Tv.App.CoBA.Components.LiveTV
         {
             // Manual lock is a tuner-channel property; other sources keep their current flag and
             // report no change.
-            if (SourceType != SourceType.TUNER)
+            if (SourceType != SourceType.TV)
             {
                 FSLogger.DebugC($"{FSLogger.GetEnumName(SourceType)} is no need to update manual lock");
                 return false;
@@ -103,7 +103,7 @@ namespace Tizen.Tv.App.CoBA.Components.LiveTV
         public virtual bool UpdateRatingLock(bool? locked = null)
         {
             // Rating lock is queried only for tuner sources; others report no change.
-            if (SourceType != SourceType.TUNER)
+            if (SourceType != SourceType.TV)
             {
                 FSLogger.DebugC($"{FSLogger.GetEnumName(SourceType)} is no need to update program rating lock");
                 return false;

@@ -102,6 +102,9 @@ namespace Tizen.TV.Service.CoBA.BPI
         Bti = Bluetooth,
         // Names the VRView presentation (142) uses.
         NO_REMOTE = None, BT = Bluetooth, MOUSE = Mouse,
+        PEA = Bluetooth, RCU = IR, IRTYPE_FLX = IR,
+        // Names the ViewPlugin page (140) uses.
+        Smart = Bluetooth, Movable,
     };
 
     public interface OnBPIListener

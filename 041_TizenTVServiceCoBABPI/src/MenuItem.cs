@@ -13,7 +13,9 @@ namespace Tizen.TV.Service.CoBA.BPI
         {
             Text,
             Image,
-            ImageAndText
+            ImageAndText,
+            // Names the ViewPlugin page (140) uses.
+            String = Text,
         }
 
         public enum VoiceMenuType
@@ -26,6 +28,8 @@ namespace Tizen.TV.Service.CoBA.BPI
             Information,
             // Names the Source component (010) uses.
             ShowDetailInfo = Information,
+            // Names the ViewPlugin page (140) uses.
+            Default = None,
         }
 
         public string ID { get; protected set; }

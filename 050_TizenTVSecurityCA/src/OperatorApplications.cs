@@ -39,7 +39,11 @@ namespace Tizen.TV.Security.CA
             /// <summary>
             /// Channel List Application
             /// </summary>
-            ECHANNELLIST_APP
+            ECHANNELLIST_APP,
+            // The CI menu operator app the older overlay program (141) launches.
+            CIMenu,
+            // Names VRView (142) uses: the source app and the home (launcher) app.
+            OPERATOR_APP_ESOURCE = ESOURCE_APP, OperatorAppTypeHomeApp = EDEFAULT_APP,
         }
 
         /// <summary>

@@ -63,7 +63,7 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
                 {
                     ViewEventHandler.GetInstance().SendViewEvent(ViewEvent.DisplayLaunchApp, true);
                 }
-                else if (value == "0" && (CurrentState.IsFocused(FocusType.SideBar) || CurrentState.IsFocused(FocusType.Pages)))
+                else if (value == "0" && (CurrentState.IsFocused(FocusType.SideBar) || CurrentState.IsFocused(FocusType.Page)))
                 {
                     ViewEventHandler.GetInstance().SendViewEvent(ViewEvent.DisplayHome);
                 }

@@ -161,7 +161,7 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
 				swapPage?.OnHide(true);
 				ShowCurrentPage();
 
-				var b = CurrentState.IsFocused(FocusType.EXTERNAL_PAGE);
+				var b = CurrentState.IsFocused(FocusType.ExternalPage);
 				FSLogger.Debug(string.Format("external focused : {0}", b));
 				if (!b)
 				{

@@ -36,6 +36,9 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
 
         HomeController homeController = null;
         SystemController systemController = null;
+        // From the other copy of this class (011's src/CoBA FullView), which stays out of the build:
+        // the view controller shows and hides the on-select loading through it.
+        OnSelectLoadingView onSelectLoadingView = null;
 
         FluxAnimation spreadAnimation = null;
 
@@ -140,16 +143,16 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
 
             switch (args.Type)
             {
-                case PageEventArgs.PageEventType.TileUpdated:
+                case PageEventArgs.PageEventType.ViewModelUpdateItem:
                     homeController.OnUpdateItem(args.GroupIndex, args.ItemIndex, args.Tile);
                     break;
-                case PageEventArgs.PageEventType.TileRemoved:
+                case PageEventArgs.PageEventType.ViewModelRemoveItem:
                     homeController.OnRemoveItem(args.GroupIndex, args.ItemIndex);
                     break;
-                case PageEventArgs.PageEventType.TileAdded:
+                case PageEventArgs.PageEventType.ViewModelInsertItem:
                     homeController.OnInsertTile(args.GroupIndex, args.ItemIndex, args.Tile);
                     break;
-                case PageEventArgs.PageEventType.PageDataReset:
+                case PageEventArgs.PageEventType.ViewModelReset:
                     homeController.ResetViews();
                     break;
             }
@@ -189,7 +192,7 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
             {
                 // Mode-entry side effects run only on the transition itself. Calling Home again
                 // while already Partial just shows the layouts and the controller.
-                if (CurrentState.CurrentMode == ShowMode.Normal || CurrentState.CurrentMode == ShowMode.System)
+                if (CurrentState.CurrentMode == ShowMode.Home || CurrentState.CurrentMode == ShowMode.System)
                 {
                     FSAVMuteControl.GetInstance().TvsExclusiveAVSession(true);
 
@@ -308,6 +311,7 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
         /// </summary>
         public override void CreateViews(object parent)
         {
+            onSelectLoadingView = new OnSelectLoadingView(Window.Instance.GetDefaultLayer());
             categoryRootLayout = new FSRootLayout(Window.Instance.GetDefaultLayer(), LayoutTypes.Page)
             {
                 Name = "categoryRootLayout",
@@ -510,7 +514,7 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
 
             FSLogger.Info(string.Format("OnShow - CurrentState.CurrentMode -> {0}", CurrentState.CurrentMode));
 
-            if (CurrentState.CurrentMode == ShowMode.Normal || CurrentState.CurrentMode == ShowMode.System)
+            if (CurrentState.CurrentMode == ShowMode.Home || CurrentState.CurrentMode == ShowMode.System)
             {
                 systemRootLayout.Show();
                 ChangeMode(FullView.Type.System, true, true);
@@ -550,7 +554,7 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
                         {
                             if (!string.IsNullOrWhiteSpace(e.ApplicationId))
                             {
-                                Singleton.Resolve<FocusMessageManager>().SendMessage(e.ApplicationId, FocusMessageManager.MessageType.FocusTransferTolApp);
+                                Singleton.Resolve<FocusMessageManager>().SendMessage(e.ApplicationId, FocusMessageManager.MessageType.FocusToApp);
                             }
                         }
                         break;
@@ -930,6 +934,9 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
             homeController.OnDestroy();
             homeController = null;
 
+            onSelectLoadingView.DestroyItems();
+            onSelectLoadingView = null;
+
             systemController.OnDestroy();
             systemController = null;
 
@@ -958,6 +965,25 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
             EraseUtil.DisposeAndEraseLayout(ref categoryPageLayout);
 
             EraseUtil.DisposeAndEraseTimer(ref hideTimer);
+        }
+
+        public void ShowOnSelectLoading(Tile tile)
+        {
+            onSelectLoadingView.Show(tile);
+        }
+
+        public void HideOnSelectLoading()
+        {
+            onSelectLoadingView.Hide();
+        }
+
+        /// <summary>
+        /// Waking from standby puts the home page back to its first state (the other copy's
+        /// HomeController.InitState; this HomeController resets its views to the default focus).
+        /// </summary>
+        public void PageInitState()
+        {
+            homeController.ResetViews();
         }
 
         public override bool SetFocus(bool defaultFocus, Tile curr, bool withAni)

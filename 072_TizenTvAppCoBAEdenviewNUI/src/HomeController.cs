@@ -218,7 +218,7 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
         /// </summary>
         private bool FocusTimerTick(object o, Timer.TickEventArgs args)
         {
-            if (CurrentState.IsFocused(FocusType.SIDEBAR) && CurrentState.WindowFocused)
+            if (CurrentState.IsFocused(FocusType.SideBar) && CurrentState.WindowFocused)
             {
                 FSLogger.Debug($"lastFocusGroupIndex = {lastFocusGroupIndex}, lastFocusItemIndex = {lastFocusItemIndex}");
 
@@ -714,7 +714,7 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
                         }
                         break;
                     case "XF86Back":
-                        if (CurrentState.IsFocused(FocusType.SIDEBAR))
+                        if (CurrentState.IsFocused(FocusType.SideBar))
                         {
                             // While the external app is still launching, or after it has died,
                             // Back and Home are swallowed, so focus cannot leave toward a page
@@ -729,7 +729,7 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
                         }
                         break;
                     case "XF86Home":
-                        if (CurrentState.IsFocused(FocusType.SIDEBAR))
+                        if (CurrentState.IsFocused(FocusType.SideBar))
                         {
                             if (CurrentState.ExternalPageDisplayed && !ExternalAppLaunchCompleted(GetAppID()))
                             {
@@ -741,7 +741,7 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
                         }
                         break;
                     case "XF86AndroidMenu":
-                        if (CurrentState.IsFocused(FocusType.SIDEBAR))
+                        if (CurrentState.IsFocused(FocusType.SideBar))
                         {
                             ViewEventHandler.GetInstance().SendViewEvent(ViewEvent.SHOW_MORE, GUIDef.SYSTEM_TILE_ID);
                             return true;
@@ -855,7 +855,7 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
             }
 
             Window.Instance.SetAcceptFocus(true);
-            ViewEventHandler.GetInstance().SendViewEvent(ViewEvent.ON_FOCUS_TRANSITION, new FocusState(FocusType.SIDEBAR));
+            ViewEventHandler.GetInstance().SendViewEvent(ViewEvent.FocusGained, new FocusState(FocusType.SideBar));
             FocusManager.Instance.SetCurrentFocusView(dummyComponent);
             dummyFocusTimer.Start();
 
@@ -871,7 +871,7 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
             FSLogger.Debug("focusTile = " + focusTile);
             if (!string.IsNullOrEmpty(focusTile))
             {
-                ViewEventHandler.GetInstance().SendViewEvent(ViewEvent.ON_FOCUS_TRANSITION, new FocusState(FocusType.SIDEBAR));
+                ViewEventHandler.GetInstance().SendViewEvent(ViewEvent.FocusGained, new FocusState(FocusType.SideBar));
 
                 // A named tile is focused directly, but only when its view is loaded. Otherwise,
                 // or for an empty name, the call falls back to the dummy path, and only if the
@@ -1103,7 +1103,7 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
 
         internal void ListFocusChange(int groupIndex, int itemIndex)
         {
-            ViewEventHandler.GetInstance().SendViewEvent(ViewEvent.ON_FOCUS_TRANSITION, new FocusState(FocusType.SIDEBAR));
+            ViewEventHandler.GetInstance().SendViewEvent(ViewEvent.FocusGained, new FocusState(FocusType.SideBar));
             lastFocusGroupIndex = groupIndex;
             lastFocusItemIndex = itemIndex;
 

@@ -561,7 +561,7 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
                     Window.Instance.Raise();
                     break;
                 case VisibleType.UI:
-                    ViewEventHandler.GetInstance().SendViewEvent(ViewEvent.SHOW, null);
+                    ViewEventHandler.GetInstance().SendViewEvent(ViewEvent.Show, null);
                     // UI shows the view and also starts the app's show sequence; WINDOW_AND_UI
                     // raises the window instead and does not call StartShow.
                     nuiApp.StartShow();
@@ -571,7 +571,7 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
                     break;
                 case VisibleType.WINDOW_AND_UI:
                     Window.Instance.Raise();
-                    ViewEventHandler.GetInstance().SendViewEvent(ViewEvent.SHOW, null);
+                    ViewEventHandler.GetInstance().SendViewEvent(ViewEvent.Show, null);
                     nuiApp.keepHideState = false;
                     break;
                 default:
@@ -591,13 +591,13 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
                     // UI hides through the app's hide sequence, while WINDOW_AND_UI lowers the
                     // window instead; both close any widget.
                     nuiApp.StartHide();
-                    ViewEventHandler.GetInstance().SendViewEvent(ViewEvent.HIDE, null);
+                    ViewEventHandler.GetInstance().SendViewEvent(ViewEvent.Hide, null);
                     nuiApp.keepHideState = true;
                     Singleton.Resolve<WidgetManager>().HideWidget();
                     break;
                 case VisibleType.WINDOW_AND_UI:
                     Window.Instance.Lower();
-                    ViewEventHandler.GetInstance().SendViewEvent(ViewEvent.HIDE, null);
+                    ViewEventHandler.GetInstance().SendViewEvent(ViewEvent.Hide, null);
                     nuiApp.keepHideState = true;
                     Singleton.Resolve<WidgetManager>().HideWidget();
                     break;

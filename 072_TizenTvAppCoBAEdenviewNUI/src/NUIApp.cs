@@ -178,7 +178,7 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
 
             using (new CheckDeadlock("NUIApp.ReceiveKeyEvent"))
             {
-                if (!CurrentState.IsFocused(FocusType.NoFocus))
+                if (!CurrentState.IsFocused(FocusType.None))
                 {
                     TVWindow.ReceiveKeyEvent(Window.Instance);
                 }
@@ -474,7 +474,7 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
 
                 if (!CurrentState.WindowFocused)
                 {
-                    if (!CurrentState.IsFocused(FocusType.NoFocus))
+                    if (!CurrentState.IsFocused(FocusType.None))
                     {
                         if (pm.PowerState() != FSPowerManager.State.DEEP_STANDBY)
                         {

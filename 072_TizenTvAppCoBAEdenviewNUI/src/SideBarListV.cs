@@ -1,3 +1,4 @@
+using Tizen.NUI;
 using Tizen.TV.FLUX.Component;
 
 namespace Tizen.Tv.App.CoBA.Edenview.NUI
@@ -16,7 +17,7 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
             LongPressMotionEnabled = false;
             KeySkipIntervalTime = 40;
 
-            Padding = 0;
+            Padding = new Extents(0, 0, 0, 0);
             // The item divider gap and group gap match the thin dividers and group spacing the
             // bridge's divider settings expect.
             ItemDividerGap = 2;

@@ -85,7 +85,7 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
                             AppLauncher.LaunchApp("com.quavilor.tv.csfs", new System.Collections.Generic.Dictionary<string, string>
                             {
                                 { "entry_point", "smarthub_key" }
-                            }, subApp: false);
+                            }, false);
                             // When the window is not focused, Home launches the other app and
                             // returns at once.
                             return;

@@ -52,5 +52,7 @@ namespace Tizen.TV.FLUX.Component
         RightBottom = BottomRight, TOP_RIGHT = TopRight,
         // Names the VRView presentation (142) uses.
         HCenter = TopCenter, HorizontalCenter = TopCenter, CenterHorizontal = TopCenter, CenterCenter = Center, End = BottomRight,
+        // Names the ViewPlugin page (140) uses (LEFT | VCENTER gives CenterLeft).
+        LEFT = TopLeft, VCENTER = CenterLeft, CENTER_BOTTOM = BottomCenter, CENTER_HORIZONTAL = TopCenter,
     }
 }

@@ -115,9 +115,14 @@ namespace Tizen.TV.FLUX.Component
         /// <summary>
         /// The preset's elements by tree index, and the tree index of each element name.
         /// </summary>
-        internal System.Collections.Generic.Dictionary<string, View> elements => Preset.elements;
+        internal System.Collections.Generic.Dictionary<string, View> elements => Preset?.elements ?? (presetlessElements ??= new System.Collections.Generic.Dictionary<string, View>());
 
-        internal System.Collections.Generic.Dictionary<string, string> elementName => Preset.ElementName;
+        // The element tables of a component made without a preset (e.g. a Card given a null preset name).
+        private System.Collections.Generic.Dictionary<string, View> presetlessElements;
+
+        internal System.Collections.Generic.Dictionary<string, string> elementName => Preset?.ElementName ?? (presetlessElementNames ??= new System.Collections.Generic.Dictionary<string, string>());
+
+        private System.Collections.Generic.Dictionary<string, string> presetlessElementNames;
 
         /// <summary>
         /// The element of the preset's tree under the name, or null.
@@ -443,6 +448,14 @@ namespace Tizen.TV.FLUX.Component
 
         private void OnFocusLostEvent(object sender, EventArgs e)
         {
+            // Focus that moves on to a part of the component (a list tile's inner button) stays within it.
+            for (View view = FocusManager.Instance.GetCurrentFocusView(); view != null; view = view.GetParent() as View)
+            {
+                if (view == this)
+                {
+                    return;
+                }
+            }
             pressed = false;
             okKeyHeld = false;
             UpdateCurrentState();

@@ -36,6 +36,28 @@ namespace Tizen.TV.FLUX.Component
         public bool EnableRTL { get; set; } = true;
 
         /// <summary>
+        /// The grid of a table layout (rows and columns) and a child's cell in its parent's grid, as the
+        /// ViewPlugin page (140) sets them; a table is laid out as its LayoutTypes value says.
+        /// </summary>
+        public class TableInfo
+        {
+            public int RowCount { get; set; }
+            public int ColumnCount { get; set; }
+        }
+
+        public class TableItemInfo
+        {
+            public int RowIndex { get; set; }
+            public int ColumnIndex { get; set; }
+            public int RowSpan { get; set; } = 1;
+            public int ColumnSpan { get; set; } = 1;
+        }
+
+        public TableInfo TableLayoutInfo { get; } = new TableInfo();
+
+        public TableItemInfo TableLayoutItemInfo { get; } = new TableItemInfo();
+
+        /// <summary>
         /// The component's height follows from its width (Component.GetHeightByWidth) at each layout.
         /// </summary>
         public bool EnableGetHeightByWidth { get; set; }

@@ -126,6 +126,8 @@ namespace Tizen.TV.FLUX.Component
             StopFinal = 2,
             // Name the ViewPlugin Home tiles (139) use: stop at the current frame.
             StopCurrent = Cancel,
+            // Names the ViewPlugin page (140) uses.
+            DiscardInstance = Discard,
         }
 
         /// <summary>

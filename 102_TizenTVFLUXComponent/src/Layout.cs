@@ -46,6 +46,52 @@ namespace Tizen.TV.FLUX.Component
 
         public override void UpdateLayout()
         {
+            // A layout sized by its content whose content changed is resized by its layouts first, as the
+            // display relayouts the tree (a list added to an empty row is given its width): once, from the
+            // nearest one whose size stays; the layouts laid out meanwhile (a component sized from its root
+            // layout, a handler of the root's UpdateLayoutFinished) are not sent back up.
+            if (!relaying && Parent is Layout && Resized())
+            {
+                Layout top = this;
+                while (top.Parent is Layout && top.Resized())
+                {
+                    top = (Layout)top.Parent;
+                }
+                relaying = true;
+                try
+                {
+                    top.UpdateLayout();
+                }
+                finally
+                {
+                    relaying = false;
+                }
+                return;
+            }
+            updating = true;
+            try
+            {
+                Update();
+            }
+            finally
+            {
+                updating = false;
+            }
+        }
+
+        private bool updating;
+
+        [ThreadStatic]
+        private static bool relaying;
+
+        private bool Resized() => !((Layout)Parent).updating && (Resized(true) || Resized(false));
+
+        private bool Resized(bool horizontal) => (horizontal ? LayoutParam.WidthResizePolicy : LayoutParam.HeightResizePolicy) is ResizePolicyTypes policy
+            && (policy == ResizePolicyTypes.Wrap || policy == ResizePolicyTypes.Fixed && (horizontal ? AskedUnitWidth : AskedUnitHeight) == 0) && !FillsByContent(this, horizontal)
+            && (horizontal ? MeasureUnitWidth() != UnitSizeWidth : MeasureUnitHeight() != UnitSizeHeight);
+
+        private void Update()
+        {
             if (LayoutParam.WidthResizePolicy == ResizePolicyTypes.Wrap && !(Parent is Layout))
             {
                 UnitSizeWidth = MeasureUnitWidth();

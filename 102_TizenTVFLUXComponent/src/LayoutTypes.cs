@@ -67,5 +67,8 @@ namespace Tizen.TV.FLUX.Component
         Stack = Frame, StackLayout = Frame,
         // Names the VRView presentation (142) uses.
         LayoutAbsolute = Frame, VboxLayout = FlexV, VBox = FlexV, HBox = FlexH, LinearHorizontal = FlexH,
+        // Names the ViewPlugin page (140) uses.
+        Basic = Frame, LAYOUT_ALIGN = Frame, FLUX_LAYOUT_LINEAR = Linear, FLUX_LAYOUT_FLEX = FlexH, FlexLayout = FlexH, LAYOUT_HORIZONTAL = FlexH,
+        LINEAR_HORIZONTAL = FlexH, LINEAR_VERTICAL = FlexV, Grid = FlexH, LAYOUT_GRID = FlexH, LAYOUT_TABLE = FlexV,
     }
 }

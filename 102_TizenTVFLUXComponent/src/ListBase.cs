@@ -148,6 +148,10 @@ namespace Tizen.TV.FLUX.Component
             FOCUS_CHANGED = FocusChange,
             FOCUS_GAINED = FocusMoveIn,
             FOCUS_LOST = FocusMoveOut,
+            // The name VRView's settings list (142) uses for a scroll of the list's contents.
+            ContentsScrolled = TouchEditExit + 1,
+            // Names the ViewPlugin page (140) uses.
+            ItemFocused = FocusChange, ItemUnfocused,
         }
 
         /// <summary>
@@ -213,6 +217,14 @@ namespace Tizen.TV.FLUX.Component
             /// </summary>
             /// <since_tizen> 4 </since_tizen>
             public Extents ClippingUnitArea { get; set; } = null;
+
+            /// <summary>
+            /// The expanding type names, for callers that name them (the older overlay program, 141).
+            /// </summary>
+            public static class ExpandingTypes
+            {
+                public const string Fixed = "Fixed";
+            }
         }
 
         /// <summary>

@@ -21,5 +21,7 @@ namespace Tizen.TV.FLUX.Component
         TOP_TO_BOTTOM = On,
         // Names the ViewPlugin Home tiles (139) use.
         Fixed = Off, Top = On,
+        // Names the ViewPlugin page (140) uses.
+        FillYAxis = On, RelocateX = On, VERTICAL_REVERSE = On, WrapContent = Off,
     }
 }

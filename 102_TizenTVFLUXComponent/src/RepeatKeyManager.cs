@@ -33,6 +33,8 @@ namespace Tizen.TV.FLUX.Component
         {
             LongPressStart,
             LongPressEnd,
+            // Names the ViewPlugin page (140) uses.
+            DOWN, UP,
         }
 
         private RepeatKeyManager()

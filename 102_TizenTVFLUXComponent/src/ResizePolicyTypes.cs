@@ -58,5 +58,8 @@ namespace Tizen.TV.FLUX.Component
         ParentSize = MatchParent,
         // Names the VRView presentation (142) uses: AUTO fits the content, Default keeps the unit size.
         AUTO = Wrap, Default = Fixed, FillToParentWithMargin = FillToParent,
+        // Names the ViewPlugin page (140) uses: a master/slave pair shares the master's size.
+        AsChild = Wrap, ResizeToChildren = Wrap, Natural = Fixed, KeepUnitSize = Fixed, Expand = FillToParent, AsContainer = FillToParent,
+        MATCH_PARENT = MatchParent, BY_HEIGHT = Shared, SameWithMaster = MatchParent, SameWithSlave = MatchParent,
     }
 }

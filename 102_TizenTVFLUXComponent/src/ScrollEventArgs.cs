@@ -15,6 +15,8 @@ namespace Tizen.TV.FLUX.Component
             ScrollStarted,
             ItemVisibilityChanged,
             ScrollFinished,
+            // Names the ViewPlugin page (140) uses.
+            TransitionStarted = ScrollStarted, TransitionFinished = ScrollFinished, VisibilityChanged = ItemVisibilityChanged,
         }
 
         public ScrollEventArgs(ScrollEventType type, string eventTrigger) : this(type, eventTrigger, null, null)

@@ -65,6 +65,8 @@ namespace Tizen.TV.FLUX.Component
 
                 // The page part's (128) default, a layer that slides whole.
                 Slider,
+                // Names the ViewPlugin page (140) uses.
+                Top = FitToTop, Bottom = FitToBottom, ScrollWithOffset = Offset, Horizontal,
             }
 
             /// <summary>

@@ -19,5 +19,7 @@ namespace Tizen.TV.FLUX.Component
         /// Whether high contrast is on (the accessibility setting).
         /// </summary>
         public bool HighContrast => TVNUI::Tizen.TV.NUI.AccessibilityManager.Instance.HighContrast;
+
+        public bool Enlarge => TVNUI::Tizen.TV.NUI.AccessibilityManager.Instance.Enlarge;
     }
 }

@@ -1774,6 +1774,8 @@ namespace Tizen.TV.FLUX.Component
             public const int Shrink = OverFlowOption2;
             // The name the ViewPlugin Home tiles (139) use: scroll the text that doesn't fit.
             public const int AutoScroll = OverFlowOption5;
+            // The name the ViewPlugin page (140) uses: an ellipsis at the end.
+            public const int EllipsisEnd = OverFlowOption1;
         }
 
         /// <summary>

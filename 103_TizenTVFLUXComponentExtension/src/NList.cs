@@ -1094,8 +1094,18 @@ namespace Tizen.TV.FLUX.Component.Extension
             }
         }
 
+        /// <summary>
+        /// False while the owner (the ViewPlugin page's layer) holds the list's layout still: a layout
+        /// pass that reaches the list then leaves it as it is.
+        /// </summary>
+        public bool NeedUpdateLayout { get; set; } = true;
+
         public override void UpdateLayout()
         {
+            if (!NeedUpdateLayout)
+            {
+                return;
+            }
             FluxExLogger.InfoP($"UpdateLayout is called new Unit width [{UnitSizeWidth}]");
             scrollableView.ContainerPixelWidth = DisplayMetrics.Instance.UnitToPixel(UnitSizeWidth);
             ExpandingClippingArea.UpdateClippingArea(this, clipRoot, viewArea);
@@ -3181,6 +3191,9 @@ namespace Tizen.TV.FLUX.Component.Extension
             TouchScrollStarted, // param[0:5] = 0
             TouchScrollFinished, // param[0:5] = 0
             TouchEditExit,      // param[0:5] = 0
+            // Names the ViewPlugin page (140) uses.
+            FOCUSED = FocusChange, FOCUS_GAIN = FocusMoveIn, UNFOCUSED = FocusMoveOut, EDIT_MODE_EXIT = TouchEditExit,
+            StopScrolling = TouchScrollFinished, ItemScrolled, DataChanged, EVAS_MOUSE_EVENT,
         }
 
         public enum LoopMode

@@ -67,6 +67,9 @@ namespace Tizen.TV.FLUX.Component.Extension
 
         internal bool LocalPop(string type, ref Component comp) => Pop(type, ref comp);
 
+        /// <summary>Drops every pooled view (the ViewPlugin page empties the shared pool when its page goes).</summary>
+        internal void ClearAll() => pool.Clear();
+
         internal void LocalBridgeClear(NListBridge bridge)
         {
             foreach (var views in pool.Values)

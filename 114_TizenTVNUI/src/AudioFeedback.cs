@@ -27,6 +27,8 @@ namespace Tizen.TV.NUI
             /// Select feedback
             /// </summary>
             Select = 69,
+            // Names the older overlay program (141) uses: the key click and the pop-up sound.
+            E_KEY = MoveNavigation, E_POP_MESSAGE = 71,
         }
 
         /// <summary>

@@ -1262,6 +1262,8 @@ namespace Tizen.TV.Service.CoBA.Common
                     commonStrKey.Add(FSConfigAdapter.StrKey.EdenOnSelect, "memory/boot/dyboost/eden_onselect");
                     commonStrKey.Add(FSConfigAdapter.StrKey.EdenOnFocus, "memory/boot/dyboost/eden_onfocus");
                     commonStrKey.Add(FSConfigAdapter.StrKey.CloneResult, "db/eden/hotel/cloning/result");
+                    // The home category that takes the apps added to home (engine's AddToHomeManager).
+                    commonStrKey.Add(FSConfigAdapter.StrKey.LIFESTORE_MEDIA_CATEGORY, "db/eden/lifestore/media_category");
 
                     // Mirrors commonStrKey into strKeyNotifier with null lists, as for the other
                     // two key kinds.

@@ -500,6 +500,10 @@ namespace Tizen.TV.Service.CoBA.Common
             // Keys the ViewPlugin Home tiles (139) read; they have no mapped path in this commit.
             INT_AUTO_START = SmartHubAutoStart,
             INT_TVSTART_STATUS = 7201, BROADCAST_CONFIG_BROADCAST_USEPVR,
+            // The key VRView's debug toast (142) reads; it has no mapped path in this commit.
+            BUILD_IS_VD = 7301,
+            // Keys the FirstScreen program (011) reads; they have no mapped path in this commit.
+            INT_SETUP_OOBE_START = 7401, PwrOnActivation, CONFIG_INT_TV_INPUT_SOURCE,
         }
 
         /// <summary>
@@ -620,6 +624,7 @@ namespace Tizen.TV.Service.CoBA.Common
             KEY_DEFAULT_BROWSER = 119,
             KEY_MAKE_YOUR_SMARTHUB = 120,
             LAUNCHER_APPLIST = 121,
+            // Mapped to db/eden/lifestore/media_category (CommonConfig).
             LIFESTORE_MEDIA_CATEGORY = 122,
             MEMBER_WIZARD_STATE = 123,
             MODEL_CODE = 124,
@@ -738,6 +743,11 @@ namespace Tizen.TV.Service.CoBA.Common
             SETTING_PACKAGE_NAME = 7101,
             // Keys the ViewPlugin Home tiles (139) read and write; they have no mapped path in this commit.
             BACKUP_SYNCVIDEO_POSITION = 7201, CURRENT_PAGE, FOCUSED_PACKAGE, FULLSCREEN_SYNCVIDEO_POSITION, LAST_SERVICE,
+            // The key VRView's debug toast (142) reads; it has no mapped path in this commit.
+            COMMON_OWNER = 7301,
+            // Keys the FirstScreen program (011) reads and writes; they have no mapped path in this commit.
+            CORE_STRING_FIRSTSCREEN_RESET_READY = 7401, VCONFKEY_SETUP_PNP_MODE, VCONFKEY_TV_CHANNEL_NAME,
+            CORE_STRING_REGION_CSP1_MODEL_NAME, CORE_STRING_REGION_CSP2_MODEL_NAME,
         }
 
         /// <summary>

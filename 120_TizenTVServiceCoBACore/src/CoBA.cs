@@ -235,9 +235,9 @@ namespace Tizen.TV.Service.CoBA.Core
 
             Common.HttpRequest.HttpRequest.Finish();
 
-            // pm is assigned by the lazy-thread job, so it is null if Finish runs before that job
-            // has completed.
-            pm.Finish();
+            // pm is assigned by the lazy-thread job of this class's Initialize; it is null when that job has not
+            // run (018's engine, which hands its Finish on here, initializes its own).
+            pm?.Finish();
             PackageManagerAgent.GetInstance().Finish();
             ComponentFileManager.GetInstance().Finish();
             ComponentManager.GetInstance().Finish();

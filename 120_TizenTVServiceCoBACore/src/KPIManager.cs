@@ -175,7 +175,7 @@ namespace Tizen.TV.Service.CoBA.Core
             }
         }
 
-        internal static void SendMaxPopup()
+        public static void SendMaxPopup()
         {
             try {
                 KPIData data = new KPIData();

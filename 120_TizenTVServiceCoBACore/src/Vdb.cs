@@ -28,6 +28,8 @@ namespace Tizen.TV.Service.CoBA.Core
             RVU,
             // The name the Live TV component (008) reads the usage status by (0: idle).
             SystemState = SYSTEM_USAGE_STATUS,
+            // The home mode the FirstScreen program (011) reads (0: off).
+            BOOL_HOME_MODE = 20,
         }
 
         /* Values of SYSTEM_USAGE_STATUS: a key never set reads 0, so the system counts as idle */

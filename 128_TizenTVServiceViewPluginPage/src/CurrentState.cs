@@ -59,6 +59,8 @@ namespace Tizen.TV.Service.ViewPlugin.Page
             FAST,
             LONG,
             TwoSecondsForTV,
+            // Names the ViewPlugin page (140) uses.
+            DefaultType = Normal,
         }
 
         private static AutoPlayType? autoPlayTimeForTV = null;

@@ -24,6 +24,13 @@ namespace Tizen.TV.Service.ViewPlugin.Page
             DetachApp,
             OnStateChanged,
             KeyEvent,
+            // Names the Edenview presentation (072 with 011's src/CoBA) uses.
+            COMMAND,
+            FOCUSED,
+            FOCUSIN,
+            FOCUSOUT,
+            FocusTransfer,
+            NOTFOCUSED,
         }
 
         public event EventHandler<FocuseMessageEventArgs> FocusMessageEvent;

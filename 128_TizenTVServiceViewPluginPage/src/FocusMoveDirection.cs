@@ -7,6 +7,8 @@ namespace Tizen.TV.Service.ViewPlugin.Page
     {
         Left,
         Right,
-        None
+        None,
+        // Names the Edenview presentation (072 with 011's src/CoBA) uses.
+        UP,
     }
 }

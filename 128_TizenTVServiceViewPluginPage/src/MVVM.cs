@@ -24,7 +24,15 @@ namespace Tizen.TV.Service.ViewPlugin.Page
             ViewModelRemoveGroup,           // for ViewModel
             ViewModelDiffFinished,          // for ViewModel
             ViewModelReset,                 // for ViewModel
-            ViewModelFocusableChange        // for ViewModel defaultFocus
+            ViewModelFocusableChange,        // for ViewModel defaultFocus
+            // Names the ViewPlugin page (140) uses: the list view-model events by their short names, and the page's own.
+            DataChanged = ModelDataChanged, InsertTile = ViewModelInsertItem, UpdateItem = ViewModelUpdateItem,
+            UpdateTile = ViewModelUpdateItem, RemoveItem = ViewModelRemoveItem, CancelRequestMove = ViewModelCancelMoveItem,
+            InsertGroup = ViewModelInsertGroup, UpdateGroup = ViewModelUpdateGroup, RemoveGroup = ViewModelRemoveGroup,
+            DIFF_FINISHED = ViewModelDiffFinished, AllRefresh = ViewModelReset, ANGLE_CHANGED, Load, Update, UpdateForHC,
+            MovingMode, FirstLayerActivated, PageLayerActivated, LastLayerActivated,
+            // The settings page view reloads on PageUpdated, which its view model sends as DataChanged.
+            PageUpdated = ModelDataChanged,
         }
         public PageEventType Type { get; private set; }
         public object[] Params { get; protected set; }

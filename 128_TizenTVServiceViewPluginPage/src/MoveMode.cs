@@ -17,5 +17,7 @@ namespace Tizen.TV.Service.ViewPlugin.Page
         /// Defines a mode to cancel an app position move.
         /// </summary>
         Cancel,
+        // Names the ViewPlugin page (140) uses.
+        Start, Done = Finish,
     }
 }

@@ -296,7 +296,7 @@ namespace Tizen.TV.Service.ViewPlugin.Page
             FSLogger.DebugC("End - %s", tile?.ID);
         }
 
-        public bool ClearModel(Tile parent, int maintainedLayerCount, int maintainedItemCount)
+        public bool ClearModel(Tile parent, int maintainedLayerCount, int maintainedItemCount = 0)
         {
             FSLogger.CheckTimeC("Enter - %s", parent?.ID);
             try

@@ -21,5 +21,14 @@ namespace Tizen.TV.Service.ViewPlugin.Page
         NONE = None,
         TYPE1 = WithAutoPlay,
         Partial = WithoutAutoPlay,
+        // Names the Edenview presentation (072 with 011's src/CoBA) uses.
+        BACKGROUND,
+        canBackToApp,
+        cannotBackToApp,
+        canNotBackToNextApp,
+        NotSet,
+        SupportWithoutShow,
+        // Names the ViewPlugin page (140) uses.
+        Off = None,
     }
 }

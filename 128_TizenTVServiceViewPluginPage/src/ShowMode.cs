@@ -29,5 +29,21 @@ namespace Tizen.TV.Service.ViewPlugin.Page
         /// Defines the window to be shown in the partial user interface state mode.
         /// </summary>
         PartialUI,
+        // Names the Edenview presentation (072 with 011's src/CoBA) uses.
+        CEC,
+        ExternalApp,
+        Full,
+        MainUI,
+        Partial,
+        PARTIAL_5,
+        PartialMenu,
+        Passive,
+        Portal,
+        PreviewFocused,
+        SHOW_FULL_PAGE,
+        ShowNextHome,
+        SmartHub,
+        // Names the ViewPlugin page (140) uses.
+        OnExtraSetup, OnSetup, PREVIEW, WindowFocused, WindowFocusedForLauncher,
     }
 }

@@ -11,5 +11,7 @@ namespace Tizen.TV.Service.ViewPlugin.Page
         // Names the ViewPlugin Home tiles (139) use.
         PARTIAL_FIX = Partial,
         WAKE_UP,
+        // Names the Edenview presentation (072 with 011's src/CoBA) uses.
+        AUDIO_MODE,
     }
 }

@@ -397,6 +397,19 @@ namespace Tizen.TV.Service.ViewPlugin.Page
             SelectedScale = selectedScale;
             ViewHeight = viewHeight;
         }
+
+        // The focus effect a banner (140's TopFullBannerLayerView) gives its tiles in place of a view height.
+        public enum FocusType
+        {
+            ZOOM_UP,
+        }
+
+        public FocusType? FocusEffect { get; set; }
+
+        public TileViewAttribute(float focusedScale, float selectedScale, FocusType focusEffect) : this(focusedScale, selectedScale)
+        {
+            FocusEffect = focusEffect;
+        }
     }
     public abstract class TileView : Card
     {

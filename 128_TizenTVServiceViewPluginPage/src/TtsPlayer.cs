@@ -73,7 +73,15 @@ namespace Tizen.TV.Service.ViewPlugin.Page
             /// <summary>
             /// Need to press an OK button to read description of content. With index
             /// </summary>
-            ContentInfoOnlyTitleWithIndex = 14
+            ContentInfoOnlyTitleWithIndex = 14,
+            // Names the Edenview presentation (072 with 011's src/CoBA) uses.
+            LIST_FIRST,
+            MOVE,
+            // Names the ViewPlugin page (140) uses.
+            Ambient, BasicItem, BasicItemAppName, Detail, ENTER, GoalAssist, Info, Item, Membership, NORMAL, OnlyOrderChange,
+            OnlyPageIndicator, TTS_MODE_ICON, TTS_MODE_ICON_NO_TITLE, TTS_MODE_MULTIPLE_BUTTON, TTS_MODE_ONE_ICON_ONE_TITLE,
+            TTS_MODE_ORDER_LIST_CONTENT_SELECTED, TTS_MODE_ORDER_LIST_ITEM, TTS_MODE_SETUP_ITEM, TTS_MODE_STANDARD,
+            TTS_MODE_STANDARD_NO_ORDER, TTS_MODE_VIDEO, Test2, Test4, VIEW_INFO, VIEW_INFO_WITH_POSITION,
         }
 
         /// <summary>
@@ -95,6 +103,11 @@ namespace Tizen.TV.Service.ViewPlugin.Page
             Total = 2,
             // Name the ViewPlugin Home tiles (139) use: a menu item is read as a whole.
             POSITION_MENU_ITEM = Total,
+            // Names the Edenview presentation (072 with 011's src/CoBA) uses.
+            AfterX,
+            NOW,
+            // Names the ViewPlugin page (140) uses.
+            Transition,
         }
 
         // Prevent tts from playing twice

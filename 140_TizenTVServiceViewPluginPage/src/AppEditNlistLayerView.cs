@@ -1,18 +1,10 @@
 using System;
 using Tizen.TV.FLUX.Component;
 using Tizen.NUI;
-using Tizen.TV.FLUX.Component.Animation;
 
 using Tizen.TV.Service.CoBA.Common;
-using Tizen.TV.Service.CoBA.Core.Host;
 using Tizen.TV.Service.CoBA.Core;
-using Tizen.TV.Service.CoBA.BPI.CSFS;
-using Tizen.TV.Service.CoBA.BPI.STAR;
-using Tizen.TV.Service.ViewPlugin.Page.ux.ACC;
-using Tizen.TV.Service.ViewPlugin.Page.ui.dynamic_tile.model;
-using Tizen.TV.Service.ViewPlugin.Page.ui.dynamic_tile;
 
-using Tizen.TV.Service.ViewPlugin.Page.ui.dynamic_tile.component;
 using Tizen.TV.UIFW.UIConfig;
 
 using Tizen.TV.Service.ViewPlugin.Common;

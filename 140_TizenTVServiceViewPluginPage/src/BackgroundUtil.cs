@@ -4,6 +4,8 @@ using Tizen.TV.FLUX.Component;
 using Tizen.TV.Service.ViewPlugin.Common;
 using Tizen.TV.UIFW.UIConfig;
 
+using static Tizen.TV.Service.CoBA.Common.LogTagName;
+
 namespace Tizen.TV.Service.ViewPlugin.Page
 {
     /// <summary>

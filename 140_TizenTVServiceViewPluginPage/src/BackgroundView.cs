@@ -6,6 +6,8 @@ using Tizen.TV.Service.CoBA.Common;
 using Tizen.TV.Service.ViewPlugin.Common;
 using Tizen.TV.UIFW.UIConfig;
 
+using static Tizen.TV.Service.CoBA.Common.LogTagName;
+
 namespace Tizen.TV.Service.ViewPlugin.Page
 {
     /// <summary>

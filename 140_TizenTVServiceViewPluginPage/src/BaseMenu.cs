@@ -4,7 +4,6 @@ using Tizen.NUI;
 using Tizen.NUI.BaseComponents;
 using Tizen.TV.FLUX;
 using Tizen.TV.FLUX.Component;
-using Tizen.TV.FLUX.SystemEventHandler;
 
 using Tizen.TV.Service.ViewPlugin;
 using Tizen.TV.Service.ViewPlugin.Common;
@@ -274,7 +273,7 @@ namespace Tizen.TV.Service.ViewPlugin.Page
             // portrait case) get narrower width and a smaller font.
             for (int i = 0; i < dataList.Count; i++)
             {
-                TextTileBase item = ((buttonListOption.GetElement("ListV") as ListV)?.GetLoadedItemView(0, (uint)i)) as TextTileBase;
+                TextTileBase item = ((buttonListOption.GetElement("ListV") as ListV)?.GetLoadedItemView(0, i)) as TextTileBase;
                 if (item != null)
                 {
                     TextBox txt = item.GetElement("MainText") as TextBox;
@@ -294,7 +293,7 @@ namespace Tizen.TV.Service.ViewPlugin.Page
         /// <summary>
         /// Does nothing if the menu is not shown, so Destroyed fires once per show.
         /// </summary>
-        public void HideMenu(bool animate)
+        public void HideMenu(bool animate = true)
         {
             FSLogger.DebugC($"{GetType()?.Name}.HideMenu animate={(animate ? "T" : "F")}, FlagShow = {(FlagShow ? "T" : "F")}");
             if (FlagShow == false)

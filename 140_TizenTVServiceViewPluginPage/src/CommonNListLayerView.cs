@@ -1,15 +1,13 @@
 using Tizen.TV.FLUX;
 using Tizen.TV.FLUX.Component;
-using Tizen.TV.FLUX.Component.ScrollView;
+using static Tizen.TV.FLUX.Component.ScrollView;
 using Tizen.TV.FLUX.Component.Extension;
-using Tizen.TV.FLUX.Component.Extension.NList;
-using Tizen.TV.FLUX.Component.Extension.NList.TileCollection;
+using static Tizen.TV.FLUX.Component.Extension.NList;
 using Tizen.TV.Service.ViewPlugin;
 using Tizen.TV.Service.ViewPlugin.Common;
 using Tizen.TV.Service.CoBA.Common;
 using Tizen.NUI;
 using Tizen.NUI.BaseComponents;
-using Tizen.TV.Service.ViewPlugin.Remind;
 using Tizen.TV.UIFW.UIConfig;
 
 namespace Tizen.TV.Service.ViewPlugin.Page
@@ -38,7 +36,7 @@ internal class CommonNListLayerView : NListBaseLayerView
     /* For reducing target CPU usage */
     private Timer onShowTimer = new Timer(onShowInterval);
 
-    public CommonNListLayerView(MultiLayerViewModel vm, Description description):base(vm)
+    public CommonNListLayerView(MultiLayerViewModel vm, Description description = null):base(vm)
     {
         listDescription = description;
         // Returning true from Tick keeps the timer running and returning false stops it. It stops
@@ -78,11 +76,11 @@ internal class CommonNListLayerView : NListBaseLayerView
                     }
                 } while (!flag);
             }
-            catch (System.Exception e)
+            catch (global::System.Exception e)
             {
                 // Logged and swallowed, so one failing tick does not end the timer; the return
                 // below keeps it running.
-                FSLogger.Exception(new System.Exception(string.Format("{0}",e)));
+                FSLogger.Exception(new global::System.Exception(string.Format("{0}",e)));
             }
             return true;
         };
@@ -267,7 +265,7 @@ internal class CommonNListLayerView : NListBaseLayerView
         return false;
     }
 
-    internal override bool TrySetFocus(SetFocusType focusType, int preFocusPositionX = -1)
+    internal override bool TrySetFocus(SetFocusType focusType = SetFocusType.AutoFocus, int preFocusPositionX = -1)
     {
         // On first focus, or when the fixed tile had focus last, the fixed tile is tried first.
         // The list is the fallback.

@@ -1,14 +1,11 @@
 using System;
 using System.Collections.Generic;
-using System.Globalization;
+using global::System.Globalization;
 using System.IO;
 using static Tizen.TV.Service.CoBA.Common.FSSystemProperty;
-using static Tizen.TV.Service.ViewPlugin.Page.Constants;
-using NUILogger = Tizen.NUI.Debug.Log;
 using NUIView = Tizen.NUI.BaseComponents.View;
 using FSLogger = Tizen.TV.Service.CoBA.Common.FSLogger;
 using FSSystemProperty = Tizen.TV.Service.CoBA.Common.FSSystemProperty;
-using Point = Tizen.NUI.Point;
 using RemoteType = Tizen.TV.Service.CoBA.BPI.RemoteType;
 using Timer = Tizen.NUI.Timer;
 using Tizen.NUI;
@@ -16,9 +13,8 @@ using Tizen.NUI.BaseComponents;
 using Tizen.TV.FLUX;
 using Tizen.TV.UIFW.UIConfig;
 using Tizen.TV.FLUX.Component;
-using Tizen.TV.FLUX.Style;
 using Tizen.TV.FLUX.Component.Extension;
-using Tizen.TV.FLUX.Component.Extension.NList;
+using static Tizen.TV.FLUX.Component.Extension.NList;
 using Tizen.TV.Service.CoBA.Common;
 using Tizen.TV.Service.ViewPlugin.Common;
 using Tizen.TV.Service.CoBA.Core;
@@ -139,8 +135,8 @@ namespace Tizen.TV.Service.ViewPlugin.Page
             {
                 baseList.KeyEvent -= OnLayerKeyEvent;
             }
-            moveFinishTimer.DisposeAndEraseTimer();
-            longPressTimer.DisposeAndEraseTimer();
+            EraseUtil.DisposeAndEraseTimer(ref moveFinishTimer);
+            EraseUtil.DisposeAndEraseTimer(ref longPressTimer);
             base.OnDestroy();
         }
 
@@ -247,7 +243,7 @@ namespace Tizen.TV.Service.ViewPlugin.Page
         /// false, the dim is kept and list edit mode is left running, which RequestMove uses so it
         /// can switch directly into move mode. Returns false when no menu was open.
         /// </summary>
-        protected bool CancelMenuMode(bool popFocus, bool withDimOff = true)
+        protected bool CancelMenuMode(bool popFocus = true, bool withDimOff = true)
         {
             FSLogger.InfoC("MenuDisplayed:%s1", movableMenuMode ? "T" : "F");
             if (movableMenuMode)
@@ -850,7 +846,7 @@ namespace Tizen.TV.Service.ViewPlugin.Page
                         return;
                     }
                 }
-                catch (System.Exception)
+                catch (global::System.Exception)
                 {
                     FSLogger.ErrorC("Read /proc/uptime - fail");
                     return;

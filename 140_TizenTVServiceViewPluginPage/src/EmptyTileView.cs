@@ -50,7 +50,7 @@ namespace Tizen.TV.Service.ViewPlugin.Page
             {
                 // Only logged; binding still goes on and sizes the tile even when the element is
                 // null.
-                FSLogger.Exception(new System.Exception("tile element should not be null"));
+                FSLogger.Exception(new global::System.Exception("tile element should not be null"));
             }
             // Square tile: both sides take the view height, e.g. a height of 20 gives a 20 x 20
             // tile.

@@ -131,7 +131,7 @@ namespace Tizen.TV.Service.ViewPlugin.Page
         /// fixed item
         /// 2019. 09. 09 #.1.2 TVSPEC-10239 return key fix
         /// </summary>
-        private bool FixedItemTouchEvent(object source, NUI.BaseComponents.View.TouchEventArgs e)
+        private bool FixedItemTouchEvent(object source, Tizen.NUI.BaseComponents.View.TouchEventArgs e)
         {
             // Only the primary button's press selects the tile; up, move and other buttons fall
             // through as unhandled.
@@ -158,7 +158,7 @@ namespace Tizen.TV.Service.ViewPlugin.Page
         /// <param name="source">The source.</param>
         /// <param name="e">The <see cref="Tizen.NUI.BaseComponents.View.KeyEventArgs"/> instance containing the event data.</param>
         /// <returns></returns>
-        private bool OnKeyEvent(object source, NUI.BaseComponents.View.KeyEventArgs e)
+        private bool OnKeyEvent(object source, Tizen.NUI.BaseComponents.View.KeyEventArgs e)
         {
             FSLogger.DebugC("OnKeyEvent");
             if (e.Key.State == Key.StateType.Down)

@@ -4,7 +4,6 @@ using Tizen.NUI;
 using Tizen.NUI.BaseComponents;
 using Tizen.NUI.Binding;
 using Tizen.NUI.Constants;
-using Tizen.TV.Service.ViewPlugin.CSFS;
 using Tizen.TV.Service.CoBA.Common;
 using Tizen.TV.FLUX.Component.Extension;
 

@@ -7,8 +7,6 @@ using Tizen.TV.FLUX.Component.Extension;
 using Tizen.TV.Service.CoBA.Common;
 using Tizen.TV.Service.CoBA.Core;
 using Tizen.TV.Service.ViewPlugin.Common;
-using Tizen.TV.Service.ViewPlugin.Page.Layer;
-using Tizen.TV.Service.ViewPlugin.Utils;
 
 namespace Tizen.TV.Service.ViewPlugin.Page
 {
@@ -655,7 +653,7 @@ namespace Tizen.TV.Service.ViewPlugin.Page
 				// Teardown is posted as three events in order: layers, then views and handlers,
 				// then timers. layerController is cleared only in the second event, after the
 				// first one has destroyed it.
-				Recycler.Instance.ClearAll();
+				Tizen.TV.FLUX.Component.Extension.Recycler.Instance.ClearAll();
 				if (!keepVM) vm.RemoveViewModel();
 				if (vmStart) vm.RemoveObserver(this);
 
@@ -828,8 +826,8 @@ namespace Tizen.TV.Service.ViewPlugin.Page
 		{
 			if (e == null)
 				return;
-			FSLogger.DebugC($"ScrollEvent [{FSLogger.GetEnumName(e.EventType)}]");
-			switch (e.EventType)
+			FSLogger.DebugC($"ScrollEvent [{FSLogger.GetEnumName(e.Type)}]");
+			switch (e.Type)
 			{
 				case ScrollEventArgs.ScrollEventType.VisibilityChanged:
 					FSLogger.InfoC($"IncomingItems:%d1, outGoingItems:%d2", e.IncomingItems?.Count ?? -1,

@@ -2,7 +2,6 @@ using Tizen.NUI;
 using Tizen.NUI.BaseComponents;
 using Tizen.TV.FLUX;
 using Tizen.TV.FLUX.Component;
-using Tizen.TV.FLUX.SystemEventHandler;
 using Tizen.TV.Service.ViewPlugin;
 using System;
 using System.Collections.Generic;

@@ -313,7 +313,7 @@ namespace Tizen.TV.Service.ViewPlugin.Page
         /// Layers are told a layout update is starting (false) and finished (true) around the
         /// scroll view relayout. These two calls must stay paired.
         /// </summary>
-        public void ScrollViewUpdateLayout(bool withAni)
+        public void ScrollViewUpdateLayout(bool withAni = false)
         {
             using (new CheckTime("ScrollView UpdateLayout"))
             {

@@ -4,6 +4,7 @@ using Tizen.NUI;
 using Tizen.NUI.BaseComponents;
 using Tizen.TV.FLUX;
 using Tizen.TV.FLUX.Component;
+using Component = Tizen.TV.FLUX.Component.Component;
 using Tizen.TV.Service.CoBA.BPI;
 using Tizen.TV.Service.CoBA.BPI.Extension;
 using Tizen.TV.Service.CoBA.Common;
@@ -80,7 +81,7 @@ namespace Tizen.TV.Service.ViewPlugin.Page
             StyleData = new LayerViewStyleData();
         }
 
-        internal virtual bool TrySetFocus(SetFocusType focusType, int preFocusPositionX = -1)
+        internal virtual bool TrySetFocus(SetFocusType focusType = SetFocusType.AutoFocus, int preFocusPositionX = -1)
         {
             isInitState = false;
             return false;
@@ -530,7 +531,7 @@ namespace Tizen.TV.Service.ViewPlugin.Page
         {
         }
 
-        internal void UpdateParent(object parent, int count)
+        internal void UpdateParent(object parent, int count = 0)
         {
             using (new CheckTime("UpdateParent"))
             {
@@ -655,7 +656,7 @@ namespace Tizen.TV.Service.ViewPlugin.Page
             }
         }
 
-        public override bool SetFocus(bool defaultFocus, Tile curr, bool withAni)
+        public override bool SetFocus(bool defaultFocus, Tile curr, bool withAni = false)
         {
             var curPos = vm.GetPosition(curr);
             if (curPos != null)

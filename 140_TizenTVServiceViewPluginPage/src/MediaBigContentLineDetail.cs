@@ -30,7 +30,7 @@ namespace Tizen.TV.Service.ViewPlugin.Page
             this.scroll_offset = 24;
             // Portrait layouts take a larger scroll offset than landscape (57 vs 24).
             this.portrait_scroll_offset = 57;
-            this.portrait_reduce_gap = 6;
+            this.portrait_reduce_top_gap = this.portrait_reduce_bottom_gap = 6;
             this.layer_style = layerStyle;
             //layer padding
             this.list_top_padding = 6; //Title padding

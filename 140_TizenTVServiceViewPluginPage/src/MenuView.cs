@@ -5,7 +5,6 @@ using Tizen.NUI.BaseComponents;
 using Tizen.TV.FLUX.Component;
 using Tizen.TV.Service.CoBA.Common;
 using Tizen.TV.FLUX;
-using Tizen.TV.FLUX.Renderer;
 using Tizen.NUI;
 
 namespace Tizen.TV.Service.ViewPlugin.Page
@@ -578,7 +577,7 @@ namespace Tizen.TV.Service.ViewPlugin.Page
 
             if (CurrentState.WindowFocused && CurrentState.Shown)
             {
-                Singleton<Core.Vdb>.GetInstance().SetCustomKey("vs_hide", true);
+                Singleton<CoBA.Core.Vdb>.GetInstance().SetCustomKey("vs_hide", true);
                 // The show interval applies only to the very first default focus: no target tile
                 // and no layer focused yet.
                 usingShowInterval = curr == null && focusedLayer == SystemLayerType.none;

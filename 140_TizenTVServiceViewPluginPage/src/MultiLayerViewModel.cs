@@ -3,9 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using Newtonsoft.Json.Linq;
 using Tizen.TV.FLUX;
-using Tizen.TV.Service.ViewPlugin.Page.Common;
+using Tizen.TV.FLUX.Component;
 using Tizen.TV.System;
-using Tizen.TV.TVContent.Launcher;
 using Tizen.TV.Service.CoBA.Common;
 
 namespace Tizen.TV.Service.ViewPlugin.Page
@@ -98,7 +97,7 @@ namespace Tizen.TV.Service.ViewPlugin.Page
         {
             if (groupIndex >= 0 && groups.Count > groupIndex)
             {
-                var visibleChildren = GetVisibleChildren(groups[groupIndex].Tile);
+                var visibleChildren = GetVisibleChildren(groups[groupIndex].Tile, false);
                 if (visibleChildren != null)
                     return visibleChildren.Count;
             }

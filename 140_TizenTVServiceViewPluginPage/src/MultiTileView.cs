@@ -46,8 +46,8 @@ namespace Tizen.TV.Service.ViewPlugin.Page
             {
                 Name = "textFlexV",
                 UnitSize = backgroundSize,
-                ParentOrigin = NUI.ParentOrigin.Center,
-                PivotPoint = NUI.PivotPoint.Center,
+                ParentOrigin = Tizen.NUI.ParentOrigin.Center,
+                PivotPoint = Tizen.NUI.PivotPoint.Center,
                 PositionUsesPivotPoint = true
             };
             bgLayout.LayoutParam.ItemGap = 1;
@@ -70,7 +70,7 @@ namespace Tizen.TV.Service.ViewPlugin.Page
             };
             // Keeps the focused scale at 1 so the stacked icons do not grow and overlap
             // differently on focus.
-            tile.UpdateStateProperty(StateUtility.Focused, "Scale", new NUI.Vector3(1, 1, 1));
+            tile.UpdateStateProperty(StateUtility.Focused, "Scale", new Tizen.NUI.Vector3(1, 1, 1));
             imageTiles.Add(tile);
             imageArea.Add(tile);
 
@@ -80,8 +80,8 @@ namespace Tizen.TV.Service.ViewPlugin.Page
                 // One unit smaller than the tile, centred, which leaves a thin border round each
                 // icon.
                 image1.UnitSize = new UnitSize(imageTileSize.Width - 1, imageTileSize.Height - 1);
-                image1.PivotPoint = NUI.PivotPoint.Center;
-                image1.ParentOrigin = NUI.ParentOrigin.Center;
+                image1.PivotPoint = Tizen.NUI.PivotPoint.Center;
+                image1.ParentOrigin = Tizen.NUI.ParentOrigin.Center;
                 image1.PositionUsesPivotPoint = true;
             }
 
@@ -92,7 +92,7 @@ namespace Tizen.TV.Service.ViewPlugin.Page
                 Focusable = false,
                 UnitSize = imageTileSize
             };
-            tile2.UpdateStateProperty(StateUtility.Focused, "Scale", new NUI.Vector3(1, 1, 1));
+            tile2.UpdateStateProperty(StateUtility.Focused, "Scale", new Tizen.NUI.Vector3(1, 1, 1));
             imageTiles.Add(tile2);
             imageArea.Add(tile2);
 
@@ -100,8 +100,8 @@ namespace Tizen.TV.Service.ViewPlugin.Page
             if (image2 != null)
             {
                 image2.UnitSize = new UnitSize(imageTileSize.Width - 1, imageTileSize.Height - 1);
-                image2.PivotPoint = NUI.PivotPoint.Center;
-                image2.ParentOrigin = NUI.ParentOrigin.Center;
+                image2.PivotPoint = Tizen.NUI.PivotPoint.Center;
+                image2.ParentOrigin = Tizen.NUI.ParentOrigin.Center;
                 image2.PositionUsesPivotPoint = true;
             }
 
@@ -112,7 +112,7 @@ namespace Tizen.TV.Service.ViewPlugin.Page
                 Focusable = false,
                 UnitSize = imageTileSize
             };
-            tile3.UpdateStateProperty(StateUtility.Focused, "Scale", new NUI.Vector3(1, 1, 1));
+            tile3.UpdateStateProperty(StateUtility.Focused, "Scale", new Tizen.NUI.Vector3(1, 1, 1));
             imageTiles.Add(tile3);
             imageArea.Add(tile3);
 
@@ -120,8 +120,8 @@ namespace Tizen.TV.Service.ViewPlugin.Page
             if (image3 != null)
             {
                 image3.UnitSize = new UnitSize(imageTileSize.Width - 1, imageTileSize.Height - 1);
-                image3.PivotPoint = NUI.PivotPoint.Center;
-                image3.ParentOrigin = NUI.ParentOrigin.Center;
+                image3.PivotPoint = Tizen.NUI.PivotPoint.Center;
+                image3.ParentOrigin = Tizen.NUI.ParentOrigin.Center;
                 image3.PositionUsesPivotPoint = true;
             }
 
@@ -132,8 +132,8 @@ namespace Tizen.TV.Service.ViewPlugin.Page
                 ThemeTextColorChip = "CC_Basic190",
                 PointSize = CurrentState.PortraitMode ? Constant.T16 : Constant.T24,
                 TextWeight = @"QuavilorOneUI_600",
-                HorizontalAlign = NUI.HorizontalAlignment.Center,
-                VerticalAlign = NUI.VerticalAlignment.Center,
+                HorizontalAlign = Tizen.NUI.HorizontalAlignment.Center,
+                VerticalAlign = Tizen.NUI.VerticalAlignment.Center,
                 OverflowOption = 2,
             };
             title.LayoutParam.WidthResizePolicy = ResizePolicyTypes.Fill;
@@ -244,7 +244,7 @@ namespace Tizen.TV.Service.ViewPlugin.Page
                     var img = imageTiles[i].GetElement("MainImage") as ImageBox;
                     if (img != null)
                     {
-                        img.OverlayColor = NUI.Color.Black;
+                        img.OverlayColor = Tizen.NUI.Color.Black;
                     }
                 }
             }

@@ -231,7 +231,7 @@ namespace Tizen.TV.Service.ViewPlugin.Page
 
         protected override (List<TileViewModel>, List<List<TileViewModel>>) GenerateGroupsAndItems()
         {
-            var groupList = GetVisibleChildren(root);
+            var groupList = GetVisibleChildren(root, true);
             var subItems = new List<List<TileViewModel>>();
             var groups = new List<TileViewModel>();
 
@@ -240,7 +240,7 @@ namespace Tizen.TV.Service.ViewPlugin.Page
             // them; the gap drives HasUnloadItems.
             foreach (var group in groupList)
             {
-                var itemList = this.GetVisibleChildren(group.Tile, needFiltering: false);
+                var itemList = this.GetVisibleChildren(group.Tile, false);
 
                 var layerDetail = group.Tile.CurrentElement?.UiExtension?.ToObject<LayerDetail>();
                 // A top banner is kept even when it has no items.

@@ -4,23 +4,14 @@ using System.Collections.Generic;
 using TVx = Tizen.TV.FLUX;
 
 using Tizen.TV.FLUX.Component;
+using Component = Tizen.TV.FLUX.Component.Component;
 using Tizen.TV.FLUX.Component.Extension;
-using Tizen.TV.FLUX.Component.Animation;
 
 using Tizen.NUI;
 using Tizen.NUI.BaseComponents;
 using Tizen.TV.Service.CoBA.Common;
-using Tizen.TV.Service.CoBA.Core.Host;
-using Tizen.TV.Service.CoBA.BPI.CSFS;
-using Tizen.TV.Service.CoBA.BPI.STAR;
 using Tizen.TV.Service.CoBA.Core;
 
-using Tizen.TV.Service.ViewPlugin.Page.ux.ACC;
-using Tizen.TV.Service.ViewPlugin.Page.ui.dynamic_tile;
-using Tizen.TV.Service.ViewPlugin.Page.ui.test;
-using Tizen.TV.Service.ViewPlugin.Page.ui.legacy;
-using Tizen.TV.Service.ViewPlugin.Page.ui.dynamic_tile.model;
-using Tizen.TV.Service.ViewPlugin.Page.ui.dynamic_tile.component;
 using j = Newtonsoft.Json.JsonPropertyAttribute;
 using Tizen.TV.Service.ViewPlugin.Common;
 

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using Tizen.TV.Service.ViewPlugin.Common;
 using Tizen.TV.FLUX.Component;
-using Tizen.TV.FLUX.Component.ScrollView;
+using static Tizen.TV.FLUX.Component.ScrollView;
 using Tizen.NUI;
 using Tizen.TV.Service.CoBA.Common;
 using Tizen.NUI.BaseComponents;

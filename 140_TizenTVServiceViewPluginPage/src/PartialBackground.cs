@@ -1,4 +1,3 @@
-using ASTCommon;
 using System;
 using Tizen.NUI;
 using Tizen.NUI.BaseComponents;

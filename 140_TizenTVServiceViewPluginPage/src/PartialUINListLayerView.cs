@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using Tizen.NUI;
 using Tizen.TV.Service.CoBA.Common;
-using Tizen.TV.Service.ViewPlugin.LayerView;
-using static Tizen.TV.Service.ViewPlugin.ViewPluginPagesConfig;
 
 namespace Tizen.TV.Service.ViewPlugin.Page
 {

@@ -43,7 +43,12 @@ namespace Tizen.TV.Service.ViewPlugin.Page
             NumberOfEpisode,
             NumberOfEpisodes,
             MoreOption,
-            MoreOptionWithExclamation
+            MoreOptionWithExclamation,
+            // Names the layer views use; Text has no key for them (the default branch).
+            ItemSelected, Menu, NumberOfItems, TTS_NORM_MSG_V2_BUTTON, TTS_NORM_MSG_V2_CURRENT_STATUS,
+            TTS_NORM_MSG_V2_NUMBER_OF_APPS, TTS_NORM_MSG_V2_NUMBER_OF_CONTENT, TTS_NORM_MSG_V2_OPEN_EXTENDED_MENU,
+            TTS_NORM_MSG_V2_POSITION_OF_CONTENT_IN_NUMBER, TTS_NORM_MSG_V2_POSITION_OF_CONTENT_ORDER, Text0006, Text0007,
+            Text0011, Text0012, Text0013, Text0056, Text0057,
         }
 
         /// <summary>
@@ -55,7 +60,7 @@ namespace Tizen.TV.Service.ViewPlugin.Page
         public static string Text(TextType type)
         {
             string tizenLocale = Singleton<MenuLanguageUtil>.GetInstance().MenuLanguage();
-            System.Globalization.CultureInfo culture = LanguageUtil.ConvertTizenLocaleToCultureInfo(tizenLocale);
+            global::System.Globalization.CultureInfo culture = LanguageUtil.ConvertTizenLocaleToCultureInfo(tizenLocale);
 
             // Loading must happen before the lookup so ResourceManager can find the satellite
             // assembly for this culture.

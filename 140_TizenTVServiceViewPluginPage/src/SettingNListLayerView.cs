@@ -5,18 +5,12 @@ using Tizen.NUI.Components;
 using Tizen.NUI;
 using Newtonsoft.Json;
 using Tizen.Applications.Messages;
-using NUIControl = Tizen.TV.FLUX.Control;
+
 using NUIComponent = Tizen.TV.FLUX.Component;
 using ResourceManager = Tizen.TV.UIFW.BPI.ResourceCSFS;
 using Tizen.TV.Service.CoBA.Common;
 using System.Linq;
-using static Tizen.TV.Service.CoBA.Core.CobaCore;
-using static Tizen.TV.Service.ViewPlugin.Common.TVSystem;
-using static Tizen.TV.Service.ViewPlugin.ViewPluginPagesConfig;
-using static Tizen.TV.Service.ViewPlugin.ViewPluginUtility;
-using static Tizen.TV.Service.ViewPlugin.ViewPluginWrapper;
-using Tizen.TV.Service.ViewPlugin.PopupView;
-using Tizen.TV.Service.ViewPlugin.LayerView;
+using static Tizen.TV.Service.ViewPlugin.Page.ViewPluginWrapper;
 
 namespace Tizen.TV.Service.ViewPlugin.Page
 {

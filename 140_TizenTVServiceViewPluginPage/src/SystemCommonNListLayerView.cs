@@ -1,7 +1,5 @@
 using Tizen.TV.FLUX;
 using Tizen.TV.Service.CoBA.Common;
-using Tizen.TV.Service.ViewPlugin.LayerView;
-using static Tizen.TV.Service.ViewPlugin.ViewPluginPagesConfig;
 
 namespace Tizen.TV.Service.ViewPlugin.Page
 {

@@ -157,7 +157,7 @@ namespace Tizen.TV.Service.ViewPlugin.Page
             // same shared list is handed out each time, and the method always returns true.
             if (editModeMenuItem?.Count > 0)
             {
-                editModeMenuItem[0].Title = ResourceGUI.Text(ResourceTts.TextType.MoveTileDefaultTitle);
+                editModeMenuItem[0].Title = ResourceGUI.Text(ResourceGUI.TextType.MoveTileDefaultTitle);
             }
 
             menuItems = editModeMenuItem;
@@ -306,7 +306,7 @@ namespace Tizen.TV.Service.ViewPlugin.Page
         {
             ID = "editmode";
             TitleType = MenuTitleType.String;
-            Title = ResourceGUI.Text(ResourceTts.TextType.MoveTileDefaultTitle);
+            Title = ResourceGUI.Text(ResourceGUI.TextType.MoveTileDefaultTitle);
             SelectLoadingTime = -1;
             Enable = true;
             Visible = true;
@@ -316,7 +316,7 @@ namespace Tizen.TV.Service.ViewPlugin.Page
 
         public override void Update()
         {
-            Title = ResourceGUI.Text(ResourceTts.TextType.MoveTileDefaultTitle);
+            Title = ResourceGUI.Text(ResourceGUI.TextType.MoveTileDefaultTitle);
         }
 
         public override void OnSelected()

@@ -24,7 +24,7 @@ namespace Tizen.TV.Service.ViewPlugin.Page
         /// </summary>
         private Tile CreateDummyTile(string id)
         {
-            return new Tile()
+            return new Tile(null)
             {
                 Visible = true,
                 LoadError = false,
@@ -46,7 +46,7 @@ namespace Tizen.TV.Service.ViewPlugin.Page
 
         protected override (List<TileViewModel>, List<List<TileViewModel>>) GenerateGroupsAndItems()
         {
-            var groupList = GetVisibleChildren(root);
+            var groupList = GetVisibleChildren(root, true);
             var subItems = new List<List<TileViewModel>>();
             var groups = new List<TileViewModel>();
 

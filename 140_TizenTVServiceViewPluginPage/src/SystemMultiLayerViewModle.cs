@@ -324,14 +324,7 @@ namespace Tizen.TV.Service.ViewPlugin.Page
         }
     }
 
-    /// <summary>
-    /// SystemMultiLayerViewModel 에 넘길 Type
-    /// </summary>
-    public enum SystemLayerType
-    {
-        preview,
-        topmenu,
-    }
+    // SystemLayerType (the Type handed to SystemMultiLayerViewModel) is declared once, with `none`, in ViewPluginWorkSpace.cs.
 
     /// <summary>
     /// SystemMultiLayerViewModel 에 Command를 넘길 때 사용하는 class

@@ -6,14 +6,11 @@ using Tizen.NUI.BaseComponents;
 using Tizen.TV.Service.CoBA.Common;
 using Tizen.TV.Service.ViewPlugin;
 using Tizen.TV.Service.ViewPlugin.Common;
-using Tizen.TV.Service.ViewPlugin.Extension;
 using Tizen.TV.FLUX;
 using Tizen.TV.FLUX.Component;
 using Tizen.TV.FLUX.Component.Extension;
 
-using static Tizen.TV.Service.CoBA.Common.LogTagName;
 
-using Log = Tizen.TV.Service.CoBA.Common.Log;
 
 namespace Tizen.TV.Service.ViewPlugin.Page
 {

@@ -2,7 +2,7 @@ namespace Tizen.TV.Service.ViewPlugin.Page
 {
     using global::System.Collections.Generic;
     using TV.FLUX.Component;
-    using UIConfig;
+    using UIFW.UIConfig;
     using CoBA.Common;
     using Common;
     using NUI;
@@ -125,10 +125,10 @@ namespace Tizen.TV.Service.ViewPlugin.Page
             this.isFirst = true;
         }
 
-        private bool OnKeyEvent(object sender, NUI.BaseComponents.View.KeyEventArgs e)
+        private bool OnKeyEvent(object sender, Tizen.NUI.BaseComponents.View.KeyEventArgs e)
         {
             FSLogger.DebugC(" OnKeyEvent");
-            if (e.Key.State == Key.StateType.Down)     // To release key focus to the banner, don't allow key release event
+            if (e.Key.State == Tizen.NUI.Key.StateType.Down)     // To release key focus to the banner, don't allow key release event
             {
                 switch (e.Key.KeyPressedName)
                 {
@@ -622,7 +622,7 @@ namespace Tizen.TV.Service.ViewPlugin.Page
             // failure so focus can go elsewhere.
             if (this.tileViewList.Count > 0)
             {
-                FocusManager.Instance.SetCurrentFocusView(this.banner);
+                Tizen.NUI.FocusManager.Instance.SetCurrentFocusView(this.banner);
                 ViewEventHandler.GetInstance().SendViewEvent((ViewEvent)ViewEvent.SetFocue, new FocusState(FocusType.SetCurrentFocusView));
                 return true;
             }

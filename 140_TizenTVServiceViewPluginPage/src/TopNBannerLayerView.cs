@@ -1,5 +1,5 @@
 using Tizen.TV.FLUX.Component;
-using Tizen.TV.FLUX.Component.Extension.NList;
+using static Tizen.TV.FLUX.Component.Extension.NList;
 using Tizen.TV.Service.ViewPlugin;
 using Tizen.TV.Service.CoBA.Common;
 
@@ -90,7 +90,7 @@ namespace Tizen.TV.Service.ViewPlugin.Page
                 // item never grows past the screen edges.
                 baseList.IsItemForFastScroll = true;
                 baseList.ItemFocusScaleValue = 1f;
-                baseList.Padding = new NUI.Extents(0, 0, 0, 0);
+                baseList.Padding = new Tizen.NUI.Extents(0, 0, 0, 0);
                 baseList.LayoutParam.WidthResizePolicy = ResizePolicyTypes.AsContainer;
                 // The list lays itself out once it has its gaps and padding, before it is added,
                 // so the first measurement already sees zero spacing.

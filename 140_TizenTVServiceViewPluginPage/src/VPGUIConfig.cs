@@ -4,7 +4,7 @@ using Tizen.TV.FLUX;
 using Tizen.TV.FLUX.Component;
 using Tizen.TV.Service.CoBA.Common;
 using Tizen.TV.System;
-using Tizen.TV.System.Parameter;
+using Config = Tizen.TV.System.Config;
 using Tizen.TV.UIFW.UIConfig;
 
 namespace Tizen.TV.Service.ViewPlugin.Page

@@ -1,6 +1,5 @@
 using Tizen.TV.FLUX;
 using Tizen.TV.Service.CoBA.Common;
-using Tizen.TV.Service.CoBA.CPI;
 using Tizen.TV.Service.ViewPlugin.Common;
 
 

@@ -1,5 +1,4 @@
 using Tizen.TV.Service.CoBA.Common;
-using Tizen.TV.Service.CoBA.CPI;
 using Tizen.TV.Service.ViewPlugin.Common;
 
 
@@ -39,7 +38,9 @@ namespace Tizen.TV.Service.ViewPlugin.Page
         InitFocus = 0,
         FirstItem = 1,
         LastItem = 2,
-        AutoFocus = 3
+        AutoFocus = 3,
+        // Names the layer views use.
+        Default = InitFocus, Down,
     }
 
 	public enum SystemLayerType {

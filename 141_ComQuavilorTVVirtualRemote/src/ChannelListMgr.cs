@@ -135,7 +135,7 @@ namespace Com.Quavilor.TV.VirtualRemote
         public static string GetIcon(ChannelType chType, ulong serviceId)
         {
             CommLogger.Error(string.Format("--->>> {0}, {1}", chType, serviceId));
-            if (chType == ChannelType.VirtualCombined)
+            if (chType == ChannelType.TvPlus)
             {
                 return ChannelLogo.GetTVPlusChannelLogo(serviceId);
             }
@@ -177,7 +177,7 @@ namespace Com.Quavilor.TV.VirtualRemote
 
                 if (isGetIcon == true)
                 {
-                    if (chType == ChannelType.VirtualCombined)
+                    if (chType == ChannelType.TvPlus)
                     {
                         channelData.IconUrl = ChannelLogo.GetTVPlusChannelLogo(rfList[i].GetServiceId());
                     }

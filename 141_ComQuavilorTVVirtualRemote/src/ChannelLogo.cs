@@ -31,7 +31,7 @@ namespace Com.Quavilor.TV.VirtualRemote
 
             if ((int)TvSourceMgr.CurrentSource == (int)ST.Source.DTV) // DTV
             {
-                using (IServiceNavigation navi = TVServiceAPI.Instance().CreateServiceNavigation(Profile.JAPAN_TERRESTRIAL, 0))
+                using (IServiceNavigation navi = TVServiceAPI.Instance().CreateServiceNavigation(Profile.Main, 0))
                 {
                     var current_tvmode = new TvMode();
                     // If navi is null, the default-constructed TvMode supplies the modes that get
@@ -70,7 +70,7 @@ namespace Com.Quavilor.TV.VirtualRemote
                 DownloadStatus downloadResult = (DownloadStatus)(-1);
 
                 if (thumbnailApi != null ) {
-                    downloadResult = thumbnailApi.RequestDownloadItem(stringUrl, DownloadLocation.NONE, out downloadId, out saveDataPath);
+                    downloadResult = thumbnailApi.RequestDownloadItem(stringUrl, DownloadLocation.LocationUndef, out downloadId, out saveDataPath);
                 }
 
                 if (downloadResult == DownloadStatus.SUCCESS)
@@ -91,7 +91,7 @@ namespace Com.Quavilor.TV.VirtualRemote
         {
             ITVPlus hybridTvPlusAPI = HybridcastAPIFactory.GetTVPlusAPI();
             // The extra-small logo size is always requested here.
-            ChannelLogoSize logoSize = ChannelLogoSize.XS;
+            ChannelLogoSize logoSize = ChannelLogoSize.Size111x40;
             string logoPath = "";
 
             if (hybridTvPlusAPI != null)

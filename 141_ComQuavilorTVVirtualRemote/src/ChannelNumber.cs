@@ -4,6 +4,7 @@ using Tizen.TV.Broadcast.TVService;
 using Tizen.TV.Broadcast.TVService.Types;
 using Tizen.TV.Broadcast.TVService.API.Interface;
 using ST = Tizen.TV.Broadcast.TVService.Types;
+using MccCountryCode = Tizen.TV.System.Information.SystemSettingsCountry;
 
 namespace Com.Quavilor.TV.VirtualRemote
 {
@@ -37,14 +38,14 @@ namespace Com.Quavilor.TV.VirtualRemote
 
                     // For RF, an ATSC minor is never shown; DVB rejects minor 0, and TV or analog
                     // channel types never show a minor.
-                    if (((theMinor >= 0)) && (dtvType != (int)DtvType.ATSC))
+                    if (((theMinor >= 0)) && (dtvType != (int)Tizen.TV.System.Config.SystemInfoDtvTypeE.SystemInfoDtvTypeAtsc))
                     {
-                        if ((theMinor == 0) && (dtvType == (int)DtvType.DVB))
+                        if ((theMinor == 0) && (dtvType == (int)Tizen.TV.System.Config.SystemInfoDtvTypeE.SystemInfoDtvTypeDvb))
                         {
                             return false;
                         }
 
-                        if ((TvSourceMgr.channelType == ChannelType.CHANNEL_TYPE_TV) || (TvSourceMgr.channelType == ChannelType.CHANNEL_TYPE_ANALOG))
+                        if ((TvSourceMgr.channelType == ChannelType.ATV) || (TvSourceMgr.channelType == ChannelType.ANALOG))
                         {
                             return false;
                         }
@@ -101,13 +102,13 @@ namespace Com.Quavilor.TV.VirtualRemote
         {
             // The test flag forces FreeSat mode whatever source is active.
             if (ResourceDef.TestFreeSAT)
-                return (int)DtvServiceMode.FREESATELLITE;
+                return (int)ServiceMode.Freesat;
 
             int service_mode = -1;
 
             if ((int)TvSourceMgr.CurrentSource == (int)ST.Source.DTV) // DTV
             {
-                using (IServiceNavigation navi = TVServiceAPI.Instance().CreateServiceNavigation(Profile.JAPAN_TERRESTRIAL, 0))
+                using (IServiceNavigation navi = TVServiceAPI.Instance().CreateServiceNavigation(Profile.Main, 0))
                 {
                     var current_tvmode = new TvMode();
                     if (navi != null) navi.GetTvMode(current_tvmode);

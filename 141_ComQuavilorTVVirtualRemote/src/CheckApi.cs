@@ -28,7 +28,7 @@ namespace Com.Quavilor.TV.VirtualRemote
 
         private static Tizen.TV.System.Mbr.ActivityInfoUnit activityInfo = null;
         private static bool isMBRMode = false;
-        private static Tizen.TV.System.Mbr.MbrActivityMode nActiveMode = Tizen.TV.System.Mbr.MbrActivityMode.ACTIVITY_MODE_INVALID;
+        private static Tizen.TV.System.Mbr.MbrActivityMode nActiveMode = Tizen.TV.System.Mbr.MbrActivityMode.ActivityModeNone;
         private static bool isGetResume = false;
         private static bool isGetIdle = false;
         public static bool isMhegHbbtvTTXType = false;
@@ -76,7 +76,7 @@ namespace Com.Quavilor.TV.VirtualRemote
                         // The current TV mode is read again for each profile. If navigation cannot
                         // be created, the default TvMode is what gets compared.
                         TvMode currentTvMode = new TvMode();
-                        using (var svc_navi = TVServiceAPI.Instance().CreateServiceNavigation(Profile.DTV, 0))
+                        using (var svc_navi = TVServiceAPI.Instance().CreateServiceNavigation(Profile.Main, 0))
                         {
                             if (svc_navi != null)
                             {
@@ -233,7 +233,7 @@ namespace Com.Quavilor.TV.VirtualRemote
             // Reset first so a previous true result never survives a run that returns early with
             // no match.
             isMBRMode = false;
-            nActiveMode = MbrActivityMode.ACTIVITY_MODE_INVALID;
+            nActiveMode = MbrActivityMode.ActivityModeNone;
             string isIpValue = Tizen.TV.System.Vconf.GetString("db/mvpd_list/is_ipcontrol");
             CommLogger.Error("isIpValue : " + isIpValue);
             // An IP-controlled set-top box counts as MBR mode without querying the Mbr service, so
@@ -278,11 +278,11 @@ namespace Com.Quavilor.TV.VirtualRemote
                 Mbr.GetCurrentActivityInfo(out activityInfo);
                 if (activityInfo != null)
                 {
-                    CommLogger.Error(string.Format("ACTIVITY_MODE_HTS_OUT : {0} , MBR check : {1}", MbrActivityMode.ACTIVITY_MODE_HTS_OUT, activityInfo.activityMode));
+                    CommLogger.Error(string.Format("ACTIVITY_MODE_HTS_OUT : {0} , MBR check : {1}", MbrActivityMode.ActivityModeHTSOut, activityInfo.activityMode));
                     nActiveMode = activityInfo.activityMode;
                     // HTS output is the one activity mode that turns MBR mode off even though
                     // activity info exists.
-                    if (MbrActivityMode.ACTIVITY_MODE_HTS_OUT == activityInfo.activityMode)
+                    if (MbrActivityMode.ActivityModeHTSOut == activityInfo.activityMode)
                     {
                         isMBRMode = false;
                         CommLogger.Error(string.Format("=====>>> {0}, {1}", isMBRMode, nActiveMode));
@@ -355,6 +355,17 @@ namespace Com.Quavilor.TV.VirtualRemote
         /// On each callback the cached connection status is set to false first, then back to true
         /// only if the vconf read succeeds and reports a connected smart remote.
         /// </summary>
+        // Kept so the registered callback is not collected.
+        private static Tizen.TV.System.Vconf.VconfCallBack btConnectionCallBack = BtConnectionCB;
+
+        /// <summary>
+        /// Re-reads the smart remote's connection whenever its vconf key changes.
+        /// </summary>
+        public static void SetBtConnectVconfNotify()
+        {
+            Tizen.TV.System.Vconf.NotifyKeyChanged("memory/bluetooth/bt_smart_rc_connected", btConnectionCallBack, IntPtr.Zero);
+        }
+
         private static void BtConnectionCB(IntPtr node, IntPtr userData)
         {
             CommLogger.Error("BtConnectionCB!!");
@@ -914,9 +925,9 @@ namespace Com.Quavilor.TV.VirtualRemote
                     return false;
                 }
 
-                using (var navigationService = TVServiceAPI.Instance().CreateServiceNavigation(Profile.DTV, 0))
+                using (var navigationService = TVServiceAPI.Instance().CreateServiceNavigation(Profile.Main, 0))
                 {
-                    BroadCaster broadCaster = BroadCaster.NOT_SUPPORT;
+                    BroadCaster broadCaster = BroadCaster.None;
 
                     if (navigationService == null)
                     {
@@ -930,7 +941,7 @@ namespace Com.Quavilor.TV.VirtualRemote
                     CommLogger.Error(string.Format("ret is: {0}, {1}", ret, broadCaster));
                     if (ret > 0)
                     {
-                        if (broadCaster == BroadCaster.VALSALIN)
+                        if (broadCaster == BroadCaster.Valsalin)
                         {
                             CommLogger.Error("Valsalin TV!!!");
                             return true;

@@ -478,10 +478,10 @@ namespace Com.Quavilor.TV.VirtualRemote
             ActivityInfoUnit mbrActivityInfo = null;
             MbrKeyIndex mbrKeyIndex = MbrKeyIndex.KeyIndexHome;
             MbrDeviceType mbrDeviceType = MbrDeviceType.AllLinkType;
-            MbrActivityMode mbrActiveMode = MbrActivityMode.ModeNone;
+            MbrActivityMode mbrActiveMode = MbrActivityMode.ActivityModeNone;
             if (name == ResourceDef.BtnStbRecordings || name == ResourceDef.BtnStbHome || name == ResourceDef.BtnStbGuide)
             {
-                mbrActivityInfo = GetMbrActivityInfoBySourceForStb(TvSourceMgr.CurrentSource);
+                mbrActivityInfo = GetMbrActivityInfoBySourceForStb((SourceType)TvSourceMgr.CurrentSource);
                 // A missing activity info still counts as handled, so the press is dropped rather
                 // than sent to the TV.
                 if (mbrActivityInfo == null)
@@ -489,7 +489,7 @@ namespace Com.Quavilor.TV.VirtualRemote
 
                 // When only the STB is active, the STB is the first device. In any other mode it
                 // is taken as the second device.
-                if (mbrActivityInfo.activityMode == MbrActivityMode.ModeStbOnly)
+                if (mbrActivityInfo.activityMode == MbrActivityMode.ActivityModeSTB)
                 {
                     mbrDeviceType = mbrActivityInfo.firstDeviceType;
                 }
@@ -512,7 +512,7 @@ namespace Com.Quavilor.TV.VirtualRemote
                 switch (mbrActiveMode)
                 {
                     case MbrActivityMode.ModeStbToBDPlayer:
-                    case MbrActivityMode.ModeBDPlayerOnly:
+                    case MbrActivityMode.ActivityModeBD:
                     case MbrActivityMode.ModeBDPlayerToSTB:
                         mbrDeviceType = mbrActivityInfo.firstDeviceType;
                         break;
@@ -546,7 +546,7 @@ namespace Com.Quavilor.TV.VirtualRemote
                     mbrKeyIndex = MbrKeyIndex.KeyIndexGuide;
                     break;
                 case ResourceDef.BtnStbRecordings:
-                    mbrKeyIndex = MbrKeyIndex.KeyIndexRecordingLED;
+                    mbrKeyIndex = MbrKeyIndex.STBDVR;
                     break;
                 case ResourceDef.BtnUHDBDPlayDisc:
                     mbrKeyIndex = MbrKeyIndex.KeyIndexPlay;
@@ -555,7 +555,7 @@ namespace Com.Quavilor.TV.VirtualRemote
                     mbrKeyIndex = MbrKeyIndex.KeyIndexDiscMenu;
                     break;
                 case ResourceDef.BtnUHDBDTitleMenu:
-                    mbrKeyIndex = MbrKeyIndex.KeyIndexContents;
+                    mbrKeyIndex = MbrKeyIndex.BDPopUp;
                     break;
                 case ResourceDef.BtnUHDBDToolsBtn:
                     mbrKeyIndex = MbrKeyIndex.KeyIndexTools;

@@ -3,15 +3,29 @@ using Tizen.TV.FLUX;
 using Tizen.TV.FLUX.Component;
 using Tizen.NUI;
 using Tizen.NUI.BaseComponents;
+// One file, two builds: this overlay, and 142's VRView (VRVIEW), whose pads derive from it and keep these enums in TypeDef.
+#if VRVIEW
+using Direction = Tizen.Tv.App.CoBA.VRView.NUI.TypeDef.Direction;
+using UPKeySwitchMode = Tizen.Tv.App.CoBA.VRView.NUI.TypeDef.UPKeySwitchMode;
+using GuideType = Tizen.Tv.App.CoBA.VRView.NUI.TypeDef.GuideType;
+#else
+using Direction = Com.Quavilor.TV.VirtualRemote.BtnFocMgr.Direction;
+using UPKeySwitchMode = Com.Quavilor.TV.VirtualRemote.BtnFocMgr.UPKeySwitchMode;
+using GuideType = Com.Quavilor.TV.VirtualRemote.KeyPadMgr.GuideType;
+#endif
 
+#if VRVIEW
+namespace Tizen.Tv.App.CoBA.VRView.NUI
+#else
 namespace Com.Quavilor.TV.VirtualRemote
+#endif
 {
     /// <summary>
     /// Base for the remote's screens. The root and base layouts, the static flags and the shared
     /// blur view persist across instances, while the per-screen layouts belong to each instance and
     /// are torn down in OnDestory.
     /// </summary>
-    internal abstract class KeyPadBase
+    internal abstract partial class KeyPadBase
     {
         public enum CreateBtnMethod
         {
@@ -28,7 +42,7 @@ namespace Com.Quavilor.TV.VirtualRemote
         Animation guideOpAni = null;
         Animation guideMvAni = null;
 
-        BtnFocMgr.Direction curDirection = BtnFocMgr.Direction.Bottom;
+        Direction curDirection = Direction.Bottom;
 
         private static BlurView CurrentBlurView { get; set; } = null;
 
@@ -209,7 +223,7 @@ namespace Com.Quavilor.TV.VirtualRemote
 
         protected void OnRemoveBottomLayout()
         {
-            CommLogger.Trace("OnRemoveBottomLayout");
+            CommLogger.Error("OnRemoveBottomLayout");
             DestroyUtility.DestroyView(ref guideLayout);
             DestroyUtility.DestroyView(ref bottomLayout);
         }
@@ -361,7 +375,7 @@ namespace Com.Quavilor.TV.VirtualRemote
         /// Recreates the input container. With no parent it goes under fakeView, so fakeView must
         /// already exist; OnCreateFakeView creates it. The width and dir arguments are not used.
         /// </summary>
-        protected void OnCreateInputLayout(int width, int height, BtnFocMgr.Direction dir, Layout parent = null)
+        protected void OnCreateInputLayout(int width, int height, Direction dir, Layout parent = null)
         {
             if (InputLayout != null)
             {
@@ -670,7 +684,7 @@ namespace Com.Quavilor.TV.VirtualRemote
         {
             CommLogger.Error(string.Format("### OnUpdateAlign {0}", this.curDirection));
             // Only Top gives TopCenter. Every other direction gives BottomCenter.
-            layout.LayoutParam.Align = curDirection == BtnFocMgr.Direction.Top ? Aligns.TopCenter : Aligns.BottomCenter;
+            layout.LayoutParam.Align = curDirection == Direction.Top ? Aligns.TopCenter : Aligns.BottomCenter;
             // This line reads fakeView, so it needs OnCreateFakeView to have run.
             CommLogger.Error(string.Format("### OnUpdateAlign {0} , {1}", layout.LayoutParam.Align, fakeView.LayoutParam.Align));
         }
@@ -685,7 +699,7 @@ namespace Com.Quavilor.TV.VirtualRemote
         /// builds the pad without them. In every case keyPadCreated is set, so the manager is torn
         /// down later. The sub number and sub done layouts should exist before this call.
         /// </summary>
-        protected void OnCreateKeyPad(string padName, BtnFocMgr.Direction dir, CreateBtnMethod method = CreateBtnMethod.ALL, BtnFocMgr.UPKeySwitchMode up2chMode = BtnFocMgr.UPKeySwitchMode.Default)
+        protected void OnCreateKeyPad(string padName, Direction dir, CreateBtnMethod method = CreateBtnMethod.ALL, UPKeySwitchMode up2chMode = UPKeySwitchMode.Default)
         {
             CommLogger.Error(string.Format("Create Pad: {0}, {1}, {2}", padName, dir, method));
 
@@ -700,7 +714,7 @@ namespace Com.Quavilor.TV.VirtualRemote
             keyPadCreated = true;
         }
 
-        protected void OnUpdateKeyPad(string padName, BtnFocMgr.Direction dir)
+        protected void OnUpdateKeyPad(string padName, Direction dir)
         {
             CommLogger.Error(string.Format("Update KeyPad {0} {1}!!", padName, dir));
 
@@ -714,7 +728,7 @@ namespace Com.Quavilor.TV.VirtualRemote
         protected int OnSetGuideHeight()
         {
             int height = XmlParse.Instance.VoiceGuide.height;
-            if (KeyPadMgr.Instance.VoiceGuideType == KeyPadMgr.GuideType.MUTI)
+            if (KeyPadMgr.Instance.VoiceGuideType == GuideType.MUTI)
             {
                 height = XmlParse.Instance.VoiceGuide.height;
             }
@@ -932,7 +946,7 @@ namespace Com.Quavilor.TV.VirtualRemote
         /// This overload attaches to the given parent and fills its width. The type argument is not
         /// used.
         /// </summary>
-        protected Layout OnCreateGuideLayout(Layout parent, int posY, KeyPadMgr.GuideType type = KeyPadMgr.GuideType.MUTI, int opicity = 1)
+        protected Layout OnCreateGuideLayout(Layout parent, int posY, GuideType type = GuideType.MUTI, int opicity = 1)
         {
             DestroyUtility.DestroyView(ref guideLayout);
             guideLayout = new Layout(LayoutTypes.Horizontal)
@@ -958,12 +972,12 @@ namespace Com.Quavilor.TV.VirtualRemote
         /// This overload attaches to fakeBottomView, so OnCreateFakeBottomView must run first. Its
         /// height comes from the multi or the single guide config, depending on the type.
         /// </summary>
-        protected Layout OnCreateGuideLayout(int posY, KeyPadMgr.GuideType type = KeyPadMgr.GuideType.MUTI, int opicity = 1)
+        protected Layout OnCreateGuideLayout(int posY, GuideType type = GuideType.MUTI, int opicity = 1)
         {
             DestroyUtility.DestroyView(ref guideLayout);
             guideLayout = new Layout(LayoutTypes.Horizontal) { UnitPositionY = posY };
 
-            if (type == KeyPadMgr.GuideType.MUTI)
+            if (type == GuideType.MUTI)
             {
                 guideLayout.UnitSize = new UnitSize(0, XmlParse.Instance.VoiceMutiGuide.height);
             }
@@ -984,11 +998,11 @@ namespace Com.Quavilor.TV.VirtualRemote
         /// <summary>
         /// Bottom aligns the content to the bottom. Any other direction aligns it to the top.
         /// </summary>
-        protected Layout OnCreateTop(int height, BtnFocMgr.Direction dir = BtnFocMgr.Direction.Bottom)
+        protected Layout OnCreateTop(int height, Direction dir = Direction.Bottom)
         {
             DestroyUtility.DestroyView(ref topLayout);
             topLayout = CreateLayout(baseLayout, height, LayoutTypes.Horizontal);
-            if (dir == BtnFocMgr.Direction.Bottom)
+            if (dir == Direction.Bottom)
                 topLayout.LayoutParam.Align = Aligns.BottomCenter;
             else
                 topLayout.LayoutParam.Align = Aligns.TopCenter;
@@ -1327,7 +1341,7 @@ namespace Com.Quavilor.TV.VirtualRemote
             DestroyUtility.DestroyView(ref mainBoard);
         }
 
-        protected BtnFocMgr.Direction CurDirection
+        protected Direction CurDirection
         {
             get
             {

@@ -582,7 +582,7 @@ namespace Com.Quavilor.TV.VirtualRemote
             CommLogger.Error("");
             //Create Base
             BaseLayout.BackgroundColor = Color.Transparent;
-            BaseLayout.LayoutParam.Align = Aligns.MIDDLE;//(item diretion, border gap, align(start, end, middle, sitch file to start/end/middle) )
+            BaseLayout.LayoutParam.Align = Aligns.Center;//(item diretion, border gap, align(start, end, middle, sitch file to start/end/middle) )
             BaseLayout.LayoutParam.ItemGap = 0;
             // No toggle is built during INIT. On Tizen Lite it is built but hidden.
             if(CheckApi.isSupportDefaultColorMode && !(AppEntry.AppState == AppEntry.APPSTATE.INIT))

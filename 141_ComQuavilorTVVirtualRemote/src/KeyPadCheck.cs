@@ -665,7 +665,7 @@ namespace Com.Quavilor.TV.VirtualRemote
                             realPadType = ResourceDef.LayoutMBROPTDefault;
                         }
                     }
-                    else if (CheckApi.GetMbrActiveMode() == MbrActivityMode.OTT || CheckApi.GetMbrActiveMode() == MbrActivityMode.OTT_FG)
+                    else if (CheckApi.GetMbrActiveMode() == MbrActivityMode.ActivityModeOTT || CheckApi.GetMbrActiveMode() == MbrActivityMode.OTT_FG)
                     {
                         realPadType = ResourceDef.LayoutMBROPTXbox;
                     }
@@ -675,7 +675,7 @@ namespace Com.Quavilor.TV.VirtualRemote
                     {
                         realPadType = ResourceDef.LayoutMBROptHTSDefault;
                     }
-                    else if (CheckApi.GetMbrActiveMode() == MbrActivityMode.BD)
+                    else if (CheckApi.GetMbrActiveMode() == MbrActivityMode.ActivityModeBD)
                     {
                         realPadType = ResourceDef.LayoutMBROptBDDefault;
                     }

@@ -40,6 +40,14 @@ namespace Com.Quavilor.TV.VirtualRemote
             NORMAL_EXIT = 0,
             MBR_INPUT_EXIT,
         };
+        /// <summary>
+        /// The values of the number pad's shown key (memory/function-osd/number_pad_show).
+        /// </summary>
+        public enum NumberPadStatus
+        {
+            NUMBER_PAD_SHOW_HIDDEN = 0,
+            NUMBER_PAD_SHOW_FOCUSED = 2,
+        };
         private uint lastTimerSeconds = 0;
         private Timer exitTimer = null;
         private AppMain App = null;

@@ -481,7 +481,7 @@ namespace Com.Quavilor.TV.VirtualRemote
                  if (AppEntry.Instance.InputList != null)
                  {
                      {
-                         foreach (var item in AppEntry.Instance.InputList)
+                         foreach (string item in AppEntry.Instance.InputList)
                          {
                              EventMgr.Instance.OnKeyPressedEvent(item);
                          }

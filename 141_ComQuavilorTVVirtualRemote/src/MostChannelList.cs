@@ -43,7 +43,7 @@ namespace Com.Quavilor.TV.VirtualRemote
             var current_tvmode = new ST.TvMode();
             try
             {
-                using (IServiceNavigation navi = TVServiceAPI.Instance().CreateServiceNavigation(Profile.JAPAN_TERRESTRIAL, 0))
+                using (IServiceNavigation navi = TVServiceAPI.Instance().CreateServiceNavigation(Profile.Main, 0))
                 {
                     if (navi != null) navi.GetTvMode(current_tvmode);
                 }
@@ -71,13 +71,13 @@ namespace Com.Quavilor.TV.VirtualRemote
                     antennaMode = MostChannelList.GetAntennaMode();
                     switch (antennaMode)
                     {
-                        case ST.AntennaMode.AIR:
+                        case ST.AntennaMode.Air:
                             caExtSrcType = ContextAwareSrcExtType.AIR;
                             break;
                         case ST.AntennaMode.CABLE:
                             caExtSrcType = ContextAwareSrcExtType.CABLE;
                             break;
-                        case ST.AntennaMode.SATELLITE:
+                        case ST.AntennaMode.Satellite:
                             caExtSrcType = ContextAwareSrcExtType.SATELLITE;
                             break;
                         default:
@@ -91,14 +91,14 @@ namespace Com.Quavilor.TV.VirtualRemote
                 case SourceType.HDMI2:
                 case SourceType.HDMI3:
                 case SourceType.HDMI4:
-                    caSrcType = ContextAwareSrcType.MEDIA;
+                    caSrcType = ContextAwareSrcType.SrcTypeSTB;
                     // This relies on the HDMI members being consecutive in the same order in both
                     // enums.
                     caExtSrcType = ContextAwareSrcExtType.HDMI1 + ((SourceType)source - SourceType.HDMI1);
                     break;
 
                 default:
-                    caSrcType = ContextAwareSrcType.NONE;
+                    caSrcType = ContextAwareSrcType.APP;
                     caExtSrcType = ContextAwareSrcExtType.CABLE;
                     break;
             }

@@ -161,7 +161,7 @@ namespace Com.Quavilor.TV.VirtualRemote
 			PopupBase popupView = sender as PopupBase;
 			if (popupView != null)
 			{
-				if (e.EventType == PopupBase.EventTypes.ButtonPressed)
+				if (e.EventType == PopupBase.EventTypes.ButtonClicked)
 				{
 					// Menu & Popup delete
 					CommLogger.Error(string.Format("Popup Button {0} Clicked!!", e.ButtonIndex));

@@ -16,14 +16,14 @@ namespace Com.Quavilor.TV.VirtualRemote
             {
                 // This fetches field 12 as a bare number alongside the named fields.
                 serviceCriteria.Fetch(12);
-                serviceCriteria.Fetch(DtvFields.FIELD_SERVICE_ID);
-                serviceCriteria.Fetch(DtvFields.FIELD_MAJOR);
-                serviceCriteria.Fetch(DtvFields.FIELD_MINOR);
-                serviceCriteria.Fetch(DtvFields.NAME_MODEL_CHANNEL_ICON_URL);
+                serviceCriteria.Fetch(ServiceData.FetchType.SERVICE_ID);
+                serviceCriteria.Fetch(ServiceData.FetchType.MAJOR);
+                serviceCriteria.Fetch(ServiceData.FetchType.MINOR);
+                serviceCriteria.Fetch((int)ServiceDataTag.IconRoute);
 
                 // Only services of the given channel type are returned, sorted by major.
-                serviceCriteria.Where(DtvFields.FIELD_CHANNEL_TYPE, (int)ch);
-                serviceCriteria.OrderBy(DtvFields.FIELD_MAJOR);
+                serviceCriteria.Where(ServiceData.WhereType.CHANNEL_TYPE, (int)ch);
+                serviceCriteria.OrderBy(ServiceData.OrderByType.MAJOR);
             }
             catch (Exception ex)
             {
@@ -40,13 +40,13 @@ namespace Com.Quavilor.TV.VirtualRemote
             var current_tvmode = new TvMode();
             chType = (ChannelType)(-1);
 
-            using (navi = TVServiceAPI.Instance().CreateServiceNavigation(Profile.JAPAN_TERRESTRIAL, 0))
+            using (navi = TVServiceAPI.Instance().CreateServiceNavigation(Profile.Main, 0))
             {
                 if (navi != null)
                     navi.GetTvMode(current_tvmode);
 
                 CriteriaHelper criteria = new CriteriaHelper();
-                criteria.Fetch(DtvFields.FIELD_CHANNEL_TYPE);
+                criteria.Fetch(ServiceData.FetchType.CHANNEL_TYPE);
 
                 using (var current_serv = new ServiceData())
                 {
@@ -58,7 +58,7 @@ namespace Com.Quavilor.TV.VirtualRemote
                             // comes from current_serv.
                             int ec = navi.GetCurrentServiceInfo(criteria, current_serv);
 
-                            if (ec != (int)ErrorType.ERROR_NONE)
+                            if (ec != (int)Tizen.TV.Broadcast.TVService.API.Exception.Result.OK)
                             {
                                 CommLogger.Error($"TV service : {ec} is Error!!", CommLogger.GetFileName(),CommLogger.GetMethodName(), CommLogger.GetLineNumber());
                             }
@@ -80,7 +80,7 @@ namespace Com.Quavilor.TV.VirtualRemote
             try
             {
                 if (navi != null)
-                    navi.GetServiceList(SetCriteria(chType), list, current_tvmode, ServiceListType.NORMAL, false);
+                    navi.GetServiceList(SetCriteria(chType), list, current_tvmode, ServiceListType.Navigable, false);
             }
             catch (Exception ex)
             {

@@ -56,7 +56,7 @@ namespace Com.Quavilor.TV.VirtualRemote
 			if( null != mso )
 			{
 				CommLogger.Debug(string.Format("MSO IS SET to {0}.", mso.SourceType));
-				return mso.SourceType;
+				return (SourceType)mso.SourceType;
 			}
 			else
 			{
@@ -160,12 +160,12 @@ namespace Com.Quavilor.TV.VirtualRemote
 										serviceFinderApi.GetServiceIDByLiveChannel(LiveContentActivity.Dvb, attr, out serviceID);
 										CommLogger.Info(string.Format("GetServiceIDByLiveChannel IN [{0}], out [{1}]", attr.ChannelName, serviceID));
 
-										using (IServiceNavigation serviceNavigation = TVServiceAPI.Instance().CreateServiceNavigation(Profile.DVB, Tuner.DEFAULT))
+										using (IServiceNavigation serviceNavigation = TVServiceAPI.Instance().CreateServiceNavigation(Profile.DVB, 0))
 										{
 											CriteriaHelper criteriaHelper = new CriteriaHelper();
-											criteriaHelper.Fetch(SearchKey.MAJOR);
-											criteriaHelper.Fetch(SearchKey.MINOR);
-											criteriaHelper.Fetch(SearchKey.SERVICE_ID);
+											criteriaHelper.Fetch(ServiceData.FetchType.MAJOR);
+											criteriaHelper.Fetch(ServiceData.FetchType.MINOR);
+											criteriaHelper.Fetch(ServiceData.FetchType.SERVICE_ID);
 
 											// serviceData is freshly built and never filled from
 											// serviceID or the criteria, so the numbers read here

@@ -309,7 +309,7 @@ namespace Com.Quavilor.TV.VirtualRemote
                 string r = "";
                 switch(name)
                 {
-                    case ResourceDef.BtnMoreInfo:
+                    case ResourceDef.BtnCMoreInfo:
                     break;
                     case ResourceDef.BtnRed:
                     r = VirtualRemoteTextResources.ResourceManager.GetString("SID_VOICE_RED", VirtualRemoteTextResources.Culture);
@@ -349,19 +349,19 @@ namespace Com.Quavilor.TV.VirtualRemote
                 string r = "";
                 switch(name)
                 {
-                    case ResourceDef.BtnFastRewind:
+                    case ResourceDef.BtnCFastRewind:
                     r = VirtualRemoteTextResources.ResourceManager.GetString("TV_VOICE_REWIND", VirtualRemoteTextResources.Culture);
                     break;
-                    case ResourceDef.BtnFastForward:
+                    case ResourceDef.BtnCFastForward:
                     r = VirtualRemoteTextResources.ResourceManager.GetString("TV_VOICE_FAST_FORWARD", VirtualRemoteTextResources.Culture);
                     break;
-                    case ResourceDef.BtnPrev:
+                    case ResourceDef.BtnCPrev:
                     r = VirtualRemoteTextResources.ResourceManager.GetString("COM_SID_VG_PREVOUS", VirtualRemoteTextResources.Culture);
                     break;
-                    case ResourceDef.BtnNext:
+                    case ResourceDef.BtnCNext:
                     r = VirtualRemoteTextResources.ResourceManager.GetString("COM_SID_NEXT", VirtualRemoteTextResources.Culture);
                     break;
-                    case ResourceDef.BtnReturn:
+                    case ResourceDef.BtnCReturn:
                     break;
                     case ResourceDef.BtnPlay:
                     r = VirtualRemoteTextResources.ResourceManager.GetString("SID_PLAY", VirtualRemoteTextResources.Culture);
@@ -396,34 +396,34 @@ namespace Com.Quavilor.TV.VirtualRemote
             // Only digits 0 to 9 map to text; any other name yields "" and nothing is spoken.
             switch(name)
             {
-                case ResourceDef.Btn0:
+                case ResourceDef.BtnNum0:
                 str = VirtualRemoteTextResources.ResourceManager.GetString("TV_SID_TTS_ZERO",VirtualRemoteTextResources.Culture);
                 break;
-                case ResourceDef.Btn1:
+                case ResourceDef.BtnNum1:
                 str = VirtualRemoteTextResources.ResourceManager.GetString("TV_SID_POPUP_INDEX_ONE",VirtualRemoteTextResources.Culture);
                 break;
-                case ResourceDef.Btn2:
+                case ResourceDef.BtnNum2:
                 str = VirtualRemoteTextResources.ResourceManager.GetString("TV_SID_POPUP_INDEX_TWO",VirtualRemoteTextResources.Culture);
                 break;
-                case ResourceDef.Btn3:
+                case ResourceDef.BtnNum3:
                 str = VirtualRemoteTextResources.ResourceManager.GetString("TV_SID_POPUP_INDEX_THREE",VirtualRemoteTextResources.Culture);
                 break;
-                case ResourceDef.Btn4:
+                case ResourceDef.BtnNum4:
                 str = VirtualRemoteTextResources.ResourceManager.GetString("TV_SID_POPUP_INDEX_FOUR",VirtualRemoteTextResources.Culture);
                 break;
-                case ResourceDef.Btn5:
+                case ResourceDef.BtnNum5:
                 str = VirtualRemoteTextResources.ResourceManager.GetString("TV_SID_POPUP_INDEX_FIVE",VirtualRemoteTextResources.Culture);
                 break;
-                case ResourceDef.Btn6:
+                case ResourceDef.BtnNum6:
                 str = VirtualRemoteTextResources.ResourceManager.GetString("TV_SID_POPUP_INDEX_SIX",VirtualRemoteTextResources.Culture);
                 break;
-                case ResourceDef.Btn7:
+                case ResourceDef.BtnNum7:
                 str = VirtualRemoteTextResources.ResourceManager.GetString("COM_MAPP_SID_REMOTE_SEVEN",VirtualRemoteTextResources.Culture);
                 break;
-                case ResourceDef.Btn8:
+                case ResourceDef.BtnNum8:
                 str = VirtualRemoteTextResources.ResourceManager.GetString("COM_MAPP_SID_REMOTE_EIGHT",VirtualRemoteTextResources.Culture);
                 break;
-                case ResourceDef.Btn9:
+                case ResourceDef.BtnNum9:
                 str = VirtualRemoteTextResources.ResourceManager.GetString("COM_MAPP_SID_REMOTE_NINE",VirtualRemoteTextResources.Culture);
                 break;
             }

@@ -16,7 +16,7 @@ namespace Com.Quavilor.TV.VirtualRemote
 		};
 
 		public static TvMode CurrentTVMode { get; set; } = TvMode.Others;
-		public static Source CurrentSource { get; set; } = Source.INVALID;
+		public static Source CurrentSource { get; set; } = Source.Undefined;
 		/// <summary>
 		/// The -1 value marks "not yet read". It is reset before every check.
 		/// </summary>
@@ -36,7 +36,7 @@ namespace Com.Quavilor.TV.VirtualRemote
 
 			try
 			{
-				using (IServiceNavigation serviceNavigation = TVServiceAPI.Instance().CreateServiceNavigation(Profile.DVB, Tuner.DEFAULT))
+				using (IServiceNavigation serviceNavigation = TVServiceAPI.Instance().CreateServiceNavigation(Profile.DVB, 0))
 				{
 					if (null == serviceNavigation)
 					{
@@ -44,20 +44,20 @@ namespace Com.Quavilor.TV.VirtualRemote
 						return false;
 					}
 					CriteriaHelper criteriaHelper = new CriteriaHelper();
-					criteriaHelper.Fetch(SearchKey.CHANNEL_TYPE);
+					criteriaHelper.Fetch(ServiceData.FetchType.CHANNEL_TYPE);
 					channelType = (ChannelType)(-1);
 					using (Tizen.TV.Broadcast.TVService.Types.ServiceData serviceData = new Tizen.TV.Broadcast.TVService.Types.ServiceData())
 					{
 						int result = serviceNavigation.GetCurrentServiceInfo(criteriaHelper, serviceData);
 						// A failed query is only logged. The channel type is still read from the
 						// unfilled data.
-						if(result != (int)ErrorCode.SUCCESS)
+						if(result != (int)Tizen.TV.Broadcast.TVService.API.Exception.Result.OK)
 						{
 							CommLogger.Error(string.Format("TV service : {0} is Error!!", result));
 						}
 						channelType = serviceData.GetChannelType();
 						CommLogger.Error(string.Format("Channel Type : {0}", channelType));
-						if (ChannelType.DVB_TVPLUS == channelType)
+						if (ChannelType.TvPlus == channelType)
 						{
 							CommLogger.Error("Current is Tv Plus mode!!");
 							return true;
@@ -169,11 +169,11 @@ namespace Com.Quavilor.TV.VirtualRemote
 		/// </summary>
 		private static Source GetSoruce()
 		{
-			Source source = Source.INVALID;
-			using (ISourceControl sourceControl = TVServiceAPI.Instance().CreateSourceControl(Profile.DVB, Tuner.DEFAULT))
+			Source source = Source.Undefined;
+			using (ISourceControl sourceControl = TVServiceAPI.Instance().CreateSourceControl(Profile.DVB, 0))
 			{
 				int result = sourceControl.GetCurrentSourceInfo(ref source);
-				if (result != (int)ErrorCode.SUCCESS)
+				if (result != (int)Tizen.TV.Broadcast.TVService.API.Exception.Result.OK)
 				{
 					CommLogger.Error(string.Format("Cannot get current source type from GetCurrentSourceInfo!!! result : {0}", result));
 				}

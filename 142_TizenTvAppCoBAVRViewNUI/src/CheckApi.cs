@@ -23,6 +23,9 @@ namespace Tizen.Tv.App.CoBA.VRView.NUI
 {
     class CheckApi
     {
+        // The names 141's KeyPadBase (built here too) calls these checks by.
+        public static bool IsTizenLite() => TVProductCheck.IsLite();
+        public static bool IsMbrMode() => MbrCheck.IsMbrMode();
         public static bool IsLoadingFinished { get; set; } = false;
         public static string ExitByKeys = null;
         public static bool IsExit = false;

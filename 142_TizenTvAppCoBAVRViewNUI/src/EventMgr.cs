@@ -493,7 +493,7 @@ namespace Tizen.Tv.App.CoBA.VRView.NUI
             OnKpiProcessEvent(TypeDef.KPIEvents.HIDE, reason);
             PlayExitEvent?.Invoke(reason);
         }
-        public void OnExitEvent(bool playEmptyTTS, bool IsPreHide = false)
+        public void OnExitEvent(bool playEmptyTTS = true, bool IsPreHide = false)
         {
             CommLogger.Info("Invok Exit Event!!");
             ExitEvent?.Invoke(playEmptyTTS, IsPreHide);

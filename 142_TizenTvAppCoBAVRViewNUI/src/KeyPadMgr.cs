@@ -26,6 +26,8 @@ namespace Tizen.Tv.App.CoBA.VRView.NUI
         private NUIApp App = null;
         private string currentFocus = null;
         public string CurrentFocus { get { return currentFocus; } }
+        public string CurKeyPadName => ViewTypes.KeyPadName;
+        public TypeDef.GuideType VoiceGuideType { get; private set; } = TypeDef.GuideType.NONE;
         private KeyPadBase padInstance = null;
 
         private KeyPadMgr() { }
@@ -88,6 +90,7 @@ namespace Tizen.Tv.App.CoBA.VRView.NUI
             ExitTimer.Instance.IsExitTimerCome = false;
 
             ViewTypes.KeyPadName = name;
+            VoiceGuideType = type;
             ViewTypes.KeyPadType = ViewTypes.PadType.RECTANGLE;
             // The substring match is case-sensitive. Any name containing "_CIRCLE" takes the
             // circle branch, even if neither circle list below holds it.

@@ -844,7 +844,7 @@ namespace Tizen.Tv.App.CoBA.VRView.NUI
                         // The banner is not yet showing "channel", so the decision is deferred
                         // until the viewer changes the banner value. BannerViewChangeCB then
                         // starts the timer.
-                        if (Tizen.TV.System.Vconf.NotifyKeyChanged("memory/tv-viewer/visible_banners", BannerViewChangeCB, IntPtr.Zero) != Tizen.TV.System.Vconf.ErrCode.OK)
+                        if (Tizen.TV.System.Vconf.NotifyKeyChanged("memory/tv-viewer/visible_banners", BannerViewChangeCB, IntPtr.Zero) != 0)
                         {
                             CommLogger.Debug("register vconf key: TV_VIEWER_BANNER_STATE change failed.");
                         }
@@ -854,7 +854,7 @@ namespace Tizen.Tv.App.CoBA.VRView.NUI
                 {
                     m_bCheckAfterPressNumber = true;
 
-                    if (Tizen.TV.System.Vconf.NotifyKeyChanged("memory/tv-viewer/visible_banners", BannerViewChangeCB, IntPtr.Zero) != Tizen.TV.System.Vconf.ErrCode.OK)
+                    if (Tizen.TV.System.Vconf.NotifyKeyChanged("memory/tv-viewer/visible_banners", BannerViewChangeCB, IntPtr.Zero) != 0)
                     {
                         CommLogger.Debug("register vconf key: TV_VIEWER_BANNER_STATE change failed.");
                     }

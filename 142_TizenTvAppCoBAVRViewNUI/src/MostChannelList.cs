@@ -46,7 +46,7 @@ namespace Tizen.Tv.App.CoBA.VRView.NUI
         /// Reads the antenna mode of the frontend tuner. If no navigation object is created or the
         /// query throws, the value a fresh TvMode holds is returned.
         /// </summary>
-        private static Tizen.TV.Broadcast.Hybridcast.Types.AntennaMode GetAntennaMode()
+        private static Tizen.TV.Broadcast.TVService.Types.AntennaMode GetAntennaMode()
         {
             TvMode tvMode = new TvMode();
             try

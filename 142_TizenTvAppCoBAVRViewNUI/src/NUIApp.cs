@@ -133,7 +133,7 @@ namespace Tizen.Tv.App.CoBA.VRView.NUI
             // overwritten, so later code can compare the new request with the last one.
             EntryParameters.preAppId = EntryParameters.appID;
             EntryParameters.preCmd = EntryParameters.cmd;
-            EntryParameters.preContext = EntryParameters.preContext;
+            EntryParameters.preContext = EntryParameters.context;
             EntryParameters.preType = EntryParameters.type;
             EntryParameters.appID = ReceivedAppControl?.CallerApplicationId;
             CommLogger.Error("---------------------------------------------------------");

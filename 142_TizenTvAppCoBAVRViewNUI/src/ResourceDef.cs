@@ -583,6 +583,11 @@ namespace Tizen.Tv.App.CoBA.VRView.NUI
         // spin value selectyour remote toggle for mask
         public static readonly string LOW_TOGGLE_BG_GUIDE_IMG = @"control_toggle_guide_2_bu8000.svg";
         public static readonly string LOW_TOGGLE_BG_GUIDE_CIRCLE_IMG = @"control_toggle_guide_1_bu8000.svg";
+        // The names 141's KeyPadBase (built here too) uses: the black theme's images.
+        public static readonly string TOGGLE_GUIDE_IMG = BLACK_TOGGLE_GUIDE_IMG;
+        public static readonly string HIGH_COLOR_IMG = HIGH_BLACK_COLOR_IMG;
+        public static readonly string HIGH_TOGGLE_BG_GUIDE_IMG = BLACK_HIGH_TOGGLE_BG_GUIDE_IMG;
+        public static readonly string HIGH_TOGGLE_BG_GUIDE_CIRCLE_IMG = BLACK_HIGH_TOGGLE_BG_GUIDE_CIRCLE_IMG;
 
         // swtich btn image
         public static readonly string SWITCH_BUTTON_COLOR = @"control_icon_indicator_color.svg"; /*콘솔키, 컬러키*/

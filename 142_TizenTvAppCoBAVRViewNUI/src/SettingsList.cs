@@ -626,7 +626,7 @@ namespace Tizen.Tv.App.CoBA.VRView.NUI
                 selectAnimation.AnimateTo(imageTileBasic, "Scale", ResourceDef.ScaleRate_1, 200, 500, ResourceDef.ALPHAFUNCTION_FLUX_APPEAR_02);
                 selectAnimation.AnimateTo(imageTileBasic, "Opacity", 1f, 200, 417, ResourceDef.ALPHAFUNCTION_FLUX_BASIC);
 
-                FluxView mainImage = imageTileBasic.GetElement("MainImage");
+                FluxView mainImage = imageTileBasic.GetElement("MainImage") as FluxView;
                 if (mainImage == null)
                 {
                     CommLogger.Error("NUI side MainImage get error !!");

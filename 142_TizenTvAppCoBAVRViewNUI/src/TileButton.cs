@@ -404,7 +404,7 @@ namespace Tizen.Tv.App.CoBA.VRView.NUI
                 element.UnitSize = new UnitSize(12, 12);
             }
 
-            Button.GetElement("AdditionalInfo3").UnitPositionY = 2;
+            ((FluxView)Button.GetElement("AdditionalInfo3")).UnitPositionY = 2;
             // For group1 tiles the main text is hidden, so only the icon shows.
             if (buttonType == "group1")
                 this.Button.GetElement("MainInfo").Hide();

@@ -140,3 +140,22 @@ const char *usb_device_get_mountpath(void *device)
 {
     return device ? ((struct usb_dev *)device)->mountpath : NULL;
 }
+
+/* Connection events: this machine never plugs a USB device in, so a callback set here is kept and
+ * never called. */
+static void *usb_connected_cb;
+static void *usb_connected_cb_data;
+
+int usb_set_connected_cb(void *cb, void *user_data)
+{
+    usb_connected_cb = cb;
+    usb_connected_cb_data = user_data;
+    return 0;
+}
+
+int usb_unset_connected_cb(void)
+{
+    usb_connected_cb = NULL;
+    usb_connected_cb_data = NULL;
+    return 0;
+}

@@ -244,8 +244,8 @@ int ChannelProvider_IsSupport(int feature, const char *json)
 }
 
 /* The TV service's answer to its navigation's GetServiceList (tvs-api-lite.c hands it on here
- * while the table holds channels): every channel of the table as a service record (id, channel type
- * digital, major, minor, favourite; not scrambled, not locked), in the TV service's serialized
+ * while the table holds channels): every channel of the table as a service record (id, name (empty:
+ * the table names none), channel type digital, major, minor, favourite; not scrambled, not locked), in the TV service's serialized
  * form (little-endian header, length and values). The criteria are not read: the callers pick
  * their ids from the answer. */
 int TCMessageBuffer_PushConcatenated(void *buf, unsigned int size, const unsigned char *data);
@@ -283,6 +283,7 @@ int tvnative_channel_service_list(void *output)
         unsigned char *record = p;
         leaves = p + 6 + 10 + 6 + 6;
         p = cp_put(leaves, (1 << 10) | 12, 8, &cp_table[i].id, 8);
+        p = cp_put(p, (1 << 10) | 16, 0, "", 0);
         p = cp_fixed(p, 1, 2);
         p = cp_fixed(p, 13, cp_table[i].major);
         p = cp_fixed(p, 14, cp_table[i].minor);

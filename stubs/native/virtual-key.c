@@ -1,5 +1,7 @@
 /* Stand-in for the TV's virtual key input device: a device is opened by name and takes the
- * keys sent through it (key down 0, key up 1); the last key and action are kept. */
+ * keys sent through it (key down 0, key up 1); the last key and action are kept, and each key sent
+ * is added as a line "<key> <action>" to the file the setting TV_VIRTUAL_KEY_LOG names, when set. */
+#include <stdio.h>
 #include <stdlib.h>
 #include <string.h>
 
@@ -22,6 +24,12 @@ int virtual_key_send(void *handle, unsigned int key, int action)
     dev->last_key = key;
     dev->last_action = action;
     dev->sent++;
+    const char *log = getenv("TV_VIRTUAL_KEY_LOG");
+    FILE *f = log && *log ? fopen(log, "a") : NULL;
+    if (f) {
+        fprintf(f, "%u %d\n", key, action);
+        fclose(f);
+    }
     return 0;
 }
 

@@ -3,6 +3,8 @@
  * them; the database answers from what it holds: an app it doesn't hold is an error (-1), a list
  * of nothing is empty. The app record has the layout of the callers' AppInfoData: 23 strings, 2
  * unsigned and 32 int fields, in that order. */
+#define _GNU_SOURCE
+#include <dlfcn.h>
 #include <pthread.h>
 #include <stdio.h>
 #include <stdlib.h>
@@ -21,7 +23,7 @@ typedef struct {
     int ints[32];       /* app_index, app_featured, app_type, installState, is_hidden, ... */
 } was_app_info_s;
 
-enum { S_APP_ID, S_TIZEN_ID, S_VERSION, S_TITLE, S_RUNTITLE, S_PACKAGE_NAME, S_INSTALLED_PATH };
+enum { S_APP_ID, S_TIZEN_ID, S_VERSION, S_TITLE, S_RUNTITLE, S_PACKAGE_NAME, S_INSTALLED_PATH, S_FIRSTSCREEN_ICON_DIR = 16 };
 enum { I_APP_INDEX, I_FEATURED, I_APP_TYPE, I_INSTALL_STATE, I_IS_HIDDEN, I_IS_LOCK = 11, I_RATING = 12 };
 
 typedef struct {
@@ -90,16 +92,24 @@ int tvnative_was_db_remove(const char *id)
 }
 
 /* Web apps that the TV holds before any app runs can be given in TV_WAS_APPS ("id;id"), added when
- * the library is loaded. */
+ * the library is loaded. Their first-screen icon folder is apps/<id>/ beside this library (an app's
+ * platform folders lie under the build output). */
 __attribute__((constructor)) static void was_db_seed(void)
 {
     const char *set = getenv("TV_WAS_APPS");
-    char *copy, *item, *save = NULL;
+    char *copy, *item, *save = NULL, dir[4096] = "", icons[4200];
+    Dl_info info;
     if (!set || !*set)
         return;
+    if (dladdr((void *)was_db_seed, &info) && info.dli_fname && strrchr(info.dli_fname, '/'))
+        snprintf(dir, sizeof(dir), "%.*s", (int)(strrchr(info.dli_fname, '/') + 1 - info.dli_fname), info.dli_fname);
     copy = strdup(set);
-    for (item = strtok_r(copy, ";", &save); item; item = strtok_r(NULL, ";", &save))
-        tvnative_was_db_add(item, "");
+    for (item = strtok_r(copy, ";", &save); item; item = strtok_r(NULL, ";", &save)) {
+        if (tvnative_was_db_add(item, "")) {
+            snprintf(icons, sizeof(icons), "%sapps/%s/", dir, item);
+            was_db_apps[was_db_count - 1].strings[S_FIRSTSCREEN_ICON_DIR] = strdup(icons);
+        }
+    }
     free(copy);
 }
 

@@ -116,13 +116,14 @@ namespace Tests.P068
         }
 
         // The wizard and all it uses, loaded afresh (its manager sets up process-wide modules once):
-        // an activity's calls to the wizard commands (WizardPageControl) are made in its process.
+        // an activity's calls to the wizard commands (WizardPageControl) are made in its process. The window's
+        // virtual screen linker (091) stays the process's one: the native callbacks it sets are process-wide.
         private sealed class Fresh : AssemblyLoadContext
         {
             protected override Assembly Load(AssemblyName name)
             {
                 string path = Path.Combine(AppContext.BaseDirectory, name.Name + ".dll");
-                return File.Exists(path) && !name.Name.StartsWith("xunit") && !name.Name.StartsWith("Microsoft.") ? LoadFromAssemblyPath(path) : null;
+                return File.Exists(path) && !name.Name.StartsWith("xunit") && !name.Name.StartsWith("Microsoft.") && name.Name != "Tizen.TV.Application" ? LoadFromAssemblyPath(path) : null;
             }
         }
 

@@ -49,14 +49,17 @@ namespace Tests.P069
             Assert.DoesNotContain(uninstalled, row => row.id == "d/launcher");
             var category = Assert.Single(rows, row => row.id == "d/media.category");
             Assert.Contains(rows, row => row.id == "d/launcher" && row.parent == category.uid);
-            // The loaded page's launcher takes the app into its list (kept in the app layer's cache). Its tile is not
-            // shown (no row): the stand-in web app has no first-screen icon folder, and a web app tile with no icon hides.
+            // The loaded page's launcher takes the app into its list (kept in the app layer's cache) and its tile row,
+            // with the icons of the web app's first-screen icon folder, into its layer.
             Assert.Contains("d/webapp@test.webapp", File.ReadAllLines(Path.Combine(Db, "../../../data/.appLayerCache.1")));
+            var layer = Assert.Single(rows, row => row.id == "d/launcher.layer");
+            var tile = Assert.Single(rows, row => row.id == "d/webapp@test.webapp" && row.parent == layer.uid);
+            Assert.Contains("\"focused_icon\":\"" + System.AppContext.BaseDirectory + "apps/test.webapp/", tile.json);
         }
 
         // The view (011's Edenview) connects to the presentation's port of the service and sends it a function
         // (a parcel as 119's CustomIPC proxy writes it: SendAsync (5), the function, the encoded bundle).
-        private static void ViewSends(string appId, string function, string param)
+        internal static void ViewSends(string appId, string function, string param)
         {
             using (var view = new View())
             using (var bundle = new Bundle())

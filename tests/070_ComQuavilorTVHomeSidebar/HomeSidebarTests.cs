@@ -1,8 +1,11 @@
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using System.Threading;
 using System.Threading.Tasks;
+using Tests.P069;
 using Tests.P071;
 using Xunit;
 
@@ -57,6 +60,26 @@ namespace Tests.P070
             Assert.Contains(rows, row => row.id == "d/media.category");
             Assert.DoesNotContain(rows, row => row.id == "d/art.category");
             Assert.Contains(requests, request => request.StartsWith("/home/v1/categories?") && request.Contains("firmcode=T-TEST"));
+        }
+
+        [Fact]
+        public void AddToHomeHandsTheAppToTheMediaHomeOnceThePageIsLoaded()
+        {
+            var output = new ConcurrentQueue<string>();
+            // The setting names the category that takes the apps added to home.
+            var env = new Dictionary<string, string> { ["TV_VCONF"] = "db/eden/lifestore/media_category=s:d/media.category" };
+            HomeWorkTests.RunService("Com.Quavilor.TV.Home.Sidebar.dll", Db, 3000, env, input =>
+            {
+                HomeWorkTests.WaitForRows(Db, rows => rows.Exists(row => row.id == "d/media.category"));
+                input.WriteLine("launch appId=test.webapp");
+                Thread.Sleep(3000);
+                Assert.DoesNotContain(output, line => line != null && line.Contains("launch request to com.quavilor.tv.home.media"));
+                HomeMediaTests.ViewSends("com.quavilor.tv.home.sidebar", "OnBPIEvent", "PageLoadingCompleted");
+                Thread.Sleep(2000);
+            }, output);
+
+            // The media home (069, whose test takes this launch on) adds the app to its rows.
+            Assert.Contains(output, line => line != null && line.EndsWith("launch request to com.quavilor.tv.home.media () addToHomeType=app addToHomeId=test.webapp"));
         }
     }
 }

@@ -17,9 +17,9 @@ namespace Tests.P071
 
         // The service's folders are the platform's (made at install): the run makes them first, empty (the
         // engine's caches in data/ name the package paths of an earlier build). After waitMs, input (if any)
-        // writes its lines; then the service quits.
+        // writes its lines; then the service quits. Its output lines go to output, if given.
         internal static void RunService(string dll, string db, int waitMs = 8000, Dictionary<string, string> env = null,
-            Action<StreamWriter> input = null)
+            Action<StreamWriter> input = null, System.Collections.Concurrent.ConcurrentQueue<string> output = null)
         {
             string root = Path.GetFullPath(Path.Combine(Path.GetDirectoryName(db), "../.."));
             if (Directory.Exists(root))
@@ -37,8 +37,8 @@ namespace Tests.P071
             }
             using (Process process = Process.Start(info))
             {
-                process.OutputDataReceived += (s, e) => { };
-                process.ErrorDataReceived += (s, e) => { };
+                process.OutputDataReceived += (s, e) => output?.Enqueue(e.Data);
+                process.ErrorDataReceived += (s, e) => output?.Enqueue(e.Data);
                 process.BeginOutputReadLine();
                 process.BeginErrorReadLine();
                 // The tree is written on the main loop: quit once it has run a while.

@@ -56,7 +56,7 @@ namespace Tizen.Tv.App.FirstScreen
             itemList.Add("s/home.account.nudge");
 
             //gameHome
-            if (System.IO.File.Exists("/home/owner/share/gamehome_test"))
+            if (global::System.IO.File.Exists("/home/owner/share/gamehome_test"))
             {
                 FSLogger.Error("GameHome Test Mode");
                 if (!itemList.Contains("d/game.category"))

@@ -5,8 +5,6 @@ using Tizen.TV.Service.CoBA.BPI.Library;
 using ITimer = Tizen.TV.Service.CoBA.BPI.Library.ITimer;
 using Tizen.TV.Service.CoBA.Common;
 using Tizen.TV.Service.CoBA.Core;
-using Tizen.TV.Service.CoBA.Core.DefaultRule;
-using Tizen.TV.Service.CoBA.Core.Resource;
 using Tizen.TV.Service.CoBA.Core.Util;
 using static Tizen.Tv.App.FirstScreen.CategoryListManager;
 

@@ -6,7 +6,7 @@ using Tizen.TV.Service.CoBA.BPI.Library;
 using Tizen.TV.Service.CoBA.Common;
 using Tizen.TV.Service.CoBA.Core;
 using Tizen.TV.Service.CoBA.Core.Util;
-using Tizen.TV.Service.CoBA.Core.MakeYourSmarthub;
+using static Tizen.TV.Service.CoBA.Core.MakeYourSmarthub;
 
 /**
  * @ingroup CoreFramework
@@ -72,7 +72,7 @@ namespace Tizen.Tv.App.FirstScreen
             itemList = new List<string>();
             LoadFile();
 
-            FSConfigAdapter.GetInstance().RegisterConfigStrChanged(FSConfigAdapter.StrKey.atoken, this);
+            FSConfigAdapter.GetInstance().RegisterConfigStrChanged(FSConfigAdapter.StrKey.Atoken, this);
             timer = BPIFactory.GetInstance().GetLibrary().GetTimer(TIMER_DELAY);
             timer.SetHandler(this);
             timer.Start();
@@ -87,7 +87,7 @@ namespace Tizen.Tv.App.FirstScreen
         {
             lock (listListener)
             {
-                listListener.Add(new System.WeakReference<ICategoryChanged>(listener));
+                listListener.Add(new global::System.WeakReference<ICategoryChanged>(listener));
             }
         }
 
@@ -136,7 +136,7 @@ namespace Tizen.Tv.App.FirstScreen
                     }
                 }
             }
-            catch (System.Exception e)
+            catch (global::System.Exception e)
             {
                 FSLogger.Debug("Exception : " + e);
             }
@@ -164,7 +164,7 @@ namespace Tizen.Tv.App.FirstScreen
                     }
                 }
             }
-            catch (System.Exception e)
+            catch (global::System.Exception e)
             {
                 FSLogger.Debug("Exception :" + e);
             }

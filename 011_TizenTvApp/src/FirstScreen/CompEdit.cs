@@ -2,13 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Tizen.TV.Service.CoBA.BPI;
-using Tizen.TV.Service.CoBA.BPI.Asset;
-using Tizen.TV.Service.CoBA.BPI.Asset.Script;
-using Tizen.TV.Service.CoBA.BPI.Asset.Script.ASL;
 using Tizen.TV.Service.CoBA.Common;
 using Tizen.TV.Service.CoBA.Core;
-using Tizen.TV.Service.CoBA.Core.Resource;
-using static Tizen.TV.Service.CoBA.BPI.SystemEvent.SystemEvent;
 
 namespace Tizen.Tv.App.FirstScreen
 {

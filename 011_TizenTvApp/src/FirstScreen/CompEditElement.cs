@@ -1,5 +1,5 @@
 using Tizen.TV.Service.CoBA.BPI;
-using static ResourceCSFS;
+using static Tizen.Tv.App.FirstScreen.ResourceCSFS;
 using Newtonsoft.Json.Linq;
 
 namespace Tizen.Tv.App.FirstScreen
@@ -16,12 +16,12 @@ namespace Tizen.Tv.App.FirstScreen
             // inside the nested extension object rather than at the top level.
             JObject comJson = new JObject {
     	        {"title", "Edit" },
-                {"focused_icon", Image(ImageType.IC_COMPANION_CONFIG_FOCUSED) },
+                {"focused_icon", Image(ImageType.LAUNCHER_EDIT_ICON) },
                 {"type", "HomeEditView" },
                 {"fixed_position", true },
                 {
                     "extension", new JObject {
-                        {"tooltip_msg", Text(TextType.IDS_COMPANION_BODY_EDIT_MODE_ABB) }
+                        {"tooltip_msg", Text(TextType.EDIT_TOOLTIP) }
                     }
                 }
             };

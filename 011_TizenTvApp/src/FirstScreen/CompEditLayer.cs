@@ -1,9 +1,6 @@
 using Tizen.TV.Service.CoBA.Common;
 using Tizen.TV.Service.CoBA.Core;
-using Tizen.TV.Service.CoBA.Core.Resource;
-using Tizen.TV.Service.CoBA.Core.SystemNudge;
-using Tizen.TV.Service.CoBA.Core.Vendor;
-using Tizen.TV.Service.CoBA.Core.Vendor.Cookie;
+using Tizen.TV.Service.CoBA.BPI;
 
 namespace Tizen.Tv.App.FirstScreen
 {

@@ -2,7 +2,6 @@ using System.Threading.Tasks;
 using Tizen.TV.Service.CoBA.BPI;
 using Tizen.TV.Service.CoBA.Common;
 using Tizen.TV.Service.CoBA.Core;
-using Tizen.TV.Service.CoBA.Core.Resource;
 
 namespace Tizen.Tv.App.FirstScreen
 {

@@ -1,10 +1,8 @@
-using ResourceCSFS;
+using static Tizen.Tv.App.FirstScreen.ResourceCSFS;
 using Tizen.TV.Service.CoBA.BPI;
-using Tizen.TV.Service.CoBA.BPI.Action;
 using Tizen.TV.Service.CoBA.BPI.Library;
 using Tizen.TV.Service.CoBA.Common;
 using Tizen.TV.Service.CoBA.Core;
-using Tizen.TV.Service.CoBA.Core.Action;
 using Tizen.TV.Service.CoBA.Core.Manager;
 using Tizen.TV.Service.CoBA2.BPI;
 using Tizen.TV.Service.CoBA2.Core;
@@ -81,7 +79,7 @@ namespace Tizen.Tv.App.FirstScreen
             string identifier = "";
             int count = 0;
             Component comp = m_control.listComponent[from];
-            comp.SetStatus(Component.Status.READY);
+            comp.SetStatus(Component.Status.Normal);
             comp.PositionIndex(ref rank, ref identifier, ref count);
 
             base.OnMove(from, to);
@@ -133,10 +131,10 @@ namespace Tizen.Tv.App.FirstScreen
             FSLogger.Debug(string.Format("{0}, {1}", type, comp.ID));
             switch (type)
             {
-                case ChildEvent.CHILD_ADDED:
+                case ChildEvent.Add:
                     OnAddChild(comp);
                     break;
-                case ChildEvent.CHILD_REMOVED:
+                case ChildEvent.Remove:
                     // Only removals are passed up to the parent; additions are handled here.
                     Parent?.OnChildEvent(type, comp);
                     break;

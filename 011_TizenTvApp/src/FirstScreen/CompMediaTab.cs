@@ -40,7 +40,7 @@ namespace Tizen.Tv.App.FirstScreen
 
 					// Only launcher entries whose class part is "d/webapp" become rows, keyed by
 					// their instance ID; other launcher types are skipped.
-					Core.Component.SeperateComponentID(uri, out klassId, out instanceId);
+					Tizen.TV.Service.CoBA.Core.Component.SeperateComponentID(uri, out klassId, out instanceId);
 
 					if (string.Equals(klassId, "d/webapp"))
 					{
@@ -59,7 +59,7 @@ namespace Tizen.Tv.App.FirstScreen
 		}
 	}
 
-	public class CompMediaTab : Core.Component, ILauncherChanged, FSPowerManager.IListener
+	public class CompMediaTab : Tizen.TV.Service.CoBA.Core.Component, ILauncherChanged, FSPowerManager.IListener
 	{
 		/// <summary>
 		/// Counts focus requests since the last power-on, so the raised priority applies only to
@@ -67,7 +67,7 @@ namespace Tizen.Tv.App.FirstScreen
 		/// </summary>
 		int focusCount = 0; //It ensure that when power event only once occured;
 		FSPowerManager powerManager = null;
-		public CompMediaTab(Core.Component parent, string instanceId)
+		public CompMediaTab(Tizen.TV.Service.CoBA.Core.Component parent, string instanceId)
 			: base(parent, CLASS_ID, instanceId)
 		{
 			LaunchAppOnSelect = false;
@@ -162,7 +162,7 @@ namespace Tizen.Tv.App.FirstScreen
 		{
 			switch (current)
 			{
-				case FSPowerManager.State.Off: break;
+				case FSPowerManager.State.POWER_OFF: break;
 				// Resetting here lets the next WantToFocus claim priority 200 again.
 				case FSPowerManager.State.On:focusCount = 0;	break;
 			}

@@ -4,6 +4,7 @@ using System;
 using Tizen.TV.Service.CoBA.BPI;
 using Tizen.TV.Service.CoBA.Common;
 using Tizen.TV.Broadcast.TVService.Types;
+using Component = Tizen.TV.Service.CoBA.Core.Component;
 using Tizen.TV.Broadcast.TVService.API.Interface;
 
 namespace Tizen.Tv.App.FirstScreen
@@ -56,7 +57,7 @@ namespace Tizen.Tv.App.FirstScreen
 
             switch (type)
             {
-                case ChildEvent.CHILD_SELECTED:
+                case ChildEvent.Selected:
                     OnChildSelected(comp);
                     break;
                 default:
@@ -100,7 +101,7 @@ namespace Tizen.Tv.App.FirstScreen
         {
             try
             {
-                using (ISourceControl sourceControl = TVServiceAPI.Instance().CreateSourceControl(Profile.DefaultProfile))
+                using (ISourceControl sourceControl = TVServiceAPI.Instance().CreateSourceControl(Profile.Main))
                 {
                     Source source = Source.Max;
                     int result = sourceControl.GetCurrentSourceInfo(ref source);
@@ -128,7 +129,7 @@ namespace Tizen.Tv.App.FirstScreen
         {
             try
             {
-                using (ISourceControl sourceControl = TVServiceAPI.Instance().CreateSourceControl(Profile.DefaultProfile))
+                using (ISourceControl sourceControl = TVServiceAPI.Instance().CreateSourceControl(Profile.Main))
                 {
                     Source source = Source.Max;
                     int result = sourceControl.GetCurrentSourceInfoBeforePreview(ref source);
@@ -156,7 +157,7 @@ namespace Tizen.Tv.App.FirstScreen
         {
             try
             {
-                using (ISourceControl sourceControl = TVServiceAPI.Instance().CreateSourceControl(Profile.DefaultProfile))
+                using (ISourceControl sourceControl = TVServiceAPI.Instance().CreateSourceControl(Profile.Main))
                 {
                     int result = sourceControl.SetSource(source, "com.quavilor.tv.csfs");
                     FSLogger.Info(string.Format("SetSource[{0}], ret[{1}]", source, result));

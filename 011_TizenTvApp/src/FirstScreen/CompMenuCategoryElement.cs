@@ -21,12 +21,12 @@ namespace Tizen.Tv.App.FirstScreen
 
             JObject extensionJson = new JObject();
             json.Add("title", ResourceCSFS.Text(ResourceCSFS.TextType.MENU));
-            json.Add("focused_icon", ResourceCSFS.Image(ResourceCSFS.ImageType.Tap2));
+            json.Add("focused_icon", ResourceCSFS.Image(ResourceCSFS.ImageType.SIDEBAR_MENU_ICON));
             json.Add("type", "SysMultiLayer");
             json.Add("keep_view", true);
 
-            extensionJson.Add("arrow_url", ResourceCSFS.Image(ResourceCSFS.ImageType.MenuArrow));
-            extensionJson.Add("color_table", ResourceCSFS.Image(ResourceCSFS.ImageType.ColorTable));
+            extensionJson.Add("arrow_url", ResourceCSFS.Image(ResourceCSFS.ImageType.BG_ARROW_ICON));
+            extensionJson.Add("color_table", ResourceCSFS.Image(ResourceCSFS.ImageType.MEDIA_COLOR_TABLE));
             extensionJson.Add("full_mode", FSSystemProperty.IsEdenProfile);
             extensionJson.Add("menu_colorchip", "CC_Home_Option");
             extensionJson.Add("preloading", true);

@@ -1,17 +1,13 @@
-using Tizen.TV.Common.Util;
-using ResourceCSFS;
+using static Tizen.Tv.App.FirstScreen.ResourceCSFS;
 using Tizen.TV.System;
 using Tizen.TV.Service.CoBA.BPI;
 using Tizen.TV.Service.CoBA.BPI.Library;
 using Tizen.TV.Service.CoBA.Common;
 using Tizen.TV.Service.CoBA.Core;
-using Tizen.TV.Service.CoBA.Core.AppScenario;
-using Tizen.TV.Service.CoBA.Core.KPI;
 using Tizen.TV.Service.CoBA.Core.Manager;
 using Tizen.TV.Service.CoBA.Core.Util;
 using Tizen.TV.Service.CoBA2.BPI;
 using Tizen.TV.Service.CoBA2.Core;
-using Tizen.TV.Service.CoBA2.Core.Auth;
 using static Tizen.TV.Service.CoBA.Core.Manager.SourceManager;
 
 namespace Tizen.Tv.App.FirstScreen

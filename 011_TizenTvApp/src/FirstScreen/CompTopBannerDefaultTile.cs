@@ -1,7 +1,7 @@
 using Tizen.TV.Service.CoBA.BPI;
 using Tizen.TV.Service.CoBA.Common;
 using Tizen.TV.Service.CoBA.Core;
-using ResourceCSFS;
+using static Tizen.Tv.App.FirstScreen.ResourceCSFS;
 using Newtonsoft.Json.Linq;
 
 namespace Tizen.Tv.App.FirstScreen
@@ -21,9 +21,9 @@ namespace Tizen.Tv.App.FirstScreen
             JObject uiData = new JObject();
 
             uiData.Add("type", "TopBannerImageView");
-            uiData.Add("focused_icon", Image(ImageType.HOME_PANNEL_TIZENLOGO_B_40));
-            uiData.Add("title", Text(TextType.CONNECTANYTELEVISION_MAIN_TITLE));
-            uiData.Add("subtitle", Text(TextType.START_MSG_TV_TITLE));
+            uiData.Add("focused_icon", Image(ImageType.TOPBANNER_DEFAULT_BG));
+            uiData.Add("title", Text(TextType.TOPBANNER_DEFAULT_TITLE));
+            uiData.Add("subtitle", Text(TextType.TOPBANNER_DEFAULT_SUBTITLE));
 
             UIJson = uiData.ToString();
             FSLogger.Debug(UIJson);

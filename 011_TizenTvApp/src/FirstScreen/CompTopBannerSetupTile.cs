@@ -1,6 +1,5 @@
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using Tizen.TV.Common.Util;
 using Tizen.TV.Service.CoBA.BPI;
 using Tizen.TV.Service.CoBA.BPI.Library;
 using Tizen.TV.Service.CoBA.Common;
@@ -8,7 +7,7 @@ using Tizen.TV.Service.CoBA.Core;
 using Tizen.TV.Service.CoBA.Core.Util;
 using Tizen.TV.System;
 using Tizen.TV.System.Config;
-using ResourceCSFS;
+using static Tizen.Tv.App.FirstScreen.ResourceCSFS;
 
 namespace Tizen.Tv.App.FirstScreen
 {
@@ -32,15 +31,15 @@ namespace Tizen.Tv.App.FirstScreen
         /// </summary>
         private TextType[] others = new TextType[(int)NUMOFSUB.OTHER]
         {
-            TextType.ADD_TV_BANNER_2_T_2,
-            TextType.ADD_TV_BANNER_2_T_3,
+            TextType.TOPBANNER_SETUP_SUBTITLE_OTHER_SUB_1,
+            TextType.TOPBANNER_SETUP_SUBTITLE_OTHER_SUB_2,
         };
 
         private TextType[] support = new TextType[(int)NUMOFSUB.SUPPORT]
         {
-            TextType.ADD_TV_BANNER_2_T_4,
-            TextType.ADD_TV_BANNER_2_T_5,
-            TextType.ADD_TV_BANNER_2_T_6,
+            TextType.TOPBANNER_SETUP_SUBTITLE_FUNCTION_SUB_1,
+            TextType.TOPBANNER_SETUP_SUBTITLE_FUNCTION_SUB_2,
+            TextType.TOPBANNER_SETUP_SUBTITLE_FUNCTION_SUB_3,
         };
 
         private static readonly string FMS_SMARTTHINGS_SUPPORT = "com.quavilor/featureconf/digitalbutler.support";
@@ -76,14 +75,14 @@ namespace Tizen.Tv.App.FirstScreen
 
             JObject uiData = new JObject();
             uiData.Add("type", "TopBannerSetupView");
-            uiData.Add("unfocused_bg_icon", Image(ImageType.TOP_BG_NORMAL_ON));
-            uiData.Add("title", Text(TextType.ADD_TV_BANNER_2_T_1));
-            uiData.Add("subtitle", Text(TextType.ADD_TV_BANNER_2_T_1_2));
+            uiData.Add("unfocused_bg_icon", Image(ImageType.TOPBANNER_SETUP_BG));
+            uiData.Add("title", Text(TextType.TOPBANNER_SETUP_TITLE));
+            uiData.Add("subtitle", Text(TextType.TOPBANNER_SETUP_SUBTITLE_MAIN));
             uiData.Add("subtitle2", text);
 
             JObject extension = new JObject();
-            extension.Add("btn_text", Text(TextType.ETC_SYSTEM_OK));
-            extension.Add("guide_text", Text(TextType.ADD_TV_BANNER_2_BTN));
+            extension.Add("btn_text", Text(TextType.TOPBANNER_SETUP_BUTTON));
+            extension.Add("guide_text", Text(TextType.TOPBANNER_SETUP_SUBTITLE2));
             uiData.Add("extension", extension);
 
             UIJson = uiData.ToString();
@@ -150,7 +149,7 @@ namespace Tizen.Tv.App.FirstScreen
             }
             else
             {
-                Singleton<Disclaimer>.GetInstance().Launch(Disclaimer.LaunchType.Disclaimer, null, null, null);
+                Singleton<Disclaimer>.GetInstance().Launch(Disclaimer.LaunchType.SmartHubSetup, null, null, null);
             }
         }
 

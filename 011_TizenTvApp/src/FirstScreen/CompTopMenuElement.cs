@@ -17,7 +17,7 @@ namespace Tizen.Tv.App.FirstScreen
         {
             JObject extensionJson = new JObject();
             extensionJson.Add("title", "Test");
-            extensionJson.Add("focused_icon", ResourceCSFS.Image(ResourceCSFS.ImageType.Tap0));
+            extensionJson.Add("focused_icon", ResourceCSFS.Image(ResourceCSFS.ImageType.SIDEBAR_MEDIA_ICON));
             extensionJson.Add("type", "Launcher");
 
             UIJson = extensionJson.ToString();

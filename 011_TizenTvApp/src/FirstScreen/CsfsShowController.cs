@@ -62,12 +62,12 @@ namespace Tizen.Tv.App.FirstScreen
         {
             switch (curState)
             {
-                case FSPowerManager.State.Background:
+                case FSPowerManager.State.STANDBY:
                     FSLogger.Error(string.Format("CurState : {0}", curState));
                     isStanbyMode = true;
                     break;
 
-                case FSPowerManager.State.Foreground:
+                case FSPowerManager.State.POWER_ON:
                     isStanbyMode = false;
 
                     PowerWakeupReason wakeupReason = Deviced.DevicePowerGetWakeupReason();
@@ -133,7 +133,7 @@ namespace Tizen.Tv.App.FirstScreen
                     break;
                 // When home launches, first-screen readiness is signalled even if no launch
                 // request ever reached the ready path.
-                case BPIEvent.HOME_LAUNCHED:
+                case BPIEvent.MAIN_LAUNCHED:
                     Singleton<Disclaimer>.GetInstance().CheckDisclaimerRevised();
                     TriggerFirstScreenReady();
                     break;
@@ -204,7 +204,7 @@ namespace Tizen.Tv.App.FirstScreen
                         if (!powerOffMode.Equals("current"))
                         {
                             int rotationState;
-                            FSConfigAdapter.GetInstance().GetConfigInt(FSConfigAdapter.IntKey.ROTATION_STATE_INT_KEY,
+                            FSConfigAdapter.GetInstance().GetConfigInt(FSConfigAdapter.IntKey.RotationState,
                                                                        out rotationState);
                             FSLogger.Info(string.Format("powerOffMode={0}, rotationState(2:portrait,1:landscape)={1}",
                                           powerOffMode, rotationState));
@@ -443,7 +443,7 @@ namespace Tizen.Tv.App.FirstScreen
                 if (isColdboot)
                 {
                     int needWizard;
-                    FSConfigAdapter.GetInstance().GetConfigInt(FSConfigAdapter.IntKey.NEED_WIZARD_KEY, out needWizard);
+                    FSConfigAdapter.GetInstance().GetConfigInt(FSConfigAdapter.IntKey.NeedSetupWizard, out needWizard);
                     if (needWizard != 0)
                     {
                         FSLogger.Error("Don't show CSFS window because of needWizard");
@@ -454,7 +454,7 @@ namespace Tizen.Tv.App.FirstScreen
                         return ShowStatus.Hide;
                     }
 
-                    int faseUsbBooting = Config.system_info.GetInt(Config.SystemInfoKeye.FACT_OPTION_FAST_USB_BOOTING);
+                    int faseUsbBooting = Tizen.TV.System.Config.system_info.GetInt(Tizen.TV.System.Config.SystemInfoKeye.FACT_OPTION_FAST_USB_BOOTING);
                     if (faseUsbBooting == 1)
                     {
                         FSLogger.Error("Don't show CSFS window because of enabled faseUsbBooting");
@@ -473,7 +473,7 @@ namespace Tizen.Tv.App.FirstScreen
                 if (isColdboot || isInstantOn)
                 {
                     int autoStart;
-                    FSConfigAdapter.GetInstance().GetConfigInt(FSConfigAdapter.IntKey.AUTO_START_INT_KEY, out autoStart);
+                    FSConfigAdapter.GetInstance().GetConfigInt(FSConfigAdapter.IntKey.SmartHubAutoStart, out autoStart);
                     FSLogger.Error(string.Format("auto_start = {0}", autoStart));
 
                     // Reached only on cold boot or instant-on; auto-start 0 leaves the window as

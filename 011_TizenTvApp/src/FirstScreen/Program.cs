@@ -14,7 +14,6 @@ using Tizen.TV.Service.CoBA.Core.Manager;
 using Tizen.TV.Service.CoBA.Core.Plugin;
 using Tizen.TV.UIFW.UIConfig;
 using Tizen.TV.Service.CoBA2.BPI;
-using Tizen.TV.Service.CoBA2.BPI.Util;
 using Tizen.TV.Service.CoBA2.Core;
 using CoBAInitData = Tizen.TV.Service.CoBA2.Core.CoBAInitData;
 using Tizen.TV.Service.CoBA.BPI.Library;
@@ -25,6 +24,8 @@ using ContextAware = Tizen.TV.ContextAware.ContextAwareManager;
 using Tizen.TV.Service.ViewPlugin;
 
 namespace Tizen.Tv.App.FirstScreen {
+    // 018's engine: the name CoBA also stands for 120's engine class and the namespace Tizen.Tv.App.CoBA
+    using CoBA = Tizen.TV.Service.CoBA2.Core.CoBA;
     class Program : BPIMain, IConfigIntListener, IConfigStrListener, IBixbyHandler, ITimer, IHandleService, OnBPIListener, IChangeValue {
         private static readonly string LOGTAG = "CSFS";
         private static readonly string SERVICE_CMD_NO_DELETE = "no_delete_on_smarthub_reset";
@@ -60,7 +61,7 @@ namespace Tizen.Tv.App.FirstScreen {
 
         public void OnCreate() {
             using (new CheckTime("OnCreate")) {
-                if (FSSystemProperty.Resolution == FSSystemProperty.ImageResolution.k4) {
+                if (FSSystemProperty.Resolution == FSSystemProperty.ImageResolution.Image4K) {
                     ResourceUtility.IsHighDimension = true; // for 4K or higher
                 }
 
@@ -75,7 +76,7 @@ namespace Tizen.Tv.App.FirstScreen {
                     oobeDone = false; // wait for makeyoursmarthub event
                 }
 
-                FSConfigAdapter.GetInstance().GetConfigStr(FSConfigAdapter.StrKey.VCONFKEY_APPSDATA_SOURCE_49E, out currentSource);
+                FSConfigAdapter.GetInstance().GetConfigStr(FSConfigAdapter.StrKey.CurrentSource, out currentSource);
                 FSLogger.Debug("currentSource: " + currentSource);
 
                 // create all manager
@@ -201,13 +202,13 @@ namespace Tizen.Tv.App.FirstScreen {
 
             // Writing the shown flag also notifies this class through OnChange, and that completes
             // a deferred contents-browser request.
-            FSConfigAdapter.GetInstance().SetConfigInt(FSConfigAdapter.IntKey.INT_CSFS_SHOWN, 1);
+            FSConfigAdapter.GetInstance().SetConfigInt(FSConfigAdapter.IntKey.FirstScreenState, 1);
         }
 
         public void OnHide() {
             FSLogger.Error("OnHide");
 
-            FSConfigAdapter.GetInstance().SetConfigInt(FSConfigAdapter.IntKey.INT_CSFS_SHOWN, 0);
+            FSConfigAdapter.GetInstance().SetConfigInt(FSConfigAdapter.IntKey.FirstScreenState, 0);
         }
 
         public void OnLowMemory() {
@@ -238,6 +239,7 @@ namespace Tizen.Tv.App.FirstScreen {
             Singleton<BixbyManager>.GetInstance().UnsetAction(bixbyActionIdOpen);
             Singleton<BixbyManager>.GetInstance().UnsetAction(bixbyActionIdClose);
             ContextAware.FiniService();
+            CoBA.Finish();
         }
 
         public void OnAppControlReceived(AppControlEventArgs e) {
@@ -272,14 +274,14 @@ namespace Tizen.Tv.App.FirstScreen {
 
         private void TurnOffPIP() {
             int PipOnOff;
-            FSConfigAdapter.GetInstance().GetConfigInt(FSConfigAdapter.IntKey.INT_INTERNAL_PIP_ONOFF, out PipOnOff);
+            FSConfigAdapter.GetInstance().GetConfigInt(FSConfigAdapter.IntKey.PipOnOff, out PipOnOff);
             FSLogger.Debug(string.Format("PipOnOff {0}", PipOnOff));
 
             // Writes only when picture-in-picture is on, so no change event fires when it is
             // already off.
             if (PipOnOff == 1) {
                 // CTOP-3599 [On-device] A black screen occurs if you execute Apps.
-                FSConfigAdapter.GetInstance().SetConfigInt(FSConfigAdapter.IntKey.INT_INTERNAL_PIP_ONOFF, 0);
+                FSConfigAdapter.GetInstance().SetConfigInt(FSConfigAdapter.IntKey.PipOnOff, 0);
             }
         }
 
@@ -287,11 +289,11 @@ namespace Tizen.Tv.App.FirstScreen {
             // Registration runs on a parallel thread. Changes that happen before it finishes are
             // not delivered, including source changes in the first moments after OnCreate.
             FSParallelThread.Task((o) => {
-                FSConfigAdapter.GetInstance().RegisterConfigStrChanged(FSConfigAdapter.StrKey.VCONFKEY_APPSDATA_SOURCE_49E, this);
+                FSConfigAdapter.GetInstance().RegisterConfigStrChanged(FSConfigAdapter.StrKey.CurrentSource, this);
                 FSConfigAdapter.GetInstance().RegisterConfigStrChanged(FSConfigAdapter.StrKey.VCONFKEY_SETUP_PNP_MODE, this);
                 FSConfigAdapter.GetInstance().RegisterConfigStrChanged(FSConfigAdapter.StrKey.CORE_STRING_FIRSTSCREEN_RESET_READY, this);
-                FSConfigAdapter.GetInstance().RegisterConfigIntChanged(FSConfigAdapter.IntKey.CORE_INT_FIRSTSCREEN_RESET, this);
-                FSConfigAdapter.GetInstance().RegisterConfigIntChanged(FSConfigAdapter.IntKey.INT_CSFS_SHOWN, this);
+                FSConfigAdapter.GetInstance().RegisterConfigIntChanged(FSConfigAdapter.IntKey.FirstScreenReset, this);
+                FSConfigAdapter.GetInstance().RegisterConfigIntChanged(FSConfigAdapter.IntKey.FirstScreenState, this);
 
                 Singleton<Vdb>.GetInstance().RegisterListener(VDB_CUSTOM_CURRENT_SHOWMODE, this);
 
@@ -300,11 +302,11 @@ namespace Tizen.Tv.App.FirstScreen {
         }
 
         private void UnRegisterConfigChange() {
-            FSConfigAdapter.GetInstance().UnregisterConfigStrChanged(FSConfigAdapter.StrKey.VCONFKEY_APPSDATA_SOURCE_49E, this);
+            FSConfigAdapter.GetInstance().UnregisterConfigStrChanged(FSConfigAdapter.StrKey.CurrentSource, this);
             FSConfigAdapter.GetInstance().UnregisterConfigStrChanged(FSConfigAdapter.StrKey.VCONFKEY_SETUP_PNP_MODE, this);
             FSConfigAdapter.GetInstance().UnregisterConfigStrChanged(FSConfigAdapter.StrKey.CORE_STRING_FIRSTSCREEN_RESET_READY, this);
-            FSConfigAdapter.GetInstance().UnregisterConfigIntChanged(FSConfigAdapter.IntKey.CORE_INT_FIRSTSCREEN_RESET, this);
-            FSConfigAdapter.GetInstance().UnregisterConfigIntChanged(FSConfigAdapter.IntKey.INT_CSFS_SHOWN, this);
+            FSConfigAdapter.GetInstance().UnregisterConfigIntChanged(FSConfigAdapter.IntKey.FirstScreenReset, this);
+            FSConfigAdapter.GetInstance().UnregisterConfigIntChanged(FSConfigAdapter.IntKey.FirstScreenState, this);
 
             Singleton<Vdb>.GetInstance().UnregisterListener(VDB_CUSTOM_CURRENT_SHOWMODE, this);
         }
@@ -314,10 +316,10 @@ namespace Tizen.Tv.App.FirstScreen {
                     key, changedValue, bixbyContentsBrowserOpen));
 
             switch (key) {
-                case FSConfigAdapter.IntKey.CORE_INT_FIRSTSCREEN_RESET:
+                case FSConfigAdapter.IntKey.FirstScreenReset:
                     OnFirstScreenReset(key, changedValue);
                     break;
-                case FSConfigAdapter.IntKey.INT_CSFS_SHOWN:
+                case FSConfigAdapter.IntKey.FirstScreenState:
                     // Finishes a voice request that arrived while the screen was hidden. The flag
                     // is cleared before opening so that later show events don't open it again.
                     if (changedValue == 1 && bixbyContentsBrowserOpen) {
@@ -337,7 +339,7 @@ namespace Tizen.Tv.App.FirstScreen {
 
         public void OnBPIEvent(BPIEvent e) {
             switch (e) {
-                case BPIEvent.CONTENTBROWSER_LOADED:
+                case BPIEvent.ShowContentBrowser:
                     // Unregisters first, so that each load request launches the app only once.
                     // This pairs with the registration in OpenContentsBrowser.
                     BPIFactory.GetInstance().UnregisterEvent(this);
@@ -354,7 +356,7 @@ namespace Tizen.Tv.App.FirstScreen {
 
         public void OnChange(FSConfigAdapter.StrKey key, string changedValue) {
             switch (key) {
-                case FSConfigAdapter.StrKey.VCONFKEY_APPSDATA_SOURCE_49E:
+                case FSConfigAdapter.StrKey.CurrentSource:
                     OnSourceChanged(key, changedValue);
                     break;
                 case FSConfigAdapter.StrKey.VCONFKEY_SETUP_PNP_MODE:
@@ -396,7 +398,7 @@ namespace Tizen.Tv.App.FirstScreen {
 
                 if (alm != null) {
                     int isOnScreen;
-                    FSConfigAdapter.GetInstance().GetConfigInt(FSConfigAdapter.IntKey.INT_CSFS_SHOWN, out isOnScreen);
+                    FSConfigAdapter.GetInstance().GetConfigInt(FSConfigAdapter.IntKey.FirstScreenState, out isOnScreen);
                     int isHomeMode = Singleton<Vdb>.GetInstance().Data(Vdb.IntegerKey.BOOL_HOME_MODE);
                     // Focus is reset only when the home screen is shown and home mode is off. If
                     // the list manager never got created, the source is still recorded but nothing
@@ -435,7 +437,7 @@ namespace Tizen.Tv.App.FirstScreen {
                     switch (action) {
                         case "open":
                             int isShow;
-                            FSConfigAdapter.GetInstance().GetConfigInt(FSConfigAdapter.IntKey.INT_CSFS_SHOWN, out isShow);
+                            FSConfigAdapter.GetInstance().GetConfigInt(FSConfigAdapter.IntKey.FirstScreenState, out isShow);
                             // Compares with 1, while IsCSFSOnScreen treats any nonzero value as
                             // shown. If the screen is hidden, it is opened first and the browser
                             // opens once the shown flag becomes 1.
@@ -459,7 +461,7 @@ namespace Tizen.Tv.App.FirstScreen {
                     switch (action) {
                         case "open":
                             int isOnScreen;
-                            FSConfigAdapter.GetInstance().GetConfigInt(FSConfigAdapter.IntKey.INT_CSFS_SHOWN, out isOnScreen);
+                            FSConfigAdapter.GetInstance().GetConfigInt(FSConfigAdapter.IntKey.FirstScreenState, out isOnScreen);
 
                             var extraInformation = new Dictionary<string, string>();
                             // The launched app gets a different extra key depending on whether the
@@ -543,7 +545,7 @@ namespace Tizen.Tv.App.FirstScreen {
 
         static bool IsCSFSOnScreen() {
             int isOnScreen;
-            FSConfigAdapter.GetInstance().GetConfigInt(FSConfigAdapter.IntKey.INT_CSFS_SHOWN, out isOnScreen);
+            FSConfigAdapter.GetInstance().GetConfigInt(FSConfigAdapter.IntKey.FirstScreenState, out isOnScreen);
             return isOnScreen != 0;
         }
 
@@ -685,7 +687,7 @@ namespace Tizen.Tv.App.FirstScreen {
 
                 if (FSSystemProperty.IsTizenLite) {
                     initFS.MaxSize = 52428800;          // 50MB
-                } else if (FSSystemProperty.Resolution == FSSystemProperty.ImageResolution.k4) {
+                } else if (FSSystemProperty.Resolution == FSSystemProperty.ImageResolution.Image4K) {
                     initFS.MaxFileSize = 1048576;       // 1024K
                     initFS.MaxSize = 209715200;         // 200MB
                 }
@@ -764,7 +766,7 @@ namespace Tizen.Tv.App.FirstScreen {
                 }
 
                 string assemblyPath = p.RootPath + "/shared/res/ExternalMain.dll";
-                System.Reflection.Assembly assembly = System.Reflection.Assembly.LoadFile(assemblyPath);
+                global::System.Reflection.Assembly assembly = global::System.Reflection.Assembly.LoadFile(assemblyPath);
                 if (assembly == null) {
                     return false;
                 }
@@ -809,7 +811,7 @@ namespace Tizen.Tv.App.FirstScreen {
             // and the channel name is emptied afterwards. This runs after DB.Initialize and before
             // CoBA.Initialize, so the engine starts on an empty cache.
             if (firscreen_reset_ready == 1) {
-                FSConfigAdapter.GetInstance().SetConfigInt(FSConfigAdapter.IntKey.CORE_INT_FIRSTSCREEN_RESET_READY, 0);
+                FSConfigAdapter.GetInstance().SetConfigInt(FSConfigAdapter.IntKey.FirstScreenResetReady, 0);
 
                 FSLogger.Info("Delete cache files in " + DB.PATH_DATA + " because of starting OOBE.");
                 DeleteAllFiles(DB.PATH_DATA, true);
@@ -834,7 +836,7 @@ namespace Tizen.Tv.App.FirstScreen {
             try {
                 FSLogger.Info(string.Format("DeleteAllFiles {0} {1}", path, forceDeleteAll));
 
-                System.IO.DirectoryInfo diTarget = new System.IO.DirectoryInfo(path);
+                global::System.IO.DirectoryInfo diTarget = new global::System.IO.DirectoryInfo(path);
 
                 // delete all files
                 foreach (FileInfo fi in diTarget.GetFiles()) {
@@ -849,7 +851,7 @@ namespace Tizen.Tv.App.FirstScreen {
                 }
 
                 // delete all folders
-                foreach (System.IO.DirectoryInfo subDir in diTarget.GetDirectories()) {
+                foreach (global::System.IO.DirectoryInfo subDir in diTarget.GetDirectories()) {
                     FSLogger.Info("Delete " + subDir.FullName);
                     subDir.Delete(true);
                 }

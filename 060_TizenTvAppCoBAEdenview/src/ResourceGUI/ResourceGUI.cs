@@ -54,6 +54,8 @@ namespace Tizen.Tv.App.CoBA.Edenview.ResourceGUI
             TTS_POS_TXT_SETTINGS = 31,
             TTS_POS_N_OF_M = 32,
             Unavailable_Viewing_On_Recording = 33,
+            // Names the ViewPlugin page (140) uses; Text has no key for them (the default branch).
+            MoveTileDefaultTitle, YourApps,
         }
 
         private static List<string> dllCultures = new List<string>();

@@ -61,6 +61,8 @@ namespace Tizen.TV.Broadcast.TVService.Types
         IPTV,
         // Names the Live TV component (008) uses.
         ANTENNA = Air, CABLE = Cable,
+        // The name VRView (142) uses.
+        Terrestrial = Air,
     }
 
     public enum AspectRatioType : int
@@ -368,6 +370,8 @@ namespace Tizen.TV.Broadcast.TVService.Types
         Cable = CATV,
         // Names the Live TV component (008) uses: any type (no filter), TV Plus and the digital radio service.
         ANY = Unknown, ALL = Unknown, TVPLUS = TvPlus, RadioDigital = T_RADIO_SERVICE,
+        // Names VRView (142) uses: no type read yet, satellite digital, internet (IP) channels.
+        Undefined = Unknown, Sat = SDTV, Ipth = Internetip,
     }
 
     public enum CommonTag : short

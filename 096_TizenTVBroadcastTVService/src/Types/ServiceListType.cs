@@ -19,5 +19,7 @@ namespace Tizen.TV.Broadcast.TVService.Types
         ALL,
         StbService,
         ToStoreTvs,
+        // The name VRView (142) uses for the plain list.
+        Idle = Displayable,
     }
 }

@@ -156,6 +156,8 @@ namespace Tizen.TV.Service.CoBA.Core.Manager
         // Names the Setting package (006) uses.
         MbrStateEvent_Huc = 100,
         MbrStateEvent_Source = 101,
+        // The name VRView (142) uses for the online key code update's event.
+        OnlineUpdated = UPDATED_CODESET,
     }
 
     /// <summary>

@@ -508,6 +508,8 @@ namespace Tizen.NUI.BaseComponents
 
         public bool Focusable { get; set; }
 
+        public bool DispatchTouchEvents { get; set; } = true;
+
         // Whether gesture events go on to the view's parents (kept and read back; no gesture is made here).
         public bool DispatchGestureEvents { get; set; } = true;
 
@@ -681,9 +683,20 @@ namespace Tizen.NUI.BaseComponents
         {
             string line = GetType().Name + " name=\"" + Name + "\"";
             PropertyInfo text = GetType().GetProperty("Text", BindingFlags.Public | BindingFlags.Instance, null, typeof(string), Type.EmptyTypes, null);
-            if (text != null)
+            bool shown = text != null && text.CanRead;
+            object value = null;
+            try
             {
-                line += " text=\"" + text.GetValue(this) + "\"";
+                value = shown ? text.GetValue(this) : null;
+            }
+            catch (TargetInvocationException)
+            {
+                // A view whose Text reads a part it has not made (a button without a label) shows none.
+                shown = false;
+            }
+            if (shown)
+            {
+                line += " text=\"" + value + "\"";
             }
             line += " pos=" + _position + " size=" + ResolvedSize;
             if (BackgroundColor != null)

@@ -52,6 +52,8 @@ namespace Tizen.NUI
 
         public override int GetHashCode() => (R, G, B, A).GetHashCode();
 
+        public bool EqualTo(Color other) => Equals(other);
+
         public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0},{1},{2},{3})", R, G, B, A);
     }
 }

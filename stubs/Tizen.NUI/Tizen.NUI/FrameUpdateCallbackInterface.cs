@@ -126,8 +126,13 @@ namespace Tizen.NUI
 
         private static View Find(Container container, uint id)
         {
-            foreach (View child in container.Children.ToArray())
+            // A view being torn down (disposed, its children gone) can still be in the tree for a frame.
+            foreach (View child in container.Children?.ToArray() ?? global::System.Array.Empty<View>())
             {
+                if (child == null)
+                {
+                    continue;
+                }
                 if (child.ID == id)
                 {
                     return child;

@@ -21,6 +21,11 @@ namespace Tizen.NUI
 
         public void DetachAll() => _attached.Clear();
 
+        /// <summary>
+        /// Lets the detector go (NUI's handle Reset).
+        /// </summary>
+        public void Reset() => Dispose();
+
         public uint GetAttachedViewCount() => (uint)_attached.Count;
 
         public View GetAttachedView(uint index) => index < _attached.Count ? _attached[(int)index] : null;

@@ -103,7 +103,7 @@ namespace Tizen.Applications.RPCPort
             bool keep = true;
             while (keep && !_disposed && main.WaitReadable())
             {
-                keep = OnReceivedEvent(sender, instance, main);
+                keep = OnMainLoop(() => OnReceivedEvent(sender, instance, main));
             }
             Port[] pair;
             lock (_ports)
@@ -120,6 +120,34 @@ namespace Tizen.Applications.RPCPort
             {
                 OnDisconnectedEvent(sender, instance);
             }
+        }
+
+        // As on the platform, a parcel is handled on the application's main loop when one runs (the caller waits).
+        private bool OnMainLoop(Func<bool> handler)
+        {
+            if (!MainLoop.IsRunning)
+            {
+                return handler();
+            }
+            bool keep = false;
+            Exception error = null;
+            var done = new ManualResetEventSlim();
+            new TizenSynchronizationContext().Post(_ =>
+            {
+                try { keep = handler(); } catch (Exception e) { error = e; } finally { done.Set(); }
+            }, null);
+            while (!done.Wait(100))
+            {
+                if (!MainLoop.IsRunning || _disposed)
+                {
+                    return false;
+                }
+            }
+            if (error != null)
+            {
+                throw error;
+            }
+            return keep;
         }
 
         protected abstract void OnConnectedEvent(string sender, string instance);

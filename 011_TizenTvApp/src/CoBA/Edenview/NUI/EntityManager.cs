@@ -743,7 +743,7 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
 
             if (loadingVMTimer == null)
             {
-                loadingVMTimer = new Timer(GUIDef.LOW_PERF_MODEL || GUIDef.MID_PERF_MODEL ? 2500 : 1500);
+                loadingVMTimer = new Timer(GUIDef.LOW_PERF_MODEL || GUIDef.MID_PERF_MODEL ? 2500u : 1500u);
                 loadingVMTimer.Tick += (object source, Timer.TickEventArgs e) =>
                 {
                     if (!pageLoadingCompleted)

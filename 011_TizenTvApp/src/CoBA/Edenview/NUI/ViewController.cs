@@ -33,7 +33,7 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
                 LoadingTimer.Tick += (source, e) =>
                 {
                     // stop onselect loading
-                    ViewEventHandler.GetInstance().SendViewEvent(ViewEvent.HIDE_LOADING, null);
+                    ViewEventHandler.GetInstance().SendViewEvent(ViewEvent.HideLoading, null);
                     FocusTo(CurrentState.FocusedState.Type, false);
                     return false;
                 };
@@ -116,7 +116,7 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
                     CurrentState.WindowFocused = focusChangedEventArgs.FocusGained;
                     if (!CurrentState.WindowFocused)
                     {
-                        ViewEventHandler.GetInstance().SendViewEvent(ViewEvent.HIDE_LOADING, null);
+                        ViewEventHandler.GetInstance().SendViewEvent(ViewEvent.HideLoading, null);
                     }
                     // Reset so the next gain while hidden is deferred again; a focus loss resets
                     // it too, so a gain after a loss is not taken for a repeat.
@@ -138,7 +138,7 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
                         // initFocusViewEvent instead of applied; the first real window focus
                         // replays the stored one, or falls back to default page focus. A popup
                         // keeps its own focus, so replay is skipped in that case.
-                        if (GUIDef.DUMMY_FOCUS && CurrentState.FocusedViewType() != FocusType.PopupFocused)
+                        if (GUIDef.DUMMY_FOCUS && CurrentState.FocusedViewType() != FocusType.Popup)
                         {
                             GUIDef.DUMMY_FOCUS = false;
                             if (initFocusViewEvent != null)
@@ -181,7 +181,7 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
                         CurrentState.PausedWithShow = false;
                     }
                 } else {
-                    ViewEventHandler.GetInstance().SendViewEvent(ViewEvent.HIDE_LOADING, null);
+                    ViewEventHandler.GetInstance().SendViewEvent(ViewEvent.HideLoading, null);
                     // Reset so a focus gain that follows while hidden is deferred once again.
                     preWindowFocusGained = false;
                     if (CurrentState.MovingState)
@@ -191,7 +191,7 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
                     // Temporary overlays (popup, menu, partial UI) are closed on focus loss; a
                     // popup stays open while an external widget is shown over it, and in CEC mode
                     // the menu and partial states are kept.
-                    if (CurrentState.IsFocused(FocusType.PopupFocused))
+                    if (CurrentState.IsFocused(FocusType.Popup))
                     {
                         // workaround the case when external widget opens in Mango app guide popup
                         bool externalWidgetExist = Singleton.Resolve<WidgetManager>().IsExternalMangoWidgetExist();
@@ -201,7 +201,7 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
                             PopFocus();
                         }
                     } else if (CurrentState.CurrentMode != ShowMode.CEC && 
-                        (CurrentState.IsFocused(FocusType.MenuFocused) || CurrentState.IsFocused(FocusType.PartialSystemFocused) || CurrentState.IsFocused(FocusType.PartialUIFocused)))
+                        (CurrentState.IsFocused(FocusType.LauncherMenu) || CurrentState.IsFocused(FocusType.SystemMenu) || CurrentState.IsFocused(FocusType.PartialMenu)))
                     {
                         PopFocus();
                     }
@@ -303,8 +303,9 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
             // instance and only build a new FullView.
             if (null == viewModel)
             {
-                viewModel = new FullViewModel(NewPageModel.GetInstance());
-                NewPageModel.GetInstance().AddObserver(viewModel);
+                // The model the presentation (072's ImplNUI) fills and the built FullViewModel takes.
+                viewModel = new FullViewModel(PageModel.GetInstance());
+                PageModel.GetInstance().AddObserver(viewModel);
                 Singleton.Register<FullViewModel>(viewModel);
             }
 
@@ -368,10 +369,10 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
 
         public void HideMenu()
         {
-            if (CurrentState.IsFocused(FocusType.PopupFocused) ||
-                CurrentState.IsFocused(FocusType.MenuFocused) ||
-                CurrentState.IsFocused(FocusType.PartialSystemFocused) ||
-                CurrentState.IsFocused(FocusType.PartialUIFocused))
+            if (CurrentState.IsFocused(FocusType.Popup) ||
+                CurrentState.IsFocused(FocusType.LauncherMenu) ||
+                CurrentState.IsFocused(FocusType.SystemMenu) ||
+                CurrentState.IsFocused(FocusType.PartialMenu))
             {
                 PopFocus();
             }
@@ -382,7 +383,7 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
             // The loading timer is stopped first so its tick cannot move focus after the view is
             // hidden.
             LoadingTimer.Stop();
-            ViewEventHandler.GetInstance().SendViewEvent(ViewEvent.HIDE_LOADING, null);
+            ViewEventHandler.GetInstance().SendViewEvent(ViewEvent.HideLoading, null);
             if (CurrentState.MovingState)
             {
                 fullView.CancelMoveMode();
@@ -406,7 +407,7 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
                     CurrentState.CurrentMode == ShowMode.PARTIAL_5)
             {
                 // decision mode is unnecessary when defaultlauncher shows up
-                CurrentState.CurrentMode = ShowMode.NORMAL;
+                CurrentState.CurrentMode = ShowMode.Home;
             }
             CurrentState.IsColdBoot = false;
         }
@@ -431,28 +432,29 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
                 switch (focusType)
                 {
                 case FocusType.BackgroundFocused:
-                case FocusType.SideBarFocused:
+                case FocusType.SideBar:
                     fullView.SetFocusToSideBar();
                     break;
 
                 case FocusType.RowFocused:
-                case FocusType.MenuFocused:
-                case FocusType.PageFocused:
+                case FocusType.LauncherMenu:
+                case FocusType.Page:
                     fullView.SetFocusToPage(defaultFocus);
                     break;
 
-                case FocusType.SystemFocused:
-                case FocusType.PartialSystemFocused:
+                case FocusType.SystemPage:
+                case FocusType.SystemMenu:
                     fullView.SetFocusToSystem(defaultFocus);
                     break;
 
-                case FocusType.PartialPageFocused:
-                case FocusType.PartialUIFocused:
+                case FocusType.PartialPage:
+                case FocusType.PartialMenu:
                     // Partial UI focus is only valid in PARTIAL_5 or CEC mode; in any other mode
                     // focus falls back to the page with default focus.
                     if (CurrentState.CurrentMode == ShowMode.PARTIAL_5 || CurrentState.CurrentMode == ShowMode.CEC)
                     {
-                        fullView.SetFocusToPartialUI(defaultFocus, null, true);
+                        // The FullView built (072's) has no partial UI layer: its system page stands for it.
+                        fullView.SetFocusToSystem(defaultFocus, null, true);
                     }
                     else
                     {
@@ -460,7 +462,7 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
                     }
                     break;
 
-                case FocusType.PopupFocused:
+                case FocusType.Popup:
                     FocusToVisiblePopup();
                     break;
 
@@ -478,7 +480,7 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
             {
                 MessageBoxView.Instance.FocusToSelf();
             }
-            else if (!CurrentState.IsFocused(FocusType.PopupFocused))
+            else if (!CurrentState.IsFocused(FocusType.Popup))
             {
                 FSLogger.ErrorC($"Tried to focus to popup, but no visible popup found");
                 fullView.SetFocusToPage(false);
@@ -505,7 +507,7 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
                 // The new state is stored before the views are notified, so handlers that read
                 // CurrentState see the target focus.
                 CurrentState.FocusedState = newFocus;
-                ViewEventHandler.GetInstance().SendViewEvent(ViewEvent.HIDE_LOADING, null);
+                ViewEventHandler.GetInstance().SendViewEvent(ViewEvent.HideLoading, null);
                 fullView?.OnFocusTransition(oldFocus, newFocus, animate);
                 OnFocusTransition(oldFocus, newFocus, animate);
             }
@@ -581,7 +583,7 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
         {
             // Leaving popup state hides all widgets and notifies the BPI side; the opacity is only
             // restored while shown.
-            if (oldFocus.Type == FocusType.PopupFocused && newFocus.Type != FocusType.PopupFocused)
+            if (oldFocus.Type == FocusType.Popup && newFocus.Type != FocusType.Popup)
             {
                 // from popup to normal focus
                 Singleton.Resolve<WidgetManager>().HideAll();
@@ -595,7 +597,7 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
 
             // Entering popup state from any other state; a popup-to-popup change sends no second
             // SHOW_POPUP.
-            if (oldFocus.Type != FocusType.PopupFocused && newFocus.Type == FocusType.PopupFocused)
+            if (oldFocus.Type != FocusType.Popup && newFocus.Type == FocusType.Popup)
             {
                 GUIDef.SendBpiEvent(BPIEvent.SHOW_POPUP);
                 if (newFocus is PopupState ps)
@@ -629,7 +631,7 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
                 if (directFocus)
                 {
                     var directTile = NewPageModel.GetInstance().GetTile(focusSystem, GUIDef.SYSTEM_TILE_ID);
-                    ViewEventHandler.GetInstance().SendViewEvent(ViewEvent.REQUEST_SYSTEM_LIST_FOCUS,
+                    ViewEventHandler.GetInstance().SendViewEvent(ViewEvent.FocusToSystem,
                         new ViewEventArgs(false, directTile));
                     return true;
                 }
@@ -666,7 +668,7 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
                 if (focusTile != null)
                 {
                     FSLogger.DebugC($"SetFocusToSystem focusTile = {focusTile.ID}");
-                    ViewEventHandler.GetInstance().SendViewEvent(ViewEvent.REQUEST_SYSTEM_LIST_FOCUS,
+                    ViewEventHandler.GetInstance().SendViewEvent(ViewEvent.FocusToSystem,
                         new ViewEventArgs(false, focusTile));
 
                     FSLogger.DebugC("SetFocusToSystem !!!");
@@ -691,7 +693,7 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
                     // quick setting keys always use the priority order.
                     return SetFocusToSystem(false, "s/source", "s/source.layer", focusTile);
                 case "multiview_key":
-                    return ViewEventHandler.GetInstance().SendViewEvent(ViewEvent.REQUEST_PARTIAL_UI_FOCUS, new ViewEventArgs(false, focusTile));
+                    return ViewEventHandler.GetInstance().SendViewEvent(ViewEvent.FocusToPartialUI, new ViewEventArgs(false, focusTile));
                 case "settings":
                     return SetFocusToSystem(false, GUIDef.SETTING_TILE_ID, "s/setting.layer", focusTile);
                 case "androidmenu_key": // fall-through
@@ -713,14 +715,14 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
             // the page, but only while shown.
             if (fullView.RequestMove(NewPageModel.GetInstance().GetTile(entity), timeout))
             {
-                ViewEventHandler.GetInstance().SendViewEvent(ViewEvent.HIDE_LOADING, null);
+                ViewEventHandler.GetInstance().SendViewEvent(ViewEvent.HideLoading, null);
                 return true;
             }
             else
             {
                 if (CurrentState.Shown)
                 {
-                    ViewEventHandler.GetInstance().SendViewEvent(ViewEvent.REQUEST_PAGE_FOCUS, true);
+                    ViewEventHandler.GetInstance().SendViewEvent(ViewEvent.FocusToPage, true);
                 }
                 return false;
             }
@@ -739,13 +741,13 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
             FSLogger.DebugC($"{FSLogger.GetEnumName(moveMode)}");
             switch (moveMode)
             {
-                case MoveMode.MODE_MOVING_START:
+                case MoveMode.Move:
                     CurrentState.MovingState = true;
                     fullView.OnMoveModeChanged(true);
                     break;
 
-                case MoveMode.MODE_END:
-                case MoveMode.MODE_MOVING_END:
+                case MoveMode.Cancel:
+                case MoveMode.Finish:
                     // Ending move mode resets the focus direction to UP whether it ended normally
                     // or was cancelled.
                     CurrentState.CurrentFocusDirection = FocusMoveDirection.UP;
@@ -758,9 +760,34 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
             }
         }
 
-        public void HandlePartialKey(string entryPoint, ShowMode mode)
+        public void HandlePartialKey(string entryPoint)
         {
-            fullView.HandlePartialKey(entryPoint, mode);
+            fullView.HandlePartialKey(entryPoint);
+        }
+
+        /// <summary>
+        /// NUIApp calls this between the apps' resume and Show: the preloading that Hide started
+        /// stops before the view shows again.
+        /// </summary>
+        public void OnMidResume()
+        {
+            RequestPreloading(false);
+        }
+
+        /// <summary>
+        /// NUIApp tells when a pause is awaited (vconf wait_pause) and when it has come; UI
+        /// updates wait in between.
+        /// </summary>
+        public void WaitPause(bool wait)
+        {
+            if (wait)
+            {
+                DisableUiUpdate();
+            }
+            else
+            {
+                EnableUiUpdate();
+            }
         }
 
         public bool OnViewEvent(ViewEvent e, ViewEventArgs args)
@@ -769,11 +796,11 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
             bool ret = true;
             switch (e)
             {
-            case ViewEvent.EVENT_SHOW:
+            case ViewEvent.Show:
                 fullView.OnShow(true);
                 break;
 
-            case ViewEvent.BPI_VIEW_STATE_CHANGED:
+            case ViewEvent.Hide:
                 if (CurrentState.Shown)
                 {
                     Hide();
@@ -785,12 +812,12 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
                 RequestPreloading(true);
                 break;
 
-            case ViewEvent.REQUEST_SIDEBAR_FOCUS:
+            case ViewEvent.FocusToSideBar:
                 // While dummy focus is set, only the last requested focus event is kept; earlier
                 // ones are overwritten and never applied.
                 if (GUIDef.DUMMY_FOCUS)
                 {
-                    initFocusViewEvent = ViewEvent.REQUEST_SIDEBAR_FOCUS;
+                    initFocusViewEvent = ViewEvent.FocusToSideBar;
                     initFocusViewEventArgs = args;
                 }
                 else
@@ -799,11 +826,11 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
                 }
                 break;
 
-            case ViewEvent.REQUEST_PAGE_FOCUS:
+            case ViewEvent.FocusToPage:
                 //do not start page focus by bpiEventHandler
                 if (GUIDef.DUMMY_FOCUS)
                 {
-                    initFocusViewEvent = ViewEvent.REQUEST_PAGE_FOCUS;
+                    initFocusViewEvent = ViewEvent.FocusToPage;
                     initFocusViewEventArgs = args;
                 }
                 else
@@ -812,14 +839,14 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
                 }
                 break;
 
-            case ViewEvent.POP_FOCUS:
+            case ViewEvent.PopFocus:
                 PopFocus();
                 break;
 
-            case ViewEvent.FOCUS_TRANSITION:
+            case ViewEvent.FocusGained:
                 // MENU_LAUNCHED is sent only for a menu opened from inside the view; menuRequested
                 // is consumed by the first menu transition either way.
-                if (args.param1 is MenuState ms && ms.Type == FocusType.MenuFocused)
+                if (args.param1 is MenuState ms && ms.Type == FocusType.LauncherMenu)
                 {
                     //cancel dim and move popup
                     if (!menuRequested)
@@ -831,11 +858,11 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
                 DoFocusTransition((FocusState)args.param1);
                 break;
 
-            case ViewEvent.MOVE_MODE_UPDATED:
+            case ViewEvent.UpdateMoveMode:
                 MoveModeUpdated((MoveMode)args.param1);
                 break;
 
-            case ViewEvent.SHOW_LOADING:
+            case ViewEvent.ShowLoading:
                 CurrentState.ShowLoading = true;
                 // The timer is restarted on each show, so a new loading replaces the old timeout.
                 // param2 is in seconds: 5 gives an interval of 5000 ms, and a null or non-positive
@@ -854,20 +881,20 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
                 LoadingTimer.Start();
                 break;
 
-            case ViewEvent.HIDE_LOADING:
+            case ViewEvent.HideLoading:
                 CurrentState.ShowLoading = false;
                 LoadingTimer.Stop();
                 fullView.HideOnSelectLoading();
                 break;
 
-            case ViewEvent.PAGE_CHANGED_UPDATE:
+            case ViewEvent.PageChanged:
                 fullView.PageChanged((JObject)args.param1);
                 break;
 
-            case ViewEvent.REQUEST_SYSTEM_LIST_FOCUS:
+            case ViewEvent.FocusToSystem:
                 if (GUIDef.DUMMY_FOCUS)
                 {
-                    initFocusViewEvent = ViewEvent.REQUEST_SYSTEM_LIST_FOCUS;
+                    initFocusViewEvent = ViewEvent.FocusToSystem;
                     initFocusViewEventArgs = args;
                 }
                 else
@@ -878,20 +905,21 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
                 break;
 
             /// show 3-section UI
-            case ViewEvent.REQUEST_PARTIAL_UI_FOCUS:
+            case ViewEvent.FocusToPartialUI:
                 if (GUIDef.DUMMY_FOCUS)
                 {
-                    initFocusViewEvent = ViewEvent.REQUEST_PARTIAL_UI_FOCUS;
+                    initFocusViewEvent = ViewEvent.FocusToPartialUI;
                     initFocusViewEventArgs = args;
                 }
                 else
                 {
                     Singleton<PresentationData>.GetInstance().SyncSystemViewModel();
-                    fullView.SetFocusToPartialUI((bool?)args.param1 ?? false, (Tile)args.param2 ?? null, args.param2 == null);
+                    // The FullView built (072's) has no partial UI layer: its system page stands for it.
+                    fullView.SetFocusToSystem((bool?)args.param1 ?? false, (Tile)args.param2 ?? null, args.param2 == null);
                 }
                 break;
 
-            case ViewEvent.HANDLE_POPUP:
+            case ViewEvent.PopupVisibleChange:
                 FSLogger.ErrorC($"visible = {((bool)args.param1 ? "T" : "F")} {(GUIDef.DUMMY_FOCUS ? "T" : "F")}");
 
                 if ((bool)args.param1)
@@ -899,7 +927,7 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
                     // A popup shown during boot, before the stored page focus is replayed, returns
                     // to the row with the stored default-focus flag instead of to the current
                     // focus.
-                    if (GUIDef.DUMMY_FOCUS && this.initFocusViewEvent == ViewEvent.REQUEST_PAGE_FOCUS)
+                    if (GUIDef.DUMMY_FOCUS && this.initFocusViewEvent == ViewEvent.FocusToPage)
                     {
                         bool defaultFocus = (bool)(initFocusViewEventArgs.param1 ?? false);
                         FSLogger.DebugC($"boot popup case default:{(defaultFocus ? "T" : "F")}");
@@ -917,7 +945,7 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
                 }
                 break;
 
-            case ViewEvent.SWITCH_TO_PAGE:
+            case ViewEvent.SwitchPage:
                 string target = (string)args.param1;
                 bool doRequestPage = (bool?)args.param2 ?? false;
 
@@ -925,19 +953,19 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
                 if (doRequestPage)
                 {
                     // A page request shows loading with a 10 second timeout and hides the sidebar.
-                    ViewEventHandler.GetInstance().SendViewEvent(ViewEvent.SHOW_LOADING, new ViewEventArgs(null, 10));
+                    ViewEventHandler.GetInstance().SendViewEvent(ViewEvent.ShowLoading, new ViewEventArgs(null, 10));
 
-                    ViewEventHandler.GetInstance().SendViewEvent(ViewEvent.SET_STATE, new ViewEventArgs("HideSideBar", null));
+                    ViewEventHandler.GetInstance().SendViewEvent(ViewEvent.OnStateChanged, new ViewEventArgs("HideSideBar", null));
                 }
                 break;
 
-            case ViewEvent.UPDATE_SELECTED_ITEM_BY_HISSIA:
+            case ViewEvent.OnKeyEvent:
                 Singleton<PresentationData>.GetInstance().SyncSystemViewModel();
                 ret = OnKeyEvent((string)args.param1, (string)args.param2);
                 break;
 
             /// Block UI
-            case ViewEvent.SET_STATE:
+            case ViewEvent.OnStateChanged:
                 switch ((string)args.param1)
                 {
                 case "Dim":
@@ -953,7 +981,7 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
                 }
                 break;
 
-            case ViewEvent.REQUEST_PRELOADING:
+            case ViewEvent.Preloading:
                 RequestPreloading((bool)args.param1, (bool)args.param2);
                 break;
 

@@ -195,6 +195,8 @@ namespace Tizen.TV.ContextAware
         TV = SrcTypeRF, PHYSICAL = SrcTypeSTB, APP = 3,
         // The names the VRView presentation (142) uses for the tuner and an external input.
         CA_SRC_TYPE_TV = SrcTypeRF, CA_SRC_TYPE_EXT = SrcTypeSTB,
+        // Any other external input (component, AV).
+        CA_SRC_TYPE_COMP = SrcTypeSTB,
     };
 
     /// <summary>
@@ -208,5 +210,9 @@ namespace Tizen.TV.ContextAware
         ModelSmart = 2,
         // The name the Live TV component (008) uses for the smart (recommending) model.
         CONCIERGE = ModelSmart,
+        // The names the older overlay program (141) uses: the direct-view model and none.
+        DIRECT_VIEW = 3, NONE = -1,
+        // The names VRView (142) uses: without the viewing-data agreement the plain recent list, with it the smart model.
+        CA_MODEL_TYPE_NO_AGREEMENT = ModelMru, CA_MODEL_TYPE_AGREEMENT = ModelSmart,
     };
 }

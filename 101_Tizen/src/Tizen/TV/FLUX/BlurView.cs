@@ -10,12 +10,16 @@ namespace Tizen.TV.FLUX
         {
             Overall,
             Behind,
+            // Names the ViewPlugin page (140) uses.
+            Live = Behind, BlurImage = Overall,
         }
 
         public enum BlurViewStyle
         {
             PRI_D20,
             BackgroundDark,
+            // Names the ViewPlugin page (140) uses.
+            CARD_DARK = BackgroundDark, DarkStyle2 = BackgroundDark,
         }
 
         public BlurView(BlurViewType type, BlurViewStyle style)
@@ -24,7 +28,21 @@ namespace Tizen.TV.FLUX
             Style = style;
         }
 
-        public BlurViewType Type { get; }
+        public BlurViewType Type { get; private set; }
+
+        /// <summary>The type under the name the ViewPlugin page (140) sets it by.</summary>
+        public BlurViewType BlurType { get => Type; set => Type = value; }
+
+        /// <summary>The dim colour laid over the blur where the blur is not drawn.</summary>
+        public Tizen.NUI.Color AlternativeDimColor { get; set; }
+
+        /// <summary>A live blur follows what lies under it; otherwise the capture taken at activation is kept.</summary>
+        public bool Live { get; private set; }
+
+        public bool Paused { get; private set; }
+
+        /// <summary>True once the stored capture is shown in place of a running blur.</summary>
+        public bool ShowingStoredCapture { get; private set; }
 
         public BlurViewStyle Style { get; }
 
@@ -35,6 +53,28 @@ namespace Tizen.TV.FLUX
         public void Activate()
         {
             Activated = true;
+        }
+
+        public void Activate(bool live)
+        {
+            Live = live;
+            Activate();
+        }
+
+        public void Pause()
+        {
+            Paused = true;
+        }
+
+        public void Resume()
+        {
+            Paused = false;
+            ShowingStoredCapture = false;
+        }
+
+        public void ShowStoredCapture()
+        {
+            ShowingStoredCapture = true;
         }
 
         public void Deactivate()

@@ -31,6 +31,8 @@ namespace Tizen.TV.FLUX
 
         public static bool operator !=(UnitSize a, UnitSize b) => !(a == b);
 
+        public static UnitSize operator +(UnitSize a, UnitSize b) => new UnitSize(a.Width + b.Width, a.Height + b.Height);
+
         public override bool Equals(object obj) => obj is UnitSize s && s.Width == Width && s.Height == Height;
 
         public override int GetHashCode() => (Width, Height).GetHashCode();

@@ -486,7 +486,7 @@ namespace Tizen.TV.System.Mbr
         /// <since_tizen> 4 </since_tizen>
         /// <exception cref="UnauthorizedAccessException">Thrown when no required permission</exception>
         /// <privilege>http://tizen.org/privilege/tv.mbr</privilege>
-        public static void SendKeyIndex(MbrKeyIndex keyIndex, MbrDeviceType deviceType, bool fromIR)
+        public static void SendKeyIndex(MbrKeyIndex keyIndex, MbrDeviceType deviceType, bool fromIR = false)
         {
             if (!MbrPrivilegeCheckUtil.IsAllowedStatic())
             {

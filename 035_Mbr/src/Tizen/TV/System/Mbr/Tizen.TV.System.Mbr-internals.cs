@@ -70,7 +70,7 @@ namespace Tizen.TV.System.Mbr
         // Names the VRView presentation (142) uses.
         DEVICE_TYPE_NONE = DeviceNone, HTS = DeviceHTS,
         // The name the older overlay program (141) uses.
-        BDPlayerType = DeviceBD,
+        BDPlayerType = DeviceBD, AllLinkType = 11,
     };
 
     /// <summary>
@@ -218,6 +218,7 @@ namespace Tizen.TV.System.Mbr
         MbrKeyRed = 39, MbrKeyGreen = 40, MbrKeyYellow = 41, MbrKeyBlue = 42, MbrKeyMinus = 43,
         MbrKeyTrayBtn = 44, MbrKeyTools = 48, MbrKeyInfo = 49, MbrKeyScrnType = 52, MbrKeyEnter = 54,
         MbrKeyTTX = 56, MbrKeySoundMode = 61, MbrKeyHomeMenu = 63,
+        MbrKeyViewRs = 67, MbrKeyPlaytypeInfo = 79, MbrKeyTitleMenu = 47, MbrKeySubMenu = 74,
         // Names the older overlay program (141) uses.
         KeyIndexPower = 10, KeyIndexGuide = 34, KeyIndexSource = 33, KeyIndexTools = 48, KeyIndexSettings = 59,
         KeyIndexPlay = 19, KeyIndexMBRDiscTray = 44, KeyIndexDiscMenu = 61, KeyIndexHome = 63,
@@ -346,6 +347,21 @@ namespace Tizen.TV.System.Mbr
         MBR_MODE_NTV_PASS = 205,
         MBR_MODE_ONLY_MBR = 206,
         MBR_MODE_THEATER_ONLY = 207,
+        // Names the older overlay program (141) uses.
+        ModeStbToBDPlayer = 300, ModeBDPlayerToSTB = 301, ModeHTStoTV = 302, ModeHTSonly = 303,
+        HT = 304, HT_THIRDPARTY = 305, HT_NO_CEC = 306, HT_LINEAR = 307, OTT_FG = 308, TV_ACTIVE = 309, Observation = 310,
+        ACTIVITY_MODE_HTS = 311, ACTIVITY_MODE_VIDEO_OTT = 312, ACTIVITY_MODE_AUDIO_RADIO_OTT = 313,
+        ACTIVITY_MODE_AUDIO_BT = 314, ACTIVITY_MODE_AUDIO_OPTICAL = 315,
+        // Names the VRView presentation (142) uses: the same states under its names, then its own.
+        UNKNOWN = ActivityModeNone, STB = ActivityModeSTB, ACTIVITY_MODE_HTS_OUT = ActivityModeHTSOut, ACTIVITY_MODE_MAX = ActivityModeMax,
+        Game = ActivityModeGAME, MBR_ACTIVITY_BDP = ActivityModeBD, MBR_ACTIVITY_HTS_BDP = ActivityModeBDHTS,
+        MBR_ACTIVITY_OTT = ActivityModeOTT, MBR_ACTIVITY_HTS_OTT = ActivityModeOTTHTS,
+        TV = 400, Tv = TV, VideoGame = 401, Html = 402, Audio = 403, O2Ir = 404, VideoPlayer = 405, Background = 406,
+        ACTIVITY_MODE_ATV = 410, ACTIVITY_MODE_DTV = 411, ACTIVITY_MODE_HOME = 412, ACTIVITY_MODE_IDLE = 413, ACTIVITY_MODE_SERVICE = 414,
+        MBR_ACTIVITY_SAT = 420, MBR_ACTIVITY_HTS_SAT = 421, MBR_ACTIVITY_HTS_ARC = 422, MBR_ACTIVITY_HTS_CEC = 423,
+        ONE_DEVICE_HTS_PLAYING = 430, ONE_DEVICE_HTS_NO_PLAYING = 431, ONE_DEVICE_HTS_SELF_POWEROFF = 432, ONE_DEVICE_HTS_OTHER_POWEROFF = 433,
+        ONE_DEVICE_BD_PLAYING = 434, ONE_DEVICE_BD_NO_PLAYING = 435, TWO_DEVICE_BOTH_ON = 436, TWO_DEVICE_BOTH_OFF = 437,
+        TWO_DEVICE_SELF_POWEROFF = 438, TWO_DEVICE_OTHER_POWEROFF = 439, TWO_DEVICE_MBR_SELF_HW = 440, IN_TRANSITION = 441,
     };
 
     /// <summary>

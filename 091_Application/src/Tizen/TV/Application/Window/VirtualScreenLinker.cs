@@ -43,6 +43,9 @@ namespace Tizen.TV.Application.Window
         private Interop.VirtualScreenLinker.StateChangeCallback nativeStateChangeCallback;
         private Interop.VirtualScreenLinker.WindowResizeCallback nativeWindowResizeCallback;
         private WindowResizeCallback windowResizeCallbacks;
+        // Components add and remove their callbacks from the main thread and, when disposed by the
+        // finalizer, from its thread.
+        private readonly object resizeCallbackLock = new object();
 
         private static void Check(int ret, string what)
         {
@@ -63,11 +66,14 @@ namespace Tizen.TV.Application.Window
         /// </summary>
         public void SetVirtualScreenWindowResizeCallback(WindowResizeCallback callback)
         {
-            windowResizeCallbacks += callback;
-            if (nativeWindowResizeCallback == null)
+            lock (resizeCallbackLock)
             {
-                nativeWindowResizeCallback = (vsid, pid, resid, width, height, data) => windowResizeCallbacks?.Invoke(vsid, pid, resid, width, height, data);
-                Check(Interop.VirtualScreenLinker.SetWindowResizeCallback(nativeWindowResizeCallback, IntPtr.Zero), "set the window resize callback");
+                windowResizeCallbacks += callback;
+                if (nativeWindowResizeCallback == null)
+                {
+                    nativeWindowResizeCallback = (vsid, pid, resid, width, height, data) => windowResizeCallbacks?.Invoke(vsid, pid, resid, width, height, data);
+                    Check(Interop.VirtualScreenLinker.SetWindowResizeCallback(nativeWindowResizeCallback, IntPtr.Zero), "set the window resize callback");
+                }
             }
         }
 
@@ -76,11 +82,14 @@ namespace Tizen.TV.Application.Window
         /// </summary>
         public void RemoveVirtualScreenWindowResizeCallback(WindowResizeCallback callback)
         {
-            windowResizeCallbacks -= callback;
-            if (windowResizeCallbacks == null && nativeWindowResizeCallback != null)
+            lock (resizeCallbackLock)
             {
-                nativeWindowResizeCallback = null;
-                Check(Interop.VirtualScreenLinker.UnsetWindowResizeCallback(), "unset the window resize callback");
+                windowResizeCallbacks -= callback;
+                if (windowResizeCallbacks == null && nativeWindowResizeCallback != null)
+                {
+                    nativeWindowResizeCallback = null;
+                    Check(Interop.VirtualScreenLinker.UnsetWindowResizeCallback(), "unset the window resize callback");
+                }
             }
         }
 

@@ -390,7 +390,9 @@ namespace Tizen.TV.System.Information
         /// range.
         /// </summary>
         Max = 88,
-        Unknown = -1
+        Unknown = -1,
+        // The second codes the older overlay program (141) checks for Korea and Japan.
+        KO1 = KOR, JP1 = JPN,
     }
 
     /// <summary>

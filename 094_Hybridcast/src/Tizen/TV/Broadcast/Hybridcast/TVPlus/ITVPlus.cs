@@ -22,6 +22,8 @@ namespace Tizen.TV.Broadcast.Hybridcast.TVPlus
 		Size200x72 = (36),	/* Size of channel logo - 200 x 72 */
 		Size100x100 = (39),	/* Size of channel logo - 100 x 100 */
 		Size168x168 = (41),	/* Size of channel logo - 168 x 168 */
+		// The name VRView (142) uses for the largest logo.
+		BiggestResolution = Size332x120,
 	};
 
 	/// <summary>

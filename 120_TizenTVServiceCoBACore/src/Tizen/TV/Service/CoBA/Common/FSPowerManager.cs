@@ -33,6 +33,8 @@ namespace Tizen.TV.Service.CoBA.Common
             ACTIVE_STANDBY = INSTANT_OFF,
             // Names the ViewPlugin Home tiles (139) use.
             RUNNING = POWER_ON, POWERSTATUS_ON = POWER_ON, POWERSTATUS_STANDBY = STANDBY,
+            // Names the ViewPlugin page (140) uses.
+            PowerOff = POWER_OFF, Passive = STANDBY,
         }
 
         /// <summary>
