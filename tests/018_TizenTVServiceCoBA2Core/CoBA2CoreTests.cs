@@ -36,6 +36,10 @@ namespace Tests.P018
             LibMbr.Mbr.SetActivity((int)SourceType.HDMI2, (int)LibMbr.MbrDeviceType.DeviceSTBCable, "Box", "C1", false, LibMbr.MBRSettingType.ManualOBE);
             LibMbr.Mbr.GetActivityInfoBySource((int)SourceType.HDMI2, out LibMbr.ActivityInfoUnit boxActivity);
             Tests.P120.Engine.StartThreads(); // the source manager (120) posts its events on the thread pool and keeps its source cache
+            // An MBR manager made earlier in this process, while MBR had no activity (the stand-in then reports it
+            // unsupported), never listens to MBR: its cache is built again now that the box is set up.
+            MbrManager mbrManager = Singleton<MbrManager>.GetInstance();
+            ((MbrCache)typeof(MbrManager).GetField("cache", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(mbrManager)).Build();
             SourceManager sources = SourceManager.GetInstance();
             // HDMI4 comes last, under a new name each run, so its listing shows all four.
             string name = "P018-" + Guid.NewGuid().ToString("N");
@@ -58,7 +62,7 @@ namespace Tests.P018
                 SetUpSource((int)SourceType.HDMI3, (int)SourceSettingMethod.SSM_Tuner, -1);
                 PlatformSourceList.SetSourceDetectedNameAndDeviceType((int)SourceType.HDMI4, name, (uint)DeviceType.PC, -1);
                 Assert.True(listed.Wait(30000));
-                Assert.True(SpinWait.SpinUntil(() => Singleton<MbrManager>.GetInstance().IsAvailable(SourceType.HDMI2), 30000));
+                Assert.True(SpinWait.SpinUntil(() => mbrManager.IsAvailable(SourceType.HDMI2), 30000));
 
                 int tvkey = 0, hdmi = 0, box = 0, iptv = 5, pc = 5, none = 5;
                 Assert.True(CategoryManager.CheckAddSourcePri(ref tvkey, "s/livetv@TVKEY/p018"));
