@@ -4,9 +4,9 @@ namespace Tizen.Tv.App.CoBA.Components.LiveTV
 {
     /// <summary>
     /// A recommended tile: the programme the preview DB recommends (its title and thumbnail, shown as
-    /// the tile asks), or, without one, its channel or source.
+    /// the tile asks), or, without one, its channel or source as a default tile.
     /// </summary>
-    public class RecommendedPIGElement : PIGElementBase
+    public class RecommendedPIGElement : DefaultPIGElement
     {
         public RecommendedPIGElement(Entity component, PIGData data)
         : base(component, data)
@@ -24,29 +24,10 @@ namespace Tizen.Tv.App.CoBA.Components.LiveTV
                 uiData.extension.subtitle_display_mode = data.SubtitleDisplayMode;
                 uiData.content_detail = data.ContentDetail;
             }
-            else if (tileData.HasChannelInfo())
-            {
-                SetTitleByChannelInfo(ref uiData);
-            }
             else
             {
-                SetTitleBySourceName(ref uiData);
+                base.SetTitle(ref uiData);
             }
-        }
-
-        protected override void SetUIData(ref UIDataPIGCh uiData)
-        {
-            uiData.uiJsonType = UIDataPIGCh.HomeVideoPreview;
-        }
-
-        protected override string GetDefaultFocusedIconPath()
-        {
-            return ResourceHelper.GetResourcePath("home_i_icon_content_thumbnail_default_16-9.webp", "HOME/");
-        }
-
-        protected override string GetNoSignalImagePath()
-        {
-            return ResourceHelper.GetResourcePath("home_i_icon_content_thumbnail_default_16-9.webp", "HOME/");
         }
     }
 }
