@@ -15,7 +15,7 @@ namespace Tests
         internal static void Initialize()
         {
             Tizen.Internals.NativeLibraryResolver.Register();
-            System.Threading.ThreadPool.SetMinThreads(64, 64);
+            System.Threading.ThreadPool.SetMinThreads(128, 128);
         }
     }
 }

@@ -708,11 +708,13 @@ namespace Tizen.Tv.App.CoBA.Components.Setting
 			if (saveTask == null)
 			{
 				sem = new Semaphore(0, 10);
+				// Nothing calls Dispose, which ends this thread: it runs in the background, so that it does not hold the
+				// process after the application has ended.
 				saveTask = new Thread((unused) =>
 					{
 						SaveLater();
 						return;
-					});
+					}) { IsBackground = true };
 				saveTask.Start();
 			}
 

@@ -324,6 +324,11 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
 			unLoadedCurrentPage = false;
 			pageLoadingTimer.Stop();
 
+			// The page's tiles are its category's rows in the service's database (as 011's controller loads them).
+			string appId = PresentationData.GetInstance().GetAppID(parentTile);
+			PresentationData.GetInstance().CheckDBPath(appId);
+			PresentationData.GetInstance().DBChanged(appId, PresentationData.GetInstance().GetRootID(parentTile), 0);
+
 			// While an external page is displayed no page view is built, so currentPage stays null
 			// and only the loading view shows.
 			if (!CurrentState.ExternalPageDisplayed)

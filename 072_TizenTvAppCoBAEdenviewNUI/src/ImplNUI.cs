@@ -162,6 +162,12 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
             ViewPlugin.PageModel.GetInstance().SyncRange = 1;
 
             FSLogger.CheckTime("GUI Start - 2");
+            // The pages' model (011's half) is read from the home services' databases and hears their updates on
+            // DGP_STUB, as the Edenview program's NUIApp starts it; the full view keeps the engine's tree.
+            Singleton<IPC_Stub>.GetInstance().Initialize();
+            Singleton<PresentationData>.GetInstance().PreInitialize();
+            Singleton<PresentationData>.GetInstance().Initialize();
+            NewPageModel.GetInstance().EnableUiUpdate();
             gui.Start();
 
             FSLogger.CheckTime("GUI Start - 3");

@@ -140,6 +140,8 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
                 pm.RemoveListener(this);
                 pm = null;
 
+                // The page tiles' focus sound thread (started by the first focus move) ends, as 011's NUIApp ends it.
+                Singleton<Tizen.TV.Service.ViewPlugin.Page.AudioFeedback>.GetInstance().Finish();
                 base.OnTerminate();
             }
         }

@@ -57,7 +57,8 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
             bgLayout.Add(pageLayout);
             bgLayout.UpdateLayout();
 
-            currentPage = vpPageManager.Create(pageLayout, parentTile);
+            // The page shows the tile of the same category in the model the services' databases fill.
+            currentPage = vpPageManager.Create(pageLayout, NewPageModel.GetInstance().GetTile(parentTile.ID) ?? parentTile);
             if (currentPage == null)
             {
                 DestroyView();
@@ -107,7 +108,7 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
             parentTile = tile;
             if (currentPage != null)
             {
-                vpPageManager.Update(currentPage, tile);
+                vpPageManager.Update(currentPage, NewPageModel.GetInstance().GetTile(tile.ID) ?? tile);
             }
         }
 

@@ -125,9 +125,9 @@ namespace Tizen.TV.FLUX.Component
         private System.Collections.Generic.Dictionary<string, string> presetlessElementNames;
 
         /// <summary>
-        /// The element of the preset's tree under the name, or null.
+        /// The element of the preset's tree under the name, made on demand if the component makes it so; else null.
         /// </summary>
-        public View GetElement(string name) => Preset?.GetElement(name);
+        public View GetElement(string name) => Preset?.GetElement(name) ?? GetOnDemandCreatedElement(name);
 
         /// <summary>
         /// Run once by the constructor after the preset's tree is in place.
@@ -374,10 +374,10 @@ namespace Tizen.TV.FLUX.Component
         internal virtual void PlayDisappearAnimation() => GetDisappearAnimator()?.Play();
 
         /// <summary>
-        /// The element of the preset under the name, made when first asked for by components that
-        /// make their parts on demand; here the element already in the tree.
+        /// The element of the preset under the name, made when first asked for (GetElement) by components that
+        /// make their parts on demand; here none.
         /// </summary>
-        internal virtual ComponentBase GetOnDemandCreatedElement(string name) => GetElement(name) as ComponentBase;
+        internal virtual ComponentBase GetOnDemandCreatedElement(string name) => null;
 
         /// <summary>
         /// Makes the component light enough to scroll fast in a list (or back).

@@ -84,7 +84,8 @@ namespace Tizen.TV.FLUX.Component
         [ThreadStatic]
         private static bool relaying;
 
-        private bool Resized() => !((Layout)Parent).updating && (Resized(true) || Resized(false));
+        // A list's items are placed and sized by its layout manager, which lays them out from the list's own layout.
+        private bool Resized() => !((Layout)Parent).updating && !(Parent is ScrollableBase) && (Resized(true) || Resized(false));
 
         private bool Resized(bool horizontal) => (horizontal ? LayoutParam.WidthResizePolicy : LayoutParam.HeightResizePolicy) is ResizePolicyTypes policy
             && (policy == ResizePolicyTypes.Wrap || policy == ResizePolicyTypes.Fixed && (horizontal ? AskedUnitWidth : AskedUnitHeight) == 0) && !FillsByContent(this, horizontal)

@@ -1153,6 +1153,10 @@ namespace Tizen.TV.Service.CoBA.Common
                     commonIntKey.Add(FSConfigAdapter.IntKey.AlarmMode, "db/epmenu/system/Alarm/Mode");
                     commonIntKey.Add(FSConfigAdapter.IntKey.OntimerManual, "db/menu/system/time/ontimer1/manual");
                     commonIntKey.Add(FSConfigAdapter.IntKey.OntimerId, "db/menu/system/time/ontimer1/timer_id");
+                    // The Live TV rows' keys (008's recent tile flag, the On Now row's TV Plus channel count): paths
+                    // chosen here, as no file names them.
+                    commonIntKey.Add(FSConfigAdapter.IntKey.AppRecentRegistration, "db/eden/livetv/app_recent_registration");
+                    commonIntKey.Add(FSConfigAdapter.IntKey.TVPlusChNum, "db/eden/livetv/tvplus_ch_num");
 
                     // Must follow the map fill, so the notifier keys exactly mirror commonIntKey.
                     foreach (var item in commonIntKey)

@@ -38,10 +38,11 @@ namespace Tizen.TV.Service.CoBA.Common
         ADD = AddItem, INSERT = InsertItem, UPDATE = UpdateItem, REMOVE = RemoveItem, MOVE = MoveItem,
         Create = AddItem, RemoveTree = RemoveItem, UpdateTree = UpdateChild,
         // Names the home presentation (072 with 011's src/CoBA) uses.
-        ENTITY = 20,
+        // Its updates of items and of a tree are the ones the view-DB presentation (073) notifies.
+        ENTITY = UpdateItem,
         ELEMENT = 21,
         MENUITEM = 22,
-        CHILDENTITYLIST = 23,
+        CHILDENTITYLIST = UpdateTree,
         CHILDELEMENTLIST = 24,
         CHILDMENUITEMLIST = 25,
     }

@@ -479,7 +479,8 @@ namespace Tizen.TV.Service.CoBA.Common
             SIGNAGEHOME_SOURCELIST_VIRTUAL_COUNT = 1706,
             TVPLUS = 1707,
             kConfigTwplusInputListCount = 1708,
-            // Keys the Live TV component (008) reads; they have no mapped path in this commit.
+            // Keys the Live TV component (008) reads; they have no mapped path in this commit, save AppRecentRegistration and
+            // TVPlusChNum (CommonConfig).
             AppRecentRegistration = 1850, BLOCK_ZAPPING, CONFIG_KEY_EPG_ONOFF, DIGITAL_COUNTRY_CODE, IS_DO_NOT_DISTURB_MODE, MAAgeEnabledUS, MAChildrenEnabledUS,
             MADlgEnabledUS, MAFantasyViolenceEnabledUS, MALanguageEnabledUS, MASexEnabledUS, MATemp001EnabledUS, MAViolenceEnabledUS, MetricPC_Age,
             PIG_STARTUP_NOT_SUPPORT_UI, SUPPORT_MINI_HOME, SignalingChannelSupportStatus, TVPLUS_TOTAL_STATION_SIZE, TVPlusChNum, TVVIEWER_DTV_PVR_SUPPORT,

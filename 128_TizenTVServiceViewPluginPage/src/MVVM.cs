@@ -29,10 +29,11 @@ namespace Tizen.TV.Service.ViewPlugin.Page
             DataChanged = ModelDataChanged, InsertTile = ViewModelInsertItem, UpdateItem = ViewModelUpdateItem,
             UpdateTile = ViewModelUpdateItem, RemoveItem = ViewModelRemoveItem, CancelRequestMove = ViewModelCancelMoveItem,
             InsertGroup = ViewModelInsertGroup, UpdateGroup = ViewModelUpdateGroup, RemoveGroup = ViewModelRemoveGroup,
-            DIFF_FINISHED = ViewModelDiffFinished, AllRefresh = ViewModelReset, ANGLE_CHANGED, Load, Update, UpdateForHC,
+            DIFF_FINISHED = ViewModelDiffFinished, AllRefresh = ViewModelReset, ANGLE_CHANGED, Load, UpdateForHC,
             MovingMode, FirstLayerActivated, PageLayerActivated, LastLayerActivated,
-            // The settings page view reloads on PageUpdated, which its view model sends as DataChanged.
-            PageUpdated = ModelDataChanged,
+            // The system pages' views (menu: Update, settings: PageUpdated) reload when their list view model has
+            // refreshed its groups and items from the model, which it sends as ViewModelDiffFinished.
+            Update = ViewModelDiffFinished, PageUpdated = ViewModelDiffFinished,
         }
         public PageEventType Type { get; private set; }
         public object[] Params { get; protected set; }

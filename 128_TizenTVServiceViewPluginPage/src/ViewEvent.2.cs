@@ -53,11 +53,11 @@ namespace Tizen.TV.Service.ViewPlugin.Page
         SwitchSelectedPage,
         VISIBLECHANGE,
         WidgetView,
-        // Names the ViewPlugin page (140) uses.
-        SHOW_LOADING = ShowLoading, AskedDefaultButtonArea, ChangeMenu, CloseMenu, ContentProviderOnSelectLaunching, Dim,
+        // Names the ViewPlugin page (140) uses (its SHOW_LOADING, last, is ShowLoading).
+        AskedDefaultButtonArea, ChangeMenu, CloseMenu, ContentProviderOnSelectLaunching, Dim,
         EditMode, Focus, FocusChanged, HideLayers, HidePartialLayers, HideToast, InitFinished, Load, MENU_RETURNED_WITH_CALLBACK,
         MenuChanged, RequestPopFocus, RequestPushFocus, RequestedIndirectPlay, SETTING_LIST_ADD_ITEM_MENU_END,
         SPECIAL_FOCUSED_MENU_END_REQUEST, SPECIAL_FOCUSED_MENU_START_REQUEST, SetFocue, SetFocus, SideToContent,
-        TriggerPartialToNormal, UNHANDLED_KEY_ERROR,
+        TriggerPartialToNormal, UNHANDLED_KEY_ERROR, SHOW_LOADING = ShowLoading,
     }
 }

@@ -146,6 +146,7 @@ namespace Com.Quavilor.TV.VirtualRemote
         public void OnTerminate()
         {
             FSLogger.ErrorC("OnTerminate");
+            CoBA.Finish();
         }
 
         /// <summary>

@@ -10,6 +10,14 @@ namespace Mono.Data.Sqlite
     {
         internal readonly Microsoft.Data.Sqlite.SqliteConnection Inner;
 
+        // Mono's provider binds the platform's sqlite3 library, the one 119's CCDB sets for the process: a connection
+        // opened on the bundled library broke once CCDB switched the process to the platform's.
+        static SqliteConnection()
+        {
+            SQLitePCL.raw.SetProvider(new SQLitePCL.SQLite3Provider_sqlite3());
+            SQLitePCL.raw.FreezeProvider(true);
+        }
+
         public SqliteConnection(string connectionString)
         {
             var builder = new Microsoft.Data.Sqlite.SqliteConnectionStringBuilder { Pooling = false };

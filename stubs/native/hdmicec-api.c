@@ -1,9 +1,12 @@
 /* Stand-in for the platform's libhdmicec-api (the TV's HDMI-CEC link): no CEC device is connected
  * to this machine. The proxy opens and closes; a signal handler subscribed is kept until it is
- * unsubscribed (no device ever raises one); the device queries answer "none" (0) and a command
- * to the receiver fails (-1). */
+ * unsubscribed (no device ever raises one); the device queries answer "none" (0), except that a
+ * device is the active source while the setting TV_CEC_ACTIVE_SOURCE is 1, and a command to the
+ * receiver fails (-1). */
 #include <pthread.h>
 #include <stddef.h>
+#include <stdlib.h>
+#include <string.h>
 
 #define CEC_SIGNAL_MAX 16
 
@@ -54,7 +57,11 @@ int cec_unsubscribe_signal(int signal_id)
     return ret;
 }
 
-int cec_has_active_source(void) { return 0; }
+int cec_has_active_source(void)
+{
+    const char *set = getenv("TV_CEC_ACTIVE_SOURCE");
+    return set && strcmp(set, "1") == 0;
+}
 int cec_is_only_receiver_connected(int hdmi_port) { return 0; }
 int cec_is_second_depth_available(void) { return 0; }
 int cec_is_receiver_available(void) { return 0; }

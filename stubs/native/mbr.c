@@ -3,7 +3,11 @@
  * and read back as the JSON text the library hands out (malloc'd, freed by the caller); setting
  * or removing one calls the registered event callbacks with a MessageActivityModified event.
  * MBR counts as supported while an activity is set. No IR blaster is attached: sending a key,
- * channel or IR code fails; no key map or virtual remote layout is known. */
+ * channel or IR code fails, except a key index while the setting TV_MBR_KEY_LOG names a file: it
+ * is added there as a line "<key index> <device type>"; no key map or virtual remote layout is known.
+ * Activities set before any app runs can be given in TV_MBR_ACTIVITIES ("source=device;...": the
+ * TV service's source number and the MbrDeviceType, e.g. "13=0"), stored when the library is
+ * loaded; the first one is the current activity. */
 #include <pthread.h>
 #include <stdio.h>
 #include <stdlib.h>
@@ -259,5 +263,30 @@ void mbr_powersync(int source) { }
 int mbr_send_channel_number(int major, int minor) { return 0; }
 int mbr_send_channel_number_with_source_type(int major, int minor, int source) { return 0; }
 int mbr_send_channel_number_with_source_type_no_change_source(int major, int minor, int source) { return 0; }
-int mbr_send_key_index(int key_index, int device_type, int from_ir) { return 0; }
+int mbr_send_key_index(int key_index, int device_type, int from_ir)
+{
+    const char *log = getenv("TV_MBR_KEY_LOG");
+    FILE *f = log && *log ? fopen(log, "a") : NULL;
+    if (f) {
+        fprintf(f, "%d %d\n", key_index, device_type);
+        fclose(f);
+    }
+    return f != NULL;
+}
+
+__attribute__((constructor)) static void mbr_seed(void)
+{
+    const char *set = getenv("TV_MBR_ACTIVITIES");
+    char *copy, *item, *save = NULL;
+    if (!set || !*set)
+        return;
+    copy = strdup(set);
+    for (item = strtok_r(copy, ";", &save); item; item = strtok_r(NULL, ";", &save)) {
+        char *eq = strchr(item, '=');
+        if (eq)
+            mbr_set_activity(atoi(item), atoi(eq + 1), "", "", 1, 0);
+    }
+    free(copy);
+    mbr_set_activity_index(0);
+}
 int mbr_update_current_device_from_online(void) { return 0; }

@@ -10,17 +10,27 @@ namespace Tests.P011
     public class FirstScreenTests
     {
         [Fact]
-        public void Home_ShowsTheSidebarWithItsCategoryTiles_AndEndsOnQuit()
+        public void Keys_MoveFromThePageToTheSidebarAndAlongIt_AndReturnOpensTheSearchComponent()
         {
+            EdenviewTests.WriteServiceRows();
             string output = TestInput.RunProgram("Tizen.Tv.App.FirstScreen", new string[0], new Dictionary<string, string>
             {
                 ["TV_SYSTEM_INFO"] = "com.quavilor/featureconf/contextaware.service_enable=1;com.quavilor/featureconf/product.manufacturer=Quavilor",
-            }, "hold Shift_L 20000", "screen", "quit");
+            }, "hold Shift_L 20000", "focus", "hold Shift_L 2000", "screen", "Left", "Left", "Left", "Left", "hold Shift_L 1500", "screen",
+                "Up", "hold Shift_L 1500", "screen", "Return", "hold Shift_L 2000", "screen", "quit");
 
+            string[] screens = output.Split("Window title=");
             // The sidebar page takes the folded bar's width and the window's height, so its list loads the category tiles.
-            Assert.Contains("Layout name=\"sidebarPageLayout\" pos=(0,0) size=(96,1080)", output);
-            Assert.Contains("CategoryTileView name=\"ItemView0-0\" pos=(0,0) size=(288,96)", output);
-            Assert.Contains("CategoryTileView name=\"ItemView1-0\"", output);
+            Assert.Contains("Layout name=\"sidebarPageLayout\" pos=(0,0) size=(96,1080)", screens[1]);
+            Assert.Contains("CategoryTileView name=\"ItemView1-0\"", screens[1]);
+            // The window's focus puts the focus in the page; Left from a row's first tile moves it to the sidebar's tile of
+            // the shown page (media), Up to the one above it (search).
+            Assert.Matches("FSNList name=\"\\[LayerView_\\d\\]\\.\\w+\" .* focused", screens[1]);
+            Assert.Contains("CategoryTileView name=\"ItemView0-1\" pos=(0,96) size=(288,96) focused", screens[2]);
+            Assert.Contains("CategoryTileView name=\"ItemView0-0\" pos=(0,0) size=(288,96) focused", screens[3]);
+            // Return runs the search component (009, from its package): without the search app it tells the service is not ready.
+            Assert.Contains("PopupBottom name=\"EdenMessage\"", screens[4]);
+            Assert.Contains("text=\"SourceServiceNotReadyTitle\"", screens[4]);
         }
     }
 }

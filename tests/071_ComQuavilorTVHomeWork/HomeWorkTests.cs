@@ -52,7 +52,7 @@ namespace Tests.P071
         internal static List<(string id, string json, long parent, long uid)> Entities(string db)
         {
             var rows = new List<(string, string, long, long)>();
-            using (var connection = new SqliteConnection("Data Source=" + db + ";Mode=ReadOnly"))
+            using (var connection = new SqliteConnection("Data Source=" + db + ";Mode=ReadOnly;Pooling=False"))
             {
                 connection.Open();
                 using (var command = new SqliteCommand("SELECT componentID, UIJson, parentUID, UID FROM TableEntity ORDER BY UID", connection))

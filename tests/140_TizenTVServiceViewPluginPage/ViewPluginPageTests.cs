@@ -41,12 +41,14 @@ namespace Tests.P140
             }
         }
 
-        private static int FocusedItem(View page)
+        // The page's list that holds the focus and the item focused in it.
+        private static (string, int) FocusedItem(View page)
         {
             var lists = new List<Tizen.TV.FLUX.Component.Extension.NList>();
             Find(page, lists);
-            lists[0].GetFocusedItemIndex(out int group, out int item);
-            return item;
+            var list = lists.Find(found => found.HasFocus());
+            list.GetFocusedItemIndex(out int group, out int item);
+            return (list.Name, item);
         }
 
         [Fact]
@@ -62,6 +64,10 @@ namespace Tests.P140
             Tizen.TV.FLUX.Component.ComponentEntry.Initialize();
 
             ViewPluginPage.Initialize("org.tizen.p140", null, true);
+            // The home's window is shown and focused (the pages take the focus only then).
+            bool shown = CurrentState.Shown, focused = CurrentState.WindowFocused;
+            CurrentState.Shown = true;
+            CurrentState.WindowFocused = true;
             var manager = Singleton<ViewPluginPageManager>.GetInstance();
 
             foreach (string type in new[] { "MultiMediaLayer", "SysMultiLayer", "SysSingleLayer" })
@@ -86,34 +92,39 @@ namespace Tests.P140
                 {
                     model.AddItem(row, new PageEntity("item" + i, "{\"type\":\"AppsRoundPreview\",\"title\":\"Item" + i + "\"}"));
                 }
+                if (type == "SysMultiLayer")
+                {
+                    // The home hands the menu page the system tile focused in its bar, whose rows the page previews.
+                    page.OnStateChanged("CurrentFocusTile", model.GetTile(layer));
+                }
                 manager.SetFocus(page, "default");
                 TestInput.Frames(1500);
                 page.SetFocus(true, null, false);
                 TestInput.Frames(500);
                 var tiles = new List<TileView>();
                 Find(parent, tiles);
-                var lists = new List<Tizen.TV.FLUX.Component.Extension.NList>();
-                Find(parent, lists);
-                if (type == "MultiMediaLayer")
+                // The layer's row shows its tiles (of no installed tile type: empty tiles), the menu page's in its
+                // top menu and its preview; Right moves the focus along the row.
+                Assert.Equal(type == "SysMultiLayer" ? 6 : 3, tiles.Count);
+                (string list, int item) = FocusedItem(parent);
+                Assert.Equal(0, item);
+                TestInput.Press("Right");
+                TestInput.Frames(300);
+                Assert.Equal((list, 1), FocusedItem(parent));
+                if (type == "SysMultiLayer")
                 {
-                    // The layer's row shows its tiles (of no installed tile type: empty tiles); Right moves the focus along it.
-                    Assert.NotEmpty(tiles);
-                    Assert.Equal(0, FocusedItem(parent));
-                    TestInput.Press("Right");
+                    // Up moves the focus from the preview to the top menu.
+                    TestInput.Press("Up");
                     TestInput.Frames(300);
-                    Assert.Equal(1, FocusedItem(parent));
-                }
-                else
-                {
-                    // The system pages build their frame: the menu page its top-menu list, the settings page its partial frame.
-                    Assert.Equal(type == "SysMultiLayer" ? 1 : 0, lists.Count);
-                    Assert.NotEmpty(((View)parent).Children);
+                    Assert.NotEqual(list, FocusedItem(parent).Item1);
                 }
                 page.Stop(false);
                 manager.Hide(page);
                 manager.Destroy(page);
                 TestInput.Frames(100);
             }
+            CurrentState.Shown = shown;
+            CurrentState.WindowFocused = focused;
             SynchronizationContext.SetSynchronizationContext(previous);
         }
     }

@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
 using System.Threading;
 using Xunit;
 
@@ -17,8 +19,7 @@ namespace Tests.P142
         // The pad builds its keys on the loop's timers.
         private const string Wait = "hold Shift_L 1500";
 
-        // The host's main returns once the loop ends; the engine's watchdog thread then keeps the process, which the TV
-        // ends at that point: so does this run.
+        // The run ends when the host's main returns (the loop has ended and OnTerminate has finished the engine).
         private static string Run(string[] args, string keyLog, params string[] lines)
         {
             var start = new ProcessStartInfo(Path.Combine(AppContext.BaseDirectory, "Com.Quavilor.TV.VirtualRemote")) { RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true };
@@ -49,6 +50,44 @@ namespace Tests.P142
             string unknown = Run(new[] { "type=NOT_A_PAD" }, "", Wait, "screen");
             Assert.Contains("RootLayout", unknown);
             Assert.DoesNotContain("CustomButton", unknown);
+        }
+
+        // The settings tiles' titles ("SID_..." texts) from left to right, on each screen the output shows.
+        private static List<List<string>> Tiles(string output)
+        {
+            return output.Split("Window title").Skip(1).Select(screen =>
+            {
+                var tiles = new List<(int X, string Title)>();
+                int? x = null;
+                foreach (string line in screen.Split('\n'))
+                {
+                    Match tile = Regex.Match(line, @"TileButton .* pos=\((-?\d+),\d+\) size=\(\d+,(\d+)\)");
+                    if (tile.Success)
+                    {
+                        x = tile.Groups[2].Value == "0" ? null : int.Parse(tile.Groups[1].Value);
+                    }
+                    Match title = Regex.Match(line, @"TextBox .* text=""(SID_[^""]*)""");
+                    if (x != null && title.Success)
+                    {
+                        tiles.Add((x.Value, title.Groups[1].Value));
+                        x = null;
+                    }
+                }
+                return tiles.OrderBy(t => t.X).Select(t => t.Title).ToList();
+            }).ToList();
+        }
+
+        [Fact]
+        public void SettingsPad_ShowsTheQuickSettingsLayers_AndMovesOneInEditMode()
+        {
+            // The tiles' page dots and the list's move arrows are the platform's common frames.
+            TestInput.CommonFrames("i_img_pagination_nf", 1);
+            TestInput.CommonFrames("i_icon_arrow_s", 61);
+            // The engine loads s/firstscreen's child s/setting (006's package) and hands its layers to the pad. Right, Right
+            // focuses picture mode (after Edit and More); a long Return starts the move, Right moves it past the sleep timer.
+            List<List<string>> screens = Tiles(Run(new[] { "type=SETTING" }, "", "hold Shift_L 5000", "screen", "Right", "Right", "hold Shift_L 500", "hold Return 1500", "Right", "hold Shift_L 1000", "screen"));
+            Assert.Equal(new[] { "SID_PICTURE_MODE", "SID_SLEEP_TIMER", "SID_SOUND_MODE", "SID_CAPTION" }, screens[0]);
+            Assert.Equal(new[] { "SID_SLEEP_TIMER", "SID_PICTURE_MODE", "SID_SOUND_MODE", "SID_CAPTION" }, screens[1]);
         }
 
         [Fact]

@@ -263,7 +263,8 @@ namespace Tizen.TV.Service.CoBA.Core.Manager
         Tuner = 100020, Atv, Dtv, DTV, FAV_CHANNEL, TVPLUS, RF, COMPONENT, VIDEO, VIDEO2, VIDEO3, HDMI_ARC, HDMI_ARC1, HDMI_ARC2,
         DISPLAYPORT1, DISPLAYPORT2, HDMI1_DVI, HDMI2_DVI, HDMI1_PC, HDMI2_PC, DVI_PC, DVI_DTV_PC, TMDS_3, TMDS_4, CAMERA,
         MAGICINFO, MYCONTENTS, MYCONTENTS_MAGICINFO, MYCONTENTS_RECMEDIA, SAT, STB, STB_HDMI1, STB_HDMI2,
-        NONE, MIRACAST, SLIVE, TUNER, OtherApp, MAX,
+        // NONE is the Live TV component's "no source" (its cleared recent tile holds -1).
+        NONE = Undefined, MIRACAST = STB_HDMI2 + 2, SLIVE, TUNER, OtherApp, MAX,
         // The component input and the provider's (MVPD) source as the Live TV component (008) names them.
         COMP, Mvdp,
         /* Kinds the home Media service (069) names that the engine has no number for */

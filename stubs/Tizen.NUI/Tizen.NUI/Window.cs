@@ -419,7 +419,7 @@ namespace Tizen.NUI
         /// </summary>
         public void PrintTree(TextWriter output)
         {
-            output.WriteLine("Window title=\"" + Title + "\" size=" + WindowSize + (Visible ? "" : " hidden"));
+            output.WriteLine("Window title=\"" + Title + "\" size=" + WindowSize + (WindowPosition.X != 0 || WindowPosition.Y != 0 ? " pos=" + WindowPosition : "") + (Visible ? "" : " hidden"));
             foreach (Layer layer in _layers.ToArray())
             {
                 if (!layer.Visibility)

@@ -56,6 +56,8 @@ namespace Tizen.Applications
             MainLoop.AddCommand("launch", words => OnAppControlReceived(new AppControlReceivedEventArgs(LaunchAppControl(words))));
             // "vconf key=i:3 ...": the platform changes vconf keys (TV_VCONF's form); their listeners are told.
             MainLoop.AddCommand("vconf", words => Array.ForEach(words, word => SetVconf(word)));
+            // "bixby ACTIONID key=value ...": the voice assistant asks the app to run an action with these parameters.
+            MainLoop.AddCommand("bixby", BixbyCommand);
             HostPreCreate();
             OnCreate();
             OnAppControlReceived(new AppControlReceivedEventArgs(LaunchAppControl(args)));
@@ -73,6 +75,29 @@ namespace Tizen.Applications
         // The TV's vconf library (stubs/native/vconf.c).
         [DllImport("libvconf.so.0", EntryPoint = "vconf_set_from_text")]
         private static extern int SetVconf(string text);
+
+        // The assistant's side of the voice assistant library (stubs/native/bixby.c); the app's answer, if any, is printed.
+        [DllImport("libbixby.so", EntryPoint = "bixby_standin_request_action_with")]
+        private static extern int RequestBixbyAction(string actionId, IntPtr parameters, out string answer);
+
+        private static void BixbyCommand(string[] words)
+        {
+            var parameters = new Bundle();
+            foreach (string word in words.Length > 0 ? words[1..] : words)
+            {
+                int eq = word.IndexOf('=');
+                parameters.AddItem(eq < 0 ? word : word.Substring(0, eq), eq < 0 ? "" : word.Substring(eq + 1));
+            }
+            if (words.Length == 0 || RequestBixbyAction(words[0], parameters.SafeBundleHandle.DangerousGetHandle(), out string answer) != 0)
+            {
+                Console.Error.WriteLine("bixby: no handler for " + (words.Length > 0 ? words[0] : "(no action)"));
+                return;
+            }
+            if (answer != null)
+            {
+                Console.WriteLine(answer);
+            }
+        }
 
         public override void Exit()
         {

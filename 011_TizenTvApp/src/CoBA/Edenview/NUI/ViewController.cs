@@ -812,6 +812,8 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
                 RequestPreloading(true);
                 break;
 
+            // 072's pages ask for the side bar's tile (MOVE_TO_TILE, its args may be null) and, once a page is loaded, for the page (CHANGE_VIEW).
+            case ViewEvent.MOVE_TO_TILE:
             case ViewEvent.FocusToSideBar:
                 // While dummy focus is set, only the last requested focus event is kept; earlier
                 // ones are overwritten and never applied.
@@ -822,10 +824,11 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
                 }
                 else
                 {
-                    fullView.SetFocusToSideBar((string)args.param1, (bool)(args.param2 ?? true));
+                    fullView.SetFocusToSideBar((string)args?.param1, (bool)(args?.param2 ?? true));
                 }
                 break;
 
+            case ViewEvent.CHANGE_VIEW:
             case ViewEvent.FocusToPage:
                 //do not start page focus by bpiEventHandler
                 if (GUIDef.DUMMY_FOCUS)
@@ -843,6 +846,9 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
                 PopFocus();
                 break;
 
+            // 140's rows and page tell their focus state as FocusChanged / SideToContent (its older rows: FocusGained).
+            case ViewEvent.FocusChanged:
+            case ViewEvent.SideToContent:
             case ViewEvent.FocusGained:
                 // MENU_LAUNCHED is sent only for a menu opened from inside the view; menuRequested
                 // is consumed by the first menu transition either way.

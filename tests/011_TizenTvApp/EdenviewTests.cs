@@ -1,0 +1,102 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Text;
+using System.Threading;
+using Tests.P071;
+using Xunit;
+
+namespace Tests.P011
+{
+    /// <summary>
+    /// Edenview's pages (011's src/CoBA in ImplNUI) in the FirstScreen program, on the rows the sidebar (070) and media
+    /// (069) services write, the media service running beside it (their RPC ports in a folder of the test's own).
+    /// </summary>
+    public class EdenviewTests
+    {
+        private const string SidebarDb = "/home/owner/apps_rw/com.quavilor.tv.home.sidebar/shared/trusted/sqlite.db";
+        private const string MediaDb = "/home/owner/apps_rw/com.quavilor.tv.home.media/shared/trusted/sqlite.db";
+
+        /// <summary>
+        /// The home starts on the sidebar's rows (070) and shows the default category's page; its edit arrows are frames of
+        /// the platform's common resource folder.
+        /// </summary>
+        internal static void WriteSidebarRows()
+        {
+            HomeWorkTests.RunService("Com.Quavilor.TV.Home.Sidebar.dll", SidebarDb, 3000, null,
+                _ => HomeWorkTests.WaitForRows(SidebarDb, rows => rows.Exists(row => row.id == "d/media.category")));
+            TestInput.CommonFrames("i_icon_arrow_s", 1);
+        }
+
+        /// <summary>
+        /// The rows of the sidebar and of the media home (069), whose page the home shows first.
+        /// </summary>
+        internal static void WriteServiceRows()
+        {
+            WriteSidebarRows();
+            HomeWorkTests.RunService("Com.Quavilor.TV.Home.Media.dll", MediaDb, 3000, null,
+                _ => HomeWorkTests.WaitForRows(MediaDb, rows => rows.Exists(row => row.id == "d/launcher")));
+        }
+
+        private static string Read(StringBuilder output)
+        {
+            lock (output)
+            {
+                return output.ToString();
+            }
+        }
+
+        [Fact]
+        public void MediaPageShowsTheMediaServiceRows_AndReloadsOnItsUpdate()
+        {
+            string ports = Path.Combine(Path.GetTempPath(), "rpcport-p011-eden");
+            Directory.CreateDirectory(ports);
+            WriteSidebarRows();
+            var output = new StringBuilder();
+            string before = null;
+            // The service tells the view (com.quavilor.tv.csfs) of its changes once the first screen is done.
+            var env = new Dictionary<string, string> { ["TV_RPCPORT_DIR"] = ports, ["TV_VCONF"] = "memory/eden/share_firstscreen_done=i:1;memory/volt/smarthub_reset_state=i:1" };
+            HomeWorkTests.RunService("Com.Quavilor.TV.Home.Media.dll", MediaDb, 3000, env, input =>
+            {
+                HomeWorkTests.WaitForRows(MediaDb, rows => rows.Exists(row => row.id == "d/launcher"));
+                var start = new ProcessStartInfo(Path.Combine(AppContext.BaseDirectory, "Tizen.Tv.App.FirstScreen")) { RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true };
+                start.Environment["TV_RPCPORT_DIR"] = ports;
+                start.Environment["TV_SYSTEM_INFO"] = "com.quavilor/featureconf/contextaware.service_enable=1;com.quavilor/featureconf/product.manufacturer=Quavilor";
+                using (Process view = Process.Start(start))
+                {
+                    view.OutputDataReceived += (s, e) => { lock (output) output.AppendLine(e.Data); };
+                    view.ErrorDataReceived += (s, e) => { };
+                    view.BeginOutputReadLine();
+                    view.BeginErrorReadLine();
+                    view.StandardInput.WriteLine("hold Shift_L 20000");
+                    view.StandardInput.WriteLine("screen");
+                    var watch = Stopwatch.StartNew();
+                    while (watch.ElapsedMilliseconds < 120000 && !Read(output).Contains("Window title="))
+                    {
+                        Thread.Sleep(500);
+                    }
+                    Thread.Sleep(1000);
+                    before = Read(output);
+                    // The home tab package leaves: the service takes its launcher rows out and notifies the view.
+                    input.WriteLine("package uninstall com.quavilor.tv.coba.newhome");
+                    view.StandardInput.WriteLine("hold Shift_L 30000");
+                    view.StandardInput.WriteLine("screen");
+                    view.StandardInput.WriteLine("quit");
+                    Assert.True(view.WaitForExit(90000));
+                }
+            });
+
+            string after = Read(output).Substring(before.Length);
+            // The media category's page lists the layers of the service's rows: the top banner, the launcher's
+            // apps tile and the Live TV row.
+            Assert.Contains("Layout name=\"bgFrame_d/media.category\"", before);
+            Assert.Contains("[LayerView_1].list", before);
+            Assert.Contains("RoundedCard", before);
+            Assert.Contains("TV_SID_UNIVERSAL_RECENT_KR_USE", before);
+            // After the update the launcher's row is gone from the page.
+            Assert.Contains("Layout name=\"bgFrame_d/media.category\"", after);
+            Assert.DoesNotContain("RoundedCard", after);
+        }
+    }
+}

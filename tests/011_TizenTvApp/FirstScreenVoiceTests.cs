@@ -1,0 +1,50 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using Xunit;
+
+namespace Tests.P011
+{
+    /// <summary>
+    /// Voice actions reach the running FirstScreen program (in a process of its own): the voice-interaction
+    /// service's message reaches 072's FSVoiceInteraction, the assistant's action reaches Program's Bixby handler.
+    /// </summary>
+    public class FirstScreenVoiceTests
+    {
+        [Fact]
+        public void VoiceContentContext_ListsTheHomeTiles_AndTheAssistantsClose_HidesTheHome()
+        {
+            // Its pages read the home services' rows (Edenview's half).
+            EdenviewTests.WriteServiceRows();
+            // The app's data folder (the registry's package root): with Dumpinfo.conf there, the content context is dumped too.
+            string data = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../packages/com.quavilor.tv.csfs/data"));
+            Directory.CreateDirectory(data);
+            File.WriteAllText(Path.Combine(data, "Dumpinfo.conf"), "");
+            File.Delete(Path.Combine(data, "data.json"));
+            try
+            {
+                string output = TestInput.RunProgram("Tizen.Tv.App.FirstScreen", new string[0], new Dictionary<string, string>
+                {
+                    ["TV_SYSTEM_INFO"] = "com.quavilor/featureconf/contextaware.service_enable=1;com.quavilor/featureconf/product.manufacturer=Quavilor",
+                }, "hold Shift_L 20000",
+                    "message com.quavilor.tv.vif com.port.vif.voiceinteraction command=ACTION_REQUEST_CONTENT_CONTEXT strData=x",
+                    "screen",
+                    // The assistant launches the home (its Bixby actions are set up then) and asks it to close.
+                    "launch appid=org.tizen.voice-client",
+                    "bixby tvLauncher.Close actionId=tvLauncher.Close item=com.quavilor.tv.csfs action=close",
+                    "hold Shift_L 5000", "screen", "quit");
+
+                string context = File.ReadAllText(Path.Combine(data, "data.json"));
+                Assert.Contains("\"title\":\"ItemView0-0\"", context);
+                Assert.Contains("\"title\":\"ItemView1-0\"", context);
+                int closed = output.LastIndexOf("Window title=");
+                Assert.Contains("CategoryTileView name=\"ItemView0-0\"", output.Substring(0, closed));
+                Assert.DoesNotContain("CategoryTileView", output.Substring(closed));
+            }
+            finally
+            {
+                File.Delete(Path.Combine(data, "Dumpinfo.conf"));
+            }
+        }
+    }
+}
