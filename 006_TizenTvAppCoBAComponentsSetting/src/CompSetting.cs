@@ -5,7 +5,7 @@ using Tizen.TV.Service.CoBA.Core;
 namespace Tizen.Tv.App.CoBA.Components.Setting
 {
     /// <summary>
-    /// The quick-settings tile of the system layer: its children are the settings layer and the edit layer.
+    /// The quick-settings tile of the system layer: its child is the settings layer.
     /// </summary>
     public class CompSetting : Component
     {
@@ -13,7 +13,7 @@ namespace Tizen.Tv.App.CoBA.Components.Setting
         {
             public override bool GetItems(out string[] items)
             {
-                items = new string[] { CompSettingLayer.CLASS_ID, CompSettingEditLayer.CLASS_ID };
+                items = new string[] { CompSettingLayer.CLASS_ID };
                 return true;
             }
         }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Tizen.TV.Service.CoBA.BPI;
 using Tizen.TV.Service.CoBA.Common;
 using Tizen.TV.Service.CoBA.Core;
@@ -7,7 +8,8 @@ namespace Tizen.Tv.App.CoBA.Components.Setting
 {
     /// <summary>
     /// The quick-settings row: its children are the region's layer list, in the order the user saved
-    /// (CompSettingListManager); a move in the row is saved and the row reloads in the new order.
+    /// (CompSettingListManager), then the edit layer; a move in the row is saved and the row reloads in
+    /// the new order.
     /// </summary>
     public class CompSettingLayer : Component
     {
@@ -18,7 +20,7 @@ namespace Tizen.Tv.App.CoBA.Components.Setting
                 List<string> defaultList = new LayerListFactory().LayerListCreatorInstance().ComponentList();
                 CompSettingListManager.GetInstance().SetDefaultList(defaultList);
                 List<string> currentList = CompSettingListManager.GetInstance().GetCurrentList();
-                items = (currentList == null || currentList.Count == 0 ? defaultList : currentList).ToArray();
+                items = (currentList == null || currentList.Count == 0 ? defaultList : currentList).Append(CompSettingEditLayer.CLASS_ID).ToArray();
                 return true;
             }
         }
@@ -70,7 +72,7 @@ namespace Tizen.Tv.App.CoBA.Components.Setting
     }
 
     /// <summary>
-    /// The layer after the quick-settings row that holds its Edit tile.
+    /// The row's last item, a separator layer that holds its Edit tile.
     /// </summary>
     public class CompSettingEditLayer : Component
     {
@@ -83,7 +85,7 @@ namespace Tizen.Tv.App.CoBA.Components.Setting
             }
         }
 
-        public static readonly string CLASS_ID = "s/setting.edit.layer";
+        public static readonly string CLASS_ID = "s/setting.layer.editlayer";
 
         public CompSettingEditLayer(Component parent, string instanceId) : base(parent, CLASS_ID, instanceId)
         {

@@ -218,6 +218,11 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
             currentPage?.OnStateChanged("InitState");
         }
 
+        internal void CurrentFocusTile(Tile tile)
+        {
+            currentPage?.OnStateChanged("CurrentFocusTile", tile);
+        }
+
         public class PageViewExtension
         {
             public bool preloading { get; set; } = false;

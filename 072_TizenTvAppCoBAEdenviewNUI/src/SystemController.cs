@@ -142,6 +142,8 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
                 }
                 page?.Start();
                 page?.OnShow();
+                // The menu page (140's MenuView) lists its rows once told the system tile they are under, as 011's copy tells it.
+                page?.CurrentFocusTile(NewPageModel.GetInstance().GetTile(focusedTile.ID));
 
                 // Replays an angle change that arrived before the page existed.
                 if (skipAngleChanged)

@@ -168,16 +168,16 @@ namespace Tizen.Tv.App.CoBA.ViewDB
             {
                 //parse info
                 JObject json = JObject.Parse(data);
-                // Both the first parameter key and "RemoteType" are required. A message missing
-                // either is logged and ignored.
-                if (json == null || json[CustomIPC.CommonKey.KEY_FIRST_PARAM] == null || json["RemoteType"] == null)
+                // Both the UID and the remote type are required (the view's SocketClient sends a
+                // RequestSocketData: "uid", "remoteType"). A message missing either is logged and ignored.
+                if (json == null || json["uid"] == null || json["remoteType"] == null)
                 {
                     FSLogger.ErrorC("Received data is invalid. %s1", FSLogger.Param9999999, FSLogger.Param9999999, FSLogger.Param9999999, FSLogger.Param9999999, FSLogger.Param9999999, json != null ? json.ToString() : null);
                     return;
                 }
 
-                var UID = json[CustomIPC.CommonKey.KEY_FIRST_PARAM].ToString();
-                var remoteType = json["RemoteType"].ToString();
+                var UID = json["uid"].ToString();
+                var remoteType = json["remoteType"].ToString();
 
                 FSLogger.DebugC("Receive Selected param1: %s1", FSLogger.Param9999999, FSLogger.Param9999999, FSLogger.Param9999999, FSLogger.Param9999999, FSLogger.Param9999999, UID);
                 FSLogger.DebugC("RemoteType: %s1", FSLogger.Param9999999, FSLogger.Param9999999, FSLogger.Param9999999, FSLogger.Param9999999, FSLogger.Param9999999, remoteType);

@@ -19,8 +19,8 @@ namespace Tizen.Tv.App.CoBA.Components.Setting
 			 * @brief 기능을 지원하지 않습니다/사용할 수 없습니다.
 			 */
 			FunctionNotAvailable,
-			// Names the Setting package (006) uses.
-			UNAVAILABLE_WHEN_BROADCASTING_PLAYBACK = 1,
+			// The name the Setting package (006) gives this message (a disabled menu's toast).
+			UNAVAILABLE_WHEN_BROADCASTING_PLAYBACK = FunctionNotAvailable,
 		}
 
 		/**

@@ -38,13 +38,14 @@ namespace Tizen.Tv.App.CoBA.Components.Setting
             /// Ok
             /// </summary>
             Ok,
-            // Names the Setting package (006) uses.
-            Common_BUTTON_OK = 6,
-            Common_TITLE_02 = 7,
+            // Names the Setting package (006) uses: its equalizer title, button and the contents of its
+            // speaker (01), sound mode (02) and function (03) messages are the texts above.
+            Common_BUTTON_OK = Ok,
+            Common_TITLE_02 = SetupSoundMode,
             Common_MESSAGE_TITLE_01 = 8,
-            Common_MESSAGE_CONTENTS_02 = 9,
-            Common_MESSAGE_CONTENTS_01 = 10,
-            Common_MESSAGE_CONTENTS_03 = 11,
+            Common_MESSAGE_CONTENTS_02 = EqualizerUnavailable,
+            Common_MESSAGE_CONTENTS_01 = SpeakerUnavailable,
+            Common_MESSAGE_CONTENTS_03 = FunctionUnavailable,
         }
 
         /// <summary>

@@ -433,11 +433,25 @@ namespace Tizen.TV.FLUX.Component
         // OnKey runs after the KeyEvent handlers, only when none of them consumed the key (as NUI
         // runs a custom view's OnKey): a popup's button handler that takes Return raises no Execute,
         // nor does a press a handler took (a toggle button that steps on the press), one that
-        // moved the focus away or one on a disabled component.
+        // moved the focus away or one on a disabled component. A list's item is clicked by its list
+        // on the press ("Click"); its Execute comes from pointer input only, and the release goes on
+        // to the list's own key handlers.
         internal override bool OnKeyAfterHandlers(Key key)
         {
-            okKeyHeld |= key.KeyPressedName == "Return" && key.State == Key.StateType.Down && HasFocus() && !disabled;
+            okKeyHeld |= key.KeyPressedName == "Return" && key.State == Key.StateType.Down && HasFocus() && !disabled && !IsListItem();
             return OnKey(key);
+        }
+
+        private bool IsListItem()
+        {
+            for (View view = GetParent() as View; view != null; view = view.GetParent() as View)
+            {
+                if (view is ScrollableBase)
+                {
+                    return true;
+                }
+            }
+            return false;
         }
 
         private void OnFocusGainedEvent(object sender, EventArgs e)

@@ -32,8 +32,9 @@ namespace Tizen.TV.Service.ViewPlugin.Page
         // Names the Edenview presentation (072 with 011's src/CoBA) uses.
         CEC,
         ExternalApp,
-        Full,
         MainUI,
+        // The window hider's name of the mode the home shows in (set as MainUI on resume): Back hides the home there.
+        Full = MainUI,
         Partial,
         PARTIAL_5,
         PartialMenu,

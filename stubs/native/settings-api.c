@@ -1,6 +1,6 @@
 /* Stand-in for the TV's settings menu library (libsettings-api): keeps the menu items that apps
  * disable (with the app that did it) and the item values set; an item is enabled and visible
- * unless disabled. Disabling or enabling an item calls the blocked-menu callbacks subscribed to
+ * unless disabled (or listed in TV_SETTINGS_DISABLED). Disabling or enabling an item calls the blocked-menu callbacks subscribed to
  * it with status 0 (disable) or 1 (enable) and {"menuIDList":["id"]}. No item has a data list. */
 #include <stdio.h>
 #include <stdlib.h>
@@ -29,6 +29,12 @@ static struct {
 
 static int settings_is_disabled(const char *menu_id)
 {
+    /* A run can start with items disabled: TV_SETTINGS_DISABLED="id;id;...". */
+    const char *set = getenv("TV_SETTINGS_DISABLED");
+    size_t len = menu_id ? strlen(menu_id) : 0;
+    for (const char *p = set; p && len && (p = strstr(p, menu_id)); p += len)
+        if ((p == set || p[-1] == ';') && (p[len] == '\0' || p[len] == ';'))
+            return 1;
     for (struct settings_item *i = settings_disabled; i; i = i->next)
         if (menu_id && strcmp(i->menu_id, menu_id) == 0)
             return 1;

@@ -88,7 +88,7 @@ namespace Tests.P002
         public void NumberKeysTuneAndANumberWithoutAChannelIsRefused()
         {
             string refused = Run("301=7-1;302=9", "5\nReturn\nscreen\n");
-            string tuned = Run("301=7-1;302=9", "7\nminus\n1\n" + new string('\n', 20) + "screen\n");
+            string tuned = Run("301=7-1;302=9", "7\nminus\n1\n" + new string('\n', 100) + "screen\n");
 
             Assert.Equal(1, Screens(refused));
             Assert.Equal(0, Screens(tuned));

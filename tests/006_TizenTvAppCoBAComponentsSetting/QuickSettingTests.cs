@@ -29,7 +29,7 @@ namespace Tests.P006
             }
         }
 
-        // The quick-settings tile as the system layer runs it: the settings row and the edit layer under it.
+        // The quick-settings tile as the system layer runs it: the settings row under it, the edit layer last in the row.
         private static Component Setting()
         {
             BPIFactory.SetInstance(new TreePresentation());
@@ -76,15 +76,15 @@ namespace Tests.P006
         [Fact]
         public void AMoveInTheRowIsSavedAndTheRowReloadsInTheNewOrder()
         {
-            Component setting = Setting();
-            Assert.Equal(new[] { "s/setting.layer.edit" }, setting.Child("s/setting.edit.layer").ChildAll().Select(c => c.ID));
-            Component row = setting.Child("s/setting.layer");
+            Component row = Setting().Child("s/setting.layer");
+            Assert.Equal(new[] { "s/setting.layer.edit" }, row.Child("s/setting.layer.editlayer").ChildAll().Select(c => c.ID));
             string[] before = row.ChildAll().Select(c => c.ID).ToArray();
 
             row.OnMove(0, 2);
 
+            // The edit layer stays last and is not saved.
             string[] expected = new[] { before[1], before[2], before[0] }.Concat(before.Skip(3)).ToArray();
-            Assert.Equal("0," + string.Join(",", expected), Vconf.GetString("db/quicksetting/list"));
+            Assert.Equal("0," + string.Join(",", expected.SkipLast(1)), Vconf.GetString("db/quicksetting/list"));
             Until(() => row.ChildAll().Select(c => c.ID).SequenceEqual(expected));
             Assert.Equal(expected, row.ChildAll().Select(c => c.ID));
         }

@@ -48,15 +48,20 @@ namespace Tests.P011
         }
 
         [Fact]
-        public void MediaPageShowsTheMediaServiceRows_AndReloadsOnItsUpdate()
+        public void MediaPageShowsTheMediaServiceRows_LoadsOnItsRequest_AndReloadsOnItsUpdate()
         {
             string ports = Path.Combine(Path.GetTempPath(), "rpcport-p011-eden");
             Directory.CreateDirectory(ports);
             WriteSidebarRows();
             var output = new StringBuilder();
-            string before = null;
+            string before = null, loading = null;
             // The service tells the view (com.quavilor.tv.csfs) of its changes once the first screen is done.
-            var env = new Dictionary<string, string> { ["TV_RPCPORT_DIR"] = ports, ["TV_VCONF"] = "memory/eden/share_firstscreen_done=i:1;memory/volt/smarthub_reset_state=i:1" };
+            // Its add to home (of a web app the TV holds) asks the view to load the media page.
+            var env = new Dictionary<string, string>
+            {
+                ["TV_RPCPORT_DIR"] = ports, ["TV_WAS_APPS"] = "test.webapp",
+                ["TV_VCONF"] = "memory/eden/share_firstscreen_done=i:1;memory/volt/smarthub_reset_state=i:1;db/dotnet-tv/tizen_api_path=s:" + AppContext.BaseDirectory.TrimEnd('/'),
+            };
             HomeWorkTests.RunService("Com.Quavilor.TV.Home.Media.dll", MediaDb, 3000, env, input =>
             {
                 HomeWorkTests.WaitForRows(MediaDb, rows => rows.Exists(row => row.id == "d/launcher"));
@@ -78,6 +83,24 @@ namespace Tests.P011
                     }
                     Thread.Sleep(1000);
                     before = Read(output);
+                    // The service asks for the page (RequestLoadPage): the full view loads it under its loading popup,
+                    // which stays until the page takes the focus or the view's 10 s timeout.
+                    input.WriteLine("launch addToHomeType=app addToHomeId=test.webapp");
+                    int screens = 1;
+                    watch.Restart();
+                    while (watch.ElapsedMilliseconds < 60000 && !Read(output).Substring(before.Length).Contains("Layout name=\"loadingLayout\""))
+                    {
+                        view.StandardInput.WriteLine("screen");
+                        screens++;
+                        Thread.Sleep(1000);
+                    }
+                    // Once every screen asked for is printed, the update below starts.
+                    while (watch.ElapsedMilliseconds < 120000 && Read(output).Split("Window title=").Length <= screens)
+                    {
+                        Thread.Sleep(500);
+                    }
+                    loading = Read(output).Substring(before.Length);
+                    before = Read(output);
                     // The home tab package leaves: the service takes its launcher rows out and notifies the view.
                     input.WriteLine("package uninstall com.quavilor.tv.coba.newhome");
                     view.StandardInput.WriteLine("hold Shift_L 30000");
@@ -94,6 +117,9 @@ namespace Tests.P011
             Assert.Contains("[LayerView_1].list", before);
             Assert.Contains("RoundedCard", before);
             Assert.Contains("TV_SID_UNIVERSAL_RECENT_KR_USE", before);
+            // On the service's request the full view shows the media page with the loading popup over it.
+            Assert.Contains("Layout name=\"loadingLayout\"", loading);
+            Assert.Contains("Layout name=\"bgFrame_d/media.category\"", loading);
             // After the update the launcher's row is gone from the page.
             Assert.Contains("Layout name=\"bgFrame_d/media.category\"", after);
             Assert.DoesNotContain("RoundedCard", after);

@@ -32,5 +32,39 @@ namespace Tests.P011
             Assert.Contains("PopupBottom name=\"EdenMessage\"", screens[4]);
             Assert.Contains("text=\"SourceServiceNotReadyTitle\"", screens[4]);
         }
+
+        [Fact]
+        public void ReturnOnTheMenuTile_FocusesItsPage_WithTheSourceAndSettingRows()
+        {
+            EdenviewTests.WriteServiceRows();
+            string output = TestInput.RunProgram("Tizen.Tv.App.FirstScreen", new string[0], new Dictionary<string, string>
+            {
+                ["TV_SYSTEM_INFO"] = "com.quavilor/featureconf/contextaware.service_enable=1;com.quavilor/featureconf/product.manufacturer=Quavilor",
+            }, "hold Shift_L 20000", "focus", "hold Shift_L 2000", "Left", "Left", "Left", "Left", "hold Shift_L 1500", "Down", "hold Shift_L 2000",
+                "Return", "hold Shift_L 3000", "screen", "quit");
+
+            // The sidebar service (070) writes the source (010) and setting (006) packages' rows under the menu; its page lists
+            // them and takes the focus.
+            string page = output.Substring(output.IndexOf("systemPageLayout"));
+            Assert.Matches("FSNList name=\"\\[LayerView_\\d\\]\\.list\" .* focused", page);
+            Assert.Contains("text=\"TV_SID_HOME_CBSEP_CONNECTED_DEVICES\"", page);
+            Assert.Contains("text=\"COM_TV_SID_SETTINGS\"", page);
+        }
+
+        [Fact]
+        public void Back_InTheMediaPage_HidesTheHomeAndItsPage()
+        {
+            EdenviewTests.WriteServiceRows();
+            string output = TestInput.RunProgram("Tizen.Tv.App.FirstScreen", new string[0], new Dictionary<string, string>
+            {
+                ["TV_SYSTEM_INFO"] = "com.quavilor/featureconf/contextaware.service_enable=1;com.quavilor/featureconf/product.manufacturer=Quavilor",
+            }, "hold Shift_L 20000", "focus", "hold Shift_L 2000", "screen", "XF86Back", "hold Shift_L 3000", "screen", "quit");
+
+            string[] screens = output.Split("Window title=");
+            // The media category's page (140's MultiMediaLayer) holds the focus; Back hides the home (the window hider's
+            // full mode), the page's layers with it.
+            Assert.Matches("FSNList name=\"\\[LayerView_\\d\\]\\.\\w+\" .* focused", screens[1]);
+            Assert.DoesNotContain("[LayerView_", screens[2]);
+        }
     }
 }

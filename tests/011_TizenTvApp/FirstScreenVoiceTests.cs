@@ -30,7 +30,7 @@ namespace Tests.P011
                     "message com.quavilor.tv.vif com.port.vif.voiceinteraction command=ACTION_REQUEST_CONTENT_CONTEXT strData=x",
                     "screen",
                     // The assistant launches the home (its Bixby actions are set up then) and asks it to close.
-                    "launch appid=org.tizen.voice-client",
+                    "launch appid=org.tizen.voice-client", "hold Shift_L 5000",
                     "bixby tvLauncher.Close actionId=tvLauncher.Close item=com.quavilor.tv.csfs action=close",
                     "hold Shift_L 5000", "screen", "quit");
 

@@ -15,6 +15,7 @@ namespace Tests.P069
     public class HomeMediaTests
     {
         private const string Db = "/home/owner/apps_rw/com.quavilor.tv.home.media/shared/trusted/sqlite.db";
+        private static readonly string Cache = Path.Combine(Db, "../../../data/.appLayerCache.1");
 
         [Fact]
         public void StartWritesTheMediaRowsAndPackageEventsUpdateThem()
@@ -39,7 +40,11 @@ namespace Tests.P069
                 input.WriteLine("launch addToHomeType=app addToHomeId=test.webapp");
                 Thread.Sleep(3000);
                 ViewSends("com.quavilor.tv.home.media", "OnBPIEvent", "PageLoadingCompleted");
-                Thread.Sleep(3000);
+                for (int i = 0; i < 300 && !(File.Exists(Cache) && File.ReadAllText(Cache).Contains("d/webapp@test.webapp")); i++)
+                {
+                    Thread.Sleep(100);
+                }
+                Thread.Sleep(1000);
             });
 
             var rows = HomeWorkTests.Entities(Db);
@@ -51,7 +56,7 @@ namespace Tests.P069
             Assert.Contains(rows, row => row.id == "d/launcher" && row.parent == category.uid);
             // The loaded page's launcher takes the app into its list (kept in the app layer's cache) and its tile row,
             // with the icons of the web app's first-screen icon folder, into its layer.
-            Assert.Contains("d/webapp@test.webapp", File.ReadAllLines(Path.Combine(Db, "../../../data/.appLayerCache.1")));
+            Assert.Contains("d/webapp@test.webapp", File.ReadAllLines(Cache));
             var layer = Assert.Single(rows, row => row.id == "d/launcher.layer");
             var tile = Assert.Single(rows, row => row.id == "d/webapp@test.webapp" && row.parent == layer.uid);
             Assert.Contains("\"focused_icon\":\"" + System.AppContext.BaseDirectory + "apps/test.webapp/", tile.json);

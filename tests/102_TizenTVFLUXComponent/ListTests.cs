@@ -49,7 +49,7 @@ namespace Tests.P102
                 Assert.Same(((ListV)list.GetElement("ListV")).GetLoadedItemView(0, 1), FocusManager.Instance.GetCurrentFocusView());
 
                 Press("Return");
-                Assert.Equal(new[] { "Click 1 Green", "Execute 1 Green" }, clicks);
+                Assert.Equal(new[] { "Click 1 Green" }, clicks); // Execute comes from pointer input only
             }
             finally
             {

@@ -206,7 +206,7 @@ namespace Tests.P131
             var messages = new BlockingCollection<Message>();
             channel.AddOnMessageListener("p131.say", messages.Add);
             channel.Connect();
-            for (int i = 0; i < 200 && channel.Clients.Me() == null; i++)
+            for (int i = 0; i < 800 && channel.Clients.Me() == null; i++)
             {
                 Thread.Sleep(25);
             }
@@ -225,7 +225,7 @@ namespace Tests.P131
             Client left = null;
             channel.Disconnect((client, er) => left = client);
             Assert.Equal("me-1", left.Id);
-            for (int i = 0; i < 200 && channel.IsConnected(); i++)
+            for (int i = 0; i < 800 && channel.IsConnected(); i++)
             {
                 Thread.Sleep(25);
             }

@@ -83,11 +83,13 @@ namespace Tests.P142
             // The tiles' page dots and the list's move arrows are the platform's common frames.
             TestInput.CommonFrames("i_img_pagination_nf", 1);
             TestInput.CommonFrames("i_icon_arrow_s", 61);
-            // The engine loads s/firstscreen's child s/setting (006's package) and hands its layers to the pad. Right, Right
-            // focuses picture mode (after Edit and More); a long Return starts the move, Right moves it past the sleep timer.
-            List<List<string>> screens = Tiles(Run(new[] { "type=SETTING" }, "", "hold Shift_L 5000", "screen", "Right", "Right", "hold Shift_L 500", "hold Return 1500", "Right", "hold Shift_L 1000", "screen"));
-            Assert.Equal(new[] { "SID_PICTURE_MODE", "SID_SLEEP_TIMER", "SID_SOUND_MODE", "SID_CAPTION" }, screens[0]);
-            Assert.Equal(new[] { "SID_SLEEP_TIMER", "SID_PICTURE_MODE", "SID_SOUND_MODE", "SID_CAPTION" }, screens[1]);
+            // The engine loads s/firstscreen's child s/setting (006's package) and hands its layers to the pad. Right focuses
+            // picture mode (after More); a long Return starts the move, Right moves it past the sleep timer, Return commits it:
+            // 006 saves the order and reloads its row, and the pad shows the row as 006 now orders it.
+            List<List<string>> screens = Tiles(Run(new[] { "type=SETTING" }, "", "hold Shift_L 5000", "screen", "Right", "hold Shift_L 500", "hold Return 1500", "Right", "hold Shift_L 1000", "screen", "Return", "hold Shift_L 2000", "screen"));
+            Assert.Equal(new[] { "SID_PICTURE_MODE", "SID_SLEEP_TIMER", "SID_SOUND_MODE", "SID_CAPTION", "SID_PCM" }, screens[0]);
+            Assert.Equal(new[] { "SID_SLEEP_TIMER", "SID_PICTURE_MODE", "SID_SOUND_MODE", "SID_CAPTION", "SID_PCM" }, screens[1]);
+            Assert.Equal(screens[1], screens[2]);
         }
 
         [Fact]

@@ -134,6 +134,9 @@ namespace Tizen.Applications
 
         public bool RemoveItem(string key) => _items.Remove(key);
 
+        // Marks a byte array item in the encoded form (its base64 follows).
+        private const string BytesMark = "\u0001bytes:";
+
         /// <summary>
         /// The items as one string (base64 of their JSON) that Decode turns back into a bundle.
         /// </summary>
@@ -142,7 +145,7 @@ namespace Tizen.Applications
             var items = new Dictionary<string, string>();
             foreach (var item in _items)
             {
-                items[item.Key] = item.Value?.ToString();
+                items[item.Key] = item.Value is byte[] bytes ? BytesMark + Convert.ToBase64String(bytes) : item.Value?.ToString();
             }
             return Convert.ToBase64String(System.Text.Json.JsonSerializer.SerializeToUtf8Bytes(items));
         }
@@ -155,7 +158,7 @@ namespace Tizen.Applications
                 var items = System.Text.Json.JsonSerializer.Deserialize<Dictionary<string, string>>(Convert.FromBase64String(bundleRaw));
                 foreach (var item in items)
                 {
-                    bundle._items[item.Key] = item.Value;
+                    bundle._items[item.Key] = item.Value?.StartsWith(BytesMark, StringComparison.Ordinal) == true ? Convert.FromBase64String(item.Value.Substring(BytesMark.Length)) : item.Value;
                 }
             }
             catch (Exception e) when (e is FormatException || e is System.Text.Json.JsonException)

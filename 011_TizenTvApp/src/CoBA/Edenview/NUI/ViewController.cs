@@ -812,8 +812,10 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
                 RequestPreloading(true);
                 break;
 
-            // 072's pages ask for the side bar's tile (MOVE_TO_TILE, its args may be null) and, once a page is loaded, for the page (CHANGE_VIEW).
+            // 072's pages ask for the side bar's tile (MOVE_TO_TILE, its args may be null) and, once a page is loaded, for the page (CHANGE_VIEW);
+            // its side bar asks for itself (FOCUS_SIDEBAR, whose arg is a bool, no tile).
             case ViewEvent.MOVE_TO_TILE:
+            case ViewEvent.FOCUS_SIDEBAR:
             case ViewEvent.FocusToSideBar:
                 // While dummy focus is set, only the last requested focus event is kept; earlier
                 // ones are overwritten and never applied.
@@ -824,7 +826,7 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
                 }
                 else
                 {
-                    fullView.SetFocusToSideBar((string)args?.param1, (bool)(args?.param2 ?? true));
+                    fullView.SetFocusToSideBar(args?.param1 as string, (bool)(args?.param2 ?? true));
                 }
                 break;
 
@@ -897,6 +899,8 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
                 fullView.PageChanged((JObject)args.param1);
                 break;
 
+            // 072's side bar opens its menu tile's system page (SHOW_SIDEBAR, args null) once the tile is selected.
+            case ViewEvent.SHOW_SIDEBAR:
             case ViewEvent.FocusToSystem:
                 if (GUIDef.DUMMY_FOCUS)
                 {
@@ -906,7 +910,7 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
                 else
                 {
                     Singleton<PresentationData>.GetInstance().SyncSystemViewModel();
-                    fullView.SetFocusToSystem((bool?)args.param1 ?? false, (Tile)args.param2 ?? null, args.param2 == null);
+                    fullView.SetFocusToSystem((bool?)args?.param1 ?? false, (Tile)args?.param2 ?? null, args?.param2 == null);
                 }
                 break;
 
@@ -951,6 +955,10 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
                 }
                 break;
 
+            // The database half (PresentationData) and the presentation (ImplNUI.RequestLoadPage) ask for a page as
+            // LAUNCH_TILE / REQUEST_LOADPAGE, with the same args (page id, request the page).
+            case ViewEvent.LAUNCH_TILE:
+            case ViewEvent.REQUEST_LOADPAGE:
             case ViewEvent.SwitchPage:
                 string target = (string)args.param1;
                 bool doRequestPage = (bool?)args.param2 ?? false;

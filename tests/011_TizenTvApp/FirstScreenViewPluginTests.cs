@@ -1,0 +1,56 @@
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Tests.P071;
+using Xunit;
+
+namespace Tests.P011
+{
+    /// <summary>
+    /// A view plug-in's tile in the running FirstScreen home, the media service (069) that wrote its row running beside
+    /// it (their RPC ports in a folder of the test's own).
+    /// </summary>
+    public class FirstScreenViewPluginTests
+    {
+        private const string MediaDb = "/home/owner/apps_rw/com.quavilor.tv.home.media/shared/trusted/sqlite.db";
+
+        [Fact]
+        public void TopBannerTile_ShowsInTheMediaPage_FollowsItsComponentsUpdates_AndReturnRunsItInTheMediaService()
+        {
+            string ports = Path.Combine(Path.GetTempPath(), "rpcport-p011-vp");
+            Directory.CreateDirectory(ports);
+            EdenviewTests.WriteSidebarRows();
+            var service = new ConcurrentQueue<string>();
+            string output = null;
+            HomeWorkTests.RunService("Com.Quavilor.TV.Home.Media.dll", MediaDb, 3000, new Dictionary<string, string>
+            {
+                // The service tells the view of its changes once the first screen is done.
+                ["TV_RPCPORT_DIR"] = ports, ["TV_VCONF"] = "memory/eden/share_firstscreen_done=i:1;memory/volt/smarthub_reset_state=i:1",
+            }, _ =>
+            {
+                HomeWorkTests.WaitForRows(MediaDb, rows => rows.Exists(row => row.id == "d/topbanner.setup"));
+                output = TestInput.RunProgram("Tizen.Tv.App.FirstScreen", new string[0], new Dictionary<string, string>
+                {
+                    ["TV_RPCPORT_DIR"] = ports,
+                    ["TV_SYSTEM_INFO"] = "com.quavilor/featureconf/contextaware.service_enable=1;com.quavilor/featureconf/product.manufacturer=Quavilor",
+                }, "hold Shift_L 20000", "focus", "hold Shift_L 2000", "Up", "hold Shift_L 1500", "screen",
+                    "hold Shift_L 6000", "screen", "hold Shift_L 6000", "screen", "hold Shift_L 6000", "screen", "Return", "hold Shift_L 8000", "quit");
+            }, service);
+
+            // The page's top banner row holds the home package's setup banner (139's TopBannerSetupView, loaded from its
+            // package through the registry) in a view-plug-in tile, focused.
+            Assert.Matches("FSNList name=\"\\[LayerView_\\d\\]\\.bannerlist\" .* focused", output);
+            int tile = output.IndexOf("ViewPluginWrapper", output.IndexOf(".bannerlist"));
+            Assert.True(tile > 0);
+            Assert.Contains("ButtonBasicText name=\"button\" text=\"COM_STR_SETUP\"", output.Substring(tile));
+            // Its component changes the banner's hint every 10 s: the service's update reaches the tile.
+            Assert.True(Regex.Matches(output, "text=\"(TV_SID_HOME_CBOCT_\\w+)\"").Select(hint => hint.Groups[1].Value).Distinct().Count() > 1);
+            // Return sends the select to the service that wrote the row: its component (007's top-banner setup tile)
+            // launches the smart hub setup.
+            Assert.Contains(service, line => line?.Contains("Receive Selected param1: ") == true);
+            Assert.Contains(service, line => line?.Contains("SendLaunchRequest: org.tizen.wizard") == true);
+        }
+    }
+}
