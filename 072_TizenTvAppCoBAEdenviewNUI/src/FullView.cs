@@ -228,7 +228,7 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
                 systemRootLayout.Show();
 
                 homeController.OnShow(withAni);
-                Singleton.Resolve<WidgetManager>().HideTopLeftToastPopup();
+                Singleton.Resolve<WidgetManager>().HideImageToastPopup();
             }
             else
             {
@@ -486,7 +486,7 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
                 HideRootLayout();
             }
 
-            Singleton.Resolve<WidgetManager>().HideTopLeftToastPopup();
+            Singleton.Resolve<WidgetManager>().HideImageToastPopup();
             appControlBySystemKey = true;
         }
 

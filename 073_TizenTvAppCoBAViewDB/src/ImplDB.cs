@@ -560,9 +560,10 @@ namespace Tizen.Tv.App.CoBA.ViewDB
                         bundle.AddItem(buttonKey, buttonList[i].Text());
                     }
 
-                    // MSGBOXID carries the ID that CallbackManager returned, which lets a button
-                    // result be matched back to this box.
-                    bundle.AddItem("MSGBOXID", msgBoxID.ToString());
+                    // MsgBoxId carries the ID that CallbackManager returned, which lets a button
+                    // result be matched back to this box; MsgBoxType its type (the view reads both).
+                    bundle.AddItem("MsgBoxId", msgBoxID.ToString());
+                    bundle.AddItem("MsgBoxType", ((int)msgBox.Type()).ToString());
 
                     Singleton<IPCProxy>.GetInstance().Send("ShowMessageBox", bundle);
                 }

@@ -70,6 +70,8 @@ namespace Tizen.TV.Service.CoBA.Common
             UIRedraw = Mid,
             // Name the VRView presentation (142) uses.
             CRITICAL = High,
+            // Name 011's WidgetManager uses (072's copy of it posts the same work on the default queue).
+            UI = Low,
         }
 
         /// <summary>

@@ -17,7 +17,7 @@ namespace Tests.P011
         private const string MediaDb = "/home/owner/apps_rw/com.quavilor.tv.home.media/shared/trusted/sqlite.db";
 
         [Fact]
-        public void TopBannerTile_ShowsInTheMediaPage_FollowsItsComponentsUpdates_AndReturnRunsItInTheMediaService()
+        public void TopBannerTile_ShowsInTheMediaPage_FollowsItsComponentsUpdates_AndReturnRunsItInTheMediaService_AsTheAppsTile()
         {
             string ports = Path.Combine(Path.GetTempPath(), "rpcport-p011-vp");
             Directory.CreateDirectory(ports);
@@ -36,7 +36,8 @@ namespace Tests.P011
                     ["TV_RPCPORT_DIR"] = ports,
                     ["TV_SYSTEM_INFO"] = "com.quavilor/featureconf/contextaware.service_enable=1;com.quavilor/featureconf/product.manufacturer=Quavilor",
                 }, "hold Shift_L 20000", "focus", "hold Shift_L 2000", "Up", "hold Shift_L 1500", "screen",
-                    "hold Shift_L 6000", "screen", "hold Shift_L 6000", "screen", "hold Shift_L 6000", "screen", "Return", "hold Shift_L 8000", "quit");
+                    "hold Shift_L 6000", "screen", "hold Shift_L 6000", "screen", "hold Shift_L 6000", "screen", "Return", "hold Shift_L 8000",
+                    "Down", "hold Shift_L 1500", "Return", "hold Shift_L 8000", "screen", "quit");
             }, service);
 
             // The page's top banner row holds the home package's setup banner (139's TopBannerSetupView, loaded from its
@@ -51,6 +52,11 @@ namespace Tests.P011
             // launches the smart hub setup.
             Assert.Contains(service, line => line?.Contains("Receive Selected param1: ") == true);
             Assert.Contains(service, line => line?.Contains("SendLaunchRequest: org.tizen.wizard") == true);
+            // The Apps tile below it runs its component in the service, whose message box (the hub is being reset) comes
+            // back over IPC to the view's WidgetManager, which shows it.
+            string last = output.Substring(output.LastIndexOf("Window title="));
+            Assert.Contains("PopupBottom name=\"EdenMessage\"", last);
+            Assert.Contains("text=\"COM_TV_SID_SMART_HUB_UPDATED_TRY_AGAIN_LATER_KR_SMARTHUB\"", last);
         }
     }
 }

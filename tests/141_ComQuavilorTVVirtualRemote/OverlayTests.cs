@@ -49,6 +49,9 @@ namespace Tests.P141
                 // The PIN pad's strip starts on 1: Right, Return sends 2; Right, Return sends 3 (X key codes 11, 12).
                 TestInput.RunProgram(Program, new[] { "type=NUM_PIN" }, Settings("2", keyLog), Wait, "Right", "Return", "Right", "Return");
                 Assert.Equal(new[] { "11 0", "11 1", "12 0", "12 1" }, File.ReadAllLines(keyLog));
+                // Up from 1 reaches Done (attr "check"): the PIN pad's Done sends Enter (36).
+                TestInput.RunProgram(Program, new[] { "type=NUM_PIN" }, Settings("2", keyLog), Wait, "Up", "Return");
+                Assert.Equal(new[] { "36 0", "36 1" }, File.ReadAllLines(keyLog)[4..]);
             }
             finally
             {

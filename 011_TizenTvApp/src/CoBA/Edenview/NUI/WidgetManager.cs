@@ -55,12 +55,12 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
         }
 
         /// <summary>
-        /// Forwards popup visibility changes as a COMMON_VISIBILITY view event. It is subscribed in
+        /// Forwards popup visibility changes as a WidgetView view event. It is subscribed in
         /// InitWidget and unsubscribed in DisposeWidget.
         /// </summary>
         internal void ChangeVisible(bool visible, DimType type = DimType.SIMPLE)
         {
-            ViewEventHandler.GetInstance().SendViewEvent(ViewEvent.COMMON_VISIBILITY, new ViewEventArgs(visible, type));
+            ViewEventHandler.GetInstance().SendViewEvent(ViewEvent.WidgetView, new ViewEventArgs(visible, type));
         }
 
         internal void HideExternalWidget()
@@ -162,7 +162,7 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
 
         internal void HideImageToastPopup()
         {
-            ToastPopupView.Instance.HideImageToastPopup();
+            ToastPopupView.Instance.HideTopLeftToastPopup();
         }
 
         internal void UpdateImageToastPopup(bool isPartial)
@@ -221,7 +221,7 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
                 try
                 {
                     int perfmode;
-                    FSConfigAdapter.GetInstance().GetConfigInt(FSConfigAdapter.IntKey.BootingPerfMode, out perfmode);
+                    FSConfigAdapter.GetInstance().GetConfigInt((FSConfigAdapter.IntKey)FSConfigAdapter.IntKeyInternal.BootMode, out perfmode);
                     bool isFile = System.IO.File.Exists("/tmp/app_recovery_at_boot");
                     FSLogger.Info("perfmode = %d1, isFile = %s1", perfmode, isFile ? "T" : "F");
                     // The recovery notice shows only when the boot perf mode is 1 and the marker

@@ -147,6 +147,14 @@ namespace Tizen.Tv.App.CoBA
             }
 
             /// <summary>
+            /// 011's WidgetManager's call: this copy's image toast has one size (no partial UI), so it is laid out again.
+            /// </summary>
+            public void UpdateImageToastPopup(bool isPartial)
+            {
+                imageToast?.UpdateLayout();
+            }
+
+            /// <summary>
             /// Builds a throw-away text box with the toast's width, font size and weight to let the
             /// text engine count wrapped lines; it is disposed right after.
             /// </summary>
