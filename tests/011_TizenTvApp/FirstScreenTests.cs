@@ -9,14 +9,22 @@ namespace Tests.P011
     /// </summary>
     public class FirstScreenTests
     {
+        /// <summary>
+        /// FirstScreen on the home services' rows (Edenview's half), with these input lines; what it printed.
+        /// </summary>
+        internal static string Run(params string[] lines)
+        {
+            EdenviewTests.WriteServiceRows();
+            return TestInput.RunProgram("Tizen.Tv.App.FirstScreen", new string[0], new Dictionary<string, string>
+            {
+                ["TV_SYSTEM_INFO"] = "com.quavilor/featureconf/contextaware.service_enable=1;com.quavilor/featureconf/product.manufacturer=Quavilor",
+            }, lines);
+        }
+
         [Fact]
         public void Keys_MoveFromThePageToTheSidebarAndAlongIt_AndReturnOpensTheSearchComponent()
         {
-            EdenviewTests.WriteServiceRows();
-            string output = TestInput.RunProgram("Tizen.Tv.App.FirstScreen", new string[0], new Dictionary<string, string>
-            {
-                ["TV_SYSTEM_INFO"] = "com.quavilor/featureconf/contextaware.service_enable=1;com.quavilor/featureconf/product.manufacturer=Quavilor",
-            }, "hold Shift_L 20000", "focus", "hold Shift_L 2000", "screen", "Left", "Left", "Left", "Left", "hold Shift_L 1500", "screen",
+            string output = Run("hold Shift_L 20000", "focus", "hold Shift_L 2000", "screen", "Left", "Left", "Left", "Left", "hold Shift_L 1500", "screen",
                 "Up", "hold Shift_L 1500", "screen", "Return", "hold Shift_L 2000", "screen", "quit");
 
             string[] screens = output.Split("Window title=");
@@ -36,11 +44,7 @@ namespace Tests.P011
         [Fact]
         public void ReturnOnTheMenuTile_FocusesItsPage_WithTheSourceAndSettingRows()
         {
-            EdenviewTests.WriteServiceRows();
-            string output = TestInput.RunProgram("Tizen.Tv.App.FirstScreen", new string[0], new Dictionary<string, string>
-            {
-                ["TV_SYSTEM_INFO"] = "com.quavilor/featureconf/contextaware.service_enable=1;com.quavilor/featureconf/product.manufacturer=Quavilor",
-            }, "hold Shift_L 20000", "focus", "hold Shift_L 2000", "Left", "Left", "Left", "Left", "hold Shift_L 1500", "Down", "hold Shift_L 2000",
+            string output = Run("hold Shift_L 20000", "focus", "hold Shift_L 2000", "Left", "Left", "Left", "Left", "hold Shift_L 1500", "Down", "hold Shift_L 2000",
                 "Return", "hold Shift_L 3000", "screen", "quit");
 
             // The sidebar service (070) writes the source (010) and setting (006) packages' rows under the menu; its page lists
@@ -54,11 +58,7 @@ namespace Tests.P011
         [Fact]
         public void Back_InTheMediaPage_HidesTheHomeAndItsPage()
         {
-            EdenviewTests.WriteServiceRows();
-            string output = TestInput.RunProgram("Tizen.Tv.App.FirstScreen", new string[0], new Dictionary<string, string>
-            {
-                ["TV_SYSTEM_INFO"] = "com.quavilor/featureconf/contextaware.service_enable=1;com.quavilor/featureconf/product.manufacturer=Quavilor",
-            }, "hold Shift_L 20000", "focus", "hold Shift_L 2000", "screen", "XF86Back", "hold Shift_L 3000", "screen", "quit");
+            string output = Run("hold Shift_L 20000", "focus", "hold Shift_L 2000", "screen", "XF86Back", "hold Shift_L 3000", "screen", "quit");
 
             string[] screens = output.Split("Window title=");
             // The media category's page (140's MultiMediaLayer) holds the focus; Back hides the home (the window hider's

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.IO;
 using Xunit;
 
@@ -14,8 +13,6 @@ namespace Tests.P011
         [Fact]
         public void VoiceContentContext_ListsTheHomeTiles_AndTheAssistantsClose_HidesTheHome()
         {
-            // Its pages read the home services' rows (Edenview's half).
-            EdenviewTests.WriteServiceRows();
             // The app's data folder (the registry's package root): with Dumpinfo.conf there, the content context is dumped too.
             string data = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../packages/com.quavilor.tv.csfs/data"));
             Directory.CreateDirectory(data);
@@ -23,10 +20,7 @@ namespace Tests.P011
             File.Delete(Path.Combine(data, "data.json"));
             try
             {
-                string output = TestInput.RunProgram("Tizen.Tv.App.FirstScreen", new string[0], new Dictionary<string, string>
-                {
-                    ["TV_SYSTEM_INFO"] = "com.quavilor/featureconf/contextaware.service_enable=1;com.quavilor/featureconf/product.manufacturer=Quavilor",
-                }, "hold Shift_L 20000",
+                string output = FirstScreenTests.Run("hold Shift_L 20000",
                     "message com.quavilor.tv.vif com.port.vif.voiceinteraction command=ACTION_REQUEST_CONTENT_CONTEXT strData=x",
                     "screen",
                     // The assistant launches the home (its Bixby actions are set up then) and asks it to close.
