@@ -10,20 +10,11 @@ namespace Tizen.Tv.App.CoBA.Components.Apps
     {
         public static readonly string CLASS_ID = "s/apps.allapps_layer";
 
-        private class AllAppsLayerList : ComponentCache
-        {
-            public override bool GetItems(out string[] items)
-            {
-                items = new string[] { CompAppsAllApps.CLASS_ID };
-                return true;
-            }
-        }
-
         public CompAppsAllAppsLayer(Component parent, string instanceId) : base(parent, CLASS_ID, instanceId)
         {
             Elements = new Element[] { new AllAppsLayerElement(this) };
             CurrentElement = Elements[0];
-            m_control = new ComponentControl(this, new AllAppsLayerList());
+            m_control = new ComponentControl(this, new CompAppsAllAppsLayerList());
         }
 
         public static Component Alloc(Component parent, string instanceId)

@@ -35,21 +35,13 @@ namespace Tizen.TV.Service.CoBA.BPI
         ProcessTerminated,
         // Names the view-DB presentation (073) gives the events it receives by name.
         NONE = Unknown, KEY_BACK = KeyBack, KEY_HOME = KeyHome, KEY_SOURCE = KeySource, KEY_EXIT = KeyExit,
-        SHOW = Show, SHOW_FINISHED = ShowFinished, SHOW_COMPLETED = ShowFinished, HIDE = Hide, HIDE_TIMEOUT = HideTimeOut, SHOW_POPUP = ShowPopup,
-        HIDE_POPUP = HidePopup, SHOW_CONTENT_BROWSER = ShowContentBrowser, HIDE_CONTENT_BROWSER = HideContentBrowser,
-        KEY_MULTIVIEW = KeyMultiView, PAGE_LOADING_COMPLETED = PageLoadingCompleted, SIDEBAR_OPEN = SideBarOpen,
-        SIDEBAR_CLOSE = SidebarClose, SHOW_MENU_BY_LONG_PRESS = ShowMenuByLongPress,
-        WINDOW_VISIBLILITY_ON = WindowVisibilityOn, SHOW_MENU_BY_ARROW = ShowMenuByArrow,
+        SHOW_CONTENT_BROWSER = ShowContentBrowser, HIDE_CONTENT_BROWSER = HideContentBrowser,
+        KEY_MULTIVIEW = KeyMultiView, SHOW_MENU_BY_LONG_PRESS = ShowMenuByLongPress,
         // Names the CoBA engine (120) uses: the same events, and its own ones.
         EVT_KEY_BACK = KeyBack,
         EVT_HOME = KeyHome,
         EVT_EXIT = KeyExit,
-        EVT_TRIGGER_HIDE = Hide,
-        MAIN_LAUNCHED = Show,
-        MAIN_HIDE = Hide,
         EVENT_KEY_LONG_SMARTHUB = ShowMenuByLongPress,
-        PAGE_LOADED = PageLoadingCompleted,
-        OnPageLoadingSuccess = PageLoadingCompleted,
         EVT_KEY_MENU = 100,
         EVENT_DATA_RESET,
         MAIN_CATEGORY_SHOW,
@@ -75,13 +67,6 @@ namespace Tizen.TV.Service.CoBA.BPI
         HOME_KEY_EVENT = KeyHome,
         SOURCE_KEY_EVENT = KeySource,
         HAMBURGER_BUTTON_EVENT = KeyMultiView,
-        HIDDEN = Hide,
-        AUTO_HIDE_API = HideTimeOut,
-        KeepShow = WindowVisibilityOn,
-        MENU_LAUNCHED = ShowMenuByArrow,
-        PAGE_INIT_FINISH = PageLoadingCompleted,
-        NotifySideBarFold = SidebarClose,
-        NotifySideBarSpread = SideBarOpen,
     }
 
     public delegate void BPIEventDelegate(BPIEvent e);

@@ -689,7 +689,7 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
 
             homeController.ShowTitles(withAni && CurrentState.Shown);
 
-            GUIDef.SendBpiEvent(BPIEvent.NotifySideBarSpread);
+            GUIDef.SendBpiEvent(BPIEvent.SideBarOpen);
         }
 
         /// <summary>
@@ -815,7 +815,7 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
 
             homeController.HideTitles(withAni && CurrentState.Shown);
 
-            GUIDef.SendBpiEvent(BPIEvent.NotifySideBarFold);
+            GUIDef.SendBpiEvent(BPIEvent.SidebarClose);
         }
 
         internal void SwitchPage(string pageID, bool IsNeedNotify = false, bool callByResume = false)

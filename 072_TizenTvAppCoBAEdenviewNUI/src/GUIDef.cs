@@ -195,6 +195,7 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
 		public static void SendBpiEvent(Tizen.TV.Service.CoBA.BPI.BPIEvent e)
 		{
 			BpiEvent?.Invoke(e);
+			Singleton<Tizen.TV.Service.ViewPlugin.Common.IPCManager>.GetInstance().SendEvent(e);
 		}
 
 		public static void SetAutoHide(bool enable)

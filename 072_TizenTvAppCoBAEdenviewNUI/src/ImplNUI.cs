@@ -151,8 +151,8 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
             // otherwise events raised while the view starts would have nowhere to go.
             GUIDef.BpiEvent = InvokeBPIEvent;
             // Each call to Start adds another handler here, so starting twice makes
-            // PAGE_INIT_FINISH fire twice per load.
-            CurrentState.pageLoadingCompleted += () => InvokeBPIEvent(BPIEvent.PAGE_INIT_FINISH);
+            // PageLoadingCompleted fire twice per load.
+            CurrentState.pageLoadingCompleted += () => InvokeBPIEvent(BPIEvent.PageLoadingCompleted);
 
             FSLogger.CheckTime("GUI Start - 1");
             ViewPlugin.PageModel.GetInstance().EnableUiUpdate();

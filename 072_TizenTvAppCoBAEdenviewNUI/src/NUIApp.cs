@@ -683,7 +683,7 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
                     windowHider.SetDeiconifyUpdateHint("0");
                     _OnResume();
                     needResume = false;
-                    GUIDef.SendBpiEvent(BPIEvent.KeepShow);
+                    GUIDef.SendBpiEvent(BPIEvent.WindowVisibilityOn);
                 }
             }
             else

@@ -163,6 +163,8 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
             if (tile != null)
             {
                 InitState(); 
+                // The page previews the system tile the focused tile is under (its layer's parent), as 011's copy tells it.
+                page?.CurrentFocusTile(NewPageModel.GetInstance().GetParent(tile, 2));
             }
             // Default focus is requested only when focus is on the base layer.
             return page?.SetFocus(CurrentState.IsFocused(FocusType.Base) ? true : false, tile, true) ?? false;

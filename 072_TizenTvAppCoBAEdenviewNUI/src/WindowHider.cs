@@ -230,7 +230,7 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
             FSLogger.CheckTime("OnHideFinished");
 
             // Sent last, after the timer has stopped and the window has been lowered.
-            GUIDef.SendBpiEvent(BPIEvent.HIDDEN);
+            GUIDef.SendBpiEvent(BPIEvent.Hide);
         }
 
         /// <summary>
@@ -250,7 +250,7 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
                         timer = new Timer((uint)autoHideTime);
                         timer.Tick += (object source, Timer.TickEventArgs e) =>
                         {
-                            GUIDef.SendBpiEvent(BPIEvent.AUTO_HIDE_API);
+                            GUIDef.SendBpiEvent(BPIEvent.HideTimeOut);
                             Hide(true);
                             // Returning false makes the timer one-shot; a new input event or
                             // SetAutoHideEnabled must start it again.

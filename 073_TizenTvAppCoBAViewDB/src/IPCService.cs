@@ -192,10 +192,10 @@ namespace Tizen.Tv.App.CoBA.ViewDB
             try
             {
                 bundle.TryGetItem(KEY_FIRST_PARAM, out string param1);
-                bundle.TryGetItem(KEY_SECOND_PARAM, out string param2);
+                bundle.TryGetItem("menuIndex", out string param2);
 
-                // param2 is the selected menu index; a missing or non-numeric value throws before
-                // the cache is called.
+                // param2 is the selected menu index, under the key 127's IPCManager sends it ("menuIndex"; its
+                // second param is the component id); a missing or non-numeric value throws before the cache is called.
                 int selected = Int32.Parse(param2, System.Globalization.NumberStyles.Any, System.Globalization.CultureInfo.InvariantCulture);
                 FSLogger.DebugC("Receive MenuSelected param1: %s1, param2: %s2, %d1", selected, param1, param2);
 
@@ -268,22 +268,22 @@ namespace Tizen.Tv.App.CoBA.ViewDB
                         bpiEvent = BPIEvent.KEY_EXIT;
                         break;
                     case "Show":
-                        bpiEvent = BPIEvent.SHOW;
+                        bpiEvent = BPIEvent.Show;
                         break;
                     case "ShowFinished":
-                        bpiEvent = BPIEvent.SHOW_FINISHED;
+                        bpiEvent = BPIEvent.ShowFinished;
                         break;
                     case "Hide":
-                        bpiEvent = BPIEvent.HIDE;
+                        bpiEvent = BPIEvent.Hide;
                         break;
                     case "HideTimeOut":
-                        bpiEvent = BPIEvent.HIDE_TIMEOUT;
+                        bpiEvent = BPIEvent.HideTimeOut;
                         break;
                     case "ShowPopup":
-                        bpiEvent = BPIEvent.SHOW_POPUP;
+                        bpiEvent = BPIEvent.ShowPopup;
                         break;
                     case "HidePopup":
-                        bpiEvent = BPIEvent.HIDE_POPUP;
+                        bpiEvent = BPIEvent.HidePopup;
                         break;
                     case "ShowContentBrowser":
                         bpiEvent = BPIEvent.SHOW_CONTENT_BROWSER;
@@ -295,22 +295,22 @@ namespace Tizen.Tv.App.CoBA.ViewDB
                         bpiEvent = BPIEvent.KEY_MULTIVIEW;
                         break;
                     case "PageLoadingCompleted":
-                        bpiEvent = BPIEvent.PAGE_LOADING_COMPLETED;
+                        bpiEvent = BPIEvent.PageLoadingCompleted;
                         break;
                     case "SideBarOpen":
-                        bpiEvent = BPIEvent.SIDEBAR_OPEN;
+                        bpiEvent = BPIEvent.SideBarOpen;
                         break;
                     case "SidebarClose":
-                        bpiEvent = BPIEvent.SIDEBAR_CLOSE;
+                        bpiEvent = BPIEvent.SidebarClose;
                         break;
                     case "ShowMenuByLongPress":
                         bpiEvent = BPIEvent.SHOW_MENU_BY_LONG_PRESS;
                         break;
                     case "WindowVisibilityOn":
-                        bpiEvent = BPIEvent.WINDOW_VISIBLILITY_ON;
+                        bpiEvent = BPIEvent.WindowVisibilityOn;
                         break;
                     case "ShowMenuByArrow":
-                        bpiEvent = BPIEvent.SHOW_MENU_BY_ARROW;
+                        bpiEvent = BPIEvent.ShowMenuByArrow;
                         break;
                 }
                 Singleton<BPIStateManager>.GetInstance().SendBpiEvent(bpiEvent);

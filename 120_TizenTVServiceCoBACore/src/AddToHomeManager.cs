@@ -238,7 +238,7 @@ namespace Tizen.TV.Service.CoBA.Core
         {
             switch (e)
             {
-                case BPIEvent.PAGE_LOADED:
+                case BPIEvent.PageLoadingCompleted:
                     // The listener unregisters on the first PAGE_LOADED, so each
                     // SwitchPageAndAddComponent call leads to at most one AddToHome run.
                     BPIFactory.GetInstance().UnregisterEvent(this);

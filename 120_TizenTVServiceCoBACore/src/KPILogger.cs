@@ -183,10 +183,10 @@ namespace Tizen.TV.Service.CoBA.Core
       string str = "";
       switch (e)
       {
-        case BPIEvent.MAIN_LAUNCHED:
+        case BPIEvent.Show:
           this.SendShowKPIEvent();
           break;
-        case BPIEvent.MAIN_HIDE:
+        case BPIEvent.Hide:
           this.HideMedia();
           break;
         case BPIEvent.EVENT_KEY_LONG_SMARTHUB:

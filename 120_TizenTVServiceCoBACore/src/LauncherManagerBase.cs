@@ -375,7 +375,7 @@ namespace Tizen.TV.Service.CoBA.Core
 
             switch(e)
             {
-                case BPIEvent.OnPageLoadingSuccess:
+                case BPIEvent.PageLoadingCompleted:
                     // Unregistering happens before the queue is checked, so even an empty queue
                     // ends the wait for page loading.
                     BPIFactory.GetInstance().UnregisterEvent(this);

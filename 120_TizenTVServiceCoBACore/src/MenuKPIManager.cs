@@ -184,7 +184,7 @@ namespace Tizen.TV.Service.CoBA.Core
                         Send<FSEventManager.Object>(o => { HideMenu(lastFocusedLauncherComp); }, null, Priority.Normal);
                     }
                     break;
-                case BPIEvent.EVT_TRIGGER_HIDE:
+                case BPIEvent.Hide:
                     if (currentState == "partial")
                     {
                         reason = "External";

@@ -25,10 +25,11 @@ namespace Tizen.TV.Service.ViewPlugin.Page
         RowFocused,
         Tile,
         UI,
-        // Names the ViewPlugin page (140) uses.
-        AREA, AppEditViewMenu, BOTTOM, Browser, COLLECTION, Content, ContextMenu, Current, EditList, Focus, Home, MenuFocus,
+        // Names the ViewPlugin page (140) uses; its launcher row's menu is the launcher menu, its system list's the system menu.
+        AppEditViewMenu = LauncherMenu, SETTING_LIST_ITEM_OPEN_MENU_FOCUS = SystemMenu,
+        AREA = UI + 1, BOTTOM, Browser, COLLECTION, Content, ContextMenu, Current, EditList, Focus, Home, MenuFocus,
         MenuR1F1, MenuR1F2, MenuR2F1, NListLayer, NotInterestedMenu, NotInterestedSubMenu, PageControlC, QuickSetting, SCROLL,
-        SETTING_LIST_FOCUS, SETTING_LIST_ITEM_OPEN_MENU_FOCUS, SETTING_PARTIAL_UIN_FOCUS, SPECIAL_FOCUSED_ITEM_MENU_FOCUS,
+        SETTING_LIST_FOCUS, SETTING_PARTIAL_UIN_FOCUS, SPECIAL_FOCUSED_ITEM_MENU_FOCUS,
         SetCurrentFocusView, System, Transformation,
     }
 }

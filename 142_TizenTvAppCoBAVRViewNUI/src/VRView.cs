@@ -505,13 +505,13 @@ namespace Tizen.Tv.App.CoBA.VRView.NUI
         private void OnUIShowEvent()
         {
             CommLogger.InfoC("[BPIEVENT]: Receive BPI Show event");
-            InvokeBPIEvent(BPIEvent.SHOW_COMPLETED);
+            InvokeBPIEvent(BPIEvent.ShowFinished);
         }
 
         private void OnUIHideEvent()
         {
             CommLogger.InfoC("[BPIEVENT]: Receive BPI Hide event");
-            InvokeBPIEvent(BPIEvent.HIDE);
+            InvokeBPIEvent(BPIEvent.Hide);
         }
 
         private void OnUIResumShowEvent()
@@ -524,7 +524,7 @@ namespace Tizen.Tv.App.CoBA.VRView.NUI
             {
                 instanceLoader = Singleton<WidgetLoader>.GetInstance();
             }
-            InvokeBPIEvent(BPIEvent.SHOW);
+            InvokeBPIEvent(BPIEvent.Show);
         }
 
         private void InvokeBPIEvent(BPIEvent e)

@@ -1,4 +1,7 @@
+using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.IO;
+using Tests.P071;
 using Xunit;
 
 namespace Tests.P011
@@ -15,11 +18,13 @@ namespace Tests.P011
         internal static string Run(params string[] lines)
         {
             EdenviewTests.WriteServiceRows();
-            return TestInput.RunProgram("Tizen.Tv.App.FirstScreen", new string[0], new Dictionary<string, string>
-            {
-                ["TV_SYSTEM_INFO"] = "com.quavilor/featureconf/contextaware.service_enable=1;com.quavilor/featureconf/product.manufacturer=Quavilor",
-            }, lines);
+            return Program(lines);
         }
+
+        private static string Program(params string[] lines) => TestInput.RunProgram("Tizen.Tv.App.FirstScreen", new string[0], new Dictionary<string, string>
+        {
+            ["TV_SYSTEM_INFO"] = "com.quavilor/featureconf/contextaware.service_enable=1;com.quavilor/featureconf/product.manufacturer=Quavilor",
+        }, lines);
 
         [Fact]
         public void Keys_MoveFromThePageToTheSidebarAndAlongIt_AndReturnOpensTheSearchComponent()
@@ -53,6 +58,37 @@ namespace Tests.P011
             Assert.Matches("FSNList name=\"\\[LayerView_\\d\\]\\.list\" .* focused", page);
             Assert.Contains("text=\"TV_SID_HOME_CBSEP_CONNECTED_DEVICES\"", page);
             Assert.Contains("text=\"COM_TV_SID_SETTINGS\"", page);
+        }
+
+        [Fact]
+        public void SourceAndSettingKeys_FocusTheirTilesInTheMenuPage_AndReturnRunsTheirComponentsInTheSidebarService()
+        {
+            // The source service is up (the file it makes); the settings row's pagination dots are common frames.
+            Directory.CreateDirectory("/run/user/5001");
+            File.WriteAllText("/run/user/5001/source_service_ready", "");
+            TestInput.CommonFrames("i_img_pagination_nf", 1);
+            EdenviewTests.WriteServiceRows();
+            var service = new ConcurrentQueue<string>();
+            string output = null, db = "/home/owner/apps_rw/com.quavilor.tv.home.sidebar/shared/trusted/sqlite.db";
+            // The sidebar service (070), with two inputs detected, runs beside the home: the menu page's tiles are its rows.
+            HomeWorkTests.RunService("Com.Quavilor.TV.Home.Sidebar.dll", db, 3000, new Dictionary<string, string> { ["TV_SOURCES"] = "13=HDMI1;14=HDMI2" }, _ =>
+            {
+                HomeWorkTests.WaitForRows(db, rows => rows.Exists(row => row.id == "s/source.layer.hdmi@HDMI2") && rows.Exists(row => row.id == "s/setting.layer.more"));
+                output = Program("hold Shift_L 20000", "focus", "hold Shift_L 2000", "Left", "Left", "Left", "Left", "hold Shift_L 1500", "Down",
+                    "hold Shift_L 2000", "Return", "hold Shift_L 3000", "launch FocusToSystemByKey=source_key", "hold Shift_L 4000", "Right",
+                    "hold Shift_L 2000", "screen", "Return", "hold Shift_L 6000", "launch FocusToSystemByKey=settings", "hold Shift_L 4000", "Return",
+                    "hold Shift_L 6000", "quit");
+            }, service);
+
+            // The Source key's request focuses the first input's tile in the menu page, under the source tile; Right moves to the next.
+            Assert.Matches("FSNList name=\"\\[LayerView_\\d\\]\\.list\" .* focused", output);
+            Assert.Contains("text=\"TV_SID_EDEN_SOURCES\"", output);
+            // Return sends the select to the sidebar service: 010's input tile asks the TV viewer to switch to it.
+            Assert.Contains(service, line => line?.Contains("[s/source.layer.hdmi@HDMI2] OnSelected!!!") == true);
+            Assert.Contains(service, line => line?.Contains("ChangeSource - SourceChangeViaTVViewer") == true);
+            // The settings key's request focuses the settings row's first tile; Return runs 006's More tile: the settings app.
+            Assert.Contains(service, line => line?.Contains("CompSettingMore OnSelected") == true);
+            Assert.Contains(service, line => line?.Contains("org.tizen.menu launched!") == true);
         }
 
         [Fact]

@@ -37,7 +37,7 @@ namespace Tests.P011
                     ["TV_SYSTEM_INFO"] = "com.quavilor/featureconf/contextaware.service_enable=1;com.quavilor/featureconf/product.manufacturer=Quavilor",
                 }, "hold Shift_L 20000", "focus", "hold Shift_L 2000", "Up", "hold Shift_L 1500", "screen",
                     "hold Shift_L 6000", "screen", "hold Shift_L 6000", "screen", "hold Shift_L 6000", "screen", "Return", "hold Shift_L 8000",
-                    "Down", "hold Shift_L 1500", "Return", "hold Shift_L 8000", "screen", "quit");
+                    "Down", "hold Shift_L 1500", "Return", "hold Shift_L 8000", "screen", "Return", "hold Shift_L 3000", "quit");
             }, service);
 
             // The page's top banner row holds the home package's setup banner (139's TopBannerSetupView, loaded from its
@@ -57,6 +57,8 @@ namespace Tests.P011
             string last = output.Substring(output.LastIndexOf("Window title="));
             Assert.Contains("PopupBottom name=\"EdenMessage\"", last);
             Assert.Contains("text=\"COM_TV_SID_SMART_HUB_UPDATED_TRY_AGAIN_LATER_KR_SMARTHUB\"", last);
+            // Its OK button's reply reaches the service, over the connection the home's events opened.
+            Assert.Contains(service, line => line?.Contains("Receive DelegateInvokeMsgBoxButtonCB") == true);
         }
     }
 }

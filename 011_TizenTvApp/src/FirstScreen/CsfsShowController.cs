@@ -133,7 +133,7 @@ namespace Tizen.Tv.App.FirstScreen
                     break;
                 // When home launches, first-screen readiness is signalled even if no launch
                 // request ever reached the ready path.
-                case BPIEvent.MAIN_LAUNCHED:
+                case BPIEvent.Show:
                     Singleton<Disclaimer>.GetInstance().CheckDisclaimerRevised();
                     TriggerFirstScreenReady();
                     break;

@@ -1,8 +1,8 @@
 // Stand-in for NUI's application (Tizen.NUI.NUIApplication): CoreApplication's host loop with a
 // window. Run(args) calls OnPreCreate, OnCreate, OnAppControlReceived, OnResume, then the main loop,
 // where a key name is pressed and released on the window (Window.FeedKey) and "screen" prints the
-// window's shown views (a line that is a stand-in's command, MainLoop.AddCommand, runs it); then
-// OnPause and OnTerminate.
+// window's shown views (a line that is a stand-in's command, MainLoop.AddCommand, runs it), and the
+// window's Raise after a Lower resumes the app (OnResume) again; then OnPause and OnTerminate.
 using System;
 using Tizen.Applications;
 
@@ -83,6 +83,8 @@ namespace Tizen.NUI
         protected override void HostPreCreate()
         {
             Window.Instance.SetTransparency(Mode == WindowMode.Transparent);
+            // A raise after a lower brings the app to the foreground again: it is resumed once the caller is done.
+            Window.Instance.RaisedAfterLower = () => MainLoop.AddTimer(0, () => { HostResume(); return false; });
             OnPreCreate();
         }
 

@@ -371,7 +371,21 @@ namespace Tizen.NUI
         /// </summary>
         public Key GetLastKeyEvent() => _lastKeyEvent;
 
-        public void Raise() => StackOrder = 1;
+        /// <summary>
+        /// The window raised after a lower comes back in front: the platform resumes its application (the running
+        /// NUIApplication sets this).
+        /// </summary>
+        internal Action RaisedAfterLower;
+
+        public void Raise()
+        {
+            bool lowered = StackOrder < 0;
+            StackOrder = 1;
+            if (lowered)
+            {
+                RaisedAfterLower?.Invoke();
+            }
+        }
 
         public void Lower() => StackOrder = -1;
 

@@ -106,7 +106,7 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
 
                 CurrentState.pageLoadingCompleted += () =>
                 {
-                    GUIDef.SendBpiEvent(BPIEvent.PAGE_LOADING_COMPLETED);
+                    GUIDef.SendBpiEvent(BPIEvent.PageLoadingCompleted);
                 };
 
                 String path = CheckDBPath(GUIDef.SIDEBAR_PROCESS);

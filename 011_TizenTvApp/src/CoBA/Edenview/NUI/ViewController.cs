@@ -588,7 +588,7 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
                 // from popup to normal focus
                 Singleton.Resolve<WidgetManager>().HideAll();
                 
-                GUIDef.SendBpiEvent(BPIEvent.HIDE_POPUP);
+                GUIDef.SendBpiEvent(BPIEvent.HidePopup);
                 if (CurrentState.Shown)
                 {
                     SetOpacity(1.0f);
@@ -599,7 +599,7 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
             // SHOW_POPUP.
             if (oldFocus.Type != FocusType.Popup && newFocus.Type == FocusType.Popup)
             {
-                GUIDef.SendBpiEvent(BPIEvent.SHOW_POPUP);
+                GUIDef.SendBpiEvent(BPIEvent.ShowPopup);
                 if (newFocus is PopupState ps)
                 {
                     switch (ps.DimType)
@@ -844,6 +844,10 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
                 }
                 break;
 
+            // 140's launcher row pushes its menu's focus (RequestPushFocus, a MenuState) and pops it (RequestPopFocus), its
+            // system list as SPECIAL_FOCUSED_MENU_START_REQUEST / SPECIAL_FOCUSED_MENU_END_REQUEST.
+            case ViewEvent.RequestPopFocus:
+            case ViewEvent.SPECIAL_FOCUSED_MENU_END_REQUEST:
             case ViewEvent.PopFocus:
                 PopFocus();
                 break;
@@ -851,6 +855,8 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
             // 140's rows and page tell their focus state as FocusChanged / SideToContent (its older rows: FocusGained).
             case ViewEvent.FocusChanged:
             case ViewEvent.SideToContent:
+            case ViewEvent.RequestPushFocus:
+            case ViewEvent.SPECIAL_FOCUSED_MENU_START_REQUEST:
             case ViewEvent.FocusGained:
                 // MENU_LAUNCHED is sent only for a menu opened from inside the view; menuRequested
                 // is consumed by the first menu transition either way.
@@ -859,7 +865,7 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
                     //cancel dim and move popup
                     if (!menuRequested)
                     {
-                        GUIDef.SendBpiEvent(BPIEvent.MENU_LAUNCHED);
+                        GUIDef.SendBpiEvent(BPIEvent.ShowMenuByArrow);
                     }
                     menuRequested = false;
                 }
@@ -929,6 +935,8 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
                 }
                 break;
 
+            // The WidgetManager tells its popups' visibility (visible, dim type) as WidgetView.
+            case ViewEvent.WidgetView:
             case ViewEvent.PopupVisibleChange:
                 FSLogger.ErrorC($"visible = {((bool)args.param1 ? "T" : "F")} {(GUIDef.DUMMY_FOCUS ? "T" : "F")}");
 
