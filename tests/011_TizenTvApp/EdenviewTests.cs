@@ -203,9 +203,8 @@ namespace Tests.P011
                 {
                     ["TV_RPCPORT_DIR"] = ports,
                     ["TV_SYSTEM_INFO"] = "com.quavilor/featureconf/contextaware.service_enable=1;com.quavilor/featureconf/product.manufacturer=Quavilor",
-                }, "hold Shift_L 20000", "focus", "hold Shift_L 2000", "Left", "Left", "Left", "Left", "hold Shift_L 1500", "Down", "hold Shift_L 2000",
-                    "Return", "hold Shift_L 3000", "launch FocusToSystemByKey=settings", "hold Shift_L 3000", "Right", "Right", "hold Shift_L 2000",
-                    "Down", "hold Shift_L 2000", "screen", "Return", "hold Shift_L 6000", "quit");
+                }, FirstScreenTests.OnTheMenuPage("launch FocusToSystemByKey=settings", "hold Shift_L 3000", "Right", "Right", "hold Shift_L 2000",
+                    "Down", "hold Shift_L 2000", "screen", "Return", "hold Shift_L 6000", "quit"));
             }, service);
 
             // The settings key focuses the row's first tile (More); Right twice the sleep timer, whose menu Down opens.

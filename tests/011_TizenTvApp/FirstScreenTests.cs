@@ -1,6 +1,7 @@
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Tests.P071;
 using Xunit;
 
@@ -26,6 +27,12 @@ namespace Tests.P011
             ["TV_SYSTEM_INFO"] = "com.quavilor/featureconf/contextaware.service_enable=1;com.quavilor/featureconf/product.manufacturer=Quavilor",
         }, lines);
 
+        /// <summary>
+        /// The input that opens the menu page (the focus in the page, Left to the sidebar, Down to the menu tile, Return), then these lines.
+        /// </summary>
+        internal static string[] OnTheMenuPage(params string[] lines) => new[] { "hold Shift_L 20000", "focus", "hold Shift_L 2000", "Left", "Left",
+            "Left", "Left", "hold Shift_L 1500", "Down", "hold Shift_L 2000", "Return", "hold Shift_L 3000" }.Concat(lines).ToArray();
+
         [Fact]
         public void Keys_MoveFromThePageToTheSidebarAndAlongIt_AndReturnOpensTheSearchComponent()
         {
@@ -49,8 +56,7 @@ namespace Tests.P011
         [Fact]
         public void ReturnOnTheMenuTile_FocusesItsPage_WithTheSourceAndSettingRows()
         {
-            string output = Run("hold Shift_L 20000", "focus", "hold Shift_L 2000", "Left", "Left", "Left", "Left", "hold Shift_L 1500", "Down", "hold Shift_L 2000",
-                "Return", "hold Shift_L 3000", "screen", "quit");
+            string output = Run(OnTheMenuPage("screen", "quit"));
 
             // The sidebar service (070) writes the source (010) and setting (006) packages' rows under the menu; its page lists
             // them and takes the focus.
@@ -74,10 +80,9 @@ namespace Tests.P011
             HomeWorkTests.RunService("Com.Quavilor.TV.Home.Sidebar.dll", db, 3000, new Dictionary<string, string> { ["TV_SOURCES"] = "13=HDMI1;14=HDMI2" }, _ =>
             {
                 HomeWorkTests.WaitForRows(db, rows => rows.Exists(row => row.id == "s/source.layer.hdmi@HDMI2") && rows.Exists(row => row.id == "s/setting.layer.more"));
-                output = Program("hold Shift_L 20000", "focus", "hold Shift_L 2000", "Left", "Left", "Left", "Left", "hold Shift_L 1500", "Down",
-                    "hold Shift_L 2000", "Return", "hold Shift_L 3000", "launch FocusToSystemByKey=source_key", "hold Shift_L 4000", "Right",
+                output = Program(OnTheMenuPage("launch FocusToSystemByKey=source_key", "hold Shift_L 4000", "Right",
                     "hold Shift_L 2000", "screen", "Return", "hold Shift_L 6000", "launch FocusToSystemByKey=settings", "hold Shift_L 4000", "Return",
-                    "hold Shift_L 6000", "quit");
+                    "hold Shift_L 6000", "quit"));
             }, service);
 
             // The Source key's request focuses the first input's tile in the menu page, under the source tile; Right moves to the next.
