@@ -16,6 +16,14 @@ namespace Tests
         {
             Tizen.Internals.NativeLibraryResolver.Register();
             System.Threading.ThreadPool.SetMinThreads(128, 128);
+            // The notification stand-in's shared store: this process's own (the programs it starts share it), no other run's.
+            string notifications = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "notification-tests-" + System.Environment.ProcessId);
+            System.Environment.SetEnvironmentVariable("TV_NOTIFICATION_DIR", notifications);
+            System.AppDomain.CurrentDomain.ProcessExit += (_, _) =>
+            {
+                if (System.IO.Directory.Exists(notifications))
+                    System.IO.Directory.Delete(notifications, true);
+            };
         }
     }
 }

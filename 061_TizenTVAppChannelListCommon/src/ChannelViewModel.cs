@@ -21,7 +21,7 @@ namespace Tizen.TV.App.ChannelList.Common
 
     /// <summary>
     /// Keeps one list of channel items that is both the list view's ItemsSource and the target of
-    /// category changes, so clearing or filling it changes what the view shows.
+    /// category changes; a category change refills it and hands it to the view again.
     /// </summary>
     public class ChannelViewModel
     {
@@ -243,6 +243,8 @@ namespace Tizen.TV.App.ChannelList.Common
                 if (!channelItems.Contains(item))
                     channelItems.Add(item);
             }
+            // A plain list raises no change events, so the view is reset to it by handing it over again.
+            channelListView.ItemsSource = channelItems;
         }
 
         void CategorySelectedEvent(object obj, CategoryEventArgs e)

@@ -460,16 +460,51 @@ namespace Tizen.TV.FLUX.Component
             OnFocusGained();
         }
 
-        private void OnFocusLostEvent(object sender, EventArgs e)
+        // Whether the focus moved on to a part of the component and stays within it.
+        private bool focusWithin;
+
+        // Focus that moves on to a part of the component (a list tile's inner button) stays within it: the
+        // component neither loses it nor gains it again when it comes back, and loses it when it leaves
+        // that part for a view outside the component.
+        internal override void RaiseFocusLost()
         {
-            // Focus that moves on to a part of the component (a list tile's inner button) stays within it.
-            for (View view = FocusManager.Instance.GetCurrentFocusView(); view != null; view = view.GetParent() as View)
+            View current = FocusManager.Instance.GetCurrentFocusView();
+            for (View view = current; view != null; view = view.GetParent() as View)
             {
                 if (view == this)
                 {
+                    focusWithin = true;
+                    if (current != this)
+                    {
+                        current.FocusLost += OnFocusLostWithin;
+                    }
                     return;
                 }
             }
+            focusWithin = false;
+            base.RaiseFocusLost();
+        }
+
+        public override bool HasFocus() => base.HasFocus() || focusWithin;
+
+        internal override void RaiseFocusGained()
+        {
+            bool within = focusWithin;
+            focusWithin = false;
+            if (!within)
+            {
+                base.RaiseFocusGained();
+            }
+        }
+
+        private void OnFocusLostWithin(object sender, EventArgs e)
+        {
+            ((View)sender).FocusLost -= OnFocusLostWithin;
+            RaiseFocusLost();
+        }
+
+        private void OnFocusLostEvent(object sender, EventArgs e)
+        {
             pressed = false;
             okKeyHeld = false;
             UpdateCurrentState();

@@ -466,7 +466,7 @@ namespace Tizen.Tv.App.CoBA.VRView.NUI
                 if (jsd.ContainsKey(id))
                 {
                     jsd[id] = "none";
-                    states = jsd.ToString();
+                    states = jsd.ToJson();
                     CommLogger.Info("cleared states: " + states);
 
                     if (isAsync)

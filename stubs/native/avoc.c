@@ -1,7 +1,11 @@
 /* Stand-in for the TV's libavoc (the picture and sound settings daemon): each setting keeps the last value
- * set (0 until one is set) and a read answers it. Every mode is available: the checks answer success and
- * mark each asked mode visible (1); no signal is ever sent, so a registered callback is never called. */
+ * set (0 until one is set, or the value TV_AVOC gives it: "name=value;...", each named as its avoc_get_<name>,
+ * e.g. "game_mode=1", stored when the library is loaded) and a read answers it. Every mode is available: the
+ * checks answer success and mark each asked mode visible (1); no signal is ever sent, so a registered
+ * callback is never called. */
 #include <pthread.h>
+#include <stdlib.h>
+#include <string.h>
 
 static pthread_mutex_t lock = PTHREAD_MUTEX_INITIALIZER;
 static int picture_mode, sound_mode, game_mode, audio_format, auto_motion, color_space, color_tone, dynamic_contrast, energy_saving;
@@ -58,3 +62,26 @@ int avoc_get_ezcal_status_by_pmode_group(int *modes, int *ezcal, int count)
 long avoc_register_callback(const char *signal, void *callback, void *data) { return 1; }
 long avoc_register_callback_id(const char *signal, void *callback, void *data) { return 1; }
 void avoc_unregister_callback_id(long id) { }
+
+__attribute__((constructor)) static void avoc_seed(void)
+{
+    static const struct { const char *name; int *store; } settings[] = {
+        { "picture_mode", &picture_mode }, { "sound_mode", &sound_mode }, { "game_mode", &game_mode },
+        { "audio_format", &audio_format }, { "auto_motion_plus", &auto_motion }, { "color_space", &color_space },
+        { "color_tone_mode", &color_tone }, { "dynamic_contrast", &dynamic_contrast }, { "energy_saving", &energy_saving },
+    };
+    const char *set = getenv("TV_AVOC");
+    char *copy, *item, *save = NULL;
+    if (!set || !*set)
+        return;
+    copy = strdup(set);
+    for (item = strtok_r(copy, ";", &save); item; item = strtok_r(NULL, ";", &save)) {
+        char *eq = strchr(item, '=');
+        if (eq)
+            *eq = '\0';
+        for (size_t i = 0; eq && i < sizeof settings / sizeof settings[0]; i++)
+            if (strcmp(item, settings[i].name) == 0)
+                *settings[i].store = atoi(eq + 1);
+    }
+    free(copy);
+}

@@ -32,7 +32,7 @@ struct mbr_activity {
 
 static pthread_mutex_t mbr_lock = PTHREAD_MUTEX_INITIALIZER;
 static struct mbr_activity mbr_acts[MBR_MAX_ACTIVITY];
-static int mbr_current = -1;
+static int mbr_current = -2; /* none held: MbrActivityIndex's invalid index (-1 names the current one) */
 static int mbr_last_stb = -1;
 static mbr_event_cb mbr_cbs[MBR_MAX_CALLBACK];
 static void *mbr_cb_data[MBR_MAX_CALLBACK];
@@ -222,7 +222,7 @@ void mbr_remove_activity(int index)
     source = mbr_acts[index].source;
     memset(&mbr_acts[index], 0, sizeof mbr_acts[index]);
     if (mbr_current == index)
-        mbr_current = -1;
+        mbr_current = -2;
     if (mbr_last_stb == index)
         mbr_last_stb = -1;
     pthread_mutex_unlock(&mbr_lock);

@@ -60,6 +60,7 @@ namespace Tests.P002
                 Console.SetError(oldError);
                 Window.Instance.GetDefaultLayer().Children.Clear();
                 TestInput.Ended(typeof(Program).Assembly);
+                TestInput.DropHandlers(typeof(CategoryViewModel), null, typeof(CategoryViewModel).Assembly, "CategoryFocused", "CategorySelected");
             }
             return output.ToString();
         }
@@ -73,14 +74,18 @@ namespace Tests.P002
         }
 
         [Fact]
-        public void ListsComeFromTheTableAndChoosingAChannelTunesAndExits()
+        public void ListsComeFromTheTableDownFromAllShowsTheFavouritesAndChoosingAChannelTunesAndExits()
         {
-            string output = Run("201=7-1;202=9,fav;203=11-2", "focus\nscreen\nDown\nReturn\nscreen\n");
+            string output = Run("201=7-1;202=9,fav;203=11-2", "focus\nscreen\nLeft\nDown\nscreen\nUp\nRight\nDown\nReturn\nscreen\n");
+            string[] screens = output.Split("Window title=");
 
-            Assert.Equal(1, Screens(output));
-            Assert.Contains("text=\"COM_SID_ALL_CHANNELS_ABBRVIATION\"", output);
-            Assert.Contains("text=\"Favorites 1\"", output);
-            Assert.Contains("text=\"11-2\"", output);
+            Assert.Equal(2, Screens(output));
+            Assert.Contains("text=\"COM_SID_ALL_CHANNELS_ABBRVIATION\"", screens[1]);
+            Assert.Contains("text=\"Favorites 1\"", screens[1]);
+            Assert.Contains("text=\"11-2\"", screens[1]);
+            Assert.Contains("text=\"9\"", screens[2]);
+            Assert.DoesNotContain("text=\"7-1\"", screens[2]);
+            Assert.DoesNotContain("text=\"11-2\"", screens[2]);
             Assert.Equal(202ul, TVSUtil.GetCurrentServiceId());
         }
 
@@ -107,8 +112,9 @@ namespace Tests.P002
                 () => FocusManager.Instance.SetCurrentFocusView(layout.EditButton),
                 () => Assert.Same(layout.ChannelList.GetLoadedItemView(0, 0), FocusManager.Instance.GetCurrentFocusView()),
                 () => Vconf.SetInt("db/sysman/rotation_state", 2),
+                () => FocusManager.Instance.SetCurrentFocusView(Window.Instance.GetDefaultLayer().Children.OfType<VerticalChannelListLayout>().Single().EditButton),
             });
-            string edit = Run("401=5;402=6", "focus\n*\nReturn\nDown\nReturn\nscreen\n*\nReturn\nfocus out\nDown\nfocus\n*\n*\nresize 1080 1920\nscreen\nXF86Exit\n", () =>
+            string edit = Run("401=5;402=6", "focus\n*\nReturn\nDown\nReturn\nscreen\n*\nReturn\nfocus out\nDown\nfocus\n*\n*\nresize 1080 1920\nscreen\n*\nReturn\nXF86Exit\n", () =>
             {
                 layout ??= Window.Instance.GetDefaultLayer().Children.OfType<IChannelListLayout>().Single();
                 steps.Dequeue()();
@@ -118,9 +124,10 @@ namespace Tests.P002
             Window.Instance.WindowSize = new Size2D(1920, 1080);
 
             Assert.Equal(0, Screens(back));
-            Assert.Contains("launch request to org.tizen.channel-manager", edit);
-            Assert.Contains("VerticalChannelListLayout", edit);
-            Assert.Contains("text=\"SID_CABLE_KR_DTV\"", edit);
+            string portrait = edit.Substring(edit.IndexOf("VerticalChannelListLayout"));
+            Assert.Equal(2, edit.Split("launch request to org.tizen.channel-manager").Length - 1);
+            Assert.Contains("text=\"SID_CABLE_KR_DTV\"", portrait);
+            Assert.Contains("text=\"TV_SID_EDIT_CHANNELS\"", portrait);
             Assert.Equal(2, edit.Split("[BEGIN] LoadCategories").Length - 1);
         }
     }

@@ -19,14 +19,12 @@ namespace Tests.P011
         private const string MediaDb = "/home/owner/apps_rw/com.quavilor.tv.home.media/shared/trusted/sqlite.db";
 
         /// <summary>
-        /// The home starts on the sidebar's rows (070) and shows the default category's page; its edit arrows are frames of
-        /// the platform's common resource folder.
+        /// The home starts on the sidebar's rows (070) and shows the default category's page.
         /// </summary>
         internal static void WriteSidebarRows()
         {
             HomeWorkTests.RunService("Com.Quavilor.TV.Home.Sidebar.dll", SidebarDb, 3000, null,
                 _ => HomeWorkTests.WaitForRows(SidebarDb, rows => rows.Exists(row => row.id == "d/media.category")));
-            TestInput.CommonFrames("i_icon_arrow_s", 1);
         }
 
         /// <summary>
@@ -191,7 +189,6 @@ namespace Tests.P011
         {
             string ports = Path.Combine(Path.GetTempPath(), "rpcport-p011-setmenu");
             Directory.CreateDirectory(ports);
-            TestInput.CommonFrames("i_img_pagination_nf", 1);
             WriteServiceRows();
             var service = new System.Collections.Concurrent.ConcurrentQueue<string>();
             string output = null;

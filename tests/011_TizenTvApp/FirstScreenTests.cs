@@ -69,10 +69,9 @@ namespace Tests.P011
         [Fact]
         public void SourceAndSettingKeys_FocusTheirTilesInTheMenuPage_AndReturnRunsTheirComponentsInTheSidebarService()
         {
-            // The source service is up (the file it makes); the settings row's pagination dots are common frames.
+            // The source service is up (the file it makes).
             Directory.CreateDirectory("/run/user/5001");
             File.WriteAllText("/run/user/5001/source_service_ready", "");
-            TestInput.CommonFrames("i_img_pagination_nf", 1);
             EdenviewTests.WriteServiceRows();
             var service = new ConcurrentQueue<string>();
             string output = null, db = "/home/owner/apps_rw/com.quavilor.tv.home.sidebar/shared/trusted/sqlite.db";

@@ -21,15 +21,6 @@ namespace Tests.P068
     {
         private const string Native = "message org.tizen.wizard WizardPort ";
 
-        public WizardTests()
-        {
-            // The step indicator's arrows load the platform's common frame folders.
-            foreach (string name in new[] { "i_icon_arrow_m", "i_icon_arrow_s", "i_img_stepindicator_checked" })
-            {
-                TestInput.CommonFrames(name, 2);
-            }
-        }
-
         /// <summary>
         /// Runs the wizard with steps of input: the first is sent at once, each later one (after the log
         /// text before it) once the wizard has logged that text; the input ends after the last.
@@ -210,6 +201,8 @@ namespace Tests.P068
             {
                 Assert.Contains("> Command : " + command, log);
             }
+            // The background music, started with the pages, is stopped and its player torn down.
+            Assert.Contains("BGM destroy success!", log);
         }
 
         // Job 2: the hotplug activity is loaded from its package's built DLL (through the registry)
@@ -270,8 +263,8 @@ namespace Tests.P068
             Assert.Contains("> Command : exit_app", log);
         }
 
-        // Job 2: two set-top boxes bring the choice popup; choosing the first tile stores its HDMI
-        // source as the MBR plug-and-play source (vconf db/mbr/pnpsource).
+        // Job 2: two set-top boxes bring the choice popup with their detected names; choosing the first
+        // tile stores its HDMI source and name as the MBR plug-and-play source (vconf db/mbr/pnpsource).
         [Fact]
         public void MultipleSetTopBoxesChoicePopupStoresTheChosenSource()
         {
@@ -282,6 +275,8 @@ namespace Tests.P068
             Assert.Contains("text=\"TV_SID_OOBE_CHOOSE_A_TV_SOURCE\"", popup);
             Assert.Equal(2, popup.Split("ImageTileBottom name=").Length - 1);
             Assert.Contains("set mbrPnpSource:13", popup);
+            Assert.Contains("set mbrPnpMsoName:Cable A", popup);
+            Assert.DoesNotContain("text=\"Unknown\"", popup);
         }
 
         // Job 3: XF86Exit exits any wizard but the OOBE (PNP_SETUP) one.

@@ -35,9 +35,6 @@ namespace Tests.P074
 
         public NotificationAppTests()
         {
-            CommonFrames("i_img_switch_nf", 51);
-            CommonFrames("i_img_checkbox_unchecked", 1);
-            CommonFrames("i_img_checkbox_checked", 1);
             // The TV shows notifications (visualize on); nothing is posted yet.
             Vconf.SetInt("memory/global-notification/visualize", 1);
             NotificationListenerManager.DeleteAll();
@@ -119,22 +116,25 @@ namespace Tests.P074
         }
 
         [Fact]
-        public void CenterListsTheStoredNotificationsDownAndReturnOpenTheNextRowAndBackClosesIt()
+        public void CenterListsTheStoredNotificationsDownAndReturnOpenTheNextRowTheFocusMovesOnAndBackClosesIt()
         {
             NotificationManager.Post(WithOpenButton("First"));
             NotificationManager.Post(WithOpenButton("Second"));
+            NotificationManager.Post(WithOpenButton("Third"));
 
-            string output = Run(new[] { "view=center" }, null, "screen", "Down", "Return", "screen", "XF86Back", "screen");
+            string output = Run(new[] { "view=center" }, null, "screen", "Down", "Return", "screen", "Return", "screen", "XF86Back", "screen");
 
             string[] screens = Screens(output);
             Assert.Contains("text=\"First\"", screens[0]);
             Assert.Contains("text=\"Second\"", screens[0]);
             // The top row has the focus; Down moves to the next row and Return opens it (its app is
-            // launched and the notification deleted).
+            // launched and the notification deleted); the focus moves on to the row before it, which
+            // the next Return opens too.
             Assert.Contains("launch request to com.quavilor.tv.appinfoviewer", output);
-            Assert.Equal("First", Assert.Single(NotificationListenerManager.GetList()).Title);
+            Assert.Equal("Third", Assert.Single(NotificationListenerManager.GetList()).Title);
             Assert.DoesNotContain("text=\"Second\"", screens[1]);
-            Assert.DoesNotContain("NotificationCenterView", screens[2]);
+            Assert.DoesNotContain("text=\"First\"", screens[2]);
+            Assert.DoesNotContain("NotificationCenterView", screens[3]);
         }
 
         [Fact]
@@ -171,6 +171,16 @@ namespace Tests.P074
             Vconf.GetBool("db/notification_service/allow_sound", out bool soundAfter);
             Assert.Equal(!soundBefore, soundAfter);
             Assert.Contains("serviceid : org.example.svc", output);
+        }
+
+        [Fact]
+        public void SettingOpenedByTheLaunchThatStartsTheAppFocusesTheNamedService()
+        {
+            // Return flips the focused tile: the service, not the sound switch.
+            string output = Run(new[] { "service_register={\"service_id\":\"org.example.first\",\"service_name\":\"First service\",\"service_icon\":\"/tmp/first.png\"}",
+                "view=setting", "focus_to=org.example.first" }, null, "Return");
+
+            Assert.Contains("serviceid : org.example.first", output);
         }
 
         [Fact]

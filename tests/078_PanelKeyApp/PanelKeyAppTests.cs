@@ -12,7 +12,6 @@ using Tizen.TV.Broadcast.TVService.Types;
 using Tizen.TV.FLUX;
 using Tizen.TV.Service.SourceList;
 using Tizen.TV.System;
-using Tizen.TV.System.Avoc;
 using Tizen.TV.System.DisplayRotator;
 using Tizen.TV.System.Manager;
 using Xunit;
@@ -162,20 +161,29 @@ namespace Tests.P078
         {
             // A non-smart game monitor: its menu has Settings (held: game settings) and Eye saver.
             // The game settings open over the TV viewer showing an external input in a game mode.
+            const string Monitor = Five + ";com.quavilor/featureconf/product.non_smart_feature_support=1;com.quavilor/featureconf/product.is_game_screen_monitor=1";
+            const string Keys = "XF86PanelUp\nhold XF86PanelExit 700\nXF86PanelDown\nXF86PanelPlus\nXF86PanelEnter\nscreen\n";
             Vconf.SetString("memory/tv-viewer/viewer_state", "resume");
-            Avocd.AvocSetGameMode(LibavocEnum.AvocSaveTypee.Settings, LibavocEnum.AvocGameModee.AvocGameModeOn);
             int before = CurrentSource();
             SourceList.SetSourceDetectedNameAndDeviceType((int)Source.DVI1, "DVI", 0, -1);
             SourceList.ChangeSource((int)Source.DVI1);
 
-            // Up to Settings and hold Exit; Down, Plus to Eye saver and Enter.
-            string output = RunModel(Five + ";com.quavilor/featureconf/product.non_smart_feature_support=1;com.quavilor/featureconf/product.is_game_screen_monitor=1",
-                "XF86PanelUp\nhold XF86PanelExit 700\nXF86PanelDown\nXF86PanelPlus\nXF86PanelEnter\nscreen\n", "cmd=XF86PanelEnter");
-            Avocd.AvocSetGameMode(LibavocEnum.AvocSaveTypee.Settings, LibavocEnum.AvocGameModee.Off);
+            // Up to Settings and hold Exit; Down, Plus to Eye saver and Enter. Game mode is off, as the avoc stand-in starts.
+            string output = RunModel(Monitor, Keys, "cmd=XF86PanelEnter");
             Vconf.SetString("memory/tv-viewer/viewer_state", "");
             if (before >= 0) SourceList.ChangeSource(before);
+            // Game mode on from the start (TV_AVOC), in a process of its own: the game key goes to the virtual key device.
+            string keyLog = Path.Combine(Path.GetTempPath(), "p078-keys-" + Guid.NewGuid());
+            TestInput.RunProgram("PanelKeyApp.TizenTV", new[] { "cmd=XF86PanelEnter" }, new Dictionary<string, string>
+            {
+                ["TV_SYSTEM_INFO"] = Monitor, ["TV_VCONF"] = "memory/tv-viewer/viewer_state=s:resume", ["TV_SOURCES"] = "20=DVI",
+                ["TV_AVOC"] = "game_mode=1", ["TV_VIRTUAL_KEY_LOG"] = keyLog,
+            }, Keys);
+            string[] sent = File.ReadAllLines(keyLog);
+            File.Delete(keyLog);
 
-            Assert.Contains("send key 571 to launch game setting app", output);
+            Assert.Contains("not game item enabled, can not launch game setting app", output);
+            Assert.Equal(new[] { "571 0", "571 1" }, sent);
             Assert.Contains("EyeSaverMode clicked", output);
             Assert.Contains("launch request to org.tizen.menu (http://tizen.org/appcontrol/operation/default) type=sm-eyesaver-mode", output);
             Assert.DoesNotContain("Window title", output);

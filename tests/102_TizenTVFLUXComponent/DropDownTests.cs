@@ -15,8 +15,6 @@ namespace Tests.P102
         private static ButtonDropDown MakeDropDown(List<ListBase.ItemClickEventArgs> reported)
         {
             ComponentEntry.Initialize();
-            // the platform's common arrow frames, which the drop-down's indicator loads
-            CommonFrames("i_img_buttonarrow_01", 1);
             ButtonDropDown button = new ButtonDropDown("C_ButtonDropdown_01") { Text = "Air" };
             button.ListOptionType = ButtonDropDown.ListOptionTypes.Type01;
             button.ListOptionItemHeight = 9;

@@ -18,12 +18,6 @@ namespace Tests.P102
             Frames(1100);
         }
 
-        // The platform's common frame folder the banners' pagination dots load their images from.
-        private static void PaginationFrames()
-        {
-            CommonFrames("i_img_pagination_nf", 1);
-        }
-
         private static T Shown<T>(T view, View focus) where T : View
         {
             Window.Instance.Add(view);
@@ -77,7 +71,6 @@ namespace Tests.P102
         private static Banner ShownBanner(List<int> moves)
         {
             ComponentEntry.Initialize();
-            PaginationFrames();
             Banner banner = new Banner("P_Banner_01") { UnitSizeWidth = 100, UnitSizeHeight = 40 };
             for (int i = 0; i < 3; i++)
             {
@@ -137,7 +130,6 @@ namespace Tests.P102
         public void FullBannerStopsAtItsEndsAndHidesTheArrowThatLeadsNowhere()
         {
             ComponentEntry.Initialize();
-            PaginationFrames();
             FullBanner banner = new FullBanner("P_FullBanner_01") { UnitSizeWidth = 100, UnitSizeHeight = 40 };
             for (int i = 0; i < 3; i++)
             {
@@ -181,7 +173,6 @@ namespace Tests.P102
         public void ButtonBannerLoopsWithLeftRightAndItsPaginationFollows()
         {
             ComponentEntry.Initialize();
-            PaginationFrames();
             ButtonBanner banner = new ButtonBanner("P_ButtonBanner_01") { UnitSizeWidth = 100, UnitSizeHeight = 40 };
             for (int i = 0; i < 3; i++)
             {
@@ -222,7 +213,6 @@ namespace Tests.P102
         public void GalleryBannerMovesWithLeftRightAndReturnReportsTheFocusedItem()
         {
             ComponentEntry.Initialize();
-            PaginationFrames();
             GalleryBanner banner = new GalleryBanner(new Gallery(), "P_GalleryBanner_01") { UnitSizeWidth = 100, UnitSizeHeight = 40 };
             var pressed = new List<int>();
             banner.ItemPressedEvent += (s, index) => pressed.Add(index);

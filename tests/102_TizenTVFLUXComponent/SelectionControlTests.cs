@@ -96,7 +96,6 @@ namespace Tests.P102
         [Fact]
         public void ADisabledSelectionSwallowsReturnWithoutToggling()
         {
-            CommonFrames("i_img_switch_nf", 51);
             var reported = new List<bool>();
             int parentSaw = 0;
             try
@@ -123,8 +122,6 @@ namespace Tests.P102
         [Fact]
         public void CheckedSetByTheProgramIsReportedOnlyWhenItChanges()
         {
-            CommonFrames("i_img_checkbox_unchecked", 1);
-            CommonFrames("i_img_checkbox_checked", 1);
             var reported = new List<bool>();
             CheckBox box = new CheckBox();
             box.StateChangeEvent += (s, e) => reported.Add(e.CheckState);

@@ -11,12 +11,12 @@ namespace Tests.P102
     [Collection("NUI focus")] // these tests move the one window's focus, so they run one at a time
     public class ValueControlTests
     {
-        // The controls are built through 102's presets, which load the platform's common frame folders
-        // (one png per frame).
+        // The controls are built through 102's presets; the handle, progress circle and step indicator
+        // show frames by index, so their common frame folders get 61 (one png per frame).
         public ValueControlTests()
         {
             ComponentEntry.Initialize();
-            foreach (string name in new[] { "i_icon_arrow_s", "i_icon_arrow_m", "i_img_handle_nf", "i_img_buttonarrow_01", "i_img_progresscircle_01_m", "i_img_stepindicator_checked", "i_img_pagination_nf" })
+            foreach (string name in new[] { "i_img_handle_nf", "i_img_progresscircle_01_m", "i_img_stepindicator_checked" })
             {
                 CommonFrames(name, 61);
             }

@@ -20,8 +20,6 @@ namespace Tests.P142
         [Fact]
         public void DisabledSettings_ShowTheirToastAndMessageBox()
         {
-            TestInput.CommonFrames("i_img_pagination_nf", 1);
-            TestInput.CommonFrames("i_icon_arrow_s", 61);
             var start = new ProcessStartInfo(Path.Combine(AppContext.BaseDirectory, "Com.Quavilor.TV.VirtualRemote"), "type=SETTING") { RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true };
             start.Environment["TV_SETTINGS_DISABLED"] = "sleeptimer;sound-mode";
             var output = new StringBuilder();

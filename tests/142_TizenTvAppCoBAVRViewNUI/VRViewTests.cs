@@ -47,6 +47,10 @@ namespace Tests.P142
             Assert.Contains("CustomButton name=\"NUM0_BTN\"", pin);
             Assert.Contains("CustomButton name=\"DONE_BTN\"", pin);
 
+            // With no set-top box (no MBR activity held) the default number pad is the TV's channel pad, with the minus key.
+            string zapping = Run(new[] { "type=NUM_DEFAULT" }, "", "hold Shift_L 3000", "screen");
+            Assert.Contains("CustomButton name=\"MINUS_BTN\"", zapping);
+
             string unknown = Run(new[] { "type=NOT_A_PAD" }, "", Wait, "screen");
             Assert.Contains("RootLayout", unknown);
             Assert.DoesNotContain("CustomButton", unknown);
@@ -80,9 +84,6 @@ namespace Tests.P142
         [Fact]
         public void SettingsPad_ShowsTheQuickSettingsLayers_AndMovesOneInEditMode()
         {
-            // The tiles' page dots and the list's move arrows are the platform's common frames.
-            TestInput.CommonFrames("i_img_pagination_nf", 1);
-            TestInput.CommonFrames("i_icon_arrow_s", 61);
             // The engine loads s/firstscreen's child s/setting (006's package) and hands its layers to the pad. Right focuses
             // picture mode (after More); a long Return starts the move, Right moves it past the sleep timer, Return commits it:
             // 006 saves the order and reloads its row, and the pad shows the row as 006 now orders it.
@@ -90,6 +91,17 @@ namespace Tests.P142
             Assert.Equal(new[] { "SID_PICTURE_MODE", "SID_SLEEP_TIMER", "SID_SOUND_MODE", "SID_CAPTION", "SID_PCM" }, screens[0]);
             Assert.Equal(new[] { "SID_SLEEP_TIMER", "SID_PICTURE_MODE", "SID_SOUND_MODE", "SID_CAPTION", "SID_PCM" }, screens[1]);
             Assert.Equal(screens[1], screens[2]);
+        }
+
+        [Fact]
+        public void NumberPad_UpFromTheTopRowOpensTheSettingsPad_BackClosesIt()
+        {
+            // Up on the number pad's top row stores its state and has the platform relaunch VRView with the settings pad
+            // (the "launch" line is that relaunch); Back closes the settings pad (the window hides).
+            string output = Run(new[] { "type=NUM_DEFAULT" }, "", Wait, "Up", "launch type=SETTING launch_mode=more_key", Wait, "screen", "XF86Back", Wait, "screen");
+            string[] windows = output.Split('\n').Where(line => line.StartsWith("Window title")).ToArray();
+            Assert.Contains("SID_PICTURE_MODE", Tiles(output)[0]);
+            Assert.Equal(new[] { false, true }, windows.Select(window => window.EndsWith(" hidden")));
         }
 
         [Fact]

@@ -218,7 +218,7 @@ namespace Com.Quavilor.TV.NotificationApp.Views
         // This will trigger just after base class's OnFocusGained() and before the dim is removed from the view
         protected override void OnFocusGained()
         {
-            popup.SetFocusTo(null);
+            popup.SetFocusTo(serviceNameToFocus);
             AppStatus.CurrentStatus = AppStatus.StatusValue.Setting;
         }
 

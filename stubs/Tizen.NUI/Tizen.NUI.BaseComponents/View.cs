@@ -528,7 +528,7 @@ namespace Tizen.NUI.BaseComponents
 
         public View Parent => ParentContainer as View;
 
-        public bool HasFocus() => FocusManager.Instance.GetCurrentFocusView() == this;
+        public virtual bool HasFocus() => FocusManager.Instance.GetCurrentFocusView() == this;
 
         private float _rotationDegrees;
 
@@ -570,9 +570,9 @@ namespace Tizen.NUI.BaseComponents
             return ReturnEvents.EmitAll(TouchEvent, this, () => new TouchEventArgs { Touch = touch });
         }
 
-        internal void RaiseFocusGained() => FocusGained?.Invoke(this, EventArgs.Empty);
+        internal virtual void RaiseFocusGained() => FocusGained?.Invoke(this, EventArgs.Empty);
 
-        internal void RaiseFocusLost() => FocusLost?.Invoke(this, EventArgs.Empty);
+        internal virtual void RaiseFocusLost() => FocusLost?.Invoke(this, EventArgs.Empty);
 
         /// <summary>
         /// The colour the view is mixed with.

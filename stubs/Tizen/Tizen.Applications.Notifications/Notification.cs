@@ -1,7 +1,10 @@
 // Stand-in for the Tizen platform's notification (Tizen.Applications.Notifications.Notification):
-// its texts, images, time, styles and extra data; NotificationManager keeps posted copies.
+// its texts, images, time, styles and extra data; NotificationManager keeps posted copies (as JSON in the shared store).
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using System.Text.Json;
+using System.Text.Json.Nodes;
 
 namespace Tizen.Applications.Notifications
 {
@@ -98,6 +101,82 @@ namespace Tizen.Applications.Notifications
                 copy._extraData[item.Key] = bundle;
             }
             return copy;
+        }
+
+        /// <summary>
+        /// The posted notification as the shared store's file holds it.
+        /// </summary>
+        internal string ToJson()
+        {
+            ActiveStyle style = GetStyle<ActiveStyle>();
+            return JsonSerializer.Serialize(new
+            {
+                UniqueNumber, AppID, Tag, Title, Content, Icon, SubIcon, IsOngoing, TimeStamp, IsVisible,
+                Progress = Progress == null ? null : new { Category = (int)Progress.Category, Progress.ProgressCurrent, Progress.ProgressMax },
+                ExtraData = _extraData.ToDictionary(e => e.Key, e => e.Value.Keys.Where(k => e.Value.TryGetItem(k, out string _)).ToDictionary(k => k, k => (string)e.Value.GetItem(k))),
+                Style = style == null ? null : new
+                {
+                    style.IsAutoRemove, DefaultButton = (int)style.DefaultButton, style.HideTimeout, style.DeleteTimeout,
+                    Buttons = style.Buttons.ConvertAll(b => new
+                    {
+                        Index = (int)b.Index, b.Text,
+                        Action = b.Action == null ? null : new { b.Action.ApplicationId, b.Action.Operation, b.Action.Uri, ExtraData = b.Action.ExtraData.GetKeys().ToDictionary(k => k, k => b.Action.ExtraData.Get(k)) },
+                    }),
+                },
+            });
+        }
+
+        /// <summary>
+        /// The notification that ToJson wrote.
+        /// </summary>
+        internal static Notification FromJson(string text)
+        {
+            JsonNode json = JsonNode.Parse(text);
+            var notification = new Notification
+            {
+                UniqueNumber = (int)json["UniqueNumber"], AppID = (string)json["AppID"], Tag = (string)json["Tag"], Title = (string)json["Title"],
+                Content = (string)json["Content"], Icon = (string)json["Icon"], SubIcon = (string)json["SubIcon"], IsOngoing = (bool)json["IsOngoing"],
+                TimeStamp = (DateTime)json["TimeStamp"], IsVisible = (bool)json["IsVisible"],
+            };
+            JsonNode progress = json["Progress"];
+            if (progress != null)
+            {
+                notification.Progress = new ProgressType((ProgressCategory)(int)progress["Category"], (double)progress["ProgressCurrent"], (double)progress["ProgressMax"]);
+            }
+            foreach (var item in json["ExtraData"].AsObject())
+            {
+                var bundle = new Bundle();
+                foreach (var entry in item.Value.AsObject())
+                {
+                    bundle.AddItem(entry.Key, (string)entry.Value);
+                }
+                notification._extraData[item.Key] = bundle;
+            }
+            JsonNode style = json["Style"];
+            if (style != null)
+            {
+                var active = new ActiveStyle { IsAutoRemove = (bool)style["IsAutoRemove"], DefaultButton = (ButtonIndex)(int)style["DefaultButton"] };
+                active.SetRemoveTime((int)style["HideTimeout"], (int)style["DeleteTimeout"]);
+                foreach (JsonNode button in style["Buttons"].AsArray())
+                {
+                    JsonNode action = button["Action"];
+                    var appControl = action == null ? null : new AppControl { ApplicationId = (string)action["ApplicationId"], Operation = (string)action["Operation"], Uri = (string)action["Uri"] };
+                    foreach (var extra in action?["ExtraData"].AsObject() ?? new JsonObject())
+                    {
+                        if (extra.Value is JsonArray list)
+                        {
+                            appControl.ExtraData.Add(extra.Key, list.Select(v => (string)v));
+                        }
+                        else
+                        {
+                            appControl.ExtraData.Add(extra.Key, (string)extra.Value);
+                        }
+                    }
+                    active.AddButtonAction(new ButtonAction { Index = (ButtonIndex)(int)button["Index"], Text = (string)button["Text"], Action = appControl });
+                }
+                notification.AddStyle(active);
+            }
+            return notification;
         }
 
         public void Dispose()

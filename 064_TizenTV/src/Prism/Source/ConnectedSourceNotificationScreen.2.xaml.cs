@@ -7,11 +7,7 @@ using Tizen.TV.Service.Wizard;
 
 namespace Tizen.TV.Prism.Source
 {
-    /// <summary>
-    /// Value type: copies share the same baseLayout instance but not the field values, so setItem
-    /// on a copy updates the shared tile while the original's fields stay stale.
-    /// </summary>
-    public struct SourceLayout
+    public class SourceLayout
     {
         public Component_L_FlexV_D66A8041 baseLayout;
         public int nSourceType;
@@ -38,7 +34,6 @@ namespace Tizen.TV.Prism.Source
         public void showLoading()
         {
             FSLogger.Info("Source Layout Show Loading");
-            // Null-conditional because a default(SourceLayout) has no baseLayout.
             baseLayout?.ShowLoading();
         }
 

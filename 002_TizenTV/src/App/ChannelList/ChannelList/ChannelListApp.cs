@@ -96,16 +96,23 @@ namespace Tizen.TV.App.ChannelList.ChannelList
                 return;
             }
 
-            antennaViewModel = new AntennaViewModel(currentChannelListLayout.AntennaButton);
-            antennaViewModel.AntennaChanged += AntennaChangedEvent;
-
             SetViews();
-            // These handlers go only on the layout active at creation. A layout built later by a
-            // resize gets no sort or edit handlers.
-            currentChannelListLayout.SortButton.KeyEvent += SortButtonClicked;
-            currentChannelListLayout.EditButton.KeyEvent += EditButtonClicked;
-            currentChannelListLayout.EditButton.Text = TextResources.Resources.TV_SID_EDIT_CHANNELS;
+            SetButtons(currentChannelListLayout);
             Logger.Debug($"------------- end");
+        }
+
+        /// <summary>
+        /// Binds the antenna, sort and edit buttons of a layout; runs for the layout active at
+        /// creation and again for the one a turn shows (a layout shown again is bound a second
+        /// time, as SetViews binds its lists).
+        /// </summary>
+        private void SetButtons(IChannelListLayout layout)
+        {
+            antennaViewModel = new AntennaViewModel(layout.AntennaButton);
+            antennaViewModel.AntennaChanged += AntennaChangedEvent;
+            layout.SortButton.KeyEvent += SortButtonClicked;
+            layout.EditButton.KeyEvent += EditButtonClicked;
+            layout.EditButton.Text = TextResources.Resources.TV_SID_EDIT_CHANNELS;
         }
 
 
@@ -268,6 +275,8 @@ namespace Tizen.TV.App.ChannelList.ChannelList
             {
                 Logger.Debug("Changed");
                 SetViews();
+                SetButtons(GetChannelListLayout());
+                antennaViewModel.LoadAntenna();
                 // The newly shown list has no focus, so it is moved back to the current channel.
                 channelViewModel.SetFocusToCurrentChannel();
             }
