@@ -434,15 +434,16 @@ namespace Tizen.TV.FLUX.Component
         // runs a custom view's OnKey): a popup's button handler that takes Return raises no Execute,
         // nor does a press a handler took (a toggle button that steps on the press), one that
         // moved the focus away or one on a disabled component. A list's item is clicked by its list
-        // on the press ("Click"); its Execute comes from pointer input only, and the release goes on
-        // to the list's own key handlers.
+        // on the press ("Click") (103's NList, which holds the focus for its items, clicks its focused
+        // one itself); its Execute comes from pointer input only, and the release goes on to the
+        // list's own key handlers.
         internal override bool OnKeyAfterHandlers(Key key)
         {
             okKeyHeld |= key.KeyPressedName == "Return" && key.State == Key.StateType.Down && HasFocus() && !disabled && !IsListItem();
             return OnKey(key);
         }
 
-        private bool IsListItem()
+        internal virtual bool IsListItem()
         {
             for (View view = GetParent() as View; view != null; view = view.GetParent() as View)
             {

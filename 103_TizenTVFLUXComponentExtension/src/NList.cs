@@ -2189,6 +2189,9 @@ namespace Tizen.TV.FLUX.Component.Extension
             return false;
         }
 
+        // Return clicks the focused item on the press (ItemKeyEvent); the list's Execute comes from pointer input only.
+        internal override bool IsListItem() => true;
+
         /// <summary>
         /// Returns true when the key moved focus. Returns false at a non-looping edge, so the key
         /// can move focus out of the list.

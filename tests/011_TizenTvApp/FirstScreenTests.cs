@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
@@ -75,8 +76,12 @@ namespace Tests.P011
             EdenviewTests.WriteServiceRows();
             var service = new ConcurrentQueue<string>();
             string output = null, db = "/home/owner/apps_rw/com.quavilor.tv.home.sidebar/shared/trusted/sqlite.db";
-            // The sidebar service (070), with two inputs detected, runs beside the home: the menu page's tiles are its rows.
-            HomeWorkTests.RunService("Com.Quavilor.TV.Home.Sidebar.dll", db, 3000, new Dictionary<string, string> { ["TV_SOURCES"] = "13=HDMI1;14=HDMI2" }, _ =>
+            // The sidebar service (070), with two inputs detected, runs beside the home from its own build output (not the
+            // tests', which holds every package's dependencies), the TV viewer in its registry: the menu page's tiles are its rows.
+            string own = Environment.GetEnvironmentVariable("TV_OUT") is string o && o != "" ? Path.Combine(o, "bin/070_ComQuavilorTVHomeSidebar/Debug/net10.0")
+                : Path.Combine(AppContext.BaseDirectory, "../../../../070_ComQuavilorTVHomeSidebar/bin/Debug/net10.0"), registry = Path.Combine(Path.GetTempPath(), "p011-sidebar-apps.json");
+            File.WriteAllText(registry, "[ { \"id\": \"org.tizen.tv-viewer\" }," + File.ReadAllText(Path.Combine(own, "applications.json")).TrimStart().Substring(1));
+            HomeWorkTests.RunService(Path.Combine(own, "Com.Quavilor.TV.Home.Sidebar.dll"), db, 3000, new Dictionary<string, string> { ["TV_SOURCES"] = "13=HDMI1;14=HDMI2", ["TV_APPLICATIONS"] = registry }, _ =>
             {
                 HomeWorkTests.WaitForRows(db, rows => rows.Exists(row => row.id == "s/source.layer.hdmi@HDMI2") && rows.Exists(row => row.id == "s/setting.layer.more"));
                 output = Program(OnTheMenuPage("launch FocusToSystemByKey=source_key", "hold Shift_L 4000", "Right",
@@ -89,7 +94,7 @@ namespace Tests.P011
             Assert.Contains("text=\"TV_SID_EDEN_SOURCES\"", output);
             // Return sends the select to the sidebar service: 010's input tile asks the TV viewer to switch to it.
             Assert.Contains(service, line => line?.Contains("[s/source.layer.hdmi@HDMI2] OnSelected!!!") == true);
-            Assert.Contains(service, line => line?.Contains("ChangeSource - SourceChangeViaTVViewer") == true);
+            Assert.Contains(service, line => line?.Contains("launch request to org.tizen.tv-viewer () change_source=14 sourceType=14 sourceName=HDMI2") == true);
             // The settings key's request focuses the settings row's first tile; Return runs 006's More tile: the settings app.
             Assert.Contains(service, line => line?.Contains("CompSettingMore OnSelected") == true);
             Assert.Contains(service, line => line?.Contains("org.tizen.menu launched!") == true);

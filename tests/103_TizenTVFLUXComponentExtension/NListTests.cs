@@ -62,7 +62,9 @@ namespace Tests.P103
                 list.GetFocusedItemIndex(out group, out item);
                 Assert.Equal((0, 0), (group, item));
 
+                // Return clicks the focused item once: on the press, not again as an Execute on the release.
                 Window.Instance.FeedKey(new Key("Return", Key.StateType.Down));
+                Window.Instance.FeedKey(new Key("Return", Key.StateType.Up));
                 Assert.Equal("Click", clicks.Single().Type);
                 Assert.Equal(0, clicks.Single().ItemIndex);
             }
