@@ -69,7 +69,7 @@ namespace Example
         private static void Main(string[] args)
         {
             new ContentSharingClient().Run(args);
-            // The platform ends the app's process with its main loop (the engine's worker threads never end).
+            // The platform ends the app's process with its main loop (121's command monitors are threads that never end).
             Environment.Exit(0);
         }
     }
