@@ -34,7 +34,7 @@ namespace Tizen.TV.Service.ViewPlugin
 
         public static void Finish()
         {
-
+            Singleton<CompEventHandler>.GetInstance().Finish();
         }
     }
 }

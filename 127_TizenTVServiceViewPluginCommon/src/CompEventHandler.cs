@@ -39,6 +39,16 @@ namespace Tizen.TV.Service.ViewPlugin.Common
             sem.Release();
         }
 
+        /// <summary>
+        /// Ends the thread as the finalizer would; the singleton is never collected, so the view
+        /// plugins' Finish calls it when the host quits (the thread would keep its process).
+        /// </summary>
+        internal void Finish()
+        {
+            escape = true;
+            sem.Release();
+        }
+
         internal bool NeedToStore(IPCEvent ipcEvent)
         {
             switch (ipcEvent)

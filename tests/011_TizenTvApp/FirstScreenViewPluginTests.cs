@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
+using System.Threading;
+using System.Threading.Tasks;
 using Tests.P071;
 using Xunit;
 
@@ -59,6 +61,33 @@ namespace Tests.P011
             Assert.Contains("text=\"COM_TV_SID_SMART_HUB_UPDATED_TRY_AGAIN_LATER_KR_SMARTHUB\"", last);
             // Its OK button's reply reaches the service, over the connection the home's events opened.
             Assert.Contains(service, line => line?.Contains("Receive DelegateInvokeMsgBoxButtonCB") == true);
+        }
+
+        [Fact]
+        public void Quit_EndsTheHome_AfterTheMediaServiceItWasConnectedToHasEnded()
+        {
+            string ports = Path.Combine(Path.GetTempPath(), "rpcport-p011-quit");
+            Directory.CreateDirectory(ports);
+            EdenviewTests.WriteSidebarRows();
+            var service = new ConcurrentQueue<string>();
+            Task<string> home = null;
+            HomeWorkTests.RunService("Com.Quavilor.TV.Home.Media.dll", MediaDb, 3000, new Dictionary<string, string>
+            {
+                ["TV_RPCPORT_DIR"] = ports, ["TV_VCONF"] = "memory/eden/share_firstscreen_done=i:1;memory/volt/smarthub_reset_state=i:1",
+            }, _ =>
+            {
+                HomeWorkTests.WaitForRows(MediaDb, rows => rows.Exists(row => row.id == "d/topbanner.setup"));
+                home = Task.Run(() => TestInput.RunProgram("Tizen.Tv.App.FirstScreen", new string[0], new Dictionary<string, string>
+                {
+                    ["TV_RPCPORT_DIR"] = ports,
+                    ["TV_SYSTEM_INFO"] = "com.quavilor/featureconf/contextaware.service_enable=1;com.quavilor/featureconf/product.manufacturer=Quavilor",
+                }, "hold Shift_L 50000", "quit"));
+                // The service quits once the home's page events have connected the home to it.
+                Assert.True(SpinWait.SpinUntil(() => service.Any(line => line?.Contains("OnConnectedEvent sender: com.quavilor.tv.csfs") == true), 45000));
+            }, service);
+
+            // The home saw its link to the service drop; its quit still ends its process.
+            Assert.True(home.Wait(60000), "the home did not end");
         }
     }
 }
