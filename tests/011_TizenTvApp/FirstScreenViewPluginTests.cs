@@ -18,14 +18,14 @@ namespace Tests.P011
     {
         private const string MediaDb = "/home/owner/apps_rw/com.quavilor.tv.home.media/shared/trusted/sqlite.db";
 
-        [Fact]
-        public void TopBannerTile_ShowsInTheMediaPage_FollowsItsComponentsUpdates_AndReturnRunsItInTheMediaService_AsTheAppsTile()
+        /// <summary>
+        /// The media service (069) runs with its RPC ports in this folder; once it has written its top banner row, run
+        /// runs; then the service quits. Its output lines go to service.
+        /// </summary>
+        private static void BesideTheMediaService(string ports, ConcurrentQueue<string> service, System.Action run)
         {
-            string ports = Path.Combine(Path.GetTempPath(), "rpcport-p011-vp");
             Directory.CreateDirectory(ports);
             EdenviewTests.WriteSidebarRows();
-            var service = new ConcurrentQueue<string>();
-            string output = null;
             HomeWorkTests.RunService("Com.Quavilor.TV.Home.Media.dll", MediaDb, 3000, new Dictionary<string, string>
             {
                 // The service tells the view of its changes once the first screen is done.
@@ -33,14 +33,28 @@ namespace Tests.P011
             }, _ =>
             {
                 HomeWorkTests.WaitForRows(MediaDb, rows => rows.Exists(row => row.id == "d/topbanner.setup"));
-                output = TestInput.RunProgram("Tizen.Tv.App.FirstScreen", new string[0], new Dictionary<string, string>
-                {
-                    ["TV_RPCPORT_DIR"] = ports,
-                    ["TV_SYSTEM_INFO"] = "com.quavilor/featureconf/contextaware.service_enable=1;com.quavilor/featureconf/product.manufacturer=Quavilor",
-                }, "hold Shift_L 20000", "focus", "hold Shift_L 2000", "Up", "hold Shift_L 1500", "screen",
-                    "hold Shift_L 6000", "screen", "hold Shift_L 6000", "screen", "hold Shift_L 6000", "screen", "Return", "hold Shift_L 8000",
-                    "Down", "hold Shift_L 1500", "Return", "hold Shift_L 8000", "screen", "Return", "hold Shift_L 3000", "quit");
+                run();
             }, service);
+        }
+
+        /// <summary>
+        /// FirstScreen with its RPC ports in this folder, with these input lines; what it printed.
+        /// </summary>
+        private static string Home(string ports, params string[] lines) => TestInput.RunProgram("Tizen.Tv.App.FirstScreen", new string[0], new Dictionary<string, string>
+        {
+            ["TV_RPCPORT_DIR"] = ports,
+            ["TV_SYSTEM_INFO"] = "com.quavilor/featureconf/contextaware.service_enable=1;com.quavilor/featureconf/product.manufacturer=Quavilor",
+        }, lines);
+
+        [Fact]
+        public void TopBannerTile_ShowsInTheMediaPage_FollowsItsComponentsUpdates_AndReturnRunsItInTheMediaService_AsTheAppsTile()
+        {
+            string ports = Path.Combine(Path.GetTempPath(), "rpcport-p011-vp");
+            var service = new ConcurrentQueue<string>();
+            string output = null;
+            BesideTheMediaService(ports, service, () => output = Home(ports, "hold Shift_L 20000", "focus", "hold Shift_L 2000", "Up", "hold Shift_L 1500", "screen",
+                "hold Shift_L 6000", "screen", "hold Shift_L 6000", "screen", "hold Shift_L 6000", "screen", "Return", "hold Shift_L 8000",
+                "Down", "hold Shift_L 1500", "Return", "hold Shift_L 8000", "screen", "Return", "hold Shift_L 3000", "quit"));
 
             // The page's top banner row holds the home package's setup banner (139's TopBannerSetupView, loaded from its
             // package through the registry) in a view-plug-in tile, focused.
@@ -67,24 +81,14 @@ namespace Tests.P011
         public void Quit_EndsTheHome_AfterTheMediaServiceItWasConnectedToHasEnded()
         {
             string ports = Path.Combine(Path.GetTempPath(), "rpcport-p011-quit");
-            Directory.CreateDirectory(ports);
-            EdenviewTests.WriteSidebarRows();
             var service = new ConcurrentQueue<string>();
             Task<string> home = null;
-            HomeWorkTests.RunService("Com.Quavilor.TV.Home.Media.dll", MediaDb, 3000, new Dictionary<string, string>
+            BesideTheMediaService(ports, service, () =>
             {
-                ["TV_RPCPORT_DIR"] = ports, ["TV_VCONF"] = "memory/eden/share_firstscreen_done=i:1;memory/volt/smarthub_reset_state=i:1",
-            }, _ =>
-            {
-                HomeWorkTests.WaitForRows(MediaDb, rows => rows.Exists(row => row.id == "d/topbanner.setup"));
-                home = Task.Run(() => TestInput.RunProgram("Tizen.Tv.App.FirstScreen", new string[0], new Dictionary<string, string>
-                {
-                    ["TV_RPCPORT_DIR"] = ports,
-                    ["TV_SYSTEM_INFO"] = "com.quavilor/featureconf/contextaware.service_enable=1;com.quavilor/featureconf/product.manufacturer=Quavilor",
-                }, "hold Shift_L 50000", "quit"));
+                home = Task.Run(() => Home(ports, "hold Shift_L 50000", "quit"));
                 // The service quits once the home's page events have connected the home to it.
                 Assert.True(SpinWait.SpinUntil(() => service.Any(line => line?.Contains("OnConnectedEvent sender: com.quavilor.tv.csfs") == true), 45000));
-            }, service);
+            });
 
             // The home saw its link to the service drop; its quit still ends its process.
             Assert.True(home.Wait(60000), "the home did not end");
