@@ -73,8 +73,9 @@ namespace SmartView
         }
 
         /// <summary>
-        /// Sends the close: the socket's listening ends when the service answers it, and the
-        /// socket then disconnects itself.
+        /// Sends the close: the socket's listening ends when the service answers it (or, between two
+        /// messages, when it sees the close sent), and the socket's own disconnect, which waits for
+        /// that end, then marks it disconnected.
         /// </summary>
         public void Disconnect(OnResultHandler<Client> callback)
         {
@@ -83,6 +84,7 @@ namespace SmartView
             try
             {
                 socket.WebSocket.CloseOutputAsync(WebSocketCloseStatus.NormalClosure, string.Empty, CancellationToken.None).Wait(5000);
+                socket.SetDisconnect();
             }
             catch (Exception e)
             {
