@@ -16,6 +16,10 @@ namespace Tests
         {
             Tizen.Internals.NativeLibraryResolver.Register();
             System.Threading.ThreadPool.SetMinThreads(128, 128);
+            // The platform is up: the application and window managers' ready marks, which the parts' stubs and the
+            // home's presentation wait for with no timeout.
+            System.IO.File.WriteAllText("/run/.amd_ready", "");
+            System.IO.File.WriteAllText("/run/.wm_ready", "");
             // The notification stand-in's shared store: this process's own (the programs it starts share it), no other run's.
             string notifications = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "notification-tests-" + System.Environment.ProcessId);
             System.Environment.SetEnvironmentVariable("TV_NOTIFICATION_DIR", notifications);
