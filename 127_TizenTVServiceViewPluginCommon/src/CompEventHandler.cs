@@ -34,17 +34,16 @@ namespace Tizen.TV.Service.ViewPlugin.Common
 
         ~CompEventHandler()
         {
-            // Sets the stop flag before waking the thread so it exits instead of waiting forever.
-            escape = true;
-            sem.Release();
+            Finish();
         }
 
         /// <summary>
-        /// Ends the thread as the finalizer would; the singleton is never collected, so the view
+        /// Ends the thread; the singleton is never collected, so besides the finalizer the view
         /// plugins' Finish calls it when the host quits (the thread would keep its process).
         /// </summary>
         internal void Finish()
         {
+            // Sets the stop flag before waking the thread so it exits instead of waiting forever.
             escape = true;
             sem.Release();
         }

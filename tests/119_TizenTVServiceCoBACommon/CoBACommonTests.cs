@@ -150,8 +150,6 @@ namespace Tests.P119
         [Fact]
         public void ProxyAndStubExchangeAMessage()
         {
-            // The stub waits for the application manager's ready mark before it listens.
-            File.WriteAllText("/run/.amd_ready", "");
             Environment.SetEnvironmentVariable("TV_RPCPORT_DIR", Path.Combine(Path.GetTempPath(), "p119rpc"));
             string port = "p119." + Guid.NewGuid().ToString("N");
             using (var stub = new Stub(port))

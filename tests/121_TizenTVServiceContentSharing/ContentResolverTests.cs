@@ -110,8 +110,6 @@ namespace Tests.P121
         [Fact]
         public void ServiceMode_ResolvesThroughTheService()
         {
-            // The service's stub listens once the application manager is ready.
-            File.WriteAllText("/run/.amd_ready", "");
             var start = new ProcessStartInfo(Path.Combine(AppContext.BaseDirectory, "ContentSharingService")) { RedirectStandardInput = true, RedirectStandardOutput = true };
             using (Process service = Process.Start(start))
             {
