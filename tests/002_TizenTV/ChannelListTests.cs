@@ -101,6 +101,14 @@ namespace Tests.P002
         }
 
         [Fact]
+        public void AfterATurnToPortraitAndBackReturnOnEditLaunchesTheManagerOnce()
+        {
+            string output = Run("501=7-1;502=9,fav", "focus\nvconf db/sysman/rotation_state=i:2\nresize 1080 1920\nvconf db/sysman/rotation_state=i:0\nresize 1920 1080\nfocus\nLeft\nUp\nLeft\nRight\nReturn\nXF86Exit\n");
+
+            Assert.Equal(1, output.Split("launch request to org.tizen.channel-manager").Length - 1);
+        }
+
+        [Fact]
         public void BackExitsTheAntennaReloadsEditLaunchesTheManagerFocusReturnsAndRotationTurns()
         {
             SystemConfigUtil.Instance.SetEnvironmentVariable("TV_ANTENNAS", "0:0;1:0", 1);

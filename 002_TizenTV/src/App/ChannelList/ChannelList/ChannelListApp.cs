@@ -51,9 +51,9 @@ namespace Tizen.TV.App.ChannelList.ChannelList
         private CategoryViewModel categoryViewModel = null;
 
         /// <summary>
-        /// AntennaViewModel
+        /// AntennaViewModel of each layout, by the index of channelListLayout
         /// </summary>
-        private AntennaViewModel antennaViewModel = null;
+        private AntennaViewModel[] antennaViewModel = new AntennaViewModel[2];
 
         private NumberInput numberInput = null;
 
@@ -78,8 +78,8 @@ namespace Tizen.TV.App.ChannelList.ChannelList
         public void CreateView()
         {
             Logger.Debug($"------------- start");
-            // The antenna view model is created below, because it needs the antenna button of the
-            // layout that CreateViews picks.
+            // The antenna view model is created in CreateViews, with the layout whose antenna button
+            // it needs.
             CreateAntenna();
             // Create root layer
             CreateViews();
@@ -97,19 +97,17 @@ namespace Tizen.TV.App.ChannelList.ChannelList
             }
 
             SetViews();
-            SetButtons(currentChannelListLayout);
             Logger.Debug($"------------- end");
         }
 
         /// <summary>
-        /// Binds the antenna, sort and edit buttons of a layout; runs for the layout active at
-        /// creation and again for the one a turn shows (a layout shown again is bound a second
-        /// time, as SetViews binds its lists).
+        /// Binds the antenna, sort and edit buttons of a layout; runs once for each layout, as
+        /// CreateViews builds it, so a layout shown again after a turn keeps its one binding.
         /// </summary>
         private void SetButtons(IChannelListLayout layout)
         {
-            antennaViewModel = new AntennaViewModel(layout.AntennaButton);
-            antennaViewModel.AntennaChanged += AntennaChangedEvent;
+            antennaViewModel[currentChannelListLayout] = new AntennaViewModel(layout.AntennaButton);
+            antennaViewModel[currentChannelListLayout].AntennaChanged += AntennaChangedEvent;
             layout.SortButton.KeyEvent += SortButtonClicked;
             layout.EditButton.KeyEvent += EditButtonClicked;
             layout.EditButton.Text = TextResources.Resources.TV_SID_EDIT_CHANNELS;
@@ -128,7 +126,7 @@ namespace Tizen.TV.App.ChannelList.ChannelList
             // LoadData needs CreateView to have run first, since categoryViewModel and
             // antennaViewModel are null until then.
             categoryViewModel.LoadCategories();
-            antennaViewModel.LoadAntenna();
+            antennaViewModel[currentChannelListLayout].LoadAntenna();
 
             Logger.Debug($"------------- start GetChannelListLayout().RootLayout.UpdateLayout");
             Logger.Debug($"------------- end GetChannelListLayout().RootLayout.UpdateLayout");
@@ -207,6 +205,7 @@ namespace Tizen.TV.App.ChannelList.ChannelList
                     if (channelListLayout[currentChannelListLayout] == null)
                     {
                         channelListLayout[currentChannelListLayout] = new VerticalChannelListLayout(Window.Instance.GetDefaultLayer());
+                        SetButtons(GetChannelListLayout());
                     }
 
                     GetChannelListLayout()?.SetVisibility(true);
@@ -232,6 +231,7 @@ namespace Tizen.TV.App.ChannelList.ChannelList
                             new HorizontalChannelListLayout(Window.Instance.GetDefaultLayer());
                         Logger.Performance($"[END] new HorizontalChannelListLayout");
                         Logger.Debug($"--- end --- create HorizontalChannelListLayout");
+                        SetButtons(GetChannelListLayout());
                     }
 
                     Logger.Debug($"--- start --- Show currentLayout");
@@ -275,8 +275,7 @@ namespace Tizen.TV.App.ChannelList.ChannelList
             {
                 Logger.Debug("Changed");
                 SetViews();
-                SetButtons(GetChannelListLayout());
-                antennaViewModel.LoadAntenna();
+                antennaViewModel[currentChannelListLayout].LoadAntenna();
                 // The newly shown list has no focus, so it is moved back to the current channel.
                 channelViewModel.SetFocusToCurrentChannel();
             }
