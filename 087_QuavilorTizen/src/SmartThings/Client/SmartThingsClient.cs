@@ -496,6 +496,11 @@ namespace Quavilor.Tizen.SmartThings.Client
                     Log.Error("SC_CSAPI", "_tcs is completed, so create new one");
                 }
 
+                // _needTask tells the shared connection callback that a ConnectAsync call is
+                // waiting; it is set before the connect, as the agent may call back from its own
+                // thread before Connect's caller runs on. Only the first callback after this line
+                // completes the task, and later status changes just raise ConnectionChanged.
+                _needTask = true;
                 // The connection callback built in the static constructor is passed here so status
                 // changes reach ConnectionChanged and the pending task.
                 int ret = Interop.SmartThingsClient.Connect(out handle,  _connectionStatusCallback, IntPtr.Zero);
@@ -516,10 +521,6 @@ namespace Quavilor.Tizen.SmartThings.Client
                 // A fresh cache is created for every connect, replacing whatever the previous
                 // connection left.
                 _instance = new InstanceManager();
-                // _needTask tells the shared connection callback that a ConnectAsync call is
-                // waiting. Only the first callback after this line completes the task, and later
-                // status changes just raise ConnectionChanged.
-                _needTask = true;
                 Log.Info("SC_CSAPI", "ConfigureAwait start");
                 // The task is completed only by _connectionStatusCallback, with the reported
                 // status, or with an exception when the callback's result is non-zero.
