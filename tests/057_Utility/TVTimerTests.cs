@@ -62,7 +62,9 @@ namespace Tests.P057
         [Fact]
         public void ExpiredEventBringsTheExpiredTimer()
         {
-            var timer = new TVTimer(TVTimerType.OnTimer, 1, 1);
+            // The TV clock counts whole seconds: a delay of 1 s can end at once, when its second turns, before the
+            // handler (added only once registered) is in; 2 s leave a second at least.
+            var timer = new TVTimer(TVTimerType.OnTimer, 2, 1);
             int id = timer.Register();
             int expiredId = 0;
             using (var expired = new ManualResetEventSlim())
