@@ -61,6 +61,8 @@ namespace Tests.P002
                 Window.Instance.GetDefaultLayer().Children.Clear();
                 TestInput.Ended(typeof(Program).Assembly);
                 TestInput.DropHandlers(typeof(CategoryViewModel), null, typeof(CategoryViewModel).Assembly, "CategoryFocused", "CategorySelected");
+                TestInput.DropHandlers(typeof(NumberInput), null, typeof(Program).Assembly, "NumberEntered");
+                TestInput.DropHandlers(typeof(ChannelListApp), null, typeof(Program).Assembly, "ExitApp");
             }
             return output.ToString();
         }

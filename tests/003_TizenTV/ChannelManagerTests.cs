@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Text.RegularExpressions;
 using Tizen.NUI;
 using Tizen.TV.App.ChannelList.ChannelManager;
@@ -26,12 +27,13 @@ namespace Tests.P003
             TextReader oldIn = Console.In;
             TextWriter oldOut = Console.Out, oldError = Console.Error;
             var output = new StringWriter();
+            var program = new Program();
             try
             {
                 Console.SetIn(new TypedInput(input, step));
                 Console.SetOut(output);
                 Console.SetError(output);
-                new Program().Run(new string[0]);
+                program.Run(new string[0]);
             }
             finally
             {
@@ -40,6 +42,13 @@ namespace Tests.P003
                 Console.SetError(oldError);
                 Window.Instance.GetDefaultLayer().Children.Clear();
                 TestInput.Ended(typeof(Program).Assembly);
+                // Its handlers of the static events, and a number typed before it ended (Back drops it), leave with it too:
+                // else a number sent later on the number timer's thread tunes and exits through every earlier run's handlers,
+                // and an Exit() of theirs that comes after this run has ended ends the next run at once.
+                TestInput.DropHandlers(typeof(NumberInput), null, typeof(Program).Assembly, "NumberEntered");
+                TestInput.DropHandlers(typeof(ChannelManagerApp), null, typeof(Program).Assembly, "ExitApp");
+                object app = typeof(Program).GetField("channelManagerApp", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(program);
+                (typeof(ChannelManagerApp).GetField("numberInput", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(app) as NumberInput)?.ProcessKey("XF86Back");
             }
             return output.ToString();
         }
