@@ -19,12 +19,13 @@ namespace Tests.P011
         private const string MediaDb = "/home/owner/apps_rw/com.quavilor.tv.home.media/shared/trusted/sqlite.db";
 
         /// <summary>
-        /// The home starts on the sidebar's rows (070) and shows the default category's page.
+        /// The home starts on the sidebar's rows (070) and shows the default category's page; the menu page shows the
+        /// source and setting rows, which the service writes after the categories.
         /// </summary>
         internal static void WriteSidebarRows()
         {
             HomeWorkTests.RunService("Com.Quavilor.TV.Home.Sidebar.dll", SidebarDb, 3000, null,
-                _ => HomeWorkTests.WaitForRows(SidebarDb, rows => rows.Exists(row => row.id == "d/media.category")));
+                _ => HomeWorkTests.WaitForRows(SidebarDb, rows => rows.Exists(row => row.id == "s/source.layer") && rows.Exists(row => row.id == "s/setting.layer")));
         }
 
         /// <summary>
