@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Text;
 using System.Threading;
 using Tests.P071;
@@ -152,6 +153,8 @@ namespace Tests.P011
                 HomeWorkTests.WaitForRows(MediaDb, rows => rows.Exists(row => row.id == "d/launcher"));
                 input.WriteLine("launch addToHomeType=app addToHomeId=test.webapp");
                 Thread.Sleep(3000);
+                // The view loads the page once the service has asked for it (its loop, busy, may take the launch late).
+                SpinWait.SpinUntil(() => service.Any(line => line?.Contains("command: RequestLoadPage") == true), 60000);
                 Environment.SetEnvironmentVariable("TV_RPCPORT_DIR", ports);
                 try
                 {

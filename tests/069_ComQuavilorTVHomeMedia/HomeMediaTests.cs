@@ -1,5 +1,7 @@
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using Tizen.Applications;
 using Tizen.Applications.RPCPort;
@@ -28,6 +30,7 @@ namespace Tests.P069
                 ["TV_VCONF"] = "db/dotnet-tv/tizen_api_path=s:" + System.AppContext.BaseDirectory.TrimEnd('/'),
                 ["TV_WAS_APPS"] = "test.webapp",
             };
+            var service = new ConcurrentQueue<string>();
             HomeWorkTests.RunService("Com.Quavilor.TV.Home.Media.dll", Db, 3000, env, input =>
             {
                 HomeWorkTests.WaitForRows(Db, rows => rows.Exists(row => row.id == "d/launcher"));
@@ -39,13 +42,15 @@ namespace Tests.P069
                 // Add to home: the launcher asks the view to load the media page and adds the app once it is loaded.
                 input.WriteLine("launch addToHomeType=app addToHomeId=test.webapp");
                 Thread.Sleep(3000);
+                // The view loads the page once the service has asked for it (its loop, busy, may take the launch late).
+                SpinWait.SpinUntil(() => service.Any(line => line?.Contains("command: RequestLoadPage") == true), 60000);
                 ViewSends("com.quavilor.tv.home.media", "OnBPIEvent", "PageLoadingCompleted");
                 for (int i = 0; i < 300 && !(File.Exists(Cache) && File.ReadAllText(Cache).Contains("d/webapp@test.webapp")); i++)
                 {
                     Thread.Sleep(100);
                 }
                 Thread.Sleep(1000);
-            });
+            }, service);
 
             var rows = HomeWorkTests.Entities(Db);
             Assert.Equal("s/firstscreen", rows[0].id);

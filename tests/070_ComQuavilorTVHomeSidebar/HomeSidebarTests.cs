@@ -1,5 +1,6 @@
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -73,6 +74,8 @@ namespace Tests.P070
                 HomeWorkTests.WaitForRows(Db, rows => rows.Exists(row => row.id == "d/media.category"));
                 input.WriteLine("launch appId=test.webapp");
                 Thread.Sleep(3000);
+                // The view loads the page once the service has asked for it (its loop, busy, may take the launch late).
+                SpinWait.SpinUntil(() => output.Any(line => line?.Contains("command: RequestLoadPage") == true), 60000);
                 Assert.DoesNotContain(output, line => line != null && line.Contains("launch request to com.quavilor.tv.home.media"));
                 HomeMediaTests.ViewSends("com.quavilor.tv.home.sidebar", "OnBPIEvent", "PageLoadingCompleted");
                 Thread.Sleep(2000);
