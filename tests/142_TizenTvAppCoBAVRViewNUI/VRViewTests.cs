@@ -97,8 +97,9 @@ namespace Tests.P142
         public void NumberPad_UpFromTheTopRowOpensTheSettingsPad_BackClosesIt()
         {
             // Up on the number pad's top row stores its state and has the platform relaunch VRView with the settings pad
-            // (the "launch" line is that relaunch); Back closes the settings pad (the window hides).
-            string output = Run(new[] { "type=NUM_DEFAULT" }, "", Wait, "Up", "launch type=SETTING launch_mode=more_key", Wait, "screen", "XF86Back", Wait, "screen");
+            // (the "launch" line is that relaunch, whose row the engine builds over the next seconds, as for the settings pad above);
+            // Back closes the settings pad (the window hides).
+            string output = Run(new[] { "type=NUM_DEFAULT" }, "", Wait, "Up", "launch type=SETTING launch_mode=more_key", "hold Shift_L 5000", "screen", "XF86Back", Wait, "screen");
             string[] windows = output.Split('\n').Where(line => line.StartsWith("Window title")).ToArray();
             Assert.Contains("SID_PICTURE_MODE", Tiles(output)[0]);
             Assert.Equal(new[] { false, true }, windows.Select(window => window.EndsWith(" hidden")));
