@@ -16,7 +16,7 @@ namespace Tests.P119
         /// <summary>
         /// A thread that runs what is posted to its context, in order.
         /// </summary>
-        private sealed class LoopContext : SynchronizationContext
+        internal sealed class LoopContext : SynchronizationContext
         {
             private readonly BlockingCollection<Action> queue = new BlockingCollection<Action>();
             public int ThreadId;

@@ -61,15 +61,13 @@ namespace Tests.P120
         }
 
         // The engine's event queue, the package it runs as and its worker threads, as the engine's and its
-        // managers' tests start them. No main loop runs here: the events the engine posts run on the thread pool,
-        // so none is left queued. The first DB.Initialize in a process wins (the source cache is kept in its data
-        // folder); the worker threads are made once per process, perhaps by another test already.
+        // managers' tests start them. The events the engine posts run one at a time, in order, on a thread of their
+        // own, as on the TV's main loop (on the thread pool two could run at once and change one component's children
+        // together). The first DB.Initialize in a process wins (the source cache is kept in its data folder); the
+        // worker threads are made once per process, perhaps by another test already.
         internal static void StartThreads()
         {
-            SynchronizationContext previous = SynchronizationContext.Current;
-            SynchronizationContext.SetSynchronizationContext(new SynchronizationContext());
-            FSEventManager.Initialize();
-            SynchronizationContext.SetSynchronizationContext(previous);
+            new P119.CoBACommonThreadTests.LoopContext(FSEventManager.Initialize);
             // Events queued by programs run before in this process, whose main loops have ended, leave with them (a
             // queue left holding them is never drained again).
             Queue<Action> Queue(string name) => (Queue<Action>)typeof(FSEventManager).GetField(name, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);

@@ -17,7 +17,7 @@ namespace Tests.P120
         {
             Directory.CreateDirectory(Path.GetDirectoryName(SourceServiceReady));
             File.WriteAllText(SourceServiceReady, "");
-            Engine.StartThreads(); // the events the manager posts run on the thread pool
+            Engine.StartThreads(); // the events the manager posts run on the engine's event thread
             return SourceManager.GetInstance();
         }
 
