@@ -35,6 +35,11 @@ namespace Tests.P005
             {
                 Thread.Sleep(20);
             }
+            // The count changes as the reload adds a tile, before the tile has its menu: the events queued before this
+            // one (the reload among them) have ended when it runs.
+            var reloaded = new ManualResetEventSlim();
+            FSEventManager.Send<object>(_ => reloaded.Set());
+            reloaded.Wait(5000);
             return layer.ChildAll().Select(c => c.ID).ToArray();
         }
 
