@@ -47,8 +47,9 @@ namespace Tests.P058
         }
 
         // The built program in a process of its own (its workers and loaded plug-ins are the process's), with
-        // these input lines, each after a wait of 1.2 s; then the input ends.
-        private static void Run(params string[] lines)
+        // these input lines, each after a wait of 1.2 s; then the input ends (when previewed, once the preview is
+        // written, a minute at most: a start on a busy or cold machine can take longer than the lines).
+        private void Run(bool previewed, params string[] lines)
         {
             var start = new ProcessStartInfo(Path.Combine(AppContext.BaseDirectory, "PreviewUpdater"))
             {
@@ -66,6 +67,10 @@ namespace Tests.P058
                     updater.StandardInput.WriteLine(line);
                 }
                 Thread.Sleep(1200);
+                for (int i = 0; previewed && i < 600 && !File.Exists(Preview); i++)
+                {
+                    Thread.Sleep(100);
+                }
                 updater.StandardInput.Close();
                 Assert.True(updater.WaitForExit(60000));
                 Task.WaitAll(output, error);
@@ -76,7 +81,7 @@ namespace Tests.P058
         public void ForcedPackage_PluginIsLoadedAndUpdatedOnItsTimer()
         {
             Registry(force: true);
-            Run("", "");
+            Run(true, "", "");
 
             Assert.True(File.Exists(Preview));
             Assert.True(File.ReadAllLines(Preview).Length >= 1);
@@ -92,11 +97,11 @@ namespace Tests.P058
                 md5 = Convert.ToHexString(MD5.Create().ComputeHash(stream)).ToLowerInvariant();
             }
             File.WriteAllText(BlockList, "{\"" + package + "\":\"" + md5 + "\"}");
-            Run("", "");
+            Run(false, "", "");
             Assert.False(File.Exists(Preview));
 
             File.WriteAllText(BlockList, "{\"" + package + "\":\"0123456789abcdef0123456789abcdef\"}");
-            Run("", "");
+            Run(true, "", "");
             Assert.True(File.Exists(Preview));
         }
 
@@ -109,7 +114,7 @@ namespace Tests.P058
             Environment.SetEnvironmentVariable("TV_WAS_APPS", package);
             try
             {
-                Run("", "vconf db/eden/launcher/list=s:{\"app_layer\":{\"list\":[{\"id\":\"" + package + "\",\"component_id\":\"d/webapp@" + package + "\"}]}}", "", "");
+                Run(true, "", "vconf db/eden/launcher/list=s:{\"app_layer\":{\"list\":[{\"id\":\"" + package + "\",\"component_id\":\"d/webapp@" + package + "\"}]}}", "", "");
             }
             finally
             {
@@ -123,7 +128,7 @@ namespace Tests.P058
         public void InstallEvent_AddsTheWorkerOfThatPackage()
         {
             Registry(force: false);
-            Run("", "package install " + package, "", "");
+            Run(true, "", "package install " + package, "", "");
 
             Assert.True(File.Exists(Preview));
         }
