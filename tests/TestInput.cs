@@ -33,6 +33,16 @@ namespace Tests
             }
         }
 
+        // Returns once the running main loop has come to this call: a busy machine's loop can fall behind input
+        // typed at a steady pace, so such input waits for it before its pause (the pause counts from the line before)
+        // and after it (the timers due by then run before the line).
+        internal static void LoopReached()
+        {
+            var reached = new ManualResetEventSlim();
+            new TizenSynchronizationContext().Post(_ => reached.Set(), null);
+            reached.Wait();
+        }
+
         // Runs a built program (its apphost beside the tests) in a process of its own, whose windows, loaded plug-ins and
         // stand-in state are that process's, with these arguments, settings and input lines; returns what it printed.
         internal static string RunProgram(string program, string[] args, IDictionary<string, string> settings, params string[] lines)

@@ -14,8 +14,9 @@ namespace Tests.P002
 {
     /// <summary>
     /// Runs the channel list program on the host stand-in over a channel table (TV_CHANNELS, read by
-    /// the tuner stand-in); each input line comes a little after the one before, as typed, and a
-    /// line "*" runs the test's step on the program's loop.
+    /// the tuner stand-in); each input line comes a little after the program's loop has come to the one
+    /// before (a busy machine's loop falls behind the typing), as typed, and a line "*" runs the test's
+    /// step on the program's loop.
     /// </summary>
     [Collection("Host")]
     public class ChannelListTests
@@ -28,7 +29,9 @@ namespace Tests.P002
 
             public override string ReadLine()
             {
+                TestInput.LoopReached();
                 Thread.Sleep(300);
+                TestInput.LoopReached();
                 string line = base.ReadLine();
                 if (line != "*")
                     return line;

@@ -46,8 +46,8 @@ namespace Tests.P074
         }
 
         /// <summary>
-        /// Main with these launch arguments; each input line after a wait of 1 s (the app's timers run between),
-        /// beforeInput on the main loop first. Returns what it printed and logged.
+        /// Main with these launch arguments; each input line 1 s after the app's loop came to the one before (the app's
+        /// timers run between), beforeInput on the main loop first. Returns what it printed and logged.
         /// </summary>
         private static string Run(string[] args, Action beforeInput, params string[] lines)
         {
@@ -97,7 +97,9 @@ namespace Tests.P074
 
             public override string ReadLine()
             {
+                LoopReached();
                 Thread.Sleep(1000);
+                LoopReached();
                 return next < lines.Length ? lines[next++] : null;
             }
         }
