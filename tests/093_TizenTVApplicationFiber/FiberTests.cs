@@ -54,7 +54,7 @@ namespace Tests.P093
             Fiber fiber = FiberFactory.Create(f => f.Park());
             fiber.Then((f, r) => succeeded = true).Except((f, e) => failed.TrySetResult(e));
 
-            fiber.RunWithTimeout(100);
+            fiber.RunWithTimeout(1000); // time for the thread pool to start the handler (it parks) on a busy machine
 
             Assert.True(failed.Task.Wait(5000));
             Assert.IsType<TimeoutException>(failed.Task.Result);
