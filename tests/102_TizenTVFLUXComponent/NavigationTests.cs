@@ -11,11 +11,12 @@ namespace Tests.P102
     [Collection("NUI focus")] // these tests move the one window's focus, so they run one at a time
     public class NavigationTests
     {
-        // A key, then the time the banner's move animation takes (the banners drop keys while it plays).
+        // A key, then the time the banner's move takes (the banners drop keys while it plays): its unfocus, move and focus
+        // animations, 1033 ms one after another, and room for a busy machine's loop to start each late.
         private static void PressAndSettle(string key)
         {
             Press(key);
-            Frames(1100);
+            Frames(2000);
         }
 
         private static T Shown<T>(T view, View focus) where T : View
