@@ -55,13 +55,15 @@ namespace Tests.P078
         /// Runs a fresh copy of the program, whose system manager reads this model; the page it
         /// leaves in the window (its process would end) is taken out.
         /// </summary>
-        private static string RunModel(string systemInfo, string input, params string[] args)
+        private static string RunModel(string systemInfo, string input, params string[] args) => RunModel(systemInfo, input, null, args);
+
+        private static string RunModel(string systemInfo, string input, Action beforeInput, params string[] args)
         {
             Model(systemInfo);
             Type program = FreshLoad.Part("PanelKeyApp.TizenTV").GetType("PanelKeyApp.TizenTV.Program");
             Layer layer = Window.Instance.GetDefaultLayer();
             var before = new List<View>(layer.Children);
-            string output = Run(() => (CoreApplication)Activator.CreateInstance(program), input, null, args);
+            string output = Run(() => (CoreApplication)Activator.CreateInstance(program), input, beforeInput, args);
             layer.Children.FindAll(view => !before.Contains(view)).ForEach(layer.Remove);
             return output;
         }
@@ -97,7 +99,9 @@ namespace Tests.P078
         public void StartShowsTheGuidanceOfThePanelType()
         {
             string five = Run("screen\n", "cmd=start");
-            string one = RunModel("com.quavilor/featureconf/panel_key_type=4", "screen\n", "cmd=start");
+            // The one-way guidance quits 3 s after it shows, which a busy machine's start can outlast: its screen is printed on
+            // the loop before the loop's first timers run.
+            string one = RunModel("com.quavilor/featureconf/panel_key_type=4", "", () => Window.Instance.PrintTree(Console.Out), "cmd=start");
 
             Assert.Contains("TextBox name=\"_componentsTextBoxC_TextBoxSingleLine_01_40AB8CFF\" text=\"TV_UP_DOWN_CHANNEL\"", five);
             Assert.Contains("GuidanceToControlMenuEx", one);
