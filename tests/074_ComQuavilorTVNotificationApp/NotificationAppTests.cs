@@ -237,9 +237,10 @@ namespace Tests.P074
             string output = Run(new string[0], () =>
             {
                 NotificationManager.Post(notification);
-                MainLoop.AddTimer(1500, () => { notification.Content = "At eleven"; NotificationManager.Update(notification); return false; });
-                MainLoop.AddTimer(3500, () => { NotificationManager.Delete(notification); return false; });
-            }, "screen", "", "screen", "", "screen");
+                // 1.5 s and more between a change and the screens before and after it (a busy machine's loop comes late).
+                MainLoop.AddTimer(2500, () => { notification.Content = "At eleven"; NotificationManager.Update(notification); return false; });
+                MainLoop.AddTimer(6500, () => { NotificationManager.Delete(notification); return false; });
+            }, "screen", "", "", "screen", "", "", "", "screen");
 
             string[] screens = Screens(output);
             Assert.Contains("text=\"At ten\"", screens[0]);
