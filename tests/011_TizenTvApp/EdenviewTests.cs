@@ -77,9 +77,16 @@ namespace Tests.P011
                     view.BeginErrorReadLine();
                     view.StandardInput.WriteLine("hold Shift_L 20000");
                     view.StandardInput.WriteLine("screen");
+                    int screens = 1;
                     var watch = Stopwatch.StartNew();
-                    while (watch.ElapsedMilliseconds < 120000 && !Read(output).Contains("Window title="))
+                    // A busy machine's home may show the page before its last row (the Live TV row): screens until it is there.
+                    while (watch.ElapsedMilliseconds < 120000 && !Read(output).Contains("TV_SID_UNIVERSAL_RECENT_KR_USE"))
                     {
+                        if (Read(output).Split("Window title=").Length > screens)
+                        {
+                            view.StandardInput.WriteLine("screen");
+                            screens++;
+                        }
                         Thread.Sleep(500);
                     }
                     Thread.Sleep(1000);
@@ -87,7 +94,6 @@ namespace Tests.P011
                     // The service asks for the page (RequestLoadPage): the full view loads it under its loading popup,
                     // which stays until the page takes the focus or the view's 10 s timeout.
                     input.WriteLine("launch addToHomeType=app addToHomeId=test.webapp");
-                    int screens = 1;
                     watch.Restart();
                     while (watch.ElapsedMilliseconds < 60000 && !Read(output).Substring(before.Length).Contains("Layout name=\"loadingLayout\""))
                     {
