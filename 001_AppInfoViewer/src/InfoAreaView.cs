@@ -580,6 +580,7 @@ namespace AppInfoViewer
                     lineup = "developing";
                 }
 
+                string preMac = Vconf.GetString("rtc/db/comss/pre_mac") ?? "";
                 aaa = "[1] apps_db_status : NONE" + "\n" +
                     "[2] category_type : " + Config.system_info.GetString(Config.SystemInfoKeye.POSTLOAD_LINEUP) + "\n" +
                     "[3] chip_info : " + Config.system_info.GetCustomString("com.quavilor/featureconf/product.chipset") + "\n" +
@@ -593,7 +594,7 @@ namespace AppInfoViewer
                     "[11] local_set : " + Config.system_info.GetString(Config.SystemInfoKeye.TVSERVICE_COUNTRY_CODE) + "\n" +
                     "[12] local_time : " + DateTime.Now.ToLocalTime().ToString(ComDef.DATE_TIME_FORMAT) + "\n" +  //(converted to tv time)
 
-                    "[13] mac_addr : " + Vconf.GetString("rtc/db/comss/pre_mac").Substring(0, 12) + "\n" +
+                    "[13] mac_addr : " + (preMac.Length > 12 ? preMac.Substring(0, 12) : preMac) + "\n" +
                     "[14] model_id : " + Vconf.GetString("db/comss/modelid") + "\n" +
                     "[15] product_type : " + Config.system_info.GetCustomString("com.quavilor/featureconf/product_type_for_model_binding") + "\n" +
                     "[16] server_type : " + lineup + "\n" +
@@ -784,12 +785,12 @@ namespace AppInfoViewer
         void ViewFocusGained(object sender, System.EventArgs e)
         {
             Log.Info("AppInfoViewer", "ViewFocusGained");
-            // When the server items are disabled, there is nothing focusable here, so focus is
-            // handed to the view above.
+            // When the server items are disabled, focus goes to the first WAS item, or to the
+            // popup if one is open.
             if (serverEnabledItems[0].Focusable == false)
             {
-                Log.Info("AppInfoViewer", "can't find object to get focus");
-                FocusManager.Instance.SetCurrentFocusView(this.UpFocusableView);
+                Log.Info("AppInfoViewer", "server items disabled");
+                FocusManager.Instance.SetCurrentFocusView(bPopup ? (View)popupCtr : WASAppAutoUpdateItems[0]);
             }
             else
             {

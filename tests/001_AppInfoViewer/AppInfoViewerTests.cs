@@ -356,6 +356,17 @@ namespace Tests.P001
         }
 
         [Fact]
+        public void InfoArea_HandsTheFocusToTheWasItems_WhenTheServerItemsAreDisabled()
+        {
+            InfoAreaView info = Start().panelView.InfoArea;
+            FocusManager.Instance.SetCurrentFocusView(info);
+            // Without the debug/perf marker files the server items are disabled.
+            bool debug = File.Exists("/etc/debug") || File.Exists("/etc/perf");
+            RadioItem[] items = Tree(info).OfType<RadioItem>().ToArray(); // server On/Off, then WAS On/Off
+            Assert.Same(debug ? items[0] : items[2], FocusManager.Instance.GetCurrentFocusView());
+        }
+
+        [Fact]
         public void DebugInfo_ReturnOpensDeviceFields_BackClosesIt()
         {
             InfoAreaView info = Start().panelView.InfoArea; // the program's start registers the popup's style (TVUIApplication)
