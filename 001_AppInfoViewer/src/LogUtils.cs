@@ -37,9 +37,8 @@ namespace AppInfoViewer
                         + package.RootPath + " | "
                         + package.Version + Environment.NewLine;
                 }
-                // The write is started without being awaited, so "Saved" can be reported before
-                // the file is finished.
-                File.WriteAllTextAsync(savePath + "/package-list.log", packageList);
+                // The write completes before "Saved" is reported.
+                File.WriteAllText(savePath + "/package-list.log", packageList);
                 Log.Info(ComDef.LOGTAG, "created: package-list.log");
 
                 msg = "Saved: " + savePath;

@@ -237,10 +237,6 @@ namespace Tests.P001
             Assert.StartsWith("Saved: " + usb + "/app-installers-", message.Text);
             string log = Path.Combine(message.Text.Substring("Saved: ".Length), "package-list.log");
             string expected = "org.test.alpha | Tpk | " + Path.Combine(dir, "org.test.alpha") + " | 1.0.0";
-            for (int i = 0; i < 100 && !(File.Exists(log) && File.ReadAllText(log).Contains(expected)); i++)
-            {
-                Thread.Sleep(20); // the program writes the list without waiting for it
-            }
             Assert.Contains(expected, File.ReadAllText(log));
         }
 
