@@ -298,8 +298,8 @@ namespace AppInfoViewer
         }
 
         /// <summary>
-        /// Throws on an empty body, a null deserialization or a status of "fail". Entries are
-        /// appended to AppInfoList without clearing it first, so repeated loads add duplicates.
+        /// Throws on an empty body, a null deserialization or a status of "fail". AppInfoList is
+        /// cleared before the new entries are added, so repeated loads add no duplicates.
         /// </summary>
         private void ParseAppList(string jsonString)
         {
@@ -319,6 +319,7 @@ namespace AppInfoViewer
                 throw new FailedResponseException("Response status is 'fail'. " + "code: " + response.Response.ErrorData.Code + ", message: " + response.Response.ErrorData.Message);
             }
 
+            AppInfoList.Clear();
             foreach (AppData appData in response.Response.AppList)
             {
                 ServerData serverData = new ServerData

@@ -282,6 +282,7 @@ namespace Tests.P001
                 await ServerAdapter.Instance.LoadAppListAsync();
                 await ServerAdapter.Instance.LoadAppListAsync(); // the kept ETag: 304, the kept answer is read again
                 Assert.Equal(ServerAdapter.ResponseStatus.Ok, ServerAdapter.Instance.Response);
+                Assert.Equal(2, ServerAdapter.Instance.AppInfoList.Count); // read again, not added again
                 Assert.Equal(new[] { "token-1 ", "token-1 \"e1\"" }, seen);
 
                 PanelView panel = Start().panelView;
