@@ -83,11 +83,11 @@ namespace AppInfoViewer
 		TitleItem currentFocusedItem;
 
 		/// <summary>
-		/// Returns the focused header, which can differ from the header the list is sorted by.
+		/// Returns the header the list is sorted by, which can differ from the focused header.
 		/// </summary>
 		public TitleItem CurrentSelectedItem
 		{
-			get { return this.currentFocusedItem; }
+			get { return this.currentSelectedItem; }
 		}
 
 		public TitleAreaView()
