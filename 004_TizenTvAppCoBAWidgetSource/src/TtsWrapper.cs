@@ -107,7 +107,8 @@ namespace Tizen.Tv.App.CoBA.Widget.Source
                     // not ready, and no client is created.
                     if (SysEvent.WaitDbusReady(SysEvent.BusType.SESSION, 10000u) == 0)
                     {
-                        throw new Exception("SESSION_BUS is not ready");
+                        FSLogger.ErrorC("SESSION_BUS is not ready");
+                        return;
                     }
                 }
 
