@@ -156,7 +156,10 @@ namespace Tizen.Tv.App.CoBA.Components.Apps
                 if (init)
                 {
                     //restore backup
-                    LoadCache(out recommendDataList);
+                    List<AppsData> cachedList;
+                    LoadCache(out cachedList);
+                    recommendDataList.Clear();
+                    recommendDataList.AddRange(cachedList);
 
                     bool storeMode = AppsCommon.GetInstance().IsStoreMode();
 
