@@ -110,7 +110,7 @@ namespace Tizen.Tv.App.CoBA.Components.Setting
             AudioFormatMode currentAudioFormatMode = CurrentAudioFormat();
             // The Dictionary entries are structs, so FirstOrDefault on the nullable sequence
             // yields null when nothing matches, not a default pair with key 0.
-            var findData = audioFormatData.Where(p => p.Value == currentAudioFormatMode)?.FirstOrDefault();
+            var findData = audioFormatData.Where(p => p.Value == currentAudioFormatMode).Select(p => (KeyValuePair<int, AudioFormatMode>?)p).FirstOrDefault();
 
             if (null == findData)
             {

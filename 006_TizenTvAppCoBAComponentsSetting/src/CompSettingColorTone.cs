@@ -111,7 +111,7 @@ namespace Tizen.Tv.App.CoBA.Components.Setting
         {
             ColorToneMode currentColorToneMode = CurrentColorTone();
 
-            var findData = colorToneData.Where(p => p.Value == currentColorToneMode)?.FirstOrDefault();
+            var findData = colorToneData.Where(p => p.Value == currentColorToneMode).Select(p => (KeyValuePair<int, ColorToneMode>?)p).FirstOrDefault();
 
             if (findData == null)
             {

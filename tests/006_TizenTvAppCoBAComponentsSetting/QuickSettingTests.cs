@@ -74,6 +74,25 @@ namespace Tests.P006
         }
 
         [Fact]
+        public void ATileShowsNoElementAsCurrentWhenTheTvsModeIsNoneOfItsModes()
+        {
+            Avocd.AvocGetAudioFormat(out AvocAudioFormate format);
+            // An unknown audio format: a mode that the tile doesn't list.
+            Avocd.AvocSetAudioFormat(AvocAudioFormate.AvocAudioFormatUnknown);
+            try
+            {
+                Setting();
+                // A new instance id, so no tile comes from the settings cache.
+                ComponentManager manager = ComponentManager.GetInstance();
+                Assert.Null(manager.Instance("s/setting.layer.audioformat@" + Guid.NewGuid()).CurrentElement);
+            }
+            finally
+            {
+                Avocd.AvocSetAudioFormat(format);
+            }
+        }
+
+        [Fact]
         public void AMoveInTheRowIsSavedAndTheRowReloadsInTheNewOrder()
         {
             Component row = Setting().Child("s/setting.layer");

@@ -25,6 +25,7 @@ namespace Tests.P142
             var start = new ProcessStartInfo(Path.Combine(AppContext.BaseDirectory, "Com.Quavilor.TV.VirtualRemote")) { RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true };
             Array.ForEach(args, start.ArgumentList.Add);
             start.Environment["TV_VIRTUAL_KEY_LOG"] = keyLog;
+            start.Environment["TV_AVOC"] = "audio_format=3"; // the TV's audio format PCM, one the audio format tile lists
             using (Process process = Process.Start(start))
             using (var ended = new ManualResetEventSlim())
             {
