@@ -104,7 +104,7 @@ namespace Tizen.Tv.App.CoBA.Components.Setting
             AutoMotionMode currentAutoMotionMode = CurrentAutoMotion();
 
             var find = autoMotionData.Where(p => p.Value == currentAutoMotionMode)?.FirstOrDefault();
-            if (find?.Value == AutoMotionMode.INVALID)
+            if (find?.Value == AutoMotionMode.INVALID || !autoMotionData.ContainsValue(currentAutoMotionMode))
             {
                 FSLogger.DebugC("Fail to find");
                 return INVALID_INDEX;

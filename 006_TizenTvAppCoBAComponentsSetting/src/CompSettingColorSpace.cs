@@ -112,7 +112,7 @@ namespace Tizen.Tv.App.CoBA.Components.Setting
 			var currentColorSpaceMode = CurrentColorSpace();
 			var currentColorSpaceIndex = colorSpaceData.Where(p => p.Value == currentColorSpaceMode).FirstOrDefault();
 
-			if (ColorSpaceMode.INVALID == currentColorSpaceIndex.Value)
+			if (ColorSpaceMode.INVALID == currentColorSpaceIndex.Value || !colorSpaceData.ContainsValue(currentColorSpaceMode))
 			{
 				FSLogger.DebugC("Fail to find data");
 				return INVALID_INDEX;

@@ -76,18 +76,22 @@ namespace Tests.P006
         [Fact]
         public void ATileShowsNoElementAsCurrentWhenTheTvsModeIsNoneOfItsModes()
         {
+            Avocd.AvocGetAutoMotionPlus(out AvocAutoMotionPluse motion, AvocSaveTypee.Current);
             Avocd.AvocGetAudioFormat(out AvocAudioFormate format);
-            // An unknown audio format: a mode that the tile doesn't list.
+            // Auto motion "Clear" and an unknown audio format: modes that the tiles don't list.
+            Avocd.AvocSetAutoMotionPlus(AvocAutoMotionPluse.AvocAutoMotionPlusClear, AvocSaveTypee.AvocSaveTypeBm);
             Avocd.AvocSetAudioFormat(AvocAudioFormate.AvocAudioFormatUnknown);
             try
             {
                 Setting();
-                // A new instance id, so no tile comes from the settings cache.
+                // New instance ids, so no tile comes from the settings cache.
                 ComponentManager manager = ComponentManager.GetInstance();
+                Assert.Null(manager.Instance("s/setting.layer.automotion@" + Guid.NewGuid()).CurrentElement);
                 Assert.Null(manager.Instance("s/setting.layer.audioformat@" + Guid.NewGuid()).CurrentElement);
             }
             finally
             {
+                Avocd.AvocSetAutoMotionPlus(motion, AvocSaveTypee.AvocSaveTypeBm);
                 Avocd.AvocSetAudioFormat(format);
             }
         }
