@@ -241,7 +241,7 @@ namespace Tizen.Tv.App.CoBA.Components.Setting
             FSConfigAdapter.GetInstance().UnregisterConfigIntChanged(FSConfigAdapter.IntKey.Dim, this);
 
             Singleton<TVSSignalSubscriber>.GetInstance().Unsubscribe(Tizen.TV.Broadcast.TVService.Types.SignalType.ProfessionalModeStatus, this);
-            Singleton<CompSettingEnableChecker>.GetInstance().RegisterEnableChanged(CompSettingEnableChecker.PICTURE_MODE_MENU_ID, this);
+            Singleton<CompSettingEnableChecker>.GetInstance().UnregisterEnableChanged(CompSettingEnableChecker.PICTURE_MODE_MENU_ID, this);
         }
 
         private void OnVconfCallBack(IntPtr node, IntPtr userData)
