@@ -72,9 +72,10 @@ namespace Tizen.Tv.App.CoBA.Components.Setting
             base.OnExit();
             if (!useCache)
             {
-                // Only the remaining-time and enable handlers are dropped here; the save-time
-                // handler is tied to focus and released in OnFocused.
+                // The remaining-time and enable handlers are dropped here; the save-time
+                // handler is tied to focus and is also released here if still registered.
                 UnregisterUpdateHandler();
+                UnregisterUpdateHandler(true);
             }
         }
 
