@@ -37,6 +37,7 @@ namespace Tizen.Tv.App.CoBA.Components.Setting
         public override void OnExit()
         {
             base.OnExit();
+            UnregisterUpdateHandler(true);
             if (!useCache)
             {
                 UnregisterUpdateHandler();
