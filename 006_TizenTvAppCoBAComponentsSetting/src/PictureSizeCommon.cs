@@ -5,7 +5,7 @@ namespace Tizen.Tv.App.CoBA.Components.Setting
 {
     public sealed class PictureSizeCommon
     {
-        private static readonly string PHOTO_PLAYER = "org.tizen-photo-player-tv";
+        private static readonly string PHOTO_PLAYER = "org.tizen.photo-player-tv";
         private static readonly string MYCONTENTS_PHOTO_PLAYER = "org.tizen.mycontent-photo-player-tv";
 
         /// <summary>
