@@ -123,6 +123,7 @@ namespace Tizen.Tv.App.CoBA.Components.LiveTV
             if (!string.IsNullOrEmpty(previewPackageID) && Param.GetExtraActionType() == ActionType.MultiviewRequest)
             {
                 PreviewManager pm = new PreviewManager();
+                pm.UnregisterContentStatusListener(this, previewPackageID);
                 pm.RemoveEssentialList(previewPackageID);
             }
 
