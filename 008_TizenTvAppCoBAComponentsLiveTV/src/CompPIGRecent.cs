@@ -200,6 +200,8 @@ namespace Tizen.Tv.App.CoBA.Components.LiveTV
         {
             base.UnregisterEvent();
 
+            Singleton<TVServiceManager>.GetInstance().UnregisterServiceListChangedHandler(this);
+
             SourceManager.GetInstance().UnregisterEventHandler(delegateSourceListChangedEvent);
             delegateSourceListChangedEvent = null;
 
