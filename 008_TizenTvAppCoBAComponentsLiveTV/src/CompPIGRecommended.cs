@@ -146,13 +146,12 @@ namespace Tizen.Tv.App.CoBA.Components.LiveTV
                     }
                     else
                     {
-                        // Shows the tile again only if it was hidden, so a visible tile is not
+                        // Re-checks the tile only if it was hidden, so a visible tile is not
                         // redrawn for nothing.
                         if (!this.Visible) // 꺼져있으면
                         {
-                            FSLogger.ErrorC("Update Visible true. %s1", tileData.ProgramName);
-                            this.Visible = true;
-                            this.UpdateViewWithMainThread();
+                            FSLogger.ErrorC("Check Visible. %s1", tileData.ProgramName);
+                            CheckVisibleAndUpdateView(tmpCurrentChannel);
                         }
                     }
                 }
