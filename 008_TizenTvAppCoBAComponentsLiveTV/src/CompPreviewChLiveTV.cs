@@ -113,8 +113,8 @@ namespace Tizen.Tv.App.CoBA.Components.LiveTV
                     IsPlayable = PreviewChData.extension.is_playable == "1" ? true : false;
                     // A missing bound counts as 0. With both missing, any current time after 0 is
                     // outside the window, so the bar reports a time-out.
-                    DisplayFrom = Int64.Parse(PreviewChData.extension.display_from ?? "0", NumberStyles.Any, CultureInfo.InvariantCulture);
-                    DisplayUntil = Int64.Parse(PreviewChData.extension.display_until ?? "0", NumberStyles.Any, CultureInfo.InvariantCulture);
+                    Int64.TryParse(PreviewChData.extension.display_from ?? "0", NumberStyles.Any, CultureInfo.InvariantCulture, out DisplayFrom);
+                    Int64.TryParse(PreviewChData.extension.display_until ?? "0", NumberStyles.Any, CultureInfo.InvariantCulture, out DisplayUntil);
                 }
 
                 FSLogger.Debug("[LiveTV] Preview Channel " + ID);

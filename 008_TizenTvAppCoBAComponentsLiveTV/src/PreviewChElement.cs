@@ -32,8 +32,10 @@ namespace Tizen.Tv.App.CoBA.Components.LiveTV
                 {
                     // Clamps the progress position to display_until. If the current time stamp is
                     // 1200 and display_until is "1000", display_current becomes "1000". Only
-                    // LiveTV preview components with a progress bar do this.
-                    PreviewChData.extension.display_current = Math.Min(LiveTVUtil.GetCurrentTimeStamp(), Int32.Parse(PreviewChData.extension.display_until, global::System.Globalization.NumberStyles.Any, global::System.Globalization.CultureInfo.InvariantCulture)).ToString();
+                    // LiveTV preview components with a progress bar do this. A missing or
+                    // non-numeric display_until counts as 0, as in the component.
+                    Int32.TryParse(PreviewChData.extension.display_until, global::System.Globalization.NumberStyles.Any, global::System.Globalization.CultureInfo.InvariantCulture, out int displayUntil);
+                    PreviewChData.extension.display_current = Math.Min(LiveTVUtil.GetCurrentTimeStamp(), displayUntil).ToString();
                 }
             }
             UIJson = ResourcePreviewCh.GeneratePreviewCh(PreviewChData);
