@@ -243,11 +243,16 @@ namespace Tizen.Tv.App.CoBA.Components.LiveTV
                 if (contextAwareResult.Status == null)
                 {
                     FSLogger.ErrorC("contextAwareResult.Status is null");
-                    return chList;
+                    return null;
                 }
 
                 FSLogger.DebugC("- [Model] : {0}", contextAwareResult.Model);
                 FSLogger.DebugC("- [Status] : {0}", contextAwareResult.Status);
+
+                if (contextAwareResult.ChList == null || contextAwareResult.Status.Equals("Error"))
+                {
+                    return null;
+                }
 
                 if (contextAwareResult.ChList != null && !contextAwareResult.Status.Equals("Error"))
                 {
@@ -291,9 +296,8 @@ namespace Tizen.Tv.App.CoBA.Components.LiveTV
                 }
 
                 // Null means the fetch failed, and Sync then leaves the cache and the file
-                // untouched. A parsed "Error" status or a null Status returns an empty list
-                // instead. Sync treats that empty list as real data, so it can replace a non-empty
-                // cache.
+                // untouched. A parsed "Error" status, a null Status or a missing channel list
+                // also returns null.
                 return null;
             }
         }
