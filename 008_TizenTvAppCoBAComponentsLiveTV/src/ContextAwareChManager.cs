@@ -149,10 +149,12 @@ namespace Tizen.Tv.App.CoBA.Components.LiveTV {
                     List<SourceType> updatedList = new List<SourceType>();
                     // Only sources already requested through GetContextAwareChannelList have a
                     // cache, so only those are refreshed.
-                    foreach (KeyValuePair<SourceType, ContextAwareChCache> cache in Caches) {
-                        bool result = cache.Value.Sync();
-                        if (result) {
-                            updatedList.Add(cache.Key);
+                    lock (AutoLock) {
+                        foreach (KeyValuePair<SourceType, ContextAwareChCache> cache in Caches) {
+                            bool result = cache.Value.Sync();
+                            if (result) {
+                                updatedList.Add(cache.Key);
+                            }
                         }
                     }
 
