@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Runtime.CompilerServices;
 using Tizen.TV.Broadcast.TVService.Types;
 using Tizen.TV.Service.CoBA.BPI;
 using Tizen.TV.Service.CoBA.BPI.Library;
@@ -22,6 +23,8 @@ namespace Tizen.Tv.App.CoBA.Components.LiveTV
         /// silently stops receiving calls and is never removed from the list.
         /// </summary>
         private List<WeakReference<CurrentChannelChanged>> currentChannelChangedListeners = new List<WeakReference<CurrentChannelChanged>>();
+        // Keeps each registered delegate alive for as long as its target object is alive.
+        private ConditionalWeakTable<object, List<CurrentChannelChanged>> handlerHolders = new ConditionalWeakTable<object, List<CurrentChannelChanged>>();
 
         private CurrentChannelChecker()
         {
@@ -48,6 +51,7 @@ namespace Tizen.Tv.App.CoBA.Components.LiveTV
                 // The same handler can be added more than once and is then invoked once for each
                 // registration.
                 currentChannelChangedListeners.Add(new WeakReference<CurrentChannelChanged>(handler));
+                handlerHolders.GetOrCreateValue(handler.Target ?? listenerLock).Add(handler);
             }
         }
 
@@ -62,6 +66,11 @@ namespace Tizen.Tv.App.CoBA.Components.LiveTV
                     CurrentChannelChanged cb;
                     return item.TryGetTarget(out cb) && cb == handler;
                 });
+                List<CurrentChannelChanged> held;
+                if (handler != null && handlerHolders.TryGetValue(handler.Target ?? listenerLock, out held))
+                {
+                    held.RemoveAll((h) => h == handler);
+                }
             }
         }
 

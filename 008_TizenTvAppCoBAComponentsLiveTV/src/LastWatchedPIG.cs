@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Runtime.CompilerServices;
 using Newtonsoft.Json.Linq;
 using Tizen.TV.Application.Utility;
 using Tizen.TV.Broadcast.Hybridcast;
@@ -38,6 +39,8 @@ namespace Tizen.Tv.App.CoBA.Components.LiveTV
         private readonly string VCONF_RECENT_APP_ID = "memory/eden/recent_app_id";
         private CSTimer programUpdateTimer = null;
         private List<WeakReference<LastWatchedPIGEvent>> callbacks = new List<WeakReference<LastWatchedPIGEvent>>();
+        // Keeps each registered delegate alive for as long as its target object is alive.
+        private ConditionalWeakTable<object, List<LastWatchedPIGEvent>> callbackOwners = new ConditionalWeakTable<object, List<LastWatchedPIGEvent>>();
         private bool isRegistered = false;
         private bool updateSkipped = false;
 
@@ -83,6 +86,7 @@ namespace Tizen.Tv.App.CoBA.Components.LiveTV
                     }
                 }
                 callbacks.Add(new WeakReference<LastWatchedPIGEvent>(cb));
+                callbackOwners.GetOrCreateValue(cb.Target ?? this).Add(cb);
                 FSLogger.Debug(String.Format("RegisterChangedCallback {0} Total : {1}", cb, callbacks.Count));
             }
         }
@@ -98,6 +102,10 @@ namespace Tizen.Tv.App.CoBA.Components.LiveTV
                         return true;
                     return false;
                 });
+                if (cb != null && callbackOwners.TryGetValue(cb.Target ?? this, out List<LastWatchedPIGEvent> held))
+                {
+                    held.RemoveAll(d => d == cb);
+                }
                 FSLogger.Debug(String.Format("UnregisterChangedCallback {0} Total : {1}", cb, callbacks.Count));
             }
         }
