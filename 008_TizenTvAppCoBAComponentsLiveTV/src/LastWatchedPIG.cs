@@ -684,10 +684,10 @@ namespace Tizen.Tv.App.CoBA.Components.LiveTV
             }
 
             ulong currentTime = (ulong)LiveTVUtil.GetCurrentTimeStamp();
-            // A refresh is due when there is no programme name yet, or when the current time is
-            // strictly past the stored end time. EndTime must hold a numeric string; "0" after a
+            // A refresh is due when there is no programme name yet, or when the current time has
+            // reached the stored end time. EndTime must hold a numeric string; "0" after a
             // failed lookup makes every later check due.
-            if (String.IsNullOrEmpty(lastPIG.ChannelInfo.ProgramName) || (currentTime > UInt64.Parse(lastPIG.ChannelInfo.EndTime, NumberStyles.Any, CultureInfo.InvariantCulture)))
+            if (String.IsNullOrEmpty(lastPIG.ChannelInfo.ProgramName) || (currentTime >= UInt64.Parse(lastPIG.ChannelInfo.EndTime, NumberStyles.Any, CultureInfo.InvariantCulture)))
             {
                 return true;
             }
