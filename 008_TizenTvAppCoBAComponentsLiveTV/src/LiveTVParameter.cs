@@ -59,7 +59,7 @@ namespace Tizen.Tv.App.CoBA.Components.LiveTV
             param.HdmiPort = (param.Source == ParamSource.HDMI) ? int.Parse(value.Substring(4, 1), NumberStyles.Any, CultureInfo.InvariantCulture) : 0;
             param.MbrIndex = ParseMbrActivityIndex(value, param);
             // The ID begins one character past "TVKEY", e.g. "TVKEY:abc" gives "abc".
-            param.TVKeyID = (param.Source == ParamSource.TVKey) ? value.Substring(6) : null;
+            param.TVKeyID = (param.Source == ParamSource.TVKey) ? value.Substring(Math.Min(6, value.Length)) : null;
         }
 
         public static ParamSource ParseSource(string value)

@@ -53,6 +53,21 @@ namespace Tests.P008
         }
 
         [Fact]
+        public void ATVKeyTileWithNoIDAfterThePrefixIsStillMade()
+        {
+            BPIFactory.SetInstance(new TreePresentation());
+            ComponentManager manager = ComponentManager.GetInstance();
+            for (int i = 0; i < 500 && !manager.AvailableClassID("s/livetv"); i++)
+            {
+                Thread.Sleep(20);
+            }
+            // "TVKEY" alone is a TV key source (the prefix check needs five characters); its key ID is empty.
+            Component tile = manager.Instance("s/livetv@TVKEY");
+            Assert.NotNull(tile);
+            Assert.Equal("s/livetv@TVKEY", tile.ID);
+        }
+
+        [Fact]
         public void TheRecommendedPIGLayerHasATileForEachProgrammeItsPreviewSectionHolds()
         {
             BPIFactory.SetInstance(new TreePresentation());
