@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Runtime.CompilerServices;
 using Tizen.TV.Broadcast.Pvr;
 using Tizen.TV.Broadcast.Pvr.Types;
 using Tizen.TV.Service.CoBA.Common;
@@ -17,6 +18,9 @@ namespace Tizen.Tv.App.CoBA.Components.LiveTV
         /// skipped on notify and pruned on unregister.
         /// </summary>
         private List<WeakReference<PvrRecordingEvent>> registeredCallbacks = new List<WeakReference<PvrRecordingEvent>>();
+
+        // Ties each registered delegate's lifetime to its target, so it lives as long as its owner.
+        private ConditionalWeakTable<object, List<PvrRecordingEvent>> callbackOwners = new ConditionalWeakTable<object, List<PvrRecordingEvent>>();
 
         /// <summary>
         /// When PVR is unsupported nothing is registered, so the finalizer skips the native
@@ -59,6 +63,7 @@ namespace Tizen.Tv.App.CoBA.Components.LiveTV
                     }
                 }
                 registeredCallbacks.Add(new WeakReference<PvrRecordingEvent>(callback));
+                callbackOwners.GetOrCreateValue(callback.Target ?? this).Add(callback);
                 FSLogger.Debug("registeredCallbacks {0} Total : {1}", callback, registeredCallbacks.Count);
             }
         }
@@ -78,6 +83,10 @@ namespace Tizen.Tv.App.CoBA.Components.LiveTV
                     }
                     return false;
                 });
+                if (callback != null && callbackOwners.TryGetValue(callback.Target ?? this, out List<PvrRecordingEvent> held))
+                {
+                    held.RemoveAll(d => d == callback);
+                }
                 FSLogger.Debug("UnregisterEventHandler {0} Total : {1}", callback, registeredCallbacks.Count);
             }
         }
