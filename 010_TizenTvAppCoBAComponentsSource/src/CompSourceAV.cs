@@ -94,8 +94,8 @@ namespace Tizen.Tv.App.CoBA.Components.Source
 			ResourceSource.GetResourceInfoWithFullPath(ResourceSource.ComponentType.SubSource, SourceInfo.SourceType.ToString(), out resourceInfo);
 
 			// The resource name is used only when DetectedName is null; otherwise the name is the
-			// source type text.
-			CompSourceCommon.ChangeSource(this.InstanceID, new Tuple<string, string>((SourceInfo.DetectedName == null) ? resourceInfo.Item1 : SourceInfo.SourceType.ToString(),
+			// detected device name.
+			CompSourceCommon.ChangeSource(this.InstanceID, new Tuple<string, string>((SourceInfo.DetectedName == null) ? resourceInfo.Item1 : SourceInfo.DetectedName,
 					(element as CompSourceAVElement)?.sourceIconPath ?? resourceInfo.Item2), (element as CompSourceAVElement)?.prefixTitle,
 				IsSupportMSLayer);
 		}
