@@ -781,11 +781,9 @@ namespace Tizen.Tv.App.CoBA.Components.Source
                         {
                             isUSBCamSupported = Tizen.TV.System.Config.system_info.GetCustomBoolean(FMS_B2B_CAM_SUPPORT);
                             FSLogger.DebugC("[%s1|%s2]", s1: FMS_B2B_CAM_SUPPORT, s2: isUSBCamSupported.Value ? "T" : "F");
-                            // When the config app reports camera support, the value returned now
-                            // is the inverse of the cached value. Later reads return the cached
-                            // value itself, so the first call and later calls give opposite
-                            // answers for this branch.
-                            return isUSBCamSupported.Value == false;
+                            // When the config app reports camera support, the cached feature
+                            // value is returned, the same as on later reads.
+                            return isUSBCamSupported.Value;
                         }
                         else
                         {
