@@ -51,11 +51,11 @@ namespace Tizen.Tv.App.CoBA.Components.Source
 				return;
 			}
 
-			// A detected name makes the title the source type name; otherwise the resource title
+			// A detected name becomes the title; otherwise the resource title
 			// is used. The element's icon overrides the resource icon when present.
 			CompSourceCommon.ChangeSource(
 				InstanceID,
-				new Tuple<string, string>(SourceInfo.DetectedName == null ? resourceInfo.Item1 : SourceInfo.SourceType.ToString(),
+				new Tuple<string, string>(SourceInfo.DetectedName == null ? resourceInfo.Item1 : SourceInfo.DetectedName,
 				element?.sourceIconPath ?? resourceInfo.Item2
 				),
 				element?.prefixTitle,
