@@ -490,9 +490,9 @@ namespace Tizen.Tv.App.CoBA.Components.Source
             var iconPath = element?.sourceIconPath ?? str.Item2;
 
             // The resource description is used as the title only when DetectedName is null;
-            // otherwise the plain source type name is shown.
+            // otherwise the detected device name is shown.
             CompSourceCommon.ChangeSource(InstanceID, new Tuple<string, string>
-                ((SourceInfo.DetectedName == null) ? str.Item1 : SourceInfo.SourceType.ToString(), iconPath),
+                ((SourceInfo.DetectedName == null) ? str.Item1 : SourceInfo.DetectedName, iconPath),
                 element?.prefixTitle, IsSupportMSLayer);
         }
         public override bool HasMbrAbility()
