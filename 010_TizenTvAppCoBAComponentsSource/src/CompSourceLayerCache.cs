@@ -531,6 +531,7 @@ namespace Tizen.Tv.App.CoBA.Components.Source
 
 			if (isMultiviewSourceLayer)
 			{
+				itemList = itemList.ToDictionary(k => k.Key, v => v.Value);
 				try
 				{
 					// Value of the apps-support-position setting that means LEFT. In that case
