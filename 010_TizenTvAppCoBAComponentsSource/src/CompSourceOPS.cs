@@ -65,7 +65,7 @@ namespace Tizen.Tv.App.CoBA.Components.Source
             // When no name was detected, the resource type name plus the instance id from its
             // fourth character on is used. For example "OPS" with id "OPS1" becomes "OPS1".
             // InstanceID must be at least 3 characters long, or Substring throws.
-            string detectedName = ( SourceInfo.DetectedName == null ) ? resourceInfo.Item1 + InstanceID.Substring(3) : SourceInfo.SourceType.ToString();
+            string detectedName = ( SourceInfo.DetectedName == null ) ? resourceInfo.Item1 + InstanceID.Substring(3) : SourceInfo.DetectedName;
             // An icon path set on the element takes priority over the resource default.
             string iconPath = element?.sourceIconPath ?? resourceInfo.Item2;
 
