@@ -67,19 +67,23 @@ namespace Tizen.Tv.App.CoBA.Components.Source
             // read the SourceInfo property.
             SourceManager.GetInstance().GetSourceInfo(InstanceID, out SourceInfo sourceInfo);
 
-            // The lookup uses the OPS resource table. If it yields null, the r.Item accesses below
-            // throw.
-            ResourceSource.GetResourceInfoWithFullPath(ResourceSource.ComponentType.OPS, sourceInfo.SourceType.ToString(), out Tuple<string, string, string, string, string> r);
+            // The lookup uses the OPS resource table. If it yields null, the fields taken from it
+            // are left empty and dropped below.
+            Tuple<string, string, string, string, string> r = null;
+            if (sourceInfo != null)
+            {
+                ResourceSource.GetResourceInfoWithFullPath(ResourceSource.ComponentType.OPS, sourceInfo.SourceType.ToString(), out r);
+            }
 
             Dictionary<string, string> dict = new Dictionary<string, string>()
             {
                 {"sourceId", InstanceID },
                 {"sourceNumber", Convert.ToInt32(SourceInfo.SourceType).ToString() },
-                {"sourceTypeName", r.Item1 },
-                {"sourceIcon", r.Item2 },
+                {"sourceTypeName", r?.Item1 ?? "" },
+                {"sourceIcon", r?.Item2 ?? "" },
                 {"mbrIndex", Convert.ToInt32(SourceInfo.MbrActivityIndex).ToString() },
                 {"deviceType", "none" },
-                {"sourceName", r.Item1 },
+                {"sourceName", r?.Item1 ?? "" },
             };
 
             // Empty values are dropped so the receiver sees a key as absent rather than blank.
