@@ -61,7 +61,7 @@ namespace Tizen.Tv.App.CoBA.Components.Source
             string sourceId = InstanceID;
             // A null detected name falls back to the resource type name plus InstanceID from index
             // 3 onward. The id must be at least 3 characters long.
-            string detectedName = (SourceInfo.DetectedName == null) ? resourceInfo.Item1 + InstanceID.Substring(3) : SourceInfo.SourceType.ToString();
+            string detectedName = (SourceInfo.DetectedName == null) ? resourceInfo.Item1 + InstanceID.Substring(3) : SourceInfo.DetectedName;
             // An icon path set on the element overrides the resource default icon.
             string iconPath = element?.sourceIconPath ?? resourceInfo.Item2;
 
