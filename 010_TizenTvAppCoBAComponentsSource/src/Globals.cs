@@ -180,7 +180,7 @@ namespace Tizen.Tv.App.CoBA.Components.Source
 
         /// <summary>
         /// Maps each input SourceType to the component class that handles it; several types share
-        /// one class. HDMI5 has no entry, so a lookup for it finds nothing and TryGetValue or
+        /// one class. A type with no entry finds nothing, so TryGetValue or
         /// ContainsKey must be used instead of the indexer.
         /// </summary>
         public readonly static Dictionary<SourceType, string> classIDRefTable = new Dictionary<SourceType, string>()
@@ -196,6 +196,7 @@ namespace Tizen.Tv.App.CoBA.Components.Source
             { SourceType.HDMI2,        CompSourceHdmi.CLASS_ID},
             { SourceType.HDMI3,        CompSourceHdmi.CLASS_ID},
             { SourceType.HDMI4,        CompSourceHdmi.CLASS_ID},
+            { SourceType.HDMI5,        CompSourceHdmi.CLASS_ID},
             { SourceType.HDMI6,        CompSourceHdmi.CLASS_ID},
             { SourceType.HDMI7,        CompSourceHdmi.CLASS_ID},
             { SourceType.HDMI1_DVI,    CompSourceHdmi.CLASS_ID},
