@@ -162,7 +162,7 @@ namespace Tizen.Tv.App.CoBA.Components.Source
                     // first press from elsewhere just lands focus.
                     if  (   focusedComponent == null 
                             || 
-                            focusedComponent.Parent.ID != sourceLayerComponent.ID
+                            focusedComponent.Parent?.ID != sourceLayerComponent.ID
                         )
                     {
                         // First source key pressed without focusing Launcher
