@@ -111,9 +111,10 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
                     BoostRequestByAppControl();
 
                     FSLogger.ErrorC("Find - OnItemClick[%s1]", focusedTile.ID);
-                    // JObject.Parse throws on a null or malformed UIJson, and nothing in this
-                    // method catches it.
-                    JObject jsonData = JObject.Parse(focusedEntity.CurrentElement?.UIJson);
+                    // A null or empty UIJson skips the selection send. JObject.Parse throws on a
+                    // malformed UIJson, and nothing in this method catches it.
+                    string uiJson = focusedEntity.CurrentElement?.UIJson;
+                    JObject jsonData = string.IsNullOrEmpty(uiJson) ? null : JObject.Parse(uiJson);
                     if (jsonData != null)
                     {
                         // Entity.UID should not be used for IPC.
