@@ -223,6 +223,10 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
 			{
 				FSLogger.Error("Fail OnLoadCurrentPage.");
 				unLoadedCurrentPage = false;
+				if (currentPage != swapPage)
+				{
+					currentPage?.DestroyView();
+				}
 				currentPage = swapPage;
 				swapPage = null;
 				ShowCurrentPage();

@@ -291,6 +291,10 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
 
                 unLoadedCurrentPage = false;
 
+                if (currentPage != swapPage)
+                {
+                    currentPage?.DestroyView();
+                }
                 currentPage = swapPage;
                 swapPage = null;
                 ShowCurrentPage();
