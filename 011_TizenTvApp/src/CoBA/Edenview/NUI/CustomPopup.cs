@@ -251,8 +251,8 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
                 imageLayout = new Layout(LayoutTypes.Flex);
                 imageLayout.UnitSizeWidth = 60;
                 imageLayout.UnitSizeHeight = 47;
-                imageLayout.LayoutParam.HeightResizePolicy = ResizePolicyTypes.WIDTH_USE_PROPROTION;
-                imageLayout.LayoutParam.WidthResizePolicy = ResizePolicyTypes.HEIGHT_USE_PROPORTION;
+                imageLayout.LayoutParam.HeightResizePolicy = ResizePolicyTypes.HEIGHT_USE_PROPORTION;
+                imageLayout.LayoutParam.WidthResizePolicy = ResizePolicyTypes.WIDTH_USE_PROPROTION;
                 imageLayout.LayoutParam.Align = Aligns.BOTTOM_CENTER;
                 imageLayout.BackgroundImage = nudgeImageUrl;
                 middleFlexH.Add(imageLayout);
@@ -323,9 +323,9 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
                     customContentsLayout.Show();
                 }
             }
-            bgFlexV.UpdateLayout();
-            middleFlexH.UpdateLayout();
             titleFlexV.UpdateLayout();
+            middleFlexH.UpdateLayout();
+            bgFlexV.UpdateLayout();
             // Recomputed here so that Height() follows the new orientation.
             customHeight = (int)bgFlexV.UnitSizeHeight;
         }
