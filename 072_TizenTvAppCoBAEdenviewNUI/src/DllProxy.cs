@@ -30,11 +30,14 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
             }
             this.wrappedObject = wrappedObject;
 
-            // Only public methods are collected. Overloads share a name, so Dictionary.Add throws
-            // on the second one and such types cannot be wrapped.
+            // Only public methods are collected. Overloads share a name, so only the first one
+            // found is kept.
             foreach (var method in wrappedObject.GetType().GetMethods())
             {
-                methods.Add(method.Name, method);
+                if (!methods.ContainsKey(method.Name))
+                {
+                    methods.Add(method.Name, method);
+                }
             }
         }
 

@@ -20,11 +20,14 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
             }
 
             this.wrappedObject = wrappedObject;
-            // Methods are keyed by name alone, so an overloaded method name makes Add throw in the
-            // constructor.
+            // Methods are keyed by name alone, so for an overloaded method name only the first one
+            // found is kept.
             foreach (var method in wrappedObject.GetType().GetMethods())
             {
-                methods.Add(method.Name, method);
+                if (!methods.ContainsKey(method.Name))
+                {
+                    methods.Add(method.Name, method);
+                }
             }
         }
 
