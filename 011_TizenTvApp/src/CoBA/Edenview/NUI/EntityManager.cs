@@ -154,6 +154,10 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
             {
                 if (!UnLoadedViewModelList(VMPrioirty.HIGH))
                 {
+                    if (currParent != null)
+                    {
+                        TryNotifyDataChanged(currParent);
+                    }
                     return;
                 }
 
@@ -384,9 +388,9 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
                 return null;
             }
 
-            // Parents are matched here by ClassID, not by ID, and only the first match is
+            // Parents are matched here by ID, and only the first match is
             // searched.
-            var children = entityChildrenMap.FirstOrDefault(x => x.Key.ClassID == parentID).Value;
+            var children = entityChildrenMap.FirstOrDefault(x => x.Key.ID == parentID).Value;
             for (int x = 0; x < (children?.Count ?? 0); x++)
             {
                 if (children[x].ID == ID)
