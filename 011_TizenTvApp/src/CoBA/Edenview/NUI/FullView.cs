@@ -1037,6 +1037,8 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
         /// </summary>
         public override void OnDestroy()
         {
+            Singleton<FSAVMuteControl>.GetInstance().PanelMute -= PanelMuteInvoked;
+            partialMenuStateTimer.Stop();
             homeController.SetBGColorChip -= SetBGColor;
             homeController.OnDestroy();
             homeController = null;
@@ -1079,6 +1081,7 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
             EraseUtil.DisposeAndEraseLayout(ref categoryPageLayout);
 
             EraseUtil.DisposeAndEraseTimer(ref hideTimer);
+            EraseUtil.DisposeAndEraseTimer(ref partialMenuStateTimer);
         }
         public override bool SetFocus(bool defaultFocus, Tile curr, bool withAni)
         {
