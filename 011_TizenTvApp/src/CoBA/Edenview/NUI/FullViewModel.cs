@@ -222,7 +222,7 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
                 // the first logo appears.
                 VendorLogoChangedEventHandler(this, new SpecialTVMChangedEventArgs(ChangedEventType.Added, tileViewmodel));
             }
-            else if (vendorLogo != tileViewmodel)
+            else if (tileViewmodel != null)
             {
                 // Change
                 vendorLogo = tileViewmodel;
@@ -250,7 +250,7 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
                 partialUITVM = tileViewmodel;
                 this.PartialUIChangedEventHandler?.Invoke(this, new SpecialTVMChangedEventArgs(ChangedEventType.Added, tileViewmodel));
             }
-            else if (partialUITVM != tileViewmodel)
+            else if (tileViewmodel != null)
             {
                 // Change
                 partialUITVM = tileViewmodel;
