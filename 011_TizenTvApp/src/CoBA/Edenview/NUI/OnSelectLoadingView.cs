@@ -167,6 +167,7 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI {
             // Opacity is reset to 1 because an earlier Hide may have faded the layout to 0 before
             // it was disposed or reused.
             if (loadingLayout != null) {
+                hideAnimation?.Stop();
                 FocusManager.Instance.SetCurrentFocusView(dummyComponent);
                 loadingLayout.RaiseToTop();
                 loadingLayout.Opacity = 1;
