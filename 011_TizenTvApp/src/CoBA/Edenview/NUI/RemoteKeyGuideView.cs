@@ -196,7 +196,7 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
             {
                 using (FSStreamWriter writer = new FSStreamWriter(path))
                 {
-                    writer.WriteLine(firstShowDate.ToString());
+                    writer.WriteLine(firstShowDate.ToString(CultureInfo.InvariantCulture));
                 }
             }
             catch (Exception e)
