@@ -23,7 +23,7 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
             root.LayoutParam.HeightResizePolicy = ResizePolicyTypes.RESIZE_POLICY_FILL_TO_PARENT;
 
             ElementName["layout"] = "1-1";
-            Layout layout = CreateLayout("1-1", LayoutTypes.LAYOUT_VERTICAL);
+            Layout layout = CreateLayout("1-1", LayoutTypes.LAYOUT_HORIZONTAL);
             layout.LayoutParam.ItemGap = 0;
             layout.LayoutParam.Rearrange = RearrangeRules.Free;
             layout.LayoutParam.WidthResizePolicy = ResizePolicyTypes.RESIZE_POLICY_FILL_TO_PARENT;
