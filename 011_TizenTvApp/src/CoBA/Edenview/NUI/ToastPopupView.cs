@@ -59,6 +59,7 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
         public void Show(ToastPopup toastPopup)
         {
             FSLogger.InfoC("%s1", FSLogger.GetEnumName(toastPopup.ToastPosition()));
+            ToastPopup.Position previousPosition = currentPosition;
             currentPosition = toastPopup.ToastPosition();
             string focusedTileId = CurrentState.FocusedTile?.ID ?? "";
             // On the home screen, corner image toasts are dropped unless the focused tile is the
@@ -66,6 +67,7 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
             if (CurrentState.GetShowModeState(CurrentState.CurrentMode) == ShowModeState.Home && IsImageToastPopupCase() && focusedTileId != GUIDef.SETTING_TILE_ID)
             {
                 FSLogger.ErrorC("ignore home&%s1", FSLogger.GetEnumName(currentPosition));
+                currentPosition = previousPosition;
                 return;
             }
 
