@@ -40,7 +40,7 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
         public View CreateOrUpdateView(string json, View oldView)
         {
             object ret = Call(nameof(CreateOrUpdateView), json, oldView);
-            FSLogger.Error("Type of returned object is " + ret.GetType().FullName);
+            FSLogger.Error("Type of returned object is " + ret?.GetType().FullName);
             // A result that is not a View becomes null.
             return ret as View;
         }
