@@ -198,9 +198,16 @@ namespace Tizen.Tv.App.FirstScreen.Common.Manager
                                 flagSuccess = false;
                                 break;
                         }
-                        obj.parent.NotifyDownloadComplete(url, flagSuccess);     // for global handler
+                        try
+                        {
+                            obj.parent.NotifyDownloadComplete(url, flagSuccess);     // for global handler
 
-                        obj.listener?.OnDownloadComplete(flagSuccess, url);
+                            obj.listener?.OnDownloadComplete(flagSuccess, url);
+                        }
+                        catch (Exception ex)
+                        {
+                            Logger.Exception(ex);
+                        }
 
                         // Listeners are copied out under the lock and called after it is released,
                         // so a callback that issues a new request for the same URL does not run
@@ -670,7 +677,10 @@ namespace Tizen.Tv.App.FirstScreen.Common.Manager
                                 }
 
                                 Logger.Debug(string.Format(" Remove file:{0} {1} -> {2} {3}", o.uri, total, total - o.size, o.key));
-                                hashs.Remove(o.key);
+                                lock (tsLock)
+                                {
+                                    hashs.Remove(o.key);
+                                }
                                 // If size was never measured (-1), subtracting it raises total
                                 // instead of lowering it.
                                 total -= o.size;
