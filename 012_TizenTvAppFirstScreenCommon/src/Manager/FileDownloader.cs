@@ -84,6 +84,7 @@ namespace Tizen.Tv.App.FirstScreen.Common.Manager
                     using (var contentStream = await response.Content.ReadAsStreamAsync())
                     using (var fileStream = new FileStream(url.fullfilename, FileMode.Create))
                     {
+                        url.filesize = 0;
                         int readLength = 0;
                         do
                         {
@@ -92,8 +93,8 @@ namespace Tizen.Tv.App.FirstScreen.Common.Manager
                             using (var cancellationTokenSource = new CancellationTokenSource(REQUEST_TIMEOUT_MS))
                             {
                                 readLength = await contentStream.ReadAsync(buffer, 0, NETWORK_READ_BUFFER_SIZE, cancellationTokenSource.Token);
-                                // filesize is never reset here, so a retry adds to the bytes
-                                // counted by the failed attempt.
+                                // filesize is reset before the loop, so it counts only the bytes
+                                // of this attempt.
                                 url.filesize += readLength;
                                 await fileStream.WriteAsync(buffer, 0, readLength);
                             }
