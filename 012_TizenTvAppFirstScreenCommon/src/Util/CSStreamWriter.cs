@@ -158,6 +158,7 @@ namespace Tizen.Tv.App.FirstScreen.Common.Util
                 if (writer != null)
                 {
                     Logger.Debug($". : {writer.BaseStream}");
+                    writer.Flush();
                     // Dump Save
                     if (writer.BaseStream is FileStream)
                     {
