@@ -438,33 +438,31 @@ namespace Tizen.TV.Service.CoBA.Common
                 VconfKeyNode keyNode = Marshal.PtrToStructure<VconfKeyNode>(node);
                 string changedKey = Marshal.PtrToStringAnsi(keyNode.keyname);
                 FSLogger.DebugC($"keyNode name: {changedKey}");
-                // The lookup order is bool, int, string. A path mapped in two maps is always
-                // dispatched as the first match; for example, running-valsalin-vod is in both the
-                // bool and int maps, so its changes go only to bool listeners. Likewise
-                // db/system/analog_country is in both the int and string maps and reaches only int
-                // listeners.
-                if (commonBoolKey.ContainsValue(changedKey))
+                // A path mapped in two maps (running-valsalin-vod is in the bool and int maps,
+                // db/system/analog_country in the int and string maps) reaches each map whose
+                // matching key has subscribed listeners.
+                if (commonBoolKey.Any(pair => pair.Value == changedKey && boolKeyNotifier[pair.Key] != null))
                 {
                     FSLogger.DebugC("commonBoolKey.ContainsValue");
                     // This is a linear reverse lookup by value. If two enum keys in the same map
                     // share a path, only the first is notified.
-                    var q = commonBoolKey.First(pair => pair.Value == changedKey).Key;
+                    var q = commonBoolKey.First(pair => pair.Value == changedKey && boolKeyNotifier[pair.Key] != null).Key;
                     FSLogger.DebugC($"commonBoolKey.matchKey: {FSLogger.GetEnumName(q)}");
                     // boolValue is passed as an int and converted to bool in the callee; any
                     // nonzero value is true.
                     NotifyKeyChanged(q, keyNode.boolValue);
                 }
-                else if (commonIntKey.ContainsValue(changedKey))
+                if (commonIntKey.Any(pair => pair.Value == changedKey && intKeyNotifier[pair.Key] != null))
                 {
                     FSLogger.DebugC("commonIntKey.ContainsValue");
-                    var q = commonIntKey.First(pair => pair.Value == changedKey).Key;
+                    var q = commonIntKey.First(pair => pair.Value == changedKey && intKeyNotifier[pair.Key] != null).Key;
                     FSLogger.DebugC($"commonIntKey.matchKey: {FSLogger.GetEnumName(q)}");
                     NotifyKeyChanged(q, keyNode.intValue);
                 }
-                else if (commonStrKey.ContainsValue(changedKey))
+                if (commonStrKey.Any(pair => pair.Value == changedKey && strKeyNotifier[pair.Key] != null))
                 {
                     FSLogger.DebugC("commonStrKey.ContainsValue");
-                    var q = commonStrKey.First(pair => pair.Value == changedKey).Key;
+                    var q = commonStrKey.First(pair => pair.Value == changedKey && strKeyNotifier[pair.Key] != null).Key;
                     FSLogger.DebugC($"commonIntKey.matchKey: {FSLogger.GetEnumName(q)}");
                     // strValue is a native char pointer. It is copied into a managed string here,
                     // before the callback returns and the node may be released.

@@ -119,6 +119,17 @@ namespace Tests.P119
             Assert.True(adapter.GetConfigInt(FSConfigAdapter.IntKey.SleepTimerSaveTime, out int value));
             Assert.Equal(37, value);
         }
+
+        [Fact]
+        public void IntListenerHearsAPathThatIsAlsoABoolKey()
+        {
+            // running-valsalin-vod is a bool key and an int key: the int listener hears it too.
+            var adapter = FSConfigAdapter.GetInstance();
+            var listener = new IntListener();
+            Assert.True(adapter.RegisterConfigIntChanged(FSConfigAdapter.IntKey.ValsalinVodRunning, listener));
+            Assert.True(adapter.SetConfigInt(FSConfigAdapter.IntKey.ValsalinVodRunning, 2));
+            Assert.Contains((FSConfigAdapter.IntKey.ValsalinVodRunning, 2), listener.Changes);
+        }
     }
 
     public class CoBACommonIpcTests

@@ -560,32 +560,31 @@ namespace Tizen.Tv.App.FirstScreen.Common.Wrapper.Config
                 string changedKey = Marshal.PtrToStringAnsi(keyNode.keyname);
                 Logger.Debug("keyNode name: " + changedKey);
 
-                // The search order matters when one path appears in two tables. For example,
-                // running-valsalin-vod is both a bool and an int key, and analog_country is both an
-                // int and a string key. Such changes always take the first matching branch, so the
-                // bool and int branches win.
-                if (commonBoolKey.ContainsValue(changedKey))
+                // One path can appear in two tables. For example, running-valsalin-vod is both a
+                // bool and an int key, and analog_country is both an int and a string key. Each
+                // table whose matching key has subscribed listeners is notified.
+                if (commonBoolKey.Any(pair => pair.Value == changedKey && boolKeyNotifier[pair.Key] != null))
                 {
                     Logger.Debug("commonBoolKey.ContainsValue");
                     // First picks one typed key when several keys share a path. Only that key's
                     // listeners are notified.
-                    var matchKey = commonBoolKey.First(pair => pair.Value == changedKey).Key;
+                    var matchKey = commonBoolKey.First(pair => pair.Value == changedKey && boolKeyNotifier[pair.Key] != null).Key;
                     Logger.Debug("commonBoolKey.matchKey: " + matchKey.ToString());
                     // The bool value is passed as the node's int field and converted to a bool in
                     // NotifyKeyChanged.
                     NotifyKeyChanged(matchKey, keyNode.boolValue);
                 }
-                else if (commonIntKey.ContainsValue(changedKey))
+                if (commonIntKey.Any(pair => pair.Value == changedKey && intKeyNotifier[pair.Key] != null))
                 {
                     Logger.Debug("commonIntKey.ContainsValue");
-                    var matchKey = commonIntKey.First(pair => pair.Value == changedKey).Key;
+                    var matchKey = commonIntKey.First(pair => pair.Value == changedKey && intKeyNotifier[pair.Key] != null).Key;
                     Logger.Debug("commonIntKey.matchKey: " + matchKey.ToString());
                     NotifyKeyChanged(matchKey, keyNode.intValue);
                 }
-                else if (commonStrKey.ContainsValue(changedKey))
+                if (commonStrKey.Any(pair => pair.Value == changedKey && strKeyNotifier[pair.Key] != null))
                 {
                     Logger.Debug("commonStrKey.ContainsValue");
-                    var matchKey = commonStrKey.First(pair => pair.Value == changedKey).Key;
+                    var matchKey = commonStrKey.First(pair => pair.Value == changedKey && strKeyNotifier[pair.Key] != null).Key;
                     Logger.Debug("commonStrKey.matchKey: " + matchKey.ToString());
                     // The string is copied out of native memory here, before the callback returns.
                     NotifyKeyChanged(matchKey, Marshal.PtrToStringAnsi(keyNode.strValue));
