@@ -496,7 +496,7 @@ namespace Tizen.TV.Network.Curl
                     {
                         // PtrToStringAnsi returns null only for a zero pointer. A zero-filled
                         // buffer comes back as an empty string, not null.
-                        if (val[i] != null)
+                        if (!string.IsNullOrEmpty(key[i]) && val[i] != null)
                         {
                             request.Headers.Add(key[i], val[i]);
                             // Only the header name is logged, so token values do not reach the
