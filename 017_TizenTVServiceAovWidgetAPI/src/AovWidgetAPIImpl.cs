@@ -109,8 +109,8 @@ namespace Tizen.TV.Service.AovWidgetAPI
                 this.dimRemovedCallback = callbacks.OnDimRemoved;
                 this.mUserData = pData;
 
-                // Errors in port setup are logged inside and not rethrown, so this method still
-                // returns true when no port was opened.
+                // Errors in port setup are logged inside and rethrown, so this method returns
+                // false when no port was opened.
                 InitMessageHandling();
 
                 return true;
@@ -213,6 +213,7 @@ namespace Tizen.TV.Service.AovWidgetAPI
             catch (Exception e)
             {
                 Log.Error(LOG_TAG, "[catch error] : " + e.Message);
+                throw;
             }
         }
 

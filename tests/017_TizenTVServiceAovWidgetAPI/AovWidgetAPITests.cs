@@ -54,6 +54,9 @@ namespace Tests.P017
             Assert.Throws<InvalidOperationException>(() => ViewerSends("Show"));
             Assert.False(api.NotifyWidgetStatus("Focus", "On"));
             Assert.Equal(new[] { "show:7", "dimmed:7", "dimremoved:7", "hide:7" }, calls);
+
+            // A port that can't be made (an empty name) fails the initialization.
+            Assert.False(api.InitializeAovWidgetAPI("", callbacks, (IntPtr)7));
         }
     }
 }
