@@ -347,7 +347,7 @@ namespace Tizen.TV.Service.CoBA2.Core
 
             // With i = 0 or a negative position, prev stays null and InsertComponent receives no
             // previous component.
-            int prevIndex = i - 1;
+            int prevIndex = Math.Min( i, comps.Count ) - 1;
             string prev = null;
             if (prevIndex >= 0)
             {
