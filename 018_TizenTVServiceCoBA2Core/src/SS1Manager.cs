@@ -151,12 +151,12 @@ namespace Tizen.TV.Service.CoBA2.Core
 
                         //Check the component is already added
                         List<string> list = Singleton<LauncherListManager>.GetInstance().GetCurrentList(launcherType);
-                        // This compares the bare app id, while the launcher holds entries built
-                        // with Component.ComponentID. When that lookup misses, the IsExist check
+                        // This compares the component id built with Component.ComponentID, as the
+                        // launcher holds. When that lookup misses, the IsExist check
                         // below decides whether to insert.
-                        if (list.Contains(appId))
+                        if (list.Contains(launcherComponentId))
                         {
-                            int index = list.IndexOf(appId);
+                            int index = list.IndexOf(launcherComponentId);
 
                             //Check the order of component
                             if (index != i)
