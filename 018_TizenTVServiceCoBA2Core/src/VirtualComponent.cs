@@ -120,7 +120,7 @@ namespace Tizen.TV.Service.CoBA2.Core
                             child.IsVirtual = true;
                             child.Run();
                             comp.m_control.listComponent.Add(child);
-                            CreateChild(child);
+                            await CreateChild(child);
                         }
                     }
 
