@@ -58,12 +58,11 @@ namespace Tizen.TV.Network.Curl
                     }
                 }
             }
-            catch (ObjectDisposedException)
+            catch (ObjectDisposedException e)
             {
-                // Only ObjectDisposedException is absorbed here, after which construction
-                // completes normally. Every other exception leaves the constructor, including the
-                // initialization failure and the denial above.
+                // A check that could not run is reported as a denial, like the denial above.
                 Log.Info(Globals.LogTag, "Failed to initialize Cynara API : Failed to perform privilege check");
+                throw new MethodAccessException("http://tizen.org/privilege/internal/default/platform", e);
             }
         }
     }

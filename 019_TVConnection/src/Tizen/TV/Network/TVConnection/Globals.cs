@@ -264,6 +264,7 @@ namespace Tizen.TV.Network.TVConnection
             catch (ObjectDisposedException e)
             {
                 Info("Tizen.TV.Network.TVConnection", " error case : "+ e.ToString() );
+                throw new MethodAccessException(e.Message, e);
             }
         }
     }

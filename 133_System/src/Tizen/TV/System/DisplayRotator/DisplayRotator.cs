@@ -61,6 +61,7 @@ namespace Tizen.TV.System.DisplayRotator
             catch(ObjectDisposedException e)
             {
                 Log.Error(LogTag, e.Message);
+                throw new global::System.MethodAccessException(privilege, e);
             }
             finally
             {
