@@ -113,7 +113,8 @@ namespace Tizen.TV.Network.Bluetooth
                         IntPtr infoIntPtr = discoveryInfo;
                         // The structure is copied out of native memory here, so the event args
                         // never hold discoveryInfo itself.
-                        AdapterDeviceDiscoveryInfoExtended DiscoveryInfoExtended =
+                        AdapterDeviceDiscoveryInfoExtended DiscoveryInfoExtended = discoveryInfo == IntPtr.Zero ?
+                            default(AdapterDeviceDiscoveryInfoExtended) :
                             (AdapterDeviceDiscoveryInfoExtended)Marshal.PtrToStructure(discoveryInfo,
                             typeof(AdapterDeviceDiscoveryInfoExtended));
 
