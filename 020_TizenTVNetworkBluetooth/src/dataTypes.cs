@@ -178,23 +178,23 @@ namespace Tizen.TV.Network.Bluetooth
         /// <summary>
         /// Stop.
         /// </summary>
-        Stopped = bt_avrcp_player_state_e.BT_AVRCP_PLAYER_STATE_STOPPED,
+        Stopped = (int)bt_avrcp_player_state_e.BT_AVRCP_PLAYER_STATE_STOPPED,
         /// <summary>
         /// Play.
         /// </summary>
-        Playing = bt_avrcp_player_state_e.BT_AVRCP_PLAYER_STATE_PLAYING,
+        Playing = (int)bt_avrcp_player_state_e.BT_AVRCP_PLAYER_STATE_PLAYING,
         /// <summary>
         /// Pause.
         /// </summary>
-        Paused = bt_avrcp_player_state_e.BT_AVRCP_PLAYER_STATE_PAUSED,
+        Paused = (int)bt_avrcp_player_state_e.BT_AVRCP_PLAYER_STATE_PAUSED,
         /// <summary>
         /// Forward Seek.
         /// </summary>
-        SeekForward = bt_avrcp_player_state_e.BT_AVRCP_PLAYER_STATE_FORWARD_SEEK,
+        SeekForward = (int)bt_avrcp_player_state_e.BT_AVRCP_PLAYER_STATE_FORWARD_SEEK,
         /// <summary>
         /// Rewind seek.
         /// </summary>
-        SeekRewind = bt_avrcp_player_state_e.BT_AVRCP_PLAYER_STATE_REWIND_SEEK
+        SeekRewind = (int)bt_avrcp_player_state_e.BT_AVRCP_PLAYER_STATE_REWIND_SEEK
     }
 
     /// <summary>
