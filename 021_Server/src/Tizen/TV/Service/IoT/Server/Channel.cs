@@ -43,7 +43,8 @@ namespace Tizen.TV.Service.IoT.Server
             Log.Info("IOT_CLIENT", "Channel created : " + name);
             appName = name;
 
-            dataCB = OnRecievedData;
+            WeakCallbacks callbacks = new WeakCallbacks(this);
+            dataCB = callbacks.OnRecievedData;
             // TryAdd fails only when the same delegate instance is already present. Each Channel
             // creates new delegates, so this check is only a guard.
             if (!recievedCbRef.TryAdd(dataCB, dataCB))
@@ -51,7 +52,7 @@ namespace Tizen.TV.Service.IoT.Server
                 throw new ServerException("Fail to set dataCB");
             }
 
-            connectionCB = OnChangedConnection;
+            connectionCB = callbacks.OnChangedConnection;
             if (!connectionCbRef.TryAdd(connectionCB, connectionCB))
             {
                 throw new ServerException("Fail to set dataCB");
@@ -146,6 +147,31 @@ namespace Tizen.TV.Service.IoT.Server
             LibIoTServer.CloudConnectionChanged,
             LibIoTServer.CloudConnectionChanged
         >();
+
+        private sealed class WeakCallbacks
+        {
+            private readonly WeakReference<Channel> owner;
+
+            internal WeakCallbacks(Channel channel)
+            {
+                owner = new WeakReference<Channel>(channel);
+            }
+
+            internal bool OnRecievedData(string app_name, LibIoTServer.datachannel_data_s data, IntPtr user_data)
+            {
+                Channel channel;
+                return owner.TryGetTarget(out channel) && channel.OnRecievedData(app_name, data, user_data);
+            }
+
+            internal void OnChangedConnection(bool connected, IntPtr user_data)
+            {
+                Channel channel;
+                if (owner.TryGetTarget(out channel))
+                {
+                    channel.OnChangedConnection(connected, user_data);
+                }
+            }
+        }
 
 
         /// <summary>
