@@ -24,26 +24,30 @@ public static partial class Interop {
         [DllImport(Libraries.dloglib, EntryPoint = "dlog_print")]
         static extern int dlog_print(int prio, string tag, string fmt, string[] args);
 
+        private static string Escape(string message) {
+            return message?.Replace("%", "%%");
+        }
+
         public static void Debug(string debuglog) {
-            // The message is passed as the format string with no arguments, so a '%' in the text
-            // is read as a format specifier.
-            dlog_print((int)LogLevel.Debug, tag, debuglog, null);
+            // The message is passed as the format string with no arguments, so each '%' in the text
+            // is doubled to be printed literally.
+            dlog_print((int)LogLevel.Debug, tag, Escape(debuglog), null);
         }
 
         public static void Info(string debuglog) {
-            dlog_print((int)LogLevel.Info, tag, debuglog, null);
+            dlog_print((int)LogLevel.Info, tag, Escape(debuglog), null);
         }
 
         public static void Warning(string debuglog) {
-            dlog_print((int)LogLevel.Warning, tag, debuglog, null);
+            dlog_print((int)LogLevel.Warning, tag, Escape(debuglog), null);
         }
 
         public static void Error(string debuglog) {
-            dlog_print((int)LogLevel.Error, tag, debuglog, null);
+            dlog_print((int)LogLevel.Error, tag, Escape(debuglog), null);
         }
 
         public static void Fatal(string debuglog) {
-            dlog_print((int)LogLevel.Fatal, tag, debuglog, null);
+            dlog_print((int)LogLevel.Fatal, tag, Escape(debuglog), null);
         }
     }
 }
