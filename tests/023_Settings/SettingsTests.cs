@@ -43,13 +43,18 @@ namespace Tests.P023
             SettingsApi.EnableItem("p023-network", "p023.app");
             watcher.BlockedMenuListChanged -= handler;
             SettingsApi.DisableItem("p023-network", "p023.app");
+            // A handler added again receives the events again.
+            watcher.BlockedMenuListChanged += handler;
+            SettingsApi.EnableItem("p023-network", "p023.app");
+            watcher.BlockedMenuListChanged -= handler;
             SettingsApi.RemoveDisabledItemsByAppname("p023.app");
 
-            Assert.Equal(2, events.Count);
+            Assert.Equal(3, events.Count);
             Assert.Equal(SettingsBlockedMenuListType.BLOCKED_MENU_ITEM_DISABLE, events[0].Status);
             Assert.Equal(SettingsBlockedMenuListType.BLOCKED_MENU_ITEM_ENABLE, events[1].Status);
-            // The ids are the JSON list's items with their quotes.
-            Assert.Equal(new[] { "\"p023-network\"" }, events[0].MenuIDList);
+            Assert.Equal(SettingsBlockedMenuListType.BLOCKED_MENU_ITEM_ENABLE, events[2].Status);
+            // The ids are the JSON list's items.
+            Assert.Equal(new[] { "p023-network" }, events[0].MenuIDList);
             GC.KeepAlive(watcher);
         }
 

@@ -50,6 +50,10 @@ namespace Tizen.TV.Service.Settings
                     throw new UnauthorizedAccessException("Required permission was not declared");
                 }
                 BlockedMenuListChangedHandlers += value;
+                if (BlockedMenuListChangedEventListener == null)
+                {
+                    StartBlockedMenuListChangedOnEventListener();
+                }
             }
             remove
             {
@@ -60,10 +64,11 @@ namespace Tizen.TV.Service.Settings
                 BlockedMenuListChangedHandlers -= value;
 
                 // Removing the last handler ends the native subscription; adding a handler
-                // afterwards does not start it again.
+                // afterwards starts it again.
                 if (BlockedMenuListChangedHandlers == null)
                 {
                     StopBlockedMenuListChangedOnEventListener();
+                    BlockedMenuListChangedEventListener = null;
                 }
             }
         }
@@ -95,10 +100,9 @@ namespace Tizen.TV.Service.Settings
         }
 
         /// <summary>
-        /// Expects JSON with a "menuIDList" property and strips one '[' and one ']' from its text
-        /// before splitting on ','. Example: ["a","b"] gives "a" and "b" with their quotes still
-        /// on; an empty array gives one empty string. A missing property throws
-        /// KeyNotFoundException.
+        /// Expects JSON with a "menuIDList" property holding an array and returns its elements
+        /// as strings. Example: ["a","b"] gives "a" and "b"; an empty array gives an empty
+        /// array. A missing property throws KeyNotFoundException.
         /// </summary>
         private string[] GetMenuIDList(string menuIDListJson)
         {
@@ -113,11 +117,12 @@ namespace Tizen.TV.Service.Settings
             Log.Info(logTag, "proData111: " + proData.ValueKind.ToString());
             string strmenuID = proData.ToString();
             Log.Info(logTag, "strmenuID : " + strmenuID);
-            String strmenuID1 = strmenuID.Remove(strmenuID.LastIndexOf('['), 1);
-            Log.Info(logTag, "strmenuID11 : " + strmenuID1);
-            String strmenuID2 = strmenuID1.Remove(strmenuID1.LastIndexOf(']'), 1);
-            Log.Info(logTag, "strmenuID22 : " + strmenuID2);
-            String[] menuIDList = strmenuID2.Split(',');
+            String[] menuIDList = new String[proData.GetArrayLength()];
+            int idx = 0;
+            foreach (JsonElement item in proData.EnumerateArray())
+            {
+                menuIDList[idx++] = item.ToString();
+            }
             Log.Info(logTag, "Length : " + menuIDList.Length);
 
             for (int i = 0; i < menuIDList.Length; i++)
