@@ -58,7 +58,7 @@ namespace Tizen.TV.Service.VIV
             
 
             // Checked after the title is already added, so on a missing file Create throws with
-            // the title attached and image still null; Destroy would then fail at the image step.
+            // the title attached and image still null; Destroy then skips the image step.
             if (!global::System.IO.File.Exists(imagePath))
             {
                 throw new Exception("image not found : " + imagePath);
@@ -74,22 +74,28 @@ namespace Tizen.TV.Service.VIV
         }
 
         /// <summary>
-        /// Children are hidden, removed and disposed before the base disposes MyView; this assumes
-        /// Create completed, because title and image must not be null.
+        /// Children are hidden, removed and disposed before the base disposes MyView; a child left
+        /// null by an incomplete Create is skipped.
         /// </summary>
         public override void Destroy()
         {
             FSLogger.Debug("VIVImage Destroy " + ClassID + " - " + InstanceID);
 
-            title.Hide();
-            MyView.Remove(title);
-            title.Dispose();
-            title = null;
+            if (title != null)
+            {
+                title.Hide();
+                MyView.Remove(title);
+                title.Dispose();
+                title = null;
+            }
 
-            image.Hide();
-            MyView.Remove(image);
-            image.Dispose();
-            image = null;
+            if (image != null)
+            {
+                image.Hide();
+                MyView.Remove(image);
+                image.Dispose();
+                image = null;
+            }
 
             base.Destroy();
         }

@@ -44,6 +44,15 @@ namespace Tests.P024
         }
 
         [Fact]
+        public void AnImageWidgetWhoseFileIsMissingIsStillDestroyed()
+        {
+            ViewPlugin widget = VIVManager.GetInstance().Instance(null, "VIVImage", "img");
+            Assert.ThrowsAny<Exception>(() => widget.Create(new View(), JObject.Parse("{ 'title': 'T', 'image': '/nonexistent/p024.png' }")));
+
+            widget.Destroy();
+        }
+
+        [Fact]
         public void AClassKeepsItsHighestVersion()
         {
             var vvm = new VIVVersionManager();
