@@ -38,6 +38,7 @@ namespace Tizen.TV.Security.WalletKeystore
                 Cynara.CynaraFinish();
                 throw new MethodAccessException(platformPrivilege);
             }
+            PrivilegeChecker(keystorePrivilege);
         }
         ~WalletKeystore()
         {

@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using Tizen.TV.Security.WalletKeystore;
 using Xunit;
 
@@ -24,6 +25,22 @@ namespace Tests.P025
             finally
             {
                 keystore.DestroyKeystoreCtx(context);
+            }
+        }
+
+        [Fact]
+        public void CreationRefusesWithoutTheKeystorePrivilege()
+        {
+            Type type = FreshLoad.Part("Tizen.TV.Security.WalletKeystore").GetType("Tizen.TV.Security.WalletKeystore.WalletKeystore", true);
+            FreshLoad.setenv("CYNARA_GRANTS", "*,-http://developer.quavilor.com/privilege/keystore", 1);
+            try
+            {
+                var e = Assert.Throws<TargetInvocationException>(() => Activator.CreateInstance(type));
+                Assert.IsType<MethodAccessException>(e.InnerException);
+            }
+            finally
+            {
+                FreshLoad.unsetenv("CYNARA_GRANTS");
             }
         }
 
