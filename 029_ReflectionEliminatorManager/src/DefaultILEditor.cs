@@ -129,6 +129,7 @@ namespace ReflectionEliminatorManager
             // runs its normal reflective path.
             targetMethod.Body.Instructions.Insert(index++, Instruction.Create(OpCodes.Brfalse_S, firstOperatInstruction));
             targetMethod.Body.Instructions.Insert(index++, Instruction.Create(OpCodes.Nop));
+            targetMethod.Body.Instructions.Insert(index++, Instruction.Create(OpCodes.Ldarg_3));
             targetMethod.Body.Instructions.Insert(index++, Instruction.Create(OpCodes.Call, injectMethod));
             // Before jumping to the tail, the direct result replaces whatever local 0 would have
             // held.
