@@ -83,7 +83,7 @@ namespace ReflectionEliminatorManager
         }
 
         /// <summary>
-        /// Finds the last instruction whose text contains assemblyName, normally the injected
+        /// Finds the first instruction whose text contains assemblyName, normally the injected
         /// ldstr, and deletes the 10 instructions starting one before it. If nothing matches,
         /// startIndex stays -1 and RemoveAt throws.
         /// </summary>
@@ -92,7 +92,7 @@ namespace ReflectionEliminatorManager
             int startIndex = -1;
             for (int i = 0; i < targetMethod.Body.Instructions.Count; i++)
             {
-                if (targetMethod.Body.Instructions[i].ToString().Contains(assemblyName))
+                if (startIndex < 0 && targetMethod.Body.Instructions[i].ToString().Contains(assemblyName))
                     startIndex = i - 1;
             }
             for (int i = 0; i < LengthOfIfStatement; i++)

@@ -98,7 +98,7 @@ namespace ReflectionEliminatorManager
         }
 
         /// <summary>
-        /// Deletes from one instruction before the last occurrence of assemblyName; an absent name
+        /// Deletes from one instruction before the first occurrence of assemblyName; an absent name
         /// gives index -1 and an exception, and removing twice cuts into original code.
         /// </summary>
         public void RemoveIFStatement(ModuleDefinition module, MethodDefinition targetMethod, string assemblyName)
@@ -107,7 +107,7 @@ namespace ReflectionEliminatorManager
 
             for (int i = 0; i < targetMethod.Body.Instructions.Count; i++)
             {
-                if (targetMethod.Body.Instructions[i].ToString().Contains(assemblyName))
+                if (startIndex < 0 && targetMethod.Body.Instructions[i].ToString().Contains(assemblyName))
                     startIndex = i - 1;
             }
             for (int i = 0; i < LengthOfIfStatement; i++)

@@ -138,7 +138,7 @@ namespace ReflectionEliminatorManager
         }
 
         /// <summary>
-        /// Removes the 27 instructions that start one before the last instruction whose text
+        /// Removes the 27 instructions that start one before the first instruction whose text
         /// contains assemblyName, which is the path ldstr sitting just after the first "Ldarg_0".
         /// </summary>
         public void RemoveIFStatement(ModuleDefinition module, MethodDefinition targetMethod, string assemblyName)
@@ -147,7 +147,7 @@ namespace ReflectionEliminatorManager
 
             for (int i = 0; i < targetMethod.Body.Instructions.Count; i++)
             {
-                if (targetMethod.Body.Instructions[i].ToString().Contains(assemblyName))
+                if (startIndex < 0 && targetMethod.Body.Instructions[i].ToString().Contains(assemblyName))
                     startIndex = i - 1;
             }
             for (int i = 0; i < LengthOfIfStatement; i++)

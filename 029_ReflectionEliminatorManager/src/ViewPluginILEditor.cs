@@ -118,7 +118,7 @@ namespace ReflectionEliminatorManager
         }
 
         /// <summary>
-        /// Removes the ten-instruction block added by AddIFStatement; the last instruction whose
+        /// Removes the ten-instruction block added by AddIFStatement; the first instruction whose
         /// text contains assemblyName is taken as the Ldstr, so the block starts one before it.
         /// </summary>
         public void RemoveIFStatement(ModuleDefinition module, MethodDefinition targetMethod, string assemblyName)
@@ -132,6 +132,7 @@ namespace ReflectionEliminatorManager
                 if (targetMethod.Body.Instructions[i].ToString().Contains(assemblyName))
                 {
                     startPropertyPostiion = i - 1;
+                    break;
                 }
             }
             
