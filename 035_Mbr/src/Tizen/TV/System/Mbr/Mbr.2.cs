@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using System.Text.Json;
 
@@ -17,10 +18,12 @@ namespace Tizen.TV.System.Mbr
         /// <summary>
         /// Holds a reference to the last delegate passed to RegisterEventCallback. Native code
         /// keeps only a function pointer, so without a managed reference the garbage collector
-        /// could reclaim the delegate while native code still calls it. Only one delegate is kept,
-        /// and each registration replaces the previous one.
+        /// could reclaim the delegate while native code still calls it. Each registration replaces
+        /// this reference, while every registered delegate is also kept in registeredCallbacks.
         /// </summary>
         private static MBREventCallBack myCallback;
+
+        private static readonly List<MBREventCallBack> registeredCallbacks = new List<MBREventCallBack>();
 
         /// <summary>
         /// Gets the Active Media Brain Remote(MBR) index
@@ -609,6 +612,13 @@ namespace Tizen.TV.System.Mbr
             // it during registration. It stays stored even when registration fails and the
             // exception below is thrown.
             myCallback = callback;
+            lock (registeredCallbacks)
+            {
+                if (!registeredCallbacks.Contains(callback))
+                {
+                    registeredCallbacks.Add(callback);
+                }
+            }
             bool retValue = Interop.Mbr.CS_mbr_register_event_callback(callback, userData, receiveType);
             if (!retValue)
             {
