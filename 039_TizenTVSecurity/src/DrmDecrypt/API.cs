@@ -26,13 +26,13 @@ namespace Tizen.TV.Security.DrmDecrypt
         private static extern int unset_drm_real_decryptarray(int hDRMContext);
 
         [DllImport("/usr/lib/libdrmdecrypt.so.0", CharSet = CharSet.Ansi, CallingConvention = CallingConvention.Cdecl)]
-        private unsafe static extern HandleSize* decryptarray([MarshalAs(UnmanagedType.SysUInt), In] int hdrm_context, [MarshalAs(UnmanagedType.LPStruct), In] sMsdCipherParam[] pparamarray, [MarshalAs(UnmanagedType.SysUInt), In] int numofparam, [In] void* pextrainfo, [In] uint uextrainfolen);
+        private unsafe static extern HandleSize* decryptarray([MarshalAs(UnmanagedType.SysUInt), In] int hdrm_context, [MarshalAs(UnmanagedType.LPArray), In] sMsdCipherParam[] pparamarray, [MarshalAs(UnmanagedType.SysUInt), In] int numofparam, [In] void* pextrainfo, [In] uint uextrainfolen);
 
         [DllImport("/usr/lib/libdrmdecrypt.so.0", CharSet = CharSet.Ansi, CallingConvention = CallingConvention.Cdecl)]
         private static extern int release_handle(ref HandleSize handle_and_size);
 
         [DllImport("/usr/lib/libdrmdecrypt.so.0", CharSet = CharSet.Ansi, CallingConvention = CallingConvention.Cdecl)]
-        private static extern eCDMReturnType eme_decryptarray(eCDMReturnType eme_decryptor, ref sMsdCipherParam[] pparamarray, int numofparam, IntPtr pextrainfo, uint uextrainfolen, ref HandleSize[] pparamarray_decrypted);
+        private static extern eCDMReturnType eme_decryptarray(eCDMReturnType eme_decryptor, [MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 2)] ref sMsdCipherParam[] pparamarray, int numofparam, IntPtr pextrainfo, uint uextrainfolen, [MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 2)] ref HandleSize[] pparamarray_decrypted);
 
         /// <summary>
         /// Runs once through the static privChecker field; a nonzero Cynara init result makes type
