@@ -141,9 +141,9 @@ namespace Tizen.TV.Security.SecureIME
                 pubKeyWithGE[count] = ge[i];
             }
             Log.Info("SIME", "pubKeyWithGE len = " + pubKeyWithGE.Length);
-            // Reads ge[0] to ge[2], so a ge shorter than 3 bytes throws IndexOutOfRangeException
-            // here, before the native create call.
-            Log.Info("SIME", "GE0" + ge[0] + "GE1" + ge[1] +"GE2" + ge[2]);
+            // Logs ge[0] to ge[2] only when ge holds at least 3 bytes.
+            if (ge.Length >= 3)
+                Log.Info("SIME", "GE0" + ge[0] + "GE1" + ge[1] +"GE2" + ge[2]);
             ret = CsapiSIMEcreate(iType, iMethod, uMinLen, uMaxLen, pubKeyWithGE, publicKey.Length, ge.Length, privateData, privateData.Length);
             return ret;
         }
@@ -196,10 +196,16 @@ namespace Tizen.TV.Security.SecureIME
             int encryptedKeyLen;
             byte* encryptedData;
             int encryptedDataLen;
-            // The return code is not checked before the output pointers and lengths are used. The
-            // copies below assume the native side filled them in.
+            // On a non-zero return code the outputs are empty. The copies below assume the native
+            // side filled them in.
             ret = CsapiSIMEgetdata(out encryptedKey, out encryptedKeyLen, out encryptedData, out encryptedDataLen, out int simeRawInputLen);
             rawInputLen = simeRawInputLen;
+            if (ret != 0)
+            {
+                bufferOfEncryptedKey = new byte[0];
+                bufferOfEncryptedData = new byte[0];
+                return ret;
+            }
             bufferOfEncryptedKey = new byte[encryptedKeyLen];
             IntPtr encryptedKeyPtr = new IntPtr(encryptedKey);
             Marshal.Copy(encryptedKeyPtr, bufferOfEncryptedKey, 0, encryptedKeyLen);
@@ -252,7 +258,12 @@ namespace Tizen.TV.Security.SecureIME
             // caller supplies directly.
             ret = CsapiSIMEdecryptWithRSAKeyPair(pubKey, pubKey.Length, privKey, privKey.Length, privDataLen, encryptedKey, encryptedKey.Length,
                 encryptedData, encryptedData.Length, out byte* decryptedData, out int decryptedDataLen);
-            // As in GetData, the result is copied and freed regardless of ret.
+            // As in GetData, the result is copied and freed only when ret is 0.
+            if (ret != 0)
+            {
+                plainTxt = new byte[0];
+                return ret;
+            }
             plainTxt = new byte[decryptedDataLen];
             IntPtr decryptedPtr = new IntPtr(decryptedData);
             Marshal.Copy(decryptedPtr, plainTxt, 0, decryptedDataLen);
