@@ -120,9 +120,11 @@ namespace Tizen.TV.Service.CoBA.BPI
             {
                 var type = typeof(T).GetTypeInfo();
 
-                // Consumes one release of the semaphore. A second allocation after a single
-                // SetPackageName has no release left and blocks here.
-                sem?.WaitOne();
+                // Waits for the background lookup, then hands the release back so that later
+                // allocations after a single SetPackageName do not block here.
+                var waitSem = sem;
+                waitSem?.WaitOne();
+                waitSem?.Release();
 
                 if (retry)
                     package = PackageManager.GetPackage(PRESENTATION_PACKAGE_ID);

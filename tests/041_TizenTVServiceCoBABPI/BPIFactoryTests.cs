@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
+using System.Threading.Tasks;
 using Tizen.Applications;
 using Tizen.TV.Service.CoBA.BPI;
 using Tests.P043;
@@ -48,6 +49,11 @@ namespace Tests.P041
             Assert.Equal(dll, bpi.GetType().Assembly.Location);
             Assert.Same(bpi, BPIFactory.GetInstance());
             Assert.Equal(typeof(PresentationExtension).FullName, BPIFactory.GetExtInstance().GetType().FullName);
+
+            // A second allocation after the one SetPackageName does not wait forever.
+            Task<BPIBase> again = Task.Run(() => BPIFactory.AllocInstance("P041Presentation.dll", PackageId));
+            Assert.True(again.Wait(10000));
+            Assert.Equal(typeof(Presentation).FullName, again.Result.GetType().FullName);
         }
 
         [Theory]
