@@ -57,7 +57,7 @@ namespace Tizen.TV.Service.Ambient.Util
             PrintBytes(bodyEnc, "T2");
 
             byte[] bodyDec = DecodeAES256(bodyEnc, secret);
-            PrintBytes(bodyDec, "T3");
+            Log.Info(DEFINE.COMMON.LOG_TAG, "T3 length : " + bodyDec.Length);
 
             int mod = 0;
             for (int x = 0; x < bodyDec.Length; x++)
@@ -70,7 +70,7 @@ namespace Tizen.TV.Service.Ambient.Util
                 }
             }
 
-            PrintBytes(bodyDec, "plain");
+            Log.Info(DEFINE.COMMON.LOG_TAG, "plain length : " + bodyDec.Length);
             return Encoding.UTF8.GetString(bodyDec);
         }
 
