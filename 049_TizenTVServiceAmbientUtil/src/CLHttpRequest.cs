@@ -133,7 +133,7 @@ namespace Tizen.TV.Service.Ambient.Util
                 Log.Info(DEFINE.COMMON.LOG_TAG, "url : " + url);
                 foreach (var x in req.Headers.AllKeys)
                 {
-                    Log.Info(DEFINE.COMMON.LOG_TAG, $"header {x} : {req.Headers[x]}");
+                    Log.Info(DEFINE.COMMON.LOG_TAG, $"header {x}");
                 }
 
                 CancellationToken.ThrowIfCancellationRequested();
