@@ -167,9 +167,9 @@ namespace Tizen.TV.Service.Ambient.Util
 					Log.Error(DEFINE.COMMON.LOG_TAG, string.Format("HttpClient Timeout {0}", httpClient.Timeout));
 					using (HttpResponseMessage response = await httpClient.GetAsync(url, HttpCompletionOption.ResponseHeadersRead, cts.Token).ConfigureAwait(false))
 					{
-						// Throws when the server sends no Content-Length, since the nullable is
-						// cast directly.
-						long contentLength = (long)response.Content.Headers.ContentLength;
+						// A missing Content-Length (e.g. chunked transfer) is kept as -1, meaning
+						// the length is unknown.
+						long contentLength = response.Content.Headers.ContentLength ?? -1;
 						long takes = 0;
 						
 						cts.Token.ThrowIfCancellationRequested();
@@ -227,8 +227,8 @@ namespace Tizen.TV.Service.Ambient.Util
 							}
 
 							// The temp file is only moved into place when its size equals
-							// Content-Length.
-							if (!CheckFileCompletion(tempPath, contentLength))
+							// Content-Length, if the server sent one.
+							if (contentLength >= 0 && !CheckFileCompletion(tempPath, contentLength))
 							{
 								throw new Exception("not comp h" + tempPath);
 							}
