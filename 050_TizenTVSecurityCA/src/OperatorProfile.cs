@@ -300,6 +300,7 @@ namespace Tizen.TV.Security.CA
                 catch (ObjectDisposedException ex)
                 {
                     Log.Info("Tizen.TV.Security.CA", "Failed to initialize Cynara API : Failed to perform privilege check, exception:" + ex);
+                    throw new MethodAccessException("http://tizen.org/privilege/internal/default/platform", ex);
                 }
             }
         }
