@@ -50,8 +50,8 @@ namespace Tizen.TV.Broadcast.Pvr
         public int GetPvrFileInfo(string filePath, ref PvrFileInfo pvrInfo)
         {
             // Every public method starts with this guard. On a device without PVR support each
-            // call throws instead of returning a status code, so IsSupportPvr can't report false
-            // through its result when support is missing.
+            // call throws instead of returning a status code, except IsSupportPvr, which reports
+            // false through its result when support is missing.
             if (isSupportPVR == false)
             {
                 throw new NotImplementedException();
@@ -123,7 +123,8 @@ namespace Tizen.TV.Broadcast.Pvr
         {
             if (isSupportPVR == false)
             {
-                throw new NotImplementedException();
+                result = false;
+                return 0;
             }
             Interop.Logger.Fatal("==================== Run IsSupportPvr ====================");
 

@@ -45,14 +45,15 @@ namespace Tests.P055
         }
 
         /// <summary>
-        /// On a TV without the PVR feature (as this machine reports), every recording query
-        /// refuses instead of answering.
+        /// On a TV without the PVR feature (as this machine reports), the support query answers no
+        /// and every recording query refuses instead of answering.
         /// </summary>
         [Fact]
         public void QueriesRefuseWithoutPvrFeature()
         {
-            bool result = false;
-            Assert.Throws<NotImplementedException>(() => UtilAPI.GetInstance().IsSupportPvr(ref result));
+            bool result = true;
+            Assert.Equal(0, UtilAPI.GetInstance().IsSupportPvr(ref result));
+            Assert.False(result);
             Assert.Throws<NotImplementedException>(() => ControlAPI.GetInstance().IsRecordingNow(ref result));
         }
     }
