@@ -97,8 +97,16 @@ internal static partial class Interop
         /// <summary>
         /// Unlike GetWakeupTimer, this returns a SafeHandle directly.
         /// </summary>
+        internal static int GetWakeupOntimerItem(out SafeHandle timer)
+        {
+            SafeTimerHandle item;
+            int ret = GetWakeupOntimerItemNative(out item);
+            timer = item;
+            return ret;
+        }
+
         [DllImport(Libraries.TVTimer, CallingConvention = CallingConvention.Cdecl, EntryPoint = "tvtimer_get_wakeup_ontimer_item")]
-        internal static extern int GetWakeupOntimerItem(out SafeHandle timer);
+        private static extern int GetWakeupOntimerItemNative(out SafeTimerHandle timer);
 
         [DllImport(Libraries.TVTimer, CallingConvention = CallingConvention.Cdecl, EntryPoint = "tvtimer_halt_ontimers")]
         internal static extern int HaltOntimers();
