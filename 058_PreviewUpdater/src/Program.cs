@@ -245,7 +245,10 @@ namespace PreviewUpdater
 					{
 						Logger.Debug("Launcher Store ID: " + item);
 						string pkgId = PkgIdFromStoreID(item);
-						m_RemoveHandler(pkgId);
+						if (!appsForceLoad.Contains(pkgId))
+						{
+							m_RemoveHandler(pkgId);
+						}
 					});
 				}
 				// The baseline is replaced now, before the queued add and remove work has run.

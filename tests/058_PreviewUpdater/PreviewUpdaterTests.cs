@@ -125,6 +125,40 @@ namespace Tests.P058
         }
 
         [Fact]
+        public void LauncherListChange_KeepsTheWorkerOfAForcedPackageTakenOutOfIt()
+        {
+            // The forced package is a web app of the launcher list too; once it is updating, the list takes it
+            // in and then out again: its worker keeps updating the preview.
+            Registry(force: true);
+            Environment.SetEnvironmentVariable("TV_WAS_APPS", package);
+            string list = "vconf db/eden/launcher/list=s:{\"app_layer\":{\"list\":[";
+            try
+            {
+                var start = new ProcessStartInfo(Path.Combine(AppContext.BaseDirectory, "PreviewUpdater")) { RedirectStandardInput = true };
+                using (Process updater = Process.Start(start))
+                {
+                    for (int i = 0; i < 600 && !File.Exists(Preview); i++)
+                    {
+                        Thread.Sleep(100);
+                    }
+                    updater.StandardInput.WriteLine(list + "{\"id\":\"" + package + "\",\"component_id\":\"d/webapp@" + package + "\"}]}}");
+                    Thread.Sleep(1200);
+                    updater.StandardInput.WriteLine(list + "]}}");
+                    Thread.Sleep(3000);
+                    int lines = File.ReadAllLines(Preview).Length;
+                    Thread.Sleep(3000);
+                    Assert.True(File.ReadAllLines(Preview).Length > lines);
+                    updater.StandardInput.Close();
+                    Assert.True(updater.WaitForExit(60000));
+                }
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("TV_WAS_APPS", null);
+            }
+        }
+
+        [Fact]
         public void InstallEvent_AddsTheWorkerOfThatPackage()
         {
             Registry(force: false);
