@@ -117,7 +117,7 @@ namespace PreviewUpdater
                     throw new System.InvalidOperationException(key + " is already existed in Timer");
                 }
                 // Wakes the worker so the new job's time is counted into its next wait.
-                semWakeup.Release();
+                try { semWakeup.Release(); } catch (SemaphoreFullException) { }
             }
         }
         public void RemoveTimer(string key)
@@ -128,7 +128,7 @@ namespace PreviewUpdater
                 {
                     dictionary.Remove(key);
                 }
-                semWakeup.Release();
+                try { semWakeup.Release(); } catch (SemaphoreFullException) { }
             }
         }
     }
