@@ -54,6 +54,9 @@ namespace Tizen.TV.App.ChannelList.Common
 			}
 
 			// 3. Mark current
+			foreach(ChannelItemData item in result) {
+				item.IsSelected = false;
+			}
 			var cis = new ChannelItemDataSearch( TVSUtil.GetCurrentServiceId() );
 			ChannelItemData current = result.Find( cis.ByServiceId );
 			Logger.Debug($"current={current}");
@@ -63,8 +66,7 @@ namespace Tizen.TV.App.ChannelList.Common
 			else
 			{
 				Logger.Debug("Selecting " + current.ChannelNumber);
-				// The flag is only ever set and never cleared, so a cached item that was current
-				// earlier stays marked after the channel changes.
+				// The flag is cleared on all returned items above, so only the current one stays marked.
 				current.IsSelected = true;
 			}
 
