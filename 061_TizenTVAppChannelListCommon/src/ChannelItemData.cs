@@ -118,7 +118,7 @@ namespace Tizen.TV.App.ChannelList.Common
         {
             get
             {
-                if(programName != null) return programName;
+                if(ProgramData() != null && programName != null) return programName;
 
                 // Nothing is cached here, so later reads try to fetch the present programme again.
                 if(ProgramData() == null)
@@ -385,14 +385,21 @@ namespace Tizen.TV.App.ChannelList.Common
         }
 
         /// <summary>
-        /// Once a present programme has been found, it is cached for the life of this object and
-        /// never fetched again.
+        /// Once a present programme has been found, it is cached until it has finished, and then
+        /// fetched again.
         /// </summary>
         private IHCProgram ProgramData()
         {
             Logger.Debug("", "ProgramData");
             if (programData != null)
-                return programData;
+            {
+                if (programData.Duration() <= 0 ||
+                    TimeUtil.ConvertToLocalTime(GetDTCTime(programData.StartTime())).AddSeconds(programData.Duration()) >= DateTime.Now)
+                    return programData;
+                programData = null;
+                programName = null;
+                programProcess = 0;
+            }
 
             //cache failed
             Logger.Debug("GetPresentProgram", "ProgramData");
