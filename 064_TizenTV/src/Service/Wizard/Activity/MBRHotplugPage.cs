@@ -43,8 +43,8 @@ namespace Tizen.TV.Service.Wizard.Activity
         private static AUTO_DETECTION_STATUS m_nAutoDetectionStatus = AUTO_DETECTION_STATUS.AUTO_DETECT_INITIALISE;
         private static bool m_bDetectionSuccess = false;
         /// <summary>
-        /// This flag is set in OnShow and gates every detection callback. It is never reset in the
-        /// code shown.
+        /// This flag is set in OnShow and gates every detection callback. It is cleared again in
+        /// OnHide.
         /// </summary>
         private static bool m_bCurrentPage = false;
         private static int m_nLaunchedSourceType = -1;
@@ -446,6 +446,7 @@ namespace Tizen.TV.Service.Wizard.Activity
         public void OnHide(PageMovingDirections direction)
         {
             FSLogger.Info("OnHide");
+            m_bCurrentPage = false;
             pagelayout = null;
             DestroyTimeoutTimer();
             DestroyExitTimer();
@@ -656,6 +657,7 @@ namespace Tizen.TV.Service.Wizard.Activity
             {
                 FSLogger.Error("m_vHdmiItemLayout.Count == 1");
                 mainPage?.ShowPCGuide();
+                CheckDetectionAllDevices();
             }
             else
             {
@@ -857,7 +859,7 @@ namespace Tizen.TV.Service.Wizard.Activity
 
         /// <summary>
         /// The target input is chosen by later loops overriding earlier ones. The first listed HDMI
-        /// item is the fallback. The last item with a device type other than -2 overrides it. The
+        /// item is the fallback. The last item with a device type other than -2 or -1 overrides it. The
         /// last item of device type 3 overrides that. If the page was launched from the first
         /// screen, the launched source wins over all of these.
         /// </summary>
@@ -886,6 +888,7 @@ namespace Tizen.TV.Service.Wizard.Activity
             {
                 FSLogger.Info($"{i}, nDeviceType : {m_vHdmiItemLayout[i].nDeviceType}, nSourceType : {m_vHdmiItemLayout[i].nSourceType}");
                 if (m_vHdmiItemLayout[i].nDeviceType != -2 &&
+                    m_vHdmiItemLayout[i].nDeviceType != -1 &&
                     m_vHdmiItemLayout[i].nSourceType != -5)
                 {
                     m_nSourceTypeInHotPlug = m_vHdmiItemLayout[i].nSourceType;
