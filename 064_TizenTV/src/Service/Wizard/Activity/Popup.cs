@@ -24,6 +24,7 @@ namespace Tizen.TV.Service.Wizard.Activity
         private string CurrentFocus = null;
 
         private List<FS.ImageTileBottom> m_vImageTile = new List<FS.ImageTileBottom>();
+        private List<Prism.Source.SourceLayout> m_vTileItem = new List<Prism.Source.SourceLayout>();
         private int ItemIndex { get; set; } = 0;
 
         /// <summary>
@@ -170,6 +171,7 @@ namespace Tizen.TV.Service.Wizard.Activity
 
                     tile.KeyEvent += OnButtonClickEvent;
                     m_vImageTile.Add(tile);
+                    m_vTileItem.Add(m_vHdmiItemLayout[i]);
 
                     // Add tile to vertical customLayout
                     customLayout.Add(tile);
@@ -191,16 +193,16 @@ namespace Tizen.TV.Service.Wizard.Activity
                 if (imageTile != null)
                 {
                     Tizen.TV.Service.CoBA.Common.FSLogger.Info(string.Format("imageTile : {0}", imageTile));
-                    // Only the first two tiles are handled and they are paired with the first two
-                    // source items by index; a third tile returns false.
+                    // Only the first two tiles are handled and each is paired with the source item
+                    // it was built from; a third tile returns false.
                     if (imageTile == m_vImageTile[0])
                     {
                         Tizen.TV.Service.CoBA.Common.FSLogger.Info("first imageTile's MainText : " + m_vImageTile[0].MainText);
 
                         // Set Pnp Hdmi Source information for Mbr application
-                        Tizen.TV.App.Hotplug.Util.MBRVconfUtil.SetMBRPnpSource(m_vHdmiItemLayout[0].nSourceType);
+                        Tizen.TV.App.Hotplug.Util.MBRVconfUtil.SetMBRPnpSource(m_vTileItem[0].nSourceType);
                         // Set Mso name for MBR application
-                        Tizen.TV.App.Hotplug.Util.MBRVconfUtil.SetMBRPnpMsoName(m_vHdmiItemLayout[0].sourceName);
+                        Tizen.TV.App.Hotplug.Util.MBRVconfUtil.SetMBRPnpMsoName(m_vTileItem[0].sourceName);
                         // The popup is torn down straight after the choice is stored, so the
                         // stored values are the only result of the selection.
                         OnDestoryTileButtonEvent();
@@ -211,9 +213,9 @@ namespace Tizen.TV.Service.Wizard.Activity
                         Tizen.TV.Service.CoBA.Common.FSLogger.Info("second imageTile's MainText : " + m_vImageTile[1].MainText);
                         
                         // Set Pnp Hdmi Source information for Mbr application
-                        Tizen.TV.App.Hotplug.Util.MBRVconfUtil.SetMBRPnpSource(m_vHdmiItemLayout[1].nSourceType);
+                        Tizen.TV.App.Hotplug.Util.MBRVconfUtil.SetMBRPnpSource(m_vTileItem[1].nSourceType);
                         // Set Mso name for MBR application
-                        Tizen.TV.App.Hotplug.Util.MBRVconfUtil.SetMBRPnpMsoName(m_vHdmiItemLayout[1].sourceName);
+                        Tizen.TV.App.Hotplug.Util.MBRVconfUtil.SetMBRPnpMsoName(m_vTileItem[1].sourceName);
                         OnDestoryTileButtonEvent();
                         return true;
                     }
