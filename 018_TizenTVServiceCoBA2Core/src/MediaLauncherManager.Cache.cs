@@ -61,7 +61,7 @@ namespace Tizen.TV.Service.CoBA2.Core
 				{
 					list.Add(st);
 				}
-				else if (st == "org.tizen.browser")
+				if (st == "org.tizen.browser")
 				{
 					FSLogger.Debug("Change for empty value");
 					FSConfigAdapter.GetInstance().SetConfigStr(FSConfigAdapter.StrKey.ResetAppId, "");
@@ -703,7 +703,7 @@ namespace Tizen.TV.Service.CoBA2.Core
 			{
 				FileInfo fileinfo = new FileInfo(filename);
 
-				using (FileStream stream = fileinfo.Open(FileMode.Open))
+				using (FileStream stream = fileinfo.Open(FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
 				using (StreamReader reader = new StreamReader(stream))
 				{
 					tempString = reader.ReadToEnd();

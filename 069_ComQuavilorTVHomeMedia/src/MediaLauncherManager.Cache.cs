@@ -70,7 +70,7 @@ namespace Com.Quavilor.TV.Home.Media
         {
           clearedList.Add(key);
         }
-        else if(key == "org.tizen.browser")
+        if(key == "org.tizen.browser")
         {
           FSLogger.DebugC("%s", "Change for empty value");
           FSConfigAdapter.GetInstance().SetConfigStr(FSConfigAdapter.StrKey.LAST_URL, "");
@@ -472,7 +472,7 @@ namespace Com.Quavilor.TV.Home.Media
       try
       {
         FileInfo fi = new FileInfo(filename);
-        using(FileStream fs = fi.Open(FileMode.Open))
+        using(FileStream fs = fi.Open(FileMode.Open, FileAccess.Read, FileShare.ReadWrite))
         using(StreamReader sr = new StreamReader(fs))
         {
           text = sr.ReadToEnd();
