@@ -63,9 +63,9 @@ namespace Com.Quavilor.TV.Home.Sidebar
         {
             lock (listListener)
             {
-                // A fresh weak reference compares by reference, so this check does not match
-                // entries already in the list, and the removals below are only reached if it does.
-                if (listListener.Contains(new WeakReference<ICategoryChanged>(listener)))
+                // Entries are matched by their live target, and the removals below are only
+                // reached if one matches.
+                if (listListener.Exists(item => item.TryGetTarget(out ICategoryChanged t) && t == listener))
                 {
                     listListener.RemoveAll(item => item.TryGetTarget(out ICategoryChanged e) && e == listener);
                     listListener.RemoveAll(item => item.TryGetTarget(out ICategoryChanged e) && e == null);
