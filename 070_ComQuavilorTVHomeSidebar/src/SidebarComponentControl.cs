@@ -284,11 +284,22 @@ namespace Com.Quavilor.TV.Home.Sidebar
 
         private void CheckRuntimeFocus()
         {
-            // Without components there is nothing to focus. This early return clears neither
-            // focusUpdateThread nor checkAgain.
+            // Without components there is nothing to focus. This early return releases
+            // focusUpdateThread and retries a request that arrived meanwhile.
             if (listComponent == null || listComponent.Count == 0)
             {
                 FSLogger.ErrorC("Can not set run time focus!!! listComponent.Count: " + (listComponent == null ? 0 : listComponent.Count));
+                bool retryEmpty = false;
+                lock (focusUpdateThreadLock)
+                {
+                    retryEmpty = checkAgain;
+                    focusUpdateThread = null;
+                    checkAgain = false;
+                }
+                if (retryEmpty)
+                {
+                    StartCheckRuntimeFocus();
+                }
                 return;
             }
 
