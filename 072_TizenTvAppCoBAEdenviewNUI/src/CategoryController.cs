@@ -515,7 +515,10 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
 		/// </summary>
 		internal override void OnDestroy()
 		{
-			pageLayout.KeyEvent -= OnKeyEvent;
+			if (pageLayout != null)
+			{
+				pageLayout.KeyEvent -= OnKeyEvent;
+			}
 			CurrentState.pageLoadingCompleted -= PageLoadingCompleted;
 			currentPage?.DestroyView();
 			swapPage?.DestroyView();
