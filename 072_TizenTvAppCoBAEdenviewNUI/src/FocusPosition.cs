@@ -54,11 +54,19 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
 
                 if(control!=null)
                 {
-                    arg = new AppControlEventArgs()
+                    try
                     {
-                        control = JsonConvert.DeserializeObject<Dictionary<string,string>>(control),
-                        CallerAppId = Vdb.GetInstance().Data(Vdb.StringKey.CallerAppID)
-                    };
+                        arg = new AppControlEventArgs()
+                        {
+                            control = JsonConvert.DeserializeObject<Dictionary<string,string>>(control),
+                            CallerAppId = Vdb.GetInstance().Data(Vdb.StringKey.CallerAppID)
+                        };
+                    }
+                    catch (JsonException e)
+                    {
+                        FSLogger.Error("app control data parse failed: " + e.Message);
+                        arg = null;
+                    }
                 }
                 
 
