@@ -930,6 +930,8 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
         /// </summary>
         public override void OnDestroy()
         {
+            Singleton.Resolve<FocusMessageManager>().FocusMessageEvent -= new EventHandler<FocuseMessageEventArgs>(OnFocusMessageRecieved);
+
             homeController.SetBGColorChip -= SetBGColor;
             homeController.OnDestroy();
             homeController = null;
