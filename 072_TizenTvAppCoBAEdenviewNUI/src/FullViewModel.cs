@@ -91,6 +91,7 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI {
             categoryGroup = new PageTileViewModel(CreateDummyTile("categoryGroup"));
             menuGroup = new PageTileViewModel(CreateDummyTile("menuGroup"));
             FSConfigAdapter.GetInstance().RegisterConfigIntChanged(FSConfigAdapter.IntKey.MEMORY_STATE, this);
+            FSConfigAdapter.GetInstance().RegisterConfigIntChanged(FSConfigAdapter.IntKey.FSDM_MEMORY_STATE, this);
         }
 
         /// <summary>
@@ -100,6 +101,7 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI {
         ~FullViewModel()
         {
             FSConfigAdapter.GetInstance().UnregisterConfigIntChanged(FSConfigAdapter.IntKey.MEMORY_STATE, this);
+            FSConfigAdapter.GetInstance().UnregisterConfigIntChanged(FSConfigAdapter.IntKey.FSDM_MEMORY_STATE, this);
         }
 
         private PageTile CreateDummyTile(string id) {
@@ -396,6 +398,11 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI {
 
                     // The Android TV branch descends one level further: it takes the first
                     // priority child and then searches that child's priority list.
+                    if (entities.Count == 0)
+                    {
+                        FSLogger.Error("Entitiy is null");
+                        return null;
+                    }
                     FSLogger.Debug("SyncChild tile : " + entities[0]?.ID);
                     edenModel.SyncChild(entities[0]?.ID, null, 3);
 
