@@ -104,9 +104,9 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
         /// from the common list do not count.
         /// </summary>
         internal bool IsRegisteredKey(string key){
-            if(regKeyList != null){
-                // This loop would throw if the config parsed with no key_list, because regKeyList
-                // is then non-null while its list is null.
+            if(regKeyList?.key_list != null){
+                // The config may parse with no key_list, leaving regKeyList non-null while its
+                // list is null, so the list itself is checked as well.
                 foreach (string registeredKey in regKeyList.key_list) {
                     if (key == registeredKey && (sharedKeyList == null || !sharedKeyList.Contains(registeredKey))) {
                         return true;
