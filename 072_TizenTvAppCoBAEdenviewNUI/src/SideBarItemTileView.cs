@@ -115,6 +115,8 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
 
         public void UpdateFocsuedVisual(bool withAni)
         {
+            opacityAni.Stop();
+            opacityAni.Clear();
             title.Opacity = 0.0f;
             title.Show();
             // The layout is updated before reading the position, so destPosX is the title's
@@ -279,8 +281,8 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
                     title.PointSize = 20;
                     title.TextWeight = "QuavilorOneUI_600";
                 }
-                SubTitleText = tileElement.Subtitle;
             }
+            SubTitleText = tileElement.Subtitle;
 
             if (tileElement.UiExtension != null)
             {

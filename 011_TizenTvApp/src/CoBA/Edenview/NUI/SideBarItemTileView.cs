@@ -376,8 +376,8 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
                     title.PointSize = 20;
                     title.TextWeight = "QuavilorOneUI_600";
                 }
-                SubTitleText = tileElement.Subtitle;
             }
+            SubTitleText = tileElement.Subtitle;
 
             // UIExtension of tileElement has the SideBarItem selected image and BP ID.
             if (tileElement.UiExtension != null)
