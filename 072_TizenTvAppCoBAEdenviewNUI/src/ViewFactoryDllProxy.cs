@@ -43,10 +43,10 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
 
         public View CreateOrUpdateView(string json, View oldView)
         {
-            // The unconditional GetType call throws if the factory returns null.
+            // GetType is only called when the factory returns an object.
             object ret = Call(nameof(CreateOrUpdateView), json, oldView);
 
-            FSLogger.Error($"Type of returned object is {ret.GetType().FullName}");
+            FSLogger.Error($"Type of returned object is {ret?.GetType().FullName}");
 
             // If the result is not a View, null is returned.
             return ret as View;
