@@ -286,7 +286,7 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
         public void SetAutoHideEnabled(bool autoHideEnabled)
         {
             // In Full and Portal modes the stored flag is forced to false. The start/stop branch
-            // below still tests the parameter, not the stored flag, and StartAutoHideIfEnabled
+            // below tests the stored flag, and StartAutoHideIfEnabled
             // checks the stored flag again.
             if (Page.CurrentState.CurrentMode == Page.ShowMode.Full ||
                 Page.CurrentState.CurrentMode == Page.ShowMode.Portal)
@@ -300,7 +300,7 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
             }
 
             // Start/stop timer
-            if (autoHideEnabled)
+            if (this.autoHideEnabled)
             {
                 StartAutoHideIfEnabled();
             }
