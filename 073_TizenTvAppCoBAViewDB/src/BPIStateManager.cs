@@ -295,11 +295,12 @@ namespace Tizen.Tv.App.CoBA.ViewDB
                 int to = 0;
                 if (previousUID != -1)
                 {
-                    // If the predecessor is missing, the removed entity is not put back, so the
-                    // list ends up one shorter.
+                    // If the predecessor is missing, the removed entity is put back at its old
+                    // index, so the list keeps its length.
                     to = sortedEntityList.FindIndex(o => o.UID == previousUID);
                     if (-1 == to)
                     {
+                        sortedEntityList.Insert(from, value);
                         throw new System.Exception(string.Format("[Exception][Change Flag({0})] Can not find Previous Entity: ListCount({1}), PreviousUID({2}), CurrentUID({3})"
                             , parentChangeFlag, sortedEntityList.Count, previousUID, currentUID));
                     }
