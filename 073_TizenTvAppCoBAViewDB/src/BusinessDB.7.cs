@@ -324,17 +324,18 @@ namespace Tizen.Tv.App.CoBA.ViewDB
                     FSLogger.DebugC("Removed CurrentUID: Sibling List (%s1) / (ParentUID(%d1), PreviousUID(%d2), EntityUID(%d3))",
                         parentUID, prevUID, currUID, 9999999, 9999999, currFullPos);
 
-                    // Apply Move State to BPIState (Cache)
-                    Singleton<BPIStateManager>.GetInstance().MoveEntity(prevUID, currUID);
-
                     // Update DB
                     if (UpdateEntityChildList(handler, parentUID, currFullPos) == false)
                     {
                         FSLogger.InfoC("[ParentUID(%d1)] entity child list is not updated in DB: Sibling List (%s1) / PreviousUID(%d2) / EntityUID(%d3)",
                             parentUID, prevUID, currUID, 9999999, 9999999, currFullPos);
+                        return false;
                     }
 
-                    // Move notifications are sent even when the child-list update was not stored.
+                    // Apply Move State to BPIState (Cache)
+                    Singleton<BPIStateManager>.GetInstance().MoveEntity(prevUID, currUID);
+
+                    // Move notifications are sent only after the child-list update was stored.
                     RequestDBChangeNotify(handler, DBBPIType.Move, parentUID, currUID);
                 }
                 FSLogger.InfoC("[END] EntityUID(%d1) is moved: ParentUID(%d2) / PreviousUID(%d3)", currUID, parentUID, prevUID);
