@@ -101,6 +101,10 @@ namespace Tizen.Tv.App.CoBA.ViewDB
 			// false and queue instead of opening a second proxy.
 			lock (stateLock)
 			{
+				if (state != State.Disconnected)
+				{
+					return state == State.Connected;
+				}
 				state = State.Connecting;
 			}
 
