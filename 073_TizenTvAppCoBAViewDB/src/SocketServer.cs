@@ -60,8 +60,15 @@ namespace Tizen.Tv.App.CoBA.ViewDB
                 // new server thread.
                 while (true)
                 {
-                    //wait receive request
-                    OnClientDataReceived();
+                    try
+                    {
+                        //wait receive request
+                        OnClientDataReceived();
+                    }
+                    catch (SocketException e) when (e.SocketErrorCode == SocketError.ConnectionReset || e.SocketErrorCode == SocketError.ConnectionAborted)
+                    {
+                        FSLogger.Exception(e);
+                    }
                 }
             }
             catch (Exception e)
