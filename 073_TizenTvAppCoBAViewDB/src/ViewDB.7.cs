@@ -81,10 +81,9 @@ namespace Tizen.Tv.App.CoBA.ViewDB
 
                 FSLogger.InfoC("Child Sibling Entity Count (%d1)", (listEntityChild == null ? 0 : listEntityChild.Count));
 
-                // If GetSiblingEntityListOfParent returns null, this foreach throws
-                // NullReferenceException. That lands in the generic catch, so the method returns
-                // false and the entity itself is not deleted.
-                foreach (TableEntity entityChild in listEntityChild)
+                // If GetSiblingEntityListOfParent returns null, there are no children to visit
+                // and the entity itself is still deleted.
+                foreach (TableEntity entityChild in listEntityChild ?? new List<TableEntity>())
                 {
                     // Children are deleted depth-first before the parent row. The recursion has no
                     // depth limit, so a cycle in the parent links would recurse until the stack
