@@ -136,9 +136,9 @@ namespace Com.Quavilor.TV.NotificationApp
                 }
             }
 
-            // Any app control that leaves no view open starts the 5 second idle exit; TryExitAfter
-            // itself refuses while a view is showing.
-            if (AppStatus.CurrentStatus != AppStatus.StatusValue.Background)
+            // Any app control that leaves no view open starts the 5 second idle exit unless its wait
+            // is already running; TryExitAfter itself refuses while a view is showing.
+            if (AppStatus.CurrentStatus != AppStatus.StatusValue.Background || !AppStatus.IsWaiting)
             {
                 AppStatus.TryExitAfter(5);
             }

@@ -107,6 +107,8 @@ namespace Com.Quavilor.TV.NotificationApp
 
         public static bool IsViewShowing => CurrentStatus > StatusValue.None && CurrentStatus < StatusValue.Background;
 
+        internal static bool IsWaiting => exitTimer?.IsRunning() == true;
+
         public static event Action PreExit;
 
         internal static void TryExitAfter(uint second = 3)
