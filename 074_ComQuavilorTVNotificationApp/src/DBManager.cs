@@ -157,9 +157,26 @@ namespace Com.Quavilor.TV.NotificationApp
                     NotiLogger.Error($"Migration is needed");
 
                     LockDB();
-                    SetUserVersion();
-                    Migration();
-                    UnLockDB();
+                    try
+                    {
+                        SetUserVersion();
+                        Migration();
+                        UnLockDB();
+                    }
+                    catch
+                    {
+                        try
+                        {
+                            using (SqliteCommand cmd = new SqliteCommand($"ROLLBACK", DbConnection))
+                            {
+                                cmd.ExecuteNonQuery();
+                            }
+                        }
+                        catch (SqliteException)
+                        {
+                        }
+                        throw;
+                    }
                 }
             }
             catch (SqliteException e)
