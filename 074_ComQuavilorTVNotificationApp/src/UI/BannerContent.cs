@@ -276,6 +276,18 @@ namespace Com.Quavilor.TV.NotificationApp.UI
                 ProgressBar = null;
             }
 
+            if (ProgressSubText != null)
+            {
+                ProgressSubText.UnparentAndDispose();
+                ProgressSubText = null;
+            }
+
+            if (PinText != null)
+            {
+                PinText.UnparentAndDispose();
+                PinText = null;
+            }
+
             if (Timestamp != null)
             {
                 Timestamp.UnparentAndDispose();
@@ -472,6 +484,10 @@ namespace Com.Quavilor.TV.NotificationApp.UI
             else
             {
                 Thumbnail.ResourceUrl = imagePath;
+                if ((richLayout != null) && !richLayout.Visibility)
+                {
+                    richLayout.Show();
+                }
             }
         }
 
