@@ -122,8 +122,8 @@ namespace Com.Quavilor.TV.NotificationApp.UI.Components
         }
 
         /// <summary>
-        /// Each state releases only what it holds. Preparing has no player yet, so player.Stop runs
-        /// only once playback has started.
+        /// Each state releases only what it holds. Preparing may already hold a player once the
+        /// prepare timer has fired, so it is removed there.
         /// </summary>
         public void Stop()
         {
@@ -134,6 +134,7 @@ namespace Com.Quavilor.TV.NotificationApp.UI.Components
                 case State.Preparing:
                     DisableProgressCircle();
                     UnsetPrepareTimer();
+                    RemovePlayer();
                     break;
                 case State.Prepared:
                 case State.Playing:
@@ -311,6 +312,12 @@ namespace Com.Quavilor.TV.NotificationApp.UI.Components
 
             // Playing may arrive without Started having added the view, so it is added here if it
             // has no parent.
+            if (videoView is null)
+            {
+                videoView = CreateVideoCanvasView();
+                videoView.UnitSize = new UnitSize(44, 25);
+            }
+
             if (videoView.GetParent() is null)
             {
                 Add(videoView);
