@@ -67,7 +67,7 @@ namespace Com.Quavilor.TV.NotificationApp.UI
 
                 // The icon URL is only reassigned when it differs, so an update with the same icon
                 // does not reload the image.
-                if (notificationBannerGUI.icon.ResourceUrl != this.notification.IconPath)
+                if (notificationBannerGUI.icon != null && notificationBannerGUI.icon.ResourceUrl != this.notification.IconPath)
                 {
                     notificationBannerGUI.icon.ResourceUrl = this.notification.IconPath;
                 }
@@ -286,16 +286,14 @@ namespace Com.Quavilor.TV.NotificationApp.UI
 
             notificationBannerGUI.Dispose();
 
-            // A live showTimer means the appear animation, video timer and rotation handler are
-            // not released and base.Dispose is not called in this branch; they are only cleaned up
-            // when showTimer is null.
+            // A pending showTimer is released first; the animations, video timer and rotation
+            // handler are then released and base.Dispose is called in every case.
             if (showTimer != null)
             {
                 showTimer.Tick -= OnShowTimer;
                 showTimer.Dispose();
                 showTimer = null;
             }
-            else
             {
                 if (appearAni != null)
                 {
@@ -438,6 +436,12 @@ namespace Com.Quavilor.TV.NotificationApp.UI
                 appearAni.Stop();
                 // The view all button is dropped when appear is cut short, so the disappear
                 // animation created below does not animate it.
+                if (viewAllButton != null && disappearAni != null)
+                {
+                    disappearAni.Finished -= OnDisappearAniFinished;
+                    disappearAni.Dispose();
+                    disappearAni = null;
+                }
                 viewAllButton?.UnparentAndDispose();
                 viewAllButton = null;
             }
