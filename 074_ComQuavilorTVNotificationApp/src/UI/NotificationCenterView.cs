@@ -372,7 +372,6 @@ namespace Com.Quavilor.TV.NotificationApp.UI
             {
                 notiList?.UnparentAndDispose();
                 notiList = null;
-                return;
             }
 
             notiList = new ListV("P_ListV_01");
@@ -757,10 +756,10 @@ namespace Com.Quavilor.TV.NotificationApp.UI
                     if (banner == null) return;
                     banner.content.ButtonClick -= OnButtonClicked;
 
+                    DeInitializeFakeInteraction();
+
                     banner.UnparentAndDispose();
                     banner = null;
-
-                    DeInitializeFakeInteraction();
                 }
 
 
