@@ -104,8 +104,8 @@ namespace Com.Quavilor.TV.NotificationApp.Video
 			}
 			catch(OperationCanceledException e)
 			{
-				// Prepare failures come back as OperationCanceledException, so they end here
-				// silently and no ErrorOccured is raised.
+				// Prepare failures come back as OperationCanceledException after ErrorOccured has
+				// been raised, so they end here.
 				NotiLogger.Info($"canceled");
 			}
 		}
@@ -178,8 +178,9 @@ namespace Com.Quavilor.TV.NotificationApp.Video
 			{
 				string str = "Prepare Failed. ";
 				NotiLogger.Error($"{str}{e}");
-				// Every prepare error is rethrown as cancellation, which lets Start treat it like
-				// a cancelled run.
+				ErrorOccured?.Invoke($"{str}{e.Message}");
+				// Every prepare error is reported through ErrorOccured and then rethrown as
+				// cancellation, which lets Start treat it like a cancelled run.
 				throw new OperationCanceledException(str, e);
 			}
 		}
