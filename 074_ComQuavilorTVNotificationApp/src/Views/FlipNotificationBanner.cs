@@ -17,8 +17,8 @@ namespace Com.Quavilor.TV.NotificationApp.Views
     internal class FlipNotificationBanner : NotificationBanner
     {
         /// <summary>
-        /// Public so callers can reach the live popup; it is null before OnCreate, after OnDestroy
-        /// and between replacing one popup and building the next.
+        /// Public so callers can reach the live popup; it is null before OnCreate, after OnPause,
+        /// after OnDestroy and between replacing one popup and building the next.
         /// </summary>
         public PopupBottom notificationPopup = null; //!< Notification popup object
 
@@ -73,8 +73,15 @@ namespace Com.Quavilor.TV.NotificationApp.Views
             }
 
             // With CreateNewBanner this only hides the current popup and records the follow-up
-            // action; when no popup exists it builds one at once from the old info.
-            DestroyOrHideBanner(KPILogger.CloseType.Etc, AfterHiddenAction.CreateNewBanner);
+            // action; when no popup exists it only records the follow-up action.
+            if (notificationPopup != null)
+            {
+                DestroyOrHideBanner(KPILogger.CloseType.Etc, AfterHiddenAction.CreateNewBanner);
+            }
+            else
+            {
+                ActionAfterPopupHidden = AfterHiddenAction.CreateNewBanner;
+            }
 
             this.info = info;
 
@@ -212,7 +219,7 @@ namespace Com.Quavilor.TV.NotificationApp.Views
                 popupHideTimer.Tick += PopupHideTimerTick;
             }
             popupHideTimer.Start();
-            notificationPopup.HideWithDisappearAnimation();
+            notificationPopup?.HideWithDisappearAnimation();
 
             return false;
         }
@@ -301,13 +308,15 @@ namespace Com.Quavilor.TV.NotificationApp.Views
         protected override void OnFocusGained()
         {
             NotiLogger.Info("OnFocusGained");
-            FocusManager.Instance.SetCurrentFocusView(notificationPopup);
+            if (notificationPopup != null)
+            {
+                FocusManager.Instance.SetCurrentFocusView(notificationPopup);
+            }
             AppStatus.CurrentStatus = 1;
         }
 
         /// <summary>
-        /// Pausing disposes the popup view but leaves the field set, so GetUIView can still return
-        /// the disposed view.
+        /// Pausing disposes the popup view and clears the field, so GetUIView returns null.
         /// </summary>
         protected override void OnPause()
         {
@@ -321,6 +330,7 @@ namespace Com.Quavilor.TV.NotificationApp.Views
             SendKpiPG001(KPILogger.CloseType.Etc);
 
             notificationPopup?.UnparentAndDispose();
+            notificationPopup = null;
         }
 
         /// <summary>
@@ -335,6 +345,8 @@ namespace Com.Quavilor.TV.NotificationApp.Views
             }
             else
             {
+                popupFocusTimer?.Stop();
+                popupHideTimer?.Stop();
                 notificationPopup = new PopupBottom("P_PopupBasicBottom_01")
                 {
                     Name = "Flip_Noti_Popup",
