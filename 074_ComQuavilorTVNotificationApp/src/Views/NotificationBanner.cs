@@ -74,12 +74,17 @@ namespace Com.Quavilor.TV.NotificationApp.Views
 
             // newInfo is held until PopupHiddenFinished and then swapped into info. A banner that
             // is still hiding keeps working with the notification it showed until then.
-            newInfo = info;
+            // When no view exists, DestroyOrHideBanner builds the banner at once, so info is set
+            // to the new notification before that call.
+            if (bannerView == null)
+            {
+                this.info = info;
+            }
+            else
+            {
+                newInfo = info;
+            }
             DestroyOrHideBanner(KPILogger.CloseType.Etc, AfterHiddenAction.CreateNewBanner);
-            // info is set after DestroyOrHideBanner. When no view exists, that call builds the
-            // banner at once from the old info, and this assignment then points info at the new
-            // one.
-            this.info = info;
         }
 
         public override void OnNotificationUpdated(NotificationInfo info)
@@ -226,7 +231,7 @@ namespace Com.Quavilor.TV.NotificationApp.Views
             if (info.ActiveStyleArgs != null)
             {
                 defaultBtn = (int)info.ActiveStyleArgs.DefaultButton;
-                if (defaultBtn > info.ButtonNum || defaultBtn < 0)
+                if (defaultBtn >= info.ButtonNum || defaultBtn < 0)
                 {
                     defaultBtn = 0;
                 }
