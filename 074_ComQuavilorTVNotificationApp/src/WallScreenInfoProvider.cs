@@ -56,7 +56,17 @@ namespace Com.Quavilor.TV.NotificationApp
         {
             VconfKeyNode keynode = Marshal.PtrToStructure<VconfKeyNode>(node);
             string wallScreenJsonString = Marshal.PtrToStringAnsi(keynode.strValue);
-            OnScreenStateChanged?.Invoke(null, new WallScreenState(wallScreenJsonString));
+            WallScreenState state;
+            try
+            {
+                state = new WallScreenState(wallScreenJsonString);
+            }
+            catch (InvalidOperationException e)
+            {
+                NotiLogger.Info(e.ToString());
+                return;
+            }
+            OnScreenStateChanged?.Invoke(null, state);
         }
 
         private void RegisterWallScreenStateChangeEvent()
