@@ -334,8 +334,16 @@ namespace Com.Quavilor.TV.NotificationServiceApp
                         // The version update and Migration share one exclusive transaction, so the
                         // COMMIT in UnLockDB writes them together.
                         LockDB();
-                        SetUserVersion();
-                        Migration();
+                        try
+                        {
+                            SetUserVersion();
+                            Migration();
+                        }
+                        catch
+                        {
+                            RollbackDB();
+                            throw;
+                        }
                         UnLockDB();
                     }
                 }
@@ -434,6 +442,25 @@ namespace Com.Quavilor.TV.NotificationServiceApp
                 {
                     cmd.ExecuteNonQuery();
                     ComUtil.LOGI("unlock db");
+                }
+            }
+            catch (SqliteException e)
+            {
+                ComUtil.LOGE(e.Message);
+            }
+        }
+
+        /// <summary>
+        /// Roll back the migration transaction
+        /// </summary>
+        private void RollbackDB()
+        {
+            try
+            {
+                using (SqliteCommand cmd = new SqliteCommand("ROLLBACK", DbConnection))
+                {
+                    cmd.ExecuteNonQuery();
+                    ComUtil.LOGI("rollback db");
                 }
             }
             catch (SqliteException e)
