@@ -25,7 +25,7 @@ namespace Com.Quavilor.TV.NotificationServiceApp
 
         public void Dispose()
         {
-            // After Dispose ButtonCount throws, because the list is null.
+            // After Dispose ButtonCount returns zero, because the list is null.
             btnList?.Clear();
             btnList = null;
         }
@@ -77,9 +77,9 @@ namespace Com.Quavilor.TV.NotificationServiceApp
 
         private List<ButtonInfo> btnList = null;
         /// <summary>
-        /// The list is created only by SetButtonInfo, so this throws when no button was ever added.
+        /// The list is created only by SetButtonInfo, so this returns zero when no button was ever added.
         /// </summary>
-        public int ButtonCount { get { return btnList.Count; } }
+        public int ButtonCount { get { return btnList?.Count ?? 0; } }
 
         /// <summary>
         /// True when the service id matches the SmartThings service id; two null ids also compare
