@@ -126,6 +126,14 @@ namespace Com.Quavilor.TV.NotificationServiceApp
             {
                 ComUtil.LOGE(e.Message);
             }
+            catch (JsonException e)
+            {
+                ComUtil.LOGE(e.Message);
+            }
+            catch (InvalidOperationException e)
+            {
+                ComUtil.LOGE(e.Message);
+            }
         }
 
         public static void RegisterServiceByWas(string appid)

@@ -145,6 +145,23 @@ namespace Tests.P075
         }
 
         [Fact]
+        public void ScanPackageInfoGoesOnPastAnAppWhoseServiceFileIsNoJson()
+        {
+            // An app listed before the sender, whose service file is cut short.
+            string broken = "tests.p075.broken-" + Guid.NewGuid();
+            string sender = @"{ ""id"": """ + senderAppId + @"""";
+            File.WriteAllText(registry, File.ReadAllText(registry).Replace(sender,
+                @"{ ""id"": """ + broken + @""", ""metadata"": { ""http://quavilor.com/tv/metadata/register_noti_service"": ""noti_service.json"" } },
+  " + sender));
+            Directory.CreateDirectory(ApplicationRegistry.AppRoot(broken) + "shared/res/");
+            File.WriteAllText(ApplicationRegistry.AppRoot(broken) + "shared/res/noti_service.json", @"{ ""service_id"": ");
+
+            ServiceHost.Launch("cmd=scan_package_info");
+
+            Assert.True(ServiceManager.IsExistService(senderAppId));
+        }
+
+        [Fact]
         public void UpdateOnOffOptionTellsTheServiceProvidersConsumers()
         {
             ServiceHost app = ServiceHost.Launch();
