@@ -13,7 +13,7 @@ namespace Com.Quavilor.TV.NotificationServiceApp
         /// <summary>
         /// Device is representation of a physical three dimensional printer
         /// </summary>
-        public static readonly string DEVICE_TYPE_3D_PRINTER = "oic.3d.printer";
+        public static readonly string DEVICE_TYPE_3D_PRINTER = "oic.d.3dprinter";
 
         public static readonly string DEVICE_TYPE_ACTIVE_SPEAKER = "oic.d.speaker";
 
