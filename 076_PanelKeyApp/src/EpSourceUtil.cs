@@ -122,8 +122,11 @@ namespace PanelKeyApp
                 }
             }
 
-            // Requires at least one available source, because an empty list makes this index throw
-            // before the try block.
+            if (availableSource.Count == 0)
+            {
+                Logger.Error("No available source to switch to");
+                return;
+            }
             int sourceToSet = (int)availableSource[index];
             // SetSource exceptions are logged and swallowed, and its return code is only logged.
             try

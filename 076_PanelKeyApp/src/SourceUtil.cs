@@ -168,6 +168,11 @@ namespace PanelKeyApp
                     break;
                 }
             }
+            if (availableSource.Count == 0)
+            {
+                Logger.Error("No available source to switch to");
+                return;
+            }
             Logger.Error(string.Format("Set to Source Idx -> {0}", nextIdx));
             SetSource(availableSource[nextIdx]);
         }
