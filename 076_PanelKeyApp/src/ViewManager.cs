@@ -144,6 +144,11 @@ namespace PanelKeyApp
             }
 
             viewList.Remove(name);
+            if (name == currentName)
+            {
+                currentName = null;
+                OnCurrentChanged();
+            }
             vw.Destroy();
         }
 
