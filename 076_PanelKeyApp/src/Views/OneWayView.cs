@@ -202,7 +202,10 @@ namespace PanelKeyApp.Views
                 // holding the key starts repeat switching every 2000 ms until release.
                 if (buttonList[nFocus].Name == "source")
                 {
-                    OneWayOSDProvider.Instance.HandleSourceSwitch();
+                    if (sourceSwitchTimer == null)
+                    {
+                        OneWayOSDProvider.Instance.HandleSourceSwitch();
+                    }
 
                     if (!SystemConfig.IsSignageModel)
                     {
