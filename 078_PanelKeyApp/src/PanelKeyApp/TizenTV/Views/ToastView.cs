@@ -31,6 +31,8 @@ namespace PanelKeyApp.TizenTV.Views
             if (Disposed)
                 return;
 
+            StopAndDestroyPopupToastTimer();
+
             base.Dispose(type);
         }
 
