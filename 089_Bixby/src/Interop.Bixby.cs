@@ -94,9 +94,9 @@ internal static class Interop
     {
         if (appState == null)
         {
-            // The exception built here is not thrown, so a null appState still reaches the native
+            // The exception built here is thrown, so a null appState never reaches the native
             // call.
-            ErrorCodeExtensions.GetException(ErrorCode.InvalidParameter, "Response string for application state request can not be null");
+            throw ErrorCodeExtensions.GetException(ErrorCode.InvalidParameter, "Response string for application state request can not be null");
         }
         ErrorCodeExtensions.ThrowIfFailed(CompleteStateRequest(appStateHandler, appState), "Failed to complete state request");
         Log.Debug( "Finished processing application state request");
