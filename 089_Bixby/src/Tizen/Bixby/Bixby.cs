@@ -100,10 +100,19 @@ namespace Tizen.Bixby
                 return;
             // Unknown or already completed keys are ignored. The entry is removed before the
             // native call, so a key cannot be completed twice.
-            if (_requestKeyAddressMap.ContainsKey(appStateHandlerKey))
+            long stateKey = appStateHandlerKey;
+            foreach (long k in _requestKeyAddressMap.Keys)
             {
-                IntPtr temp = _requestKeyAddressMap[appStateHandlerKey];
-                _requestKeyAddressMap.Remove(appStateHandlerKey);
+                if ((int)k == appStateHandlerKey)
+                {
+                    stateKey = k;
+                    break;
+                }
+            }
+            if (_requestKeyAddressMap.ContainsKey(stateKey))
+            {
+                IntPtr temp = _requestKeyAddressMap[stateKey];
+                _requestKeyAddressMap.Remove(stateKey);
                 Interop.CompleteApplicationStateRequest(temp, ApplicationState);
             }
         }
