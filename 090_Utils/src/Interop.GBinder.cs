@@ -42,10 +42,10 @@ internal partial class Interop
         internal static extern void GBinderLocalRequestInitWriter(IntPtr local_request, ref GBinderUtils.GBinderWriter writer);
 
         /// <summary>
-        /// Bound to the init_writer entry point, so it shares its native symbol with
+        /// Bound to its own append_local_object entry point, separate from
         /// GBinderLocalRequestInitWriter.
         /// </summary>
-        [DllImport(Libraries.ConfigManager, EntryPoint = "au_gbinder_local_request_init_writer")]
+        [DllImport(Libraries.ConfigManager, EntryPoint = "au_gbinder_local_request_append_local_object")]
         internal static extern IntPtr GBinderLocalRequestAppendLocalObject(IntPtr request, IntPtr obj);
 
         /// <summary>
