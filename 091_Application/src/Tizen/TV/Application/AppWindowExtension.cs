@@ -77,8 +77,8 @@ namespace Tizen.TV.Application
             {
                 lock (_eventLock)
                 {
-                    // Registration is keyed on the callback, not the handler, so a failed
-                    // registration leaves the callback set and later adds skip registering again.
+                    // Registration is keyed on the callback, not the handler; a failed
+                    // registration clears the callback so a later add registers again.
                     if (_eventCallback == null)
                     {
                         RegisterWindowEvent();
@@ -114,6 +114,8 @@ namespace Tizen.TV.Application
             };
 
             var ret = AulWindowRegisterEvent(_eventCallback, IntPtr.Zero);
+            if (ret != ErrorCode.None)
+                _eventCallback = null;
             // Native error codes map to matching .NET exceptions; any other non-success becomes
             // InvalidOperationException.
             if (ret == ErrorCode.InvalidParameter)
