@@ -35,7 +35,8 @@ namespace Tizen.TV.Application.Fiber
             // FIFO order.
             _workerThread = new Thread(DoWork)
             {
-                Name = contextName
+                Name = contextName,
+                IsBackground = true
             };
             _workerThread.Start();
         }
@@ -116,7 +117,7 @@ namespace Tizen.TV.Application.Fiber
         {
             Fiber fiber = FiberFactory.Create();
             /* async user's code */
-            fiber.Handler = async (f) => { d(state); };
+            fiber.Handler = (f) => { d(state); return Task.CompletedTask; };
             Post(fiber);
         }
 
@@ -125,6 +126,11 @@ namespace Tizen.TV.Application.Fiber
             try
             {
                 /* sync user's code */
+                if (IsInWorker)
+                {
+                    d(state);
+                    return;
+                }
                 TaskCompletionSource<bool> future = new TaskCompletionSource<bool>();
 
                 Fiber fiber = FiberFactory.Create();
@@ -133,8 +139,6 @@ namespace Tizen.TV.Application.Fiber
                 // closed context reaches the outer catch and is only logged.
                 _workingCollection.TryAdd(fiber);
 
-                // If Send is called on the worker thread itself, it blocks forever, because the
-                // queued fiber can never run.
                 future.Task.Wait();
             }
             catch (Exception e)

@@ -62,5 +62,16 @@ namespace Tests.P093
             Assert.False(succeeded);
             fiber.Unpark();
         }
+
+        [Fact]
+        public void SendFromTheContextsOwnThreadRunsAtOnce()
+        {
+            var context = new FiberSynchronizationContext("p093");
+            var done = new TaskCompletionSource<bool>();
+            context.Post(_ => context.Send(__ => done.TrySetResult(true), null), null);
+
+            Assert.True(done.Task.Wait(5000));
+            context.Dispose();
+        }
     }
 }
