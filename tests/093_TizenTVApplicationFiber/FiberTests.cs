@@ -64,6 +64,26 @@ namespace Tests.P093
         }
 
         [Fact]
+        public void HandlerEndingAfterTheTimeoutLeavesOneFailureAndCanceled()
+        {
+            var failures = new ConcurrentQueue<Exception>();
+            var ended = new TaskCompletionSource<bool>();
+            Fiber fiber = FiberFactory.Create(async f =>
+            {
+                try { await f.Delay(2000); }
+                finally { ended.TrySetResult(true); }
+            });
+            fiber.Except((f, e) => failures.Enqueue(e));
+
+            fiber.RunWithTimeout(1000);
+
+            Assert.True(ended.Task.Wait(10000));
+            Thread.Sleep(300); // the handler's failure reaches the fiber just after its finally
+            Assert.IsType<TimeoutException>(Assert.Single(failures));
+            Assert.Equal(FiberState.Canceled, fiber.State);
+        }
+
+        [Fact]
         public void SendFromTheContextsOwnThreadRunsAtOnce()
         {
             var context = new FiberSynchronizationContext("p093");

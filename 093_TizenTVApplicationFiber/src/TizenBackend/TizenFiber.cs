@@ -145,8 +145,11 @@ namespace Tizen.TV.Application.Fiber.TizenBackend
                         }
                         catch (Exception e)
                         {
-                            State = FiberState.Failure;
-                            Failure?.Invoke(this, e);
+                            if (State != FiberState.Canceled)
+                            {
+                                State = FiberState.Failure;
+                                Failure?.Invoke(this, e);
+                            }
                         }
                     }, cancelTokenSource.Token);
 
