@@ -128,7 +128,10 @@ internal static partial class Interop
             // this address builds a fresh wrapper.
             NativeToManagedMap.TryRemove(__Instance, out var _);
             if (__ownsNativeInstance)
+            {
                 global::System.Runtime.InteropServices.Marshal.FreeHGlobal(__Instance);
+                __Instance = global::System.IntPtr.Zero;
+            }
         }
     }
 }
