@@ -44,7 +44,7 @@ namespace Tizen.TV.Broadcast.Hybridcast.Types
         }
 
         /// <summary>
-        /// This method always returns true. Nothing written to memoryStream is stored back into
+        /// This method always returns true. What is written to memoryStream is stored back into
         /// outJsonElem.
         /// </summary>
         internal static bool ToJson(GenreAttribute inGenre, ref JsonElement outJsonElem)
@@ -64,12 +64,14 @@ namespace Tizen.TV.Broadcast.Hybridcast.Types
             writer.WriteString("str_genre_img_url", inGenre.GenreImgUrl);
             writer.WriteString("str_genre_img_type", inGenre.GenreImgType);
             writer.WriteString("str_genre_img_index", inGenre.GenreImgIndex);
-            // This writes the element as a value inside an object that is already open, without a
-            // property name, so the writer's validation can throw here.
-            outJsonElem.WriteTo(writer);
             writer.WriteEndObject();
             writer.Flush();
             writer.Dispose();
+
+            using (JsonDocument doc = JsonDocument.Parse(memoryStream.ToArray()))
+            {
+                outJsonElem = doc.RootElement.Clone();
+            }
 
             return true;
         }
