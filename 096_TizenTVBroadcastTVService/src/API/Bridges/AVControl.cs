@@ -117,6 +117,7 @@ namespace Tizen.TV.Broadcast.TVService.API.Bridges
                 Logger.Error(String.Format("Fail: Run() rtn={0}", rtn));
                 // -1 is used both for a failed Run and possibly by the service itself, so callers
                 // cannot tell the two apart from the return value.
+                helper.Destroy();
                 return -1;
             }
 
@@ -124,6 +125,7 @@ namespace Tizen.TV.Broadcast.TVService.API.Bridges
             index = _index;
 
             Logger.Info(String.Format("Run() returned: langCode={0}, index={1}, rtn={2}", langCode, index, rtn));
+            helper.Destroy();
             return rtn;
         }
 
@@ -146,12 +148,14 @@ namespace Tizen.TV.Broadcast.TVService.API.Bridges
             if (false == helper.Run(tvsConnection, interfaceName, nameof(FunctionCode.GetPreferredAudio), (int)FunctionCode.GetPreferredAudio, false))
             {
                 Logger.Error(String.Format("Fail: Run() rtn={0}", rtn));
+                helper.Destroy();
                 return -1;
             }
 
             index = _index;
 
             Logger.Info(String.Format("Run() returned: index={0}, rtn={1}", index, rtn));
+            helper.Destroy();
             return rtn;
         }
 
@@ -176,12 +180,14 @@ namespace Tizen.TV.Broadcast.TVService.API.Bridges
             if (false == helper.Run(tvsConnection, interfaceName, nameof(FunctionCode.GetResolution), (int)FunctionCode.GetResolution, false))
             {
                 Logger.Error(String.Format("Fail: Run() rtn={0}", rtn));
+                helper.Destroy();
                 return -1;
             }
 
             resolution = _resolution;
 
             Logger.Info(String.Format("Run() returned: resolution={0}, rtn={1}", resolution, rtn));
+            helper.Destroy();
             return rtn;
         }
 
@@ -209,10 +215,12 @@ namespace Tizen.TV.Broadcast.TVService.API.Bridges
             if (false == helper.Run(tvsConnection, interfaceName, nameof(FunctionCode.MuteVideo), (int)FunctionCode.MuteVideo, false))
             {
                 Logger.Error(String.Format("Fail: Run(onoff={0}, pid={1}, pname={2}) rtn={3}", onoff, processId, processName, rtn));
+                helper.Destroy();
                 return -1;
             }
 
             Logger.Info(String.Format("Run(onoff={0}, pid={1}, pname={2}) returned: rtn={3}", onoff, processId, processName, rtn));
+            helper.Destroy();
             return rtn;
         }
 
@@ -236,10 +244,12 @@ namespace Tizen.TV.Broadcast.TVService.API.Bridges
             if (false == helper.Run(tvsConnection, interfaceName, nameof(FunctionCode.MuteAudio), (int)FunctionCode.MuteAudio, false))
             {
                 Logger.Error(String.Format("Fail: Run(onoff={0}, pid={1}) rtn={2}", onoff, processId, rtn));
+                helper.Destroy();
                 return -1;
             }
 
             Logger.Info(String.Format("Run(onoff={0}, pid={1}) returned: rtn={2}", onoff, processId, rtn));
+            helper.Destroy();
             return rtn;
         }
 
@@ -262,10 +272,12 @@ namespace Tizen.TV.Broadcast.TVService.API.Bridges
             if (false == helper.Run(tvsConnection, interfaceName, nameof(FunctionCode.MuteVideo), (int)FunctionCode.MuteVideo2, false))
             {
                 Logger.Error(String.Format("Fail: Run(onoff={0}, muteMode={1}) rtn={2}", onoff, muteMode, rtn));
+                helper.Destroy();
                 return -1;
             }
 
             Logger.Info(String.Format("Run(onoff={0}, muteMode={1}) returned: rtn={2}", onoff, muteMode, rtn));
+            helper.Destroy();
             return rtn;
         }
 
@@ -287,10 +299,12 @@ namespace Tizen.TV.Broadcast.TVService.API.Bridges
             if (false == helper.Run(tvsConnection, interfaceName, nameof(FunctionCode.MuteAudio), (int)FunctionCode.MuteAudio2, false))
             {
                 Logger.Error(String.Format("Fail: Run(onoff={0}, muteMode={1}) rtn={2}", onoff, muteMode, rtn));
+                helper.Destroy();
                 return -1;
             }
 
             Logger.Info(String.Format("Run(onoff={0}, muteMode={1}) returned: rtn={2}", onoff, muteMode, rtn));
+            helper.Destroy();
             return rtn;
         }
 
@@ -309,10 +323,12 @@ namespace Tizen.TV.Broadcast.TVService.API.Bridges
             if (false == helper.Run(tvsConnection, interfaceName, nameof(FunctionCode.SetCurrentAudioByIndex), (int)FunctionCode.SetCurrentAudioByIndex, false))
             {
                 Logger.Error(String.Format("Fail: Run(index={0}) rtn={1}", index, rtn));
+                helper.Destroy();
                 return -1;
             }
 
             Logger.Info(String.Format("Run(index={0}) returned: rtn={1}", index, rtn));
+            helper.Destroy();
             return rtn;
         }
 
@@ -332,12 +348,14 @@ namespace Tizen.TV.Broadcast.TVService.API.Bridges
             if (false == helper.Run(tvsConnection, interfaceName, nameof(FunctionCode.GetRatingLockState), (int)FunctionCode.GetRatingLockState, false))
             {
                 Logger.Error(String.Format("Fail: Run() rtn={0}", rtn));
+                helper.Destroy();
                 return -1;
             }
 
             lockState = _lockState;
 
             Logger.Info(String.Format("Run() returned: lockState={0}, rtn={1}", lockState, rtn));
+            helper.Destroy();
             return rtn;
         }
 
