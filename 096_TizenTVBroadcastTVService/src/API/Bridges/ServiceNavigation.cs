@@ -166,11 +166,13 @@ namespace Tizen.TV.Broadcast.TVService.API.Bridges
             if (!marshalProxy.Run(tvsConnection, interfaceName, "SetTvMode", (int)FunctionCode.SetTVMode))
             {
                 Logger.Error($"Fail: Run(tvMode=({tvMode.antennaMode},{tvMode.serviceMode}), appId={appID}) rtn={rtnValue}");
-                // This path returns without calling Destroy on the proxy, unlike GetTvMode.
+                // This path destroys the proxy before returning, like GetTvMode.
+                marshalProxy.Destroy();
                 return -1;
             }
 
             Logger.Info($"Run(tvMode=({tvMode.antennaMode},{tvMode.serviceMode}), appId={appID}) rtn={rtnValue}");
+            marshalProxy.Destroy();
             return rtnValue;
         }
 
@@ -190,10 +192,12 @@ namespace Tizen.TV.Broadcast.TVService.API.Bridges
             if (!marshalProxy.Run(tvsConnection, interfaceName, "SetTvModeInfo", (int)FunctionCode.SetTVModeInfo))
             {
                 Logger.Error($"Fail: Run(tvMode=({tvMode.antennaMode},{tvMode.serviceMode}), cacheOnly={cacheOnly}) rtn={rtnValue}");
+                marshalProxy.Destroy();
                 return -1;
             }
 
             Logger.Info($"Run(tvMode=({tvMode.antennaMode},{tvMode.serviceMode}), cacheOnly={cacheOnly}) returned: rtn={rtnValue}");
+            marshalProxy.Destroy();
             return rtnValue;
         }
 
@@ -241,10 +245,12 @@ namespace Tizen.TV.Broadcast.TVService.API.Bridges
             if (!marshalProxy.Run(tvsConnection, interfaceName, "GetCurrentServiceInfo", (int)FunctionCode.GetCurrentServiceInfo2))
             {
                 Logger.Error($"Fail: Run() rtn={rtnValue}");
+                marshalProxy.Destroy();
                 return -1;
             }
 
             Logger.Info($"Run() returned: rtn={rtnValue}");
+            marshalProxy.Destroy();
             return rtnValue;
 
         }
@@ -270,10 +276,12 @@ namespace Tizen.TV.Broadcast.TVService.API.Bridges
             if (!marshalProxy.Run(tvsConnection, interfaceName, "GetServiceList", (int)FunctionCode.GetServiceList))
             {
                 Logger.Error($"Fail: Run(tvMode=({tvMode.antennaMode},{tvMode.serviceMode}), serviceListType={serviceListType}, includeDefaultCurrent={includeDefaultCurrent}) rtn={rtnValue}");
+                marshalProxy.Destroy();
                 return -1;
             }
 
             Logger.Info($"Run(tvMode=({tvMode.antennaMode},{tvMode.serviceMode}) serviceListType={serviceListType}, includeDefaultCurrent={includeDefaultCurrent}) returned: rtn={rtnValue}");
+            marshalProxy.Destroy();
             return rtnValue;
         }
 
@@ -305,12 +313,14 @@ namespace Tizen.TV.Broadcast.TVService.API.Bridges
             if (!marshalProxy.Run(tvsConnection, interfaceName, "GetServiceCount", (int)FunctionCode.GetServiceCount))
             {
                 Logger.Error($"Fail: Run(tvMode=({tvMode.antennaMode},{tvMode.serviceMode})) rtn={rtnValue}");
+                marshalProxy.Destroy();
                 return -1;
             }
 
             // count is only written on success. On failure the caller's value is left as it was.
             count = countPushed;
             Logger.Info($"Run(tvMode=({tvMode.antennaMode},{tvMode.serviceMode}) returned: count={count}, rtn={rtnValue}");
+            marshalProxy.Destroy();
             return rtnValue;
         }
 
@@ -332,6 +342,7 @@ namespace Tizen.TV.Broadcast.TVService.API.Bridges
             if (!marshalProxy.Run(tvsConnection, interfaceName, "GetLatestRFService", (int)FunctionCode.GetLatestRFService))
             {
                 Logger.Error($"Fail: Run(tvMode=({tvMode.antennaMode},{tvMode.serviceMode})) rtn={rtnValue}");
+                marshalProxy.Destroy();
                 return -1;
             }
 
@@ -339,6 +350,7 @@ namespace Tizen.TV.Broadcast.TVService.API.Bridges
             // id unchanged.
             serviceId = serviceIdPushed;
             Logger.Info($"Run(tvMode=({tvMode.antennaMode},{tvMode.serviceMode})) returned: serviceId={serviceId}, rtn={rtnValue}");
+            marshalProxy.Destroy();
             return rtnValue;
         }
 
@@ -357,11 +369,13 @@ namespace Tizen.TV.Broadcast.TVService.API.Bridges
             if (!marshalProxy.Run(tvsConnection, interfaceName, "GetLatestTvPlusService", (int)FunctionCode.GetLatestTVPlusService2))
             {
                 Logger.Error($"Fail: Run(tvMode=({tvMode.antennaMode},{tvMode.serviceMode})) rtn={rtnValue}");
+                marshalProxy.Destroy();
                 return -1;
             }
 
             serviceId = serviceIdPushed;
             Logger.Info($"Run(tvMode=({tvMode.antennaMode},{tvMode.serviceMode})) returned: serviceId={serviceId}, rtn={rtnValue}");
+            marshalProxy.Destroy();
             return rtnValue;
         }
 
@@ -391,10 +405,12 @@ namespace Tizen.TV.Broadcast.TVService.API.Bridges
             if (!marshalProxy.Run(tvsConnection, interfaceName, "SetService", (int)FunctionCode.SetService))
             {
                 Logger.Error($"Fail: Run(serviceId={serviceId}, changeDirection={changeDirection}, cacheOnly={cacheOnly}, appID={appID}) rtn={rtnValue}");
+                marshalProxy.Destroy();
                 return -1;
             }
 
             Logger.Info($"Run(serviceId={serviceId}, changeDirection={changeDirection}, cacheOnly={cacheOnly}, appID={appID}) returned: rtn={rtnValue}");
+            marshalProxy.Destroy();
             return rtnValue;
         }
 
