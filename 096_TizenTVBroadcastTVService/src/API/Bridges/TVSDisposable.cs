@@ -11,6 +11,7 @@ namespace Tizen.TV.Broadcast.TVService.API.Bridges {
 		/// </summary>
 		private static readonly object locker = new object();
 		private const long INVALID_TRACE_ID = 0;
+		private static long nextTraceId = INVALID_TRACE_ID;
 		private long _traceId;
 
 		internal long traceId {
@@ -18,12 +19,9 @@ namespace Tizen.TV.Broadcast.TVService.API.Bridges {
 				Logger.Debug("traceId");
 				if (_traceId == INVALID_TRACE_ID) {
 					lock (locker) {
-						Logger.Debug("Create ObjectIDGenerator");
-						bool firstTime;
-						//Because the default next id begin from 1, so it cannot be 0 (0 is invalid id)
-						var generator = new ObjectIDGenerator();
-						_traceId = generator.GetId(this, out firstTime);
-						generator = null;
+						Logger.Debug("Assign trace id");
+						//Because the next id begins from 1, it cannot be 0 (0 is invalid id)
+						_traceId = ++nextTraceId;
 					}
 				}
 
