@@ -13,6 +13,7 @@ namespace Tizen.TV.Broadcast.TVService.Core
     {
         Stream stream;
         private bool disposed = false;
+        private bool ownsStream = true;
 
         internal Deserializer(Stream stream)
         {
@@ -24,6 +25,7 @@ namespace Tizen.TV.Broadcast.TVService.Core
             if (that != null)
             {
                 this.stream = that.stream;
+                this.ownsStream = false;
             }
         }
 
@@ -40,7 +42,10 @@ namespace Tizen.TV.Broadcast.TVService.Core
 
             if (stream != null)
             {
-                stream.Dispose();
+                if (ownsStream)
+                {
+                    stream.Dispose();
+                }
                 stream = null;
             }
 
@@ -328,6 +333,7 @@ namespace Tizen.TV.Broadcast.TVService.Core
             {
                 FieldInfo[] fieldInfo = type.GetTypeInfo().GetFields(BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Public);
                 bool found = true;
+                long headerPos = 0;
                 Int16 objheader = 0;
                 Int16 objtag = 0;
 
@@ -337,6 +343,7 @@ namespace Tizen.TV.Broadcast.TVService.Core
                     // with a tag in the buffer.
                     if (found)
                     {
+                        headerPos = stream.Position;
                         objheader = DeserializeHeader();
                         objtag = GetTagFromHeader(objheader);
                     }
@@ -377,6 +384,11 @@ namespace Tizen.TV.Broadcast.TVService.Core
                     {
                         found = false;
                     }
+                }
+
+                if (!found)
+                {
+                    stream.Position = headerPos;
                 }
             }
         }
