@@ -184,6 +184,10 @@ namespace Tizen.TV.Broadcast.TVService.Core
 
         internal void SerializeRunnerTypes(TagAttribute objTagData, object obj)
         {
+            if (obj == null)
+            {
+                return;
+            }
             Type type = obj.GetType();
             long position = stream.Position;
             if (type.GetTypeInfo().IsValueType)
