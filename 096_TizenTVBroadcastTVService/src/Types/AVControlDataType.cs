@@ -354,11 +354,19 @@ namespace Tizen.TV.Broadcast.TVService.Types
 
         /// <summary>
         /// Compares fields by value. The names are compared as strings up to the first NUL.
-        /// audioType is not among the compared fields. A null operand throws
-        /// NullReferenceException.
+        /// audioType is not among the compared fields. Two null operands are equal, and a single
+        /// null operand gives false.
         /// </summary>
         public static bool operator ==(AudioInformation lhs, AudioInformation rhs)
         {
+            if (ReferenceEquals(lhs, rhs))
+            {
+                return true;
+            }
+            if (ReferenceEquals(lhs, null) || ReferenceEquals(rhs, null))
+            {
+                return false;
+            }
             if ((lhs.multiSound == rhs.multiSound)
             && (lhs.decodeType == rhs.decodeType)
             && (lhs.pid == rhs.pid)
@@ -525,11 +533,19 @@ namespace Tizen.TV.Broadcast.TVService.Types
         }
 
         /// <summary>
-        /// Compares the video PID, encode type and PCR PID by value. A null operand throws
-        /// NullReferenceException.
+        /// Compares the video PID, encode type and PCR PID by value. Two null operands are equal,
+        /// and a single null operand gives false.
         /// </summary>
         public static bool operator ==(VideoInformation lhs, VideoInformation rhs)
         {
+            if (ReferenceEquals(lhs, rhs))
+            {
+                return true;
+            }
+            if (ReferenceEquals(lhs, null) || ReferenceEquals(rhs, null))
+            {
+                return false;
+            }
             if ((lhs.videoPid == rhs.videoPid)
             && (lhs.encodeType == rhs.encodeType)
             && (lhs.pcrPid == rhs.pcrPid))
