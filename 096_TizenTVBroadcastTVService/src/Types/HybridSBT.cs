@@ -114,10 +114,14 @@ namespace Tizen.TV.Broadcast.TVService.Types
 
         /// <summary>
         /// Compares field by field, but magazine is not part of the comparison, so two objects that
-        /// differ only there are equal. A null operand throws when its properties are read.
+        /// differ only there are equal. A null operand is equal only to another null.
         /// </summary>
         public static bool operator ==(HybridSBT lhs, HybridSBT rhs)
         {
+            if (object.ReferenceEquals(lhs, rhs))
+                return true;
+            if (object.ReferenceEquals(lhs, null) || object.ReferenceEquals(rhs, null))
+                return false;
             if ((lhs.sbtType == rhs.sbtType) && (lhs.pid == rhs.pid) && (lhs.compPageId == rhs.compPageId) &&
                     (lhs.ancPageId == rhs.ancPageId) && (lhs.page == rhs.page) && (lhs.componentTag == rhs.componentTag) &&
                     (lhs.sbtMode == rhs.sbtMode) && (lhs.language == rhs.language))
@@ -143,10 +147,9 @@ namespace Tizen.TV.Broadcast.TVService.Types
 
         public override int GetHashCode()
         {
-            // The hash comes from the object's identity, so two objects that are equal by == can
-            // still get different hashes; used as a dictionary key they are treated as different
-            // keys.
-            return base.GetHashCode();
+            // The hash comes from the fields compared by ==, so two objects that are equal by ==
+            // get the same hash.
+            return HashCode.Combine(sbtType, pid, compPageId, ancPageId, page, componentTag, sbtMode, language);
         }
     }
 }
