@@ -382,13 +382,17 @@ namespace Tizen.TV.Broadcast.TVService.Types
         }
 
         /// <summary>
-        /// Unlike GetText, there is no bounds check before the indexer, and it sits outside the
-        /// try. An index beyond containTexts therefore throws out of this method instead of being
-        /// logged.
+        /// Like GetText, an index beyond containTexts is logged and returns false with length 0.
         /// </summary>
         private bool GetTextWithoutIgnoredSymbols(ref string text, ref int length, TextType type)
         {
             int index = (int)type;
+            if (index >= containTexts.Count)
+            {
+                Logger.Error($"containTexts doesn't contain the content, type={type}, texttype={index}, size={containTexts.Count}");
+                length = 0;
+                return false;
+            }
 
             var containString = containTexts[index];
             try
