@@ -100,6 +100,24 @@ namespace Tests.P096
             Assert.Equal(0x1_0000_0002UL, received.GetServiceId());
             Assert.Equal("Kanal Ä", received.GetServiceName());
         }
+
+        [Fact]
+        public void MajorNumberSurvivesTheTreeFormat()
+        {
+            ServiceData sent = new ServiceData();
+            sent.SetMajor(7);
+
+            ServiceData received = new ServiceData();
+            using (Formatter formatter = new Formatter())
+            {
+                formatter.Serialize(new TagAttribute((short)ServiceData.Tag.Tree), sent);
+                byte[] bytes = formatter.GetInputStream();
+                formatter.SerOutputStream(bytes, 0, bytes.Length);
+                formatter.Deserialize(received);
+            }
+
+            Assert.Equal(7, received.GetMajor());
+        }
     }
 
     public class SignalTests

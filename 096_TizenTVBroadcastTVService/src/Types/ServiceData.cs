@@ -235,12 +235,11 @@ namespace Tizen.TV.Broadcast.TVService.Types
         }
 
         /// <summary>
-        /// The ushort is stored as is, and WriteItem has no branch for UInt16, so Major is logged
-        /// and dropped on serialization.
+        /// The ushort is widened to Int32 so that WriteItem writes it as a fixed Int32 leaf.
         /// </summary>
         public void SetMajor(ushort major)
         {
-            Set(ServiceDataTag.Major, major);
+            Set(ServiceDataTag.Major, (Int32)major);
         }
 
         public Int32 GetMinor()
@@ -387,6 +386,7 @@ namespace Tizen.TV.Broadcast.TVService.Types
         {
             this.serializer = serializer;
             SerializerRunner(attr);
+            this.serializer = null;
             ///cs don't need auto write interrupt header
         }
 
@@ -422,8 +422,8 @@ namespace Tizen.TV.Broadcast.TVService.Types
                     }
                     else
                     {
-                        // The length is read but, for unknown tags, no payload is consumed. The
-                        // stream can then fall out of step with the following nodes.
+                        // The length is read and, for unknown tags, the payload is consumed and
+                        // discarded so the stream stays in step with the following nodes.
                         Int32 length = deserializer.DeserializeLen();
                         switch ((ServiceDataTag)tag)
                         {
@@ -446,6 +446,7 @@ namespace Tizen.TV.Broadcast.TVService.Types
                                 break;
                             default:
                                 Logger.Error($"#######ERROR deserializer Ignore tag={tag}#########");
+                                deserializer.DeserializeStringUTF8(length);
                                 value = null;
                                 break;
                         }
@@ -459,6 +460,7 @@ namespace Tizen.TV.Broadcast.TVService.Types
         {
             this.deserializer = deserializer;
             DeserializeRunner();
+            this.deserializer = null;
         }
     }
 }
