@@ -11,34 +11,34 @@ public static partial class Interop
 
         /// <summary>
         /// Messages are passed as the format string with no arguments, so any % in a message is
-        /// read by dlog as a format directive.
+        /// doubled to be printed literally.
         /// </summary>
         [DllImport(Libraries.dloglib, CallingConvention = CallingConvention.Cdecl)]
         private static extern int dlog_print(int prio, string tag, string fmt, string[] args);
 
         public static void Debug(string debuglog)
         {
-            dlog_print((int)LogLevel.Debug, tag, debuglog, null);
+            dlog_print((int)LogLevel.Debug, tag, debuglog.Replace("%", "%%"), null);
         }
 
         public static void Info(string debuglog)
         {
-            dlog_print((int)LogLevel.Info, tag, debuglog, null);
+            dlog_print((int)LogLevel.Info, tag, debuglog.Replace("%", "%%"), null);
         }
 
         public static void Warning(string debuglog)
         {
-            dlog_print((int)LogLevel.Warning, tag, debuglog, null);
+            dlog_print((int)LogLevel.Warning, tag, debuglog.Replace("%", "%%"), null);
         }
 
         public static void Error(string debuglog)
         {
-            dlog_print((int)LogLevel.Error, tag, debuglog, null);
+            dlog_print((int)LogLevel.Error, tag, debuglog.Replace("%", "%%"), null);
         }
 
         public static void Fatal(string debuglog)
         {
-            dlog_print((int)LogLevel.Fatal, tag, debuglog, null);
+            dlog_print((int)LogLevel.Fatal, tag, debuglog.Replace("%", "%%"), null);
         }
 
         /// <summary>

@@ -12,32 +12,32 @@ internal static partial class Interop
 
         /// <summary>
         /// Every level wrapper passes the message as the format argument with no extra arguments,
-        /// so a '%' in the text is read by dlog_print as a format directive.
+        /// so each '%' in the text is doubled to be printed literally.
         /// </summary>
         [DllImport("libdlog.so.0.0.0", EntryPoint = "dlog_print")]
         private static extern int dlog_print(int prio, string tag, string fmt, string[] args);
         public static void Debug(string debuglog)
         {
-            dlog_print((int)LogLevel.Debug, tag, debuglog, null);
+            dlog_print((int)LogLevel.Debug, tag, debuglog.Replace("%", "%%"), null);
         }
         public static void Info(string debuglog)
         {
-            dlog_print((int)LogLevel.Info, tag, debuglog, null);
+            dlog_print((int)LogLevel.Info, tag, debuglog.Replace("%", "%%"), null);
         }
 
         public static void Warning(string debuglog)
         {
-            dlog_print((int)LogLevel.Warning, tag, debuglog, null);
+            dlog_print((int)LogLevel.Warning, tag, debuglog.Replace("%", "%%"), null);
         }
 
         public static void Error(string debuglog)
         {
-            dlog_print((int)LogLevel.Error, tag, debuglog, null);
+            dlog_print((int)LogLevel.Error, tag, debuglog.Replace("%", "%%"), null);
         }
 
         public static void Fatal(string debuglog)
         {
-            dlog_print((int)LogLevel.Fatal, tag, debuglog, null);
+            dlog_print((int)LogLevel.Fatal, tag, debuglog.Replace("%", "%%"), null);
         }
 
         /// <summary>

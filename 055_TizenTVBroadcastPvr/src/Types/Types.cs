@@ -85,23 +85,23 @@ internal static class Interop
 
         public static void Debug(string debuglog)
         {
-            dlog_print((int)LogLevel.Debug, tag, debuglog, null);
+            dlog_print((int)LogLevel.Debug, tag, debuglog.Replace("%", "%%"), null);
         }
         public static void Info(string debuglog)
         {
-            dlog_print((int)LogLevel.Info, tag, debuglog, null);
+            dlog_print((int)LogLevel.Info, tag, debuglog.Replace("%", "%%"), null);
         }
         public static void Warning(string debuglog)
         {
-            dlog_print((int)LogLevel.Warning, tag, debuglog, null);
+            dlog_print((int)LogLevel.Warning, tag, debuglog.Replace("%", "%%"), null);
         }
         public static void Error(string debuglog)
         {
-            dlog_print((int)LogLevel.Error, tag, debuglog, null);
+            dlog_print((int)LogLevel.Error, tag, debuglog.Replace("%", "%%"), null);
         }
         public static void Fatal(string debuglog)
         {
-            dlog_print((int)LogLevel.Fatal, tag, debuglog, null);
+            dlog_print((int)LogLevel.Fatal, tag, debuglog.Replace("%", "%%"), null);
         }
     }
 
