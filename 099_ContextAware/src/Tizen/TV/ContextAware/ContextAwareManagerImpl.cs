@@ -61,9 +61,8 @@ namespace Tizen.TV.ContextAware
             string sysManufacturer = Tizen.TV.System.Config.system_info.GetCustomString(manufacturer_fms_key);
             // The service is enabled only if the feature flag is true and the manufacturer string
             // equals the expected value exactly, using an ordinal, case-sensitive comparison.
-            // CompareTo is called on the returned string, so a null value would throw here rather
-            // than return false.
-            return (res && (sysManufacturer.CompareTo(manufacturer) == 0));
+            // A null value returns false.
+            return (res && (sysManufacturer != null) && (string.CompareOrdinal(sysManufacturer, manufacturer) == 0));
         }
 
         internal bool InitService()
@@ -330,11 +329,13 @@ namespace Tizen.TV.ContextAware
             // The wrapper delegate is stored in m_RequestCallbackList together with the caller's
             // callback. That reference keeps it reachable while native code holds it, so the
             // garbage collector cannot free it before the reply arrives.
-            RequestCallback svCallback = new RequestCallback(OnRequestCallback);
+            ContextAwareRequestCallbackArgs entry = null;
+            RequestCallback svCallback = (s, e, u) => OnRequestReply(entry, s, e, u);
             // The entry is added before the native call, so it remains even if
             // CS_ContextAware_Request returns false. A retry with the same callback, subject and
             // pData is then refused as a duplicate.
-            m_RequestCallbackList.Add(new ContextAwareRequestCallbackArgs(objCallback, svCallback, subjectId, pData));
+            entry = new ContextAwareRequestCallbackArgs(objCallback, svCallback, subjectId, pData);
+            m_RequestCallbackList.Add(entry);
 
             Log.Info(LOG_TAG, "Input Subject : " + subjectId);
             // This overload always sends this fixed input JSON. The other overload lets the caller
@@ -359,8 +360,10 @@ namespace Tizen.TV.ContextAware
                 }
             }
 
-            RequestCallback svCallback = new RequestCallback(OnRequestCallback);
-            m_RequestCallbackList.Add(new ContextAwareRequestCallbackArgs(objCallback, svCallback, subjectId, pData));
+            ContextAwareRequestCallbackArgs entry = null;
+            RequestCallback svCallback = (s, e, u) => OnRequestReply(entry, s, e, u);
+            entry = new ContextAwareRequestCallbackArgs(objCallback, svCallback, subjectId, pData);
+            m_RequestCallbackList.Add(entry);
 
             Log.Info(LOG_TAG, "Input JSON : " + inputJson);
             Log.Info(LOG_TAG, "Input Subject : " + subjectId);
@@ -440,25 +443,13 @@ namespace Tizen.TV.ContextAware
             }
         }
 
-        public static void OnRequestCallback(string Subject, string EventData, IntPtr UserData)
+        private static void OnRequestReply(ContextAwareRequestCallbackArgs entry, string Subject, string EventData, IntPtr UserData)
         {
-            // The entry is matched on subject alone, not on user data. If one subject has several
-            // pending requests, each registered callback receives every reply for that subject.
-            for (int i = 0; i < m_RequestCallbackList.Count; i++)
+            if (!m_RequestCallbackList.Remove(entry))
             {
-                if (m_RequestCallbackList[i].Subject == Subject)
-                {
-                    m_RequestCallbackList[i].APICallback(Subject, EventData, UserData);
-                }
+                return;
             }
-            // Requests are one-shot. After the reply is dispatched, every entry for this subject
-            // is dropped, including entries with a different callback or user data. Their
-            // delegates are then collectable, and the same callback and subject can be requested
-            // again.
-            m_RequestCallbackList.RemoveAll((obj) =>
-            {
-                return (obj.Subject == Subject);
-            });
+            entry.APICallback(Subject, EventData, UserData);
             Log.Info(LOG_TAG, "Finish RequestCallback, Remain Request List Size : " + m_RequestCallbackList.Count);
         }
 
