@@ -144,8 +144,9 @@ namespace Tizen.TV.DownloadableApplications
             // The privilege is checked once here and cached; every public method throws
             // DownLoadableAppException when it was not granted, before any native call is made.
             AllowUse = PrivilegeUtil.IsAllowedStatic("http://developer.quavilor.com/privilege/was.platform");
-            // Each constructed instance adds another subscription to the static Bridge event, so
-            // with N instances every status change reaches LaunchStatusChanged N times.
+            // The static Bridge event holds at most one subscription, however many instances are
+            // constructed, so every status change reaches LaunchStatusChanged once.
+            Bridge.LaunchStatusChanged -= LaunchEventNotify;
             Bridge.LaunchStatusChanged += LaunchEventNotify;
         }
 
