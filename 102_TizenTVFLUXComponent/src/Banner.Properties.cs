@@ -125,9 +125,9 @@ namespace Tizen.TV.FLUX.Component
         }
         private uint privateFocusedItemIndex
         {
-            // When the inner view is null the null-conditional gives a null int?, and the cast to
-            // uint then throws instead of returning 0.
-            get => (uint)basicBannerView?.FocusedIndex;
+            // When the inner view is null the null-conditional gives a null int?, which is
+            // replaced by 0 before the cast to uint.
+            get => (uint)(basicBannerView?.FocusedIndex ?? 0);
             set
             {
                 // The long cast lets the unsigned value be compared with the nullable int index;
@@ -236,8 +236,8 @@ namespace Tizen.TV.FLUX.Component
         }
         private uint privateItemGap
         {
-            // Like FocusedItemIndex, this cast throws when the inner view is null.
-            get => (uint)basicBannerView?.ItemGap;
+            // Like FocusedItemIndex, this gives 0 when the inner view is null.
+            get => (uint)(basicBannerView?.ItemGap ?? 0);
             set
             {
                 if (basicBannerView != null)
