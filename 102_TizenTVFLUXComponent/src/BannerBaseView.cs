@@ -188,9 +188,17 @@ namespace Tizen.TV.FLUX.Component
         internal virtual void UnFocusAnimatorFinished(object sender, EventArgs e)
         {
             // This handler acts only while a focus move is pending and the focus really changed. A
-            // plain unfocus, or a move that lands on the same index, ends here without sliding the
-            // row.
-            if (!moveFocusState || prevFocusedIndex == focusedIndex) return;
+            // plain unfocus ends here without sliding the row; a move that lands on the same index
+            // also skips the slide and refocuses the current item.
+            if (!moveFocusState) return;
+            if (prevFocusedIndex == focusedIndex)
+            {
+                moveFocusState = false;
+                moveOrder = null;
+                AddFocusedAnimation(focusedIndex, bannerViewFocused);
+                focusAnimator?.Play();
+                return;
+            }
 
             int offset = BannerUtil.GetMoveOffset(itemList, focusedIndex, UnitSizeWidth);
 
