@@ -72,16 +72,13 @@ namespace Tizen.TV.FLUX.Component
                 ItemChanged = false;
             }
 
-            // A pending focus request replaces the plain repositioning, because the SETINDEX move
-            // places the items itself.
+            // The items are positioned first, so a pending focus request moves from laid-out
+            // positions and edges.
+            ItemUpdate();
             if (requestFocusedIndex > -1)
             {
                 MoveFocus("SETINDEX");
                 requestFocusedIndex = -1;
-            }
-            else
-            {
-                ItemUpdate();
             }
             AddFocusedAnimation(focusedIndex, bannerViewFocused);
             PlayFocusedAnimation();
@@ -629,8 +626,15 @@ namespace Tizen.TV.FLUX.Component
             // A move starts only after the unfocus animation ends, and only when MoveFocus armed
             // it and the focused index really changed. A repeated focus event or an unchanged
             // index returns here with no move.
-            if (!moveFocusState || (prevFocusedIndex == focusedIndex))
+            if (!moveFocusState)
             {
+                return;
+            }
+            if (prevFocusedIndex == focusedIndex)
+            {
+                moveFocusState = false;
+                AddFocusedAnimation(focusedIndex, bannerViewFocused);
+                focusAnimator?.Play();
                 return;
             }
 
