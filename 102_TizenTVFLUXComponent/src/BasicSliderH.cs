@@ -1149,8 +1149,8 @@ namespace Tizen.TV.FLUX.Component
                 }
             }
 
-            // IsTouchEvent is always set to true here, whatever the inner slider reported.
-            ValueChangedArgs args = new ValueChangedArgs{ CurrentValue = e.CurrentValue, IsTouchEvent = true, DragAndDropMode = e.DragAndDropMode}; 
+            // IsTouchEvent is passed on as the inner slider reported it.
+            ValueChangedArgs args = new ValueChangedArgs{ CurrentValue = e.CurrentValue, IsTouchEvent = e.IsTouchEvent, DragAndDropMode = e.DragAndDropMode}; 
 
             valueChangedHandler?.Invoke(this, args);
         }

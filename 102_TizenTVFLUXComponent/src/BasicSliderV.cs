@@ -1264,14 +1264,14 @@ namespace Tizen.TV.FLUX.Component
                 FocusManager.Instance.SetCurrentFocusView(this);
             }
 
-            // IsTouchEvent is always reported as true here, whatever the slider passed in; only
-            // e.IsTouchEvent decides whether focus is taken above. Every slider value change,
+            // IsTouchEvent is passed on as the slider reported it, and e.IsTouchEvent also
+            // decides whether focus is taken above. Every slider value change,
             // including those made through CurrentValue by keys, wheel or indicators, reaches
             // subscribers through this handler.
             ValueChangedArgs eventArgs = new ValueChangedArgs()
             {
                 CurrentValue = e.CurrentValue,
-                IsTouchEvent = true,
+                IsTouchEvent = e.IsTouchEvent,
                 DragAndDropMode = e.DragAndDropMode,
             };
 

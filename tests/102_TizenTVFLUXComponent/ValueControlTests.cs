@@ -62,6 +62,28 @@ namespace Tests.P102
         }
 
         [Fact]
+        public void ASlidersKeyChangesAreNotReportedAsTouches()
+        {
+            BasicSliderH slider = new BasicSliderH("C_BasicSliderH_01") { MinValue = 0, MaxValue = 10, Step = 1, CurrentValue = 5 };
+            BasicSliderV vertical = new BasicSliderV("C_BasicSliderV_01") { MinValue = 0, MaxValue = 10, Step = 1, CurrentValue = 5 };
+            List<bool> touches = new List<bool>();
+            slider.ValueChangedEvent += (s, e) => touches.Add(e.IsTouchEvent);
+            vertical.ValueChangedEvent += (s, e) => touches.Add(e.IsTouchEvent);
+            try
+            {
+                Focus(slider);
+                Press("Right");
+                Focus(vertical);
+                Press("Up");
+                Assert.Equal(new[] { false, false }, touches);
+            }
+            finally
+            {
+                FocusManager.Instance.ClearFocus();
+            }
+        }
+
+        [Fact]
         public void UpAndDownStepASpinControlAndStopAtItsEnds()
         {
             SpinControlV spin = new SpinControlV("C_SpinControlV_01") { MinValue = 1, MaxValue = 3, CurrentValue = 2 };
