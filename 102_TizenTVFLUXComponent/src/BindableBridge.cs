@@ -343,10 +343,23 @@ namespace Tizen.TV.FLUX.Component
                         NotifyGroupRemoved(e.OldStartingIndex, e.OldItems.Count);
                     }
                     break;
+                case NotifyCollectionChangedAction.Move:
                 case NotifyCollectionChangedAction.Replace:
-                // Replacing a group rebuilds everything. Its old and new inner lists are not
-                // re-subscribed here.
                 case NotifyCollectionChangedAction.Reset:
+                    // Moving, replacing or clearing groups rebuilds everything. Replaced inner
+                    // lists stop being watched and every current inner list is watched once.
+                    if (e.OldItems != null)
+                    {
+                        for (int i = 0; i < e.OldItems.Count; i++)
+                        {
+                            RemoveCollectionChangeEvent(e.OldItems[i], OnItemCollectionChanged);
+                        }
+                    }
+                    for (int i = 0; i < itemsSource.Count; i++)
+                    {
+                        RemoveCollectionChangeEvent(itemsSource[i], OnItemCollectionChanged);
+                        AddCollectionChangeEvent(itemsSource[i], OnItemCollectionChanged);
+                    }
                     NotifyDataReset();
                     break;
             }
@@ -361,6 +374,12 @@ namespace Tizen.TV.FLUX.Component
                 // In grouped mode the group is found by locating the sending inner list in the
                 // outer list. In flat mode it is always group 0.
                 groupIndex = itemsSource.IndexOf(sender);
+                if (groupIndex < 0)
+                {
+                    // A list no longer in the outer list stops being watched.
+                    RemoveCollectionChangeEvent(sender, OnItemCollectionChanged);
+                    return;
+                }
             }
             else
             {

@@ -38,6 +38,26 @@ namespace Tests.P102
         }
 
         [Fact]
+        public void MovedAndReplacedGroupsResetTheListAndOnlyTheCurrentGroupsReportEdits()
+        {
+            var news = new ObservableCollection<string> { "a" };
+            var sports = new ObservableCollection<string> { "b" };
+            var groups = new ObservableCollection<ObservableCollection<string>> { news, sports };
+            var bridge = new BindableBridge { ItemTemplate = new DataTemplate(typeof(Component)), ItemsSource = groups };
+            var events = new List<Bridge.ItemEventArgs>();
+            bridge.ItemEvent += (s, e) => events.Add(e);
+
+            groups.Move(0, 1);
+            var movies = new ObservableCollection<string> { "c" };
+            groups[0] = movies;
+            movies.Add("d");
+            sports.Add("x");
+
+            Assert.Equal(new[] { Bridge.ItemEventTypes.Reset, Bridge.ItemEventTypes.Reset, Bridge.ItemEventTypes.Insert }, events.ConvertAll(e => e.EventType));
+            Assert.Equal(0, events[2].param[0]);
+        }
+
+        [Fact]
         public void AFlatSourceIsOneGroupAndANewSourceResetsTheList()
         {
             var bridge = new BindableBridge();
