@@ -288,7 +288,7 @@ namespace Tizen.TV.FLUX.Component
             set
             {
                 var textBox = GetElement("ADText") as TextBox;
-                if (null != textBox)
+                if (null != textBox && null != value)
                 {
                     // The loop walks a copy of the map because entries are removed from the map
                     // during the walk. Note that keys that cannot be changed are removed from the
