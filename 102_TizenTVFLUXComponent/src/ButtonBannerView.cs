@@ -157,10 +157,8 @@ namespace Tizen.TV.FLUX.Component
                     // the unfocus animation completes.
                     moveOffset = offset;
                     moveDirection = direction;
+                    UnFocusAnimator.Play();
                 }
-                // This also plays when the index did not change, so MoveItem then runs with the
-                // previous offset and direction.
-                UnFocusAnimator.Play();
             }
         }
 
