@@ -183,7 +183,7 @@ namespace Tizen.TV.FLUX.Component
                 if (value == null) return;
                 if (buttonBasicPreset.Icon != null)
                 {
-                    foreach (var i in value)
+                    foreach (var i in new List<KeyValuePair<string, object>>(value))
                     {
                         // Only keys the icon reports as changeable are applied. The rest are taken
                         // out of the caller's dictionary before SetProperty.
@@ -205,7 +205,7 @@ namespace Tizen.TV.FLUX.Component
                 if (buttonBasicPreset.Label != null)
                 {
 
-                    foreach (var i in value)
+                    foreach (var i in new List<KeyValuePair<string, object>>(value))
                     {
                         // Only keys the label reports as changeable are applied. The rest are
                         // taken out of the caller's dictionary before SetProperty.
