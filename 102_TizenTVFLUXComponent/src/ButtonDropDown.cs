@@ -164,7 +164,7 @@ namespace Tizen.TV.FLUX.Component
             defaultValueCreator: (bindable) =>
             {
                 ButtonDropDown instance = (ButtonDropDown)bindable;
-                return instance.privateListOptionItemHeight;
+                return instance.listOption != null ? instance.privateListOptionItemHeight : default(int);
             });
 
         [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
@@ -177,7 +177,7 @@ namespace Tizen.TV.FLUX.Component
             defaultValueCreator: (bindable) =>
             {
                 ButtonDropDown instance = (ButtonDropDown)bindable;
-                return instance.privateListOptionMaxWrapItemNum;
+                return instance.listOption != null ? instance.privateListOptionMaxWrapItemNum : default(int);
             });
 
         [System.ComponentModel.EditorBrowsable(System.ComponentModel.EditorBrowsableState.Never)]
@@ -533,8 +533,8 @@ namespace Tizen.TV.FLUX.Component
         }
 
         /// <summary>
-        /// The getter throws while no list exists, so reading ListOptionItemHeight before
-        /// ListOptionType is set raises InvalidOperationException.
+        /// The getter throws while no list exists, so the default value creator checks for the
+        /// list first and falls back to 0.
         /// </summary>
         private int privateListOptionItemHeight
         {
