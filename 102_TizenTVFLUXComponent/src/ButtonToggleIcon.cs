@@ -183,7 +183,7 @@ namespace Tizen.TV.FLUX.Component
 				// before it is applied. The caller's map is therefore changed in place.
 				if (buttonBasicPreset.Icon != null)
 				{
-					foreach (KeyValuePair<string, object> pair in value)
+					foreach (KeyValuePair<string, object> pair in new List<KeyValuePair<string, object>>(value))
 					{
 						if (!buttonBasicPreset.Icon.CanBeChanged(pair.Key))
 						{
@@ -443,8 +443,7 @@ namespace Tizen.TV.FLUX.Component
 		}
 
 		/// <summary>
-		/// The index is not clamped here. If a new, shorter list is set while index points past its
-		/// end, resourceURLList[index] throws.
+		/// If a new, shorter list is set while index points past its end, the index returns to 0.
 		/// </summary>
 		private void UpdateResourceURL()
 		{
@@ -455,6 +454,11 @@ namespace Tizen.TV.FLUX.Component
 					buttonBasicPreset.Icon.ResourceUrl = "";
 				}
 				return;
+			}
+
+			if (index >= resourceURLList.Count)
+			{
+				index = 0;
 			}
 
 			if (buttonBasicPreset.Icon != null)

@@ -191,6 +191,23 @@ namespace Tests.P102
             }
         }
 
+        [Fact]
+        public void AShorterIconListSetAfterTogglingShowsItsFirstIcon()
+        {
+            try
+            {
+                ButtonToggleIcon button = Focused(new ButtonToggleIcon());
+                button.ResourceURLList = new List<string> { "mute.png", "sound.png" };
+                Press("Return");
+                button.ResourceURLList = new List<string> { "off.png" };
+                Assert.Equal("off.png", ((ImageBox)button.GetElement("Icon")).ResourceUrl);
+            }
+            finally
+            {
+                FocusManager.Instance.ClearFocus();
+            }
+        }
+
         // 074's banner and close buttons act on the press themselves, the button passes it on.
         [Fact]
         public void ReturnOnABasicButtonReportsItsStateAndPassesTheKeyOn()
