@@ -34,10 +34,10 @@ namespace Tizen.TV.FLUX.Component
             // Each element is registered under two names sharing one key, so either name reaches
             // the same object.
             AddToElementTree("1-1", TitleFront, "TitleLeft");
-            AddToElementTree("1-1", TitleFront, "TitlePlus");
+            AddToElementTree("1-1", TitleFront, "TitleMinus");
 
             AddToElementTree("1-2", IndicatorFront, "IndicatorLeft");
-            AddToElementTree("1-2", IndicatorFront, "PlusIndicator");
+            AddToElementTree("1-2", IndicatorFront, "MinusIndicator");
 
             this.Slider = new Slider(Constant.HORIZONTAL);
             this.Slider.LayoutParam.WidthResizePolicy = ResizePolicyTypes.Shared;
@@ -47,12 +47,12 @@ namespace Tizen.TV.FLUX.Component
             // The back arrow is rotated 180 degrees to point right, mirroring the front arrow.
             IndicatorBack.Orientation = new Rotation(new Radian(new Degree(180.0f)), Vector3.ZAxis);
             AddToElementTree("1-4", IndicatorBack, "IndicatorRight");
-            AddToElementTree("1-4", IndicatorBack, "MinusIndicator");
+            AddToElementTree("1-4", IndicatorBack, "PlusIndicator");
 
             TitleBack.HorizontalAlign = HorizontalAlignment.Begin;
             TitleBack.VerticalAlign = VerticalAlignment.Center;
             AddToElementTree("1-5", TitleBack, "TitleRight");
-            AddToElementTree("1-5", TitleBack, "TitleMinus");
+            AddToElementTree("1-5", TitleBack, "TitlePlus");
 
             this.tooltipPositionType = TooltipPositionTypes.Top;
         }
