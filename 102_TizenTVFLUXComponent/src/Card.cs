@@ -48,6 +48,10 @@ namespace Tizen.TV.FLUX.Component
                 propertyChanged:(bindable, oldValue, newValue) =>
                 {
                     var card = (Card)bindable;
+                    if (newValue == null)
+                    {
+                        (oldValue as ComponentBase)?.Unparent();
+                    }
                     card.privateCardContent = (ComponentBase)newValue;
                 });
 
@@ -125,8 +129,7 @@ namespace Tizen.TV.FLUX.Component
 
         /// <summary>
         /// Content is appended to the root layout, not swapped, so setting it again adds a second
-        /// child. When no "RootLayout" element exists the value is dropped. A null value throws on
-        /// the EnablePropagateState check.
+        /// child. When no "RootLayout" element exists the value is dropped. A null value adds nothing.
         /// </summary>
         private ComponentBase privateCardContent
         {
@@ -136,11 +139,14 @@ namespace Tizen.TV.FLUX.Component
                 {
                     // State propagation on the layout is only turned on here, never off, so one
                     // propagating content keeps it enabled.
-                    if (value.EnablePropagateState)
+                    if (value?.EnablePropagateState == true)
                     {
                         rootLayout.EnablePropagateState = true;
                     }
-                    rootLayout.Add(value);
+                    if (value != null)
+                    {
+                        rootLayout.Add(value);
+                    }
                 }
             }
         }
