@@ -284,22 +284,13 @@ namespace Com.Quavilor.TV.Home.Sidebar
 
         private void CheckRuntimeFocus()
         {
-            // Without components there is nothing to focus. This early return releases
-            // focusUpdateThread and retries a request that arrived meanwhile.
+            // Without components there is nothing to focus. This early return ends the pass as
+            // a full pass does: it releases focusUpdateThread and retries a request that arrived
+            // meanwhile.
             if (listComponent == null || listComponent.Count == 0)
             {
                 FSLogger.ErrorC("Can not set run time focus!!! listComponent.Count: " + (listComponent == null ? 0 : listComponent.Count));
-                bool retryEmpty = false;
-                lock (focusUpdateThreadLock)
-                {
-                    retryEmpty = checkAgain;
-                    focusUpdateThread = null;
-                    checkAgain = false;
-                }
-                if (retryEmpty)
-                {
-                    StartCheckRuntimeFocus();
-                }
+                EndCheckRuntimeFocus();
                 return;
             }
 
@@ -350,7 +341,11 @@ namespace Com.Quavilor.TV.Home.Sidebar
                 }
             }
             (m_component as SidebarFirstscreen)?.UpdateRuntimeFocus(runIDFocus, curTime);
+            EndCheckRuntimeFocus();
+        }
 
+        private void EndCheckRuntimeFocus()
+        {
             // The flag is read and cleared, and the thread reference released, under the same lock
             // that StartCheckRuntimeFocus takes. A request that arrives before this block sets
             // checkAgain and is retried below. One that arrives after it starts a new thread, so
