@@ -291,11 +291,12 @@ namespace Tizen.TV.FLUX.Component
             {
                 maxDate = value;
 
-                // Only pulls the internal dateTime back when it lies past the new limit. The year,
-                // month and day fields that the spins show are not changed by this clamp.
-                if (maxDate < dateTime)
+                // Pulls the shown date back when it lies past the new limit. The year, month and
+                // day fields that the spins show are moved to the limit as well.
+                if (maxDate < CurrentDateTime())
                 {
                     dateTime = maxDate;
+                    ClampToDateRange();
                     UpdateSpinControlsCurrentValue();
                 }
             }
@@ -308,11 +309,12 @@ namespace Tizen.TV.FLUX.Component
             {
                 minDate = value;
 
-                // Mirror of the MaxDate case: dateTime is raised only when it falls before the new
-                // lower limit.
-                if (minDate > dateTime)
+                // Mirror of the MaxDate case: the shown date is raised only when it falls before
+                // the new lower limit.
+                if (minDate > CurrentDateTime())
                 {
                     dateTime = minDate;
+                    ClampToDateRange();
                     UpdateSpinControlsCurrentValue();
                 }
             }
@@ -420,6 +422,7 @@ namespace Tizen.TV.FLUX.Component
             }
             // Recomputes the day limit for the new year and month before pushing values to the
             // spins. For example, going from January 31 to February 2023 clamps the day to 28.
+            ClampToDateRange();
             UpdateSpinControlsCurrentValue();
         }
 
@@ -519,6 +522,23 @@ namespace Tizen.TV.FLUX.Component
             pickerPreset.SpinArray[0].CurrentValue = year;
             pickerPreset.SpinArray[1].CurrentValue = month;
             pickerPreset.SpinArray[2].CurrentValue = day;
+        }
+
+        private void ClampToDateRange()
+        {
+            day = Math.Min(day, DateTime.DaysInMonth(year, month));
+            DateTime current = CurrentDateTime();
+            if (current > maxDate)
+            {
+                current = maxDate.Date;
+            }
+            else if (current < minDate.Date)
+            {
+                current = minDate.Date;
+            }
+            year = current.Year;
+            month = current.Month;
+            day = current.Day;
         }
 
         /// <summary>

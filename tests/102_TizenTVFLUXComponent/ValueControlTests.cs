@@ -128,6 +128,24 @@ namespace Tests.P102
         }
 
         [Fact]
+        public void ADatePickerKeepsItsDateWithinItsMaximum()
+        {
+            DatePicker picker = new DatePicker("P_DatePicker_01") { Year = 2023, Month = 5, Day = 10 };
+            picker.MaxDate = new DateTime(2023, 3, 1);
+            Assert.Equal(new DateTime(2023, 3, 1), new DateTime(picker.Year, picker.Month, picker.Day));
+            Focus(picker);
+            try
+            {
+                Press("Up");
+                Assert.Equal(new DateTime(2023, 3, 1), new DateTime(picker.Year, picker.Month, picker.Day));
+            }
+            finally
+            {
+                FocusManager.Instance.ClearFocus();
+            }
+        }
+
+        [Fact]
         public void UpAndDownOnABasicPickerWrapTheFocusedSpinAndLeftRightChooseTheSpin()
         {
             BasicPicker picker = new BasicPicker("P_BasicPicker_01", 2, ":");
