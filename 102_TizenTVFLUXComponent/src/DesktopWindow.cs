@@ -318,6 +318,10 @@ namespace Tizen.TV.FLUX.Component
                 return false;
             }
             desktopWindowTopView = topView;
+            if (header != null)
+            {
+                HeaderInformationUpdate();
+            }
             return true;
         }
 
@@ -338,6 +342,10 @@ namespace Tizen.TV.FLUX.Component
                 return false;
             }
             desktopWindowBottomView = bottomView;
+            if (footer != null)
+            {
+                FooterInformationUpdate();
+            }
             return true;
         }
 
@@ -361,9 +369,10 @@ namespace Tizen.TV.FLUX.Component
         /// </summary>
         protected override void Dispose(bool disposing)
         {
-            // The teardown below, and the call to base.Dispose, run only when disposing is false.
-            if (disposing)
+            // The teardown below runs only when disposing is true; base.Dispose always runs.
+            if (!disposing)
             {
+                base.Dispose(disposing);
                 return;
             }
             // The background layer and view are destroyed before the header and footer are
