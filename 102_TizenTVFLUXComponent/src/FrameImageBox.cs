@@ -1194,8 +1194,8 @@ namespace Tizen.TV.FLUX.Component
             {
                 // Sorts by the digits in the part of the name before the first dot, so
                 // "frame_2.png" (2) comes before "frame_10.png" (10), not after it as plain string
-                // order would place it. If either name has no digits, TryParse fails and the
-                // comparer returns -1, so those files end up in no defined position.
+                // order would place it. Names without digits are placed after numbered names, in
+                // name order.
                 Array.Sort(fileInfo, delegate (FileInfo f1, FileInfo f2)
                 {
                     string[] num_str = f1.Name.Split('.');
@@ -1219,8 +1219,8 @@ namespace Tizen.TV.FLUX.Component
                         FluxLogger.ErrorP("Failed to extract numbers from string : %s1", s1: e.Message);
                     }
 
-                    // Both TryParse calls fail on a null or empty string, which the caller then
-                    // handles with the -1 result.
+                    // Both TryParse calls fail on a null or empty string, which the checks below
+                    // then handle.
                     bool try1 = Int32.TryParse(result, NumberStyles.Integer, CultureInfo.CurrentCulture, out int num1);
                     bool try2 = Int32.TryParse(result2, NumberStyles.Integer, CultureInfo.CurrentCulture, out int num2);
 
@@ -1228,10 +1228,13 @@ namespace Tizen.TV.FLUX.Component
                     {
                         return num1.CompareTo(num2);
                     }
-                    // Also returns -1 for the reverse pair, so the comparer is not consistent for
-                    // names without digits. The resulting order of those files is whatever
-                    // Array.Sort happens to produce.
-                    return -1;
+                    // Names with digits come before names without, and names without digits are
+                    // ordered by name.
+                    if (try1 != try2)
+                    {
+                        return try1 ? -1 : 1;
+                    }
+                    return string.CompareOrdinal(f1.Name, f2.Name);
                 });
 
                 // Filtering happens after sorting, so non-image files take part in the sort but
