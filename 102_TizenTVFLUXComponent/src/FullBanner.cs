@@ -69,8 +69,8 @@ namespace Tizen.TV.FLUX.Component
         /// <since_tizen> 11 </since_tizen>
         public FullBanner(bool looping, string preset = "P_FullBanner_01") : base(preset)
         {
-            Initialize();
             loopingMode = looping;
+            Initialize();
         }
 
         /// <summary>
@@ -589,8 +589,8 @@ namespace Tizen.TV.FLUX.Component
                 FocusGained -= OnFocusGained;
                 FocusLost -= OnFocusLost;
                 SizeChanged -= BannerSizeChanged;
-                arrowLeft.Execute -= ArrowLeftExecute;
-                arrowRight.Execute -= ArrowRightExecute;
+                if (arrowLeft != null) arrowLeft.Execute -= ArrowLeftExecute;
+                if (arrowRight != null) arrowRight.Execute -= ArrowRightExecute;
                 UIDirectionChangedEvent -= ChangedUIDirection;
 
                 InputEnabler["Hover"] = false;
