@@ -20,8 +20,8 @@ namespace Tizen.TV.FLUX.Component
             propertyChanged: (bindable, oldValue, newValue) =>
             {
                 // Setting the bridge through binding runs the full Initialize. Each new value
-                // builds another banner view and subscribes the key, focus and size handlers
-                // again.
+                // replaces the banner view and keeps a single subscription of the key, focus and
+                // size handlers.
                 GalleryBanner galleryBanner = (GalleryBanner)bindable;
                 galleryBanner.privateGalleryBannerBridge = (BannerBridge)newValue;
             }
@@ -235,6 +235,11 @@ namespace Tizen.TV.FLUX.Component
             Layout bannerViewHolderLayout = GetElement("BannerView") as Layout;
             if (bannerViewHolderLayout != null)
             {
+                if (galleryBannerView != null)
+                {
+                    DestroyUtility.DestroyView<GalleryBannerView>(ref galleryBannerView);
+                }
+
                 // The unit size starts at 0 by 0 because the view stretches to its holder through
                 // the resize policies set below.
                 galleryBannerView = new GalleryBannerView(bridge)
@@ -255,6 +260,10 @@ namespace Tizen.TV.FLUX.Component
                 throw new ArgumentNullException(" GalleryBannerView is null. please check banner style ...");
             }
 
+            KeyEvent -= GalleryBannerKeyEvent;
+            FocusGained -= OnFocusGained;
+            FocusLost -= OnFocusLost;
+            SizeChanged -= GalleryBannerSizeChanged;
             KeyEvent += GalleryBannerKeyEvent;
             FocusGained += OnFocusGained;
             FocusLost += OnFocusLost;
