@@ -774,7 +774,7 @@ namespace Tizen.TV.FLUX.Component
             // around the focus is live.
             int createItemCount = (bannerViewbridge.GetItemCount() > MAX_ITEM_BUFFER ? MAX_ITEM_BUFFER : bannerViewbridge.GetItemCount());
 
-            if (bannerViewbridge.GetItemCount() != totalItemCount || NeedUpdate)
+            if (bannerViewbridge.GetItemCount() != totalItemCount || NeedUpdate || bannerViewitemList.Count > 0)
             {
                 BannerItem tempBannerItem;
                 foreach (BannerItem bannerItem in bannerViewitemList)
