@@ -1035,7 +1035,14 @@ namespace Tizen.TV.FLUX.Component
                     }
                     else
                     {
-                        child.Padding.Top = (int)(child.ItemView.SizeHeight * (pushRatio - 1));
+                        if (shouldReverseLayout == false)
+                        {
+                            child.Padding.Top = (int)(child.ItemView.SizeHeight * (pushRatio - 1));
+                        }
+                        else
+                        {
+                            child.Padding.Bottom = (int)(child.ItemView.SizeHeight * (pushRatio - 1));
+                        }
                         child.Rect.Height = child.ItemView.SizeHeight + child.Padding.Top + child.Padding.Bottom;
                     }
                 }
