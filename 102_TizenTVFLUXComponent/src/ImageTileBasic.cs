@@ -36,13 +36,6 @@ namespace Tizen.TV.FLUX.Component
                 return;
             }
 
-            // Skips repeat layout when neither direction nor size changed since the last pass,
-            // keyed on preWidth and preHeight.
-            if (currentDirection == UIDirection && SizeWidth == preWidth && SizeHeight == preHeight)
-            {
-                return;
-            }
-
             // The additional info width is refreshed before the base layout runs, so the base pass
             // sees the new width.
             UpdateAdditionalInfoWidth();

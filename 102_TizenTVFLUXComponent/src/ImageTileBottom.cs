@@ -227,13 +227,6 @@ namespace Tizen.TV.FLUX.Component
             {
                 return;
             }
-            // When neither the direction nor the size has changed since the last pass, nothing
-            // below needs redoing; preWidth and preHeight are compared exactly, so any fractional
-            // change in size forces a full pass.
-            if ((currentDirection == UIDirection) && SizeWidth == preWidth && SizeHeight == preHeight)
-            {
-                return;
-            }
             // The text tile is updated first so the bottom line is attached before widths are
             // measured; the additional info width and pagination layout follow, and the base
             // layout runs last so it sees the updated children.

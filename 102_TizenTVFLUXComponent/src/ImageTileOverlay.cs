@@ -81,10 +81,6 @@ namespace Tizen.TV.FLUX.Component
             {
                 return;
             }
-            else if (currentDirection == UIDirection && SizeWidth == preWidth && SizeHeight == preHeight)
-            {
-                return;
-            }
             // The text tile width is set before the base layout runs so that the base pass lays
             // out text already as wide as the tile.
             this.UpdateTextTileWidth();
