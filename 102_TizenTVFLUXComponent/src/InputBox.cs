@@ -832,8 +832,8 @@ namespace Tizen.TV.FLUX.Component
                         }
                 }
 
-                // A fresh InputMethod carries only the auto-capital entry.
-                textField.InputMethodSettings = inputMethodSetting.OutputMap;
+                // The auto-capital entry is sent together with the current panel layout and action button.
+                ApplyInputMethodSettings(inputMethodSetting);
                 // The cache is updated only after the setting is applied.
                 autoCapitalType = value;
             }
@@ -948,8 +948,8 @@ namespace Tizen.TV.FLUX.Component
                 actionButtonTitletype = value;
                 InputMethod inputMethodSetting = new InputMethod();
                 inputMethodSetting.ActionButton = actionButtonTitletype;
-                // Only the action button entry is sent in this map.
-                textField.InputMethodSettings = inputMethodSetting.OutputMap;
+                // The action button entry is sent together with the current panel layout.
+                ApplyInputMethodSettings(inputMethodSetting);
             }
         }
 
@@ -1310,6 +1310,45 @@ namespace Tizen.TV.FLUX.Component
                 propertyMap.Insert(HiddenInputProperty.Mode, new PropertyValue((int)HiddenInputProperty.ModeType.HideNone));
             }
         }
+        /// <summary>
+        /// Apply the input method settings with the current panel layout and action button,
+        /// then reset the hidden attributes, because they are cleared by InputMethodSettings.
+        /// </summary>
+        private void ApplyInputMethodSettings(InputMethod inputMethodSetting)
+        {
+            switch (inputMethodType)
+            {
+                case InputMethodTypes.Password:
+                    inputMethodSetting.PanelLayout = InputMethod.PanelLayoutType.Password;
+                    break;
+                case InputMethodTypes.URL:
+                    inputMethodSetting.PanelLayout = InputMethod.PanelLayoutType.URL;
+                    break;
+                case InputMethodTypes.Email:
+                    inputMethodSetting.PanelLayout = InputMethod.PanelLayoutType.Email;
+                    break;
+                case InputMethodTypes.Number:
+                    inputMethodSetting.PanelLayout = InputMethod.PanelLayoutType.Number;
+                    break;
+                default:
+                    inputMethodSetting.PanelLayout = InputMethod.PanelLayoutType.Normal;
+                    break;
+            }
+            inputMethodSetting.ActionButton = actionButtonTitletype;
+            textField.InputMethodSettings = inputMethodSetting.OutputMap;
+
+            PropertyMap hiddenInputSettings = new PropertyMap();
+            if (inputMethodType == InputMethodTypes.Password)
+            {
+                UpdatePropertyMapForPassword(ref hiddenInputSettings);
+            }
+            else
+            {
+                hiddenInputSettings.Insert(HiddenInputProperty.Mode, new PropertyValue((int)HiddenInputProperty.ModeType.HideNone));
+            }
+            textField.HiddenInputSettings = hiddenInputSettings;
+        }
+
         /// <summary>
         /// Handle password config change triggered
         /// Cover the setttings, cause we want the changed value can effect on next settings.
