@@ -82,6 +82,11 @@ namespace Tizen.TV.FLUX.Component
                 throttle = null;
             }
 
+            foreach (var entry in observeEntries.Values)
+            {
+                entry.Target.RemovedFromWindow -= OnViewDisconnectedFromStage;
+            }
+
             observeEntries.Clear();
             observeEntries = null;
         }
