@@ -487,6 +487,12 @@ namespace Tizen.TV.FLUX.Component
                 return;
             }
 
+            // When the target is not laid out, the items up to the last scanned child are shifted.
+            if (iteratorLimitIndex == -1)
+            {
+                iteratorLimitIndex = iteratorEstimateLimit - iterationStep;
+            }
+
             // The on-screen positions before the move (rect plus padding) are recorded per view,
             // so that only views whose position changes get animated.
             Dictionary<View, Rect> childInfo = new Dictionary<View, Rect>();
@@ -529,7 +535,7 @@ namespace Tizen.TV.FLUX.Component
             for (int i = iteratorLimitIndex; i != lastIndex; i -= iterationStep)
             {
                 ScrollableItem target = GetChildAt(i);
-                if (target == null || target.ItemType != ScrollableItem.Type.TYPE_ITEM_VIEW)
+                if (target == null || target.ItemType != ScrollableItem.Type.TYPE_ITEM_VIEW || target.LayoutGroupIndex != groupIndex)
                 {
                     continue;
                 }
