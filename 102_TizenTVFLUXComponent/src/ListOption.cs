@@ -110,7 +110,12 @@ namespace Tizen.TV.FLUX.Component
                 return;
             }
 
+            int prevCount = NumOfItem;
             listBridge.RemoveData(fromIndex, removeNum);
+            if (NumOfItem != prevCount && selectItemIndex >= fromIndex)
+            {
+                selectItemIndex = selectItemIndex < fromIndex + removeNum ? -1 : selectItemIndex - removeNum;
+            }
 
             if (MaxWrapItemNum > 0)
             {

@@ -95,5 +95,14 @@ namespace Tests.P102
             list.SelectItemIndex = 3;
             Assert.True(Check(2).Visibility);
         }
+
+        [Fact]
+        public void RemovingARowAboveTheSelectedOneKeepsThatRowSelected()
+        {
+            ListOption list = Menu("Red", "Green", "Blue");
+            list.SelectItemIndex = 2;
+            list.RemoveData(0);
+            Assert.Equal(1, list.SelectItemIndex);
+        }
     }
 }
