@@ -360,17 +360,17 @@ namespace Tizen.TV.FLUX.Component
 
                 if (loadingPreset.MainText != null)
                 {
-                    var mapping = value;
+                    var mapping = new Dictionary<string, object>(value);
 
-                    foreach (var val in mapping)
+                    foreach (var val in value)
                     {
                         if (!loadingPreset.MainText.CanBeChanged(val.Key))
                         {
-                            value.Remove(val.Key);
+                            mapping.Remove(val.Key);
                         }
                     }
 
-                    loadingPreset.MainText.SetProperty(value);
+                    loadingPreset.MainText.SetProperty(mapping);
                 }
             }
         }
@@ -386,17 +386,17 @@ namespace Tizen.TV.FLUX.Component
 
                 if (loadingPreset.SubText != null)
                 {
-                    var mapping = value;
+                    var mapping = new Dictionary<string, object>(value);
 
-                    foreach (var val in mapping)
+                    foreach (var val in value)
                     {
                         if (!loadingPreset.SubText.CanBeChanged(val.Key))
                         {
-                            value.Remove(val.Key);
+                            mapping.Remove(val.Key);
                         }
                     }
 
-                    loadingPreset.SubText.SetProperty(value);
+                    loadingPreset.SubText.SetProperty(mapping);
                 }
             }
         }
