@@ -512,14 +512,19 @@ namespace Tizen.TV.FLUX.Component
 
 			set
 			{
-				// A default layout is created and attached before being replaced by value, so the
-				// given layout itself is not added to the root layout here.
+				// A default layout is created and attached first; it is then detached and the given
+				// layout takes its place in the root layout.
 				if(mediaComponentPreset.AdditionalInfo == null)
 				{
 					mediaComponentPreset.AdditionalInfo = mediaComponentPreset.CreateAdditionalInfo();
 					mediaComponentPreset.RootLayout?.Add(mediaComponentPreset.AdditionalInfo);
 				}
+				mediaComponentPreset.AdditionalInfo.Unparent();
 				mediaComponentPreset.AdditionalInfo = value;
+				if (value != null)
+				{
+					mediaComponentPreset.RootLayout?.Add(value);
+				}
 			}
 		}
 
