@@ -26,7 +26,11 @@ namespace Tizen.TV.FLUX.Component
 
         public void Dispose()
         {
-            WrapNativePolicyManager.DestroyMargin(ptr);
+            if (ptr != IntPtr.Zero)
+            {
+                WrapNativePolicyManager.DestroyMargin(ptr);
+                ptr = IntPtr.Zero;
+            }
         }
 
         internal int? LeftMargin
