@@ -26,7 +26,12 @@ namespace Tizen.TV.FLUX.Component
 
         public void Dispose()
         {
+            if (ptr == IntPtr.Zero)
+            {
+                return;
+            }
             WrapNativePolicyManager.DestroyPadding(ptr);
+            ptr = IntPtr.Zero;
         }
 
         internal int? Left
