@@ -197,7 +197,9 @@ namespace Tizen.TV.FLUX.Component {
             // This must run after base.PostUpdateLayout, because only then are the new sizes known
             // and the restored offset can be clamped against them.
             RestoreContentPosition();
-            UpdateScrollBars();
+            if (content != null) {
+                UpdateScrollBars();
+            }
         }
 
         internal override void InitializeComponent(PresetBase preset) {
