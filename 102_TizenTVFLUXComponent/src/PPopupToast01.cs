@@ -79,7 +79,7 @@ namespace Tizen.TV.FLUX.Component
                 message.OverflowOption = 3;
                 message.UnitSizeHeight = 6;
                 message.LayoutParam.WidthResizePolicy = ResizePolicyTypes.Reserved;
-                message.LayoutParam.HeightResizePolicy = ResizePolicyTypes.MatchParent;
+                message.LayoutParam.HeightResizePolicy = ResizePolicyTypes.Fixed;
                 message.IsTextEnlarge = false;
                 message.MaximumUnitSize = new UnitSize(104, 0);
                 message.MinimumUnitSize = new UnitSize(33, 0);
