@@ -156,6 +156,7 @@ namespace Tizen.TV.FLUX.Component
             if(type == DisposeTypes.Explicit)
             {
                 HideNumberPad();
+                Tizen.NUI.Window.Instance.KeyEvent -= OnKeyEventFromWindow;
                 TVWindow.UnGrabKey(Tizen.NUI.Window.Instance, "XF86More", TVKeyGrabModes.Exclusive);
                 for (int i = 0; i < pinBoxCount; i++)
                 {
