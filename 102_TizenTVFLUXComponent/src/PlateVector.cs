@@ -88,6 +88,10 @@ namespace Tizen.TV.FLUX.Component
             {
                 plane = new Fill(new SolidColor(PlaneColor), Fill.PathFillType.Winding);
             }
+            else
+            {
+                plane = null;
+            }
         }
 
         private void UpdateVectorStroke()
