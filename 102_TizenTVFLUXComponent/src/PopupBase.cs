@@ -998,6 +998,7 @@ namespace Tizen.TV.FLUX.Component
                 }
                 // This unhooks every button that is still in the list, matching the handlers
                 // attached when the buttons were created.
+                if (popupBasePreset.ButtonList != null)
                 foreach (ButtonBasicText button in popupBasePreset.ButtonList)
                 {
                     button.FocusGained -= OnButtonFocusGained;
@@ -1267,9 +1268,9 @@ namespace Tizen.TV.FLUX.Component
 
         private ButtonBasicText GetButton(int index)
         {
-            // Returns null for a negative index, an index past the end, or a missing list; the
-            // comparison with a null count is false, so the lookup below must handle a null list.
-            if (index < 0 || index >= (popupBasePreset.ButtonList?.Count))
+            // Returns null for a negative index, an index past the end, or a missing list; a
+            // missing list counts as empty, so every index is out of range.
+            if (index < 0 || index >= (popupBasePreset.ButtonList?.Count ?? 0))
             {
                 return null;
             }
