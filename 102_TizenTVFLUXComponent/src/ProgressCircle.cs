@@ -257,16 +257,17 @@ namespace Tizen.TV.FLUX.Component {
                 // Without a value label, the map is not applied at all.
                 if (progressCirclePreset.CurrentValue != null)
                 {
+                    Dictionary<string, object> changeable = new Dictionary<string, object>(value);
                     foreach (KeyValuePair<string, object> property in value)
                     {
                         // Only keys the label reports as changeable are meant to reach
                         // SetProperty.
                         if (!progressCirclePreset.CurrentValue.CanBeChanged(property.Key))
                         {
-                            value.Remove(property.Key);
+                            changeable.Remove(property.Key);
                         }
                     }
-                    progressCirclePreset.CurrentValue.SetProperty(value);
+                    progressCirclePreset.CurrentValue.SetProperty(changeable);
                 }
             }
         }
