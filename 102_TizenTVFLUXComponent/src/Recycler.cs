@@ -292,6 +292,11 @@ namespace Tizen.TV.FLUX.Component
                         }
                     }
                     groupTitleView = scrollableBase.Preset?.OnCreateGroupTitle();
+                    if (groupTitleView == null)
+                    {
+                        FluxLogger.ErrorP("Group %d1 title view is null !!", groupIndex);
+                        return null;
+                    }
                 }
 
 
