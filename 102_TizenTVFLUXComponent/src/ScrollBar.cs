@@ -952,22 +952,21 @@ namespace Tizen.TV.FLUX.Component
 
         private uint GetCurrentValueByScrollPositionX()
         {
-            // Maps the thumb position back to an offset within the range: position / (track -
-            // thumb) * (max - min). This is not shifted by minValue, so the result equals the
-            // value only when minValue is 0. Example: PositionX 80, track 400, thumb 80, range
+            // Maps the thumb position back to a value within the range: min + position / (track -
+            // thumb) * (max - min). Example: PositionX 80, track 400, thumb 80, range
             // 0..200 gives 50.
-            return (uint)(Math.Round(((scrollBarPreset.Scroll.PositionX / (scrollBarPreset.Background.SizeWidth - scrollBarPreset.Scroll.SizeWidth)) * (float)(maxValue - minValue)), 1, MidpointRounding.AwayFromZero));
+            return (uint)minValue + (uint)(Math.Round(((scrollBarPreset.Scroll.PositionX / (scrollBarPreset.Background.SizeWidth - scrollBarPreset.Scroll.SizeWidth)) * (float)(maxValue - minValue)), 1, MidpointRounding.AwayFromZero));
         }
 
         private uint GetCurrentValueByScrollPositionY()
         {
             // Vertical counterpart of the X mapping; the same formula along the height.
-            return (uint)(Math.Round(((scrollBarPreset.Scroll.PositionY / (scrollBarPreset.Background.SizeHeight - scrollBarPreset.Scroll.SizeHeight)) * (float)(maxValue - minValue)), 1, MidpointRounding.AwayFromZero));
+            return (uint)minValue + (uint)(Math.Round(((scrollBarPreset.Scroll.PositionY / (scrollBarPreset.Background.SizeHeight - scrollBarPreset.Scroll.SizeHeight)) * (float)(maxValue - minValue)), 1, MidpointRounding.AwayFromZero));
         }
 
         private void SentValueChangedEvent(PanGestureState.DragAndDropMode dragAndDropMode)
         {
-            // Carries the gesture's value offset and phase to internal listeners.
+            // Carries the gesture's value and phase to internal listeners.
             PanGestureArgs e = new PanGestureArgs { CurrentValue = curValue, DragAndDropMode = dragAndDropMode };
             panGestureEventHandler?.Invoke(this, e);
         }
