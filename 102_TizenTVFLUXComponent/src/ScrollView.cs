@@ -999,6 +999,7 @@ namespace Tizen.TV.FLUX.Component
 
             if (wheelCoventPressedKeyName == null)
             {
+                wheelEventCount = 0;
                 return false;
             }
 
@@ -1019,6 +1020,10 @@ namespace Tizen.TV.FLUX.Component
                     application.AddIdle(WheelEventDelegate);
                     wheelEventAddIdler = true;
                 }
+            }
+            else
+            {
+                wheelEventCount = 0;
             }
             return true;
         }
@@ -1280,6 +1285,12 @@ namespace Tizen.TV.FLUX.Component
                 }
 
                 DeinitMouseArrow();
+
+                if (scrollEventOptions != null)
+                {
+                    scrollEventOptions.PropertyChanged -= OnScrollEventOptionsPropertyChanged;
+                }
+                DestroyScrollViewExtension();
             }
 
             base.Dispose(type);
