@@ -626,10 +626,11 @@ namespace Tizen.TV.FLUX.Component
                 wheelCoventPressedKeyName = GestureDetector.Instance.ConvertWheelEventToVertical(e);
             }
 
-            // No direction could be derived from the wheel event. The count stays raised, so
-            // further wheel events return false until a converted key resets it.
+            // No direction could be derived from the wheel event. The count is reset, so the
+            // next wheel event is handled again.
             if (wheelCoventPressedKeyName == null)
             {
+                wheelEventCount = 0;
                 return false;
             }
 
