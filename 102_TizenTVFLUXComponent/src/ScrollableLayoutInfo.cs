@@ -160,14 +160,26 @@ namespace Tizen.TV.FLUX.Component
 
             int startColumn = itemStart / spanCount;
             int columnCount = (bridge.GetItemCount(groupIndex) + spanCount - 1) / spanCount;
-            // The check runs on the old list, so an insert that starts a new column past the
-            // current last one is logged and skipped.
-            if(startColumn < 0 || startColumn >= groupInfo.ColumnOffsetList.Count)
+            // An insert that starts a new column past the current last one recomputes from that
+            // last column; an empty group starts after its title.
+            if(startColumn >= groupInfo.ColumnOffsetList.Count && groupInfo.ColumnOffsetList.Count > 0)
+            {
+                startColumn = groupInfo.ColumnOffsetList.Count - 1;
+            }
+            if(startColumn < 0 || (startColumn > 0 && startColumn >= groupInfo.ColumnOffsetList.Count))
             {
                 FluxLogger.WarnP("Warnning!! groupIndex: %d1 itemStart: %d2 startColumn: %d3 ColumnOffsetList.Count: %d4", groupIndex, itemStart, startColumn, groupInfo.ColumnOffsetList.Count);
                 return;
             }
-            int offset = groupInfo.ColumnOffsetList[startColumn];
+            int offset = 0;
+            if(groupInfo.ColumnOffsetList.Count > 0)
+            {
+                offset = groupInfo.ColumnOffsetList[startColumn];
+            }
+            else if(orientation == VERTICAL && titleHeight > 0)
+            {
+                offset = titleHeight + titleGap;
+            }
             UpdateColumnsOffset(groupInfo, groupIndex, startColumn, (columnCount - 1), ref offset);
             groupInfo.TotalSpace = offset;
 
@@ -265,7 +277,7 @@ namespace Tizen.TV.FLUX.Component
             for(int i = 0; i < groupInfoList.Count; i++)
             {
                 GroupInfo groupInfo = groupInfoList[i];
-                if(groupInfo.Offset >= offset || offset <= (groupInfo.Offset + groupInfo.TotalSpace))
+                if(groupInfo.ColumnOffsetList.Count > 0 && (groupInfo.Offset >= offset || offset <= (groupInfo.Offset + groupInfo.TotalSpace)))
                 {
                     groupIndex = i;
                     break;
@@ -279,7 +291,7 @@ namespace Tizen.TV.FLUX.Component
         }
 
         /// <summary>
-        /// Binary search over ascending column offsets; both halves skip the mid column and the
+        /// Binary search over ascending column offsets; the upper half keeps the mid column and the
         /// result is where the range closes.
         /// </summary>
         private int FindColumn(List<int> columnOffsetList, int startColumnIndex, int endColumnIndex, int offsetInGroup)
@@ -288,7 +300,7 @@ namespace Tizen.TV.FLUX.Component
             {
                 return startColumnIndex;
             }
-            int midColumnIndex = (startColumnIndex + endColumnIndex) / 2;
+            int midColumnIndex = (startColumnIndex + endColumnIndex + 1) / 2;
             int midColumnOffset = columnOffsetList[midColumnIndex];
             if(offsetInGroup < midColumnOffset)
             {
@@ -296,7 +308,7 @@ namespace Tizen.TV.FLUX.Component
             }
             else
             {
-                return FindColumn(columnOffsetList, (midColumnIndex + 1), endColumnIndex, offsetInGroup);
+                return FindColumn(columnOffsetList, midColumnIndex, endColumnIndex, offsetInGroup);
             }
         }
 
