@@ -733,6 +733,7 @@ namespace Tizen.TV.FLUX.Component
                 ScrollableItem item = childHelper.GetChildAt(i);
                 if (item == null || item.ItemView == null)
                 {
+                    OldPositionXList.Add(0.0f);
                     continue;
                 }
 
@@ -839,6 +840,7 @@ namespace Tizen.TV.FLUX.Component
                 ScrollableItem item = childHelper.GetChildAt(i);
                 if (item == null || item.ItemView == null)
                 {
+                    OldPositionYList.Add(0.0f);
                     continue;
                 }
                 OldPositionYList.Add(item.ItemView.PositionY);
