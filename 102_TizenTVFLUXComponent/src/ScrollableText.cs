@@ -440,10 +440,10 @@ namespace Tizen.TV.FLUX.Component
             else  // ScrollTypes.Page
             {
                 // Page step is the window height rounded down to whole lines: window 500, line 48
-                // gives 500 / 48 = 10 lines, so 480. Integer division of the float height happens
-                // only because lineHeight is an int; the result keeps the last partly seen line on
+                // gives 500 / 48 = 10 lines, so 480. The line count is rounded down before it is
+                // multiplied back; the result keeps the last partly seen line on
                 // screen.
-                scrollDistance = (int)(SizeHeight / lineHeight * lineHeight);
+                scrollDistance = (int)(Math.Floor(SizeHeight / lineHeight) * lineHeight);
                 FluxLogger.InfoP("scrollDistance = %d1", scrollDistance);
             }
         }
