@@ -720,8 +720,8 @@ namespace Tizen.TV.FLUX.Component
                 else
                 {
                     // Rounding up can pass MaxValue when the range is not a multiple of Step:
-                    // range 0..12, Step 5, value 12 gives 15.
-                    currentValue = ((currentValue - MinValue) / Step + 1) * Step + MinValue;
+                    // range 0..12, Step 5, value 12 gives 15, so the result is held at MaxValue.
+                    currentValue = Math.Min(((currentValue - MinValue) / Step + 1) * Step + MinValue, MaxValue);
                 }
             }
         }
