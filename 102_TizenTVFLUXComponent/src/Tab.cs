@@ -503,6 +503,10 @@ namespace Tizen.TV.FLUX.Component
             if (IsValidIndex(index) == true)
             {
                 dataList.Insert(index, tabItem);
+                if (selectedIndex != -1 && index <= selectedIndex)
+                {
+                    selectedIndex++;
+                }
                 bridge?.NotifyDataInserted(0, index, 1);
             }
             else
@@ -523,6 +527,14 @@ namespace Tizen.TV.FLUX.Component
                 return;
 
             dataList.RemoveAt(index);
+            if (index == selectedIndex)
+            {
+                selectedIndex = -1;
+            }
+            else if (index < selectedIndex)
+            {
+                selectedIndex--;
+            }
             bridge?.NotifyDataRemoved(0, index, 1);
             updateFocusable();
         }
@@ -568,13 +580,13 @@ namespace Tizen.TV.FLUX.Component
                     {
                         // Only one tab can be selected, so the previous selection is cleared and
                         // the single underline view is detached from it first. If the previous
-                        // item is not loaded, its data entry stays Selected.
+                        // item is not loaded, only its data entry is cleared.
                         if (selectedIndex != -1)
                         {
+                            dataList[selectedIndex].Selected = false;
                             var selectedItem = tabPreset.List.GetLoadedItemView(0, selectedIndex);
                             if (selectedItem != null)
                             {
-                                dataList[selectedIndex].Selected = false;
                                 selectedItem.Selected = false;
                                 tabPreset.Underline?.Unparent();
                             }

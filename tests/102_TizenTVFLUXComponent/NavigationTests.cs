@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Linq;
 using Tizen.NUI;
 using Tizen.NUI.BaseComponents;
 using Tizen.TV.FLUX.Component;
@@ -61,6 +62,31 @@ namespace Tests.P102
                 Press("Return");
                 Assert.NotEmpty(clicks);
                 Assert.All(clicks, index => Assert.Equal(2, index));
+            }
+            finally
+            {
+                Close(tab);
+            }
+        }
+
+        [Fact]
+        public void SelectingATabAfterOneIsAddedBeforeTheSelectedTabLeavesOnlyTheNewChoiceSelected()
+        {
+            ComponentEntry.Initialize();
+            Tab tab = new Tab("P_TabH_01") { UnitSizeWidth = 200 };
+            foreach (string text in new[] { "Home", "Apps", "Music" })
+            {
+                tab.AddTabItem(new Tab.TabItemData(text));
+            }
+            Window.Instance.Add(tab);
+            tab.UpdateLayout();
+            try
+            {
+                tab.SetItemState(1, "Selected", true);
+                tab.AddTabItem(new Tab.TabItemData("Live"), 0);
+                tab.UpdateLayout();
+                tab.SetItemState(0, "Selected", true);
+                Assert.Equal(new[] { true, false, false, false }, new[] { 0, 1, 2, 3 }.Select(i => tab.GetItemState(i, "Selected")));
             }
             finally
             {
