@@ -719,10 +719,9 @@ namespace Tizen.TV.FLUX.Component
             float width = 0.0f;
             if (textAreaPreset.ScrollableText != null)
             {
-                // ScrollBar is read here without a null check. Only ScrollableText is checked
-                // first.
+                // A preset without a ScrollBar takes off no bar width.
                 width = SizeWidth
-                    - DisplayMetrics.Instance.UnitToPixel(textAreaPreset.ScrollableText.UnitPadding.Start + textAreaPreset.ScrollableText.UnitPadding.End + textAreaPreset.ScrollBar.UnitSizeWidth);
+                    - DisplayMetrics.Instance.UnitToPixel(textAreaPreset.ScrollableText.UnitPadding.Start + textAreaPreset.ScrollableText.UnitPadding.End + (textAreaPreset.ScrollBar?.UnitSizeWidth ?? 0));
             }
 
             // The full component height is used, with no padding taken off.
