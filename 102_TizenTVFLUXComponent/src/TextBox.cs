@@ -335,7 +335,7 @@ namespace Tizen.TV.FLUX.Component
                 TextBox textBox = (TextBox)bindable;
                 if (newValue != null)
                 {
-                    Interop.Actor.InternalSetPropertyInt((global::System.Runtime.InteropServices.HandleRef)textBox.SwigCPtr, TextBox.Property.PointSize, (int)newValue);
+                    Interop.Actor.InternalSetPropertyFloat((global::System.Runtime.InteropServices.HandleRef)textBox.SwigCPtr, TextBox.Property.PointSize, (float)newValue);
                 }
             }
             , defaultValueCreator: (BindableObject bindable) =>
