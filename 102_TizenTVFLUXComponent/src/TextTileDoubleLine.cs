@@ -386,11 +386,10 @@ namespace Tizen.TV.FLUX.Component
                     var tb = textTilePreset.SubText1;
                     if (!(tb is null))
                     {
-                        // Removing keys while enumerating the same Dictionary throws
-                        // InvalidOperationException on the next MoveNext. So this only completes
-                        // when at most the last enumerated key is rejected. The caller's
+                        // Keys the text box refuses are removed while enumerating a snapshot of
+                        // the entries. The caller's
                         // dictionary is modified in place, not copied.
-                        foreach (var item in value)
+                        foreach (var item in new List<KeyValuePair<string, object>>(value))
                         {
                             if (!tb.CanBeChanged(item.Key))
                             {
@@ -415,7 +414,7 @@ namespace Tizen.TV.FLUX.Component
                     {
                         // Same in-place filtering as SubText1: keys the text box refuses are
                         // removed from the caller's dictionary before SetProperty is called.
-                        foreach (var item in value)
+                        foreach (var item in new List<KeyValuePair<string, object>>(value))
                         {
                             if (!tb.CanBeChanged(item.Key))
                             {
@@ -440,7 +439,7 @@ namespace Tizen.TV.FLUX.Component
                     {
                         // Keys the text box refuses are removed from the caller's dictionary in
                         // place before SetProperty is called.
-                        foreach (var item in value)
+                        foreach (var item in new List<KeyValuePair<string, object>>(value))
                         {
                             if (!tb.CanBeChanged(item.Key))
                             {
@@ -465,7 +464,7 @@ namespace Tizen.TV.FLUX.Component
                     {
                         // Keys the text box refuses are removed from the caller's dictionary in
                         // place before SetProperty is called.
-                        foreach (var item in value)
+                        foreach (var item in new List<KeyValuePair<string, object>>(value))
                         {
                             if (!tb.CanBeChanged(item.Key))
                             {
@@ -490,7 +489,7 @@ namespace Tizen.TV.FLUX.Component
                     {
                         // Keys the text box refuses are removed from the caller's dictionary in
                         // place before SetProperty is called.
-                        foreach (var item in value)
+                        foreach (var item in new List<KeyValuePair<string, object>>(value))
                         {
                             if (!tb.CanBeChanged(item.Key))
                             {
