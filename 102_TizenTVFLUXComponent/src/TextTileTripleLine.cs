@@ -1285,9 +1285,44 @@ namespace Tizen.TV.FLUX.Component
                 textTilePreset.SubText12.ThemeTextColorPreset = subTextColorPreset;
             }
 
+            if (textTilePreset.SubText13 != null)
+            {
+                textTilePreset.SubText13.ThemeTextColorPreset = subTextColorPreset;
+            }
+
+            if (textTilePreset.SubText14 != null)
+            {
+                textTilePreset.SubText14.ThemeTextColorPreset = subTextColorPreset;
+            }
+
+            if (textTilePreset.SubText15 != null)
+            {
+                textTilePreset.SubText15.ThemeTextColorPreset = subTextColorPreset;
+            }
+
             if (textTilePreset.SubText21 != null)
             {
                 textTilePreset.SubText21.ThemeTextColorPreset = subTextColorPreset;
+            }
+
+            if (textTilePreset.SubText22 != null)
+            {
+                textTilePreset.SubText22.ThemeTextColorPreset = subTextColorPreset;
+            }
+
+            if (textTilePreset.SubText23 != null)
+            {
+                textTilePreset.SubText23.ThemeTextColorPreset = subTextColorPreset;
+            }
+
+            if (textTilePreset.SubText24 != null)
+            {
+                textTilePreset.SubText24.ThemeTextColorPreset = subTextColorPreset;
+            }
+
+            if (textTilePreset.SubText25 != null)
+            {
+                textTilePreset.SubText25.ThemeTextColorPreset = subTextColorPreset;
             }
         }
 
