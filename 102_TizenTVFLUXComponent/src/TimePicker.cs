@@ -577,7 +577,7 @@ namespace Tizen.TV.FLUX.Component
             pickerPreset.SpinArray[spinnerIndexOfMinute].MinValue = 0;
             pickerPreset.SpinArray[spinnerIndexOfAMPM].TextStringList = list;
             // Assigning the flag again reapplies it to the spinners at their new indexes.
-            AutoLaunchNumberKeyPadEnabled = autoLaunchNumberKeyPadEnabled;
+            privateAutoLaunchNumberKeyPadEnabled = autoLaunchNumberKeyPadEnabled;
         }
 
         [EditorBrowsable(EditorBrowsableState.Never)]
