@@ -78,7 +78,7 @@ namespace Tizen.TV.FLUX.Component
                 delayTimer.Start();
                 Touched = true;
             }
-            else if (e.Touch.GetState(0) == PointStateType.Up)
+            else if (e.Touch.GetState(0) == PointStateType.Up || e.Touch.GetState(0) == PointStateType.Interrupted)
             {
                 delayTimer?.Stop();
                 repeatTimer?.Stop();
