@@ -127,7 +127,10 @@ namespace Tizen.TV.FLUX.Component
             // Any user activity that dismisses the screensaver also restarts the idle countdown.
             VirtualScreenLinker.Instance().VirtualScreenScreenSaverOff(VirtualScreenID);
             // Restart ScreenSaver Timer
-            StartScreenSaverTimer();
+            if (this.screenSaverEnabled)
+            {
+                StartScreenSaverTimer();
+            }
         }
 
         /// <summary>
@@ -137,14 +140,17 @@ namespace Tizen.TV.FLUX.Component
         /// <returns></returns>
         public void StartScreenSaverTimer()
         {
-            // The timer is created once. Its interval comes from system config, in seconds, and is
-            // converted to milliseconds. When the config value is 0, a 1000 ms interval is used. A
-            // config of 30 gives 30000 ms.
+            // The timer is created once. Unless the app has already set an interval, it comes from
+            // system config, in seconds, and is converted to milliseconds. When the config value is
+            // 0, a 1000 ms interval is used. A config of 30 gives 30000 ms.
             if (this.screenSaverTimer == null)
             {
                 // When the value of screen saver timeout is "0", this feature is not configurable
-                this.screenSaverTimeInterval = ((uint)Config.system_info.GetCustomInt("com.quavilor/featureconf/screensaver.timeout") > 0) ?
-                    (uint)Config.system_info.GetCustomInt("com.quavilor/featureconf/screensaver.timeout") * this.secondToMillsecond : this.secondToMillsecond;
+                if (this.screenSaverTimeInterval == 0)
+                {
+                    this.screenSaverTimeInterval = ((uint)Config.system_info.GetCustomInt("com.quavilor/featureconf/screensaver.timeout") > 0) ?
+                        (uint)Config.system_info.GetCustomInt("com.quavilor/featureconf/screensaver.timeout") * this.secondToMillsecond : this.secondToMillsecond;
+                }
                 this.screenSaverTimer = new Timer(this.screenSaverTimeInterval);
                 this.screenSaverTimer.Tick += ScreenSaverTimerTick;
             }
@@ -478,6 +484,7 @@ namespace Tizen.TV.FLUX.Component
             // nothing is sent.
             if (!this.HasBody())
             {
+                VirtualScreenComponentManager.Instance.RenderCallbackRegistered = false;
                 return;
             }
             FluxLogger.InfoP("ID :%d1 VirtualScreenID :%d2 RequestGeometrySyncTime State:%s1", this?.ID ?? 0, VirtualScreenID, 9999999, 9999999, 9999999, VirtualScreenState + SYNC);

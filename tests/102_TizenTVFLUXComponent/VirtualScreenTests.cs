@@ -76,6 +76,35 @@ namespace Tests.P102
         }
 
         [Fact]
+        public void AScreenDisposedBeforeItsSyncFrameLeavesTheNextScreensSyncStateChangeToItsFrame()
+        {
+            ComponentEntry.Initialize();
+            VirtualScreenComponent gone = new VirtualScreenComponent("C_VirtualScreenComponent_01", 61, "P102_Gone") { UnitSize = new UnitSize(80, 45) };
+            VirtualScreenComponentManager.Instance.UpdateSyncState("P102_Gone", true);
+            gone.UpdateLayout();
+            gone.Dispose();
+            MainLoop.RunPending();
+
+            // A state set to sync before any screen names it.
+            VirtualScreenComponentManager.Instance.UpdateSyncState("P102_Next", true);
+            VirtualScreenComponent screen = new VirtualScreenComponent("C_VirtualScreenComponent_01", 62, "P102_Next") { UnitSize = new UnitSize(80, 45) };
+            var done = new List<string>();
+            EventHandler<VirtualScreenComponentManager.SyncUpdateEventArgs> onDone = (s, e) => done.Add(e.CurrentState);
+            VirtualScreenComponentManager.Instance.SyncUpdateDone += onDone;
+            try
+            {
+                screen.UpdateLayout();
+                MainLoop.RunPending();
+                Assert.Equal(new[] { "P102_NextSYNC" }, done);
+            }
+            finally
+            {
+                VirtualScreenComponentManager.Instance.SyncUpdateDone -= onDone;
+                screen.Dispose();
+            }
+        }
+
+        [Fact]
         public void AManuallyPlacedScreenKeepsItsGeometryUntilAForcedUpdate()
         {
             ComponentEntry.Initialize();
