@@ -124,9 +124,8 @@ namespace Tizen.TV.FLUX.Component
         /// <param name="StateName"> VirtualScreen State Name</param>
         public void UpdateSyncState(string StateName, bool sync)
         {
-            // The indexer read throws KeyNotFoundException for a name never added, so call
-            // AddStateName first; the write itself would create the entry.
-            FluxLogger.InfoP("Update State( %s1 ) : [%s2] -> [%s3]  ", StateName, Instance.VirtualScreenStateDic[StateName].ToString(), sync.ToString());
+            // A name never added logs as not synced; the write itself creates the entry.
+            FluxLogger.InfoP("Update State( %s1 ) : [%s2] -> [%s3]  ", StateName, IsSyncState(StateName).ToString(), sync.ToString());
             Instance.VirtualScreenStateDic[StateName] = sync;
         }
 
