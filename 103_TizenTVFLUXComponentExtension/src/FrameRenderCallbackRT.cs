@@ -48,11 +48,11 @@ namespace Tizen.TV.FLUX.Component.Extension
             {
                 // Keeps the current offset from the baseline, so the scroll stays in the same
                 // place relative to the new baseline. For example, with curr at 150 and baseline
-                // at 100, setting the baseline to 40 gives a current position of -20, since 40 -
-                // 50 = -20.
+                // at 100, setting the baseline to 40 gives a current position of 90, since 40 +
+                // 50 = 90.
                 int gap = scrollPosition.curr - posBaseline;
                 posBaseline = value;
-                SetCurrent(posBaseline - gap);
+                SetCurrent(posBaseline + gap);
             }
         }
 
@@ -128,6 +128,7 @@ namespace Tizen.TV.FLUX.Component.Extension
                     // on every idle frame.
                     FinishDelegator?.Invoke();
                     moveStart = false;
+                    bUpdate = true;
                 }
             }
 

@@ -163,6 +163,35 @@ namespace Tests.P103
         }
     }
 
+    public class FrameRenderCallbackRTTests
+    {
+        [Fact]
+        public void ANewBaselineKeepsTheScrollOffsetAndAFinishedMoveIsBakedIntoTheContainer()
+        {
+            var window = new Window();
+            var container = new View();
+            window.Add(container);
+            var render = new FrameRenderCallbackRT { ContainerID = container.ID };
+            window.AddFrameUpdateCallback(render);
+            try
+            {
+                render.SetCurrent(150);
+                render.PositionBaseline = 100;
+                Assert.Equal(250, render.scrollPosition.curr);
+
+                render.UpdateDestination(250, 400, 30);
+                render.OnUpdate(0);
+                Thread.Sleep(60);
+                render.OnUpdate(0);
+                Assert.Equal(400, container.PositionX);
+            }
+            finally
+            {
+                window.RemoveFrameUpdateCallback(render);
+            }
+        }
+    }
+
     [CollectionDefinition("P103 main loop", DisableParallelization = true)]
     public class MainLoopCollection
     {
