@@ -237,6 +237,27 @@ namespace Tests.P103
         }
 
         [Fact]
+        public void AnIdleActionMayQueueAnotherIdleAction()
+        {
+            OnTizenContext(() =>
+            {
+                var order = new List<string>();
+                EventManager.SendIdleEvent(9, () =>
+                {
+                    order.Add("first");
+                    EventManager.SendIdleEvent(9, () => order.Add("second"));
+                });
+
+                for (int i = 0; i < 5; i++)
+                {
+                    MainLoop.RunPending();
+                }
+
+                Assert.Equal(new[] { "first", "second" }, order);
+            });
+        }
+
+        [Fact]
         public void AWindowRendersContinuouslyForTheAskedTimeThenOnlyWhenRequired()
         {
             var window = new Window();

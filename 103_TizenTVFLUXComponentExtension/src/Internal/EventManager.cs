@@ -237,15 +237,16 @@ namespace Tizen.TV.FLUX.Component.Extension.Internal
         {
             if (registeredIdleEvents == null)
                 return;
-            foreach (var list in registeredIdleEvents.Values)
+            foreach (var list in registeredIdleEvents.Values.ToList())
             {
-                foreach (var action in list)
+                var actions = list.ToList();
+                list.Clear();
+                foreach (var action in actions)
                 {
                     if (action == null)
                         continue;
                     action();
                 }
-                list.Clear();
             }
 
         }
