@@ -65,7 +65,7 @@ namespace Tizen.TV.FLUX.Component.Extension
                 return -1;
 
             int boundaryStart = (int)(container.ScreenPosition.X);
-            int boundaryEnd = (int)(container.ScreenPosition.X + container.SizeWidth);
+            int boundaryEnd = (int)(container.ScreenPosition.X + container.SizeWidth * widthScaleValue);
 
             if (backwardIteration)
             {
