@@ -884,14 +884,13 @@ namespace Tizen.TV.FLUX.Component.Extension
 
             // Update GroupTitleFocus
             int groupIndex;
-            if (ownBridge.GetGroupCount() == 1)
+            if (ownBridge == null || ownBridge.GetGroupCount() == 1)
             {
                 groupIndex = 0;
             }
             else
             {
                 ConvertMultigroupIndex(scrollableView.CurrentFocusIndex, out groupIndex, out _);
-                ConvertLinearIndex(out groupIndex, groupIndex, 0);//for titleIndex
             }
             UpdateGroupTitleFocus(groupIndex, true);
 
