@@ -197,10 +197,10 @@ namespace Tizen.TV.FLUX.Component.Extension
         /// <param name="count">number of data</param>
         public void NotifyDataAdded(int groupIndex, int count = 1)
         {
-            // The item index passed is the last index after the data grew, so callers must update
-            // their data before calling; with count 3 on a group now holding 10 items, the insert
-            // is reported at index 9.
-            NotifyDataInserted(groupIndex, GetItemCount(groupIndex) - 1, count);
+            // The item index passed is the first of the added items after the data grew, so callers
+            // must update their data before calling; with count 3 on a group now holding 10 items,
+            // the insert is reported at index 7.
+            NotifyDataInserted(groupIndex, GetItemCount(groupIndex) - count, count);
         }
         /// <summary>
         /// This function is called from the logic layer when the item has been inserted in the group.

@@ -60,7 +60,7 @@ namespace Tests.P103
     public class NListBridgeTests
     {
         [Fact]
-        public void NotificationsCarryTheirFourSlotsAndAddedDataIsReportedAtTheNewLastIndex()
+        public void NotificationsCarryTheirFourSlotsAndAddedDataIsReportedAtTheFirstNewIndex()
         {
             var bridge = new TestBridge();
             var events = new List<NListBridge.ItemEventArgs>();
@@ -71,7 +71,7 @@ namespace Tests.P103
             bridge.NotifyDataRemoved(0, 1, 2, true);
 
             Assert.Equal(NListBridge.ItemEventTypes.Insert, events[0].EventType);
-            Assert.Equal(new[] { 0, 4, 2, 0 }, events[0].param);
+            Assert.Equal(new[] { 0, 3, 2, 0 }, events[0].param);
             Assert.Equal(NListBridge.ItemEventTypes.Remove, events[1].EventType);
             Assert.Equal(new[] { 0, 1, 2, 1 }, events[1].param);
             Assert.True(events[1].MotionEnabled);
