@@ -101,7 +101,7 @@ namespace Tizen.TV.FLUX.Component.Extension
             animator.Clear();
             // A zero-length opacity animation over the duration keeps frames being produced for
             // that time.
-            animator.AnimateTo(view, "Opacity", 0f, 0, duration);
+            animator.AnimateTo(view, "Opacity", view.Opacity, 0, duration);
             animator.Play();
 
             FluxExLogger.DebugP("Rendering Start : %d1", duration);
