@@ -18,6 +18,7 @@ namespace Tizen.TV.Logger
         /// </summary>
         private static Dictionary<NativeCallback, NativeCallback> registerCallbacks = new Dictionary<NativeCallback, NativeCallback>();
         private static readonly object _locker = new object();
+        private static List<VerificationCallback> verificationCallbacks = new List<VerificationCallback>();
         /// <summary>
         /// The constructor of Logger application
         /// </summary>
@@ -65,6 +66,10 @@ namespace Tizen.TV.Logger
         /// <param name="verificationCallback">Callback function will be invoked when AddEventLogSync API called.</param>
         public static void AddVerificationCallback(VerificationCallback verificationCallback)
         {
+            lock (_locker)
+            {
+                verificationCallbacks.Add(verificationCallback);
+            }
             Interop.Logger.AddVerificationCallback(verificationCallback);
         }
 
@@ -76,6 +81,10 @@ namespace Tizen.TV.Logger
         public static void RemoveVerificationCallback(VerificationCallback verificationCallback)
         {
             Interop.Logger.RemoveVerificationCallback(verificationCallback);
+            lock (_locker)
+            {
+                verificationCallbacks.Remove(verificationCallback);
+            }
         }
 
         /// <summary>
