@@ -54,6 +54,8 @@ namespace Tizen.TV.Multimedia.Aifw.Api
 
         private IntPtr handle_ = IntPtr.Zero;
         private bool disposed_ = false;
+        private GCHandle roi_gch_;
+        private GCHandle error_gch_;
 
         /// <summary>
         /// Creates the Auto Zoom Object.
@@ -295,7 +297,18 @@ namespace Tizen.TV.Multimedia.Aifw.Api
             // after registration finds it set.
             roiresult_cb_ = roi_result_cb;
 
-            Interop.NativeAutoZoom.SetRoiResultCallback(handle_, TransferRoiCB, userdata).VerifyOperation("AutoZoom SetRoiResultCallback failed");
+            AifwApiResult ret = Interop.NativeAutoZoom.SetRoiResultCallback(handle_, TransferRoiCB, userdata);
+            if (ret == AifwApiResult.Fail)
+            {
+                gch.Free();
+            }
+            else
+            {
+                if (roi_gch_.IsAllocated)
+                    roi_gch_.Free();
+                roi_gch_ = gch;
+            }
+            ret.VerifyOperation("AutoZoom SetRoiResultCallback failed");
         }
 
         /// <summary>
@@ -316,7 +329,18 @@ namespace Tizen.TV.Multimedia.Aifw.Api
 
             error_cb_ = error_cb;
 
-            Interop.NativeAutoZoom.SetErrorCallback(handle_, TransferErrorCB, userdata).VerifyOperation("AutoZoom SetErrorCallback failed");
+            AifwApiResult ret = Interop.NativeAutoZoom.SetErrorCallback(handle_, TransferErrorCB, userdata);
+            if (ret == AifwApiResult.Fail)
+            {
+                gch.Free();
+            }
+            else
+            {
+                if (error_gch_.IsAllocated)
+                    error_gch_.Free();
+                error_gch_ = gch;
+            }
+            ret.VerifyOperation("AutoZoom SetErrorCallback failed");
         }
 
         /// <summary>
@@ -388,6 +412,10 @@ namespace Tizen.TV.Multimedia.Aifw.Api
                     if (handle_ != IntPtr.Zero)
                     {
                         Destroy();
+                        if (roi_gch_.IsAllocated)
+                            roi_gch_.Free();
+                        if (error_gch_.IsAllocated)
+                            error_gch_.Free();
                     }
                     Log.Info(LogTag, "this.Deinit() is called.");
                 }
