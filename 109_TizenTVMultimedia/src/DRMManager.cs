@@ -341,9 +341,9 @@ namespace Tizen.TV.Multimedia
                 {
                     strBuilder.Append("\":");
                 }
-                // Every value, strings included, is lowercased. This turns bool True into the JSON
+                // Every value except strings is lowercased. This turns bool True into the JSON
                 // literal true. A null value throws NullReferenceException here.
-                strBuilder.Append(property.Value.ToString().ToLower());
+                strBuilder.Append(property.Value is string ? property.Value.ToString() : property.Value.ToString().ToLower());
                 if (property.Value is string)
                 {
                     strBuilder.Append('"');

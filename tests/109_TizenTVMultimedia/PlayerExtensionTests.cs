@@ -36,5 +36,14 @@ namespace Tests.P109
                 manager.GetJsonFromProperties(properties));
             Assert.Equal(string.Empty, manager.GetJsonFromProperties(new Dictionary<string, object>()));
         }
+
+        [Fact]
+        public void DrmStringPropertiesKeepTheirCase()
+        {
+            using var manager = new PlayreadyManager();
+            var properties = new Dictionary<string, object> { { "license_server", "http://127.0.0.1/License?Token=AbC" } };
+
+            Assert.Equal("{\"license_server\":\"http://127.0.0.1/License?Token=AbC\"}", manager.GetJsonFromProperties(properties));
+        }
     }
 }
