@@ -151,11 +151,12 @@ namespace Tizen.TV.Multimedia
         /// One slot per UnipictureEventType, indexed by its value 0 to 4. Each registered delegate
         /// is kept here so it stays reachable while the native library holds its function pointer.
         /// The array is static, so registering an event type on any instance replaces that slot for
-        /// all instances.
+        /// all instances; each instance also keeps its own delegates in _instanceEventcallbacks.
         /// </summary>
         private static readonly UnipictureEventHandler[] _eventcallbacks = new UnipictureEventHandler[5];
+        private readonly UnipictureEventHandler[] _instanceEventcallbacks = new UnipictureEventHandler[5];
         /// <summary>
-        /// Guards writes to _eventcallbacks only; the native calls run outside the lock.
+        /// Guards writes to the callback arrays only; the native calls run outside the lock.
         /// </summary>
         private static readonly object _locker = new object();
         /// <summary>
@@ -209,7 +210,7 @@ namespace Tizen.TV.Multimedia
         /// </remarks>
         ~Unipicture()
         {
-            // Finaliser path: disposing is false, so only the handle fields are cleared.
+            // Finaliser path: disposing is false, so only the native objects are released.
             Dispose(false);
         }
 
@@ -241,16 +242,22 @@ namespace Tizen.TV.Multimedia
                 return;
             }
 
-            // No managed resources are held, so this branch is empty. Both paths go on to zero the
-            // handle fields without any native call. Call DestroyPicturHandle and
-            // DestroyTransitionEffect before disposing, because afterwards the handles they take
-            // read as zero.
+            // No managed resources are held, so this branch is empty. Both paths go on to destroy
+            // any native picture and effect objects still held, then zero the handle fields.
             if (disposing)
             {
                 // Release managed resources
             }
 
             // Release unmanaged resources
+            if ((IntPtr)_pictureHandle != IntPtr.Zero)
+            {
+                Interop.Unipicture.DestroyPicturHandle(ref _pictureHandle);
+            }
+            if ((IntPtr)_effectHandle != IntPtr.Zero)
+            {
+                Interop.Unipicture.DestroyTransitionEffect(ref _effectHandle);
+            }
             _pictureHandle = IntPtr.Zero;
             _effectHandle = IntPtr.Zero;
             // Set last, so a second call returns early.
@@ -424,6 +431,7 @@ namespace Tizen.TV.Multimedia
                 // uses slot 3.
                 int eventNum = Convert.ToInt32(eventType);
                 _eventcallbacks[eventNum] = callback;
+                _instanceEventcallbacks[eventNum] = callback;
             }
 
             // Effect events attach to the transition effect, not the picture.
@@ -495,6 +503,7 @@ namespace Tizen.TV.Multimedia
         {
             // Passed by ref so the native side can write the handle back into _pictureHandle.
             Interop.Unipicture.DestroyPicturHandle(ref _pictureHandle);
+            _pictureHandle = IntPtr.Zero;
         }
 
         /// <summary>
@@ -914,6 +923,7 @@ namespace Tizen.TV.Multimedia
         {
             // Passed by ref so the native side can write the effect handle back.
             Interop.Unipicture.DestroyTransitionEffect(ref _effectHandle);
+            _effectHandle = IntPtr.Zero;
         }
 
         /// <summary>
