@@ -50,7 +50,7 @@ internal static partial class Interop
         /// reference.
         /// </summary>
         [DllImport(Libraries.AcmApi, EntryPoint = "GetNetSpkListInfoArrayOnly")]
-        internal static extern int GetNetSpkListInfoArrayOnly(ref byte[] spkListArrayOnly, out int size);
+        internal static extern int GetNetSpkListInfoArrayOnly([MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 1)] ref byte[] spkListArrayOnly, out int size);
 
         [DllImport(Libraries.AcmApi, EntryPoint = "getActiveNetSpkInfo")]
         internal static extern int GetActiveNetSpkInfoArray(IntPtr actviceSpksDisplayName, IntPtr atciveSpksSpeakerType, IntPtr activeSpks);
@@ -65,7 +65,7 @@ internal static partial class Interop
         internal static extern void SetSoundbarSupportSoundMode(byte[] mac, int ip, int supportedOrNot);
 
         [DllImport(Libraries.AcmApi, EntryPoint = "GetSoundbarProtocolVersion")]
-        internal static extern int GetSoundbarProtocolVersion(byte[] mac, out byte[] soundModeVersion, out int soundModeVersionLen);
+        internal static extern int GetSoundbarProtocolVersion(byte[] mac, [MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 2)] out byte[] soundModeVersion, out int soundModeVersionLen);
 
         [DllImport(Libraries.AcmApi, EntryPoint = "GetSoundbarDeviceInfo")]
         internal static extern int GetSoundbarDeviceInfo(out byte[] soundbarDeviceInfo);
