@@ -564,6 +564,7 @@ namespace Tizen.TV.Network.Speaker
 
                 returnListInfo[i].m_nID = mNetSpkListInfo[i].m_nID;
                 returnListInfo[i].m_nSelected = mNetSpkListInfo[i].m_nSelected;
+                returnListInfo[i].m_nUpdate = mNetSpkListInfo[i].m_nUpdate;
                 returnListInfo[i].m_nType = mNetSpkListInfo[i].m_nType;
                 returnListInfo[i].m_nSpeakerCount = mNetSpkListInfo[i].m_nSpeakerCount;
                 // The array is sized by the native speaker count, not by MaxSpeakerCountInGroup.
