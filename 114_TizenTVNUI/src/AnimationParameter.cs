@@ -29,7 +29,7 @@ namespace Tizen.TV.NUI
                 return;
             }
 
-            Animatees = new List<View>(param.Animatees);
+            Animatees = param.Animatees != null ? new List<View>(param.Animatees) : null;
             Property = param.Property;
             DestinationValue = param.DestinationValue;
             StartTime = param.StartTime;
@@ -47,7 +47,7 @@ namespace Tizen.TV.NUI
         /// </summary>
         public void Dispose()
         {
-            Animatees.Clear();
+            Animatees?.Clear();
             DestinationValue = null;
         }
 
