@@ -865,6 +865,7 @@ namespace Tizen.TV.NUI
 
             // Entries are created in group then item order, which is the order GetItemIndexInList
             // relies on.
+            itemList.Clear();
             int groupCount = bridge.GetGroupCount();
             for (int i = 0; i < groupCount; i++)
             {
