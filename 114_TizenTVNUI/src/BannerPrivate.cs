@@ -1701,8 +1701,9 @@ namespace Tizen.TV.NUI
             }
             TNLog.D($"focusGroupIndex: {focusGroupIndex}, focusItemIndex: {focusItemIndex}");
 
+            InitializeLayout();
             LoadLayoutItems(focusGroupIndex, focusItemIndex);
-            ChangeFocus(focusGroupIndex, focusItemIndex, layoutItemList[0].currentView);
+            ChangeFocus(focusGroupIndex, focusItemIndex, layoutItemList.Count > 0 ? layoutItemList[0].currentView : null);
 
             foreach (LayoutItem layoutItem in layoutItemList)
             {
@@ -1756,7 +1757,7 @@ namespace Tizen.TV.NUI
                     find = true;
                     item.itemIndex = fromItemIndex + i - start;
                 }
-                else if (!find)
+                else if (!find && fromItemIndex == 0)
                 {
                     item.groupIndex--;
                 }
