@@ -173,9 +173,9 @@ namespace Tizen.TV.NUI
         public BannerViewBridge(List<List<object>> objects)
         {
             // The caller's list is kept by reference, not copied, so changes made through either
-            // reference are seen by both. A null argument leaves bannerData null, and the getters
-            // below then report nothing.
-            bannerData = objects;
+            // reference are seen by both. A null argument is replaced by a new empty list, so the
+            // getters below then report nothing.
+            bannerData = objects ?? new List<List<object>>();
         }
         /// <summary>
         /// The constructor of BannerViewBridge for single sections.
@@ -184,9 +184,9 @@ namespace Tizen.TV.NUI
         /// <since_tizen>3</since_tizen>
         public BannerViewBridge(List<object> objects)
         {
-            // A null argument becomes one null group rather than null storage. GetGroupCount then
+            // A null argument becomes one empty group rather than null storage. GetGroupCount then
             // reports 1 while GetItemCount(0) reports 0 and GetData returns null.
-            bannerData = new List<List<object>> { objects };
+            bannerData = new List<List<object>> { objects ?? new List<object>() };
         }
 
         /// <summary>
@@ -674,8 +674,8 @@ namespace Tizen.TV.NUI
         public void Reset(List<object> objects, bool sendEvent = true)
         {
             Clear(true);
-            // A null argument becomes a single null group, as in the single-group constructor.
-            bannerData = new List<List<object>> { objects };
+            // A null argument becomes a single empty group, as in the single-group constructor.
+            bannerData = new List<List<object>> { objects ?? new List<object>() };
             DataChangeEventArgs e = new DataChangeEventArgs();
             e.ChangeType = DataChangeEventType.Reset;
             OnDataChangeEvent(this, e, sendEvent);
