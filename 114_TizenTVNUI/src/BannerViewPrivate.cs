@@ -449,8 +449,8 @@ namespace Tizen.TV.NUI
                 // of 400 and spacing 20 around 660, the neighbours land at 240 and 1080.
                 for (int i = focusIndex - 1; i >= 0; i--)
                 {
-                    afterX -= spacing + itemBefore.rect.Width;
                     itemBefore = itemList[i];
+                    afterX -= spacing + itemBefore.rect.Width;
                     itemBefore.rect.X = afterX;
                     TNLog.D($"item {i} x position : {itemBefore.rect.X}");
                     SetPosX(itemBefore.itemView, itemBefore.rect.X);
@@ -687,6 +687,14 @@ namespace Tizen.TV.NUI
                 index = index,
             };
             itemList.Insert(index, item);
+            for (int i = index + 1; i < itemList.Count; i++)
+            {
+                itemList[i].index = i;
+            }
+            if (itemList.Count > 1 && index <= focusedItemIndex)
+            {
+                focusedItemIndex++;
+            }
 
             // The view and size are filled in only when attributes are present.
             if (attrs is BannerView.Attributes attributes)

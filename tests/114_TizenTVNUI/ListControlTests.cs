@@ -173,6 +173,27 @@ namespace Tests.P114
             }
         }
 
+        [Fact]
+        public void BannerKeepsFocusOnItsItemWhenOneIsInsertedBeforeIt()
+        {
+            var banner = new BannerView(new BannerView.Attributes()) { Size = new Size(1920, 400) };
+            var bridge = new PosterBridge(new List<object> { "A", "B", "C" });
+            Window.Instance.Add(banner);
+            banner.SetBridge(bridge);
+            try
+            {
+                FocusManager.Instance.SetCurrentFocusView(banner);
+                banner.MoveFocus(Direction.Right);
+                bridge.Insert(0, "Z");
+                Assert.Equal(2, banner.FocusItemIndex);
+            }
+            finally
+            {
+                FocusManager.Instance.ClearFocus();
+                banner.Dispose();
+            }
+        }
+
         private class TileBridge : GridBridge
         {
             public TileBridge(List<List<object>> rows) : base(rows)
