@@ -649,6 +649,13 @@ namespace Tizen.TV.NUI
                     dimOutAniPlayer.Dispose();
                     dimOutAniPlayer = null;
                 }
+                if (pressFeedbackAniPlayer != null)
+                {
+                    pressFeedbackAniPlayer.Stop(AnimationPlayer.EndActions.Cancel);
+                    pressFeedbackAniPlayer.Clear();
+                    pressFeedbackAniPlayer.Dispose();
+                    pressFeedbackAniPlayer = null;
+                }
                 if (bgImage != null)
                 {
                     this.Remove(bgImage);
