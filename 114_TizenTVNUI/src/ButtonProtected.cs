@@ -36,6 +36,7 @@ namespace Tizen.TV.NUI
                     // it, does not re-apply it.
                     if (oldAttrs != newAttrs)
                     {
+                        this.attrs = newAttrs;
                         SetAttributes(newAttrs);
                     }
                 }
