@@ -354,11 +354,11 @@ namespace Tizen.TV.NUI
             {
                 return bodyProperty;
             }
-            // Only the label is updated. The stored bodyProperty is left as it was, so the getter
-            // still returns the earlier attributes.
+            // Stores the attributes and applies them to the label right away.
             set
             {
-                ApplyAttributes(bodyText, value);
+                bodyProperty = value;
+                ApplyAttributes(bodyText, bodyProperty);
             }
         }
 
