@@ -1194,11 +1194,16 @@ namespace Tizen.TV.NUI
             TNLog.D("[-------ClickedEvent--------focusedIndex =" + focusedIndex.ToString() + "----]");
             if (clickCallbacks != null)
             {
+                int clickedIndex = Array.IndexOf(flexpopupButton, o);
+                if (clickedIndex < 0)
+                {
+                    clickedIndex = focusedIndex;
+                }
                 // check Button enable attributes
-                if (flexpopupButton[focusedIndex].StateEnable)
+                if (flexpopupButton[clickedIndex].StateEnable)
                 {
                     FlexPopupEventArgs yourEventDate = new FlexPopupEventArgs();
-                    yourEventDate.ButtonIndex = focusedIndex;
+                    yourEventDate.ButtonIndex = clickedIndex;
                     yourEventDate.FlexPopupEventType = EventType.ButtonClicked;
                     yourEventDate.Key = e.EventKey;
                     clickCallbacks(this, yourEventDate);
