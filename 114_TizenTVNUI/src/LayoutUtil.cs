@@ -161,7 +161,7 @@ namespace Tizen.TV.NUI
 
             try
             {
-                PropertyInfo po = view.GetType().GetProperty("Layout", BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.GetProperty);
+                PropertyInfo po = view.GetType().GetProperty("Layout", BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance | BindingFlags.GetProperty);
                 if(po != null)
                 {
                     MethodInfo mi = po.GetValue(view)?.GetType().GetMethod("RequestLayout", BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance);
