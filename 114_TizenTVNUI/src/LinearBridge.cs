@@ -1040,11 +1040,11 @@ namespace Tizen.TV.NUI
             }
 
             // Type changed: handlers get param[2] = 1 while the old data is still in the slot,
-            // then param[2] = 2 once the slot holds the new data. The first event is sent even
-            // when sendEvent is false; only the second follows sendEvent. Both use the same args
+            // then param[2] = 2 once the slot holds the new data. Both events follow sendEvent.
+            // Both use the same args
             // object.
             e.param[2] = 1; // delete whole group and local group
-            OnDataChangeEvent(this, e, true);
+            OnDataChangeEvent(this, e, sendEvent);
             gridData[groupIndex][itemIndex] = data;
 
             e.param[2] = 2;
