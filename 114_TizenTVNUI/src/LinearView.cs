@@ -85,7 +85,7 @@ namespace Tizen.TV.NUI
             UpdateLoadedItems(scrollTo);
 
             // Focus again
-            ScaleItem(groupIndex, itemCount, true, false, false);
+            ScaleItem(groupIndex, itemIndex, true, false, false);
             // The handler is detached while focus is set in code, so OnFocusGained does not run
             // for this internal focus change. It is attached again afterwards.
             FocusGained -= OnFocusGained;
