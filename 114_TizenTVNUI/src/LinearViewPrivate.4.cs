@@ -87,6 +87,9 @@ namespace Tizen.TV.NUI
             }
         }
 
+        // Number of disabled items skipped so far in the current MoveFocus call chain.
+        private int disabledSkipDepth = 0;
+
         private void MoveFocus(string keyName, int fromGroupIndex, int fromItemIndex)
         {
             TNLog.I($"[Name : {Name}] groupIndex = {fromGroupIndex} itemIndex = {fromItemIndex}, keyName = {keyName}.");
@@ -169,12 +172,22 @@ namespace Tizen.TV.NUI
             }
             else
             {
-                // A disabled target is skipped by recursing in the same direction from it. If
-                // every item in the direction is disabled and circular wrap is on, the recursion
-                // has no stopping point of its own.
+                // A disabled target is skipped by recursing in the same direction from it. The
+                // recursion stops once as many items as the list holds have been skipped.
                 if (!itemBridge.IsItemEnabled(toGroupIndex, toItemIndex))
                 {
-                    MoveFocus(keyName, toGroupIndex, toItemIndex);
+                    if (disabledSkipDepth < groupList.Sum(g => g.ItemCount))
+                    {
+                        disabledSkipDepth++;
+                        try
+                        {
+                            MoveFocus(keyName, toGroupIndex, toItemIndex);
+                        }
+                        finally
+                        {
+                            disabledSkipDepth--;
+                        }
+                    }
                 }
                 else
                 {
