@@ -301,6 +301,7 @@ namespace Tizen.TV.NUI
                 }
                 else
                 {
+                    scrollBarOpacityAni.Clear();
                     scrollBarOpacityAni.AnimateTo(scrollBar, "Opacity", 1.0f);
                     scrollBarOpacityAni.Play();
                 }
@@ -318,6 +319,7 @@ namespace Tizen.TV.NUI
                 }
                 else
                 {
+                    scrollBarOpacityAni.Clear();
                     scrollBarOpacityAni.AnimateTo(scrollBar, "Opacity", 0.0f);
                     scrollBarOpacityAni.Play();
                 }
@@ -446,7 +448,7 @@ namespace Tizen.TV.NUI
                                 scrollAni.Duration = scrollAniDuration;
                                 scrollAni.DefaultAnimationCurve = AnimationCurve.Basic;
 
-                                scrollAni.AnimateTo(itemGroup, "PositionX", GetViewPositionX(itemGroup, pos.X));
+                                scrollAni.AnimateTo(itemGroup, "PositionX", GetViewPositionX(itemGroup, itemGroupRect.X));
 
                                 scrollAni.Play();
                             }
@@ -509,7 +511,7 @@ namespace Tizen.TV.NUI
         /// </summary>
         private void MoveFocusTo(int groupIndex, int itemIndex, bool bAni = true, float itemGroupPosX = 1f)
         {
-            ScrollTo(groupIndex, itemIndex, bAni, true, 1f);
+            ScrollTo(groupIndex, itemIndex, bAni, true, itemGroupPosX);
 
             if (HasFocused())
             {
