@@ -92,7 +92,14 @@ namespace Tizen.TV.NUI
         private static void NUIAnalyzerCallback()
         {
             TNLog.E("ALEX NUIAnalyzerCallback");
-            AnalyzerSearchDump();
+            try
+            {
+                AnalyzerSearchDump();
+            }
+            catch (Exception exception)
+            {
+                TNLog.E("NUI Analyzer dump failed " + exception.Message);
+            }
         }
         /// <summary>
         /// Builds an NUI root with one object entry per layer and saves it to the dump file,
