@@ -190,17 +190,17 @@ namespace Tizen.TV.NUI
             this.year = time.Year;
             this.month = time.Month;
             this.day = time.Day;
-            // Hours 13 to 23 become 1 to 11 with pmam set to 1. Every other hour, 0 to 12, is kept
-            // as is with pmam 0. For example, 15:40 gives hour 3, pmam 1 and minute 40.
-            if (time.Hour > 12)
+            // Hours 12 to 23 give pmam 1 and hours 0 to 11 give pmam 0. Hours 0 and 12 show as 12,
+            // the rest as 1 to 11. For example, 15:40 gives hour 3, pmam 1 and minute 40.
+            if (time.Hour >= 12)
             {
                 this.pmam = 1;
-                this.hour = time.Hour - 12;
+                this.hour = time.Hour == 12 ? 12 : time.Hour - 12;
             }
             else
             {
                 this.pmam = 0;
-                this.hour = time.Hour;
+                this.hour = time.Hour == 0 ? 12 : time.Hour;
             }
             this.minute = time.Minute;
             this.pickerFormat = format;
@@ -245,15 +245,15 @@ namespace Tizen.TV.NUI
             this.month = time.Month;
             this.day = time.Day;
             // Same 12-hour split as the style-based constructor: 18:05 gives hour 6 and pmam 1.
-            if (time.Hour > 12)
+            if (time.Hour >= 12)
             {
                 this.pmam = 1;
-                this.hour = time.Hour - 12;
+                this.hour = time.Hour == 12 ? 12 : time.Hour - 12;
             }
             else
             {
                 this.pmam = 0;
-                this.hour = time.Hour;
+                this.hour = time.Hour == 0 ? 12 : time.Hour;
             }
             this.minute = time.Minute;
             this.pickerFormat = format;
@@ -297,6 +297,7 @@ namespace Tizen.TV.NUI
                 if (this.yearIndex != -1)
                 {
                     this.year = value;
+                    spins[yearIndex].CurrentValue = value;
                     // Changing the year can change February's length, so the day spin's upper
                     // bound is reset. A date format always assigns yearIndex and dayIndex
                     // together, so dayIndex is valid here.
@@ -338,9 +339,9 @@ namespace Tizen.TV.NUI
             {
                 if (this.monthIndex != -1)
                 {
-                    // Only the backing field and the day spin change here; the month spin's
-                    // displayed value is not updated by this setter.
+                    // The backing field, the month spin and the day spin change here.
                     this.month = value;
+                    spins[monthIndex].CurrentValue = value;
                     // The day spin's maximum follows the month. Moving from month 1 to month 4
                     // lowers it from 31 to 30, and a day of 31 then falls back to 1.
                     int validDay = GetValidDay();
@@ -1023,34 +1024,34 @@ namespace Tizen.TV.NUI
             {
                this.Month = (int)spins[monthIndex].CurrentValue;
 
-                // focusIndex is advanced by one here instead of being set to the day spin's
-                // position.
+                // focusIndex is set to the day spin's position.
                 FocusedControl = spins[dayIndex];
-                focusIndex++;
+                focusIndex = dayIndex;
             }
             else if (e.CurrentState == Button.States.Selected && o == spins[dayIndex])
             {
                 this.Day = (int)spins[dayIndex].CurrentValue;
 
                 FocusedControl = spins[yearIndex];
-                focusIndex++;
+                focusIndex = yearIndex;
             }
         }
 
         /// <summary>
         /// Selecting am/pm moves to hour, and hour moves to minute. Selecting minute commits all
-        /// fields and raises PickerClicked. In these steps FocusedControl changes while focusIndex
-        /// does not.
+        /// fields and raises PickerClicked. In these steps focusIndex follows FocusedControl.
         /// </summary>
         private void TimeStateChangeEventHandler(object o, Button.StatesChangeEventArgs e)
         {
             if (e.CurrentState == Button.States.Selected && o == spins[pmIndex])
             {
                 FocusedControl = spins[hourIndex];
+                focusIndex = hourIndex;
             }
             else if (e.CurrentState == Button.States.Selected && o == spins[hourIndex])
             {
                 FocusedControl = spins[minuteIndex];
+                focusIndex = minuteIndex;
             }
             else if (e.CurrentState == Button.States.Selected && o == spins[minuteIndex])
             {

@@ -111,5 +111,17 @@ namespace Tests.P114
                 other.Dispose();
             }
         }
+
+        [Fact]
+        public void TimePickerShowsNoonAsPmAndMidnightAsTwelveAm()
+        {
+            var attrs = PickerStyle.Instance.GetAttr("C_TimePicker_White", null, false, EnlargeType.TextOnly, false) as Picker.Attributes;
+            var noon = new Picker(attrs, new System.DateTime(2024, 5, 1, 12, 30, 0), Picker.Format.PmHourMinute);
+            var midnight = new Picker(attrs, new System.DateTime(2024, 5, 1, 0, 5, 0), Picker.Format.PmHourMinute);
+            Assert.Equal((1, 12), (noon.PmAm, noon.Hour));
+            Assert.Equal((0, 12), (midnight.PmAm, midnight.Hour));
+            noon.Dispose();
+            midnight.Dispose();
+        }
     }
 }
