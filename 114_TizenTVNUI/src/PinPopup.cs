@@ -1884,6 +1884,11 @@ namespace Tizen.TV.NUI
 
         private bool IsSequenceEqual(int[] array1, int[] array2)
         {
+            if (array2.Length < array1.Length)
+            {
+                return false;
+            }
+
             for (int i = 0; i < array1.Length; i++)
             {
                 if (array1[i] != array2[i])
