@@ -137,6 +137,10 @@ namespace Tizen.TV.NUI
                 this.ButtonGap = attrs.ButtonGap;
                 this.ButtonBottomOffsetY = attrs.ButtonBottomOffsetY;
                 this.ButtonRightOffsetX = attrs.ButtonRightOffsetX;
+                if (attrs.ButtonWidth != null)
+                {
+                    ButtonWidth = attrs.ButtonWidth.Clone() as float?[];
+                }
             }
 
             /// <summary>

@@ -120,6 +120,7 @@ namespace Tizen.TV.NUI
                 this.ButtonGap = attrs.ButtonGap;
                 this.ButtonBottomOffsetY = attrs.ButtonBottomOffsetY;
                 this.ButtonRightOffsetX = attrs.ButtonRightOffsetX;
+                if (attrs.ButtonWidth != null) this.ButtonWidth = attrs.ButtonWidth.Clone() as float?[];
             }
             /// <summary>
             /// Clone
