@@ -165,7 +165,7 @@ namespace Tizen.TV.NUI
             }
             else
             {
-                buttonSize = popupAttrs.ButtonWidth[0].Value;
+                buttonSize = popupAttrs.ButtonWidth[buttonCount - 1].Value;
             }
 
             // Centers the row: for example, width 1000, button 288, 3 buttons and gap 20 gives
