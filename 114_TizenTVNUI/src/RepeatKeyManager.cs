@@ -78,11 +78,11 @@ namespace Tizen.TV.NUI
 
         private void OnWindowKeyEvent(object sender, Window.KeyEventArgs e)
         {
-            // Only key-up is handled here, and only while long-pressed. Presses reach this class
+            // Only key-up is handled here, and only after a press was counted. Presses reach this class
             // only through KeyPressed.
             if (e.Key.State == Key.StateType.Up)
             {
-                if (LongPressed)
+                if (LongPressed || keyPressCount > 0)
                 {
                     KeyReleased(e.Key.KeyPressedName);
                 }
