@@ -40,7 +40,7 @@ namespace Tizen.TV.NUI
                 {
                     UpdateBGImg(toState);
                 }
-                TextAttributes tAttr = textAttr[(int)toState];
+                TextAttributes tAttr = textAttr?[(int)toState];
                 UpdateText(selectionText, tAttr);
 
                 UpdateCheck(forceUpdate);
@@ -443,9 +443,12 @@ namespace Tizen.TV.NUI
                 }
 
                 this.UIDirectionChangedEvent -= OnUIDirectionChangedEvent;
-                tapGestrueDector.Detected -= OnTapGestrueDetected;
-                tapGestrueDector.Dispose();
-                tapGestrueDector = null;
+                if (tapGestrueDector != null)
+                {
+                    tapGestrueDector.Detected -= OnTapGestrueDetected;
+                    tapGestrueDector.Dispose();
+                    tapGestrueDector = null;
+                }
             }
             base.Dispose(type);
         }
@@ -788,7 +791,8 @@ namespace Tizen.TV.NUI
             // them.
             if (direction == UIDirection.LTR)
             {
-                selectionText.PositionX = padding[0] + selectionImg.SizeWidth + spacing;
+                if (selectionText != null)
+                    selectionText.PositionX = padding[0] + selectionImg.SizeWidth + spacing;
                 selectionImg.PositionX = padding[0];
                 frameImg.PositionX = selectionImg.PositionX;
             }
@@ -796,7 +800,8 @@ namespace Tizen.TV.NUI
             {
                 // Example: width 300, padding 20, icon 40, spacing 10 and text width 210 give a
                 // text X of 20 and an icon X of 240.
-                selectionText.PositionX = Size.Width - padding[0] - selectionImg.SizeWidth - spacing - selectionText.SizeWidth;
+                if (selectionText != null)
+                    selectionText.PositionX = Size.Width - padding[0] - selectionImg.SizeWidth - spacing - selectionText.SizeWidth;
                 selectionImg.PositionX = Size.Width - padding[0] - selectionImg.SizeWidth;
                 frameImg.PositionX = selectionImg.PositionX;
             }
