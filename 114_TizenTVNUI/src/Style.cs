@@ -195,6 +195,18 @@ namespace Tizen.TV.NUI
         public ContainerAttributes() : base()
         {
         }
+
+        private ContainerAttributes(ContainerAttributes attrs) : base(attrs)
+        {
+        }
+
+        /// <summary>
+        /// Create copy of attributes for container view styling
+        /// </summary>
+        public override ViewAttributes Clone()
+        {
+            return new ContainerAttributes(this);
+        }
     }
 
     /// <summary>
