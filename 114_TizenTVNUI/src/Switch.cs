@@ -137,7 +137,7 @@ namespace Tizen.TV.NUI
                         switchAttr.CurrentState = value;
                         if (UpdateOnOff())
                         {
-                            StateChangeHandler?.Invoke(this, new SwitchEvent()); 
+                            StateChangeHandler?.Invoke(this, new SwitchEvent() { OnOffState = currentState }); 
                         }
                     }
                 }
