@@ -596,7 +596,7 @@ namespace Tizen.TV.NUI
                     {
                         for (int i = 0; i < (int)States.StateAll; i++)
                         {
-                            HeaderBackgroundAttrs[i] = attrs.HeaderBackgroundAttrs[i].Clone() as ImageAttributes;
+                            HeaderBackgroundAttrs[i] = attrs.HeaderBackgroundAttrs[i]?.Clone() as ImageAttributes;
                         }
                     }
                 }
@@ -608,7 +608,7 @@ namespace Tizen.TV.NUI
                     {
                         for (int i = 0; i < (int)States.StateAll; i++)
                         {
-                            HeaderTextAttrs[i] = attrs.HeaderTextAttrs[i].Clone() as TextAttributes;
+                            HeaderTextAttrs[i] = attrs.HeaderTextAttrs[i]?.Clone() as TextAttributes;
                         }
                     }
                 }
@@ -620,7 +620,7 @@ namespace Tizen.TV.NUI
                     {
                         for (int i = 0; i < (int)States.StateAll; i++)
                         {
-                            HeaderIconAttrs[i] = attrs.HeaderIconAttrs[i].Clone() as ImageAttributes;
+                            HeaderIconAttrs[i] = attrs.HeaderIconAttrs[i]?.Clone() as ImageAttributes;
                         }
                     }
                 }
