@@ -91,6 +91,7 @@ namespace Tizen.TV.NUI {
             switch (headerContentPlacement)
             {
                 case Dock.Top:
+                case Dock.Bottom:
                     contentPageSize.Height = (int)(SizeHeight * (1 - headerContentRatioSize));
                     contentPageSize.Width = (int)SizeWidth;
                     contentPagePos.Y = (int)(SizeHeight * headerContentRatioSize);
@@ -223,7 +224,10 @@ namespace Tizen.TV.NUI {
             selectedTabItemPreviousIndex = selectedTabItemIndex;
             if (headerContentPlacement == Dock.Top || headerContentPlacement == Dock.Bottom)
             {
-                headerContentLinearView.StateFakeFocusEnable = false;
+                if (headerContentLinearView != null)
+                {
+                    headerContentLinearView.StateFakeFocusEnable = false;
+                }
             }
             else
             {
@@ -249,6 +253,10 @@ namespace Tizen.TV.NUI {
 
             if (headerContentPlacement == Dock.Top || headerContentPlacement == Dock.Bottom)
             {
+                if (headerContentLinearView == null)
+                {
+                    return false;
+                }
                 headerContentLinearView.OnKey(key);
             }
             return ProcessKeys(key);
@@ -407,6 +415,18 @@ namespace Tizen.TV.NUI {
             contentPageList[index].Dispose();
             contentPageList[index] = null;
             contentPageList.RemoveAt(index);
+
+            selectedTabItemIndex = ShiftIndexAfterRemoval(selectedTabItemIndex, index);
+            selectedTabItemPreviousIndex = ShiftIndexAfterRemoval(selectedTabItemPreviousIndex, index);
+        }
+
+        private static int ShiftIndexAfterRemoval(int storedIndex, int removedIndex)
+        {
+            if (storedIndex == removedIndex)
+            {
+                return -1;
+            }
+            return storedIndex > removedIndex ? storedIndex - 1 : storedIndex;
         }
 
         /// <summary>
