@@ -231,15 +231,19 @@ namespace Tizen.TV.NUI
                 {
                     // Restores the caller's last size. If no size was ever set, this is 0 x 0.
                     base.Size = new Size(originalSize.Width, originalSize.Height, 0);
+                    if (toastPopupAttrs?.Size != null && !originalSize.EqualTo(new Size(0, 0, 0)))
+                    {
+                        toastPopupAttrs.Size = new Size(originalSize.Width, originalSize.Height);
+                    }
                 }
 
                 // NaturalWidth and UpdateTextAlignment both read toastPopupAttrs and its Size, so
-                // this setter relies on OnUpdate having supplied them.
+                // alignment waits until OnUpdate has supplied them.
                 if (isNaturalWidth)
                 {
                     NaturalWidth();
                 }
-                else
+                else if (toastPopupAttrs?.Size != null)
                 {
                     UpdateTextAlignment();
                 }
@@ -342,7 +346,7 @@ namespace Tizen.TV.NUI
             {
                 // A nonzero size set by the caller wins over the attribute size, but only when
                 // natural width is off.
-                if (!isNaturalWidth && !base.Size.EqualTo(originalSize) && !originalSize.EqualTo(new Size(0, 0, 0)))
+                if (!isNaturalWidth && !originalSize.EqualTo(new Size(0, 0, 0)))
                 {
                     toastPopupAttrs.Size = new Size(originalSize.Width, originalSize.Height);
                 }
