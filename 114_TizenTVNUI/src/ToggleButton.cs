@@ -650,7 +650,7 @@ namespace Tizen.TV.NUI
             // key pressed
             if (e.Key.State == Key.StateType.Down)
             {
-                if (e.Key.KeyPressedName == "Return")
+                if (e.Key.KeyPressedName == "Return" && isEnable)
                 {
                     //Play Select audio single effect
                     AudioFeedback.Instance.Play(AudioFeedback.Pattern.Select);
