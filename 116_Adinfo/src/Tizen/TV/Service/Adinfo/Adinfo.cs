@@ -232,12 +232,16 @@ namespace Tizen.TV.Service.Adinfo
 
             ret = Interop.Adinfo.GetTIFA(ref tifa);
 
-            // Only InvalidStateError raises; other non-zero codes still return the current tifa,
-            // which stays empty if nothing was returned.
+            // InvalidStateError raises with its own message; any other non-zero code also raises.
             if ((AdInfoError)ret == AdInfoError.InvalidStateError)
             {
                 Log.Error(Globals.LogTag, "PSID is empty or has wrong length");
                 throw new InvalidOperationException("PSID is empty or has wrong length");
+            }
+            if (ret != 0)
+            {
+                Log.Error(Globals.LogTag, "Native error: " + ret);
+                throw new InvalidOperationException("Native error: " + ret);
             }
             Log.Info(Globals.LogTag, "[" + tifa + "]");
             // The event is logged only after a successful read.
