@@ -334,15 +334,25 @@ namespace Tizen.TV.Service.Ambient
                 return;
             }
 
+            CancellationTokenSource localCts = null;
             try
             {
                 // The source is kept in a field so CancelToken can stop the polling loop from
-                // another thread; cancellation throws out of the loop and skips the send.
-                cts = new CancellationTokenSource();
+                // another thread; cancellation throws out of the loop and skips the send. A newer
+                // loop cancels the source of an older one that is still polling.
+                localCts = new CancellationTokenSource();
+                CancellationTokenSource previousCts = Interlocked.Exchange(ref cts, localCts);
+                try
+                {
+                    previousCts?.Cancel();
+                }
+                catch (ObjectDisposedException)
+                {
+                }
                 int cnt = 0;
                 for (; cnt < 15; ++cnt)
                 {
-                    cts.Token.ThrowIfCancellationRequested();
+                    localCts.Token.ThrowIfCancellationRequested();
                     // A failed lookup, for example while the app is not yet running, is logged and
                     // the loop keeps polling.
                     try
@@ -360,7 +370,7 @@ namespace Tizen.TV.Service.Ambient
                     {
                         SerialLog.E(err.ToString());
                     }
-                    await Task.Delay(100, cts.Token).ConfigureAwait(continueOnCapturedContext: false);
+                    await Task.Delay(100, localCts.Token).ConfigureAwait(continueOnCapturedContext: false);
                 }
                 SendMessageToAmbientApp(EMessageToAmbientApp.E_MESSAGE_PREPARED_LAUNCH);
             }
@@ -370,8 +380,8 @@ namespace Tizen.TV.Service.Ambient
             }
             finally
             {
-                cts?.Dispose();
-                cts = null;
+                Interlocked.CompareExchange(ref cts, null, localCts);
+                localCts?.Dispose();
                 SerialLog.E("-");
             }
         }
