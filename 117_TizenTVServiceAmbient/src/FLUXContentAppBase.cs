@@ -862,9 +862,9 @@ namespace Tizen.TV.Service.Ambient
                 string orientation = baseControl.GetCurrentOrientationByAngle();
                 baseControl.CachedAppControlReceivedEventArgs.ReceivedAppControl.ExtraData.Add("WindowOrientation" , orientation);
                 SerialLog.E("Call OnAppControlReceived!!! launch value : " + orientation);
-                // This calls the base handler directly, so the app's own launch handling runs
+                // This calls the virtual handler, so the app's own launch handling runs
                 // again with the new orientation.
-                base.OnAppControlReceived(baseControl.CachedAppControlReceivedEventArgs);
+                OnAppControlReceived(baseControl.CachedAppControlReceivedEventArgs);
             } catch (Exception ee){
                 SerialLog.E(ee.Message);
             }

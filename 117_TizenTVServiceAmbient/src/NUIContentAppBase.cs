@@ -729,18 +729,17 @@ namespace Tizen.TV.Service.Ambient
                 {
                     baseControl.CachedAppControlReceivedEventArgs.ReceivedAppControl.ExtraData.Remove(key);
                 }
-                // This marker makes the override of OnAppControlReceived return early. Only the
-                // base class sees the resize relaunch, and the launch timer, message port and key
-                // setup are not run a second time.
+                // This marker makes the override of OnAppControlReceived return early, so the launch
+                // timer, message port and key setup are not run a second time.
                 baseControl.CachedAppControlReceivedEventArgs.ReceivedAppControl.ExtraData.Add("LaunchReason", "WindowResized");
 
                 var launchValue = baseControl.GetCurrentOrientationByAngle();
                 baseControl.CachedAppControlReceivedEventArgs.ReceivedAppControl.ExtraData.Add("WindowOrientation", launchValue);
                 SerialLog.E("Call OnAppControlReceived!!! launch value : " + launchValue);
 
-                // Calls the base method directly rather than the override, so the cached arguments
-                // reach the framework with only LaunchReason and WindowOrientation in them.
-                base.OnAppControlReceived(baseControl.CachedAppControlReceivedEventArgs);
+                // Calls the virtual handler, so the app's own launch handling runs again with the
+                // new orientation.
+                OnAppControlReceived(baseControl.CachedAppControlReceivedEventArgs);
             }
             catch (Exception ex)
             {
