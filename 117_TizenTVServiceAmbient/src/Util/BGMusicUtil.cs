@@ -79,6 +79,11 @@ namespace Tizen.TV.Service.Ambient.Util
                     // and PlayWithVolumeIncrease reuses it.
                     this.isLooping = isLooping;
 
+                    if (null != player)
+                    {
+                        DisposePlayer();
+                    }
+
                     uriSoruce = new Tizen.Multimedia.MediaUriSource(audioPath);
                     player = await CreatePreparedPlayerAsync(uriSoruce);
                     player.IsLooping = this.isLooping;
@@ -121,6 +126,11 @@ namespace Tizen.TV.Service.Ambient.Util
                     }
 
                     SerialLog.E(" Audio Path : " + audioPath);
+
+                    if (null != player)
+                    {
+                        DisposePlayer();
+                    }
 
                     uriSoruce = new Tizen.Multimedia.MediaUriSource(audioPath);
                     player = await CreatePreparedPlayerAsync(uriSoruce);
@@ -227,8 +237,7 @@ namespace Tizen.TV.Service.Ambient.Util
 
         /// <summary>
         /// Does nothing when no player was created, yet still raises BG_MUSIC_END. The player is
-        /// stopped and released only while it is Playing; in any other state it is left as is and
-        /// the flag stays set.
+        /// stopped when it is Playing, then released in any state and the flag is cleared.
         /// </summary>
         private void DisposePlayer()
         {
@@ -249,14 +258,17 @@ namespace Tizen.TV.Service.Ambient.Util
                     if (player.State == Tizen.Multimedia.PlayerState.Playing)
                     {
                         player.Stop();
-                        player.PlaybackCompleted -= OnPlaybackCompleted;
+                    }
+                    player.PlaybackCompleted -= OnPlaybackCompleted;
+                    if (player.State != Tizen.Multimedia.PlayerState.Idle)
+                    {
                         player.Unprepare();
-                        player.Dispose();
-                        player = null;
-                        lock (lockObj)
-                        {
-                            isPlayerCreated = false;
-                        }
+                    }
+                    player.Dispose();
+                    player = null;
+                    lock (lockObj)
+                    {
+                        isPlayerCreated = false;
                     }
                 }
             }
