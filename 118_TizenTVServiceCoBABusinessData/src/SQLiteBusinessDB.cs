@@ -1261,10 +1261,12 @@ public class SQLiteBusinessDB : IBusinessData
         // on TableEntity.parentUID.
         if (controlDBEntity.HasCache())
         {
-            return controlDBElement.JoinList(handler, inStatement);
+            dbElementList.AddRange(controlDBElement.JoinList(handler, inStatement));
+            return dbElementList;
         }
 
-        return controlDBElement.JoinList(handler, "TableEntity", "parentUID", entityDataID);
+        dbElementList.AddRange(controlDBElement.JoinList(handler, "TableEntity", "parentUID", entityDataID));
+        return dbElementList;
     }
 
     // MenuItem

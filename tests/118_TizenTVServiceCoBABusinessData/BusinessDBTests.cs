@@ -105,6 +105,19 @@ namespace Tests.P118
         }
 
         [Fact]
+        public void JoinedElementListHoldsEachChildsDefaultElementAndTheStoredRows()
+        {
+            var ids = WriteTree();
+
+            using (var handler = new ControlDBHandler())
+            {
+                var elements = db.GetElementListJoinedByTable(handler, ids.root);
+                Assert.Equal(2, elements.Count(e => e.UID == 0));
+                Assert.Contains(elements, e => e.UID == ids.element);
+            }
+        }
+
+        [Fact]
         public void DeletedChildEntityLeavesItsParentsListWithItsRows()
         {
             var ids = WriteTree();
