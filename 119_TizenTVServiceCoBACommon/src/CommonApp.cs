@@ -22,21 +22,20 @@ namespace Tizen.TV.Service.CoBA.Common
         private static object autolock = new object();
 
         /// <summary>
-        /// checkTime is stamped after every call, so the recent-application list is refetched only
-        /// when no call has happened within the window.
+        /// checkTime is stamped when the list is refreshed, so the recent-application list is
+        /// refetched once the window has passed since the last refresh.
         /// </summary>
         public static bool IsForeground(string appId)
         {
             FSPrivilegeUtil.PrivilegeChecker();
             bool ret = _IsForeground(appId);
-            checkTime = FSLogger.CurrentTime();
             return ret;
         }
 
         private static bool _IsForeground(string appId)
         {
             // The window is 100 * 1000 in FSLogger.CurrentTime units; the list is refetched only
-            // when the last call is older than that.
+            // when the last refresh is older than that.
             if (FSLogger.CurrentTime() - checkTime > 100 * 1000)
             {
                 using (new CheckTime("GetRecentApplication"))
@@ -54,6 +53,9 @@ namespace Tizen.TV.Service.CoBA.Common
                                 // a later refresh brings back a list.
                                 return false;
                             }
+
+                            checkTime = FSLogger.CurrentTime();
+                            foregroundApp = "";
 
                             // debug
                             foreach (RecentApplicationInfo data in recentApplicationsInfo)
