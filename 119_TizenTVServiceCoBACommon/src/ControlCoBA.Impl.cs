@@ -38,6 +38,9 @@ namespace Tizen.TV.Service.CoBA.Common
 
         object dblock = new object();
 
+        [ThreadStatic]
+        private static bool inMulti;
+
         /// <summary>
         /// The first OpenDB made by the integrity check stays open when verification passes, so no
         /// second open happens on that path.
@@ -319,9 +322,13 @@ namespace Tizen.TV.Service.CoBA.Common
             catch (Exception e)
             {
                 FSLogger.DebugC("commandText: %s1", command);
-                // Errors are logged and not rethrown, so inside ExecuteMulti a failed statement
-                // does not trigger the rollback.
+                // Errors are logged; inside ExecuteMulti they are rethrown so the batch is rolled
+                // back.
                 FSLogger.ErrorC(e.Message);
+                if (inMulti)
+                {
+                    throw;
+                }
             }
         }
 
@@ -433,6 +440,7 @@ namespace Tizen.TV.Service.CoBA.Common
                     {
                         try
                         {
+                            inMulti = true;
                             foreach (Dictionary<string, string> field in data)
                             {
                                 // A row without a Command key throws KeyNotFoundException, and the
@@ -461,6 +469,10 @@ namespace Tizen.TV.Service.CoBA.Common
                         {
                             sqliteTransaction.Rollback();
                             FSLogger.Error(e.Message);
+                        }
+                        finally
+                        {
+                            inMulti = false;
                         }
                     }
                 }

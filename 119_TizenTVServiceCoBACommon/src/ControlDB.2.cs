@@ -49,6 +49,9 @@ namespace Tizen.TV.Service.CoBA.Common
         /// </summary>
         private object dblock = new object();
 
+        [ThreadStatic]
+        private static bool inMulti;
+
         /// <summary>
         /// The singleton constructor.
         /// </summary>
@@ -256,6 +259,7 @@ namespace Tizen.TV.Service.CoBA.Common
                     // commit together or are rolled back together.
                     using (var tran = connection.BeginTransaction ()) {
                         try {
+                            inMulti = true;
                             foreach (Dictionary<string, string> v in data) {
                                 // Each dictionary must hold a "Command" entry, and for UPDATE also
                                 // Id, Key and Value. A missing key throws KeyNotFoundException,
@@ -279,14 +283,16 @@ namespace Tizen.TV.Service.CoBA.Common
                                     break;
                                 }
                             }
-                            // The helpers catch and log their own SQL errors without rethrowing,
-                            // so a failed statement inside the loop does not stop the commit.
+                            // The helpers rethrow their SQL errors while inMulti is set, so a
+                            // failed statement inside the loop rolls the batch back.
                             tran.Commit ();
                         } catch (Exception e) {
                             // Errors are logged rather than rethrown, so the caller cannot tell
                             // whether the batch was committed.
                             tran.Rollback ();
                             FSLogger.Error (e.Message);
+                        } finally {
+                            inMulti = false;
                         }
                     }
                 } catch (Exception e) {

@@ -251,8 +251,12 @@ namespace Tizen.TV.Service.CoBA.Common
             } catch (Exception e) {
                 FSLogger.Debug ("commandText: " + command);
                 // Errors are swallowed here, so callers such as InsertDB and DeleteDB never learn
-                // that a statement failed.
+                // that a statement failed; inside ExecuteMulti they are rethrown so the batch is
+                // rolled back.
                 FSLogger.Error (e.ToString ());
+                if (inMulti) {
+                    throw;
+                }
             }
         }
     }
