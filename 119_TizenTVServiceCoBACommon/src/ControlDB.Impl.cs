@@ -206,10 +206,11 @@ namespace Tizen.TV.Service.CoBA.Common
                                     Dictionary<string, string> dic =
                                         new Dictionary<string, string> ();
                                     for (int i = 0; i < reader.FieldCount; i++) {
-                                        // GetString is called on every column, so a column whose
-                                        // stored value is not text, or is NULL, can throw; the
-                                        // whole query then returns null.
-                                        dic.Add (reader.GetName (i), reader.GetString (i));
+                                        // Each column is read as its stored value and converted
+                                        // to text; a NULL column is stored as null.
+                                        dic.Add (reader.GetName (i), reader.IsDBNull (i) ? null :
+                                                 Convert.ToString (reader.GetValue (i),
+                                                                   global::System.Globalization.CultureInfo.InvariantCulture));
                                     }
                                     dicList.Add (dic);
                                 }
