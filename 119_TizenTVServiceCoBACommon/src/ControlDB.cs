@@ -51,7 +51,8 @@ namespace Tizen.TV.Service.CoBA.Common
                 System.IO.FileInfo info = new System.IO.FileInfo(CCDB.PATH);
                 if (info.Exists && info.Length > 0)
                 {
-                    FSLogger.InfoC("[{0}][Force CreateTable({1})] DB exist({2}). Skip CreateTable: {3}", typeof(T).Name, bForceCreateTable ? "T" : "F", info.Length, CCDB.PATH);
+                    FSLogger.InfoC("[{0}][Force CreateTable({1})] DB exist({2}). CreateTable if missing: {3}", typeof(T).Name, bForceCreateTable ? "T" : "F", info.Length, CCDB.PATH);
+                    CreateTable();
                 }
                 else
                 {
@@ -525,7 +526,11 @@ namespace Tizen.TV.Service.CoBA.Common
                     return new List<T>();
                 }
 
-                List<T> listResult = dbCache.GetCacheListByList("entityUID", list);
+                List<T> listResult;
+                if (dbCache != null)
+                    listResult = dbCache.GetCacheListByList("entityUID", list);
+                else
+                    listResult = handler.Handle().Query<T>(GetWhereInQueryString("entityUID", string.Join(", ", Array.ConvertAll(list, s => "?"))), (object[])list);
                 if (listResult == null || listResult.Count == 0)
                 {
                     FSLogger.ErrorC("[SQLiteDB ({0})][Split ListCount({1})]", typeof(T).Name, list.Length);
