@@ -28,7 +28,8 @@ namespace Tizen.TV.Service.CoBA.Common
         {
             FSLogger.Info("[START] {0}, timeout({1})", CCDB.PATH, timeout);
             time = FSLogger.CurrentTime();
-            // This constructor leaves the status at its default value, not Busy.
+            // Starts as Busy so the transaction rolls back unless the caller reports OK or Done.
+            transactionStatus = SQLite3.Result.Busy;
             ConnectDB(timeout);
         }
 
