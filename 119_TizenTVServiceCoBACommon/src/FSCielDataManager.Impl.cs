@@ -4,6 +4,7 @@ using System;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System.Threading;
+using System.Runtime.CompilerServices;
 
 
 namespace Tizen.TV.Service.CoBA.Common
@@ -34,6 +35,9 @@ namespace Tizen.TV.Service.CoBA.Common
 
             //Listener list for changing Ciel data.
             List<WeakReference<NotifyKey>> cielDataChangedNotifyList = new List<WeakReference<NotifyKey>>();
+
+            //Keeps each NotifyKey alive for as long as its listener is alive.
+            ConditionalWeakTable<ICielDataChangedListener, List<NotifyKey>> notifyKeyOwners = new ConditionalWeakTable<ICielDataChangedListener, List<NotifyKey>>();
 
             //Cielcache list for placement data
             Dictionary<JObject, string> cielDataCache = new Dictionary<JObject, string>();
@@ -83,8 +87,16 @@ namespace Tizen.TV.Service.CoBA.Common
                 if (requestData.Parameter != null)
                     cielDataKey.Add("parameter", JsonConvert.SerializeObject(requestData.Parameter));
                 notifyKey.cielDataKey = cielDataKey;
-                // Only a weak reference is kept, and notifyKey has no other owner, so the entry
-                // can be collected at any time.
+                // Only a weak reference is kept in the list; notifyKey is owned by its listener,
+                // so the entry can be collected once the listener is gone.
+                if (listener != null)
+                {
+                    List<NotifyKey> ownedKeys = notifyKeyOwners.GetValue(listener, _ => new List<NotifyKey>());
+                    lock (ownedKeys)
+                    {
+                        ownedKeys.Add(notifyKey);
+                    }
+                }
                 cielDataChangedNotifyList.Add(new WeakReference<NotifyKey>(notifyKey));
             }
 
@@ -260,19 +272,24 @@ namespace Tizen.TV.Service.CoBA.Common
                     // Marks this request in progress so that identical callers wait for it instead
                     // of sending their own.
                     AddProgress(requestObj);
+                    try
+                    {
+                        FSHttpRequest httpRequest = new FSHttpRequest();
+                        result = await httpRequest.GetHttpWebRequestData("/ciel/ambient/v2/store/placement", requestData);
 
-                    FSHttpRequest httpRequest = new FSHttpRequest();
-                    result = await httpRequest.GetHttpWebRequestData("/ciel/ambient/v2/store/placement", requestData);
-
-                    // The result is saved before the request leaves the progress list, so a waiter
-                    // that sees it removed finds the result in the cache.
-                    SaveCielDataCache(requestObj, result);
-                    RemoveProgress(requestObj);
+                        // The result is saved before the request leaves the progress list, so a waiter
+                        // that sees it removed finds the result in the cache.
+                        SaveCielDataCache(requestObj, result);
+                    }
+                    finally
+                    {
+                        RemoveProgress(requestObj);
+                    }
                 }
                 catch (Exception e)
                 {
-                    // If an exception occurs after AddProgress, RemoveProgress is skipped. The
-                    // entry stays, and identical requests then wait the full 30 seconds.
+                    // If an exception occurs after AddProgress, RemoveProgress still runs, so
+                    // identical requests stop waiting.
                     FSLogger.Error(e);
                 }
 
@@ -292,13 +309,16 @@ namespace Tizen.TV.Service.CoBA.Common
                     for (int i = 0; i < MAX_WAIT_TIME; i++)
                     {
                         bool isExist = false;
-                        // This scans progressList without taking its lock, while other threads may
+                        // This scans progressList under its lock, while other threads may
                         // add to it or remove from it.
-                        foreach (JObject requestObj in progressList)
+                        lock (progressList)
                         {
-                            if (JToken.DeepEquals(requestObj, key))
+                            foreach (JObject requestObj in progressList)
                             {
-                                isExist = true;
+                                if (JToken.DeepEquals(requestObj, key))
+                                {
+                                    isExist = true;
+                                }
                             }
                         }
 
