@@ -46,14 +46,14 @@ namespace Tizen.TV.Service.CoBA.Common
         }
 
         private static int stCnt;
+        private static readonly object stLock = new object();
         /// <summary>
         /// A constructor
         /// </summary>
         public FSCielDataManager()
         {
-            // The lock is taken on the instance, while stCnt and st are static and shared across
-            // instances.
-            lock (this)
+            // The lock is static, like stCnt and st, which are shared across instances.
+            lock (stLock)
             {
                 if (stCnt == 0)
                 {
@@ -71,7 +71,7 @@ namespace Tizen.TV.Service.CoBA.Common
         /// </summary>
         ~FSCielDataManager()
         {
-            lock (this)
+            lock (stLock)
             {
                 stCnt--;
                 // When the last instance is finalized, the shared reference is dropped, and with
