@@ -47,6 +47,7 @@ namespace Tizen.TV.Service.CoBA.Common
                 try
                 {
                     AppDomain.CurrentDomain.UnhandledException += new UnhandledExceptionEventHandler(Proxy);
+                    appdomain = AppDomain.CurrentDomain;
                 }
                 catch (Exception e)
                 {
@@ -67,8 +68,8 @@ namespace Tizen.TV.Service.CoBA.Common
         /// <param name="handler">Exception handler function</param>
         public static void Register(ExceptionHandler handler)
         {
-            // appdomain is never assigned in this class, so every Register call runs Initialize
-            // again and adds one more subscription of Proxy.
+            // appdomain is assigned once Proxy is subscribed, so Initialize runs only until the
+            // subscription succeeds.
             if (appdomain == null)
             {
                 Initialize();
