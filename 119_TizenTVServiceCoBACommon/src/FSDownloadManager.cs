@@ -83,6 +83,7 @@ namespace Tizen.TV.Service.CoBA.Common
         static private FSDownloadManagerST singleton = null;
         static private int referenceCount = 0;
         static private readonly Object singletonLock = new Object();
+        private bool counted = false;
         public delegate void FSProgressCallback(long totalSize, long currentSize);
 
         public enum Priority { Low, High }
@@ -101,6 +102,7 @@ namespace Tizen.TV.Service.CoBA.Common
                 else
                     singleton.Start();
                 referenceCount++;
+                counted = true;
             }
         }
 
@@ -110,6 +112,7 @@ namespace Tizen.TV.Service.CoBA.Common
         /// </summary>
         ~FSDownloadManager()
         {
+            if (!counted) return;
             lock (singletonLock)
             {
                 referenceCount--;
