@@ -675,6 +675,7 @@ namespace Tizen.TV.Service.CoBA.Common
             FSLogger.FSLogger.Debug(url.category??"");
 
             // Id is UNIQUE, so any previous row for this URL is deleted before the fresh insert.
+            ImageObject oldImage = GetImageInfo(url.srcUrl);
             RemoveFromDB(url.srcUrl);
             long filesize = 0;
             lock (tsLock)
@@ -684,6 +685,10 @@ namespace Tizen.TV.Service.CoBA.Common
                 FileInfo fi = new FileInfo(url.fullfilename);
                 if (fi.Exists) {
                     filesize = fi.Length;
+                    if (oldImage != null && oldImage.path == url.fullfilename)
+                    {
+                        CategoryInfoList[url.category].CurrentSize -= oldImage.size;
+                    }
                     // Each category's CurrentSize is a running total kept in memory. It is rebuilt
                     // from disk only by CalculateTotalSumOfImages at Init.
                     CategoryInfoList[url.category].CurrentSize += filesize;
@@ -991,6 +996,10 @@ namespace Tizen.TV.Service.CoBA.Common
                             // A refused download is reported through the normal result path, so
                             // the listener gets Fail and the buffer is drained as after any
                             // finished download.
+                            lock (tsLock)
+                            {
+                                activityCount++;
+                            }
                             new ResultCallback(this, listener).OnFSResult(FSDLResult.Fail, url);
                             return false;
                         }
@@ -1356,7 +1365,7 @@ namespace Tizen.TV.Service.CoBA.Common
             foreach (DownloadBuffer buf in tempList)
             {
                 FSLogger.FSLogger.Debug("Cancel " + buf.url.srcUrl);
-                buf.listener.Invoke(FSDLResult.Cancel, buf.url);
+                buf.listener?.Invoke(FSDLResult.Cancel, buf.url);
             }
 
             return true;
@@ -1524,9 +1533,9 @@ namespace Tizen.TV.Service.CoBA.Common
                     ImageObject img = GetOldImage(cat);
                     if (img == null)
                     {
-                        // An empty category ends the whole pass. Categories later in catList are
-                        // not visited this time.
-                        return;
+                        // An empty category ends the pass for this category. Categories later in
+                        // catList are still visited.
+                        break;
                     }
 
                     try
@@ -1539,6 +1548,10 @@ namespace Tizen.TV.Service.CoBA.Common
                             // removed.
                             currentSize -= img.size;
                             removedSize += img.size;
+                        }
+                        else
+                        {
+                            break;
                         }
 
                         if (url != null)
@@ -1607,7 +1620,7 @@ namespace Tizen.TV.Service.CoBA.Common
                     {
                         // Any file in a category folder without a database row is treated as
                         // orphaned and deleted.
-                        if(list.Find(item => item.path == filename) == null)
+                        if(list == null || list.Find(item => item.path == filename) == null)
                         {
                             FileInfo fi = new FileInfo(filename);
                             if (fi.Exists)

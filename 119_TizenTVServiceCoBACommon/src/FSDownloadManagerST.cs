@@ -1133,10 +1133,10 @@ namespace Tizen.TV.Service.CoBA.Common
                         {
                             if (IsMemoryAvailable(needMemory) == false)
                             {
+                                // The refusal is counted as an activity, because the immediate
+                                // OnFSResult call decrements the count when it drains the buffer.
+                                activityCount++;
                                 (new ResultCallback(this, listener)).OnFSResult(FSDLResult.Fail, url);
-                                // A refusal returns before activityCount is raised. The immediate
-                                // OnFSResult call still decrements it, which can lower the count
-                                // below the number of downloads actually running.
                                 return false;
                             }
 
