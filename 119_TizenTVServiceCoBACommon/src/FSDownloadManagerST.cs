@@ -411,6 +411,11 @@ namespace Tizen.TV.Service.CoBA.Common
                 if (hashImageObject.ContainsKey(url.category) && hashImageObject[url.category].ContainsKey(url.srcUrl))
                 {
                     FSLogger.DebugC("Remove url: %s1", url.srcUrl);
+                    long oldSize = hashImageObject[url.category][url.srcUrl].size;
+                    if (oldSize > 0 && CategoryInfoList.ContainsKey(url.category))
+                    {
+                        CategoryInfoList[url.category].CurrentSize -= oldSize;
+                    }
                     hashImageObject[url.category].Remove(url.srcUrl);
                 }
 
@@ -1340,7 +1345,7 @@ namespace Tizen.TV.Service.CoBA.Common
                 FSLogger.DebugC("Cancel %s1", dt.url.srcUrl);
                 // Listeners are called outside tsLock, so a listener that queues a new request
                 // cannot deadlock.
-                dt.listener.Invoke(FSDLResult.Cancel, dt.url);
+                dt.listener?.Invoke(FSDLResult.Cancel, dt.url);
             }
 
             return true;
@@ -1490,10 +1495,9 @@ namespace Tizen.TV.Service.CoBA.Common
             {
                 // The requesting category is copied first, so eviction for a new download frees
                 // space there before touching other categories.
-                if (url != null)
+                if (url != null && hashImageObject.ContainsKey(url.category))
                 {
-                    // This throws if url.category has no entries yet. The catch in the calling
-                    // path does not cover it, because DownloadImage has no try.
+                    // A category with no entries yet has nothing to copy here, so it is skipped.
                     newData.Add(url.category, new Dictionary<string, ImageObject>(hashImageObject[url.category]));
                 }
 
