@@ -84,6 +84,7 @@ namespace Tizen.TV.Service.CoBA.Common
 
             FileInfo f = new FileInfo(url.fullfilename);
             string path = url.fullfilename;
+            bool fileCreated = false;
 
             if (!updateCheck && !url.newUrl)
             {
@@ -168,11 +169,18 @@ namespace Tizen.TV.Service.CoBA.Common
                         {
                             using (FileStream fileStream = new FileStream(path, FileMode.Create))
                             {
-                                int readLength;
+                                fileCreated = true;
+                                int readLength = 0;
                                 int pos = 0;
                                 do
                                 {
-                                    readLength = contentStream.Read(buffer, pos, NETWORK_READ_BUFFER_SIZE);
+                                    if (pos >= buffer.Length)
+                                    {
+                                        FSLogger.ErrorC("IDX[%d1] Content is larger than %d2. %s1", index, bufferSize, url.srcUrl);
+                                        fail = true;
+                                        break;
+                                    }
+                                    readLength = contentStream.Read(buffer, pos, Math.Min(NETWORK_READ_BUFFER_SIZE, buffer.Length - pos));
                                     url.filesize += readLength;
                                     pos += readLength;
 
@@ -182,22 +190,41 @@ namespace Tizen.TV.Service.CoBA.Common
                                     }
                                 } while (readLength > 0);
 
-                                FSLogger.DebugC("IDX[%d1] Download Size: %s1 -> pos:%d2 complete : %d3  filesize:%d4", index, url.srcUrl, pos, readLength, url.filesize);
+                                if (!fail)
+                                {
+                                    FSLogger.DebugC("IDX[%d1] Download Size: %s1 -> pos:%d2 complete : %d3  filesize:%d4", index, url.srcUrl, pos, readLength, url.filesize);
 
-                                fileStream.Write(buffer, 0, (int) url.filesize);
-                                fileStream.Flush(true);
+                                    fileStream.Write(buffer, 0, (int) url.filesize);
+                                    fileStream.Flush(true);
+                                }
                             }
+                        }
+
+                        if (fail)
+                        {
+                            File.Delete(path);
+                            if (!failList.Contains(url.srcUrl))
+                            {
+                                failList.Add(url.srcUrl);
+                            }
+                            return FSDLResult.Fail;
                         }
                     }
                 }
             } catch (TaskCanceledException e)
             {
-                File.Delete(path);
+                if (fileCreated)
+                {
+                    File.Delete(path);
+                }
                 throw new TimeoutException(string.Format("IDX[{0}] ContentStream timeout: could not read in {1} ms", index, REQUEST_TIMEOUT_MS));
             }
             catch (Exception e)
             {
-                File.Delete(path);
+                if (fileCreated)
+                {
+                    File.Delete(path);
+                }
                 throw e;
             }
 
