@@ -61,6 +61,7 @@ namespace Tizen.TV.Service.CoBA.Common
         /// </summary>
         static FSPackageInstallerST st = null;
         static int stCnt = 0;
+        static readonly object stLock = new object();
 
         /// <summary>
         /// It is used to add the listener to Notify which is called when there is any change in the status.
@@ -112,9 +113,9 @@ namespace Tizen.TV.Service.CoBA.Common
         public FSPackageInstaller()
         {
             FSPrivilegeUtil.PrivilegeChecker();
-            // The lock is taken on this instance, so two constructors running on different threads
-            // do not exclude each other when they read and change stCnt and st.
-            lock (this)
+            // The lock is taken on a static object, so constructors and finalizers running on
+            // different threads exclude each other when they read and change stCnt and st.
+            lock (stLock)
             {
                 // Only the first wrapper creates the shared state. Later wrappers reuse it, so
                 // listeners added through one wrapper are notified for installs started through
@@ -131,7 +132,7 @@ namespace Tizen.TV.Service.CoBA.Common
         /// <since_tizen> 5 </since_tizen>
         ~FSPackageInstaller()
         {
-            lock (this)
+            lock (stLock)
             {
                 // This runs in the finalizer, on the finalizer thread. After the count reaches
                 // zero st is null, and the next constructor creates a new FSPackageInstallerST
@@ -177,15 +178,15 @@ namespace Tizen.TV.Service.CoBA.Common
             public void AddListener(IListener listener)
             {
                 FSLogger.DebugC("AddListener");
-                // The list is not locked here or during notification. A listener added twice is
+                // The list is locked here and while notification copies it. A listener added twice is
                 // notified twice, and Remove takes out only one of its entries.
-                listListener.Add(listener);
+                lock (listListener) { listListener.Add(listener); }
             }
 
             public void RemoveListener(IListener listener)
             {
                 FSLogger.DebugC("RemoveListener");
-                listListener.Remove(listener);
+                lock (listListener) { listListener.Remove(listener); }
             }
 
             public bool IsInstalled(string storeId)
@@ -275,7 +276,9 @@ namespace Tizen.TV.Service.CoBA.Common
 
                 // Listeners are called in the order they were added, on the callback thread. A
                 // listener that throws stops the rest from being notified.
-                foreach (IListener obj in listListener)
+                IListener[] listeners;
+                lock (listListener) { listeners = listListener.ToArray(); }
+                foreach (IListener obj in listeners)
                 {
                     FSLogger.ErrorC("listener:BEGIN:%s1", s1: obj.GetType().Name);
                     obj.OnInstallEvent(eventType, progress, storeId);
