@@ -12,7 +12,7 @@ namespace Tizen.TV.Service.CoBA.Common
 		Stream stream = null;
 		StreamReader reader = null;
 		int version = 0;
-		string cache = "";
+		string cache = null;
 
 		/// <summary>
 		/// read 클래스
@@ -189,7 +189,7 @@ namespace Tizen.TV.Service.CoBA.Common
 			}
 			else
 			{
-				if(!string.IsNullOrEmpty(cache))
+				if(cache != null)
 				{
 					// A second call without ReadLine would drop the cached line, so it throws
 					// instead.
@@ -219,12 +219,11 @@ namespace Tizen.TV.Service.CoBA.Common
 		public string ReadLine()
 		{
 			string str = "";
-			// An empty line read ahead is indistinguishable from no cache, so the next line is
-			// read in its place.
-			if (!string.IsNullOrEmpty(cache))
+			// A line read ahead, even an empty one, is returned before reading further.
+			if (cache != null)
 			{
 				str = cache;
-				cache = "";
+				cache = null;
 			}
 			else
 			{

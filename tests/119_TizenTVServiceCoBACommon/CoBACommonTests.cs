@@ -130,6 +130,29 @@ namespace Tests.P119
             Assert.True(adapter.SetConfigInt(FSConfigAdapter.IntKey.ValsalinVodRunning, 2));
             Assert.Contains((FSConfigAdapter.IntKey.ValsalinVodRunning, 2), listener.Changes);
         }
+
+        [Fact]
+        public void FailSafeFileKeepsABlankLine()
+        {
+            string file = Path.Combine(Path.GetTempPath(), "p119failsafe");
+            File.Delete(file + ".1");
+            File.Delete(file + ".2");
+            using (var writer = new FSStreamWriter(file))
+            {
+                writer.WriteLine("a");
+                writer.WriteLine("");
+                writer.WriteLine("b");
+            }
+            var lines = new List<string>();
+            using (var reader = new FSStreamReader(file))
+            {
+                while (!reader.EndOfStream())
+                {
+                    lines.Add(reader.ReadLine());
+                }
+            }
+            Assert.Equal(new[] { "a", "", "b" }, lines);
+        }
     }
 
     public class CoBACommonIpcTests
