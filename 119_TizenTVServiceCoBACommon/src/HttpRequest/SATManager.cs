@@ -54,6 +54,7 @@ namespace Tizen.TV.Service.CoBA.Common.HttpRequest
         private Dictionary<string, TokenInfo> tokenInfo = new Dictionary<string, TokenInfo>();
         private string guid = "";
         private bool resetFlag = false;
+        private readonly object accountLock = new object();
         private string tokenPathPre = null;
 
         private SATManager()
@@ -120,12 +121,12 @@ namespace Tizen.TV.Service.CoBA.Common.HttpRequest
             }
             // On cancellation the wait is released at once instead of lasting the full timeout;
             // the cancellation check after the wait then throws.
-            ct.Register(() => working[clientID].Set());
+            WaitHandle[] handles = new WaitHandle[] { working[clientID], ct.WaitHandle };
 
             Update(clientID, ct);
             // Waits up to 30 seconds for the update to finish. A signaled event with no cached
             // entry means the update failed, and that case throws.
-            if (working[clientID].WaitOne(TIMEOUT))
+            if (WaitHandle.WaitAny(handles, TIMEOUT) != WaitHandle.WaitTimeout)
             {
                 ct.ThrowIfCancellationRequested();
                 TokenInfo result;
@@ -163,20 +164,23 @@ namespace Tizen.TV.Service.CoBA.Common.HttpRequest
                     ct.ThrowIfCancellationRequested();
                     // The reset is handled before the guid check, so the cleared cache is reloaded
                     // from a file only when the account has changed.
-                    if (resetFlag)
+                    lock (accountLock)
                     {
-                        RemoveSAccessToken();
-                        resetFlag = false;
-                    }
+                        if (resetFlag)
+                        {
+                            RemoveSAccessToken();
+                            resetFlag = false;
+                        }
 
-                    string currentGuid = Sso.Sso.GetGuid();
-                    // On an account switch the old account's tokens are dropped and its file is
-                    // deleted; then the new account's file is loaded.
-                    if (!String.Equals(guid, currentGuid))
-                    {
-                        RemoveSAccessToken();
-                        guid = currentGuid;
-                        LoadSAccessToken();
+                        string currentGuid = Sso.Sso.GetGuid();
+                        // On an account switch the old account's tokens are dropped and its file is
+                        // deleted; then the new account's file is loaded.
+                        if (!String.Equals(guid, currentGuid))
+                        {
+                            RemoveSAccessToken();
+                            guid = currentGuid;
+                            LoadSAccessToken();
+                        }
                     }
 
                     string refreshToken = "";
