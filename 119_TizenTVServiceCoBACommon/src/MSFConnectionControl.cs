@@ -142,6 +142,8 @@ namespace Tizen.TV.Service.CoBA.Common
                         {
                             FSLogger.ErrorC(" T.V local Service Invoked");
                             connectedService = services;
+                            lock (dicRegisteredEvent)
+                            {
                             Connect();
                             FSLogger.ErrorC("T.V local Service Invoked DONE");
 
@@ -149,6 +151,7 @@ namespace Tizen.TV.Service.CoBA.Common
                             // keeps queueing events in delayedRegisterEventList instead of
                             // touching msfChannel.
                             isInitialized = true;
+                            }
                         }
                         else
                         {
@@ -285,8 +288,9 @@ namespace Tizen.TV.Service.CoBA.Common
                 catch (Exception e)
                 {
                     FSLogger.Exception(e);
+                    return false;
                 }
-                // Returns true even when an exception was caught and logged.
+                // Returns false when an exception was caught and logged.
                 return true;
             }
 
