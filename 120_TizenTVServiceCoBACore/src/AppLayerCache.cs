@@ -111,6 +111,7 @@ namespace Tizen.TV.Service.CoBA.Core
                     FSLogger.DebugC("[No LiveTV Component] Add %s1 to show Setup TV.", liveTv);
                     applist.Insert(0, liveTv);
                 }
+                Save();
             }
 
             if (Singleton<ServiceManager>.GetInstance().IsServiceReady("no_delete_on_smarthub_reset"))
