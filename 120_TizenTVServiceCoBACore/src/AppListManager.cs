@@ -43,10 +43,19 @@ namespace Tizen.TV.Service.CoBA.Core
                 cnt++;
                 if (cnt == 1)
                 {
-                    FSPrivilegeUtil.PrivilegeChecker();
-                    FSLogger.DebugC("new AppListManagerST(%s1)", LauncherType);
-                    st = new AppListManagerST(LauncherType);
-                    GetInstance();
+                    try
+                    {
+                        FSPrivilegeUtil.PrivilegeChecker();
+                        FSLogger.DebugC("new AppListManagerST(%s1)", LauncherType);
+                        st = new AppListManagerST(LauncherType);
+                        GetInstance();
+                    }
+                    catch
+                    {
+                        cnt--;
+                        GC.SuppressFinalize(this);
+                        throw;
+                    }
                 }
                 FSLogger.DebugC("AppListManager Constructor:%d1", cnt);
                 if (listener != null)
