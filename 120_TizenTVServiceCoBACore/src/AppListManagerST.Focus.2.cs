@@ -385,7 +385,12 @@ namespace Tizen.TV.Service.CoBA.Core
                 return false;
             }
 
-            // This assumes the system layer exists; it is not checked for null here.
+            // The system layer may not be created yet; it is checked for null here.
+            if (componentSystemLayer == null)
+            {
+                FSLogger.Debug("SystemLayer is not created yet");
+                return false;
+            }
             Component settingLayer = componentSystemLayer.Child("s/setting");
             if (settingLayer == null)
             {
@@ -394,11 +399,11 @@ namespace Tizen.TV.Service.CoBA.Core
             }
 
             List<Component> temp = settingLayer?.Child("s/setting.layer")?.ChildAll();
-            if (temp == null)
+            if (temp == null || temp.Count == 0)
             {
                 return false;
             }
-            // An empty setting layer list throws here.
+            // The setting layer list is not empty here.
             var component = temp[0];
 
             SetFocus(component);
@@ -427,6 +432,11 @@ namespace Tizen.TV.Service.CoBA.Core
             }
 
             // Bixby setting required component id for focus
+            if (componentSystemLayer == null)
+            {
+                FSLogger.Debug("SystemLayer is not created yet");
+                return false;
+            }
             Component observer_settings = componentSystemLayer.Child(controlData);
             if (observer_settings == null)
             {
