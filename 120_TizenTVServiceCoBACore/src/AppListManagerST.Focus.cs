@@ -319,12 +319,11 @@ namespace Tizen.TV.Service.CoBA.Core
                 return false;
             }
             var settingLayList = setting?.Child("s/setting.layer")?.ChildAll();
-            if (settingLayList == null)
+            if (settingLayList == null || settingLayList.Count <= 0)
             {
                 return false;
             }
-            // The first setting layer item is taken without checking the count, so an empty layer
-            // throws here.
+            // The first setting layer item is taken once the layer is known to be non-empty.
             var selCompoennt = settingLayList[0];
 
             SetFocus(selCompoennt);
