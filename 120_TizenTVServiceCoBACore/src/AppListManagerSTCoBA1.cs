@@ -185,7 +185,7 @@ namespace Tizen.TV.Service.CoBA.Core
                     foreach (string componentId in removeList)
                     {
                         FSLogger.Debug($"RemoveComponent [{componentId}]");
-                        componentAppLayer.RemoveComponent(componentId);
+                        RemoveComponent(componentId);
                         // Removing the browser entry also clears the stored HbbTV canvas URI.
                         if (componentId == "org.tizen.browser")
                         {
