@@ -55,14 +55,14 @@ namespace Tizen.TV.Service.CoBA.Core
                 // re-running SetID with the same id, as Run does, leaves them registered.
                 if (!String.IsNullOrEmpty(InstanceID) && InstanceID != instanceID)
                 {
-                    // Unregistration is posted to the event thread and reads InstanceID when it
-                    // runs there, so the id it sees depends on whether base.SetID below has
-                    // already run by then.
+                    string oldID = InstanceID;
+                    // Unregistration is posted to the event thread and uses the id captured
+                    // before base.SetID below replaces it.
                     FSEventManager.Send((FSEventManager.Object obj) =>
                     {
-                        previewManager.UnregisterContentStatusListener(this, InstanceID);
-                        WebAppCommon.GetInstance().UnregisterListenerByStoreId(InstanceID, this);
-                        AppSyncManager.GetInstance().UnregisterAppSyncListener(InstanceID, this);
+                        previewManager.UnregisterContentStatusListener(this, oldID);
+                        WebAppCommon.GetInstance().UnregisterListenerByStoreId(oldID, this);
+                        AppSyncManager.GetInstance().UnregisterAppSyncListener(oldID, this);
                     });
                 }
             }
