@@ -14,11 +14,10 @@ internal class CompWebAppRow : Component, IContentStatusListener, IAppSync, ICha
 {
     public static readonly string CLASS_ID = "d/webapp.row";
     /// <summary>
-    /// This flag is static, so it is shared by every web app row. Once one row sets it,
-    /// NeedToDelayUpdate returns true for all rows until a PUSH_INSTALL event or any row's OnExit
-    /// clears it.
+    /// This flag belongs to each web app row. Once a row sets it, NeedToDelayUpdate returns true
+    /// for that row until a PUSH_INSTALL event or the row's OnExit clears it.
     /// </summary>
-    private static bool delayedUpdate = false;
+    private bool delayedUpdate = false;
 
     private PreviewManager pm = new PreviewManager();
 
@@ -181,8 +180,8 @@ internal class CompWebAppRow : Component, IContentStatusListener, IAppSync, ICha
         FSLogger.DebugC("OnExit:%s", InstanceID);
         base.OnExit();
 
-        // The static delay flag is cleared on exit as well, so a pending deferred reload is
-        // dropped for every row.
+        // The delay flag is cleared on exit as well, so this row's pending deferred reload is
+        // dropped.
         pm.UnregisterContentStatusListener(this, cache.packageName);
         Singleton<AppSyncManager>.GetInstance().UnregisterAppSyncListener(InstanceID, this);
         Singleton<WebAppCommon>.GetInstance().UnregisterListenerByStoreId(InstanceID, this);
@@ -198,15 +197,16 @@ internal class CompWebAppRow : Component, IContentStatusListener, IAppSync, ICha
     public override void SetID(string instanceID)
     {
         // When the row is re-pointed at a different store id, the listeners for the old id are
-        // removed on the event thread. this.InstanceID is read when that event runs, which is
-        // after base.SetID below has changed it.
+        // removed on the event thread. The old id is captured here, before base.SetID below
+        // changes it.
         if (!string.IsNullOrEmpty(this.InstanceID) && this.InstanceID != instanceID)
         {
+            var oldId = this.InstanceID;
             FSEventManager.Send<FSEventManager.Object>(
                 (o) => {
-                    Singleton<WebAppCommon>.GetInstance().UnregisterListenerByStoreId(this.InstanceID, this);
+                    Singleton<WebAppCommon>.GetInstance().UnregisterListenerByStoreId(oldId, this);
 
-                    Singleton<AppSyncManager>.GetInstance().UnregisterAppSyncListener(this.InstanceID, this);
+                    Singleton<AppSyncManager>.GetInstance().UnregisterAppSyncListener(oldId, this);
                 }
             );
         }
