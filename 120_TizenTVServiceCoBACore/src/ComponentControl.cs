@@ -363,6 +363,7 @@ namespace Tizen.TV.Service.CoBA.Core
                     return;
                 }
                 FSLogger.DebugC("GetItem:ids:%s1, %d1", ids.Length, m_component.ID);
+                ReplaceSection(ref ids);
                 if (listComponent.Count > 0)
                 {
                     List<Component> removeComponentList = new List<Component>();
@@ -643,7 +644,7 @@ namespace Tizen.TV.Service.CoBA.Core
                             // index forward to slot i, or push the current occupant of i to its
                             // own target slot moveId. Whichever moves the shorter distance is
                             // used.
-                            if (Math.Abs(i - index) > Math.Abs(moveId - i))
+                            if (Math.Abs(i - index) <= Math.Abs(moveId - i))
                             {
                                 comp2move = listComponent[index];
                                 listComponent.RemoveAt(index);
@@ -672,6 +673,8 @@ namespace Tizen.TV.Service.CoBA.Core
                                 {
                                     nextNode = listComponent[moveId - 1].Node;
                                 }
+                                // Slot i now holds another entry, so it is examined again.
+                                i--;
                             }
                             // Virtual components are reordered only in listComponent; they have no
                             // node to move through the BPI.

@@ -187,6 +187,36 @@ namespace Tests.P120
             Assert.Equal(engine.ComponentPackage, manager.Module("p120.CompP120Ext").packageId);
             Assert.False(manager.AvailableClassID("p120.CompP120Other"));
         }
+
+        private sealed class Row : Component
+        {
+            public string[] Items;
+
+            private sealed class Cache : ComponentCache
+            {
+                private readonly Row row;
+                public Cache(Row row) : base(row) { this.row = row; }
+                public override bool GetItems(out string[] items) { items = row.Items; return true; }
+            }
+
+            public Row() : base(null, "p120.row", null)
+            {
+                m_control = new ComponentControl(this, new Cache(this));
+            }
+        }
+
+        [Fact]
+        public void ReloadPutsTheChildrenInTheListsNewOrder()
+        {
+            BPIFactory.SetInstance(new TreePresentation());
+            var row = new Row { LoadDepth = 1, Items = new[] { "p120.o@d", "p120.o@b", "p120.o@c", "p120.o@a" } };
+            row.m_control.Load(1);
+
+            row.Items = new[] { "p120.o@a", "p120.o@b", "p120.o@c", "p120.o@d" };
+            row.m_control.Load(1);
+
+            Assert.Equal(row.Items, row.ChildAll().Select(c => c.ID));
+        }
     }
 }
 
