@@ -145,7 +145,10 @@ namespace Tizen.TV.Service.CoBA.Core
                                     continue;   // skip if denied
                                 }
                             }
-                            listPackage.Add(info.PackageId);
+                            lock (listPackage)
+                            {
+                                listPackage.Add(info.PackageId);
+                            }
                             loadedListApp.Add(info.PackageId);
                         }
 
@@ -157,7 +160,10 @@ namespace Tizen.TV.Service.CoBA.Core
 
                         // loading
                         object compCountLock = new object();
-                        compLoadingCount = listPackage.Count();
+                        lock (listPackage)
+                        {
+                            compLoadingCount = listPackage.Count();
+                        }
                         FSLogger.ErrorC("Loading {0} CoBA Components", compLoadingCount);
                         while (true)
                         {
@@ -754,6 +760,7 @@ namespace Tizen.TV.Service.CoBA.Core
         void ArrangeOrder()
         {
             using (new CheckTime("ArrangeOrder", "ArrangeOrder"))
+            lock (listPackage)
             {
                 if (listOrder != null)
                 {
