@@ -106,9 +106,9 @@ namespace Tizen.TV.Service.CoBA.Core
                 }
                 Component comp = null;
 
-                // Drains the list; the inner loop leaves only when the list is empty, then waits
-                // on the semaphore again.
-                while (true)
+                // Drains the list; the inner loop leaves when the list is empty or escape is set,
+                // then waits on the semaphore again.
+                while (!escape)
                 {
                     lock (this)
                     {
