@@ -276,7 +276,7 @@ namespace Tizen.TV.Service.CoBA.Core
 
                     // Only visible media entries that have at least one child count as groups, and
                     // their IDs define the group order.
-                    foreach (Component item in media)
+                    foreach (Component item in media ?? new List<Component>())
                     {
                         List<Component> childs = item.ChildAll();
 
@@ -286,7 +286,7 @@ namespace Tizen.TV.Service.CoBA.Core
                         }
                     }
 
-                    groupCount = appList?.Count ?? -1;
+                    groupCount = media == null ? -1 : appList.Count;
                     FSLogger.DebugC("groupCount(from media child): %d1", groupCount);
                 }
                 
