@@ -193,7 +193,16 @@ namespace Tizen.TV.Service.CoBA.Core
                 String preview = pm.Data(removeTitle);
                 if (preview != null)
                 {
-                    JObject data = JObject.Parse(preview);
+                    JObject data = null;
+                    try
+                    {
+                        data = JObject.Parse(preview);
+                    }
+                    catch (Exception e)
+                    {
+                        FSLogger.Exception(e);
+                        return;
+                    }
 
                     // get web title from preview data
                     string[] titles = { "title" };
