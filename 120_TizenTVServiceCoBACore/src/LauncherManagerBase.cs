@@ -41,7 +41,7 @@ namespace Tizen.TV.Service.CoBA.Core
 
         public virtual bool IsExist(string id)
         {
-            return (bool)this.currentList?.Components().Contains(id);
+            return this.currentList?.Components().Contains(id) ?? false;
         }
 
         public virtual List<string> GetCurrentList()
@@ -291,7 +291,7 @@ namespace Tizen.TV.Service.CoBA.Core
             LauncherListChangedEventArgs args = new LauncherListChangedEventArgs();
             // Each listener gets a snapshot of the list, so later edits do not change the args of
             // events that are still queued.
-            args.CurrentList = new List<string>(this.currentList?.Components());
+            args.CurrentList = new List<string>(this.currentList?.Components() ?? new List<string>());
             args.move = move;
             args.type = type;
             args.id = id;
