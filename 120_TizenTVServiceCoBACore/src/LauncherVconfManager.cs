@@ -170,7 +170,7 @@ namespace Tizen.TV.Service.CoBA.Core
                                 // The category name is passed in the key slot of
                                 // NotifyCategoryRemoved. Listeners receive (category, last value)
                                 // for each of its keys.
-                                this.NotifyCategoryRemoved(category, vconfValue[key]);
+                                this.NotifyCategoryRemoved(category, vconfValue.TryGetValue(key, out string lastValue) ? lastValue : "");
                                 // Each key is cleared in config before the category is removed.
                                 // RemoveLauncherVconf then sends the empty value to listeners once
                                 // more.
