@@ -83,7 +83,18 @@ namespace Tizen.TV.Service.CoBA.Core.Manager
             if (isNewEvent)
             {
                 FSLogger.DebugC("IEventSubscriber Subscribe [%s1]", 9999999L, 9999999L, 9999999L, 9999999L, 9999999L, FSLogger.GetEnumName(eventType));
-                SubscribeEvent(eventType);
+                try
+                {
+                    SubscribeEvent(eventType);
+                }
+                catch
+                {
+                    lock (hybridcastEventListenerList)
+                    {
+                        hybridcastEventListenerList.Remove(eventType);
+                    }
+                    throw;
+                }
             }
         }
 
