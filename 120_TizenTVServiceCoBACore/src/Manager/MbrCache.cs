@@ -119,8 +119,12 @@ namespace Tizen.TV.Service.CoBA.Core.Manager
                 {
                     Dictionary<SourceType, List<MbrCacheEntry>> newdata = new Dictionary<SourceType, List<MbrCacheEntry>>();
                     LibMbr.ActivityInfo info = GetMbrActivityInfo();
-                    // A null result, from a timeout or a failure, still replaces the cache with an
-                    // empty dictionary and saves it.
+                    // A null result, from a timeout or a failure, keeps the previous cache and
+                    // skips Save.
+                    if (info == null)
+                    {
+                        return;
+                    }
                     if (info != null)
                     {
                         foreach (LibMbr.ActivityInfoUnit infoUnit in info.activityInfoUnit)
