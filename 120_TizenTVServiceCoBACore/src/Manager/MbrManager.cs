@@ -319,9 +319,8 @@ namespace Tizen.TV.Service.CoBA.Core.Manager
                     }
                 }
 
-                // With no uuid or source type, the secondary profile is queried. A return of 1
-                // counts as a match against the requested source; the source it reports is not
-                // compared.
+                // With no uuid or source type, the secondary profile is queried. On a return of 1
+                // the source it reports is parsed by name and compared with the requested source.
                 if (string.IsNullOrEmpty(srcType) || string.IsNullOrEmpty(uuid))
                 {
                     // SECONDARY SOURCE
@@ -344,7 +343,7 @@ namespace Tizen.TV.Service.CoBA.Core.Manager
                     }
                     else
                     {
-                        curSource = source;
+                        curSource = (SourceType)Enum.Parse(typeof(SourceType), tvsSource.ToString().Replace("SOURCE_TYPE_", ""), true);
                     }
                 }
                 else if (srcType == "TV-SERVICE")
