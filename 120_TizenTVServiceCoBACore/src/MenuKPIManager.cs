@@ -206,8 +206,7 @@ namespace Tizen.TV.Service.CoBA.Core
                     // currentState.
                     if (currentState == "partial" && changedValue == "full")
                     {
-                        reason = "hotkey";
-                        Send<FSEventManager.Object>(o => { HideMenu(lastFocusedLauncherComp); }, null, Priority.Normal);
+                        Send<FSEventManager.Object>(o => { HideMenu(lastFocusedLauncherComp); reason = "hotkey"; }, null, Priority.Normal);
                     }
                     else if (currentState == "full" && changedValue == "partial")
                     {
