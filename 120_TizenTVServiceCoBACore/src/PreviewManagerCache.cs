@@ -91,6 +91,7 @@ namespace Tizen.TV.Service.CoBA.Core
                 if (parent != null && listItem.ContainsKey(parent))
                 {
                     listItem[parent].childs.Add(id);
+                    AddParent(id, parent);
                 }
             }
         }
