@@ -192,7 +192,20 @@ namespace Tizen.TV.Service.CoBA.Core
             else
             {
               // Each listed child is re-parented to id. A child that belonged to another parent
-              // keeps its id in that parent's list.
+              // is dropped from that parent's list.
+              if (!string.IsNullOrEmpty(childEntry.Parent) && childEntry.Parent != id)
+              {
+                Entry oldParent = GetData(childEntry.Parent);
+                if (oldParent != null && !string.IsNullOrEmpty(oldParent.Childs))
+                {
+                  List<string> oldChilds = new List<string>(oldParent.Childs.Split(','));
+                  if (oldChilds.RemoveAll(c => c == child) > 0)
+                  {
+                    oldParent.Childs = string.Join(",", oldChilds);
+                    InsertDB(oldParent);
+                  }
+                }
+              }
               childEntry.Parent = id;
             }
             if (string.IsNullOrEmpty(usedChilds))
