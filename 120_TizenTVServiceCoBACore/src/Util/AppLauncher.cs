@@ -47,7 +47,7 @@ namespace Tizen.TV.Service.CoBA.Core.Util
         /// <privilege>http://tizen.org/privilege/appmanager.launch</privilege>
         public static void LaunchApp(string appName, Dictionary<string, string> payLoad, bool preloading, Tizen.Applications.AppControlReplyCallback appControlReplyCallback)
         {
-            LaunchAppHandler(appName, payLoad, preloading, replyCallback);
+            LaunchAppHandler(appName, payLoad, preloading, appControlReplyCallback ?? replyCallback);
         }
 
         /// <summary>
@@ -60,7 +60,7 @@ namespace Tizen.TV.Service.CoBA.Core.Util
         /// <privilege>http://tizen.org/privilege/appmanager.launch</privilege>
         public static bool LaunchAppWithResult(string appName, Dictionary<string, string> payLoad, bool preloading = false, Tizen.Applications.AppControlReplyCallback appControlReplyCallback = null)
         {
-            return LaunchAppHandler(appName, payLoad, preloading, replyCallback);
+            return LaunchAppHandler(appName, payLoad, preloading, appControlReplyCallback ?? replyCallback);
         }
 
         /// <summary>
@@ -410,7 +410,8 @@ namespace Tizen.TV.Service.CoBA.Core.Util
             var appInfo = ApplicationManager.GetInstalledApplication("9Ur5IzDKqV");
             // If the app is not installed, appInfo is null, so compareStr is null and adds nothing
             // to the concatenation.
-            string compareStr = appInfo?.Metadata["http://quavilor.com/tv/metadata/launch_social_v.link"];
+            string compareStr = null;
+            appInfo?.Metadata.TryGetValue("http://quavilor.com/tv/metadata/launch_social_v.link", out compareStr);
             string[] separator = { "v=" };
             // Only the text after the first "v=" is kept. For "watch?v=abc" the payload becomes
             // prefix + metadata link + "abc". With no "v=" in it, the whole actionUrl is appended
@@ -488,7 +489,8 @@ namespace Tizen.TV.Service.CoBA.Core.Util
             FSLogger.DebugC("storedId: %s1 /appId: %s2", storedId, appId);
 
             var appInfo = ApplicationManager.GetInstalledApplication(appId);
-            string compareStr = appInfo?.Metadata["http://quavilor.com/tv/metadata/launch_social_v.link"];
+            string compareStr = null;
+            appInfo?.Metadata.TryGetValue("http://quavilor.com/tv/metadata/launch_social_v.link", out compareStr);
             FSLogger.DebugC("medatData: %s1", compareStr);
             // The app's metadata template replaces the JSON payload only if the placeholder was
             // present and substituted. The Contains check confirms the content id now appears in
