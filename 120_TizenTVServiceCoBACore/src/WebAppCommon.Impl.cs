@@ -1062,8 +1062,11 @@ namespace Tizen.TV.Service.CoBA.Core
                         FSLogger.DebugC("ApplicationId: %s1 /storedId: %s2", info?.ApplicationId, storedId);
                         FSLogger.DebugC("PackageName:%s1", info?.PackageId);
 
-                        // If storedId is still null, UpdateCache drops it, but the method still
-                        // returns true.
+                        // A null or empty storedId means no store id was found.
+                        if (string.IsNullOrEmpty(storedId))
+                        {
+                            return false;
+                        }
                         UpdateCache(packageName, storedId);
                     }
                     catch (Exception)
@@ -1308,7 +1311,11 @@ namespace Tizen.TV.Service.CoBA.Core
                     FSLogger.DebugC("stored id [%s1]", storedId);
                     ApplicationInfo applicationInfo = GetInstalledApplicationByStoreId(storedId);
 
-                    // A null application info still returns true with applicationId unchanged.
+                    if (applicationInfo == null)
+                    {
+                        FSLogger.ErrorC("stored id %s1's GetInstalledApplicationByStoreId is null ", storedId);
+                        return false;
+                    }
                     if (applicationInfo != null)
                     {
                         applicationId = applicationInfo.ApplicationId;
