@@ -26,6 +26,8 @@ namespace Tizen.TV.Service.CoBA.Core
 
         private List<string> loadedId = new List<string>();
 
+        private readonly object loadLock = new object();
+
         private WidgetLoader()
         {
             using (new CheckTime("WidgetLoader Start"))
@@ -63,7 +65,11 @@ namespace Tizen.TV.Service.CoBA.Core
                     {
                         if (info.Metadata.TryGetValue(FS_WIDGET_NAME_METADATA_KEY, out string value))
                         {
-                            LoadWidget(info.PackageId, value);
+                            lock (loadLock)
+                            {
+                                if (!loadedId.Contains(info.PackageId))
+                                    LoadWidget(info.PackageId, value);
+                            }
                         }
                         else
                         {
@@ -113,8 +119,11 @@ namespace Tizen.TV.Service.CoBA.Core
                         {
                             // Skips packages already loaded, e.g. by the startup scan or an
                             // earlier update event for the same package.
-                            if (!loadedId.Contains(appInfo.PackageId))
-                                LoadWidget(appInfo.PackageId, widgetName);
+                            lock (loadLock)
+                            {
+                                if (!loadedId.Contains(appInfo.PackageId))
+                                    LoadWidget(appInfo.PackageId, widgetName);
+                            }
                         }
                         else
                         {
