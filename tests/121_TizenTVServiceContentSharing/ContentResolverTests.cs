@@ -6,6 +6,7 @@ using System.Linq;
 using System.Threading;
 using Tizen.Applications;
 using Tizen.TV.Service.ContentSharing;
+using Tizen.TV.Service.ContentSharing.Cache;
 using Tizen.TV.Service.ContentSharing.Resolver;
 using Xunit;
 
@@ -81,6 +82,21 @@ namespace Tests.P121
                 resolver.SetUserConfigurationInfo(new UserConfigurationInfo { ContentProviderID = "example.none" });
                 Assert.Throws<InvalidOperationException>(() => resolver.Query(new SqlQuery { Uri = new Uri("file://" + dir), ContentInfoKeyList = new[] { "Filename" }.ToList() }));
             }
+        }
+
+        [Fact]
+        public void Cache_RestartedWithAStoredFile_CountsItOnce()
+        {
+            string meta = Path.Combine(dir, "meta"), file = Path.Combine(dir, "media", "clip.mp4");
+            var first = new LRUCache(meta, false);
+            first.EvictNode(CacheStrategy.NodeType.Default, CacheConfiguration.MinCacheSize);
+            Assert.True(first.Set("thumbnail", "clip", file));
+
+            // A restarted cache stores the same file again while it restores its index.
+            var restarted = new LRUCache(meta, false);
+            Assert.True(restarted.Set("thumbnail", "clip", file));
+            Thread.Sleep(300);
+            Assert.Equal(5, restarted.CurrentCacheSize[CacheStrategy.NodeType.Default]);
         }
 
         [Fact]

@@ -27,6 +27,11 @@ namespace Tizen.TV.Service.ContentSharing.Cache
         private LinkedList<string> LRUList { get; set; } = new LinkedList<string>();
 
         /// <summary>
+        /// Background restoration of the index
+        /// </summary>
+        private Task restoreTask;
+
+        /// <summary>
         /// LRUCache constructor
         /// </summary>
         /// <param name="cacheMetaPath">Cache metadata path</param>
@@ -39,8 +44,9 @@ namespace Tizen.TV.Service.ContentSharing.Cache
             Strategy = CacheStrategyType.LRU;
 
             // Restoration runs on a pool thread so construction returns at once. It takes the same
-            // lock as Get and Set, so until it runs those calls see an empty index.
-            Task.Run(() =>
+            // lock as Get and Set; Set and the public EvictNode wait for it, while Get sees an
+            // empty index until it runs.
+            restoreTask = Task.Run(() =>
             {
                 // Runs before the restore, which scans this directory with Directory.GetFiles;
                 // that call throws if the directory does not exist.
@@ -131,6 +137,7 @@ namespace Tizen.TV.Service.ContentSharing.Cache
         {
             bool isSuccess = false;
             FSLogger.Info("[CoSS] Set: [" + type + "|" + key + "|" + value + "]");
+            Task.WaitAny(restoreTask);
 
             lock (this)
             {
@@ -206,6 +213,7 @@ namespace Tizen.TV.Service.ContentSharing.Cache
         {
             // Public entry point that takes the lock. The private overload assumes the caller
             // already holds it.
+            Task.WaitAny(restoreTask);
             lock (this)
             {
                 EvictLRUNode(type, evictSize);
@@ -360,7 +368,7 @@ namespace Tizen.TV.Service.ContentSharing.Cache
         private void EvictLRUNode(NodeType type, long evictSize)
         {
             // Finds LRU node
-            string victim = LRUList.First();
+            string victim = LRUList.FirstOrDefault();
             // Counts keys that were passed over because they still hold entries of other node
             // types. Those keys stay in the list, so the next victim is the element after them.
             int index = 0;
@@ -368,6 +376,10 @@ namespace Tizen.TV.Service.ContentSharing.Cache
             // Evicts least recently used nodes until it is enough to cover the required size or it reaches the end of LRU list
             while ((MaxCacheSize[type] - CurrentCacheSize[type]) < evictSize)
             {
+                if (victim == null)
+                {
+                    break;
+                }
                 // Loops while the free space for this type is below evictSize. For example, max
                 // 1000, current 950 and evictSize 100 leave 50 free, so LRU entries of this type
                 // go until at least 100 are free.
@@ -409,7 +421,7 @@ namespace Tizen.TV.Service.ContentSharing.Cache
                     }
 
                     // Selects new LRU node
-                    victim = LRUList.ElementAt(index);
+                    victim = LRUList.ElementAtOrDefault(index);
                 }
                 catch (Exception e)
                 {
@@ -474,17 +486,22 @@ namespace Tizen.TV.Service.ContentSharing.Cache
                                     // Size is read from the file on disk and the timestamp from
                                     // the metadata. NodeType is not copied, but the LocalPath
                                     // setter may set Temporary.
-                                    CacheList[nodeInfo.Key].Add(new NodeInfo()
+                                    NodeInfo restored = new NodeInfo()
                                     {
                                         CacheType = nodeInfo.CacheType,
                                         Key = nodeInfo.Key,
                                         LocalPath = nodeInfo.LocalPath,
                                         Size = fileInfo.Length,
                                         Timestamp = nodeInfo.Timestamp
-                                    });
+                                    };
+                                    if (restored.LocalPath.StartsWith(CacheConfiguration.TempCachePath))
+                                    {
+                                        restored.NodeType = NodeType.Temporary;
+                                    }
+                                    CacheList[nodeInfo.Key].Add(restored);
 
-                                    // Every restored file's size is added to the Default counter.
-                                    CurrentCacheSize[NodeType.Default] += fileInfo.Length;
+                                    // Every restored file's size is added to its node type's counter.
+                                    CurrentCacheSize[restored.NodeType] += fileInfo.Length;
                                 }
                                 else
                                 {
