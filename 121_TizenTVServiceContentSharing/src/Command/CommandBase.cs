@@ -166,7 +166,7 @@ namespace Tizen.TV.Service.ContentSharing.Command
                     // reach 0.
                     subRequestBitmasking = (int)(Math.Pow(2, e.TotalSubRequests) - 1);
                 }
-                subRequestBitmasking = subRequestBitmasking ^ (1 << (e.TotalSubRequests - 1));
+                subRequestBitmasking = subRequestBitmasking & (subRequestBitmasking - 1);
                 FSLogger.Info($"[CoSS] Remains: {Convert.ToString(subRequestBitmasking.Value, 2)}");
             }
             // A count of zero or one finishes on the first result.
