@@ -98,6 +98,7 @@ namespace Tizen.TV.Service.ContentSharing.Command
                     {
                         Listener = info.Listener,
                         Provider = targetProvider,
+                        SessionID = info.SessionID,
                         RequestInfo = info.RequestInfo,
                         ConfigInfo = sql.TargetUserConfigurationInfo,
                         Sql = info.Sql
