@@ -54,7 +54,7 @@ ResponsePool()
 
         // The monitor thread is started in the constructor and keeps running, since working is
         // never set to false.
-        new Thread(MonitorExpiredResponseInfo).Start();
+        new Thread(MonitorExpiredResponseInfo) { IsBackground = true }.Start();
    }
 
    ~
