@@ -25,7 +25,7 @@ namespace Tizen.TV.Service.ContentSharing.Common
                 {
                     string jsonStr = null;
                     FileInfo jsonFileInfo = new FileInfo(filepath);
-                    using (FileStream fileStream = jsonFileInfo.Open(FileMode.Open))
+                    using (FileStream fileStream = jsonFileInfo.Open(FileMode.Open, FileAccess.Read))
                     {
                         using (StreamReader reader = new StreamReader(fileStream))
                         {
