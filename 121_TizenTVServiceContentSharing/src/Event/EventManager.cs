@@ -131,7 +131,7 @@ listenerList = new List<IContentProvider>();
       {
          if (listeners.ContainsKey(eventType))
          {
-            listenerList = listeners[eventType];
+            listenerList = new List<IContentProvider>(listeners[eventType]);
          }
       }
 
