@@ -59,7 +59,7 @@ namespace Tizen.TV.Service.ContentSharing.Provider
         {
             // Rebuilds the cache from scratch, so providers no longer in cpvm are dropped from the
             // file.
-            dic = new Dictionary<string, Object>();
+            Dictionary<string, Object> next = new Dictionary<string, Object>();
             // Locks the same dictionary object that CheckVersion locks, so the two never walk it
             // at the same time.
             lock(cpvm.hashs)
@@ -70,8 +70,12 @@ namespace Tizen.TV.Service.ContentSharing.Provider
                     obj.cpID = cp.Key;
                     obj.version = cp.Value.version;
                     obj.packageID = cp.Value.packageId;
-                    dic.Add(obj.cpID, obj);
+                    next.Add(obj.cpID, obj);
                 }
+            }
+            lock(this)
+            {
+                dic = next;
             }
             // A write failure is only logged, so the file can lag behind dic until the next
             // successful Save.
