@@ -96,6 +96,10 @@ namespace Tizen.TV.Service.IoT.Client
             lock (Sync)
             {
                 ClientService.InitClient();
+                if (Instance == null)
+                {
+                    Instance = new InstanceManager();
+                }
                 // The subscription uses the EventCB field instead of a fresh delegate. The field
                 // keeps the callback alive while native code holds it, and the same reference is
                 // given back when unsubscribing.
@@ -113,6 +117,7 @@ namespace Tizen.TV.Service.IoT.Client
                 // After this, Instance is null, and the find methods and Modes throw
                 // NullReferenceException until a new instance is assigned.
                 Instance = null;
+                IsInitialized = false;
             }
             Log.Info(Constant.tag, "Deinit of Client objectsss!!!");
         }
