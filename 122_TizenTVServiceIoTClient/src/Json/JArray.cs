@@ -2,6 +2,7 @@ using System;
 using System.Text;
 using System.Collections.Generic;
 using System.Text.Json;
+using System.Text.Encodings.Web;
 using System.Collections;
 
 namespace Tizen.TV.Service.IoT.Client.Json
@@ -40,7 +41,7 @@ namespace Tizen.TV.Service.IoT.Client.Json
             var options = new JsonDocumentOptions {AllowTrailingCommas = true};
             JArray obj = null;
 
-            using (JsonDocument doc = JsonDocument.Parse(json.Replace("True", "true").Replace("False", "false"), options))
+            using (JsonDocument doc = JsonDocument.Parse(LowerBoolLiterals(json), options))
             {
                 // A non-array root throws here.
                 if(doc.RootElement.ValueKind != JsonValueKind.Array)
@@ -51,6 +52,25 @@ namespace Tizen.TV.Service.IoT.Client.Json
                 obj = Json.Util.Build(doc.RootElement) as JArray;
             }
             return obj;
+        }
+
+        private static string LowerBoolLiterals(string json)
+        {
+            var sb = new StringBuilder(json);
+            bool inString = false;
+            for (int i = 0; i < sb.Length; i++)
+            {
+                char c = sb[i];
+                if (inString)
+                {
+                    if (c == '\\') i++;
+                    else if (c == '"') inString = false;
+                }
+                else if (c == '"') inString = true;
+                else if (string.CompareOrdinal(json, i, "True", 0, 4) == 0) sb[i] = 't';
+                else if (string.CompareOrdinal(json, i, "False", 0, 5) == 0) sb[i] = 'f';
+            }
+            return sb.ToString();
         }
 
         /// <summary>
@@ -188,7 +208,7 @@ namespace Tizen.TV.Service.IoT.Client.Json
                     builder.Append(item.ToString() + ",");
                 } else {
                     if(item.Type == JTokenType.String) {
-                        builder.Append("\"" + item.ToString() + "\",");
+                        builder.Append("\"" + JsonEncodedText.Encode((string)item.Value ?? String.Empty, JavaScriptEncoder.UnsafeRelaxedJsonEscaping).ToString() + "\",");
                     } else {
                         builder.Append(item.ToString() + ",");
                     }
