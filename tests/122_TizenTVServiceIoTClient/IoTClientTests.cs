@@ -44,5 +44,18 @@ namespace Tests.P122
                 ClientFactory.Destroy(client);
             }
         }
+
+        // The client's JSON text reads back as written: quotes, a backslash and a capitalised True inside strings.
+        [Fact]
+        public void JsonStringsReadBackAsWritten()
+        {
+            const string name = "True \"Blue\" C:\\TV";
+            var json = new Tizen.TV.Service.IoT.Client.Json.JObject();
+            json.Add("Name", name);
+            json.Add("Names", new Tizen.TV.Service.IoT.Client.Json.JArray { name });
+            var read = Tizen.TV.Service.IoT.Client.Json.JObject.Parse(json.ToString());
+            Assert.Equal(name, read["Name"].Value);
+            Assert.Equal(name, read["Names"][0].Value);
+        }
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Text;
 using System.Collections.Generic;
 using System.Text.Json;
+using System.Text.Encodings.Web;
 
 namespace Tizen.TV.Service.IoT.Client.Json
 {
@@ -47,8 +48,8 @@ namespace Tizen.TV.Service.IoT.Client.Json
         {
             var options = new JsonDocumentOptions {AllowTrailingCommas = true};
             JObject obj = null;
-            // The same True/False rewrite as JToken.ReadFrom is applied here.
-            using (JsonDocument doc = JsonDocument.Parse(json.Replace("True", "true").Replace("False", "false") , options))
+            // A True/False rewrite like JToken.ReadFrom's is applied here, outside string literals.
+            using (JsonDocument doc = JsonDocument.Parse(LowerBooleans(json) , options))
             {
                 // An array or scalar root throws here instead of returning null.
                 if(doc.RootElement.ValueKind != JsonValueKind.Object)
@@ -59,6 +60,26 @@ namespace Tizen.TV.Service.IoT.Client.Json
                 obj = Json.Util.Build(doc.RootElement) as JObject;
             }
             return obj;
+        }
+
+        internal static string LowerBooleans(string json)
+        {
+            StringBuilder sb = new StringBuilder(json.Length);
+            bool inString = false;
+            for (int i = 0; i < json.Length; i++) {
+                char c = json[i];
+                if (inString) {
+                    if (c == '\\' && i + 1 < json.Length) { sb.Append(c).Append(json[++i]); continue; }
+                    if (c == '"') inString = false;
+                } else if (c == '"') {
+                    inString = true;
+                } else if ((c == 'T' && String.CompareOrdinal(json, i + 1, "rue", 0, 3) == 0) ||
+                           (c == 'F' && String.CompareOrdinal(json, i + 1, "alse", 0, 4) == 0)) {
+                    c = Char.ToLowerInvariant(c);
+                }
+                sb.Append(c);
+            }
+            return sb.ToString();
         }
 
         /// <summary>
@@ -207,15 +228,16 @@ namespace Tizen.TV.Service.IoT.Client.Json
                 {
                     // Nested objects and arrays produce their own brackets and quotes. Only string
                     // scalars get quotes around them here.
+                    string key = JsonEncodedText.Encode(kvp.Key, JavaScriptEncoder.UnsafeRelaxedJsonEscaping).ToString();
                     if (kvp.Value is JObject) {
-                        builder.Append("\"" + kvp.Key + "\":" + kvp.Value.ToString() + ",");
+                        builder.Append("\"" + key + "\":" + kvp.Value.ToString() + ",");
                     } else if (kvp.Value is JArray){
-                        builder.Append ("\"" + kvp.Key + "\":" + kvp.Value.ToString() + ",");
+                        builder.Append ("\"" + key + "\":" + kvp.Value.ToString() + ",");
                     } else {
                         if (kvp.Value.Type == JTokenType.String) {
-                            builder.Append("\"" + kvp.Key + "\":\"" + kvp.Value.ToString() + "\",");
+                            builder.Append("\"" + key + "\":\"" + JsonEncodedText.Encode((string)kvp.Value.Value ?? String.Empty, JavaScriptEncoder.UnsafeRelaxedJsonEscaping).ToString() + "\",");
                         } else {
-                            builder.Append("\"" + kvp.Key + "\":" + kvp.Value.ToString() + ",");
+                            builder.Append("\"" + key + "\":" + kvp.Value.ToString() + ",");
                         }
                     }
                 }

@@ -69,9 +69,9 @@ namespace Tizen.TV.Service.IoT.Client.Json
                 // The whole stream is read into memory before parsing.
                 string res = reader.Reader.ReadToEnd();
                 var options = new JsonDocumentOptions {AllowTrailingCommas = true};
-                // Capitalized True and False are rewritten to JSON literals before parsing. The
-                // replacement is plain text, so it also applies inside string values.
-                using (JsonDocument doc = JsonDocument.Parse(@res.Replace("True", "true").Replace("False", "false"), options))
+                // Capitalized True and False are rewritten to JSON literals before parsing, outside
+                // string values.
+                using (JsonDocument doc = JsonDocument.Parse(JObject.LowerBooleans(@res), options))
                 {
                     // A root that is not an object yields null, because of the "as" cast.
                     return Json.Util.Build(doc.RootElement) as JObject;
