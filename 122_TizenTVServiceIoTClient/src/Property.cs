@@ -197,8 +197,8 @@ namespace Tizen.TV.Service.IoT.Client
 
         /// <summary>
         /// Writes value as a typed JSON "Value". Any mismatch with Type throws a FormatException,
-        /// which callers do not catch. Array and object types must hold JSON array text, e.g.
-        /// "[1,2]".
+        /// which callers do not catch. Array types must hold JSON array text, e.g. "[1,2]"; the
+        /// object type JSON object text.
         /// </summary>
         private void AddValue(JObject objectJson, string value)
         {
@@ -222,6 +222,9 @@ namespace Tizen.TV.Service.IoT.Client
                     objectJson.Add("Value", double.Parse(value, CultureInfo.InvariantCulture));
                     break;
                 case PropertyType.Object:
+                        JToken objectValue = OpenBuildToken(value);
+                        objectJson.Add("Value", objectValue);
+                    break;
                 case PropertyType.DoubleArray:
                 case PropertyType.BooleanArray:
                 case PropertyType.IntegerArray:
@@ -338,6 +341,21 @@ namespace Tizen.TV.Service.IoT.Client
                 Log.Warn(Constant.tag, e.Message);
             }
         }
+        private JToken OpenBuildToken(string placeJson)
+        {
+            try
+            {
+                using (JsonTextReader reader = new JsonTextReader(new global::System.IO.StringReader(placeJson)))
+                {
+                    return JToken.ReadFrom(reader);
+                }
+            }
+            catch (JsonException e)
+            {
+                throw new ClientException("open error: " + placeJson, e);
+            }
+        }
+
         /// <summary>
         /// The root must be a JSON array. A root that is not an array throws InvalidCastException
         /// instead of ClientException.
