@@ -625,6 +625,10 @@ namespace Tizen.TV.Service.IoT.Client
                             Log.Error(Constant.tag, "*************** SmartThingsClient Disconnect FAILED!");
                         }
                     }
+                    else if (agentConnectType == ConnectionType.CONNECTING)
+                    {
+                        HandleAgentDisconnection();
+                    }
 
                 }
             }
