@@ -32,15 +32,11 @@ namespace Tizen.TV.Service.IoT.Client
         }
 
         /// <summary>
-        /// The enumerator is taken under the lock. Iteration itself runs after the lock is
-        /// released.
+        /// Walks a copy taken under the lock, as the generic enumerator does.
         /// </summary>
         IEnumerator IEnumerable.GetEnumerator()
         {
-            lock (Sync)
-            {
-                return InternalList.GetEnumerator();
-            }
+            return GetEnumerator();
         }
 
         /// <summary>
@@ -49,10 +45,10 @@ namespace Tizen.TV.Service.IoT.Client
         /// <returns></returns>
         public IEnumerator<T> GetEnumerator()
         {
-            // The lock covers only creating the enumerator, not the later MoveNext calls on it.
+            // The lock covers copying the list; the later MoveNext calls walk that copy.
             lock (Sync)
             {
-                return InternalList.GetEnumerator();
+                return new List<T>(InternalList).GetEnumerator();
             }
         }
 
