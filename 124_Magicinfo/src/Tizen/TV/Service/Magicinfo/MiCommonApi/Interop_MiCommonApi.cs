@@ -335,5 +335,7 @@ namespace Tizen.TV.Service.Magicinfo.MiCommonApi
         public int tm_wday;        // days since Sunday - [0, 6]                 
         public int tm_yday;        // days since January 1 - [0, 365]             
         public int tm_isdst;       // daylight savings time flag     
+        public IntPtr tm_gmtoff;   // seconds east of UTC, native long width
+        public IntPtr tm_zone;     // time zone abbreviation, native pointer
     }
 }
