@@ -45,6 +45,7 @@ namespace Tizen.TV.Service.Magicinfo.MiCommonApi
             }
             MISchGlobal sch_global = new MISchGlobal();
             sch_global.SetUnManagedPtr(sch_global_UnManagedPtr);
+            sch_global.owner_container = this;
 
             return sch_global;
         }
@@ -344,6 +345,7 @@ namespace Tizen.TV.Service.Magicinfo.MiCommonApi
     public class MISchGlobal
     {
         System.IntPtr MISchGlobal_Unmanaged_Ptr;
+        internal MIScheduleContainer owner_container;
         public List<MISchChannel> channel = new List<MISchChannel>();
 
         public MISchGlobal()
