@@ -43,7 +43,7 @@ namespace Tizen.TV.Service.ViewPlugin
         /// </summary>
         internal void Set(ViewPluginVersionManager vvm)
         {
-            dic = new Dictionary<string, Object>();
+            Dictionary<string, Object> ndic = new Dictionary<string, Object>();
             // Held while copying so a plugin registering meanwhile cannot break the enumeration.
             lock (vvm.hashs)
             {
@@ -53,8 +53,12 @@ namespace Tizen.TV.Service.ViewPlugin
                     eco.classId = kvp.Key;
                     eco.version = kvp.Value.version;
                     eco.packageId = kvp.Value.packageId;
-                    dic.Add(eco.classId, eco);
+                    ndic.Add(eco.classId, eco);
                 }
+            }
+            lock (this)
+            {
+                dic = ndic;
             }
             Save();
         }
