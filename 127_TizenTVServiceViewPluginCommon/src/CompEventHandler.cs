@@ -28,6 +28,7 @@ namespace Tizen.TV.Service.ViewPlugin.Common
             if (thread == null)
             {
                 thread = new Thread(unused => EventThread());
+                thread.IsBackground = true;
                 thread.Start();
             }
         }
@@ -39,7 +40,7 @@ namespace Tizen.TV.Service.ViewPlugin.Common
 
         /// <summary>
         /// Ends the thread; the singleton is never collected, so besides the finalizer the view
-        /// plugins' Finish calls it when the host quits (the thread would keep its process).
+        /// plugins' Finish calls it when the host quits.
         /// </summary>
         internal void Finish()
         {
