@@ -154,7 +154,8 @@ namespace Tizen.TV.Service.ViewPlugin.Common
 
             using (new CheckTime(string.Format("[{0}] {1}", socketEvent, bpAppID)))
             {
-                using (global::System.Net.Sockets.Socket socket = new global::System.Net.Sockets.Socket(global::System.Net.Sockets.AddressFamily.Unix, global::System.Net.Sockets.SocketType.Stream, global::System.Net.Sockets.ProtocolType.IP))
+                global::System.Net.Sockets.Socket socket = new global::System.Net.Sockets.Socket(global::System.Net.Sockets.AddressFamily.Unix, global::System.Net.Sockets.SocketType.Stream, global::System.Net.Sockets.ProtocolType.IP);
+                try
                 {
                     int retryCount = 0;
                     // A focus query gets a single connect attempt, while OnSelected gets up to 100
@@ -211,6 +212,8 @@ namespace Tizen.TV.Service.ViewPlugin.Common
                                 FSLogger.DebugC("[%d1/%d2] Retry. %s1", retryCount, maxCount, soe.SocketErrorCode);
 
                                 Thread.Sleep(100);
+                                socket.Close();
+                                socket = new global::System.Net.Sockets.Socket(global::System.Net.Sockets.AddressFamily.Unix, global::System.Net.Sockets.SocketType.Stream, global::System.Net.Sockets.ProtocolType.IP);
                             }
                             else
                             {
@@ -221,6 +224,10 @@ namespace Tizen.TV.Service.ViewPlugin.Common
                         retryCount++;
                     }
                     socket.Close();
+                }
+                finally
+                {
+                    socket.Dispose();
                 }
             }
             return ret;
@@ -236,6 +243,7 @@ namespace Tizen.TV.Service.ViewPlugin.Common
                 // bytes stay zero and are trimmed before JSON parsing. A parse failure returns
                 // false.
                 byte[] buffer = new byte[1024];
+                socket.ReceiveTimeout = 5000;
                 socket.Receive(buffer);
                 string response = Encoding.ASCII.GetString(buffer);
                 response = response.Trim('\0').Trim();
