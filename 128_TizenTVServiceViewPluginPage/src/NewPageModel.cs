@@ -608,12 +608,13 @@ namespace Tizen.TV.Service.ViewPlugin.Page
                     }
                 }
 
-                // When the socket call fails, runtimeFocus may remain null, and the database value
-                // from the parent's UI extension is used instead.
+                // When the socket call fails or gives an empty id, runtimeFocus is set to null, and
+                // the database value from the parent's UI extension is used instead.
                 if (!Singleton<SocketClient>.GetInstance().GetWantToFocusID("com.quavilor.tv.home.sidebar", out runtimeFocus)
                     || string.IsNullOrEmpty(runtimeFocus))
                 {
                     Vconf.GetInt("memory/eden/share_firstscreen_done", out int firstScreenDone);
+                    runtimeFocus = null;
                     FSLogger.ErrorC($"Failed to get runtimeFocus by socket. (share_firstscreen_done: {firstScreenDone})");
                 }
             }
