@@ -177,8 +177,8 @@ namespace Tizen.TV.Service.ViewPlugin.Page
         /// </summary>
         private void AddChild(Entity entity)
         {
-            // This throws if the root has no entry in entityMap yet.
-            foreach (Entity first_entity in entityMap[root])
+            // A root with no entry in entityMap yet has no children to check.
+            foreach (Entity first_entity in entityMap.GetOrDefault(root, null) ?? new List<Entity>())
             {
                 if (first_entity == entity)
                 {
