@@ -35,14 +35,18 @@ namespace Tizen.TV.Service.ViewPlugin.Page
         public void RegisterEvent(IViewListener listener)
         {
             FSLogger.Debug("register - " + (listener != null? listener.ToString() : null));
-            listListener.Add(listener);
+            lock (listListener) {
+                listListener.Add(listener);
+            }
         }
 
         public void UnregisterEvent(IViewListener listener)
         {
-            if (listListener.Contains(listener)) {
-                FSLogger.Debug("unregister - " + listener.ToString());
-                listListener.Remove(listener);
+            lock (listListener) {
+                if (listListener.Contains(listener)) {
+                    FSLogger.Debug("unregister - " + listener.ToString());
+                    listListener.Remove(listener);
+                }
 			} 
 		}
 
@@ -59,10 +63,10 @@ namespace Tizen.TV.Service.ViewPlugin.Page
         {
             using (new CheckTime(string.Format("SendViewEvent: {0}", e))) {
                 bool result = false;
-                // Register and Unregister do not take this lock, so changing the list while an
-                // event is being sent is not guarded here.
+                // Listeners are called on a copy of the list, so a listener may register or
+                // unregister from inside its own callback.
                 lock (listListener) {
-                    foreach (IViewListener listener in listListener) {
+                    foreach (IViewListener listener in listListener.ToArray()) {
                         result = listener.OnViewEvent(e, args);
                         if (result) {
                             break;
