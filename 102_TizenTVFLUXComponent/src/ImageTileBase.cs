@@ -51,8 +51,6 @@ namespace Tizen.TV.FLUX.Component
         });
 
         internal InnerLine innerLine;
-        internal int preWidth;
-        internal int preHeight;
         internal bool visibleMainInfoOnFocusedStateOnly = false;
         internal ImageTilePreset imageTilePreset = null;
         internal bool enableUIPlate = true;
@@ -125,8 +123,6 @@ namespace Tizen.TV.FLUX.Component
             {
                 return;
             }
-            preWidth = (int)SizeWidth;
-            preHeight = (int)SizeHeight;
 
             // The plate is resized only while it is attached. A detached plate gets its size in
             // AddCommonUIPlate just before it is added.
@@ -1613,7 +1609,6 @@ namespace Tizen.TV.FLUX.Component
             // tile that is never disposed explicitly stays subscribed to its main image.
             RegisterImageResourceReady();
             CreateCommonUIPlate();
-            preWidth = preHeight = 0;
             // The outline is created at construction only when high contrast is already on. Later
             // changes are handled in OnHighContrastChanged.
             if (AccessibilityManager.Instance.HighContrast)
