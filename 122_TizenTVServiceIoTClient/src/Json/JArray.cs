@@ -41,7 +41,7 @@ namespace Tizen.TV.Service.IoT.Client.Json
             var options = new JsonDocumentOptions {AllowTrailingCommas = true};
             JArray obj = null;
 
-            using (JsonDocument doc = JsonDocument.Parse(LowerBoolLiterals(json), options))
+            using (JsonDocument doc = JsonDocument.Parse(JObject.LowerBooleans(json), options))
             {
                 // A non-array root throws here.
                 if(doc.RootElement.ValueKind != JsonValueKind.Array)
@@ -52,25 +52,6 @@ namespace Tizen.TV.Service.IoT.Client.Json
                 obj = Json.Util.Build(doc.RootElement) as JArray;
             }
             return obj;
-        }
-
-        private static string LowerBoolLiterals(string json)
-        {
-            var sb = new StringBuilder(json);
-            bool inString = false;
-            for (int i = 0; i < sb.Length; i++)
-            {
-                char c = sb[i];
-                if (inString)
-                {
-                    if (c == '\\') i++;
-                    else if (c == '"') inString = false;
-                }
-                else if (c == '"') inString = true;
-                else if (string.CompareOrdinal(json, i, "True", 0, 4) == 0) sb[i] = 't';
-                else if (string.CompareOrdinal(json, i, "False", 0, 5) == 0) sb[i] = 'f';
-            }
-            return sb.ToString();
         }
 
         /// <summary>
