@@ -53,7 +53,7 @@ namespace Tizen.TV.Service.ViewPlugin.Page
 		/// </summary>
 		internal void Set(ViewPluginPageVersionManager vvm)
 		{
-			dic = new Dictionary<string, Object>();
+			var map = new Dictionary<string, Object>();
 
 			// Locked on the same map that Add and Remove lock, so the snapshot cannot change while
 			// it is copied.
@@ -65,8 +65,13 @@ namespace Tizen.TV.Service.ViewPlugin.Page
 					o.classId = pair.Key;
 					o.version = pair.Value.version;
 					o.packageId = pair.Value.packageId;
-					dic.Add(o.classId, o);
+					map.Add(o.classId, o);
 				}
+			}
+
+			lock (this)
+			{
+				dic = map;
 			}
 
 			Save();

@@ -56,7 +56,7 @@ namespace Tizen.TV.Service.Wizard.Core
         internal void Set(WizardActivityVersionManager wvm)
         {
             // The map is rebuilt from scratch, so steps no longer installed drop out of the cache.
-            dic = new Dictionary<string, Object>();
+            var map = new Dictionary<string, Object>();
             lock (wvm.hashs)
             {
                 foreach (var item in wvm.hashs)
@@ -67,8 +67,12 @@ namespace Tizen.TV.Service.Wizard.Core
                     temp.packageId = item.Value.packageId;
                     // Add throws on a duplicate key; keys come from a dictionary, so each id
                     // appears once.
-                    dic.Add(temp.activityId, temp);
+                    map.Add(temp.activityId, temp);
                 }
+            }
+            lock (this)
+            {
+                dic = map;
             }
             // The file is overwritten on every Set; a write failure is only logged and the
             // in-memory map is kept.
