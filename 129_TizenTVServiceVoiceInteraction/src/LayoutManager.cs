@@ -122,7 +122,7 @@ namespace Tizen.TV.Service.VoiceInteraction
             }
         }
         /// <summary>
-        /// This confirms that the cached view is still in the tree before its events are detached.
+        /// This confirms that the cached view is still in the tree.
         /// </summary>
         private static bool ValidateDefaultView()
         {
@@ -194,9 +194,9 @@ namespace Tizen.TV.Service.VoiceInteraction
                     rootLayout.UpdateLayoutFinished -= new EventHandler<fcomponent.RootLayout.UpdateLayoutFinishedEventArgs>(UpdateLayoutData);
                     rootLayout = null;
                 }
-                // If the view has left the tree, its handlers stay attached and defaultView is not
-                // reset.
-                if (ValidateDefaultView())
+                // The handlers are detached and defaultView is reset even if the view has left the
+                // tree.
+                if (defaultView != null)
                 {
                     defaultView.SizeChanged -= new EventHandler<flux.FluxView.SizeChangedEventArgs>(UpdateSizeData);
                     defaultView.PositionChanged -= new EventHandler<flux.FluxView.PositionChangedEventArgs>(UpdatePositionData);
@@ -239,7 +239,14 @@ namespace Tizen.TV.Service.VoiceInteraction
             {
                 InitVirtualKey();
                 Thread.Sleep(500);
-                virtualKey.Send(application.KeyCode.KeyOK, application.ActionType.ActionPress);
+                try
+                {
+                    virtualKey?.Send(application.KeyCode.KeyOK, application.ActionType.ActionPress);
+                }
+                catch (Exception e)
+                {
+                    Tizen.Log.Error(logTag, e.Message);
+                }
             });
             thrd.Start();
         }
