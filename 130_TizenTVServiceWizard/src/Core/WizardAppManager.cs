@@ -245,7 +245,7 @@ namespace Tizen.TV.Service.Wizard.Core
 				// the key is present, only those pages are kept. When it is absent, skipPagelist
 				// stays false and every page is considered.
 				skipPagelist = Singleton<WizardContext>.GetInstance().MemoryRegistered.TryGetValue("finishLoading", out tempString);
-				var jarray = Newtonsoft.Json.Linq.JArray.Parse(tempString);
+				var jarray = Newtonsoft.Json.Linq.JArray.Parse(skipPagelist ? tempString : "[]");
 				var stringArray = jarray.ToObject<string[]>();
 
 				skipPages.AddRange(stringArray);
@@ -482,6 +482,11 @@ namespace Tizen.TV.Service.Wizard.Core
 				FSLogger.Error("frist page....ExitApp");
 				ExitApp();
 			}
+			else if (currentPageindex < 0)
+			{
+				currentPageindex = prevPageindex;
+				Singleton<WizardContext>.GetInstance().EnableToMove = true;
+			}
 			else
 			{
 				Singleton<WizardViewManager>.GetInstance().UpdateLayout();
@@ -504,7 +509,7 @@ namespace Tizen.TV.Service.Wizard.Core
 			prevPageindex = currentPageindex;
 
 			// Only names in ValidPageList can be jumped to. Any other name is ignored after the
-			// move lock is set.
+			// move lock is released again.
 			int targetIndex = ValidPageList.IndexOf(targetPageName);
 
 			FSLogger.Info($"prev index: {currentPageindex} targetIndex: {targetIndex}");
@@ -512,6 +517,7 @@ namespace Tizen.TV.Service.Wizard.Core
 			if (targetIndex < 0 || targetIndex >= ValidPageList.Count)
 			{
 				FSLogger.Error("invalid page...ignore");
+				Singleton<WizardContext>.GetInstance().EnableToMove = true;
 				return;
 			}
 
@@ -809,7 +815,7 @@ namespace Tizen.TV.Service.Wizard.Core
 
 			// Hides the page stored in prevPageindex when the timer fires, which may differ from
 			// the one at start if the index changed in between.
-			if (prevPageindex >= 0 && prevPageindex < ValidPageList.Count)
+			if (prevPageindex != currentPageindex && prevPageindex >= 0 && prevPageindex < ValidPageList.Count)
 			{
 				Singleton<WizardPageManager>.GetInstance().Hide(ValidPageList[prevPageindex], Singleton<WizardContext>.GetInstance().LastDirection);
 			}
