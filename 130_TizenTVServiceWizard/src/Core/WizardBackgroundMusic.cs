@@ -88,8 +88,8 @@ namespace Tizen.TV.Service.Wizard.Core
         {
             int ret = 0;
 
-            // The native return code in ret is never checked. Only a thrown exception counts as
-            // failure here and in the other wrappers.
+            // The native return code in ret is not checked here. Only a thrown exception counts as
+            // failure in this wrapper and in some others.
             try
             {
                 ret = Interop.MMPlayerAPI.player_create(out m_player);
@@ -123,6 +123,12 @@ namespace Tizen.TV.Service.Wizard.Core
                 return false;
             }
 
+            if (ret != 0)
+            {
+                FSLogger.Error($"player_set_uri failed, ret:{ret}");
+                return false;
+            }
+
             FSLogger.Info("player_set_uri OK");
 
             return true;
@@ -145,6 +151,12 @@ namespace Tizen.TV.Service.Wizard.Core
             catch (Exception e)
             {
                 FSLogger.Error($"exception: {e}");
+                return false;
+            }
+
+            if (ret != 0)
+            {
+                FSLogger.Error($"player_prepare failed, ret:{ret}");
                 return false;
             }
 
@@ -218,6 +230,12 @@ namespace Tizen.TV.Service.Wizard.Core
             catch (Exception e)
             {
                 FSLogger.Error($"exception: {e}");
+                return false;
+            }
+
+            if (ret != 0)
+            {
+                FSLogger.Error($"player_start failed, ret:{ret}");
                 return false;
             }
 
