@@ -291,6 +291,15 @@ namespace Tests.P068
             Assert.Equal(!exits, log.Contains("Window title"));
         }
 
+        // Job 3: a type with no built-in config (network setup) starts on the config its launch gives.
+        [Fact]
+        public void TypeWithoutBuiltInConfigStartsOnTheGivenOne()
+        {
+            string screen = Run("screen\n", "NETWORK_SETUP", "wizard-sample_page.json");
+
+            Assert.Contains("Window title", screen);
+        }
+
         // Job 3: "exitApp" on the WizardPort message port invokes "terminate_wizard", which ends
         // the program before it reads the next line.
         [Fact]

@@ -117,8 +117,7 @@ namespace Tizen.TV.Service.Wizard.Core {
                 FSLogger.Info("wizrd type set START");
 
                 // An unknown type string falls back to ETC_SETUP with SetupTypes.None. ETC_SETUP
-                // has no entry in SetupURIList, so the lookup below throws KeyNotFoundException
-                // for it.
+                // has no entry in SetupURIList, so JsonUri is left null for it.
                 if (SetupTypeList.ContainsKey(value))
                 {
                     WizardType = SetupTypeList[value];
@@ -132,10 +131,10 @@ namespace Tizen.TV.Service.Wizard.Core {
 
                 wizardTypeStr = value;
                 // Some types are in SetupTypeList but not in SetupURIList, such as SSO_SETUP,
-                // NETWORK_SETUP and CHANNEL_SETUP, and this indexer throws for them too. In that
-                // case wizardTypeStr and WizardType are already updated but JsonUri and the vconf
-                // are not.
-                JsonUri = SetupURIList[wizardTypeStr];
+                // NETWORK_SETUP and CHANNEL_SETUP; JsonUri is set to null for them.
+                string uri;
+                SetupURIList.TryGetValue(wizardTypeStr, out uri);
+                JsonUri = uri;
 
                 FSLogger.Info("JsonUri:" + JsonUri);
 
