@@ -71,6 +71,8 @@ namespace Tizen.TV.Service.Wizard.Core
                 // Clearing first drops the previous target, so repeated fades do not stack on the
                 // same property.
                 fadeInAni.Clear();
+                fadeOutAni.Stop();
+                fadeOutAni.Clear();
                 // With opacityinit false the fade starts from the current opacity, which keeps a
                 // half-finished fade-out continuous when reversed.
                 if (opacityinit)
