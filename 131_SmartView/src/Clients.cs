@@ -16,8 +16,8 @@ namespace SmartView
         /// </summary>
         private string myClientId;
         /// <summary>
-        /// Cached on the first GetHost call that finds a host and never cleared, not even by Reset
-        /// or by Remove of that client.
+        /// Cached on the first GetHost call that finds a host; GetHost looks again once that
+        /// client is no longer in the list.
         /// </summary>
         private Client host;
         private Client myClient;
@@ -70,8 +70,9 @@ namespace SmartView
         {
             // Only the first client flagged as host is taken; dictionary enumeration order is not
             // defined, so with several hosts the pick is arbitrary.
-            if (this.host == null)
+            if (this.host == null || !clients.ContainsValue(this.host))
             {
+                this.host = null;
                 foreach (var client in clients.Values)
                 {
                     if (client.Host)
