@@ -114,21 +114,24 @@ namespace SmartView
             private void ReapServices()
             {
                 Console.WriteLine("MSFDSearchProvider ReapServices ");
-                long now = GetTime();
-                string[] keys = new string[aliveMap.Keys.Count];
-                aliveMap.Keys.CopyTo(keys, 0);
-                foreach (string key in keys)
+                lock (aliveMap)
                 {
-                    long expires = aliveMap[key];
-                    Tizen.Log.Fatal(LogTag, "ReapServices check service " + key + " expires: " + expires, "/home/abuild/rpmbuild/BUILD/csapi-tv-service-smartview-1.0.1/Tizen.TV.SmartView/Tizen.TV.SmartView/MSFDSearchProvider.cs", "ReapServices");
-                    if (expires < now)
+                    long now = GetTime();
+                    string[] keys = new string[aliveMap.Keys.Count];
+                    aliveMap.Keys.CopyTo(keys, 0);
+                    foreach (string key in keys)
                     {
-                        Tizen.Log.Fatal(LogTag, " expires service " + key + " expires: " + expires+ " now:  "+ now, "/home/abuild/rpmbuild/BUILD/csapi-tv-service-smartview-1.0.1/Tizen.TV.SmartView/Tizen.TV.SmartView/MSFDSearchProvider.cs", "ReapServices");
-                        Service result = searchProvider.GetServiceById(key);
-                        aliveMap.Remove(key);
-                        if (result != null)
+                        long expires = aliveMap[key];
+                        Tizen.Log.Fatal(LogTag, "ReapServices check service " + key + " expires: " + expires, "/home/abuild/rpmbuild/BUILD/csapi-tv-service-smartview-1.0.1/Tizen.TV.SmartView/Tizen.TV.SmartView/MSFDSearchProvider.cs", "ReapServices");
+                        if (expires < now)
                         {
-                            searchProvider.RemoveServiceAndNotify(result);
+                            Tizen.Log.Fatal(LogTag, " expires service " + key + " expires: " + expires+ " now:  "+ now, "/home/abuild/rpmbuild/BUILD/csapi-tv-service-smartview-1.0.1/Tizen.TV.SmartView/Tizen.TV.SmartView/MSFDSearchProvider.cs", "ReapServices");
+                            Service result = searchProvider.GetServiceById(key);
+                            aliveMap.Remove(key);
+                            if (result != null)
+                            {
+                                searchProvider.RemoveServiceAndNotify(result);
+                            }
                         }
                     }
                 }
@@ -138,14 +141,17 @@ namespace SmartView
             //////////////////////////////////////////////////////////////////
             private void UpdateAlive(string id, long ttl)
             {
-                long now = GetTime();
-                long expire = now + ttl;
-                if (aliveMap.ContainsKey(id))
+                lock (aliveMap)
                 {
-                    aliveMap.Remove(id);
-                    Tizen.Log.Fatal(LogTag, " updated service " + id + " to " + expire, "/home/abuild/rpmbuild/BUILD/csapi-tv-service-smartview-1.0.1/Tizen.TV.SmartView/Tizen.TV.SmartView/MSFDSearchProvider.cs", "UpdateAlive");
+                    long now = GetTime();
+                    long expire = now + ttl;
+                    if (aliveMap.ContainsKey(id))
+                    {
+                        aliveMap.Remove(id);
+                        Tizen.Log.Fatal(LogTag, " updated service " + id + " to " + expire, "/home/abuild/rpmbuild/BUILD/csapi-tv-service-smartview-1.0.1/Tizen.TV.SmartView/Tizen.TV.SmartView/MSFDSearchProvider.cs", "UpdateAlive");
+                    }
+                    aliveMap.Add(id, expire);
                 }
-                aliveMap.Add(id, expire);
             }
             
             public static long GetTime()
@@ -199,7 +205,9 @@ namespace SmartView
                                         {
                                             long.TryParse(responseMap[KEY_TTL]?.ToString(), out ttl);
                                         }
-                                        if (service == null && !aliveMap.ContainsKey(id.ToString()))
+                                        bool alive;
+                                        lock (aliveMap) alive = aliveMap.ContainsKey(id.ToString());
+                                        if (service == null && !alive)
                                         {
                                             UpdateAlive(id.ToString(), ttl);
                                             if (responseMap.ContainsKey(KEY_DATA))
@@ -245,7 +253,7 @@ namespace SmartView
                                                                      }
                                                                      if (error != null)
                                                                      {
-                                                                         aliveMap.Remove(id.ToString());
+                                                                         lock (aliveMap) aliveMap.Remove(id.ToString());
                                                                      }
                                                                  };
                                                                 Service.GetByURI(uri, SERVICE_CHECK_TImeOUT, handler);
@@ -262,7 +270,7 @@ namespace SmartView
                                     }
                                     else if (service != null && STATE_DOWN.Equals(state?.ToString()))
                                     {
-                                        aliveMap.Remove(id.ToString());
+                                        lock (aliveMap) aliveMap.Remove(id.ToString());
                                         searchProvider.RemoveServiceAndNotify(service);
                                     }
                                 }
@@ -378,6 +386,7 @@ namespace SmartView
             if (Searching)
             {
                 Stop();
+                udpClient.Close();
             }
             ClearServices();
             try
@@ -434,12 +443,13 @@ namespace SmartView
             }
             if (udpClient != null)
             {
+                UdpClient clientToClose = udpClient;
                 Task.Run(() =>
                 {
                     try
                     {
                         Tizen.Log.Info(LogTag, "udpClient Close", "/home/abuild/rpmbuild/BUILD/csapi-tv-service-smartview-1.0.1/Tizen.TV.SmartView/Tizen.TV.SmartView/MSFDSearchProvider.cs", "Stop");
-                        udpClient.Close();
+                        clientToClose.Close();
                     }
                     catch (Exception e)
                     {

@@ -200,6 +200,28 @@ namespace Tests.P131
         }
 
         [Fact]
+        public void DiscoveryStartedAgainWhileSearchingStillHearsAnnouncements()
+        {
+            var listener = new FoundListener();
+            SearchProvider provider = MSFDSearchProvider.Create(listener);
+            provider.Start();
+            provider.Start();
+            try
+            {
+                using (var tv = new UdpClient())
+                {
+                    byte[] up = Encoding.ASCII.GetBytes("{\"type\":\"up\",\"sid\":\"uuid:p131\",\"ttl\":8000,\"data\":{\"v2\":{\"uri\":\"" + Tv.Uri + "\"}}}");
+                    tv.Send(up, up.Length, new IPEndPoint(IPAddress.Loopback, DiscoveryPort));
+                }
+                Assert.True(listener.Found.TryTake(out Service found, 10000));
+            }
+            finally
+            {
+                provider.Stop();
+            }
+        }
+
+        [Fact]
         public void ChannelListsItsClientsPublishesAndReceivesEvents()
         {
             Channel channel = LocalService().CreateChannel("p131.channel");
