@@ -44,6 +44,7 @@ namespace SmartView
         private volatile Dictionary<string, Service> responseSent = new Dictionary<string, Service>();
         private volatile Dictionary<string, int> uriErrorComes = new Dictionary<string, int>();
         private static int upCount = 0;
+        private volatile int searchGeneration = 0;
         private OnResultHandler<Service> handler = null;
         private static object lockObj = new object();
         private static PrivilegeUtil privTest = new PrivilegeUtil();
@@ -150,10 +151,15 @@ namespace SmartView
                 {
                     // Every reported service is probed again through the same handler, so a device
                     // that stopped answering ends in the error branch and is removed.
-                    foreach (var service in responseSent)
+                    List<Service> services;
+                    lock (lockObj)
                     {
-                        Tizen.Log.Fatal(LogTag, $"URI {service.Value.Uri}");
-                        Service.GetByURI(service.Value.Uri, SERVICE_CHECK_TImeOUT, handler);
+                        services = new List<Service>(responseSent.Values);
+                    }
+                    foreach (var service in services)
+                    {
+                        Tizen.Log.Fatal(LogTag, $"URI {service.Uri}");
+                        Service.GetByURI(service.Uri, SERVICE_CHECK_TImeOUT, handler);
                     }
                 }
                 else
@@ -225,11 +231,14 @@ namespace SmartView
         {
             string uri_result;
             int timer_service = 0;
+            int generation = 0;
             try
             {
                 List<string> arpFinding = null;
                 handler = (result, er) =>
                 {
+                    lock (lockObj)
+                    {
                     Tizen.Log.Fatal(LogTag, "Result Handler of getbyuri Name [" + result?.Name + "]");
                     if (er != null)
                     {
@@ -290,10 +299,11 @@ namespace SmartView
                         responseSent[result.Uri.Host] = result;
                         AddService(result);
                     }
+                    }
                 };
                 Thread thread = new Thread(() =>
                 {
-                    while (Searching)
+                    while (Searching && generation == searchGeneration)
                     {
                         Tizen.Log.Fatal(LogTag, $"Reading all IPs {timer_service++}");
                         if (File.Exists(ArpTablePath))
@@ -317,6 +327,10 @@ namespace SmartView
                                     // path.
                                     uri_result = "http://" + ipAdd + ":" + ServicePort + "/api/v2/";
                                     Uri uri = new Uri(uri_result);
+                                    bool sent;
+                                    lock (lockObj)
+                                    {
+                                    sent = responseSent.ContainsKey(ipAdd);
                                     if (uriErrorComes.ContainsKey(ipAdd))
                                     {
                                         try
@@ -328,11 +342,12 @@ namespace SmartView
                                             Tizen.Log.Fatal(LogTag, "Try GetVale exception for " + ipAdd);
                                         }
                                     }
+                                    }
 
                                     // An address is skipped once it is already in responseSent or
                                     // has failed more than MAX_DISCOVER_NUM times; with 3, the
                                     // fifth failure is the first to stop further probes.
-                                    if (responseSent.ContainsKey(ipAdd) || value > MAX_DISCOVER_NUM)
+                                    if (sent || value > MAX_DISCOVER_NUM)
                                     {
                                         Tizen.Log.Fatal(LogTag, "Service Sent to Process || Not Reachable already " + ipAdd);
                                     }
@@ -354,12 +369,12 @@ namespace SmartView
                         Thread.Sleep((int)DISCOVER_INTERVAL * 5);
                         // timer_service is incremented once per pass before this test, so a reap
                         // runs on every third pass (passes 3, 6, 9…).
-                        if (timer_service % (MAX_DISCOVER_NUM) == 0)
+                        if (timer_service % (MAX_DISCOVER_NUM) == 0 && generation == searchGeneration)
                         {
                             ReapServices();
                         }
                         Thread.Sleep((int)DISCOVER_INTERVAL * 30);
-                        if (!Searching) break;
+                        if (!Searching || generation != searchGeneration) break;
                     }
                 });
 
@@ -372,6 +387,7 @@ namespace SmartView
                 ClearServices();
                 // Searching must be true before the thread starts, or its while loop would exit at
                 // once.
+                generation = ++searchGeneration;
                 Searching = true;
                 // A background thread does not keep the process alive after the foreground threads
                 // end.
@@ -388,9 +404,12 @@ namespace SmartView
         {
             Tizen.Log.Fatal(LogTag, " Clear Services ");
             base.ClearServices();
-            responseSent.Clear();
-            uriErrorComes.Clear();
-            aliveMap.Clear();
+            lock (lockObj)
+            {
+                responseSent.Clear();
+                uriErrorComes.Clear();
+                aliveMap.Clear();
+            }
         }
 
         /// <summary>
