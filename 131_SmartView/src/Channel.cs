@@ -74,8 +74,8 @@ namespace SmartView
 
         /// <summary>
         /// Sends the close: the socket's listening ends when the service answers it (or, between two
-        /// messages, when it sees the close sent), and the socket's own disconnect, which waits for
-        /// that end, then marks it disconnected.
+        /// messages, when it sees the close sent), and the socket's own disconnect closes it and marks
+        /// it disconnected.
         /// </summary>
         public void Disconnect(OnResultHandler<Client> callback)
         {

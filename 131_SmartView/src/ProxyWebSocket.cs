@@ -157,8 +157,8 @@ namespace SmartView
 					if (Ret)
 					{
 						Log.Info(LogTag, "before await Task.Run(() => StartListen()), Websocket State: " + WebSocket.State);
-						// StartListen is awaited here.
-						await Task.Run(() => StartListen());
+						// StartListen runs in the background for the life of the connection.
+						_ = Task.Run(() => StartListen());
 						Log.Info(LogTag, "end  ConnectAsync");
 					}
 					else
@@ -389,6 +389,7 @@ namespace SmartView
 				while (WebSocket.State == WebSocketState.Open)
 				{
 					var StringResult = new StringBuilder();
+					Decoder Utf8Decoder = Encoding.UTF8.GetDecoder();
 					SetIsStartListening(true);
 					WebSocketReceiveResult Result;
 					do
@@ -407,9 +408,10 @@ namespace SmartView
 						Log.Info(LogTag, "WebSocket.State: " + WebSocket.State);
 
 						// Each chunk is decoded as soon as it arrives, using only the Count bytes
-						// that were filled.
-						string Str = Encoding.UTF8.GetString(Buffer, 0, Result.Count);
-						StringResult.Append(Str);
+						// that were filled; bytes of a split character are kept for the next chunk.
+						char[] Chars = new char[Utf8Decoder.GetCharCount(Buffer, 0, Result.Count, Result.EndOfMessage)];
+						int CharCount = Utf8Decoder.GetChars(Buffer, 0, Result.Count, Chars, 0, Result.EndOfMessage);
+						StringResult.Append(Chars, 0, CharCount);
 					} while (!Result.EndOfMessage);
 
 					Log.Info(LogTag, "OnMessage on Startlisten");

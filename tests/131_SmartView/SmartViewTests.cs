@@ -33,6 +33,9 @@ namespace Tests.P131
 
         public string Uri => "http://127.0.0.1:" + Port + "/api/v2/";
 
+        // Two-byte characters from an odd offset, so one of them straddles the 1024-byte receive chunks.
+        public static readonly string LongText = "x" + new string('\u00e9', 600);
+
         private async Task Serve()
         {
             while (listener.IsListening)
@@ -59,8 +62,9 @@ namespace Tests.P131
                         await socket.CloseOutputAsync(WebSocketCloseStatus.NormalClosure, string.Empty, CancellationToken.None);
                         break;
                     }
-                    Received.Add(Encoding.UTF8.GetString(buffer, 0, result.Count));
-                    await Send(socket, "{\"event\":\"p131.say\",\"data\":\"hello\",\"from\":\"tv-host\"}");
+                    string text = Encoding.UTF8.GetString(buffer, 0, result.Count);
+                    Received.Add(text);
+                    await Send(socket, "{\"event\":\"p131.say\",\"data\":\"" + (text.Contains("p131.long") ? LongText : "hello") + "\",\"from\":\"tv-host\"}");
                 }
                 return;
             }
@@ -243,6 +247,10 @@ namespace Tests.P131
             Assert.True(messages.TryTake(out Message message, 10000));
             Assert.Equal("hello", message.Data);
             Assert.Equal("tv-host", message.From.Id);
+
+            channel.Publish("p131.long", "hi", Message.TARGET_HOST);
+            Assert.True(messages.TryTake(out message, 10000));
+            Assert.Equal(LoopbackTv.LongText, message.Data);
 
             Client left = null;
             channel.Disconnect((client, er) => left = client);
