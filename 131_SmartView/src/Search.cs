@@ -553,8 +553,8 @@ namespace SmartView
 		    /// <feature>http://tizen.org/feature/network.wifi</feature>
 			public void OnStart()
 			{
-				// Decrement is not atomic, and provider tasks call this concurrently.
-				if (--search.onStartNotified == 0)
+				// Decrement is atomic because provider tasks call this concurrently.
+				if (Interlocked.Decrement(ref search.onStartNotified) == 0)
 				{
 					// Tests the internal listener, so the thread is always started once the count
 					// hits zero; the OnStartListener null check inside decides whether anything is
@@ -583,7 +583,7 @@ namespace SmartView
 			{
 				// Uses <= 0 so extra OnStop calls after the count hits zero still run the final
 				// handling.
-				if ((--search.numRunning) <= 0)
+				if (Interlocked.Decrement(ref search.numRunning) <= 0)
 				{
 					// A deferred RemoveAllProviders is done now; otherwise only the queued
 					// individual removals are handled.
