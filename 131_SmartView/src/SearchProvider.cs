@@ -216,13 +216,15 @@ namespace SmartView
 		/// <feature>http://tizen.org/feature/network.wifi</feature>
 		protected Service GetServiceById(string id)
 		{
-			// Reads without taking the services lock; Id must be non-null on every stored service
+			// Reads under the services lock; Id must be non-null on every stored service
 			// or Equals throws.
-			foreach (var service in services)
-			{
-				if (service.Id.Equals(id))
+			lock (services) {
+				foreach (var service in services)
 				{
-					return service;
+					if (service.Id.Equals(id))
+					{
+						return service;
+					}
 				}
 			}
 			return null;
@@ -238,13 +240,15 @@ namespace SmartView
 		/// <feature>http://tizen.org/feature/network.wifi</feature>
 		internal Service GetServiceByIP(string ip)
 		{
-			foreach (var service in services)
-			{
-				// Compares only the URI host, so a given address string matches the first service
-				// on that host whatever the port.
-				if (service.Uri.Host.Equals(ip))
+			lock (services) {
+				foreach (var service in services)
 				{
-					return service;
+					// Compares only the URI host, so a given address string matches the first service
+					// on that host whatever the port.
+					if (service.Uri.Host.Equals(ip))
+					{
+						return service;
+					}
 				}
 			}
 			return null;
