@@ -563,6 +563,21 @@ namespace SmartView
 			}
 			return false;
 		}
+
+		/// <summary>
+		/// Returns a hash code that agrees with Equals for the current Service.
+		/// </summary>
+		/// <returns>The hash code.</returns>
+		/// <since_tizen> 6 </since_tizen>
+		/// <feature>http://tizen.org/feature/network.wifi</feature>
+		public override int GetHashCode()
+		{
+			unchecked
+			{
+				int hash = Id == null ? 0 : Id.GetHashCode();
+				return hash * 31 + (Uri == null ? 0 : Uri.GetHashCode());
+			}
+		}
 	}
 
 }
