@@ -106,14 +106,13 @@ namespace Tizen.TV.SPhysics
 				m_attr.Frequency = attr.Frequency;
 				m_attr.Force = attr.Force;
 			}
-			else if((attr.AnimationType >= SPhysicsAnimationType.CurveElastic && attr.AnimationType <= SPhysicsAnimationType.Curve) ||
-					(attr.AnimationType >= SPhysicsAnimationType.BezierOut && attr.AnimationType <= SPhysicsAnimationType.BezierBreathOut) ||
+			else if((attr.AnimationType >= SPhysicsAnimationType.CurveElastic && attr.AnimationType <= SPhysicsAnimationType.BezierBreathOut) ||
+					attr.AnimationType == SPhysicsAnimationType.SnapUnfocusMoveP ||
 					(attr.AnimationType >= SPhysicsAnimationType.Bezier && attr.AnimationType <= SPhysicsAnimationType.Linear) )
 				{
-					// The ranges follow declaration order: CurveElastic..Curve,
-					// BezierOut..BezierBreathOut and Bezier..Linear. The types declared between
-					// Curve and BezierOut match no branch here and keep only From/To. Zero
-					// duration is accepted.
+					// The ranges follow declaration order: CurveElastic..BezierBreathOut, which
+					// includes the types declared between Curve and BezierOut, SnapUnfocusMoveP
+					// and Bezier..Linear. Zero duration is accepted.
 					if(attr.Duration < 0){
 						throw new ArgumentException("SPhysicsAttribute.Duration can't be negative!!!");
 					}
@@ -208,8 +207,8 @@ namespace Tizen.TV.SPhysics
 				m_attr.Frequency = attr.Frequency;
 				m_attr.Force = attr.Force;
 			}
-			else if((m_attr.AnimationType >= SPhysicsAnimationType.CurveElastic && m_attr.AnimationType <= SPhysicsAnimationType.Curve) ||
-					(m_attr.AnimationType >= SPhysicsAnimationType.BezierOut && m_attr.AnimationType <= SPhysicsAnimationType.BezierBreathOut) ||
+			else if((m_attr.AnimationType >= SPhysicsAnimationType.CurveElastic && m_attr.AnimationType <= SPhysicsAnimationType.BezierBreathOut) ||
+					m_attr.AnimationType == SPhysicsAnimationType.SnapUnfocusMoveP ||
 					(attr.AnimationType >= SPhysicsAnimationType.Bezier && attr.AnimationType <= SPhysicsAnimationType.Linear) )
 			{
 				if(attr.Duration < 0){
