@@ -126,8 +126,8 @@ internal static partial class Interop
         [DllImport(Libraries.libavoc, CallingConvention = CallingConvention.Cdecl)]
         internal static extern void avoc_unregister_callback_id(long id);
 
-        //avoc_unregister_callback_id
-        [DllImport(Libraries.libavoc, CallingConvention = CallingConvention.Cdecl)]
+        //avoc_unregister_callback
+        [DllImport(Libraries.libavoc, CallingConvention = CallingConvention.Cdecl, EntryPoint = "avoc_unregister_callback")]
         internal static extern LibavocEnum.AvocErrore avoc_unregister_callback_id(IntPtr data);
 
         // avoc_get_color_sensor_info
