@@ -51,11 +51,20 @@ internal static partial class Interop
         [DllImport(Libraries.RuntimeInfo, CallingConvention = CallingConvention.Cdecl, EntryPoint = "runtime_info_get_process_memory_info")]
         internal static extern int runtime_info_get_process_memory_info_0(out int pid, int size, out IntPtr info);
 
+        /// <summary>
+        /// pid holds size process ids. info receives a native array that the caller must free.
+        /// </summary>
+        [DllImport(Libraries.RuntimeInfo, CallingConvention = CallingConvention.Cdecl, EntryPoint = "runtime_info_get_process_memory_info")]
+        internal static extern int runtime_info_get_process_memory_info_0(int[] pid, int size, out IntPtr info);
+
         [DllImport(Libraries.RuntimeInfo, CallingConvention = CallingConvention.Cdecl, EntryPoint = "runtime_info_get_cpu_usage")]
         internal static extern int runtime_info_get_cpu_usage_0(IntPtr usage);
 
         [DllImport(Libraries.RuntimeInfo, CallingConvention = CallingConvention.Cdecl, EntryPoint = "runtime_info_get_process_cpu_usage")]
         internal static extern int runtime_info_get_process_cpu_usage_0(out int pid, int size, out IntPtr usage);
+
+        [DllImport(Libraries.RuntimeInfo, CallingConvention = CallingConvention.Cdecl, EntryPoint = "runtime_info_get_process_cpu_usage")]
+        internal static extern int runtime_info_get_process_cpu_usage_0(int[] pid, int size, out IntPtr usage);
 
         [DllImport(Libraries.RuntimeInfo, CallingConvention = CallingConvention.Cdecl, EntryPoint = "runtime_info_get_processor_count")]
         internal static extern int runtime_info_get_processor_count_0(out int num_core);
