@@ -140,9 +140,12 @@ namespace Tizen.TV.System.Avoc
         /// <since_tizen> 4 </since_tizen>
         private static void PictureModeUnSubscribeEventListener()
         {
-            // If the stored id is 0, AvocUnregisterCallbackId throws ArgumentNullException out of
-            // the remove accessor.
-            AvocUnregisterCallbackId(avocPictureModeCallbackId);
+            // If the stored id is 0, nothing was registered, and AvocUnregisterCallbackId would
+            // reject it, so the call is skipped.
+            if (avocPictureModeCallbackId != 0)
+            {
+                AvocUnregisterCallbackId(avocPictureModeCallbackId);
+            }
         }
         /// <summary>
         /// Avoc support AvocFmmSignalStatusChange .
@@ -212,7 +215,10 @@ namespace Tizen.TV.System.Avoc
         /// <since_tizen>5</since_tizen>
         private static void FmmSignalStatusUnSubscribeEventListener()
         {
-            AvocUnregisterCallbackId(avocFmmSignalStatusCallbackId);
+            if (avocFmmSignalStatusCallbackId != 0)
+            {
+                AvocUnregisterCallbackId(avocFmmSignalStatusCallbackId);
+            }
         }
 
 
@@ -281,7 +287,10 @@ namespace Tizen.TV.System.Avoc
         /// <since_tizen> 4 </since_tizen>
         private static void SoundModeUnSubscribeEventListener()
         {
-            AvocUnregisterCallbackId(avocSoundModeCallbackId);
+            if (avocSoundModeCallbackId != 0)
+            {
+                AvocUnregisterCallbackId(avocSoundModeCallbackId);
+            }
         }
 
         /// <summary>
@@ -348,7 +357,10 @@ namespace Tizen.TV.System.Avoc
         /// <since_tizen> 5 </since_tizen>
         private static void HdrModeUnSubscribeEventListener()
         {
-            AvocUnregisterCallbackId(avocHdrModeCallbackId);
+            if (avocHdrModeCallbackId != 0)
+            {
+                AvocUnregisterCallbackId(avocHdrModeCallbackId);
+            }
         }
 
         /// <summary>
@@ -414,7 +426,10 @@ namespace Tizen.TV.System.Avoc
         /// <since_tizen> 5 </since_tizen>
         private static void PictureSettingperiodUnSubscribeEventListener()
         {
-            AvocUnregisterCallbackId(avocPictureSettingperiodCallbackId);
+            if (avocPictureSettingperiodCallbackId != 0)
+            {
+                AvocUnregisterCallbackId(avocPictureSettingperiodCallbackId);
+            }
         }
 
         /// <summary>
@@ -479,7 +494,10 @@ namespace Tizen.TV.System.Avoc
         /// <since_tizen> 6 </since_tizen>
         private static void GameItemUnSubscribeEventListener()
         {
-            AvocUnregisterCallbackId(avocGameItemCallbackId);
+            if (avocGameItemCallbackId != 0)
+            {
+                AvocUnregisterCallbackId(avocGameItemCallbackId);
+            }
         }
 
         /// <summary>
@@ -545,7 +563,10 @@ namespace Tizen.TV.System.Avoc
         /// <since_tizen> 9 </since_tizen>
         private static void AiAudioSceneBasedUnSubscribeEventListener()
         {
-            AvocUnregisterCallbackId(avocAiAudioSceneBasedCallbackId);
+            if (avocAiAudioSceneBasedCallbackId != 0)
+            {
+                AvocUnregisterCallbackId(avocAiAudioSceneBasedCallbackId);
+            }
         }
 
         /// <summary>
@@ -611,7 +632,10 @@ namespace Tizen.TV.System.Avoc
         
         private static void AiTechIlluminationStatusUnSubscribeEventListener()
         {
-            AvocUnregisterCallbackId(avocAiTechIlluminationStatusCallbackId);
+            if (avocAiTechIlluminationStatusCallbackId != 0)
+            {
+                AvocUnregisterCallbackId(avocAiTechIlluminationStatusCallbackId);
+            }
         }
 
         /// <summary>
@@ -677,7 +701,10 @@ namespace Tizen.TV.System.Avoc
         /// <since_tizen> 9 </since_tizen>
         private static void DigitalAudioFormatChangedUnSubscribeEventListener()
         {
-            AvocUnregisterCallbackId(avocDigitalAudioFormatChangedCallbackId);
+            if (avocDigitalAudioFormatChangedCallbackId != 0)
+            {
+                AvocUnregisterCallbackId(avocDigitalAudioFormatChangedCallbackId);
+            }
         }
 
         /// <summary>
@@ -786,8 +813,8 @@ namespace Tizen.TV.System.Avoc
         /// <since_tizen> 4 </since_tizen>
         public static void AvocUnregisterCallbackId(long id)
         {
-            // An id of 0 is rejected with ArgumentNullException, which is not caught. This happens
-            // when an event unsubscribes after its registration failed.
+            // An id of 0 is rejected with ArgumentNullException, which is not caught. The events
+            // skip this call when their registration failed and the id is 0.
             if (id == 0)
             {
                 throw new ArgumentNullException("Input value is Null");
