@@ -275,28 +275,28 @@ namespace Tizen.TV.System
 
 
         /// <summary>
-        /// The explicit offsets define the exact byte layout the native request reads, and the size
-        /// is 40 + 256 = 296 bytes. Changing a field type, order or offset changes what the native
-        /// side sees.
+        /// The sequential layout defines the byte layout the native request reads, with natural
+        /// alignment; with 4-byte pointers the size is 40 + 256 = 296 bytes. Changing a field type
+        /// or order changes what the native side sees.
         /// </summary>
-        [StructLayout(LayoutKind.Explicit)]
+        [StructLayout(LayoutKind.Sequential)]
         private unsafe struct CompatibleCaptureRequestData
         {
-            [FieldOffset(0)] public AppType appType;
-            [FieldOffset(4)] public CaptureMode captureMode;
-            [FieldOffset(8)] public CompressType compressType;
-            [FieldOffset(12)] public int jpegQuality;
-            [FieldOffset(16)] public IntPtr directoryPath;
-            [FieldOffset(20)] public IntPtr fileNameWithoutExtension;
-            [FieldOffset(24)] public int requestedWidth;
-            [FieldOffset(28)] public int requestedHeight;
-            [FieldOffset(32)] public int returnedWidth;
-            [FieldOffset(36)] public int returnedHeight;
+            public AppType appType;
+            public CaptureMode captureMode;
+            public CompressType compressType;
+            public int jpegQuality;
+            public IntPtr directoryPath;
+            public IntPtr fileNameWithoutExtension;
+            public int requestedWidth;
+            public int requestedHeight;
+            public int returnedWidth;
+            public int returnedHeight;
             /// <summary>
             /// The native side writes the output path into this 256-byte buffer. It is read back
             /// with the String(sbyte*) constructor, which stops at the first zero byte.
             /// </summary>
-            [FieldOffset(40)] public fixed sbyte returnedPath[256];
+            public fixed sbyte returnedPath[256];
         };
 
         /// <summary>
