@@ -37,9 +37,10 @@ namespace Tizen.TV.System.Config
             }
 
             int ret = Interop.SystemInfo.system_info_get_platform_bool(key, out value);
-            // Only -1 becomes an exception. Any other nonzero code falls through and returns the
+            // -1 and -22 become an exception. Any other nonzero code falls through and returns the
             // value as it stands, which is false unless the native side wrote it.
-            if (ret == -1)
+            if ((ret == -1) ||
+                (ret == -22))
             {
                 throw new global::System.ArgumentException();
             }
@@ -64,7 +65,7 @@ namespace Tizen.TV.System.Config
         public static int GetPlatformInt(string key)
         {
             // Stays 0 when the native call does not write it, and that 0 is returned for any
-            // nonzero code other than -1.
+            // nonzero code other than -1 and -22.
             int value = 0;
 
             if (key == null)
@@ -72,8 +73,9 @@ namespace Tizen.TV.System.Config
                 throw new global::System.ArgumentNullException();
             }
             int ret = Interop.SystemInfo.system_info_get_platform_int(key, out value);
-            // As with the boolean getter, -1 is the only code turned into an ArgumentException.
-            if (ret == -1)
+            // As with the boolean getter, -1 and -22 are turned into an ArgumentException.
+            if ((ret == -1) ||
+                (ret == -22))
             {
                 throw new global::System.ArgumentException();
             }
@@ -142,7 +144,7 @@ namespace Tizen.TV.System.Config
             }
             int ret = Interop.SystemInfo.system_info_get_custom_bool(key, out value);
             // Custom lookups treat both -1 and -22 as an invalid or unsupported key. The platform
-            // getters check -1 alone, so the two families report errors differently.
+            // string getter checks -1 alone, so it reports errors differently.
             if ((ret == -1) ||
                 (ret == -22))
             {
