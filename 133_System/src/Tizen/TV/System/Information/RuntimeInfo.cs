@@ -129,10 +129,10 @@ namespace Tizen.TV.System.Information
                 {
                     return -1;
                 }
+                // A null callback is passed to native code as a zero pointer, yet it is still stored
+                // in the dictionary, so a later unset for this key finds an entry.
+                return Interop.RuntimeInfo.runtime_info_set_changed_cb_0(key, callBack == null ? IntPtr.Zero: Marshal.GetFunctionPointerForDelegate(callBack), userData);
             }
-            // A null callback is passed to native code as a zero pointer, yet it is still stored
-            // in the dictionary, so a later unset for this key finds an entry.
-            return Interop.RuntimeInfo.runtime_info_set_changed_cb_0(key, callBack == null ? IntPtr.Zero: Marshal.GetFunctionPointerForDelegate(callBack), userData);
         }
         /// <summary>
         /// Unregisters the changed callback of the key.
@@ -193,19 +193,23 @@ namespace Tizen.TV.System.Information
                 throw new global::System.MethodAccessException(PlatformPrivilege);
             }
             IntPtr tempHandle;
-            // Only pid[0] is passed by reference, so native code reads the array from its first
-            // element. An empty pid array throws IndexOutOfRangeException here.
-            int ret = Interop.RuntimeInfo.runtime_info_get_process_memory_info_0(out pid[0], size, out tempHandle);
+            // The whole pid array is passed, and native code reads size ids from it.
+            int ret = Interop.RuntimeInfo.runtime_info_get_process_memory_info_0(pid, size, out tempHandle);
+            if (ret != 0)
+            {
+                return ret;
+            }
 
             // Each result is read at a fixed stride. For example, with a 12 byte struct, entry 2
             // starts 24 bytes past tempHandle.
             int size2 = Marshal.SizeOf(typeof(ProcessMemoryInfoS));
-            // The loop trusts size and the return code; info must hold at least size elements, and
-            // tempHandle is read even when ret reports failure.
+            // The loop trusts size; info must hold at least size elements, and
+            // tempHandle is read only when ret reports success.
             for (int i = 0; i < size; i++)
             {
                 info[i] = (ProcessMemoryInfoS)Marshal.PtrToStructure(tempHandle + size2 * i, typeof(ProcessMemoryInfoS));
             }
+            Marshal.FreeHGlobal(tempHandle);
             return ret;
         }
             /// <summary>
@@ -243,14 +247,19 @@ namespace Tizen.TV.System.Information
                 throw new global::System.MethodAccessException(PlatformPrivilege);
             }
             IntPtr tempHandle;
-            // This has the same layout as the process memory query: the first pid is passed by
-            // reference, and size entries are read at a stride of one struct.
-            int ret = Interop.RuntimeInfo.runtime_info_get_process_cpu_usage_0(out pid[0], size, out tempHandle);
+            // This has the same layout as the process memory query: the pid array is passed, and
+            // size entries are read at a stride of one struct.
+            int ret = Interop.RuntimeInfo.runtime_info_get_process_cpu_usage_0(pid, size, out tempHandle);
+            if (ret != 0)
+            {
+                return ret;
+            }
             int size2 = Marshal.SizeOf(typeof(ProcessCpuUsageS));
             for (int i = 0; i < size; i++)
             {
                 usage[i] = (ProcessCpuUsageS)Marshal.PtrToStructure(tempHandle + size2 * i, typeof(ProcessCpuUsageS));
             }
+            Marshal.FreeHGlobal(tempHandle);
             return ret;
         }
         /// <summary>
