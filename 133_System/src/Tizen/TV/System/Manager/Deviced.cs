@@ -690,7 +690,7 @@ namespace Tizen.TV.System.Manager
                 var eventArgs = new WakeUpEventArgs()
                 {
                     Reason = (PowerWakeupReason)option,
-                    Info = GetBootInfoByReasonId(option)
+                    Info = GetBootInfoByReasonIdOrDefault(option)
                 };
                 powerResumedHandlers?.Invoke(null, eventArgs);
                 return 0;
@@ -744,7 +744,7 @@ namespace Tizen.TV.System.Manager
                 var eventArgs = new WakeUpEventArgs()
                 {
                     Reason = (PowerWakeupReason)option,
-                    Info = GetBootInfoByReasonId(option)
+                    Info = GetBootInfoByReasonIdOrDefault(option)
                 };
                 powerResumingHandlers?.Invoke(null, eventArgs);
                 return 0;
@@ -798,7 +798,7 @@ namespace Tizen.TV.System.Manager
                 var eventArgs = new WakeUpEventArgs()
                 {
                     Reason = (PowerWakeupReason)option,
-                    Info = GetBootInfoByReasonId(option)
+                    Info = GetBootInfoByReasonIdOrDefault(option)
                 };
                 wakenUpHandlers?.Invoke(null, eventArgs);
                 return 0;
@@ -852,7 +852,7 @@ namespace Tizen.TV.System.Manager
                 var eventArgs = new WakeUpEventArgs()
                 {
                     Reason = (PowerWakeupReason)option,
-                    Info = GetBootInfoByReasonId(option)
+                    Info = GetBootInfoByReasonIdOrDefault(option)
                 };
                 wakingUpHandlers?.Invoke(null, eventArgs);
                 return 0;
@@ -1061,7 +1061,7 @@ namespace Tizen.TV.System.Manager
             IntPtr info;
 
             // This lookup is shared by the public API and the wake-up event callbacks. A nonzero
-            // result throws in both cases.
+            // result throws here; the callbacks catch it and pass a null Info.
             if (GetBootInfoHandleByReasonId(reasonId, out info) != 0)
             {
                 throw new InvalidOperationException();
@@ -1069,6 +1069,18 @@ namespace Tizen.TV.System.Manager
             BootInfo retVal = GetBootInfoHelper(info);
             FreeBootInfo(info);
             return retVal;
+        }
+
+        private static BootInfo GetBootInfoByReasonIdOrDefault(int reasonId)
+        {
+            try
+            {
+                return GetBootInfoByReasonId(reasonId);
+            }
+            catch (InvalidOperationException)
+            {
+                return default(BootInfo);
+            }
         }
 
         /// <summary>
