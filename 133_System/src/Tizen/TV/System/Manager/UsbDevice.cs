@@ -342,7 +342,7 @@ namespace Tizen.TV.System.Manager
         {
             add
             {
-                if (storageFsTypeChangedHandlers == null)
+                if (storageFsTypeChangedSubscribeHelper == null)
                 {
                     StartStorageFsTypeChangedEventListener();
                 }
@@ -351,7 +351,7 @@ namespace Tizen.TV.System.Manager
             remove
             {
                 // Removing the last handler does not unsubscribe the native listener. A later add
-                // then subscribes again, replacing the helper and the delegate.
+                // reuses the existing subscription and delegate.
                 storageFsTypeChangedHandlers -= value;
             }
         }
@@ -373,10 +373,11 @@ namespace Tizen.TV.System.Manager
 
             try
             {
-                storageFsTypeChangedSubscribeHelper = new SubscribeHelper();
+                SubscribeHelper helper = new SubscribeHelper();
                 // The method group is converted to a Subscriber delegate and called at once. Only
                 // the handler delegate needs to outlive the call.
-                storageFsTypeChangedSubscribeHelper.Subscribe(Interop.UsbDevice.storage_subscribe_fstype_changed, storageFsTypeChangedEventListener, IntPtr.Zero);
+                helper.Subscribe(Interop.UsbDevice.storage_subscribe_fstype_changed, storageFsTypeChangedEventListener, IntPtr.Zero);
+                storageFsTypeChangedSubscribeHelper = helper;
             }
             catch (Exception e)
             {
