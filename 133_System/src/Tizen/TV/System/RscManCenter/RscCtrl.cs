@@ -191,6 +191,7 @@ namespace Tizen.TV.System.RscManCenter
         /// while it is empty.
         /// </summary>
         static string ApplicationId = string.Empty;
+        static string RegisteredApplicationId = string.Empty;
         /// <summary>
         /// Holds a single Cynara session for the whole process, opened by the static instance
         /// below. The finalizer closes it.
@@ -807,7 +808,8 @@ namespace Tizen.TV.System.RscManCenter
             try
             {
                 // Registration is tied to the ApplicationId current at this moment.
-                Interop.RscCenter.rc_register_max_video_resolution_changed_callback(ApplicationId, DelegateToPtr(RscMaxResolutionChangedEventListener), IntPtr.Zero);
+                RegisteredApplicationId = ApplicationId;
+                Interop.RscCenter.rc_register_max_video_resolution_changed_callback(RegisteredApplicationId, DelegateToPtr(RscMaxResolutionChangedEventListener), IntPtr.Zero);
             }
             catch (Exception e)
             {
@@ -819,9 +821,8 @@ namespace Tizen.TV.System.RscManCenter
         {
             try
             {
-                // Uses the current ApplicationId, which may differ from the one used to register
-                // if SetApplicationId was called in between.
-                Interop.RscCenter.rc_unregister_max_video_resolution_changed_callback(ApplicationId, DelegateToPtr(RscMaxResolutionChangedEventListener));
+                // Uses the ApplicationId that was in use when the callback was registered.
+                Interop.RscCenter.rc_unregister_max_video_resolution_changed_callback(RegisteredApplicationId, DelegateToPtr(RscMaxResolutionChangedEventListener));
             }
             catch (Exception e)
             {
