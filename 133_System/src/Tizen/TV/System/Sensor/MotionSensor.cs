@@ -27,11 +27,10 @@ namespace Tizen.TV.System.Sensor
     public sealed class MotionSensor : Sensor
     {
         /// <summary>
-        /// Holding the delegate in a field keeps it reachable while native code holds it. Because
-        /// the field is static, each EventListenStart, on any instance, replaces the previous
-        /// delegate.
+        /// Holding the delegate in a field keeps it reachable while native code holds it. Each
+        /// instance keeps its own delegate, replaced only by its own EventListenStart.
         /// </summary>
-        private static Interop.SensorListener.SensorEventCallback _callback;
+        private Interop.SensorListener.SensorEventCallback _callback;
         /// <summary>
         /// Retreives whether the motion sensor is suppoerted or not
         /// </summary>
