@@ -65,21 +65,24 @@ namespace Tizen.TV.System.HT
             uint uniquCount = 0;
             // The site number is the key's index in the shared list plus one. If the key is
             // absent, the loop ends with the count equal to the list length, and that is the index
-            // the appended key gets. With two sites known, a new site becomes number 3. The list
-            // is not locked, so concurrent callers can race on the lookup and the add.
-            foreach (UniqueKey uniqueKey in uniqueList)
+            // the appended key gets. With two sites known, a new site becomes number 3. The lookup
+            // and the add run under a lock on the list.
+            lock (uniqueList)
             {
-                if (uniqueKey.lineNum == callerLineNumber && uniqueKey.filePath == callerFileName)
+                foreach (UniqueKey uniqueKey in uniqueList)
                 {
-                    newLine = false;
-                    break;
+                    if (uniqueKey.lineNum == callerLineNumber && uniqueKey.filePath == callerFileName)
+                    {
+                        newLine = false;
+                        break;
+                    }
+                    uniquCount++;
                 }
-                uniquCount++;
-            }
 
-            if (newLine)
-            {
-                uniqueList.Add(new UniqueKey(callerLineNumber, callerFileName));
+                if (newLine)
+                {
+                    uniqueList.Add(new UniqueKey(callerLineNumber, callerFileName));
+                }
             }
 
             // The site number must be computed before the add and sent as count plus one, so a
@@ -110,19 +113,22 @@ namespace Tizen.TV.System.HT
                 // unique log id
                 bool newLine = true;
                 uint uniquCount = 0;
-                foreach (UniqueKey uniqueKey in uniqueList)
+                lock (uniqueList)
                 {
-                    if (uniqueKey.lineNum == callerLineNumber && uniqueKey.filePath == callerFileName)
+                    foreach (UniqueKey uniqueKey in uniqueList)
                     {
-                        newLine = false;
-                        break;
+                        if (uniqueKey.lineNum == callerLineNumber && uniqueKey.filePath == callerFileName)
+                        {
+                            newLine = false;
+                            break;
+                        }
+                        uniquCount++;
                     }
-                    uniquCount++;
-                }
 
-                if (newLine)
-                {
-                    uniqueList.Add(new UniqueKey(callerLineNumber, callerFileName));
+                    if (newLine)
+                    {
+                        uniqueList.Add(new UniqueKey(callerLineNumber, callerFileName));
+                    }
                 }
                 // The fifth-from-last argument is the number of output values. It is 0 here
                 // because this overload has no outputs.
@@ -178,19 +184,22 @@ namespace Tizen.TV.System.HT
                 // unique log id
                 bool newLine = true;
                 uint uniquCount = 0;
-                foreach (UniqueKey uniqueKey in uniqueList)
+                lock (uniqueList)
                 {
-                    if (uniqueKey.lineNum == callerLineNumber && uniqueKey.filePath == callerFileName)
+                    foreach (UniqueKey uniqueKey in uniqueList)
                     {
-                        newLine = false;
-                        break;
+                        if (uniqueKey.lineNum == callerLineNumber && uniqueKey.filePath == callerFileName)
+                        {
+                            newLine = false;
+                            break;
+                        }
+                        uniquCount++;
                     }
-                    uniquCount++;
-                }
 
-                if (newLine)
-                {
-                    uniqueList.Add(new UniqueKey(callerLineNumber, callerFileName));
+                    if (newLine)
+                    {
+                        uniqueList.Add(new UniqueKey(callerLineNumber, callerFileName));
+                    }
                 }
                 HistoryTrace_Bridge.htrace_bridge_begin(uniquCount + 1, newLine,
                     Marshal.StringToHGlobalAnsi(callerFileName), callerLineNumber,
@@ -246,19 +255,22 @@ namespace Tizen.TV.System.HT
                 // unique log id
                 bool newLine = true;
                 uint uniquCount = 0;
-                foreach (UniqueKey uniqueKey in uniqueList)
+                lock (uniqueList)
                 {
-                    if (uniqueKey.lineNum == callerLineNumber && uniqueKey.filePath == callerFileName)
+                    foreach (UniqueKey uniqueKey in uniqueList)
                     {
-                        newLine = false;
-                        break;
+                        if (uniqueKey.lineNum == callerLineNumber && uniqueKey.filePath == callerFileName)
+                        {
+                            newLine = false;
+                            break;
+                        }
+                        uniquCount++;
                     }
-                    uniquCount++;
-                }
 
-                if (newLine)
-                {
-                    uniqueList.Add(new UniqueKey(callerLineNumber, callerFileName));
+                    if (newLine)
+                    {
+                        uniqueList.Add(new UniqueKey(callerLineNumber, callerFileName));
+                    }
                 }
                 HistoryTrace_Bridge.htrace_bridge_begin(uniquCount + 1, newLine,
                                         Marshal.StringToHGlobalAnsi(callerFileName), callerLineNumber,
@@ -323,19 +335,22 @@ namespace Tizen.TV.System.HT
                 // unique log id
                 bool newLine = true;
                 uint uniquCount = 0;
-                foreach (UniqueKey uniqueKey in uniqueList)
+                lock (uniqueList)
                 {
-                    if (uniqueKey.lineNum == callerLineNumber && uniqueKey.filePath == callerFileName)
+                    foreach (UniqueKey uniqueKey in uniqueList)
                     {
-                        newLine = false;
-                        break;
+                        if (uniqueKey.lineNum == callerLineNumber && uniqueKey.filePath == callerFileName)
+                        {
+                            newLine = false;
+                            break;
+                        }
+                        uniquCount++;
                     }
-                    uniquCount++;
-                }
 
-                if (newLine)
-                {
-                    uniqueList.Add(new UniqueKey(callerLineNumber, callerFileName));
+                    if (newLine)
+                    {
+                        uniqueList.Add(new UniqueKey(callerLineNumber, callerFileName));
+                    }
                 }
                 HistoryTrace_Bridge.htrace_bridge_begin(uniquCount + 1, newLine,
                        Marshal.StringToHGlobalAnsi(callerFileName), callerLineNumber,
@@ -401,19 +416,22 @@ namespace Tizen.TV.System.HT
                 // unique log id
                 bool newLine = true;
                 uint uniquCount = 0;
-                foreach (UniqueKey uniqueKey in uniqueList)
+                lock (uniqueList)
                 {
-                    if (uniqueKey.lineNum == callerLineNumber && uniqueKey.filePath == callerFileName)
+                    foreach (UniqueKey uniqueKey in uniqueList)
                     {
-                        newLine = false;
-                        break;
+                        if (uniqueKey.lineNum == callerLineNumber && uniqueKey.filePath == callerFileName)
+                        {
+                            newLine = false;
+                            break;
+                        }
+                        uniquCount++;
                     }
-                    uniquCount++;
-                }
 
-                if (newLine)
-                {
-                    uniqueList.Add(new UniqueKey(callerLineNumber, callerFileName));
+                    if (newLine)
+                    {
+                        uniqueList.Add(new UniqueKey(callerLineNumber, callerFileName));
+                    }
                 }
                 HistoryTrace_Bridge.htrace_bridge_begin(uniquCount + 1, newLine,
                       Marshal.StringToHGlobalAnsi(callerFileName), callerLineNumber,
@@ -470,19 +488,22 @@ namespace Tizen.TV.System.HT
                 // unique log id
                 bool newLine = true;
                 uint uniquCount = 0;
-                foreach (UniqueKey uniqueKey in uniqueList)
+                lock (uniqueList)
                 {
-                    if (uniqueKey.lineNum == callerLineNumber && uniqueKey.filePath == callerFileName)
+                    foreach (UniqueKey uniqueKey in uniqueList)
                     {
-                        newLine = false;
-                        break;
+                        if (uniqueKey.lineNum == callerLineNumber && uniqueKey.filePath == callerFileName)
+                        {
+                            newLine = false;
+                            break;
+                        }
+                        uniquCount++;
                     }
-                    uniquCount++;
-                }
 
-                if (newLine)
-                {
-                    uniqueList.Add(new UniqueKey(callerLineNumber, callerFileName));
+                    if (newLine)
+                    {
+                        uniqueList.Add(new UniqueKey(callerLineNumber, callerFileName));
+                    }
                 }
 
                 HistoryTrace_Bridge.htrace_bridge_begin(uniquCount + 1, newLine,
@@ -533,19 +554,22 @@ namespace Tizen.TV.System.HT
                 // unique log id
                 bool newLine = true;
                 uint uniquCount = 0;
-                foreach (UniqueKey uniqueKey in uniqueList)
+                lock (uniqueList)
                 {
-                    if (uniqueKey.lineNum == callerLineNumber && uniqueKey.filePath == callerFileName)
+                    foreach (UniqueKey uniqueKey in uniqueList)
                     {
-                        newLine = false;
-                        break;
+                        if (uniqueKey.lineNum == callerLineNumber && uniqueKey.filePath == callerFileName)
+                        {
+                            newLine = false;
+                            break;
+                        }
+                        uniquCount++;
                     }
-                    uniquCount++;
-                }
 
-                if (newLine)
-                {
-                    uniqueList.Add(new UniqueKey(callerLineNumber, callerFileName));
+                    if (newLine)
+                    {
+                        uniqueList.Add(new UniqueKey(callerLineNumber, callerFileName));
+                    }
                 }
                 HistoryTrace_Bridge.htrace_bridge_begin(uniquCount + 1, newLine,
                       Marshal.StringToHGlobalAnsi(callerFileName), callerLineNumber,
@@ -594,19 +618,22 @@ namespace Tizen.TV.System.HT
                 // unique log id
                 bool newLine = true;
                 uint uniquCount = 0;
-                foreach (UniqueKey uniqueKey in uniqueList)
+                lock (uniqueList)
                 {
-                    if (uniqueKey.lineNum == callerLineNumber && uniqueKey.filePath == callerFileName)
+                    foreach (UniqueKey uniqueKey in uniqueList)
                     {
-                        newLine = false;
-                        break;
+                        if (uniqueKey.lineNum == callerLineNumber && uniqueKey.filePath == callerFileName)
+                        {
+                            newLine = false;
+                            break;
+                        }
+                        uniquCount++;
                     }
-                    uniquCount++;
-                }
 
-                if (newLine)
-                {
-                    uniqueList.Add(new UniqueKey(callerLineNumber, callerFileName));
+                    if (newLine)
+                    {
+                        uniqueList.Add(new UniqueKey(callerLineNumber, callerFileName));
+                    }
                 }
                 HistoryTrace_Bridge.htrace_bridge_begin(uniquCount + 1, newLine,
                       Marshal.StringToHGlobalAnsi(callerFileName), callerLineNumber,
@@ -658,19 +685,22 @@ namespace Tizen.TV.System.HT
                 // unique log id
                 bool newLine = true;
                 uint uniquCount = 0;
-                foreach (UniqueKey uniqueKey in uniqueList)
+                lock (uniqueList)
                 {
-                    if (uniqueKey.lineNum == callerLineNumber && uniqueKey.filePath == callerFileName)
+                    foreach (UniqueKey uniqueKey in uniqueList)
                     {
-                        newLine = false;
-                        break;
+                        if (uniqueKey.lineNum == callerLineNumber && uniqueKey.filePath == callerFileName)
+                        {
+                            newLine = false;
+                            break;
+                        }
+                        uniquCount++;
                     }
-                    uniquCount++;
-                }
 
-                if (newLine)
-                {
-                    uniqueList.Add(new UniqueKey(callerLineNumber, callerFileName));
+                    if (newLine)
+                    {
+                        uniqueList.Add(new UniqueKey(callerLineNumber, callerFileName));
+                    }
                 }
                 HistoryTrace_Bridge.htrace_bridge_begin(uniquCount + 1, newLine,
                        Marshal.StringToHGlobalAnsi(callerFileName), callerLineNumber,
