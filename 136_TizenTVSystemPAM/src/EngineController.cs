@@ -99,6 +99,7 @@ namespace Tizen.TV.System.PAM
             else
             {
                 Log.Info(Define.LogTag, "use user priority");
+                customPolicy = new CustomPolicy();
                 priorityList = attribute.UserPriorityList;
                 // Example: [Graphics, MainScaler, MainScaler] becomes [MainScaler, Graphics], so
                 // Graphics is always the last fallback.
