@@ -264,7 +264,6 @@ namespace Tizen.TV.System.PAM
             /* There is not proper engine for video clip */
             if (videoClipEngine == null)
             {
-                url = imageUrl;
                 Show(imageUrl);
             }
             else

@@ -55,5 +55,25 @@ namespace Tests.P136
                 Assert.Throws<FileNotFoundException>(() => pam.Show(image + ".missing"));
             }
         }
+
+        [Fact]
+        public void ShowWithClip_NoClipEngineForUserList_ShowsTheImage()
+        {
+            // A user priority list without SubScaler1 gives no clip engine: the image is shown as by Show(url).
+            string first = MakeImage(), second = MakeImage();
+            using (var pam = new PlaneAbstractionManager(new PAMAttribute(new List<PAMResource> { PAMResource.Graphics }, true, Window.Instance)))
+            {
+                pam.Show(first);
+                MainLoop.RunPending();
+                int finished = 0;
+                pam.ShowFinished += (s, e) => finished++;
+
+                pam.Show(second, "clip.mp4");
+                Assert.Equal(0, finished);
+                MainLoop.RunPending();
+                Assert.Equal(1, finished);
+            }
+        }
+
     }
 }
