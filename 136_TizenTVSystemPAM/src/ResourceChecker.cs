@@ -83,9 +83,9 @@ namespace Tizen.TV.System.PAM
             {
                 StateDic[deviceId] = false;
             }
-            // If RegisterStateChangeCallback never added an entry for this device, reading it here
-            // throws KeyNotFoundException.
-            if (StateDic[deviceId] == false && state == RmResourceState.RM_RESOURCE_STATE_FREE)
+            // A device with no entry, because RegisterStateChangeCallback never added one, raises
+            // nothing on free.
+            if (StateDic.TryGetValue(deviceId, out bool isFree) && isFree == false && state == RmResourceState.RM_RESOURCE_STATE_FREE)
             {
                 StateDic[deviceId] = true;
                 ResourceEventArgs eventArgs = new ResourceEventArgs()
