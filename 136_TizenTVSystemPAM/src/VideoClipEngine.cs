@@ -77,6 +77,10 @@ namespace Tizen.TV.System.PAM
         private void OnErrorOccurred(object sender, PlayerErrorOccurredEventArgs e)
         {
             Log.Error(Define.LogTag, "" + player.State);
+            DoGUIAction(() =>
+            {
+                PlayFinished?.Invoke(this, e);
+            });
         }
 
         private void OnPlaybackInterrupted(object sender, PlaybackInterruptedEventArgs e)
@@ -109,8 +113,14 @@ namespace Tizen.TV.System.PAM
 
         public void Destroy()
         {
-            player?.Stop();
-            player?.Unprepare();
+            if (player?.State == PlayerState.Playing || player?.State == PlayerState.Paused)
+            {
+                player.Stop();
+            }
+            if (player != null && player.State != PlayerState.Idle)
+            {
+                player.Unprepare();
+            }
             player?.Dispose();
 
             player = null;
@@ -121,7 +131,7 @@ namespace Tizen.TV.System.PAM
             if (player == null)
                 return;
 
-            if (player.State == PlayerState.Playing)
+            if (player.State == PlayerState.Playing || player.State == PlayerState.Paused)
             {
                 player.Stop();
                 player.Unprepare();

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Threading;
 using Tizen.Applications;
 using Tizen.NUI;
 using Tizen.TV.System.PAM;
@@ -75,5 +76,24 @@ namespace Tests.P136
             }
         }
 
+        [Fact]
+        public void ShowWithClip_ThenHide_DisposeReleasesTheStoppedPlayer()
+        {
+            // The clip engine posts its events to the GUI context it is built on; Hide stops the played clip.
+            SynchronizationContext previous = SynchronizationContext.Current;
+            TizenSynchronizationContext.Initialize();
+            try
+            {
+                var pam = new PlaneAbstractionManager(new PAMAttribute(new List<PAMResource> { PAMResource.SubScaler1 }, true, Window.Instance));
+                pam.Show(MakeImage(), "clip.mp4");
+                TestInput.Frames(300);
+                pam.Hide();
+                pam.Dispose();
+            }
+            finally
+            {
+                SynchronizationContext.SetSynchronizationContext(previous);
+            }
+        }
     }
 }
