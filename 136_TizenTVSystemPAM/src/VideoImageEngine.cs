@@ -117,8 +117,19 @@ namespace Tizen.TV.System.PAM
 
             // Waits at most one second for the previous run, so the old task may still be running
             // when the new one starts.
-            unipictureTask?.Wait(1000);
-            unipictureTask?.Dispose();
+            try
+            {
+                unipictureTask?.Wait(1000);
+            }
+            catch (AggregateException error)
+            {
+                Log.Error(Define.LogTag, error.Message);
+            }
+
+            if (unipictureTask?.IsCompleted == true)
+            {
+                unipictureTask.Dispose();
+            }
 
             Log.Info(Define.LogTag, "Previous task wait done");
 
