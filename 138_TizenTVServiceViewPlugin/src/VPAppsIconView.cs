@@ -359,7 +359,7 @@ namespace Tizen.TV.Service.ViewPlugin
             // The element UI JSON is parsed again here, after base.Update. Title and subtitle fall
             // back to empty strings when their keys are absent.
             var tempElementUIJson = JObject.Parse(entity?.CurrentElement?.UIJson);
-            UpdateTitle(tempElementUIJson["subtitle"]?.ToString() ?? string.Empty, tempElementUIJson["title"]?.ToString() ?? string.Empty);
+            UpdateTitle(tempElementUIJson["title"]?.ToString() ?? string.Empty, tempElementUIJson["subtitle"]?.ToString() ?? string.Empty);
 
             isUpdated = true;
             FSLogger.DebugC("Exit");
