@@ -144,9 +144,9 @@ namespace Tizen.TV.Service.ViewPlugin
                     FSLogger.DebugC($"FlagATSC3_0: {FlagATSC3_0}, ATSC30CertValid: {ATSC30CertValid}");
                     bool isATSC3_0 = (int)FlagATSC3_0 == (int)ATSC3_0Status.ATSC3;
                     bool isCertValid = (int)ATSC30CertValid == (int)ATSC3_ServiceCertStatus.Valid;
-                    // Despite the method name, this is true only for an ATSC 3.0 service whose
-                    // certificate status is Valid; every failure path above returns false.
-                    return isATSC3_0 && isCertValid;
+                    // True only for an ATSC 3.0 service whose certificate status is not Valid;
+                    // every failure path above returns false.
+                    return isATSC3_0 && !isCertValid;
                 }
             }
             catch (Exception e)
