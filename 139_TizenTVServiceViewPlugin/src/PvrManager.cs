@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using Tizen.TV.Broadcast.Pvr;
 using Tizen.TV.Broadcast.Pvr.Types;
@@ -23,6 +24,8 @@ namespace Tizen.TV.Service.ViewPlugin
         /// entries are only pruned by UnregisterRecordingEvent.
         /// </summary>
         private List<WeakReference<PvrRecordingEvent>> registeredCallbacks = new List<WeakReference<PvrRecordingEvent>>();
+        // Ties each registered delegate's lifetime to its target, so it lives as long as its owner.
+        private ConditionalWeakTable<object, List<PvrRecordingEvent>> callbackOwners = new ConditionalWeakTable<object, List<PvrRecordingEvent>>();
         /// <summary>
         /// Private constructor for Singleton class
         /// </summary>
@@ -62,6 +65,7 @@ namespace Tizen.TV.Service.ViewPlugin
                     }
                 }
                 registeredCallbacks.Add(new WeakReference<PvrRecordingEvent>(callback));
+                callbackOwners.GetOrCreateValue(callback?.Target ?? this).Add(callback);
                 FSLogger.DebugC("registeredCallbacks %s1 Total : %d1", d1: registeredCallbacks.Count, s1: callback?.ToString());
             }
         }
@@ -77,6 +81,10 @@ namespace Tizen.TV.Service.ViewPlugin
                     // the list.
                     return weakref == null || weakref == callback;
                 });
+                if (callback != null && callbackOwners.TryGetValue(callback.Target ?? this, out List<PvrRecordingEvent> held))
+                {
+                    held.RemoveAll(d => d == callback);
+                }
                 FSLogger.DebugC("UnregisterEventHandler %s1 Total : %d1", d1: registeredCallbacks.Count, s1: callback?.ToString());
             }
         }
