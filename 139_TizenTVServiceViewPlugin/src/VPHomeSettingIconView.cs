@@ -605,9 +605,8 @@ namespace Tizen.TV.Service.ViewPlugin
                     }
                 }
             }
-            // Arguments are passed to the base in the order subtitle then title, the reverse of
-            // this method's parameters.
-            base.UpdateTitle(subtitleText, titleText, supportMarker);
+            // Arguments are passed to the base in the same order as this method's parameters.
+            base.UpdateTitle(titleText, subtitleText, supportMarker);
         }
 
         public override string Doxygen()
