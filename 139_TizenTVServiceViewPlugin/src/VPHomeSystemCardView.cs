@@ -54,10 +54,11 @@ internal class VPHomeSystemCardView: VPHomeRoundedView {
 		get {
 			return icon?.ResourceUrl;
 		}
-		// A null or empty URL hides the icon, and the URL is only reassigned when it changes.
+		// A null or empty URL clears and hides the icon, and the URL is only reassigned when it changes.
 		set {
 			if (icon != null) {
 				if (string.IsNullOrEmpty(value)) {
+					icon.ResourceUrl = string.Empty;
 					icon.Hide();
 				} else {
 					if (icon.ResourceUrl != value) {

@@ -38,14 +38,15 @@ namespace Tizen.TV.Service.ViewPlugin {
         }
 
         /// <summary>
-        /// A null or empty URL hides the icon rather than clearing it. The URL is only reassigned
-        /// when it differs, which avoids reloading the same image.
+        /// A null or empty URL clears and hides the icon. The URL is only reassigned when it
+        /// differs, which avoids reloading the same image.
         /// </summary>
         string IconResourceUrl {
             get => icon?.ResourceUrl;
             set {
                 if (icon != null) {
                     if (String.IsNullOrEmpty(value)) {
+                        icon.ResourceUrl = string.Empty;
                         icon.Hide();
                     } else {
                         if (icon.ResourceUrl != value) {
