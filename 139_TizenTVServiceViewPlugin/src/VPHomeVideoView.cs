@@ -279,6 +279,8 @@ namespace Tizen.TV.Service.ViewPlugin
             using var cc = new CheckTime($"[{label}] UpdateVideoController");
             UIData data = GetUIData(entity);
             extension = GetVideoExtension(data);
+            if (extension == null)
+                return;
             HomeVideoSourceData sourceData = new HomeVideoSourceData();
             // These casts take the numbers as they come and do not check them against the enum
             // values.

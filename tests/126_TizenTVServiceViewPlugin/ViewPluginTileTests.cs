@@ -133,6 +133,14 @@ namespace Tests.P126
             Assert.True(Until(() => { lock (home.Got) return home.Got.Contains("selected:False"); }));
             manager.SetFocus(homePlugin, "none");
             Assert.False(Shown(homeParent, "Gallery"));
+
+            // Its video tile takes data without a video extension too.
+            var video = new AppTile("{\"type\":\"HomeVideoPreview\",\"title\":\"Live\"}");
+            var videoParent = new FluxView();
+            Window.Instance.GetDefaultLayer().Add(videoParent);
+            ViewPluginBase videoPlugin = manager.Create(null, video, videoParent);
+            video.Set("{\"type\":\"HomeVideoPreview\",\"title\":\"News\"}");
+            Assert.True(manager.Update(null, videoPlugin, video));
         }
     }
 }
