@@ -109,7 +109,7 @@ namespace Tizen.TV.Service.ViewPlugin
                 Vdb.GetInstance().SetCustomKey("hide_toast", true);
 
                 // The layout and tooltip are built only once per focus and reused by later
-                // updates, until DestroyTooltip releases them.
+                // updates, until DestroyTooltip releases them; a new message rebuilds the tooltip.
                 if (tooltipLayout == null)
                 {
                     // The bottom-centre pivot sits on the tile's top-centre, so the tooltip's
@@ -171,7 +171,12 @@ namespace Tizen.TV.Service.ViewPlugin
 
             // A missing extension or message gives null, which UpdateToolTip handles as having no
             // tooltip.
-            tooltipText = homeExtension?.tooltip_msg;
+            string newTooltipText = homeExtension?.tooltip_msg;
+            if (newTooltipText != tooltipText)
+            {
+                EraseUtil.DisposeAndErase(ref tooltip);
+            }
+            tooltipText = newTooltipText;
 
             // Content updates can arrive while the tile is unfocused. Only a focused tile may hold
             // a tooltip.
