@@ -355,11 +355,15 @@ namespace Tizen.TV.Service.ViewPlugin.Page
             this.descriptionWidth = descriptionWidth;
 
             FSLogger.DebugC("descriptionWidth = %d1", descriptionWidth);
-            // An empty item only records the type and hides the block. The parts are not created,
+            // An empty item hides the block, and records the type only while the parts are not
+            // built. The parts are not created,
             // so the other members must not touch child views until CreatePart has run.
             if (contentDetail == null)
             {
-                this.descriptionType = descriptionType;
+                if (titleLayout == null)
+                {
+                    this.descriptionType = descriptionType;
+                }
                 rootLayout.Hide();
                 return false;
             }
