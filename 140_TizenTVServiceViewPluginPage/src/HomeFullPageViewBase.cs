@@ -811,6 +811,7 @@ namespace Tizen.TV.Service.ViewPlugin.Page
 					if (!SetFocusToPageView(setFocusType, curr, refocusWithAni))
 					{
 						FSLogger.ErrorC("Fail to focus to page view. Focus to side bar again.");
+						isRunningToFocus = false;
 						return false;
 					}
 				}
