@@ -416,9 +416,9 @@ namespace Tizen.TV.Service.ViewPlugin.Page
                 this.TitleData.Height = (tiltetype == "none") ? 0 :
                     (layerDetail?.portrait_title_height > 0) ? layerDetail.portrait_title_height : TitleData.Height;
                 // TitleData.PointSize already went through GetPointSize above, so without a
-                // portrait size the converted value is converted a second time.
-                this.TitleData.PointSize = VPGUIConfig.GetPointSize((layerDetail?.portrait_title_font_size > 0) ?
-                    layerDetail.portrait_title_font_size : TitleData.PointSize);
+                // portrait size the converted value is kept as it is.
+                this.TitleData.PointSize = (layerDetail?.portrait_title_font_size > 0) ?
+                    VPGUIConfig.GetPointSize(layerDetail.portrait_title_font_size) : TitleData.PointSize;
 
                 this.ItemGap = (layerDetail?.portrait_item_gap >= 0) ? layerDetail.portrait_item_gap : ItemGap;
 
