@@ -241,7 +241,7 @@ namespace Tizen.TV.Service.ViewPlugin.Page
             {
                 ListViewModel.Position position = layerView.GetFocusedComponetIndex();
 
-                TileViewFocused(tileView, position.Group, position.Item, tvm, (position != null));
+                TileViewFocused(tileView, position?.Group ?? 0, position?.Item ?? 0, tvm, (position != null));
 
                 // Must be set before the two calls below, which read lastFocusedTile.Tile.
                 lastFocusedTile = tvm;
