@@ -56,8 +56,8 @@ namespace Tizen.TV.Service.ViewPlugin.Page
 
         protected override void OnInsertTile(int groupIndex, int itemIndex, TileViewModel tile, bool isPrecreation = false)
         {
-            // The precreation flag is not forwarded, so the base always runs with its default.
-            base.OnInsertTile(groupIndex, itemIndex, tile);
+            // The precreation flag is forwarded to the base.
+            base.OnInsertTile(groupIndex, itemIndex, tile, isPrecreation);
 
             SetListScale();
         }

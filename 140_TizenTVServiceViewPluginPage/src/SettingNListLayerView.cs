@@ -234,7 +234,7 @@ namespace Tizen.TV.Service.ViewPlugin.Page
 
         protected override void OnInsertTile(int groupIndex, int itemIndex, TileViewModel tile, bool isPrecreation = false)
         {
-            base.OnInsertTile(groupIndex, itemIndex, tile);
+            base.OnInsertTile(groupIndex, itemIndex, tile, isPrecreation);
 
             // An insert at or before the focused position shifts the focused item, so the open
             // menu would point at the wrong item.
