@@ -31,7 +31,7 @@ namespace Tizen.TV.Service.ViewPlugin.Page
 
         protected override void OnInsertTile(int groupIndex, int itemIndex, TileViewModel tile, bool isPrecreation = false)
         {
-            base.OnInsertTile(groupIndex, itemIndex, tile);
+            base.OnInsertTile(groupIndex, itemIndex, tile, isPrecreation);
 
             CheckFocusedIndex();
         }
