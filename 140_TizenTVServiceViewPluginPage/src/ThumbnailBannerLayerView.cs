@@ -407,8 +407,9 @@ namespace Tizen.TV.Service.ViewPlugin.Page
             // up with groupList indexes.
             groupLayoutTypes.Clear();
 
-            // Tiles are only thrown away when there are no groups or no data. Otherwise the tiles
-            // that already exist are reused and updated in place by UpdateBannerList.
+            // All tiles are thrown away when there are no groups or no data. Otherwise the tiles
+            // that already exist are reused and updated in place by UpdateBannerList, and those
+            // past the new data are disposed below.
             if (groupList.Count == 0 || dataList.Count == 0)
             {
                 FSLogger.ErrorC("%s1.ResetViews Reset PRE ITEMS", tag);
@@ -418,9 +419,11 @@ namespace Tizen.TV.Service.ViewPlugin.Page
             SetLastFocusIndex(LastFocusGroupIndex, 0, LastFocusOffset);
 
             //Create banner tiles
+            int keepCount = 0;
             for (int groupIndex = 0; groupIndex < groupList.Count; groupIndex++)
             {
                 groupLayoutTypes.Add(groupList[groupIndex].Type);
+                keepCount += dataList[groupIndex].Count;
                 for (int itemIndex = 0; itemIndex < dataList[groupIndex].Count; itemIndex++)
                 {
                     var tile = dataList[groupIndex][itemIndex];
@@ -429,6 +432,14 @@ namespace Tizen.TV.Service.ViewPlugin.Page
                         UpdateBannerList(groupIndex, itemIndex, tile);
                     }
                 }
+            }
+
+            while (tileViewList.Count > keepCount)
+            {
+                var surplus = tileViewList[tileViewList.Count - 1];
+                surplus.TileView.TouchEvent -= ItemTouchEvent;
+                surplus.TileView.DisposeItem();
+                tileViewList.RemoveAt(tileViewList.Count - 1);
             }
 
             SetLayerProperty(vm.GetRoot());
@@ -823,8 +834,8 @@ namespace Tizen.TV.Service.ViewPlugin.Page
             tileView.UnitSize = unitSize;
 
             var bannerView = new BannerTileViewData(groupIndex, itemIndex, tileView, tile);
-            // An insert index of -1 appends the tile. Otherwise the tile goes back into the slot
-            // freed by DestroyBannerTile.
+            // An insert index of -1 appends the tile. Otherwise the tile goes into that slot: the
+            // one freed by DestroyBannerTile, or an inserted tile's.
             if (insertIndex != -1)
             {
                 FSLogger.DebugC("%s1.CreateBannerTile G: %d1 I: %d2 Add AT : %d3", tag, groupIndex, itemIndex, insertIndex);
@@ -900,7 +911,8 @@ namespace Tizen.TV.Service.ViewPlugin.Page
         {
             FSLogger.DebugC("%s1.OnInsertTile %d1, %d2", tag, groupIndex, itemIndex);
             base.OnInsertTile(groupIndex, itemIndex, tile, false);
-            CreateBannerTile(groupIndex, itemIndex, tile);
+            var insertIndex = GetBannerListCount(groupIndex, itemIndex);
+            CreateBannerTile(groupIndex, itemIndex, tile, insertIndex < tileViewList.Count ? insertIndex : -1);
 
             bannerRootLayout.UpdateLayout();
         }
