@@ -370,6 +370,15 @@ namespace Tizen.TV.Service.ViewPlugin.Page
                 }
             }
 
+            // Tiles past the new data's last entry are taken out of the banner and disposed.
+            while (this.tileViewList.Count > this.GetBannerListCount(groupList.Count, 0))
+            {
+                BannerTileViewData surplus = this.tileViewList[this.tileViewList.Count - 1];
+                this.banner.RemoveItem(surplus.TileView);
+                surplus.TileView.DisposeItem();
+                this.tileViewList.RemoveAt(this.tileViewList.Count - 1);
+            }
+
             this.SetLayerProperty(this.vm.GetRoot());
             this.banner.UpdateLayout();
             FSLogger.DebugC("%s1.ResetViews done lastFocusGroupIndex %d1 lastFocusItemIndex %d2", this.tag, this.LastFocusGroupIndex, this.LastFocusItemIndex);
@@ -397,12 +406,13 @@ namespace Tizen.TV.Service.ViewPlugin.Page
                 data.TileView = null;
                 int bannerCount = this.GetBannerListCount(groupindex, itemIndex);
                 this.tileViewList.RemoveAt(bannerCount);
+                this.ShiftItemIndex(bannerCount, groupindex, -1);
             }
         }
 
         /// <summary>
         /// Converts a (group, item) pair into a position in tileViewList and in the banner by
-        /// adding up the sizes of all earlier groups in the view model's current data. For example,
+        /// counting the non-null entries before it in the view model's current data. For example,
         /// with groups of 3 and 2 items, (1, 1) maps to 3 + 1 = 4. Both lists must follow this same
         /// order for lookups, inserts and removals to land on the right entry.
         /// </summary>
@@ -414,13 +424,30 @@ namespace Tizen.TV.Service.ViewPlugin.Page
             int count = 0;
 
             // Group indexes past the end of the group list add nothing, so the result is the item
-            // index plus the sizes of every existing group.
+            // index plus the non-null entries of every existing group.
             for (int i = 0; i < groupindex && i < groupList.Count; i++)
             {
-                count += dataList[i].Count;
+                foreach (TileViewModel entry in dataList[i])
+                {
+                    if (entry != null)
+                    {
+                        count++;
+                    }
+                }
             }
 
             count += itemIndex;
+
+            if (groupindex < groupList.Count)
+            {
+                for (int j = 0; j < itemIndex && j < dataList[groupindex].Count; j++)
+                {
+                    if (dataList[groupindex][j] == null)
+                    {
+                        count--;
+                    }
+                }
+            }
 
             return count;
         }
@@ -459,8 +486,21 @@ namespace Tizen.TV.Service.ViewPlugin.Page
 
             BannerTileViewData newBannerTileViewData = new BannerTileViewData(groupIndex, itemIndex, tileView, tile);
             this.tileViewList.Insert(bannerCount, newBannerTileViewData);
+            this.ShiftItemIndex(bannerCount + 1, groupIndex, 1);
 
             FSLogger.DebugC("CreateBannerTile groupIndex = %d1, itemIndex = %d2, tile = %s1, InsertCount = %d3", groupIndex, itemIndex, tile.Tile?.ID, bannerCount);
+        }
+
+        private void ShiftItemIndex(int startIndex, int groupIndex, int delta)
+        {
+            for (int k = startIndex; k < this.tileViewList.Count; k++)
+            {
+                BannerTileViewData entry = this.tileViewList[k];
+                if (entry.GroupIndex == groupIndex)
+                {
+                    this.tileViewList[k] = new BannerTileViewData(entry.GroupIndex, entry.ItemIndex + delta, entry.TileView, entry.TileViewModel);
+                }
+            }
         }
 
         private void ButtonExecute(object sender, Component.ExecuteEventArgs e)

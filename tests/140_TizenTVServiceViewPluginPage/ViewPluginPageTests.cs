@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading;
 using Tizen.NUI;
 using Tizen.NUI.BaseComponents;
@@ -27,6 +28,9 @@ namespace Tests.P140
                 CurrentElement = new PageElement(this, json);
                 Elements = new[] { CurrentElement };
             }
+
+            public List<string> SelectedIds;
+            public override void OnSelected(Element element) => SelectedIds?.Add(ClassID);
         }
 
         private static void Find<T>(View view, List<T> into) where T : View
@@ -123,6 +127,60 @@ namespace Tests.P140
                 manager.Destroy(page);
                 TestInput.Frames(100);
             }
+            CurrentState.Shown = shown;
+            CurrentState.WindowFocused = focused;
+            SynchronizationContext.SetSynchronizationContext(previous);
+        }
+
+        [Fact]
+        public void TopFullBannerSelectsTheFocusedTileAfterAnEarlierTileLeaves()
+        {
+            SynchronizationContext previous = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(null);
+            FSEventManager.Initialize();
+            try { FSParallelThread.Initialize(4); } catch (System.Exception e) when (e.Message.Contains("created already")) { }
+            Tizen.TV.FLUX.Component.ComponentEntry.Initialize();
+            ViewPluginPage.Initialize("org.tizen.p140", null, true);
+            bool shown = CurrentState.Shown, focused = CurrentState.WindowFocused;
+            CurrentState.Shown = true;
+            CurrentState.WindowFocused = true;
+            var manager = Singleton<ViewPluginPageManager>.GetInstance();
+            var model = NewPageModel.GetInstance();
+            var root = new PageEntity("s/firstscreen", "{\"type\":\"MultiMediaLayer\"}");
+            Tile rootTile = model.AddItem(null, root);
+            var parent = new Tizen.TV.FLUX.Component.Layout();
+            Window.Instance.GetDefaultLayer().Add(parent);
+            ViewPluginPageBase page = manager.Create(parent, rootTile);
+            page.Start();
+            manager.Show(page, false);
+            model.EnableUiUpdate();
+            var layer = new PageEntity("banner1", "{\"type\":\"layer\",\"title\":\"Banner\",\"extension\":{\"layer_type\":\"topfullbanner\"}}");
+            model.AddItem(root, layer);
+            var row = new PageEntity("row1", "{\"type\":\"row\",\"title\":\"Row\"}");
+            model.AddItem(layer, row);
+            var selected = new List<string>();
+            var items = new List<PageEntity>();
+            for (int i = 0; i < 3; i++)
+            {
+                items.Add(new PageEntity("item" + i, "{\"type\":\"AppsRoundPreview\",\"title\":\"Item" + i + "\"}") { SelectedIds = selected });
+                model.AddItem(row, items[i]);
+            }
+            manager.SetFocus(page, "default");
+            TestInput.Frames(1500);
+            page.SetFocus(true, null, false);
+            TestInput.Frames(500);
+            // The first tile leaves the row: Return on the banner's first tile selects the one now first.
+            model.RemoveItem(row, items[0]);
+            TestInput.Frames(500);
+            TestInput.Press("Return");
+            TestInput.Frames(300);
+            // Once an earlier test in the run has loaded the view plugins, the tile is a plugin view, selected through
+            // the plugin and through the layer: the one selection may come twice.
+            Assert.Equal(new[] { "item1" }, selected.Distinct());
+            page.Stop(false);
+            manager.Hide(page);
+            manager.Destroy(page);
+            TestInput.Frames(100);
             CurrentState.Shown = shown;
             CurrentState.WindowFocused = focused;
             SynchronizationContext.SetSynchronizationContext(previous);
