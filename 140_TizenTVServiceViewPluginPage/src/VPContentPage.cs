@@ -29,6 +29,7 @@ namespace Tizen.TV.Service.ViewPlugin.Page
         public override void CreateViewModel(Tile tile)
         {
             MultiViewModel multiVM = new MultiViewModel(NewPageModel.GetInstance());
+            ViewModel = multiVM;
             base.CreateViewModel(tile);
         }
 
