@@ -57,17 +57,17 @@ namespace Tizen.TV.Service.ViewPlugin.Page
             {
                 if (usingEvent)
                 {
-                    // Deferred teardown runs later through FSEventManager, so the null check is
-                    // repeated inside the callback; a synchronous destroy or a second deferred
-                    // call may already have cleared rootViewPlugin by then.
+                    // Deferred teardown runs later through FSEventManager, so the plugin is taken
+                    // out of rootViewPlugin now and the callback destroys only that instance.
+                    ViewPluginBase target = rootViewPlugin;
+                    rootViewPlugin = null;
+                    target.SizeChangedEvent -= SizeChanged;
                     FSEventManager.Send<FSEventManager.Object>(
                         (obj) =>
                         {
-                            if (rootViewPlugin != null)
+                            if (target != null)
                             {
-                                rootViewPlugin.SizeChangedEvent -= SizeChanged;
-                                vpManager.Destroy(rootViewPlugin);
-                                rootViewPlugin = null;
+                                vpManager.Destroy(target);
                             }
                         }, null
                     );
