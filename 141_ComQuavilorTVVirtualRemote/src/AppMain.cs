@@ -212,6 +212,11 @@ namespace Com.Quavilor.TV.VirtualRemote
                 return;
             }
 
+            string lastAppId = AppEntry.Instance?.EntryPara.appID;
+            string lastCmd = AppEntry.Instance?.EntryPara.cmd;
+            string lastContext = AppEntry.Instance?.EntryPara.context;
+            string lastType = AppEntry.Instance?.EntryPara.type;
+
             // InitPara runs before parsing, so any key missing from this request keeps its reset
             // value instead of the previous request's value.
             if (null != AppEntry.Instance)
@@ -265,10 +270,10 @@ namespace Com.Quavilor.TV.VirtualRemote
 
             // The previous request is saved before appID is overwritten, so pre* always describes
             // the request that came before this one.
-            AppEntry.Instance.EntryPara.preAppId = AppEntry.Instance.EntryPara.appID;
-            AppEntry.Instance.EntryPara.preCmd = AppEntry.Instance.EntryPara.cmd;
-            AppEntry.Instance.EntryPara.preContext = AppEntry.Instance.EntryPara.context;
-            AppEntry.Instance.EntryPara.preType = AppEntry.Instance.EntryPara.type;
+            AppEntry.Instance.EntryPara.preAppId = lastAppId;
+            AppEntry.Instance.EntryPara.preCmd = lastCmd;
+            AppEntry.Instance.EntryPara.preContext = lastContext;
+            AppEntry.Instance.EntryPara.preType = lastType;
             AppEntry.Instance.EntryPara.appID = appControl?.CallerApplicationId;
 
             CommLogger.Error("---------------------------------------------------------");

@@ -81,6 +81,13 @@ namespace Tizen.Tv.App.CoBA.VRView.NUI
                 }
             }
 
+            // The previous request's caller, command, context and type are kept before InitPara
+            // clears them, so later code can compare the new request with the last one.
+            EntryParameters.preAppId = EntryParameters.appID;
+            EntryParameters.preCmd = EntryParameters.cmd;
+            EntryParameters.preContext = EntryParameters.context;
+            EntryParameters.preType = EntryParameters.type;
+
             // Parameters are reset before parsing, so a key absent from this request does not keep
             // its value from the previous launch.
             AppEntry.Instance?.InitPara();
@@ -129,12 +136,6 @@ namespace Tizen.Tv.App.CoBA.VRView.NUI
                 }
             }
 
-            // The previous request's caller, command and type are kept before the caller id is
-            // overwritten, so later code can compare the new request with the last one.
-            EntryParameters.preAppId = EntryParameters.appID;
-            EntryParameters.preCmd = EntryParameters.cmd;
-            EntryParameters.preContext = EntryParameters.context;
-            EntryParameters.preType = EntryParameters.type;
             EntryParameters.appID = ReceivedAppControl?.CallerApplicationId;
             CommLogger.Error("---------------------------------------------------------");
             CommLogger.Error("App Id: " + EntryParameters.appID + ", Type: " + EntryParameters.type + ",Cmd: " + EntryParameters.cmd +
