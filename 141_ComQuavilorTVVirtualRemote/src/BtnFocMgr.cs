@@ -360,10 +360,10 @@ namespace Com.Quavilor.TV.VirtualRemote
                 else
                 {
                     index = getIndex(defaultFocusBtn);
-                    curFocusBtn = button;
+                    curFocusBtn = defaultFocusBtn;
                     //set image / focus display
-                    updateFocusImg(button, true, curDir);
-                    EventMgr.Instance.OnFocusEvent(button, EventMgr.FocusState.On);
+                    updateFocusImg(defaultFocusBtn, true, curDir);
+                    EventMgr.Instance.OnFocusEvent(defaultFocusBtn, EventMgr.FocusState.On);
 
 
                 }
@@ -943,9 +943,8 @@ namespace Com.Quavilor.TV.VirtualRemote
         }
 
         /// <summary>
-        /// The parameter hides the isLandScape field, which this method leaves unchanged. Every
-        /// element other than Done and the line must have an entry in xmlNameIndexDictionary, since
-        /// its indexer throws on a missing name.
+        /// The parameter hides the isLandScape field, which this method leaves unchanged. Elements
+        /// with no entry in xmlNameIndexDictionary (e.g. the skipped toggle) are left out.
         /// </summary>
         private void updateAllCustomBtns(bool isLandScape)
         {
@@ -959,7 +958,10 @@ namespace Com.Quavilor.TV.VirtualRemote
                 }
                 if (elment != null && elment.Name != null)
                 {
-                    int index = xmlNameIndexDictionary[elment.Name];
+                    if (!xmlNameIndexDictionary.TryGetValue(elment.Name, out int index))
+                    {
+                        continue;
+                    }
                     if (!isLandScape)
                     {
                         customBtn[index].UnitSizeWidth = elment.PotriateWidth;
@@ -1017,8 +1019,8 @@ namespace Com.Quavilor.TV.VirtualRemote
             CommLogger.Error(string.Format("Left Width: {0} {1} {2}", elm.LeftWidth, KeyPadCheck.IsLandScapeMode, KeyPadCheck.viewType));
             // Spacers are left out in portrait option view. The same condition guards the right
             // spacer and the recording below, so the recorded blanks always match the created
-            // ones.
-            if (elm.LeftWidth > 0 && (KeyPadCheck.IsLandScapeMode || KeyPadCheck.viewType != KeyPadCheck.ViewType.E_VIEW_OPTION))
+            // ones. No left spacer is made without a parent.
+            if (elm.LeftWidth > 0 && parent != null && (KeyPadCheck.IsLandScapeMode || KeyPadCheck.viewType != KeyPadCheck.ViewType.E_VIEW_OPTION))
             {
                 blankInfo.leftBlankLayout = CreateBlankRect(parent, elm.LeftWidth, elm.Height);
             }
