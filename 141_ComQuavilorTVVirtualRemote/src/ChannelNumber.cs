@@ -140,7 +140,7 @@ namespace Com.Quavilor.TV.VirtualRemote
         {
             int digitCount = 0;
             bool minorExist = false;
-            string majorString = "";
+            string majorString = major.ToString();
 
             if (((int)TvSourceMgr.CurrentTVMode == 0) ||  // TVPlus
                 (TvSourceMgr.CurrentTVMode == TvSourceMgr.TvMode.STB))
