@@ -168,7 +168,7 @@ namespace Com.Quavilor.TV.VirtualRemote
 
         /// <summary>
         /// Releases what GrabNumberListKeys grabbed, including Back, Exit and the three app keys.
-        /// The More, NumberPad and Color releases depend on whether viewType is number or option.
+        /// More, NumberPad and PlayBack are released in both the number and option views.
         /// </summary>
         private static void UnGrabNumberListKeys()
         {
@@ -180,16 +180,10 @@ namespace Com.Quavilor.TV.VirtualRemote
             TVWindow.UnGrabKey(Window.Instance, ResourceDef.DownKey, TVKeyGrabModes.Topmost);
             TVWindow.UnGrabKey(Window.Instance, ResourceDef.BackKey, TVKeyGrabModes.Topmost);
             TVWindow.UnGrabKey(Window.Instance, ResourceDef.ExitKey, TVKeyGrabModes.Topmost);
-            // In the option view only Color is released here, not More and NumberPad.
-            if (KeyPadCheck.viewType == KeyPadCheck.ViewType.E_VIEW_NUMBER)
-            {
-                TVWindow.UnGrabKey(Window.Instance, ResourceDef.MoreKey, TVKeyGrabModes.Topmost);
-                TVWindow.UnGrabKey(Window.Instance, ResourceDef.NumberPadKey, TVKeyGrabModes.Topmost);
-            }
-            else if (KeyPadCheck.viewType == KeyPadCheck.ViewType.E_VIEW_OPTION)
-            {
-                TVWindow.UnGrabKey(Window.Instance, ResourceDef.ColorKey, TVKeyGrabModes.Topmost);
-            }
+            // More, NumberPad and PlayBack are grabbed in both the number and option views.
+            TVWindow.UnGrabKey(Window.Instance, ResourceDef.MoreKey, TVKeyGrabModes.Topmost);
+            TVWindow.UnGrabKey(Window.Instance, ResourceDef.NumberPadKey, TVKeyGrabModes.Topmost);
+            TVWindow.UnGrabKey(Window.Instance, ResourceDef.PlayBackKey, TVKeyGrabModes.Topmost);
             TVWindow.UnGrabKey(Window.Instance, ResourceDef.HomeKey, TVKeyGrabModes.Shared);
             TVWindow.UnGrabKey(Window.Instance, ResourceDef.ChannelGuideKey, TVKeyGrabModes.Shared);
             TVWindow.UnGrabKey(Window.Instance, ResourceDef.SourceKey, TVKeyGrabModes.Shared);
