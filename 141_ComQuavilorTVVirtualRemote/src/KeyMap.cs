@@ -519,9 +519,9 @@ namespace Com.Quavilor.TV.VirtualRemote
                     case MbrActivityMode.ModeHTStoTV:
                     case MbrActivityMode.ModeHTSonly:
                         // In home theatre modes the BD player may sit in either slot, so whichever
-                        // device of the pair is not the BD player is used.
+                        // device of the pair is the BD player is used.
                         mbrDeviceType = mbrActivityInfo.firstDeviceType == MbrDeviceType.BDPlayerType 
-                            ? mbrActivityInfo.secondDeviceType : mbrActivityInfo.firstDeviceType;
+                            ? mbrActivityInfo.firstDeviceType : mbrActivityInfo.secondDeviceType;
                         break;
                     default:
                         CommLogger.Error("Invalid MBR Device Type");
