@@ -115,6 +115,7 @@ namespace Com.Quavilor.TV.VirtualRemote
                 rootLayout.Dispose();
                 rootLayout = null;
             }
+            base.Dispose(type);
         }
         private void Initialize()
         {
