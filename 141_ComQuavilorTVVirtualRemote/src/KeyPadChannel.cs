@@ -75,6 +75,9 @@ namespace Com.Quavilor.TV.VirtualRemote
         
         private List<ChannelData> defaultList = null;
 
+        private readonly object filterLock = new object();
+        private int filterGeneration = 0;
+
         string mbrInputText = null;
 
         Layout mainBoardLayout = null,
@@ -446,7 +449,11 @@ namespace Com.Quavilor.TV.VirtualRemote
             }
             else
             {
-                filterList?.Clear();
+                OnEndDefaultTimer();
+                lock (filterLock)
+                {
+                    filterList?.Clear();
+                }
                 TTSHelper.Instance.PlayVoiceGuide(num);
                 // Typing stops the keypad exit countdown. It restarts when the filtered list
                 // finishes.
@@ -459,20 +466,24 @@ namespace Com.Quavilor.TV.VirtualRemote
         {
             UITaskScheduleService.Instance.GetUITaskScheduler();
 
+            int generation = ++filterGeneration;
             Task.Factory.StartNew(() =>
             {
-                GetFilterList(num);
-
-                if (filterList != null && filterList.Count > 0)
+                lock (filterLock)
                 {
-                    GetFilterListLogo(0, filterList.Count - 1);
+                    GetFilterList(num);
+
+                    if (filterList != null && filterList.Count > 0)
+                    {
+                        GetFilterListLogo(0, filterList.Count - 1);
+                    }
                 }
             }).ContinueWith(task =>
             {
                 CommLogger.Error(string.Format("isUpdateChannelList: {0}", isUpdateChannelList));
                 // The filtered list is shown only for typed digits. For a cleared or empty input
                 // isUpdateChannelList is true and the full list stays.
-                if(!isUpdateChannelList)
+                if(!isUpdateChannelList && generation == filterGeneration)
                 {
                     OnStartDefaultTimer(ResourceDef.GetAllTimer, num);
                 }
@@ -538,7 +549,7 @@ namespace Com.Quavilor.TV.VirtualRemote
 
         private void UpdateChannelFilter(string num)
         {
-            if (channelViewType == CurrentViewType.CHANNEL && num != " ")
+            if (channelViewType == CurrentViewType.CHANNEL && num != " " && num != "")
             {
                 //Remove channel list
                 listBaseLayout.Remove(listLayout);
