@@ -195,7 +195,7 @@ namespace Com.Quavilor.TV.VirtualRemote
             }
             else
             {
-                if(KeyPadCheck.viewType == KeyPadCheck.ViewType.E_VIEW_CHANNEL)
+                if(CatTypes == KeyPadCheck.ViewType.E_VIEW_CHANNEL)
                 {
                     KeyPadChannel.Instance = null;
                 }
