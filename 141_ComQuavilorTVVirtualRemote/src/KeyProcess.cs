@@ -949,8 +949,8 @@ namespace Com.Quavilor.TV.VirtualRemote
 
         bool OnMbrSendTimedEvent(object sender, Timer.TickEventArgs e)
         {
-            // Done handling clears and nulls InputList right after starting this timer, so a tick
-            // can find it null. Returning false then stops the timer.
+            // Teardown can null InputList while this timer runs, so a tick can find it null.
+            // Returning false then stops the timer.
             if (InputList == null)
             {
                 CommLogger.Error("InputList is null");
@@ -1058,13 +1058,16 @@ namespace Com.Quavilor.TV.VirtualRemote
             else if (name == ResourceDef.BtnDone)
             {
                 // The list is nulled after sending, so a later digit press needs OnCreate to
-                // rebuild it.
+                // rebuild it; a running replay keeps it until OnCreate or OnDestory.
                 if (InputList != null)
                 {
                     OnSendMbrInputKeys();
-                    InputList.Clear();
-                    InputList = null;
-                    GC.Collect();
+                    if (SendMbrKeyTimer == null)
+                    {
+                        InputList.Clear();
+                        InputList = null;
+                        GC.Collect();
+                    }
                 }
                 EventMgr.Instance.OnPlayExitEvent();
             }
@@ -1262,9 +1265,12 @@ namespace Com.Quavilor.TV.VirtualRemote
                 AppEntry.Instance.InputList = null;
             }
             AppEntry.Instance.InputList = new ArrayList();
-            foreach (string s in InputList)
+            if (InputList != null)
             {
-                AppEntry.Instance.InputList.Add(s);
+                foreach (string s in InputList)
+                {
+                    AppEntry.Instance.InputList.Add(s);
+                }
             }
         }
     }
