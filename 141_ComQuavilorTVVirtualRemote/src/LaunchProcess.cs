@@ -76,6 +76,7 @@ namespace Com.Quavilor.TV.VirtualRemote
                 RmvData("tts");
                 RmvData("skipdone");
                 RmvData("pretype");
+                RmvData("launch_mode");
             }
             AddData("type", type);
             AddData("cmd", cmd);
