@@ -266,7 +266,11 @@ namespace Com.Quavilor.TV.VirtualRemote
                     CommLogger.Error("Focus is error, Please check your xml file!");
                     return;
                 }
+                try{
                 toSpeak = GetCurrentTTS();
+                }catch(Exception e){
+                    CommLogger.Error(e.Message ?? "");
+                }
                 CommLogger.Error(toSpeak ?? "");
 
             }
