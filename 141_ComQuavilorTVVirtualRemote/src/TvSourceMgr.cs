@@ -100,6 +100,7 @@ namespace Com.Quavilor.TV.VirtualRemote
 						CurrentSource = Source.HDMI4;
 					}
 
+					CurrentTVMode = TvMode.Others;
 					if (Mbr.IsSupported())
 					{
 						MbrActivityMode mode = CheckApi.GetMbrActiveMode();

@@ -75,8 +75,8 @@ namespace Tizen.Tv.App.CoBA.VRView.NUI
 
         /// <summary>
         /// Only the sub-view focus with id org.tizen.tv-viewer-sub1 is handled. An unknown source
-        /// string keeps the previous CurrentSource. CurrentTVMode is changed only to STB, so it
-        /// otherwise keeps its earlier value. Returning true skips the normal source check.
+        /// string keeps the previous CurrentSource. CurrentTVMode is reset to Others as in the
+        /// normal check, then set to STB under STB activity. Returning true skips that check.
         /// </summary>
         private static bool CheckMutiViewSource()
         {
@@ -101,6 +101,7 @@ namespace Tizen.Tv.App.CoBA.VRView.NUI
                     {
                         CurrentSource = Source.HDMI4;
                     }
+                    CurrentTVMode = TvMode.Others;
                     if (Tizen.TV.System.Mbr.Mbr.IsSupported())
                     {
                         MbrActivityMode mode = MbrCheck.GetMbrActiveMode();
