@@ -1366,6 +1366,10 @@ namespace Com.Quavilor.TV.VirtualRemote
                     XmlNodeList nodeList = layoutNode.ChildNodes;
                     foreach (XmlNode node in nodeList)
                     {
+                        if (node.NodeType != XmlNodeType.Element)
+                        {
+                            continue;
+                        }
                         // A rejected child is skipped and the remaining children still load.
                         if (!getAttrs(node, layoutType))
                         {
