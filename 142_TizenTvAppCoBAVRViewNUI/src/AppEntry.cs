@@ -570,6 +570,7 @@ namespace Tizen.Tv.App.CoBA.VRView.NUI
 
             // support the tts for switch display
             EventMgr.Instance.FinishedDisplaySwitchEvent -= OnFinishedDisplaySwitchEvent;
+            EventMgr.Instance.FinishedDisplaySwitchEvent += OnFinishedDisplaySwitchEvent;
             // Marks that the pad was open when it closed; OnFinishedDisplaySwitchEvent clears this
             // again.
             PreferenceLoc.Set("display.switch_pad", true);
