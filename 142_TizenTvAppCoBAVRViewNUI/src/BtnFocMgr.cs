@@ -1465,7 +1465,11 @@ namespace Tizen.Tv.App.CoBA.VRView.NUI{
 
                     btnOrigin = createDoneButton(parent, elm.Title, elm.Width, elm.Height, elm.TextWidth, elm.TextHeight, elm.TextSize, elm.FocusScale);
                 }
-                else if (elm.Type == btn.BtnTypeImg || elm.Type == btn.BtnTypeImgChg
+                else if (elm.Type == btn.BtnTypeCheckDone)
+                {
+                    btnOrigin = createCheckDoneButton(parent, elm.Title, elm.Width, elm.Height, elm.TextWidth, elm.TextHeight, elm.TextSize, elm.FocusScale);
+                }
+                else if (elm.Type == btn.BtnTypeImg || elm.Type == btn.BtnTypeImgChg || elm.Type == btn.BtnTypeImgAction
                          || elm.Type == btn.BtnTypeImgTitle || elm.Type == btn.BtnTypeImgCHTitle)
                 {
                     int pad_w = elm.Width;
@@ -1501,14 +1505,14 @@ namespace Tizen.Tv.App.CoBA.VRView.NUI{
                         }
                     }
 
-                    if (elm.Type == btn.BtnTypeImg || elm.Type == btn.BtnTypeImgChg)
+                    if (elm.Type == btn.BtnTypeImg || elm.Type == btn.BtnTypeImgChg || elm.Type == btn.BtnTypeImgAction)
                     {
                         // InvariantCulture makes a scale like "0.8" parse the same under any
                         // device locale, including ones that use a comma decimal separator. A null
                         // string converts to 0, and text that is not a number throws
                         // FormatException.
                         btnOrigin = createIconButton(parent, elm.PlaneType, elm.PlanePreset, elm.IconPreset, elm.Name,
-                                               pad_w, pad_h, XmlParse.Instance.LocalImgPath + elm.Image, elm.FocusScale,
+                                               pad_w, pad_h, XmlParse.Instance.LocalImgPath + ((elm.Type == btn.BtnTypeImgAction && dir != TypeDef.Direction.Bottom) ? elm.Image1 : elm.Image), elm.FocusScale,
                                                (float)System.Convert.ToSingle(elm.Scale, CultureInfo.InvariantCulture),
                                                img_w, img_h);
                     }
