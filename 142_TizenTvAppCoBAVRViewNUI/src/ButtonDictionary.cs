@@ -91,9 +91,8 @@ namespace Tizen.Tv.App.CoBA.VRView.NUI
                 }
                 else
                 {
-                    // Checks NameDictionary but indexes BtnInfoDictionary, so a name present only
-                    // in the first table throws KeyNotFoundException.
-                    if (!NameDictionary.ContainsKey(name))
+                    // Checks and indexes BtnInfoDictionary directly by the given name.
+                    if (!BtnInfoDictionary.ContainsKey(name))
                     {
                         return null;
                     }
