@@ -108,6 +108,7 @@ namespace Tizen.Tv.App.CoBA.VRView.NUI
                     // and the exit uses the reason saved by the last OnStartChannelSendTimer,
                     // which is empty if none was started.
                     OnEndMbrSendTimer();
+                    SendMbrKeyIndex = -1;
                     EventMgr.Instance.OnPlayExitEvent(SendMbrKeyExitReason);
                 }
             }
