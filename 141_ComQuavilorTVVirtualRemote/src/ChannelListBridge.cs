@@ -48,9 +48,9 @@ namespace Com.Quavilor.TV.VirtualRemote
             var data = mDatas[groupIndex][itemIndex];
             CommLogger.Error(string.Format("{0} , {1}", groupIndex, itemIndex));
 
-            // The same condition as OnCreateItemView picks the cast, so a view of the other type
-            // is left unbound rather than failing.
-            if (TvSourceMgr.CurrentTVMode == TvSourceMgr.TvMode.TVPlus && isDisplayTitle)
+            // The view's own type picks the cast, so a view created under the other rule of
+            // OnCreateItemView is still bound.
+            if (itemView is RecommendChButton)
             {
                 RecommendChButton recommendChButton = itemView as RecommendChButton;
                 if (recommendChButton != null)

@@ -50,14 +50,14 @@ namespace Tizen.Tv.App.CoBA.VRView.NUI
         }
 
         /// <summary>
-        /// The tile type is checked again with the same rule as OnCreateItemView; when the view is
-        /// of the other type, nothing is bound.
+        /// The tile type is taken from the view itself, so a tile created under the other rule of
+        /// OnCreateItemView is still bound.
         /// </summary>
         public override void OnBindItemView(Component itemView, int groupIndex, int itemIndex)
         {
             var channelData = mDatas[groupIndex][itemIndex];
             CommLogger.Error($"{groupIndex} , {itemIndex}");
-            if (TvSourceMgr.CurrentTVMode == TvSourceMgr.TvMode.TVPlus && isDisplayTitle)
+            if (itemView is RecommendChButton)
             {
                 RecommendChButton channelGroup = itemView as RecommendChButton;
                 if (channelGroup != null)
