@@ -105,8 +105,8 @@ namespace Com.Quavilor.TV.VirtualRemote
                 }
                 else
                 {
-                    // When exactly one side has a ServiceID, no match is made and the check
-                    // returns true at once, without looking at later entries.
+                    // When exactly one side has a ServiceID, no match is made; either way the
+                    // check moves on to later entries.
                     if (data?.ServiceID == null && value?.ServiceID == null)
                     {
                         // check Major , minor
@@ -127,7 +127,7 @@ namespace Com.Quavilor.TV.VirtualRemote
                             }
                         }
                     }
-                    return true;
+                    continue;
                 }
             }
             return true;

@@ -115,9 +115,9 @@ namespace Tizen.Tv.App.CoBA.VRView.NUI
 							}
 						}
 					}
-					// This branch returns after the first most-watched entry lacking a ServiceID,
-					// so later entries are not compared.
-					return true;
+					// This branch compares by number, then moves on so later entries are also
+					// compared.
+					continue;
 				}
 			}
 			return true;
