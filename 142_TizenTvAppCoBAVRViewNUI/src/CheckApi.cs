@@ -460,6 +460,11 @@ namespace Tizen.Tv.App.CoBA.VRView.NUI
             CommLogger.Info("clear last memory");
 
             string states = Tizen.TV.System.Vconf.GetString("db/function-osd/virtualremote_states");
+            if (states == null)
+            {
+                CommLogger.Info("states is null!");
+                return;
+            }
             var jsd = JsonMapper.ToObject(states);
             if (jsd != null)
             {
