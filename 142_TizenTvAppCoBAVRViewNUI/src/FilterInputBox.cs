@@ -12,7 +12,7 @@ namespace Tizen.Tv.App.CoBA.VRView.NUI
 {
     /// <summary>
     /// Number-pad channel input row: a background image with a centered text field, followed by a
-    /// done button that is attached only when the channel list is not empty.
+    /// done button, also when the channel list is empty.
     /// </summary>
     class FilterInputBox : Tizen.TV.FLUX.Component.Component
     {
@@ -66,8 +66,8 @@ namespace Tizen.Tv.App.CoBA.VRView.NUI
             InputBgLayout.Add(InputBox);
             
             var done = VirtualRemoteTextResources.Resources.ResourceManager.GetString("COM_SID_SIGANGE_ENTER_NUMBER", VirtualRemoteTextResources.Resources.Culture);
-            // createDoneButton already adds the button to rootLayout, so the Add below only runs
-            // when isChannelEmpty is false and would otherwise attach it a second time.
+            // createDoneButton already adds the button to rootLayout, so an empty channel list shows
+            // it too; the Add below finds it attached already and does not add it a second time.
             doneKey = createDoneButton(rootLayout, done, 34, 8, 34, 8, 28, 1.1f);
             // Key handling is not wired up here; it starts only when the done button receives
             // focus through this event.
@@ -101,7 +101,8 @@ namespace Tizen.Tv.App.CoBA.VRView.NUI
             switch (e.Key.KeyPressedName)
             {
                 case "Up":
-                    // Moving up hands control to the settings view; this handler stays subscribed.
+                    // Moving up hands control to the settings view; this handler is unsubscribed first.
+                    Window.Instance.KeyEvent -= OnKeyEventHandler;
                     EventMgr.Instance.OnViewChangeEvent(EventMgr.ViewChangeType.Channel2Setting, "Up");
                     break;
                 case "Down":
