@@ -125,7 +125,8 @@ namespace Tizen.Tv.App.CoBA.VRView.NUI
             }
 
             int iIndex = LayoutInfomation.Instance.ButtonList.IndexOf(name);
-            // A name not in the list gives IndexOf -1, so iNext is -2 and the indexer throws.
+            // A name not in the list gives IndexOf -1, so iNext is -2 and is treated like leaving
+            // the first button.
             int iNext = iIndex - 1;
             if (iNext >= 0)
             {
@@ -139,7 +140,7 @@ namespace Tizen.Tv.App.CoBA.VRView.NUI
 
             // Leaving the first button: with wrap, e.g. Count 5 gives index 4; without wrap, focus
             // stays at index 0.
-            if (iNext == -1)
+            if (iNext < 0)
             {
                 if (loopFocusFlag)
                     iNext = LayoutInfomation.Instance.ButtonList.Count - 1;
