@@ -244,8 +244,8 @@ namespace Tizen.Tv.App.CoBA.VRView.NUI
 
         /// <summary>
         /// Release for the number and option views. More and NumberPad are released only in the
-        /// number view. The channel keys and the app-launch keys are released whatever the view
-        /// type.
+        /// number and option views. The channel keys and the app-launch keys are released whatever
+        /// the view type.
         /// </summary>
         private static void UnGrabNumberListKeys()
         {
@@ -270,7 +270,10 @@ namespace Tizen.Tv.App.CoBA.VRView.NUI
             TVWindow.UnGrabKey(Window.Instance, ResourceDef.ExitKey,
                                    TVKeyGrabModes.GrabExclusive);
 
-            if (ViewTypes.viewType == ViewTypes.ViewType.E_VIEW_NUMBER)
+            TVWindow.UnGrabKey(Window.Instance, ResourceDef.PlayBackKey,
+                                   TVKeyGrabModes.GrabExclusive);
+
+            if (ViewTypes.viewType == ViewTypes.ViewType.E_VIEW_NUMBER || ViewTypes.viewType == ViewTypes.ViewType.E_VIEW_OPTION)
             {
                 TVWindow.UnGrabKey(Window.Instance, ResourceDef.MoreKey,
                                         TVKeyGrabModes.GrabExclusive);
