@@ -38,6 +38,7 @@ namespace Tizen.Tv.App.CoBA.VRView.NUI
         int StartIndex = 0;
         Dictionary<int, int> FilterDefaultPairDict = null;
         private bool firstCreated = true;
+        private int loadGeneration = 0;
         enum CurrentViewType
         {
             FILTER,
@@ -233,6 +234,7 @@ namespace Tizen.Tv.App.CoBA.VRView.NUI
         private void CreateChannelListTaskSchedule()
         {
             UITaskScheduleService.Instance.GetUITaskScheduler();
+            int generation = loadGeneration;
             // Loading runs off the UI thread. The continuation runs on the UI task scheduler
             // because it creates and attaches views.
             System.Threading.Tasks.Task.Factory.StartNew(() =>
@@ -243,6 +245,10 @@ namespace Tizen.Tv.App.CoBA.VRView.NUI
                 channelList = ChannelListMgr.GetChannelList();
             }).ContinueWith((t) =>
             {
+                if (generation != loadGeneration)
+                {
+                    return;
+                }
                 if (channelList != null && channelList.Count > 0)
                 {
                     
@@ -296,6 +302,7 @@ namespace Tizen.Tv.App.CoBA.VRView.NUI
         public override void OnDestory()
         {
             CommLogger.Error(string.Format("{0}", channelViewType));
+            loadGeneration++;
             CheckApi.IsFilterInputBoxCreate = false;
             EventMgr.Instance.PlayExitEvent -= OnPlayExit;
             EventMgr.Instance.SetMbrInputBoxHandlerEvent -= OnSetMbrInputBoxEvent;
@@ -425,7 +432,7 @@ namespace Tizen.Tv.App.CoBA.VRView.NUI
         {
             // A single space restores the unfiltered list. If the list was emptied, it is fetched
             // again from ChannelListMgr.
-            if (num == " ")
+            if (num == " " || num == "")
             {
                 if (channelList == null)
                 {
@@ -452,7 +459,7 @@ namespace Tizen.Tv.App.CoBA.VRView.NUI
                 }
 
                 // Each new input speaks the digits and stops the exit countdown before filtering
-                // runs in the background.
+                // runs, posted to the UI task scheduler.
                 TTSHelper.Instance.PlayVoiceGuide(num);
                 ExitTimer.Instance.OnEndTimer();
                 CreateFilterTaskSchedule(num);
@@ -470,10 +477,10 @@ namespace Tizen.Tv.App.CoBA.VRView.NUI
                     GetFilterListLogo(0, filterList.Count - 1);
                 }
 
-            }).ContinueWith((t) =>
+            }, System.Threading.CancellationToken.None, System.Threading.Tasks.TaskCreationOptions.None, UITaskScheduleService.Instance.GetUITaskScheduler()).ContinueWith((t) =>
             {
                 CommLogger.Error(string.Format("isUpdateChannelList: {0}", isUpdateChannelList));
-                // The background filter may finish after the input was cleared.
+                // The posted filter may run after the input was cleared.
                 // isUpdateChannelList is then true again, and the filtered batches must not
                 // replace the restored full list.
                 if (!isUpdateChannelList)
@@ -534,7 +541,7 @@ namespace Tizen.Tv.App.CoBA.VRView.NUI
             // Entering filter mode removes listLayout and adds it back after the filter info
             // layout, so the info row sits above the list. The list stays hidden until
             // DisplayFilterList shows it with the first batch.
-            if (channelViewType == CurrentViewType.CHANNEL && num != " ")
+            if (channelViewType == CurrentViewType.CHANNEL && num != " " && num != "")
             {
                 listBaseLayout.Remove(listLayout);
                 filterInofLayout = OnCreateFilterInfoLayout(40);
@@ -546,7 +553,7 @@ namespace Tizen.Tv.App.CoBA.VRView.NUI
                 channelViewType = CurrentViewType.FILTER;
                 listLayout.Hide();
             }
-            else if(channelViewType == CurrentViewType.FILTER && num == " ")
+            else if(channelViewType == CurrentViewType.FILTER && (num == " " || num == ""))
             {
                 listBaseLayout.Remove(filterInofLayout);
                 DestroyUtility.DestroyView<Divider>(ref filterDivider);
