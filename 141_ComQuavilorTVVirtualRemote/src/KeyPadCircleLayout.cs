@@ -196,8 +196,9 @@ namespace Com.Quavilor.TV.VirtualRemote
         private void CreateButtons(XmlParse.CXmlElment node,int text_width = 0,int text_height = 0)
         {
             CommLogger.Error(string.Empty);
-            // Every call adds another handler, so one Relayout runs OnRelayout once per created
-            // button, and each run updates all the layouts.
+            // The handler is removed before it is added, so one Relayout runs OnRelayout once and
+            // it updates all the layouts; OnDestory removes it.
+            RemoteView.Relayout -= new EventHandler(OnRelayout);
             RemoteView.Relayout += new EventHandler(OnRelayout);
 
             ButtonCompment btn = new ButtonCompment();
@@ -363,6 +364,7 @@ namespace Com.Quavilor.TV.VirtualRemote
 
             /* Remove Key Event Listener */
            Window.Instance.KeyEvent -= new EventHandler<Window.KeyEventArgs>(OnKeyEventHandler);
+            RemoteView.Relayout -= new EventHandler(OnRelayout);
 
             base.OnDestory();
             GC.Collect();

@@ -165,6 +165,7 @@ namespace Tizen.Tv.App.CoBA.VRView.NUI
 
         private void CreateButtons(XmlParse.CXmlElment node, int text_width = 0, int text_height = 0)
         {
+            RemoteView.Relayout -= OnRelayout;
             RemoteView.Relayout += OnRelayout;
 
             ButtonCompment bc = new ButtonCompment();
@@ -375,6 +376,7 @@ namespace Tizen.Tv.App.CoBA.VRView.NUI
             CheckApi.SetPadShowVconf(0);
             EventMgr.Instance.AppResumeHandlerEvent -= OnAppResume;
             EventMgr.Instance.RotationEvent -= OnRotationEvent;
+            RemoteView.Relayout -= OnRelayout;
             tap?.Dispose();
             if (null != buttonList)
             {
