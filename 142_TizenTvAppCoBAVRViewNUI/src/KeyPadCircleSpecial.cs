@@ -73,6 +73,11 @@ namespace Tizen.Tv.App.CoBA.VRView.NUI
         private bool keyDownFlag = false;
 
         /// <summary>
+        /// The name of the key whose press set keyDownFlag.
+        /// </summary>
+        private string keyDownName = null;
+
+        /// <summary>
         /// The structure of ButtonCompments.
         /// </summary>
         private class ButtonCompment
@@ -235,8 +240,7 @@ namespace Tizen.Tv.App.CoBA.VRView.NUI
         /// <param name="node">The basic node from xml.</param>
         private void CreateButtons(XmlParse.CXmlElment node)
         {
-            // This subscribes once per node, so with N nodes OnRelayout runs N times for each
-            // relayout.
+            this.RemoteView.Relayout -= OnRelayout;
             this.RemoteView.Relayout += OnRelayout;
 
             ButtonCompment button = new ButtonCompment();
@@ -399,6 +403,7 @@ namespace Tizen.Tv.App.CoBA.VRView.NUI
             // been disposed.
             EventMgr.Instance.PlayExitEvent -= this.OnPlayExit;
             Tizen.NUI.Window.Instance.KeyEvent -= this.OnKeyEventHandler;
+            this.RemoteView.Relayout -= OnRelayout;
 
             base.OnDestory();
 
@@ -510,6 +515,11 @@ namespace Tizen.Tv.App.CoBA.VRView.NUI
                 return;
             }
 
+            if (e.Key.KeyPressedName != this.keyDownName)
+            {
+                return;
+            }
+
             switch (e.Key.KeyPressedName)
             {
                 case "Left":
@@ -556,6 +566,7 @@ namespace Tizen.Tv.App.CoBA.VRView.NUI
                     break;
             }
 
+            this.keyDownName = null;
             this.keyDownFlag = false;
         }
 
@@ -626,6 +637,7 @@ namespace Tizen.Tv.App.CoBA.VRView.NUI
 
             // This is reached for any Down event, including unhandled keys. It is reached even
             // when a guard below breaks early.
+            this.keyDownName = e.Key.KeyPressedName;
             this.keyDownFlag = true;
         }
 
