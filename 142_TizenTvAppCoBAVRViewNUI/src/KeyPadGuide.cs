@@ -252,6 +252,14 @@ namespace Tizen.Tv.App.CoBA.VRView.NUI
             base.OnCreateFakeView(topLayout);
             base.OnCreateFakeBottomView(guideHeight);
 
+            DealMbrInput();
+            if (ResourceDef.TestMbr || (CheckApi.IsMbrMode() && (KeyPadMgr.Instance.CurKeyPadName == "NUM_DEFAULT" || KeyPadMgr.Instance.CurKeyPadName == "MBR_NUM_DEFAULT" || KeyPadMgr.Instance.CurKeyPadName == "MBR_NUM_SECRET")))
+            {
+                base.OnCreateInputLayout(XmlParse.Instance.BG.InputWidth, XmlParse.Instance.BG.InputHeight, CurDirection);
+                base.OnCreateInputBox();
+                base.OnSetInputboxText(mbrInputText);
+            }
+
             guideLayout = base.OnCreateGuideLayout(XmlParse.Instance.BG.MainBottomPosY, KeyPadMgr.Instance.VoiceGuideType);
             mainLayout = base.OnCreateMainLayout(0, XmlParse.Instance.BG.MainHeight, XmlParse.Instance.BG.MainTopPosY, Aligns.TOP);
 
@@ -262,6 +270,11 @@ namespace Tizen.Tv.App.CoBA.VRView.NUI
             base.OnShowMvAnimation(mainLayout, 0);
             base.OnShowGuideAnimation(0, 1.0f);
             base.OnShowOpcAnimation(mainLayout, 1.0f);
+
+            if (!(mbrInputText != null && mbrInputText != " ") || mbrInputText == "")
+            {
+                base.OnHideInputbox();
+            }
         }
 
         /// <summary>
