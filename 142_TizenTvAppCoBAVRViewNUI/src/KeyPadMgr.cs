@@ -117,6 +117,10 @@ namespace Tizen.Tv.App.CoBA.VRView.NUI
                 else
                 {
                     CommLogger.Error("Please check code or xml file not support this Layout now! ");
+                    if (padInstance == null)
+                    {
+                        return;
+                    }
                 }
             }
             else
