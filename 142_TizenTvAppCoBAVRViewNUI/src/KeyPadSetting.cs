@@ -249,6 +249,7 @@ namespace Tizen.Tv.App.CoBA.VRView.NUI
             EventMgr.Instance.SwitchEvent -= OnSwitchEvent;
             EventMgr.Instance.RotationEvent -= OnRotationEvent;
             EventMgr.Instance.TvAccessChangeCbEvent -= OnTvAccessChangeEvent;
+            EventMgr.Instance.UpdateSettingListHandlerEvent -= OnUpdateSettingList;
             FocusManager.Instance.ClearFocus();
             OnEndDisplayListTimer();
             OnEndFocTimer();
@@ -547,6 +548,7 @@ namespace Tizen.Tv.App.CoBA.VRView.NUI
             KeyMap.Instance.GrabKey();
             EventMgr.Instance.OnUIShowEvent();
             CreateSettingList();
+            EventMgr.Instance.UpdateSettingListHandlerEvent -= OnUpdateSettingList;
             EventMgr.Instance.UpdateSettingListHandlerEvent += OnUpdateSettingList;
             // Only on the path where CreateLayouts skipped the intro (switchcount 4), so the arrow
             // and list are faded in here instead.
@@ -674,7 +676,7 @@ namespace Tizen.Tv.App.CoBA.VRView.NUI
 
                     }
                     CommLogger.Error(string.Format("============> Count : {0}, {1}", EntityMgr.Instance.EntityDataList.Count, entityDataListCatch.Count));
-                    if ((TVProductCheck.IsFreestyle() || TVProductCheck.IsSmartMonitor()) && entityDataListCatch.Count == 0)
+                    if ((TVProductCheck.IsFreestyle() || TVProductCheck.IsSmartMonitor()) && entityDataListCatch.TrueForAll(group => group.Count == 0))
                     {
                         EntityData dummy = new EntityData();
                         dummy.currentData = new UIData();
