@@ -255,8 +255,8 @@ namespace Tizen.Tv.App.CoBA.VRView.NUI
 		}
 
 		/// <summary>
-		/// Only "category" is replaced, so keys such as "launcher" or "epgData" left by LaunchSchm
-		/// still go with this request.
+		/// "category" is replaced and keys such as "launcher" or "epgData" left by LaunchSchm
+		/// are removed, so they do not go with this request.
 		/// </summary>
 		public void LaunchRecordings()
 		{
@@ -266,6 +266,9 @@ namespace Tizen.Tv.App.CoBA.VRView.NUI
 
 			if (appControl.ExtraData.Count () > 0) {
 				RmvData ("category");
+				RmvData ("launcher");
+				RmvData ("epgData");
+				RmvData ("__K_RELOCATE_BELOW");
 			}
 
 			AddData ("category", "recorded");
