@@ -140,7 +140,7 @@ namespace Tizen.Tv.App.CoBA.VRView.NUI
             }
             else if (head == "textWidth")
             {
-                btnInfo.TextHeight = Convert.ToInt32(content, CultureInfo.InvariantCulture);
+                btnInfo.TextWidth = Convert.ToInt32(content, CultureInfo.InvariantCulture);
             }
             else if (head == "textHeight")
             {
