@@ -61,10 +61,15 @@ namespace Tizen.Tv.App.CoBA.VRView.NUI
                         return false;
                     }
 
+                    // int.TryParse fails if the part after the colon is not a whole number or is
+                    // outside the int range; index is then left at 0.
+                    if (!int.TryParse(rememberArr[1], out index))
+                    {
+                        CommLogger.Error("Please check " + ListFocMemory + " data format!!");
+                        return false;
+                    }
+
                     type = rememberArr[0];
-                    // Convert.ToInt32 throws FormatException if the part after the colon is not a
-                    // whole number, and OverflowException if it is outside the int range.
-                    index = Convert.ToInt32(rememberArr[1]);
                     return true;
                 }
             }
