@@ -234,10 +234,11 @@ namespace Com.Quavilor.TV.VirtualRemote
             // no match.
             isMBRMode = false;
             nActiveMode = MbrActivityMode.ActivityModeNone;
+            activityInfo = null;
             string isIpValue = Tizen.TV.System.Vconf.GetString("db/mvpd_list/is_ipcontrol");
             CommLogger.Error("isIpValue : " + isIpValue);
             // An IP-controlled set-top box counts as MBR mode without querying the Mbr service, so
-            // activityInfo is not refreshed on this path.
+            // activityInfo stays cleared on this path.
             if (isIpValue != null && isIpValue == "IP")
             {
                 isMBRMode = true;

@@ -160,6 +160,7 @@ namespace Tizen.Tv.App.CoBA.VRView.NUI
             // below match.
             isMBRMode = false;
             nActiveMode = MbrActivityMode.ACTIVITY_MODE_MAX;
+            activityInfo = null;
 
             // IP
             String isIpValue = Tizen.TV.System.Vconf.GetString("db/mvpd_list/is_ipcontrol");
