@@ -997,7 +997,7 @@ namespace Tizen.Tv.App.CoBA.VRView.NUI
             if (e.Key.KeyPressedName == "Return")
             {
                 // Tiles outside the editable group, and every tile on HTV, open on key-down.
-                // listEditMode is set to true here so that the following key-up does not open the
+                // IsSubmitEdit is set to true here so that the following key-up does not open the
                 // same tile a second time.
                 if (focusedGroupIndex != ResourceDef.EditableGroup || TVProductCheck.IsHTV())
                 {
@@ -1006,7 +1006,7 @@ namespace Tizen.Tv.App.CoBA.VRView.NUI
                     {
                         CommLogger.Error(string.Format("Item Click: {0}, {1}, {2}", focusedGroupIndex, focusedItemIndex, btnSch.ItemData.entity.ID));
                         OnItemClick(btnSch, focusedItemIndex);
-                        listEditMode = true;
+                        IsSubmitEdit = true;
                     }
                     return true;
                 }
