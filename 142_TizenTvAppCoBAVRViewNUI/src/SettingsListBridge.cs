@@ -336,8 +336,7 @@ namespace Tizen.Tv.App.CoBA.VRView.NUI
         }
 
         /// <summary>
-        /// Destroyed tiles are not removed from tileButtonList, so that list can still hold
-        /// disposed buttons.
+        /// Destroyed tiles are removed from tileButtonList before they are disposed.
         /// </summary>
         public override void OnDestroyItemView(Component tile)
         {
@@ -345,6 +344,7 @@ namespace Tizen.Tv.App.CoBA.VRView.NUI
             {
                 if(tile is TileButton button)
                 {
+                    tileButtonList?.Remove(button);
                     button.OnDestory();
                 }
 
