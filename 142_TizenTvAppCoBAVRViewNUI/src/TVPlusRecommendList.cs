@@ -114,10 +114,10 @@ namespace Tizen.Tv.App.CoBA.VRView.NUI
 
                                 foreach (LitJson.JsonData item in (IEnumerable)jsonObj["sections"][i]["tiles"])
                                 {
-                                    // A tile without "action_play_url" reads as null here, is
+                                    // A tile without "action_play_url" is not looked up here, is
                                     // never added to the seen list, and so is never skipped as a
                                     // repeat.
-                                    if (recommandTempHTML5Ids.Contains((string)item["action_play_url"]))
+                                    if (item.ContainsKey("action_play_url") && recommandTempHTML5Ids.Contains((string)item["action_play_url"]))
                                         continue;
 
                                     ChannelData tempData = new ChannelData();
