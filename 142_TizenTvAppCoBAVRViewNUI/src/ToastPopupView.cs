@@ -112,10 +112,11 @@ namespace Tizen.Tv.App.CoBA.VRView.NUI
                     timer = new Timer(15000);
                 }
                 timer.Tick += OnToastPopupTimerTick;
-                // Subscribed only here, alongside timer creation; once DestroyPupup unsubscribes,
-                // later Shows do not subscribe again while this timer exists.
-                EventMgr.Instance.TtsReadCompleteEvent += OnTtsReadComplete;
             }
+            // Subscribed on every Show, since DestroyPupup unsubscribes; removing first keeps
+            // a single subscription.
+            EventMgr.Instance.TtsReadCompleteEvent -= OnTtsReadComplete;
+            EventMgr.Instance.TtsReadCompleteEvent += OnTtsReadComplete;
         }
 
         /// <summary>
