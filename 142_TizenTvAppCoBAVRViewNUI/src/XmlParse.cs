@@ -396,7 +396,7 @@ namespace Tizen.Tv.App.CoBA.VRView.NUI
         /// </summary>
         private bool checkAttrExist(XmlNode node, string attr, bool printFlg = false)
         {
-            if (node.Attributes[attr] == null)
+            if (node.Attributes?[attr] == null)
             {
                 if (printFlg)
                 {
