@@ -407,7 +407,7 @@ namespace Tizen.TV.FLUX.Component
             textTilePreset = null;
         }
 
-        private static void SetChangeableProperty(Component component, Dictionary<string, object> map)
+        internal static void SetChangeableProperty(Component component, Dictionary<string, object> map)
         {
             foreach (string key in new List<string>(map.Keys))
             {

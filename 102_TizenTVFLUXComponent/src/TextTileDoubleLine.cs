@@ -386,18 +386,9 @@ namespace Tizen.TV.FLUX.Component
                     var tb = textTilePreset.SubText1;
                     if (!(tb is null))
                     {
-                        // Keys the text box refuses are removed while enumerating a snapshot of
-                        // the entries. The caller's
-                        // dictionary is modified in place, not copied.
-                        foreach (var item in new List<KeyValuePair<string, object>>(value))
-                        {
-                            if (!tb.CanBeChanged(item.Key))
-                            {
-                                value.Remove(item.Key);
-                            }
-                        }
-
-                        tb.SetProperty(value);
+                        // Keys the text box refuses are removed from the caller's dictionary in
+                        // place, not copied, before SetProperty is called.
+                        SetChangeableProperty(tb, value);
                     }
                 }
             }
@@ -414,15 +405,7 @@ namespace Tizen.TV.FLUX.Component
                     {
                         // Same in-place filtering as SubText1: keys the text box refuses are
                         // removed from the caller's dictionary before SetProperty is called.
-                        foreach (var item in new List<KeyValuePair<string, object>>(value))
-                        {
-                            if (!tb.CanBeChanged(item.Key))
-                            {
-                                value.Remove(item.Key);
-                            }
-                        }
-
-                        tb.SetProperty(value);
+                        SetChangeableProperty(tb, value);
                     }
                 }
             }
@@ -439,15 +422,7 @@ namespace Tizen.TV.FLUX.Component
                     {
                         // Keys the text box refuses are removed from the caller's dictionary in
                         // place before SetProperty is called.
-                        foreach (var item in new List<KeyValuePair<string, object>>(value))
-                        {
-                            if (!tb.CanBeChanged(item.Key))
-                            {
-                                value.Remove(item.Key);
-                            }
-                        }
-
-                        tb.SetProperty(value);
+                        SetChangeableProperty(tb, value);
                     }
                 }
             }
@@ -464,15 +439,7 @@ namespace Tizen.TV.FLUX.Component
                     {
                         // Keys the text box refuses are removed from the caller's dictionary in
                         // place before SetProperty is called.
-                        foreach (var item in new List<KeyValuePair<string, object>>(value))
-                        {
-                            if (!tb.CanBeChanged(item.Key))
-                            {
-                                value.Remove(item.Key);
-                            }
-                        }
-
-                        tb.SetProperty(value);
+                        SetChangeableProperty(tb, value);
                     }
                 }
             }
@@ -489,15 +456,7 @@ namespace Tizen.TV.FLUX.Component
                     {
                         // Keys the text box refuses are removed from the caller's dictionary in
                         // place before SetProperty is called.
-                        foreach (var item in new List<KeyValuePair<string, object>>(value))
-                        {
-                            if (!tb.CanBeChanged(item.Key))
-                            {
-                                value.Remove(item.Key);
-                            }
-                        }
-
-                        tb.SetProperty(value);
+                        SetChangeableProperty(tb, value);
                     }
                 }
             }
