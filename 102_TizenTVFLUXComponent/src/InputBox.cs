@@ -861,58 +861,13 @@ namespace Tizen.TV.FLUX.Component
 
 
                 InputMethod inputMethodSetting = new InputMethod();
-                PropertyMap hiddenInputSettings = new PropertyMap();
-                switch (value)
+                inputMethodSetting.PanelLayout = GetPanelLayout(value);
+                PropertyMap hiddenInputSettings = CreateHiddenInputSettings(value);
+                if (value == InputMethodTypes.SpecificLanguage_English)
                 {
-                    case InputMethodTypes.Normal:
-                        {
-                            inputMethodSetting.PanelLayout = InputMethod.PanelLayoutType.Normal;
-                            // Every non-password type sets HideNone explicitly, so switching away
-                            // from Password unmasks the text.
-                            hiddenInputSettings.Insert(HiddenInputProperty.Mode, new PropertyValue((int)HiddenInputProperty.ModeType.HideNone));
-                            break;
-                        }
-                    case InputMethodTypes.Password:
-                        {
-                            inputMethodSetting.PanelLayout = InputMethod.PanelLayoutType.Password;
-                            // Password is the only branch whose hiding depends on
-                            // showPasswordEnabled and the system setting.
-                            UpdatePropertyMapForPassword(ref hiddenInputSettings);
-                            break;
-                        }
-                    case InputMethodTypes.URL:
-                        {
-                            inputMethodSetting.PanelLayout = InputMethod.PanelLayoutType.URL;
-                            hiddenInputSettings.Insert(HiddenInputProperty.Mode, new PropertyValue((int)HiddenInputProperty.ModeType.HideNone));
-                            break;
-                        }
-                    case InputMethodTypes.Email:
-                        {
-                            inputMethodSetting.PanelLayout = InputMethod.PanelLayoutType.Email;
-                            hiddenInputSettings.Insert(HiddenInputProperty.Mode, new PropertyValue((int)HiddenInputProperty.ModeType.HideNone));
-                            break;
-                        }
-                    case InputMethodTypes.SpecificLanguage_English:
-                        {
-                            inputMethodSetting.PanelLayout = InputMethod.PanelLayoutType.Normal;
-                            hiddenInputSettings.Insert(HiddenInputProperty.Mode, new PropertyValue((int)HiddenInputProperty.ModeType.HideNone));
-                            // The English-only request goes to the panel as user data at the
-                            // moment the type is set. The panel layout itself stays Normal.
-                            SendSpecificDataToInputPanel("action=specific_language_english");
-                            break;
-                        }
-                    case InputMethodTypes.Number:
-                        {
-                            inputMethodSetting.PanelLayout = InputMethod.PanelLayoutType.Number;
-                            hiddenInputSettings.Insert(HiddenInputProperty.Mode, new PropertyValue((int)HiddenInputProperty.ModeType.HideNone));
-                            break;
-                        }
-                    default:
-                        {
-                            inputMethodSetting.PanelLayout = InputMethod.PanelLayoutType.Normal;
-                            hiddenInputSettings.Insert(HiddenInputProperty.Mode, new PropertyValue((int)HiddenInputProperty.ModeType.HideNone));
-                            break;
-                        }
+                    // The English-only request goes to the panel as user data at the
+                    // moment the type is set. The panel layout itself stays Normal.
+                    SendSpecificDataToInputPanel("action=specific_language_english");
                 }
 
                 // You should reset all the input and hidden attriubtes, cause sometimes you change from Password to others
@@ -1316,29 +1271,42 @@ namespace Tizen.TV.FLUX.Component
         /// </summary>
         private void ApplyInputMethodSettings(InputMethod inputMethodSetting)
         {
-            switch (inputMethodType)
-            {
-                case InputMethodTypes.Password:
-                    inputMethodSetting.PanelLayout = InputMethod.PanelLayoutType.Password;
-                    break;
-                case InputMethodTypes.URL:
-                    inputMethodSetting.PanelLayout = InputMethod.PanelLayoutType.URL;
-                    break;
-                case InputMethodTypes.Email:
-                    inputMethodSetting.PanelLayout = InputMethod.PanelLayoutType.Email;
-                    break;
-                case InputMethodTypes.Number:
-                    inputMethodSetting.PanelLayout = InputMethod.PanelLayoutType.Number;
-                    break;
-                default:
-                    inputMethodSetting.PanelLayout = InputMethod.PanelLayoutType.Normal;
-                    break;
-            }
+            inputMethodSetting.PanelLayout = GetPanelLayout(inputMethodType);
             inputMethodSetting.ActionButton = actionButtonTitletype;
             textField.InputMethodSettings = inputMethodSetting.OutputMap;
+            textField.HiddenInputSettings = CreateHiddenInputSettings(inputMethodType);
+        }
 
+        /// <summary>
+        /// The panel layout for an input method type. SpecificLanguage_English and any other
+        /// type not listed use the Normal layout.
+        /// </summary>
+        private static InputMethod.PanelLayoutType GetPanelLayout(InputMethodTypes type)
+        {
+            switch (type)
+            {
+                case InputMethodTypes.Password:
+                    return InputMethod.PanelLayoutType.Password;
+                case InputMethodTypes.URL:
+                    return InputMethod.PanelLayoutType.URL;
+                case InputMethodTypes.Email:
+                    return InputMethod.PanelLayoutType.Email;
+                case InputMethodTypes.Number:
+                    return InputMethod.PanelLayoutType.Number;
+                default:
+                    return InputMethod.PanelLayoutType.Normal;
+            }
+        }
+
+        /// <summary>
+        /// A new hidden-input map for an input method type. Password is the only type whose hiding
+        /// depends on showPasswordEnabled and the system setting. Every other type sets HideNone
+        /// explicitly, so switching away from Password unmasks the text.
+        /// </summary>
+        private PropertyMap CreateHiddenInputSettings(InputMethodTypes type)
+        {
             PropertyMap hiddenInputSettings = new PropertyMap();
-            if (inputMethodType == InputMethodTypes.Password)
+            if (type == InputMethodTypes.Password)
             {
                 UpdatePropertyMapForPassword(ref hiddenInputSettings);
             }
@@ -1346,7 +1314,7 @@ namespace Tizen.TV.FLUX.Component
             {
                 hiddenInputSettings.Insert(HiddenInputProperty.Mode, new PropertyValue((int)HiddenInputProperty.ModeType.HideNone));
             }
-            textField.HiddenInputSettings = hiddenInputSettings;
+            return hiddenInputSettings;
         }
 
         /// <summary>
