@@ -125,7 +125,6 @@ namespace Tizen.TV.FLUX.Component
         /// </summary>
         private DateTime maxDate = new DateTime(9999, 12, 1);
         private DateTime minDate = new DateTime(1, 1, 1);
-        private DateTime dateTime = DateTime.Now;
         private Types type = Types.YMD;
 
         /// <summary>
@@ -295,7 +294,6 @@ namespace Tizen.TV.FLUX.Component
                 // day fields that the spins show are moved to the limit as well.
                 if (maxDate < CurrentDateTime())
                 {
-                    dateTime = maxDate;
                     ClampToDateRange();
                     UpdateSpinControlsCurrentValue();
                 }
@@ -313,7 +311,6 @@ namespace Tizen.TV.FLUX.Component
                 // the new lower limit.
                 if (minDate > CurrentDateTime())
                 {
-                    dateTime = minDate;
                     ClampToDateRange();
                     UpdateSpinControlsCurrentValue();
                 }

@@ -235,10 +235,7 @@ namespace Tizen.TV.FLUX.Component
             Layout bannerViewHolderLayout = GetElement("BannerView") as Layout;
             if (bannerViewHolderLayout != null)
             {
-                if (galleryBannerView != null)
-                {
-                    DestroyUtility.DestroyView<GalleryBannerView>(ref galleryBannerView);
-                }
+                DestroyUtility.DestroyView<GalleryBannerView>(ref galleryBannerView);
 
                 // The unit size starts at 0 by 0 because the view stretches to its holder through
                 // the resize policies set below.

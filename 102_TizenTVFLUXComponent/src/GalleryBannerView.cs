@@ -774,17 +774,15 @@ namespace Tizen.TV.FLUX.Component
             // around the focus is live.
             int createItemCount = (bannerViewbridge.GetItemCount() > MAX_ITEM_BUFFER ? MAX_ITEM_BUFFER : bannerViewbridge.GetItemCount());
 
-            if (bannerViewbridge.GetItemCount() != totalItemCount || NeedUpdate || bannerViewitemList.Count > 0)
+            // Any items already in the buffer are unbound and destroyed before it is rebuilt.
+            BannerItem tempBannerItem;
+            foreach (BannerItem bannerItem in bannerViewitemList)
             {
-                BannerItem tempBannerItem;
-                foreach (BannerItem bannerItem in bannerViewitemList)
-                {
-                    tempBannerItem = bannerItem;
-                    bannerViewbridge.UnbindBannerItem(tempBannerItem.ItemIndex, tempBannerItem);
-                    DestroyUtility.DestroyView<BannerItem>(ref tempBannerItem);
-                }
-                bannerViewitemList.Clear();
+                tempBannerItem = bannerItem;
+                bannerViewbridge.UnbindBannerItem(tempBannerItem.ItemIndex, tempBannerItem);
+                DestroyUtility.DestroyView<BannerItem>(ref tempBannerItem);
             }
+            bannerViewitemList.Clear();
 
             int offset_right = 0;
             int sideIndex_right = 1;
