@@ -298,16 +298,7 @@ namespace Tizen.TV.Multimedia.Aifw.Api
             roiresult_cb_ = roi_result_cb;
 
             AifwApiResult ret = Interop.NativeAutoZoom.SetRoiResultCallback(handle_, TransferRoiCB, userdata);
-            if (ret == AifwApiResult.Fail)
-            {
-                gch.Free();
-            }
-            else
-            {
-                if (roi_gch_.IsAllocated)
-                    roi_gch_.Free();
-                roi_gch_ = gch;
-            }
+            KeepUserDataHandle(ref roi_gch_, gch, ret);
             ret.VerifyOperation("AutoZoom SetRoiResultCallback failed");
         }
 
@@ -330,17 +321,26 @@ namespace Tizen.TV.Multimedia.Aifw.Api
             error_cb_ = error_cb;
 
             AifwApiResult ret = Interop.NativeAutoZoom.SetErrorCallback(handle_, TransferErrorCB, userdata);
+            KeepUserDataHandle(ref error_gch_, gch, ret);
+            ret.VerifyOperation("AutoZoom SetErrorCallback failed");
+        }
+
+        /// <summary>
+        /// Frees the new user-data handle when registration failed. Otherwise frees the handle
+        /// kept from an earlier registration, if any, and keeps the new one in its place.
+        /// </summary>
+        private static void KeepUserDataHandle(ref GCHandle kept, GCHandle gch, AifwApiResult ret)
+        {
             if (ret == AifwApiResult.Fail)
             {
                 gch.Free();
             }
             else
             {
-                if (error_gch_.IsAllocated)
-                    error_gch_.Free();
-                error_gch_ = gch;
+                if (kept.IsAllocated)
+                    kept.Free();
+                kept = gch;
             }
-            ret.VerifyOperation("AutoZoom SetErrorCallback failed");
         }
 
         /// <summary>
