@@ -148,15 +148,14 @@ namespace Tizen.TV.Multimedia
         /// </summary>
         private const int CynaraAccessAllowed = 2;
         /// <summary>
-        /// One slot per UnipictureEventType, indexed by its value 0 to 4. Each registered delegate
-        /// is kept here so it stays reachable while the native library holds its function pointer.
-        /// The array is static, so registering an event type on any instance replaces that slot for
-        /// all instances; each instance also keeps its own delegates in _instanceEventcallbacks.
+        /// One slot per UnipictureEventType, indexed by its value 0 to 4. Each delegate registered
+        /// on this instance is kept here so it stays reachable as long as the instance, whose
+        /// Dispose or finaliser destroys the native objects holding its function pointer.
+        /// Registering an event type again on the same instance replaces that slot.
         /// </summary>
-        private static readonly UnipictureEventHandler[] _eventcallbacks = new UnipictureEventHandler[5];
         private readonly UnipictureEventHandler[] _instanceEventcallbacks = new UnipictureEventHandler[5];
         /// <summary>
-        /// Guards writes to the callback arrays only; the native calls run outside the lock.
+        /// Guards writes to _instanceEventcallbacks only; the native calls run outside the lock.
         /// </summary>
         private static readonly object _locker = new object();
         /// <summary>
@@ -243,7 +242,8 @@ namespace Tizen.TV.Multimedia
             }
 
             // No managed resources are held, so this branch is empty. Both paths go on to destroy
-            // any native picture and effect objects still held, then zero the handle fields.
+            // any native picture and effect objects still held; DestroyPicturHandle and
+            // DestroyTransitionEffect also zero the handle fields.
             if (disposing)
             {
                 // Release managed resources
@@ -252,14 +252,12 @@ namespace Tizen.TV.Multimedia
             // Release unmanaged resources
             if ((IntPtr)_pictureHandle != IntPtr.Zero)
             {
-                Interop.Unipicture.DestroyPicturHandle(ref _pictureHandle);
+                DestroyPicturHandle();
             }
             if ((IntPtr)_effectHandle != IntPtr.Zero)
             {
-                Interop.Unipicture.DestroyTransitionEffect(ref _effectHandle);
+                DestroyTransitionEffect();
             }
-            _pictureHandle = IntPtr.Zero;
-            _effectHandle = IntPtr.Zero;
             // Set last, so a second call returns early.
             _disposed = true;
         }
@@ -416,8 +414,8 @@ namespace Tizen.TV.Multimedia
         /// <since_tizen>11</since_tizen>
         public void AddEventCallback(UnipictureEventType eventType, UnipictureEventHandler callback)
         {
-            // The bounds match the five slots of _eventcallbacks. A cast value such as 7 or -1
-            // would otherwise index outside the array.
+            // The bounds match the five slots of _instanceEventcallbacks. A cast value such as 7
+            // or -1 would otherwise index outside the array.
             if (eventType < UnipictureEventType.EVENT_PARSE || eventType > UnipictureEventType.EVENT_RESOURCE)
             {
                 throw new ArgumentException("Input value is invalid");
@@ -430,7 +428,6 @@ namespace Tizen.TV.Multimedia
                 // Convert.ToInt32 yields the enum's underlying value; for example, EVENT_EFFECT
                 // uses slot 3.
                 int eventNum = Convert.ToInt32(eventType);
-                _eventcallbacks[eventNum] = callback;
                 _instanceEventcallbacks[eventNum] = callback;
             }
 
