@@ -87,10 +87,8 @@ namespace Tizen.TV.NUI
             }
         }
 
-        // Number of disabled items skipped so far in the current MoveFocus call chain.
-        private int disabledSkipDepth = 0;
-
-        private void MoveFocus(string keyName, int fromGroupIndex, int fromItemIndex)
+        // skipped counts the disabled items passed over so far in this call chain.
+        private void MoveFocus(string keyName, int fromGroupIndex, int fromItemIndex, int skipped = 0)
         {
             TNLog.I($"[Name : {Name}] groupIndex = {fromGroupIndex} itemIndex = {fromItemIndex}, keyName = {keyName}.");
             int toGroupIndex = fromGroupIndex;
@@ -176,17 +174,9 @@ namespace Tizen.TV.NUI
                 // recursion stops once as many items as the list holds have been skipped.
                 if (!itemBridge.IsItemEnabled(toGroupIndex, toItemIndex))
                 {
-                    if (disabledSkipDepth < groupList.Sum(g => g.ItemCount))
+                    if (skipped < GetCount())
                     {
-                        disabledSkipDepth++;
-                        try
-                        {
-                            MoveFocus(keyName, toGroupIndex, toItemIndex);
-                        }
-                        finally
-                        {
-                            disabledSkipDepth--;
-                        }
+                        MoveFocus(keyName, toGroupIndex, toItemIndex, skipped + 1);
                     }
                 }
                 else

@@ -82,7 +82,7 @@ namespace Tizen.TV.NUI
             // only through KeyPressed.
             if (e.Key.State == Key.StateType.Up)
             {
-                if (LongPressed || keyPressCount > 0)
+                if (keyPressCount > 0)
                 {
                     KeyReleased(e.Key.KeyPressedName);
                 }
