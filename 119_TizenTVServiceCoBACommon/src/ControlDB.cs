@@ -42,24 +42,19 @@ namespace Tizen.TV.Service.CoBA.Common
 
             initialize = true;
 
-            if (bForceCreateTable)
-            {
-                CreateTable();
-            }
-            else
+            if (!bForceCreateTable)
             {
                 System.IO.FileInfo info = new System.IO.FileInfo(CCDB.PATH);
                 if (info.Exists && info.Length > 0)
                 {
                     FSLogger.InfoC("[{0}][Force CreateTable({1})] DB exist({2}). CreateTable if missing: {3}", typeof(T).Name, bForceCreateTable ? "T" : "F", info.Length, CCDB.PATH);
-                    CreateTable();
                 }
                 else
                 {
                     FSLogger.InfoC("[{0}][Force CreateTable({1})] No DB File({2})", typeof(T).Name, bForceCreateTable ? "T" : "F", CCDB.PATH);
-                    CreateTable();
                 }
             }
+            CreateTable();
             FSLogger.InfoC("[END {0}][Force CreateTable({1})] Initialized CreateDB: {2}", typeof(T).Name, bForceCreateTable ? "T" : "F", CCDB.PATH);
         }
 
