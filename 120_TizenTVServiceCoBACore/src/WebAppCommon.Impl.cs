@@ -1311,11 +1311,6 @@ namespace Tizen.TV.Service.CoBA.Core
                     FSLogger.DebugC("stored id [%s1]", storedId);
                     ApplicationInfo applicationInfo = GetInstalledApplicationByStoreId(storedId);
 
-                    if (applicationInfo == null)
-                    {
-                        FSLogger.ErrorC("stored id %s1's GetInstalledApplicationByStoreId is null ", storedId);
-                        return false;
-                    }
                     if (applicationInfo != null)
                     {
                         applicationId = applicationInfo.ApplicationId;
@@ -1328,6 +1323,11 @@ namespace Tizen.TV.Service.CoBA.Core
                         }
                         UpdateCache(applicationInfo.PackageId, storedId, "", applicationId);
                         FSLogger.DebugC("After UpdateCache");
+                    }
+                    else
+                    {
+                        FSLogger.ErrorC("stored id %s1's GetInstalledApplicationByStoreId is null ", storedId);
+                        return false;
                     }
                 }
                 catch (Exception e)

@@ -65,11 +65,7 @@ namespace Tizen.TV.Service.CoBA.Core
                     {
                         if (info.Metadata.TryGetValue(FS_WIDGET_NAME_METADATA_KEY, out string value))
                         {
-                            lock (loadLock)
-                            {
-                                if (!loadedId.Contains(info.PackageId))
-                                    LoadWidget(info.PackageId, value);
-                            }
+                            LoadWidget(info.PackageId, value);
                         }
                         else
                         {
@@ -119,11 +115,7 @@ namespace Tizen.TV.Service.CoBA.Core
                         {
                             // Skips packages already loaded, e.g. by the startup scan or an
                             // earlier update event for the same package.
-                            lock (loadLock)
-                            {
-                                if (!loadedId.Contains(appInfo.PackageId))
-                                    LoadWidget(appInfo.PackageId, widgetName);
-                            }
+                            LoadWidget(appInfo.PackageId, widgetName);
                         }
                         else
                         {
@@ -144,46 +136,54 @@ namespace Tizen.TV.Service.CoBA.Core
         /// </summary>
         private void LoadWidget(String packageID, String widgetName)
         {
-            try
+            // The startup scan thread and package events can load at the same time, so the
+            // already-loaded check and the load run under one lock.
+            lock (loadLock)
             {
-                if (Singleton<ComponentManager>.GetInstance().GetBlackList()?.Contains(packageID) == true)
-                {
-                    FSLogger.ErrorC("[%s1] is in denylist", packageID);
+                if (loadedId.Contains(packageID))
                     return;
-                }
 
-                bool isExistPrivilege = false;
-                String widgetPath = PackageManagerAgent.GetInstance().Path(packageID, ref isExistPrivilege);
-
-                if (String.IsNullOrEmpty(widgetPath) || (isExistPrivilege == false))
+                try
                 {
-                    throw new Exception("[" + packageID + "] package is null or package.Privileges is null!!!");
-                }
-
-                // The assembly is expected at <package path>/shared/res/<widgetName>.dll, with a
-                // type named widgetName. For example, widgetName "Clock" gives
-                // ".../shared/res/Clock.dll".
-                String dllPath = widgetPath + "/shared/res/" + widgetName + ".dll";
-                Object obj = AssemblyLoader.CreateByName(dllPath, widgetName);
-
-                foreach (MethodInfo method in obj.GetType().GetMethods())
-                {
-                    // Every public method named Load is invoked with no arguments, and the object
-                    // is added to the list once for each such method.
-                    if (method.Name == "Load")
+                    if (Singleton<ComponentManager>.GetInstance().GetBlackList()?.Contains(packageID) == true)
                     {
-                        method.Invoke(obj, null);
-                        listObj.Add(obj);
+                        FSLogger.ErrorC("[%s1] is in denylist", packageID);
+                        return;
                     }
-                }
-                // Recorded only after a successful load, so a package that failed can be retried
-                // on its next install or update event.
-                loadedId.Add(packageID);
 
-            }
-            catch (Exception e)
-            {
-                FSLogger.Error(e);
+                    bool isExistPrivilege = false;
+                    String widgetPath = PackageManagerAgent.GetInstance().Path(packageID, ref isExistPrivilege);
+
+                    if (String.IsNullOrEmpty(widgetPath) || (isExistPrivilege == false))
+                    {
+                        throw new Exception("[" + packageID + "] package is null or package.Privileges is null!!!");
+                    }
+
+                    // The assembly is expected at <package path>/shared/res/<widgetName>.dll, with a
+                    // type named widgetName. For example, widgetName "Clock" gives
+                    // ".../shared/res/Clock.dll".
+                    String dllPath = widgetPath + "/shared/res/" + widgetName + ".dll";
+                    Object obj = AssemblyLoader.CreateByName(dllPath, widgetName);
+
+                    foreach (MethodInfo method in obj.GetType().GetMethods())
+                    {
+                        // Every public method named Load is invoked with no arguments, and the object
+                        // is added to the list once for each such method.
+                        if (method.Name == "Load")
+                        {
+                            method.Invoke(obj, null);
+                            listObj.Add(obj);
+                        }
+                    }
+                    // Recorded only after a successful load, so a package that failed can be retried
+                    // on its next install or update event.
+                    loadedId.Add(packageID);
+
+                }
+                catch (Exception e)
+                {
+                    FSLogger.Error(e);
+                }
             }
         }
     }

@@ -121,10 +121,6 @@ namespace Tizen.TV.Service.CoBA.Core.Manager
                     LibMbr.ActivityInfo info = GetMbrActivityInfo();
                     // A null result, from a timeout or a failure, keeps the previous cache and
                     // skips Save.
-                    if (info == null)
-                    {
-                        return;
-                    }
                     if (info != null)
                     {
                         foreach (LibMbr.ActivityInfoUnit infoUnit in info.activityInfoUnit)
@@ -182,6 +178,10 @@ namespace Tizen.TV.Service.CoBA.Core.Manager
 
                             FSLogger.ErrorC("Add MBR Activity: => %s1, %s2", FSLogger.GetEnumName(infoUnit.firstDeviceType), FSLogger.GetEnumName(infoUnit.secondDeviceType));
                         }
+                    }
+                    else
+                    {
+                        return;
                     }
 
                     lock (autolock)
