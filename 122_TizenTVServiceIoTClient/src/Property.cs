@@ -362,21 +362,7 @@ namespace Tizen.TV.Service.IoT.Client
         /// </summary>
         private JArray OpenBuildString(string placeJson)
         {
-            JArray jsonObject = null;
-
-            try
-            {
-                using (JsonTextReader reader = new JsonTextReader(new global::System.IO.StringReader(placeJson)))
-                {
-                    jsonObject = (JArray)JToken.ReadFrom(reader);
-                }
-            }
-            catch (JsonException e)
-            {
-                throw new ClientException("open error: " + placeJson, e);
-            }
-
-            return jsonObject;
+            return (JArray)OpenBuildToken(placeJson);
         }
     }
 }

@@ -2,7 +2,6 @@ using System;
 using System.Text;
 using System.Collections.Generic;
 using System.Text.Json;
-using System.Text.Encodings.Web;
 using System.Collections;
 
 namespace Tizen.TV.Service.IoT.Client.Json
@@ -189,7 +188,7 @@ namespace Tizen.TV.Service.IoT.Client.Json
                     builder.Append(item.ToString() + ",");
                 } else {
                     if(item.Type == JTokenType.String) {
-                        builder.Append("\"" + JsonEncodedText.Encode((string)item.Value ?? String.Empty, JavaScriptEncoder.UnsafeRelaxedJsonEscaping).ToString() + "\",");
+                        builder.Append("\"" + JObject.Escape((string)item.Value ?? String.Empty) + "\",");
                     } else {
                         builder.Append(item.ToString() + ",");
                     }

@@ -83,6 +83,14 @@ namespace Tizen.TV.Service.IoT.Client.Json
         }
 
         /// <summary>
+        /// Escapes a key or string value for ToString, as JArray.ToString does for its strings.
+        /// </summary>
+        internal static string Escape(string s)
+        {
+            return JsonEncodedText.Encode(s, JavaScriptEncoder.UnsafeRelaxedJsonEscaping).ToString();
+        }
+
+        /// <summary>
         /// Adds new JProperty string=jToken
         /// </summary>
         /// <param name="key">name</param>
@@ -228,14 +236,14 @@ namespace Tizen.TV.Service.IoT.Client.Json
                 {
                     // Nested objects and arrays produce their own brackets and quotes. Only string
                     // scalars get quotes around them here.
-                    string key = JsonEncodedText.Encode(kvp.Key, JavaScriptEncoder.UnsafeRelaxedJsonEscaping).ToString();
+                    string key = Escape(kvp.Key);
                     if (kvp.Value is JObject) {
                         builder.Append("\"" + key + "\":" + kvp.Value.ToString() + ",");
                     } else if (kvp.Value is JArray){
                         builder.Append ("\"" + key + "\":" + kvp.Value.ToString() + ",");
                     } else {
                         if (kvp.Value.Type == JTokenType.String) {
-                            builder.Append("\"" + key + "\":\"" + JsonEncodedText.Encode((string)kvp.Value.Value ?? String.Empty, JavaScriptEncoder.UnsafeRelaxedJsonEscaping).ToString() + "\",");
+                            builder.Append("\"" + key + "\":\"" + Escape((string)kvp.Value.Value ?? String.Empty) + "\",");
                         } else {
                             builder.Append("\"" + key + "\":" + kvp.Value.ToString() + ",");
                         }
