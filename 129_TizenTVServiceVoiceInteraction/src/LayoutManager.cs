@@ -122,31 +122,6 @@ namespace Tizen.TV.Service.VoiceInteraction
             }
         }
         /// <summary>
-        /// This confirms that the cached view is still in the tree.
-        /// </summary>
-        private static bool ValidateDefaultView()
-        {
-            if (defaultView == null)
-            {
-                return false;
-            }
-
-            niui.Layer layer = niui.Window.Instance.GetDefaultLayer();
-            Queue<niui.Container> queue = new Queue<niui.Container>();
-            queue.Enqueue(layer);
-            while (queue.Count > 0)
-            {
-                niui.Container temp = queue.Dequeue();
-                temp.Children.ForEach(queue.Enqueue);
-
-                if (defaultView == (temp as flux.FluxView))
-                {
-                    return true;
-                }
-            }
-            return false;
-        }
-        /// <summary>
         /// Handlers are attached inside the try, but the callback is stored even if the search
         /// throws. In that case events may never arrive.
         /// </summary>
