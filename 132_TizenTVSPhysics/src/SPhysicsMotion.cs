@@ -106,13 +106,10 @@ namespace Tizen.TV.SPhysics
 				m_attr.Frequency = attr.Frequency;
 				m_attr.Force = attr.Force;
 			}
-			else if((attr.AnimationType >= SPhysicsAnimationType.CurveElastic && attr.AnimationType <= SPhysicsAnimationType.BezierBreathOut) ||
-					attr.AnimationType == SPhysicsAnimationType.SnapUnfocusMoveP ||
-					(attr.AnimationType >= SPhysicsAnimationType.Bezier && attr.AnimationType <= SPhysicsAnimationType.Linear) )
+			else if(attr.AnimationType >= SPhysicsAnimationType.CurveElastic && attr.AnimationType <= SPhysicsAnimationType.Linear)
 				{
-					// The ranges follow declaration order: CurveElastic..BezierBreathOut, which
-					// includes the types declared between Curve and BezierOut, SnapUnfocusMoveP
-					// and Bezier..Linear. Zero duration is accepted.
+					// The range follows declaration order: every type declared from CurveElastic
+					// through Linear. Zero duration is accepted.
 					if(attr.Duration < 0){
 						throw new ArgumentException("SPhysicsAttribute.Duration can't be negative!!!");
 					}
@@ -207,9 +204,7 @@ namespace Tizen.TV.SPhysics
 				m_attr.Frequency = attr.Frequency;
 				m_attr.Force = attr.Force;
 			}
-			else if((m_attr.AnimationType >= SPhysicsAnimationType.CurveElastic && m_attr.AnimationType <= SPhysicsAnimationType.BezierBreathOut) ||
-					m_attr.AnimationType == SPhysicsAnimationType.SnapUnfocusMoveP ||
-					(attr.AnimationType >= SPhysicsAnimationType.Bezier && attr.AnimationType <= SPhysicsAnimationType.Linear) )
+			else if(m_attr.AnimationType >= SPhysicsAnimationType.CurveElastic && m_attr.AnimationType <= SPhysicsAnimationType.Linear)
 			{
 				if(attr.Duration < 0){
 					Log.Error(LogTag, "SPhysicsAttribute.Duration can't be negative!!!\n");
