@@ -140,12 +140,7 @@ namespace Tizen.TV.System.Avoc
         /// <since_tizen> 4 </since_tizen>
         private static void PictureModeUnSubscribeEventListener()
         {
-            // If the stored id is 0, nothing was registered, and AvocUnregisterCallbackId would
-            // reject it, so the call is skipped.
-            if (avocPictureModeCallbackId != 0)
-            {
-                AvocUnregisterCallbackId(avocPictureModeCallbackId);
-            }
+            UnregisterEventCallbackId(avocPictureModeCallbackId);
         }
         /// <summary>
         /// Avoc support AvocFmmSignalStatusChange .
@@ -215,10 +210,7 @@ namespace Tizen.TV.System.Avoc
         /// <since_tizen>5</since_tizen>
         private static void FmmSignalStatusUnSubscribeEventListener()
         {
-            if (avocFmmSignalStatusCallbackId != 0)
-            {
-                AvocUnregisterCallbackId(avocFmmSignalStatusCallbackId);
-            }
+            UnregisterEventCallbackId(avocFmmSignalStatusCallbackId);
         }
 
 
@@ -287,10 +279,7 @@ namespace Tizen.TV.System.Avoc
         /// <since_tizen> 4 </since_tizen>
         private static void SoundModeUnSubscribeEventListener()
         {
-            if (avocSoundModeCallbackId != 0)
-            {
-                AvocUnregisterCallbackId(avocSoundModeCallbackId);
-            }
+            UnregisterEventCallbackId(avocSoundModeCallbackId);
         }
 
         /// <summary>
@@ -357,10 +346,7 @@ namespace Tizen.TV.System.Avoc
         /// <since_tizen> 5 </since_tizen>
         private static void HdrModeUnSubscribeEventListener()
         {
-            if (avocHdrModeCallbackId != 0)
-            {
-                AvocUnregisterCallbackId(avocHdrModeCallbackId);
-            }
+            UnregisterEventCallbackId(avocHdrModeCallbackId);
         }
 
         /// <summary>
@@ -426,10 +412,7 @@ namespace Tizen.TV.System.Avoc
         /// <since_tizen> 5 </since_tizen>
         private static void PictureSettingperiodUnSubscribeEventListener()
         {
-            if (avocPictureSettingperiodCallbackId != 0)
-            {
-                AvocUnregisterCallbackId(avocPictureSettingperiodCallbackId);
-            }
+            UnregisterEventCallbackId(avocPictureSettingperiodCallbackId);
         }
 
         /// <summary>
@@ -494,10 +477,7 @@ namespace Tizen.TV.System.Avoc
         /// <since_tizen> 6 </since_tizen>
         private static void GameItemUnSubscribeEventListener()
         {
-            if (avocGameItemCallbackId != 0)
-            {
-                AvocUnregisterCallbackId(avocGameItemCallbackId);
-            }
+            UnregisterEventCallbackId(avocGameItemCallbackId);
         }
 
         /// <summary>
@@ -563,10 +543,7 @@ namespace Tizen.TV.System.Avoc
         /// <since_tizen> 9 </since_tizen>
         private static void AiAudioSceneBasedUnSubscribeEventListener()
         {
-            if (avocAiAudioSceneBasedCallbackId != 0)
-            {
-                AvocUnregisterCallbackId(avocAiAudioSceneBasedCallbackId);
-            }
+            UnregisterEventCallbackId(avocAiAudioSceneBasedCallbackId);
         }
 
         /// <summary>
@@ -632,10 +609,7 @@ namespace Tizen.TV.System.Avoc
         
         private static void AiTechIlluminationStatusUnSubscribeEventListener()
         {
-            if (avocAiTechIlluminationStatusCallbackId != 0)
-            {
-                AvocUnregisterCallbackId(avocAiTechIlluminationStatusCallbackId);
-            }
+            UnregisterEventCallbackId(avocAiTechIlluminationStatusCallbackId);
         }
 
         /// <summary>
@@ -701,10 +675,7 @@ namespace Tizen.TV.System.Avoc
         /// <since_tizen> 9 </since_tizen>
         private static void DigitalAudioFormatChangedUnSubscribeEventListener()
         {
-            if (avocDigitalAudioFormatChangedCallbackId != 0)
-            {
-                AvocUnregisterCallbackId(avocDigitalAudioFormatChangedCallbackId);
-            }
+            UnregisterEventCallbackId(avocDigitalAudioFormatChangedCallbackId);
         }
 
         /// <summary>
@@ -814,7 +785,8 @@ namespace Tizen.TV.System.Avoc
         public static void AvocUnregisterCallbackId(long id)
         {
             // An id of 0 is rejected with ArgumentNullException, which is not caught. The events
-            // skip this call when their registration failed and the id is 0.
+            // skip this call through UnregisterEventCallbackId when their registration failed and
+            // the id is 0.
             if (id == 0)
             {
                 throw new ArgumentNullException("Input value is Null");
@@ -841,6 +813,19 @@ namespace Tizen.TV.System.Avoc
             catch (ArgumentException)
             {
                 Tizen.Log.Info(LOG_TAG, "No callback corresponding to given id to unregister");
+            }
+        }
+
+        /// <summary>
+        /// Unregisters an event's stored callback id. If the stored id is 0, nothing was
+        /// registered, and AvocUnregisterCallbackId would reject it, so the call is skipped.
+        /// </summary>
+        /// <param name="id">The event's stored callback id.</param>
+        private static void UnregisterEventCallbackId(long id)
+        {
+            if (id != 0)
+            {
+                AvocUnregisterCallbackId(id);
             }
         }
 
