@@ -371,7 +371,8 @@ namespace Tizen.TV.Service.ViewPlugin.Page
             }
 
             // Tiles past the new data's last entry are taken out of the banner and disposed.
-            while (this.tileViewList.Count > this.GetBannerListCount(groupList.Count, 0))
+            int keepCount = this.GetBannerListCount(groupList.Count, 0);
+            while (this.tileViewList.Count > keepCount)
             {
                 BannerTileViewData surplus = this.tileViewList[this.tileViewList.Count - 1];
                 this.banner.RemoveItem(surplus.TileView);

@@ -65,10 +65,7 @@ namespace Tizen.TV.Service.ViewPlugin.Page
                     FSEventManager.Send<FSEventManager.Object>(
                         (obj) =>
                         {
-                            if (target != null)
-                            {
-                                vpManager.Destroy(target);
-                            }
+                            vpManager.Destroy(target);
                         }, null
                     );
                 }
