@@ -167,31 +167,15 @@ namespace Com.Quavilor.TV.VirtualRemote
         }
 
         /// <summary>
-        /// Releases what GrabNumberListKeys grabbed, including Back, Exit and the three app keys.
-        /// More, NumberPad and PlayBack are released in both the number and option views.
+        /// Releases what GrabNumberListKeys grabbed: the common set through OnUnGrabPubKeys, then
+        /// Back and Exit (Topmost) and the three app keys (Shared). Its only caller, OnUnGrabKeys,
+        /// runs it in the number or option view.
         /// </summary>
         private static void UnGrabNumberListKeys()
         {
-            // List Public keys
-            TVWindow.UnGrabKey(Window.Instance, ResourceDef.LeftKey, TVKeyGrabModes.Topmost);
-            TVWindow.UnGrabKey(Window.Instance, ResourceDef.RightKey, TVKeyGrabModes.Topmost);
-            TVWindow.UnGrabKey(Window.Instance, ResourceDef.BtnEnter, TVKeyGrabModes.Topmost);
-            TVWindow.UnGrabKey(Window.Instance, ResourceDef.UpKey, TVKeyGrabModes.Topmost);
-            TVWindow.UnGrabKey(Window.Instance, ResourceDef.DownKey, TVKeyGrabModes.Topmost);
+            OnUnGrabPubKeys();
             TVWindow.UnGrabKey(Window.Instance, ResourceDef.BackKey, TVKeyGrabModes.Topmost);
             TVWindow.UnGrabKey(Window.Instance, ResourceDef.ExitKey, TVKeyGrabModes.Topmost);
-            // More, NumberPad and PlayBack are grabbed in both the number and option views.
-            TVWindow.UnGrabKey(Window.Instance, ResourceDef.MoreKey, TVKeyGrabModes.Topmost);
-            TVWindow.UnGrabKey(Window.Instance, ResourceDef.NumberPadKey, TVKeyGrabModes.Topmost);
-            TVWindow.UnGrabKey(Window.Instance, ResourceDef.PlayBackKey, TVKeyGrabModes.Topmost);
-            TVWindow.UnGrabKey(Window.Instance, ResourceDef.HomeKey, TVKeyGrabModes.Shared);
-            TVWindow.UnGrabKey(Window.Instance, ResourceDef.ChannelGuideKey, TVKeyGrabModes.Shared);
-            TVWindow.UnGrabKey(Window.Instance, ResourceDef.SourceKey, TVKeyGrabModes.Shared);
-            TVWindow.UnGrabKey(Window.Instance, ResourceDef.CaptionKey, TVKeyGrabModes.Shared);
-            TVWindow.UnGrabKey(Window.Instance, ResourceDef.RaiseChannelKey, TVKeyGrabModes.Shared);
-            TVWindow.UnGrabKey(Window.Instance, ResourceDef.LowerChannelKey, TVKeyGrabModes.Shared);
-            TVWindow.UnGrabKey(Window.Instance, ResourceDef.MenuKey, TVKeyGrabModes.Shared);
-            TVWindow.UnGrabKey(Window.Instance, ResourceDef.BTVoiceKey, TVKeyGrabModes.Shared);
             TVWindow.UnGrabKey(Window.Instance, ResourceDef.NetflixKey, TVKeyGrabModes.Shared);
             TVWindow.UnGrabKey(Window.Instance, ResourceDef.PrimeVideoKey, TVKeyGrabModes.Shared);
             TVWindow.UnGrabKey(Window.Instance, ResourceDef.WWWKey, TVKeyGrabModes.Shared);

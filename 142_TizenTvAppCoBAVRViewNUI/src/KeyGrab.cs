@@ -243,68 +243,20 @@ namespace Tizen.Tv.App.CoBA.VRView.NUI
         }
 
         /// <summary>
-        /// Release for the number and option views. More and NumberPad are released only in the
-        /// number and option views. The channel keys and the app-launch keys are released whatever
-        /// the view type.
+        /// Release for the number and option views, the counterpart of GrabNumberListKeys: the
+        /// shared set through OnUnGrabPubKeys, then Back and Exit exclusively and the three
+        /// app-launch keys top-most. Its only caller, OnUnGrabKeys, runs it in the number or
+        /// option view.
         /// </summary>
         private static void UnGrabNumberListKeys()
         {
-            TVWindow.UnGrabKey(Window.Instance, ResourceDef.LeftKey,
-                                  TVKeyGrabModes.GrabExclusive);
-
-            TVWindow.UnGrabKey(Window.Instance, ResourceDef.RightKey,
-                                    TVKeyGrabModes.GrabExclusive);
-
-            TVWindow.UnGrabKey(Window.Instance, ResourceDef.BtnEnter,
-                                    TVKeyGrabModes.GrabExclusive);
-
-            TVWindow.UnGrabKey(Window.Instance, ResourceDef.UpKey,
-                                    TVKeyGrabModes.GrabExclusive);
-
-            TVWindow.UnGrabKey(Window.Instance, ResourceDef.DownKey,
-                                    TVKeyGrabModes.GrabExclusive);
+            OnUnGrabPubKeys();
 
             TVWindow.UnGrabKey(Window.Instance, ResourceDef.BackKey,
                                    TVKeyGrabModes.GrabExclusive);
 
             TVWindow.UnGrabKey(Window.Instance, ResourceDef.ExitKey,
                                    TVKeyGrabModes.GrabExclusive);
-
-            TVWindow.UnGrabKey(Window.Instance, ResourceDef.PlayBackKey,
-                                   TVKeyGrabModes.GrabExclusive);
-
-            if (ViewTypes.viewType == ViewTypes.ViewType.E_VIEW_NUMBER || ViewTypes.viewType == ViewTypes.ViewType.E_VIEW_OPTION)
-            {
-                TVWindow.UnGrabKey(Window.Instance, ResourceDef.MoreKey,
-                                        TVKeyGrabModes.GrabExclusive);
-
-                TVWindow.UnGrabKey(Window.Instance, ResourceDef.NumberPadKey,
-                                        TVKeyGrabModes.GrabExclusive);
-            }
-
-            TVWindow.UnGrabKey(Window.Instance, ResourceDef.HomeKey,
-                                 TVKeyGrabModes.GrabTopMost);
-
-            TVWindow.UnGrabKey(Window.Instance, ResourceDef.ChannelGuideKey,
-                                    TVKeyGrabModes.GrabTopMost);
-
-            TVWindow.UnGrabKey(Window.Instance, ResourceDef.SourceKey,
-                                   TVKeyGrabModes.GrabTopMost);
-
-            TVWindow.UnGrabKey(Window.Instance, ResourceDef.CaptionKey,
-                                   TVKeyGrabModes.GrabTopMost);
-
-            TVWindow.UnGrabKey(Window.Instance, ResourceDef.RaiseChannelKey,
-                                    TVKeyGrabModes.GrabTopMost);
-
-            TVWindow.UnGrabKey(Window.Instance, ResourceDef.LowerChannelKey,
-                                    TVKeyGrabModes.GrabTopMost);
-
-            TVWindow.UnGrabKey(Window.Instance, ResourceDef.MenuKey,
-                                    TVKeyGrabModes.GrabTopMost);
-
-            TVWindow.UnGrabKey(Window.Instance, ResourceDef.BTVoiceKey,
-                                   TVKeyGrabModes.GrabTopMost);
 
             TVWindow.UnGrabKey(Window.Instance, ResourceDef.NetflixKey,
                                    TVKeyGrabModes.GrabTopMost);

@@ -89,6 +89,21 @@ namespace Tizen.Tv.App.CoBA.VRView.NUI
         }
 
         /// <summary>
+        /// Creates the MBR input box and sets its text for the two top-side builds (the top
+        /// branch of CreateLayouts and CreateFromTopLayouts). The same condition is used in the
+        /// bottom branch of CreateLayouts and in OnPlayExit.
+        /// </summary>
+        private void CreateMbrInputBox()
+        {
+            if (ResourceDef.TestMbr || (CheckApi.IsMbrMode() && (KeyPadMgr.Instance.CurKeyPadName == "NUM_DEFAULT" || KeyPadMgr.Instance.CurKeyPadName == "MBR_NUM_DEFAULT" || KeyPadMgr.Instance.CurKeyPadName == "MBR_NUM_SECRET")))
+            {
+                base.OnCreateInputLayout(XmlParse.Instance.BG.InputWidth, XmlParse.Instance.BG.InputHeight, CurDirection);
+                base.OnCreateInputBox();
+                base.OnSetInputboxText(mbrInputText);
+            }
+        }
+
+        /// <summary>
         /// Builds the screen with the keypad on the bottom side. Every shown caller passes falgAni
         /// as true.
         /// </summary>
@@ -124,8 +139,8 @@ namespace Tizen.Tv.App.CoBA.VRView.NUI
             {
                 int position = XmlParse.Instance.BG.MainBottomPosY;
                 
-                // The same input-box condition appears in the top branch and in OnPlayExit. Keep
-                // all three in sync.
+                // The same input-box condition appears in CreateMbrInputBox, which the top branch
+                // and CreateFromTopLayouts use, and in OnPlayExit. Keep all three in sync.
                 if (ResourceDef.TestMbr || (CheckApi.IsMbrMode() && (KeyPadMgr.Instance.CurKeyPadName == "NUM_DEFAULT" || KeyPadMgr.Instance.CurKeyPadName == "MBR_NUM_DEFAULT" || KeyPadMgr.Instance.CurKeyPadName == "MBR_NUM_SECRET")))
                 {
                     base.OnCreateInputLayout(XmlParse.Instance.BG.InputWidth, XmlParse.Instance.BG.InputHeight, CurDirection);
@@ -176,12 +191,7 @@ namespace Tizen.Tv.App.CoBA.VRView.NUI
             }
             else
             {
-                if (ResourceDef.TestMbr || (CheckApi.IsMbrMode() && (KeyPadMgr.Instance.CurKeyPadName == "NUM_DEFAULT" || KeyPadMgr.Instance.CurKeyPadName == "MBR_NUM_DEFAULT" || KeyPadMgr.Instance.CurKeyPadName == "MBR_NUM_SECRET")))
-                {
-                    base.OnCreateInputLayout(XmlParse.Instance.BG.InputWidth, XmlParse.Instance.BG.InputHeight, CurDirection);
-                    base.OnCreateInputBox();
-                    base.OnSetInputboxText(mbrInputText);
-                }
+                CreateMbrInputBox();
 
                 CommLogger.Error($"+++++{CurDirection}+++++");
 
@@ -253,12 +263,7 @@ namespace Tizen.Tv.App.CoBA.VRView.NUI
             base.OnCreateFakeBottomView(guideHeight);
 
             DealMbrInput();
-            if (ResourceDef.TestMbr || (CheckApi.IsMbrMode() && (KeyPadMgr.Instance.CurKeyPadName == "NUM_DEFAULT" || KeyPadMgr.Instance.CurKeyPadName == "MBR_NUM_DEFAULT" || KeyPadMgr.Instance.CurKeyPadName == "MBR_NUM_SECRET")))
-            {
-                base.OnCreateInputLayout(XmlParse.Instance.BG.InputWidth, XmlParse.Instance.BG.InputHeight, CurDirection);
-                base.OnCreateInputBox();
-                base.OnSetInputboxText(mbrInputText);
-            }
+            CreateMbrInputBox();
 
             guideLayout = base.OnCreateGuideLayout(XmlParse.Instance.BG.MainBottomPosY, KeyPadMgr.Instance.VoiceGuideType);
             mainLayout = base.OnCreateMainLayout(0, XmlParse.Instance.BG.MainHeight, XmlParse.Instance.BG.MainTopPosY, Aligns.TOP);
