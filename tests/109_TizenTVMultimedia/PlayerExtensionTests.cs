@@ -27,23 +27,15 @@ namespace Tests.P109
             using var manager = new PlayreadyManager();
             var properties = new Dictionary<string, object>
             {
-                { "license_server", "http://127.0.0.1/license" },
+                // A string value keeps its case; only the other values are lowercased.
+                { "license_server", "http://127.0.0.1/License?Token=AbC" },
                 { "persistent", true },
                 { "init_data_type", 2 },
             };
 
-            Assert.Equal("{\"license_server\":\"http://127.0.0.1/license\",\"persistent\":true,\"init_data_type\":2}",
+            Assert.Equal("{\"license_server\":\"http://127.0.0.1/License?Token=AbC\",\"persistent\":true,\"init_data_type\":2}",
                 manager.GetJsonFromProperties(properties));
             Assert.Equal(string.Empty, manager.GetJsonFromProperties(new Dictionary<string, object>()));
-        }
-
-        [Fact]
-        public void DrmStringPropertiesKeepTheirCase()
-        {
-            using var manager = new PlayreadyManager();
-            var properties = new Dictionary<string, object> { { "license_server", "http://127.0.0.1/License?Token=AbC" } };
-
-            Assert.Equal("{\"license_server\":\"http://127.0.0.1/License?Token=AbC\"}", manager.GetJsonFromProperties(properties));
         }
     }
 }

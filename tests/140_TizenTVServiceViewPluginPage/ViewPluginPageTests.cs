@@ -55,8 +55,9 @@ namespace Tests.P140
             return (list.Name, item);
         }
 
-        [Fact]
-        public void PagePluginIsLoadedFromItsPackageAndShowsItsLayers()
+        // Runs body on the home: its engine started and its window shown and focused, then restores the window state and
+        // the thread's context.
+        private static void OnHome(System.Action<ViewPluginPageManager> body)
         {
             SynchronizationContext previous = SynchronizationContext.Current;
             // The page's events (the engine's and its lists') run on the main loop (the platform's context), as in the home
@@ -73,117 +74,115 @@ namespace Tests.P140
             CurrentState.Shown = true;
             CurrentState.WindowFocused = true;
             var manager = Singleton<ViewPluginPageManager>.GetInstance();
-
-            foreach (string type in new[] { "MultiMediaLayer", "SysMultiLayer", "SysSingleLayer" })
-            {
-                var model = NewPageModel.GetInstance();
-                var root = new PageEntity("s/firstscreen", "{\"type\":\"" + type + "\"}");
-                Tile rootTile = model.AddItem(null, root);
-                var parent = new Tizen.TV.FLUX.Component.Layout();
-                Window.Instance.GetDefaultLayer().Add(parent);
-                ViewPluginPageBase page = manager.Create(parent, rootTile);
-                Assert.NotNull(page);
-                Assert.Contains("packages/com.quavilor.tv.viewplugin.page/shared/res/ViewPluginPage.Home.dll", page.GetType().Assembly.Location);
-                page.Start();
-                manager.Show(page, false);
-                // The home starts the model's updates once its UI stands; the data then arrives.
-                model.EnableUiUpdate();
-                var layer = new PageEntity(type == "SysMultiLayer" ? "topmenu" : "layer1", "{\"type\":\"layer\",\"title\":\"Layer\",\"extension\":{\"layer_type\":\"list\"}}");
-                model.AddItem(root, layer);
-                var row = new PageEntity("row1", "{\"type\":\"row\",\"title\":\"Row\"}");
-                model.AddItem(layer, row);
-                for (int i = 0; i < 3; i++)
-                {
-                    model.AddItem(row, new PageEntity("item" + i, "{\"type\":\"AppsRoundPreview\",\"title\":\"Item" + i + "\"}"));
-                }
-                if (type == "SysMultiLayer")
-                {
-                    // The home hands the menu page the system tile focused in its bar, whose rows the page previews.
-                    page.OnStateChanged("CurrentFocusTile", model.GetTile(layer));
-                }
-                manager.SetFocus(page, "default");
-                TestInput.Frames(1500);
-                page.SetFocus(true, null, false);
-                TestInput.Frames(500);
-                var tiles = new List<TileView>();
-                Find(parent, tiles);
-                // The layer's row shows its tiles (of no installed tile type: empty tiles), the menu page's in its
-                // top menu and its preview; Right moves the focus along the row.
-                Assert.Equal(type == "SysMultiLayer" ? 6 : 3, tiles.Count);
-                (string list, int item) = FocusedItem(parent);
-                Assert.Equal(0, item);
-                TestInput.Press("Right");
-                TestInput.Frames(300);
-                Assert.Equal((list, 1), FocusedItem(parent));
-                if (type == "SysMultiLayer")
-                {
-                    // Up moves the focus from the preview to the top menu.
-                    TestInput.Press("Up");
-                    TestInput.Frames(300);
-                    Assert.NotEqual(list, FocusedItem(parent).Item1);
-                }
-                page.Stop(false);
-                manager.Hide(page);
-                manager.Destroy(page);
-                TestInput.Frames(100);
-            }
+            body(manager);
             CurrentState.Shown = shown;
             CurrentState.WindowFocused = focused;
             SynchronizationContext.SetSynchronizationContext(previous);
         }
 
         [Fact]
+        public void PagePluginIsLoadedFromItsPackageAndShowsItsLayers()
+        {
+            OnHome(manager =>
+            {
+                foreach (string type in new[] { "MultiMediaLayer", "SysMultiLayer", "SysSingleLayer" })
+                {
+                    var model = NewPageModel.GetInstance();
+                    var root = new PageEntity("s/firstscreen", "{\"type\":\"" + type + "\"}");
+                    Tile rootTile = model.AddItem(null, root);
+                    var parent = new Tizen.TV.FLUX.Component.Layout();
+                    Window.Instance.GetDefaultLayer().Add(parent);
+                    ViewPluginPageBase page = manager.Create(parent, rootTile);
+                    Assert.NotNull(page);
+                    Assert.Contains("packages/com.quavilor.tv.viewplugin.page/shared/res/ViewPluginPage.Home.dll", page.GetType().Assembly.Location);
+                    page.Start();
+                    manager.Show(page, false);
+                    // The home starts the model's updates once its UI stands; the data then arrives.
+                    model.EnableUiUpdate();
+                    var layer = new PageEntity(type == "SysMultiLayer" ? "topmenu" : "layer1", "{\"type\":\"layer\",\"title\":\"Layer\",\"extension\":{\"layer_type\":\"list\"}}");
+                    model.AddItem(root, layer);
+                    var row = new PageEntity("row1", "{\"type\":\"row\",\"title\":\"Row\"}");
+                    model.AddItem(layer, row);
+                    for (int i = 0; i < 3; i++)
+                    {
+                        model.AddItem(row, new PageEntity("item" + i, "{\"type\":\"AppsRoundPreview\",\"title\":\"Item" + i + "\"}"));
+                    }
+                    if (type == "SysMultiLayer")
+                    {
+                        // The home hands the menu page the system tile focused in its bar, whose rows the page previews.
+                        page.OnStateChanged("CurrentFocusTile", model.GetTile(layer));
+                    }
+                    manager.SetFocus(page, "default");
+                    TestInput.Frames(1500);
+                    page.SetFocus(true, null, false);
+                    TestInput.Frames(500);
+                    var tiles = new List<TileView>();
+                    Find(parent, tiles);
+                    // The layer's row shows its tiles (of no installed tile type: empty tiles), the menu page's in its
+                    // top menu and its preview; Right moves the focus along the row.
+                    Assert.Equal(type == "SysMultiLayer" ? 6 : 3, tiles.Count);
+                    (string list, int item) = FocusedItem(parent);
+                    Assert.Equal(0, item);
+                    TestInput.Press("Right");
+                    TestInput.Frames(300);
+                    Assert.Equal((list, 1), FocusedItem(parent));
+                    if (type == "SysMultiLayer")
+                    {
+                        // Up moves the focus from the preview to the top menu.
+                        TestInput.Press("Up");
+                        TestInput.Frames(300);
+                        Assert.NotEqual(list, FocusedItem(parent).Item1);
+                    }
+                    page.Stop(false);
+                    manager.Hide(page);
+                    manager.Destroy(page);
+                    TestInput.Frames(100);
+                }
+            });
+        }
+
+        [Fact]
         public void TopFullBannerSelectsTheFocusedTileAfterAnEarlierTileLeaves()
         {
-            SynchronizationContext previous = SynchronizationContext.Current;
-            SynchronizationContext.SetSynchronizationContext(null);
-            FSEventManager.Initialize();
-            try { FSParallelThread.Initialize(4); } catch (System.Exception e) when (e.Message.Contains("created already")) { }
-            Tizen.TV.FLUX.Component.ComponentEntry.Initialize();
-            ViewPluginPage.Initialize("org.tizen.p140", null, true);
-            bool shown = CurrentState.Shown, focused = CurrentState.WindowFocused;
-            CurrentState.Shown = true;
-            CurrentState.WindowFocused = true;
-            var manager = Singleton<ViewPluginPageManager>.GetInstance();
-            var model = NewPageModel.GetInstance();
-            var root = new PageEntity("s/firstscreen", "{\"type\":\"MultiMediaLayer\"}");
-            Tile rootTile = model.AddItem(null, root);
-            var parent = new Tizen.TV.FLUX.Component.Layout();
-            Window.Instance.GetDefaultLayer().Add(parent);
-            ViewPluginPageBase page = manager.Create(parent, rootTile);
-            page.Start();
-            manager.Show(page, false);
-            model.EnableUiUpdate();
-            var layer = new PageEntity("banner1", "{\"type\":\"layer\",\"title\":\"Banner\",\"extension\":{\"layer_type\":\"topfullbanner\"}}");
-            model.AddItem(root, layer);
-            var row = new PageEntity("row1", "{\"type\":\"row\",\"title\":\"Row\"}");
-            model.AddItem(layer, row);
-            var selected = new List<string>();
-            var items = new List<PageEntity>();
-            for (int i = 0; i < 3; i++)
+            OnHome(manager =>
             {
-                items.Add(new PageEntity("item" + i, "{\"type\":\"AppsRoundPreview\",\"title\":\"Item" + i + "\"}") { SelectedIds = selected });
-                model.AddItem(row, items[i]);
-            }
-            manager.SetFocus(page, "default");
-            TestInput.Frames(1500);
-            page.SetFocus(true, null, false);
-            TestInput.Frames(500);
-            // The first tile leaves the row: Return on the banner's first tile selects the one now first.
-            model.RemoveItem(row, items[0]);
-            TestInput.Frames(500);
-            TestInput.Press("Return");
-            TestInput.Frames(300);
-            // Once an earlier test in the run has loaded the view plugins, the tile is a plugin view, selected through
-            // the plugin and through the layer: the one selection may come twice.
-            Assert.Equal(new[] { "item1" }, selected.Distinct());
-            page.Stop(false);
-            manager.Hide(page);
-            manager.Destroy(page);
-            TestInput.Frames(100);
-            CurrentState.Shown = shown;
-            CurrentState.WindowFocused = focused;
-            SynchronizationContext.SetSynchronizationContext(previous);
+                var model = NewPageModel.GetInstance();
+                var root = new PageEntity("s/firstscreen", "{\"type\":\"MultiMediaLayer\"}");
+                Tile rootTile = model.AddItem(null, root);
+                var parent = new Tizen.TV.FLUX.Component.Layout();
+                Window.Instance.GetDefaultLayer().Add(parent);
+                ViewPluginPageBase page = manager.Create(parent, rootTile);
+                page.Start();
+                manager.Show(page, false);
+                model.EnableUiUpdate();
+                var layer = new PageEntity("banner1", "{\"type\":\"layer\",\"title\":\"Banner\",\"extension\":{\"layer_type\":\"topfullbanner\"}}");
+                model.AddItem(root, layer);
+                var row = new PageEntity("row1", "{\"type\":\"row\",\"title\":\"Row\"}");
+                model.AddItem(layer, row);
+                var selected = new List<string>();
+                var items = new List<PageEntity>();
+                for (int i = 0; i < 3; i++)
+                {
+                    items.Add(new PageEntity("item" + i, "{\"type\":\"AppsRoundPreview\",\"title\":\"Item" + i + "\"}") { SelectedIds = selected });
+                    model.AddItem(row, items[i]);
+                }
+                manager.SetFocus(page, "default");
+                TestInput.Frames(1500);
+                page.SetFocus(true, null, false);
+                TestInput.Frames(500);
+                // The first tile leaves the row: Return on the banner's first tile selects the one now first.
+                model.RemoveItem(row, items[0]);
+                TestInput.Frames(500);
+                TestInput.Press("Return");
+                TestInput.Frames(300);
+                // Once an earlier test in the run has loaded the view plugins, the tile is a plugin view, selected through
+                // the plugin and through the layer: the one selection may come twice.
+                Assert.Equal(new[] { "item1" }, selected.Distinct());
+                page.Stop(false);
+                manager.Hide(page);
+                manager.Destroy(page);
+                TestInput.Frames(100);
+            });
         }
     }
 }
