@@ -1,257 +1,196 @@
-using System.Collections.Generic;
-using System.Collections.Concurrent;
-using Newtonsoft.Json;
-using Tizen;
-using Tizen.Applications;
-using Tizen.System;
-using Tizen.TV.NUI;
-using Tizen.TV.NUI.Components;
-using Tizen.TV.NUI.GraphicsProcessingUnit;
+using System;
 using Tizen.NUI;
 using Tizen.NUI.BaseComponents;
-using Tizen.TV.DownloadableApplications;
-
-using Tizen.TV.System.Information;
-using Tizen.TV.System.Manager;
-
-using Tizen.TV.System;
-
+using Tizen.Applications;
 
 namespace AppInfoViewer
 {
-    /// <summary>
-    /// All comparers use ordinal string comparison, so version strings sort character by character:
-    /// "10" sorts before "9".
-    /// </summary>
-    public class AppComparerAppIDAscending : IComparer<DotNetApp>
-    {
-        public int Compare(DotNetApp x, DotNetApp y)
-        {
-            return string.CompareOrdinal(x.AppID, y.AppID);
-        }
-    }
-    public class AppComparerAppIDDescending : IComparer<DotNetApp>
-    {
-        public int Compare(DotNetApp x, DotNetApp y)
-        {
-            return string.CompareOrdinal(y.AppID, x.AppID);
-        }
-    }
+	internal class PanelView : View
+	{
+		private TitleAreaView titleArea;
+		private ListAreaView listArea;
+		private InfoAreaView infoArea;
 
-    public class AppComparerTitleAscending : IComparer<DotNetApp>
-    {
-        public int Compare(DotNetApp x, DotNetApp y)
-        {
-            return string.CompareOrdinal(x.Title, y.Title);
-        }
-    }
-    public class AppComparerTitleDescending : IComparer<DotNetApp>
-    {
-        public int Compare(DotNetApp x, DotNetApp y)
-        {
-            return string.CompareOrdinal(y.Title, x.Title);
-        }
-    }
+		public TitleAreaView TitleArea
+		{
+			get { return titleArea; }
+		}
 
-    public class AppComparerRunTitleAscending : IComparer<DotNetApp>
-    {
-        public int Compare(DotNetApp x, DotNetApp y)
-        {
-            return string.CompareOrdinal(x.RunTitle, y.RunTitle);
-        }
-    }
-    public class AppComparerRunTitleDescending : IComparer<DotNetApp>
-    {
-        public int Compare(DotNetApp x, DotNetApp y)
-        {
-            return string.CompareOrdinal(y.RunTitle, x.RunTitle);
-        }
-    }
+		public ListAreaView ListArea
+		{
+			get { return listArea; }
+		}
 
-    public class AppComparerAppVersionAscending : IComparer<DotNetApp>
-    {
-        public int Compare(DotNetApp x, DotNetApp y)
-        {
-            // Equal versions fall back to AppID so the order among them stays deterministic.
-            int i = string.CompareOrdinal(x.AppVersion, y.AppVersion);
-            if(i == 0)
-            {
-                i = string.CompareOrdinal(x.AppID, y.AppID);
-            }
+		public InfoAreaView InfoArea
+		{
+			get { return infoArea; }
+		}
 
-            return i;
-        }
-    }
-    public class AppComparerAppVersionDescending : IComparer<DotNetApp>
-    {
-        public int Compare(DotNetApp x, DotNetApp y)
-        {
-            int i = string.CompareOrdinal(y.AppVersion, x.AppVersion);
-            if(i == 0)
-            {
-                i = string.CompareOrdinal(y.AppID, x.AppID);
-            }
+		/// <summary>
+		/// Order matters. SetFocusChain links all three areas, so they must exist first. The server
+		/// load comes last because it writes into listArea.
+		/// </summary>
+		public PanelView()
+		{
+			SetAttrs();
+			CreateTitleArea();
+			CreateListArea();
+			CreateInfoArea();
+			SetFocusChain();
+			LoadServerAppListAsync();
+		}
 
-            return i;
-        }
-    }
+		private void SetAttrs()
+		{
+			Name = "PanelView";
+			BackgroundColor = Color.Transparent;
+			Position = new Position(0.0f, 0.0f, 0.0f);
+			Size2D = new Size2D(ComData.SCREEN_W, ComData.SCREEN_H);
+			this.Focusable = true;
 
-    public class AppComparerInfoLinkVersionAscending : IComparer<DotNetApp>
-    {
-        public int Compare(DotNetApp x, DotNetApp y)
-        {
-            // Concatenates instead of tie-breaking, so values of different lengths interleave; for
-            // example "1"+"b" ("1b") sorts after "10"+"a" ("10a").
-            return string.CompareOrdinal(x.InfoLinkVersion + x.AppID, y.InfoLinkVersion + y.AppID);
-        }
-    }
-    public class AppComparerInfoLinkVersionDescending : IComparer<DotNetApp>
-    {
-        public int Compare(DotNetApp x, DotNetApp y)
-        {
-            return string.CompareOrdinal(y.InfoLinkVersion + y.AppID, x.InfoLinkVersion + x.AppID);
-        }
-    }
+			FocusGained += OnPanelViewFocusGained;
+			KeyEvent += OnPanelViewKeyEvent;
+		}
 
-    public class AppComparerApiVersionAscending : IComparer<DotNetApp>
-    {
-        public int Compare(DotNetApp x, DotNetApp y)
-        {
-            int i = string.CompareOrdinal(x.ApiVersion, y.ApiVersion);
-            if(i == 0)
-            {
-                i = string.CompareOrdinal(x.AppID, y.AppID);
-            }
+		private void CreateTitleArea()
+		{
+			Tizen.Log.Info("AppInfoViewer", "CreateTitleArea");
+			if (titleArea == null)
+			{
+				titleArea = new TitleAreaView();
+			}
+			this.Add(titleArea);
+		}
 
-            return i;
-        }
-    }
-    public class AppComparerApiVersionDescending : IComparer<DotNetApp>
-    {
-        public int Compare(DotNetApp x, DotNetApp y)
-        {
-            int i = string.CompareOrdinal(y.ApiVersion, x.ApiVersion);
-            if(i == 0)
-            {
-                i = string.CompareOrdinal(y.AppID, x.AppID);
-            }
+		private void CreateListArea()
+		{
+			Tizen.Log.Info("AppInfoViewer", "CreateListArea");
+			if (listArea == null)
+			{
+				listArea = new ListAreaView();
+			}
+			this.Add(listArea);
+		}
 
-            return i;
-        }
-    }
+		private void CreateInfoArea()
+		{
+			Tizen.Log.Info("AppInfoViewer", "CreateInfoArea");
+			if (infoArea == null)
+			{
+				infoArea = new InfoAreaView();
+			}
+			this.Add(infoArea);
+		}
 
-    public class AppComparerInstallStateAscending : IComparer<DotNetApp>
-    {
-        public int Compare(DotNetApp x, DotNetApp y)
-        {
-            // Enum values are compared by their names, not their numeric values, so the order is
-            // alphabetical.
-            int i = string.CompareOrdinal(x.InstallState.ToString(), y.InstallState.ToString());
-            if (i == 0)
-            {
-                i = string.CompareOrdinal(x.AppID, y.AppID);
-            }
+		private void SetFocusChain()
+		{
+			listArea.UpFocusableView = titleArea;
+			listArea.LeftFocusableView = titleArea;
+			titleArea.DownFocusableView = listArea;
 
-            return i;
-        }
-    }
-    public class AppComparerInstallStateDescending : IComparer<DotNetApp>
-    {
-        public int Compare(DotNetApp x, DotNetApp y)
-        {
-            int i = string.CompareOrdinal(y.InstallState.ToString(), x.InstallState.ToString());
-            if (i == 0)
-            {
-                i = string.CompareOrdinal(y.AppID, x.AppID);
-            }
+			listArea.DownFocusableView = infoArea;
+			listArea.RightFocusableView = infoArea;
+			infoArea.UpFocusableView = listArea;
+		}
 
-            return i;
-        }
-    }
+		/// <summary>
+		/// Skipped entirely when offline, so the list then gets no server info. The constructor
+		/// does not await this call, so SetServerInfo runs only once the load has finished.
+		/// </summary>
+		private async void LoadServerAppListAsync()
+		{
+			Tizen.Log.Info("AppInfoViewer", "LoadServerAppList");
+			if (false == ComUtils.GetNetworkConnection())
+			{
+				Tizen.Log.Info("AppInfoViewer", "network is not connected");
+				return;
+			}
+			await ServerAdapter.Instance.LoadAppListAsync();
+			listArea.SetServerInfo();
+		}
 
-    public class AppComparerInstallAreaAscending : IComparer<DotNetApp>
-    {
-        public int Compare(DotNetApp x, DotNetApp y)
-        {
-            return string.CompareOrdinal(x.InstallArea + x.AppID, y.InstallArea + y.AppID);
-        }
-    }
-    public class AppComparerInstallAreaDescending : IComparer<DotNetApp>
-    {
-        public int Compare(DotNetApp x, DotNetApp y)
-        {
-            return string.CompareOrdinal(y.InstallArea + y.AppID, x.InstallArea + x.AppID);
-        }
-    }
+		private void OnPanelViewFocusGained(object sender, EventArgs e)
+		{
+			Tizen.Log.Info("AppInfoViewer", "Focused");
+			// Focus landing on the panel itself is passed straight on to the title area.
+			Tizen.NUI.FocusManager.Instance.ClearFocus();
+			Tizen.NUI.FocusManager.Instance.SetCurrentFocusView(titleArea);
+		}
 
-    public class AppComparerAppTypeAscending : IComparer<DotNetApp>
-    {
-        public int Compare(DotNetApp x, DotNetApp y)
-        {
-            int i = string.CompareOrdinal(x.AppType, y.AppType);
-            if (i == 0)
-            {
-                i = string.CompareOrdinal(x.AppID, y.AppID);
-            }
+		private bool OnPanelViewKeyEvent(object source, View.KeyEventArgs e)
+		{
+			if (e.Key.State == Key.StateType.Down)
+			{
+				Tizen.Log.Info("AppInfoViewer", e.Key.KeyPressedName);
+				// Up is consumed here so it goes no further.
+				if(e.Key.KeyPressedName == "Up")
+				{
+					return true;
+				}
 
-            return i;
-        }
-    }
-    public class AppComparerAppTypeDescending : IComparer<DotNetApp>
-    {
-        public int Compare(DotNetApp x, DotNetApp y)
-        {
-            int i = string.CompareOrdinal(y.AppType, x.AppType);
-            if (i == 0)
-            {
-                i = string.CompareOrdinal(y.AppID, x.AppID);
-            }
+				if (e.Key.KeyPressedName == "XF86Exit")
+				{
+					Disappear();
+					return true;
+				}
 
-            return i;
-        }
-    }
+				// The colour key's name goes to CreateNewList, which picks the list to show.
+				if (e.Key.KeyPressedName == KeyName.XF86Red.ToString() 
+					|| e.Key.KeyPressedName == KeyName.XF86Green.ToString()
+					|| e.Key.KeyPressedName == KeyName.XF86Yellow.ToString()
+					|| e.Key.KeyPressedName == KeyName.XF86Blue.ToString())
+				{
+					ListArea.CreateNewList(e.Key.KeyPressedName);
+					return true;
+				}
 
-    public class AppComparerAOTTypeAscending : IComparer<DotNetApp>
-    {
-        public int Compare(DotNetApp x, DotNetApp y)
-        {
-            // AOT type is sorted by its enum name with the AppID appended, giving alphabetical
-            // order by type name.
-            return string.CompareOrdinal(x.AOTType.ToString() + x.AppID, y.AOTType.ToString() + y.AppID);
-        }
-    }
-    public class AppComparerAOTTypeDescending : IComparer<DotNetApp>
-    {
-        public int Compare(DotNetApp x, DotNetApp y)
-        {
-            return string.CompareOrdinal(y.AOTType.ToString() + y.AppID, x.AOTType.ToString() + x.AppID);
-        }
-    }
+				// This branch still returns false, so the key is not marked handled.
+				if (e.Key.KeyPressedName == "XF86AudioPause")
+				{
+					listArea.InstallAppRegardlessModelAndCountry();
+				}
+			}
 
-    public class AppComparerInfoAscending : IComparer<DotNetApp>
-    {
-        public int Compare(DotNetApp x, DotNetApp y)
-        {
-            int i = string.CompareOrdinal(x.Description, y.Description);
-            if (i == 0)
-            {
-                i = string.CompareOrdinal(x.AppID, y.AppID);
-            }
+			return false;
+		}
 
-            return i;
-        }
-    }
-    public class AppComparerInfoDescending : IComparer<DotNetApp>
-    {
-        public int Compare(DotNetApp x, DotNetApp y)
-        {
-            int i = string.CompareOrdinal(y.Description, x.Description);
-            if (i == 0)
-            {
-                i = string.CompareOrdinal(y.AppID, x.AppID);
-            }
+		/// <summary>
+		/// appearAni is built once and reused. disappearAni is built anew on each Disappear call.
+		/// </summary>
+		Animation appearAni;
+		Animation disappearAni;
+		public void PlayAppearAni()
+		{
+			if(appearAni == null)
+			{
+				appearAni = new Animation();
+				// Durations are in milliseconds: the fade-in takes 283 and the elastic scale-up
+				// takes 1100.
+				appearAni.AnimateTo(this, "Opacity", 1.0f, 0, 283, Style.GetAlphaFunction(AnimationStyle.Basic));
+				appearAni.AnimateTo(this, "Scale", new Size(1, 1, 1), 0, 1100, Style.GetAlphaFunction(AnimationStyle.Elastic));
+			}
 
-            return i;
-        }
-    }
+			// The start values are reset before each play, so every replay begins faded out at 98%
+			// size.
+			Opacity = 0.0f;
+			Scale = new Size(0.98f, 0.98f, 0.98f);
+			appearAni.Play();
+		}
+
+		public void Disappear()
+		{
+			disappearAni = new Animation();
+			disappearAni.AnimateTo(this, "Opacity", 0.0f, 0, 200, Style.GetAlphaFunction(AnimationStyle.Basic));
+			disappearAni.AnimateTo(this, "Scale", new Size(0.95f, 0.95f, 0.95f), 0, 200, Style.GetAlphaFunction(AnimationStyle.Out));
+			// The app exits only after the 200 ms fade and shrink finish.
+			disappearAni.Finished += DisappearAniFinished;
+
+			disappearAni.Play();
+		}
+
+		private void DisappearAniFinished(object sender, EventArgs e)
+		{
+			Application.Current.Exit();
+		}
+	}
 }
