@@ -56,7 +56,7 @@ namespace Tizen.Tv.App.CoBA.Components.LiveTV
             // no value, leaves the tile visible.
             if (param.Source == ParamSource.RF) {
                 string s = Singleton<Vdb>.GetInstance().DataCustomKey(LIVETV_ENABLE)?.ToString();
-                FSLogger.InfoC("livetv_enable: %s1", (string) ((object) s));
+                FSLogger.InfoC("livetv_enable: %s1", s);
                 if (s == "hide") {
                     this.Visible = false;
                 }
@@ -128,7 +128,7 @@ namespace Tizen.Tv.App.CoBA.Components.LiveTV
                 Singleton<TVKeyManager>.GetInstance().RegisterEventHandler(this);
                 Singleton<Vdb>.GetInstance().RegisterListener(LIVETV_ENABLE, this);
                 string s = Singleton<Vdb>.GetInstance().DataCustomKey(LIVETV_ENABLE)?.ToString();
-                FSLogger.InfoC("livetv_enable: %s1, Visible: %s2", (string)((object)s), (this.Visible ? "T" : "F"));
+                FSLogger.InfoC("livetv_enable: %s1, Visible: %s2", s, (this.Visible ? "T" : "F"));
                 // This repeats the constructor check. It acts only while the tile is still
                 // visible, so an already hidden tile does not trigger a redundant redraw. The
                 // redraw is posted through FSEventManager rather than run inline.
