@@ -9,14 +9,14 @@ namespace Tizen.Tv.App.CoBA.Components.Setting
         /// </summary>
         public static bool ShowDisableInfomation()
         {
-            bool flag;
-            if (false == Singleton<CompSettingEnableChecker>.GetInstance().FlagMenuEnable(CompSettingEnableChecker.AUTO_MOTION, out flag))
+            bool enable;
+            if (false == Singleton<CompSettingEnableChecker>.GetInstance().FlagMenuEnable(CompSettingEnableChecker.AUTO_MOTION, out enable))
             {
                 FSLogger.ErrorC("CompSettingEnableChecker.FlagMenuEnable return false");
                 return false;
             }
 
-            if (flag)
+            if (enable)
             {
                 return false;
             }

@@ -11,15 +11,15 @@ namespace Tizen.Tv.App.CoBA.Components.Setting
         /// </summary>
         public static bool ShowDisableInfomation()
         {
-            bool flag;
+            bool enable;
             // If the enable state cannot be read, no notice is shown.
-            if (false == Singleton<CompSettingEnableChecker>.GetInstance().FlagMenuEnable(CompSettingEnableChecker.COLOR_TONE, out flag))
+            if (false == Singleton<CompSettingEnableChecker>.GetInstance().FlagMenuEnable(CompSettingEnableChecker.COLOR_TONE, out enable))
             {
                 ErrorC("CompSettingEnableChecker.FlagMenuEnable return false");
                 return false;
             }
 
-            if (flag)
+            if (enable)
             {
                 return false;
             }

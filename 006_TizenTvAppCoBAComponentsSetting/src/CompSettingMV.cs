@@ -150,13 +150,13 @@ namespace Tizen.Tv.App.CoBA.Components.Setting
 
         private bool IsMinimapZoomMode()
         {
-            bool flag;
+            bool zoomed;
 
             // A nonzero result means the status is unknown; treating it as not zoomed launches
             // directly.
-            if (GameBarAPI.Instance().GetMinimapZoomStatus(out flag) == 0)
+            if (GameBarAPI.Instance().GetMinimapZoomStatus(out zoomed) == 0)
             {
-                return flag;
+                return zoomed;
             }
             else
             {

@@ -283,10 +283,10 @@ namespace Tizen.Tv.App.CoBA.Components.Setting
             // current state.
             Singleton<CompSettingEnableChecker>.GetInstance().UpdateMenuEnable(CompSettingEnableChecker.PIP_MENU_ID);
 
-            bool flag;
-            Singleton<CompSettingEnableChecker>.GetInstance().FlagMenuEnableCache(CompSettingEnableChecker.PIP_MENU_ID, out flag);
+            bool enable;
+            Singleton<CompSettingEnableChecker>.GetInstance().FlagMenuEnableCache(CompSettingEnableChecker.PIP_MENU_ID, out enable);
 
-            this.SetEnableStatus(flag);
+            this.SetEnableStatus(enable);
         }
 
         public void OnChange(string key, bool changedValue)

@@ -14,13 +14,13 @@ namespace Tizen.Tv.App.CoBA.Components.Setting
         /// </summary>
         static public bool ShowDisableInfomation()
         {
-            bool flag;
-            if (!Singleton<CompSettingEnableChecker>.GetInstance().FlagMenuEnable(GetEnableKey(), out flag))
+            bool enable;
+            if (!Singleton<CompSettingEnableChecker>.GetInstance().FlagMenuEnable(GetEnableKey(), out enable))
             {
                 FSLogger.ErrorC("CompSettingEnableChecker.FlagMenuEnable return false");
                 return false;
             }
-            if (flag)
+            if (enable)
                 return false;
 
             CompSettingCommon.ShowDisableMessage();

@@ -12,13 +12,13 @@ namespace Tizen.Tv.App.CoBA.Components.Setting
         /// </summary>
         static public bool ShowDisableInfomation()
         {
-            bool flag;
-            if (!Singleton<CompSettingEnableChecker>.GetInstance().FlagMenuEnable(CompSettingEnableChecker.PIP_MENU_ID, out flag))
+            bool enable;
+            if (!Singleton<CompSettingEnableChecker>.GetInstance().FlagMenuEnable(CompSettingEnableChecker.PIP_MENU_ID, out enable))
             {
                 FSLogger.ErrorC("CompSettingEnableChecker.FlagMenuEnable return false");
                 return false;
             }
-            if (flag)
+            if (enable)
                 return false;
 
             // A single button with no handler, which only closes the popup.

@@ -497,10 +497,10 @@ namespace Tizen.Tv.App.CoBA.Components.Setting
         /// </summary>
         public static bool FlagSoundOutputEnable()
         {
-            if (Singleton<CompSettingEnableChecker>.GetInstance().FlagMenuEnable(CompSettingEnableChecker.SOUND_OUTPUT, out bool flag))
+            if (Singleton<CompSettingEnableChecker>.GetInstance().FlagMenuEnable(CompSettingEnableChecker.SOUND_OUTPUT, out bool enable))
             {
-                FSLogger.DebugC($"{(flag ? "T" : "F")}");
-                if (flag)
+                FSLogger.DebugC($"{(enable ? "T" : "F")}");
+                if (enable)
                 {
                     return true;
                 }
