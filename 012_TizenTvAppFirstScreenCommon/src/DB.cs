@@ -25,17 +25,17 @@ namespace Tizen.Tv.App.FirstScreen.Common
         }
         public static string PATH_ROOT = null;
         public static string PATH_RES = null;
-        public static bool flag = false;
+        public static bool initialized = false;
 
         public static void Initialize(string packageName, Tizen.Applications.DirectoryInfo info = null)
         {
             // One-shot: later calls, even with a different package, change nothing.
-            if (flag == true)
+            if (initialized == true)
             {
                 return;
             }
 
-            flag = true;
+            initialized = true;
             Tizen.TV.Service.CoBA.Common.DB.Initialize(packageName, info);
             PACKAGE_NAME = packageName;
 
