@@ -302,7 +302,7 @@ namespace Tizen.TV.Service.CoBA2.Core
         /// </summary>
         private class IconResult : FSResult
 		{
-			private int flag = 0;
+			private int resultCount = 0;
 			private string storeId = "";
 			private string focused = "";
 			private string unfocused = "";
@@ -313,8 +313,8 @@ namespace Tizen.TV.Service.CoBA2.Core
 
 			public override void OnFSResult(FSDLResult result, FSDownloadManager.FSUrl url)
 			{
-				flag++;
-				FSLogger.Debug($"OnFSResult {url.srcUrl}, {url.fullfilename}, {result}, {flag}");
+				resultCount++;
+				FSLogger.Debug($"OnFSResult {url.srcUrl}, {url.fullfilename}, {result}, {resultCount}");
 
 				if (url.fullfilename.Contains("104X104.png") || url.fullfilename.Contains("208X208.png"))
 				{
@@ -329,7 +329,7 @@ namespace Tizen.TV.Service.CoBA2.Core
 				// icon. The preview is updated only when the second one arrives, and a third
 				// callback never triggers it again. Files named with the 104X104 or 208X208 size
 				// are taken as unfocused; every other file is taken as focused.
-				if (flag == 2)
+				if (resultCount == 2)
 				{
 					// The component update runs through the event manager and not inside the
 					// download callback.
