@@ -34,8 +34,7 @@ namespace Tizen.Tv.App.CoBA.Components.Source
 		{
 			// Built through the shared factory rather than new, so the source info for this
 			// instance is looked up and passed to the constructor.
-			Component ret = CreateSourceInstance(typeof(CompSourceComponent), parent, instanceId);
-			return ret;
+			return CreateSourceInstance(typeof(CompSourceComponent), parent, instanceId);
 		}
 
 		public override void DoSourceChange()

@@ -24,8 +24,7 @@ namespace Tizen.Tv.App.CoBA.Components.Source
 
 		public static Component Alloc(Component parent, string instanceId)
 		{
-			Component ret = CreateSourceInstance(typeof(CompSourceDVI), parent, instanceId);
-			return ret;
+			return CreateSourceInstance(typeof(CompSourceDVI), parent, instanceId);
 		}
 
 		public override void DoSourceChange()

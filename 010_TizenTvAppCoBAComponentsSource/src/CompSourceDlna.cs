@@ -24,8 +24,7 @@ namespace Tizen.Tv.App.CoBA.Components.Source
 		{
 			// The shared factory looks up the source info for this instance ID before
 			// construction.
-			Component ret = CreateSourceInstance(typeof(CompSourceDlna), parent, instanceId);
-			return ret;
+			return CreateSourceInstance(typeof(CompSourceDlna), parent, instanceId);
 		}
 	}
 }
