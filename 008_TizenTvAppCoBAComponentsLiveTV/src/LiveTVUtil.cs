@@ -252,8 +252,7 @@ namespace Tizen.Tv.App.CoBA.Components.LiveTV
 
             // This may be stale, for example 0 on first boot with no cache file. It is corrected
             // only through the callback once the worker thread finishes.
-            int ret = lastAntennaCnt;
-            return ret;
+            return lastAntennaCnt;
         }
 
         static void AntennaCountThreadFunc()
