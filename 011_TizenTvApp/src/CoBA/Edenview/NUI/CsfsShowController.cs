@@ -572,7 +572,7 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
                     }
 
                     // faseUsbBooting is Enabled : Don't show CSFS window for quick usb booting. 
-                    int faseUsbBooting = (int)system_info.GetInt(SystemInfoKeye.QUICK_USB_BOOTING);
+                    int faseUsbBooting = system_info.GetInt(SystemInfoKeye.QUICK_USB_BOOTING);
                     if (faseUsbBooting == 1)
                     {
                         FSLogger.Error("Don't show CSFS window because of enabled faseUsbBooting");

@@ -280,7 +280,7 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
             bgFlexV.UpdateLayout();
 
             // The height is truncated to an int. Height() returns this value to callers.
-            customHeight = (int)bgFlexV.UnitSizeHeight;
+            customHeight = bgFlexV.UnitSizeHeight;
             return bgFlexV;
         }
 
@@ -327,7 +327,7 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
             middleFlexH.UpdateLayout();
             bgFlexV.UpdateLayout();
             // Recomputed here so that Height() follows the new orientation.
-            customHeight = (int)bgFlexV.UnitSizeHeight;
+            customHeight = bgFlexV.UnitSizeHeight;
         }
         internal void UpdateLayout()
         {

@@ -223,7 +223,7 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
                     // the lookup and logs again.
                     try
                     {
-                        startPort = (int)Config.system_info.GetCustomInt(VDFMS_PBP_HDMI_START_PORT);
+                        startPort = Config.system_info.GetCustomInt(VDFMS_PBP_HDMI_START_PORT);
                     }
                     catch (Exception e)
                     {
@@ -251,7 +251,7 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
                     // and logs the error again.
                     try
                     {
-                        isMultiviewSupport = (bool)Config.system_info.GetCustomBoolean(FMS_MULTIVIEW_SUPPORT);
+                        isMultiviewSupport = Config.system_info.GetCustomBoolean(FMS_MULTIVIEW_SUPPORT);
                     }
                     catch (Exception e)
                     {
@@ -276,7 +276,7 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
                     {
                         // Same retry-on-failure rule as PBPStartPort: 0 is returned and nothing is
                         // cached.
-                        numOfPort = (int)Config.system_info.GetCustomInt(VDFMS_PBP_HDMI_NUM_OF_PORT);
+                        numOfPort = Config.system_info.GetCustomInt(VDFMS_PBP_HDMI_NUM_OF_PORT);
                     }
                     catch (Exception e)
                     {
@@ -298,7 +298,7 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
                     // is tried again on the next read.
                     try
                     {
-                        isMLEDMultiviewSupport = (bool)Config.system_info.GetCustomBoolean(VDFMS_MLED_MULTIVIEW_SUPPORT);
+                        isMLEDMultiviewSupport = Config.system_info.GetCustomBoolean(VDFMS_MLED_MULTIVIEW_SUPPORT);
                     }
                     catch (Exception e)
                     {

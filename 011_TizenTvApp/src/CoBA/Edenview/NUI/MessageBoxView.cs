@@ -304,7 +304,7 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
                     // The popup is hidden before the button handler runs, so the handler may open
                     // another message box.
                     Hide();
-                    int buttonIndex = (int)e.ButtonIndex;
+                    int buttonIndex = e.ButtonIndex;
                     // Indexes at or past the number of registered handlers are ignored, but the
                     // visibility change is still reported.
                     if (buttonIndex < selectHandler.Count)

@@ -62,7 +62,7 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
             int count = 0;
             foreach (string m in debugMsg)
             {
-                msg += "[" + ((int)(count + index)).ToString() + "] " + m + "\n";
+                msg += "[" + (count + index).ToString() + "] " + m + "\n";
                 count++;
             }
             message.Text = msg;
