@@ -370,7 +370,7 @@ namespace Tizen.Tv.App.CoBA.Components.LiveTV
             if (key == LIVETV_ENABLE)
             {
                 FSLogger.ErrorC("key: %s1, value: %s2, CurVisilbe: %s3",
-                    key, ((value != null)? (string)value.ToString() : null), (this.Visible ? "T" : "F"));
+                    key, ((value != null)? value.ToString() : null), (this.Visible ? "T" : "F"));
                 // The tile toggles only when the new value disagrees with the current state. For
                 // example, "show" while hidden becomes visible, and "hide" while visible becomes
                 // hidden. A null value, or any value other than "show" or "hide", leaves
