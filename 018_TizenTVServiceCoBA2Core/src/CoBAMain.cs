@@ -123,7 +123,7 @@ namespace Tizen.TV.Service.CoBA2.Core
                     if (prevContrast == -1)
                     {
                         if (changedValue == 0)
-                            prevContrast = (int)1;
+                            prevContrast = 1;
                         else if (changedValue == 1)
                             prevContrast = 0;
                     }
