@@ -283,7 +283,7 @@ namespace Tizen.Tv.App.CoBA.Components.Setting
             FSLogger.DebugC("Previous Index: %d1, autoMotionData.Count(): %d2", currentIndex, autoMotionData.Count());
             // Cycles through the indices in GenerateElements order; with three entries index 2
             // wraps to (2 + 1) % 3 = 0. An empty autoMotionData makes the modulo throw.
-            currentIndex = (currentIndex + 1) % (int)autoMotionData.Count();
+            currentIndex = (currentIndex + 1) % autoMotionData.Count();
             FSLogger.DebugC("Set Index: %d1, Set Mode: %s1", currentIndex, 9999999L, 9999999L, 9999999L, 9999999L, FSLogger.GetEnumName(autoMotionData[currentIndex]));
 
             using (new CheckDeadlock("ToggleAutoMotionMode AvocSetAutoMotionPlus"))
