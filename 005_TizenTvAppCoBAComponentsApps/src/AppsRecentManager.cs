@@ -214,7 +214,7 @@ namespace Tizen.Tv.App.CoBA.Components.Apps
             }
 
             // Case: Recommended App, skip
-            if (isApp || (int) data.installedSourceType == 3) {
+            if (isApp || data.installedSourceType == 3) {
                 FSLogger.DebugC("This is Recommend App! Return.");
                 return;
             }
