@@ -116,12 +116,12 @@ namespace Tizen.Tv.App.FirstScreen
 
             var args = (object[])obj.param;
 
-            var value1 = (bool)args[0];
-            var value2 = (bool)args[1];
+            var visible = (bool)args[0];
+            var keepVisible = (bool)args[1];
 
-            FSLogger.Error(string.Format("ForceToShow {0}, {1}", value1, value2));
+            FSLogger.Error(string.Format("ForceToShow {0}, {1}", visible, keepVisible));
 
-            SetWindowVisible(value1, value2);
+            SetWindowVisible(visible, keepVisible);
         }
 
         public void OnBPIEvent(BPIEvent e)

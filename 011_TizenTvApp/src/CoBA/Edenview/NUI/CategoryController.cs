@@ -270,19 +270,19 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
                 swapPage?.OnHide();
                 ShowCurrentPage();
 
-                bool val = true;
+                bool defaultFocus = true;
                 // When the app was launched by an app control carrying an appId, false is sent so
                 // that default focus is not applied.
                 if (GUIDef.ArgsAppControl?.control?.ContainsKey("appId") == true)
                 {
-                    val = false;
+                    defaultFocus = false;
                 }
-                FSLogger.InfoC("default focus: %s1", val ? "T" : "F");
+                FSLogger.InfoC("default focus: %s1", defaultFocus ? "T" : "F");
 
                 // Lets the next FocusChanged release the old page once focus has moved.
                 needToDestroy = true;
 
-                ViewEventHandler.GetInstance().SendViewEvent(ViewEvent.SENDING_FOCUS_TO_MAIN, val);
+                ViewEventHandler.GetInstance().SendViewEvent(ViewEvent.SENDING_FOCUS_TO_MAIN, defaultFocus);
                 return false;
             }
             else if (tickCount > GUIDef.LAUNCH_TIMEOUT_TICK)

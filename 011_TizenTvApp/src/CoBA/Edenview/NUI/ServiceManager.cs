@@ -184,16 +184,16 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
 
                 if (File.Exists(animationFile))
                 {
-                    string flag = File.ReadAllText(animationFile);
+                    string animationMode = File.ReadAllText(animationFile);
                     // "on" is tested first, so a file containing both words enables animation.
                     // Matching is case-sensitive. A file with neither word, or no file, leaves the
                     // variables as they were.
-                    if (flag.Contains("on"))
+                    if (animationMode.Contains("on"))
                     {
                         Environment.SetEnvironmentVariable("NUI_ANIMATION_ENABLE_MODE", "1");
                         Environment.SetEnvironmentVariable("FLUX_ANIMATION_ENABLE_MODE", "1");
                     }
-                    else if (flag.Contains("off"))
+                    else if (animationMode.Contains("off"))
                     {
                         Environment.SetEnvironmentVariable("NUI_ANIMATION_ENABLE_MODE", "0");
                         Environment.SetEnvironmentVariable("FLUX_ANIMATION_ENABLE_MODE", "0");
