@@ -13,7 +13,7 @@ namespace Tizen.TV.Service.VIV
 
         private static string _PATH_DATA = null;
 
-        private static bool flag = false;
+        private static bool initialized = false;
 
         /// <summary>
         /// Runs at most once per process; later calls are ignored even with a different package
@@ -23,8 +23,8 @@ namespace Tizen.TV.Service.VIV
         {
             // The flag is set before any work, so if the package lookup throws, Initialize will
             // not be retried and the paths stay unset.
-            if (flag) return;
-            flag = true;
+            if (initialized) return;
+            initialized = true;
 
             PACKAGE_NAME = packageName;
 
