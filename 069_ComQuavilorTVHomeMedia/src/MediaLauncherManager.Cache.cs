@@ -518,7 +518,7 @@ namespace Com.Quavilor.TV.Home.Media
     /// </summary>
     class IconResult : FSFileDownloader.FSResult
     {
-      private int flag = 0;
+      private int successCount = 0;
       private string storeId = "";
       private string focused = "";
       private string unfocused = "";
@@ -530,11 +530,11 @@ namespace Com.Quavilor.TV.Home.Media
 
       override public void OnFSResult(FSDLResult result, FSDownloadManager.FSUrl url)
       {
-        FSLogger.ErrorC("OnFSResult %s, %s, %s, %d", url.srcUrl, url.fullfilename, result, flag);
+        FSLogger.ErrorC("OnFSResult %s, %s, %s, %d", url.srcUrl, url.fullfilename, result, successCount);
 
         if(result == FSDLResult.SUCCEEDED || result == FSDLResult.WARN_INVALID_DRM)
         {
-          flag++;
+          successCount++;
           // A file name containing 104X104 or 208X208 is treated as the unfocused icon; any other
           // file is the focused one.
           if(url.fullfilename.Contains("104X104.png") ||
@@ -548,7 +548,7 @@ namespace Com.Quavilor.TV.Home.Media
           }
 
           // Exactly two successes are needed. A third success would not update the icons again.
-          if(flag == 2)
+          if(successCount == 2)
           {
             FSEventManager.Send(delegate (FSEventManager.Object obj)
             {
