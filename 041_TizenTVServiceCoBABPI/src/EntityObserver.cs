@@ -35,7 +35,7 @@ namespace Tizen.TV.Service.CoBA.BPI
         /// </summary>
         private List<IEntityListenter> Listener()
         {
-            var array = new List<IEntityListenter>();
+            var listeners = new List<IEntityListenter>();
             lock (list)
             {
                 foreach (var i in list)
@@ -44,12 +44,12 @@ namespace Tizen.TV.Service.CoBA.BPI
                     i.TryGetTarget(out listener);
                     if (listener != null)
                     {
-                        array.Add(listener);
+                        listeners.Add(listener);
                     }
                 }
             }
 
-            return array;
+            return listeners;
         }
 
         public bool CheckPreCondition(EntityEventType eventType, object obj)
