@@ -28,8 +28,8 @@ namespace Tizen.TV.App.Hotplug.Util
 
         public static void SetAVOCGameMode()
         {
-            int nNumOfHDMI = 0;
-            bool result = FSConfigAdapter.GetInstance().GetConfigInt(FSConfigAdapter.IntKey.GameMode, out nNumOfHDMI);
+            int nGameMode = 0;
+            bool result = FSConfigAdapter.GetInstance().GetConfigInt(FSConfigAdapter.IntKey.GameMode, out nGameMode);
             if (!result)
             {
                 FSLogger.Debug("Get IntKey.GameMode is failed");
@@ -37,7 +37,7 @@ namespace Tizen.TV.App.Hotplug.Util
             }
             // A config value of 0 or less means game mode is unsupported, so no port is touched
             // even if slots are set.
-            if(nNumOfHDMI < 1)
+            if(nGameMode < 1)
             {
                 FSLogger.Error("not support game mode");
                 return;
