@@ -44,8 +44,8 @@ namespace Tizen.TV.Broadcast.Reminder
         {
             // All 64 bits are set to mark an unset service id.
             m_nServiceId = 0xFFFFFFFFFFFFFFFF;
-            // unchecked lets -1 convert to the enum as a "no profile" marker.
-            m_nServiceProfile = unchecked((ServiceProfile)(-1));
+            // Unknown (-1) is the "no profile" marker.
+            m_nServiceProfile = ServiceProfile.Unknown;
             m_nChannelType = 0xffff;
             m_nMajor = 0xffff;
             m_nMinor = 0xffff;
