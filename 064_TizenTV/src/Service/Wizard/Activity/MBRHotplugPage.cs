@@ -1861,7 +1861,7 @@ namespace Tizen.TV.Service.Wizard.Activity
 
         private int GetSource()
         {
-            Source source = (Source)(-1);
+            Source source = Source.Undefined;
             int result = 0;
             // The native call runs under a 6 s guard. If it does not complete, source stays at -1,
             // and a result other than 1 is only logged.
