@@ -40,8 +40,7 @@ namespace PreviewUpdater
         {
             // Returns microseconds: whole nanoseconds per tick, times ticks, divided by 1000. At
             // Frequency 10,000,000, one second is 100 * 10,000,000 / 1000 = 1,000,000.
-            long test = (1000 * 1000 * 1000) / (Stopwatch.Frequency) * (watch.ElapsedTicks) / 1000;
-            return test;
+            return (1000 * 1000 * 1000) / (Stopwatch.Frequency) * (watch.ElapsedTicks) / 1000;
         }
         public interface OnHandler
         {
