@@ -389,8 +389,8 @@ namespace Com.Quavilor.TV.Home.Media
         PreviewManager previewMgr = new PreviewManager();
         foreach(string id in lists)
         {
-          string title, focusStr, unfocusStr, flag;
-          bool ret = FSWebApp.AddToHome(id, out title, out focusStr, out unfocusStr, out flag);
+          string title, focusStr, unfocusStr, type;
+          bool ret = FSWebApp.AddToHome(id, out title, out focusStr, out unfocusStr, out type);
           if(ret)
           {
             FSLogger.DebugC("id:%s, title:%s, focus:%s, unfocus:%s", id, title, focusStr, unfocusStr);

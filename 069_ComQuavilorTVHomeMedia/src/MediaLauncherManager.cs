@@ -310,12 +310,12 @@ namespace Com.Quavilor.TV.Home.Media
               {
                 case "app":
                   {
-                    string title, focused, unfocused, flag;
+                    string title, focused, unfocused, type;
                     // When add is true, preview data is written as a side effect, and an app
                     // appears only when AddToHome accepts it.
                     if(add)
                     {
-                      if(FSWebApp.AddToHome(id, out title, out focused, out unfocused, out flag))
+                      if(FSWebApp.AddToHome(id, out title, out focused, out unfocused, out type))
                       {
                         PreviewManager previewMgr = new PreviewManager();
                         previewMgr.Set(id, "focused_icon", focused);
