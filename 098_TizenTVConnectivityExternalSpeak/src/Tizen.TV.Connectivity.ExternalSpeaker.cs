@@ -887,20 +887,20 @@ namespace Tizen.TV.Connectivity.ExternalSpeaker
         private static bool CheckEqBound(int[] eq)
         {
             bool ret = false;
-            bool flag;
+            bool isLevel;
             for (int i = 0; i < 7; i++)
             {
-                flag = false;
+                isLevel = false;
                 foreach (var v in Enum.GetValues(typeof(UserEQLevels)))
                 {
                     if ((int)v == eq[i])
                     {
-                        flag = true;
+                        isLevel = true;
                         break;
                     }
                 }
 
-                if (!flag)
+                if (!isLevel)
                 {
                     ret = false;
                     break;
