@@ -52,7 +52,7 @@ namespace Tizen.TV.Broadcast.TVService.Types
 
             // If parameter cannot be cast to TVSHandle return false.
             TVSHandle handle = obj as TVSHandle;
-            if ((object)handle == null)
+            if (handle == null)
                 return false;
 
             // Return true if the fields match:
@@ -63,7 +63,7 @@ namespace Tizen.TV.Broadcast.TVService.Types
         public bool Equals(TVSHandle p)
         {
             //If parameter is null return false:
-            if ((object)p == null)
+            if (p == null)
                 return false;
 
             // Return true if the fields match:
