@@ -16,7 +16,7 @@ internal static partial class Interop
             // Only the function pointer crosses to native code; the delegate must stay referenced
             // elsewhere or the collector can reclaim it while native code still calls it.
             var callback_local = (callback == null) ? IntPtr.Zero : Marshal.GetFunctionPointerForDelegate(callback);
-            Interop.FIIPCConnection_Bridge.Internal.RegisterSliveCallBack_0((IntPtr)callback_local);
+            Interop.FIIPCConnection_Bridge.Internal.RegisterSliveCallBack_0(callback_local);
         }
 
         public static CallResult Call(System.String FunctionCode, System.String InputString)
@@ -25,7 +25,7 @@ internal static partial class Interop
             // code must not keep these pointers.
             var FunctionCode_local = global::System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi(FunctionCode);
             var InputString_local = global::System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi(InputString);
-            var __ret = Interop.FIIPCConnection_Bridge.Internal.Call_0((global::System.IntPtr)FunctionCode_local, (global::System.IntPtr)InputString_local);
+            var __ret = Interop.FIIPCConnection_Bridge.Internal.Call_0(FunctionCode_local, InputString_local);
             global::System.Runtime.InteropServices.Marshal.FreeHGlobal(FunctionCode_local);
             global::System.Runtime.InteropServices.Marshal.FreeHGlobal(InputString_local);
             CallResult __result0;
@@ -33,28 +33,25 @@ internal static partial class Interop
             // non-owning wrapper is created around the native result.
             if (__ret == IntPtr.Zero) __result0 = null;
             else if (Interop.CallResult.NativeToManagedMap.ContainsKey(__ret))
-                __result0 = (Interop.CallResult)Interop.CallResult.NativeToManagedMap[__ret];
+                __result0 = Interop.CallResult.NativeToManagedMap[__ret];
             else __result0 = Interop.CallResult.__CreateInstance(__ret);
-            var __result1 = __result0;
-            return __result1;
+            return __result0;
         }
 
         public static int SubscribeSliveEvent(int @event)
         {
-            var __ret = Interop.FIIPCConnection_Bridge.Internal.SubscribeSliveEvent_0((int)@event);
-            return __ret;
+            return Interop.FIIPCConnection_Bridge.Internal.SubscribeSliveEvent_0(@event);
         }
 
         public static int UnSubsribeSliveEvent(int @event)
         {
-            var __ret = Interop.FIIPCConnection_Bridge.Internal.UnSubsribeSliveEvent_0((int)@event);
-            return __ret;
+            return Interop.FIIPCConnection_Bridge.Internal.UnSubsribeSliveEvent_0(@event);
         }
 
         public static void DisposeCallResult(CallResult pResult)
         {
             var pResult_local = (pResult == null) ? IntPtr.Zero : pResult.__Instance;
-            Interop.FIIPCConnection_Bridge.Internal.DisposeCallResult_0((IntPtr)pResult_local);
+            Interop.FIIPCConnection_Bridge.Internal.DisposeCallResult_0(pResult_local);
         }
 
         /// <summary>
