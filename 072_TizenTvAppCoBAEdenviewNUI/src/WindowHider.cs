@@ -63,7 +63,7 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
                         {
                             // In other modes Back only hands focus over when the UI is focused.
                             // Processing then continues to the preload check, which always runs.
-                            ViewEventHandler.GetInstance().SendViewEvent(ViewEvent.FocusChange, (object)true);
+                            ViewEventHandler.GetInstance().SendViewEvent(ViewEvent.FocusChange, true);
                         }
                     }
                     else if (e.Key.KeyPressedName == "XF86MultiView")
@@ -93,7 +93,7 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
                         // Both Ui/UiSa are focused. SA should be killed
                         else if (Page.CurrentState.IsFocused(Page.FocusType.UI))
                         {
-                            ViewEventHandler.GetInstance().SendViewEvent(ViewEvent.FocusChange, (object)true);
+                            ViewEventHandler.GetInstance().SendViewEvent(ViewEvent.FocusChange, true);
                         }
                     }
                     else if (e.Key.KeyPressedName == "XF86Exit" || e.Key.KeyPressedName == "XF86AndroidMenu")
