@@ -315,8 +315,7 @@ namespace Tizen.TV.DownloadableApplications
             Log.Info(Tag, string.Format("{0} dose not exist in WASDB, res {1}", id, ret));
             throw new DownLoadableAppException(id + " this app dose not exist in WASDB, ret is " + ret.ToString());
          }
-         DownloadableApp downloadableApp = new DownloadableApp(appinfo);
-         return downloadableApp;
+         return new DownloadableApp(appinfo);
       }
 
 

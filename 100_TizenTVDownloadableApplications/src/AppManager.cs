@@ -515,32 +515,32 @@ namespace Tizen.TV.DownloadableApplications
             // Forwards bridge sync results to this instance's SyncResultNotify. The
             // null-conditional invoke makes a result with no subscribers a no-op. These handlers
             // are never removed, so the shared bridge keeps this instance reachable.
-            bridge.SyncResultNotify += new SyncEventHandler((object obj, SyncResultEventArgs eventArgs) =>
+            bridge.SyncResultNotify += new SyncEventHandler((object sender, SyncResultEventArgs eventArgs) =>
             {
                 Log.Info(Tag, string.Format("Result = {0}", eventArgs.Result));
-                SyncResultNotify?.Invoke(obj, eventArgs);
+                SyncResultNotify?.Invoke(sender, eventArgs);
             });
 
             // Forwards the sync app list. Count comes from the bridge and is logged as received.
-            bridge.SyncListNotify += new SyncListEventHandler((object obj, MgrListEventArgs eventArgs) =>
+            bridge.SyncListNotify += new SyncListEventHandler((object sender, MgrListEventArgs eventArgs) =>
             {
                 Log.Info(Tag, string.Format("SyncListNotify Count {0}", eventArgs.Count));
-                SyncListNotify?.Invoke(obj, eventArgs);
+                SyncListNotify?.Invoke(sender, eventArgs);
             });
 
             // Forwards auto update results the same way as sync results.
-            bridge.AutoUpdateResultNotify += new AutoUpdateEventHandler((object obj, AutoUpdateResultEventArgs eventArgs) =>
+            bridge.AutoUpdateResultNotify += new AutoUpdateEventHandler((object sender, AutoUpdateResultEventArgs eventArgs) =>
             {
                 Log.Info(Tag, string.Format("Result = {0}", eventArgs.Result));
-                AutoUpdateResultNotify?.Invoke(obj, eventArgs);
+                AutoUpdateResultNotify?.Invoke(sender, eventArgs);
             });
 
             // Forwards the auto update app list. With no subscriber the list is dropped after
             // logging.
-            bridge.AutoUpdateListNotify += new AutoUpdateListEventHandler((object obj, MgrListEventArgs eventArgs) =>
+            bridge.AutoUpdateListNotify += new AutoUpdateListEventHandler((object sender, MgrListEventArgs eventArgs) =>
             {
                 Log.Info(Tag, string.Format("AutoUpdateListNotify Count {0}", eventArgs.Count));
-                AutoUpdateListNotify?.Invoke(obj, eventArgs);
+                AutoUpdateListNotify?.Invoke(sender, eventArgs);
             });
         }
 
