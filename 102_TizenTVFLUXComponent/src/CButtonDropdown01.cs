@@ -95,8 +95,7 @@ namespace Tizen.TV.FLUX.Component
         internal ListOption CreateListOption(ButtonDropDown.ListOptionTypes listOptionType)
         {
             // Type02 selects "P_ListOption_02"; every other type falls back to "P_ListOption_01".
-            ListOption optionList = new ListOption(listOptionType == ButtonDropDown.ListOptionTypes.Type02 ? "P_ListOption_02" : "P_ListOption_01") { Name = "DropDownListOption" };
-            return optionList;
+            return new ListOption(listOptionType == ButtonDropDown.ListOptionTypes.Type02 ? "P_ListOption_02" : "P_ListOption_01") { Name = "DropDownListOption" };
         }
 
         internal override void ApplyVisualSpecAsSize(int unitRadius)

@@ -160,8 +160,7 @@ namespace Tizen.TV.FLUX.Component
             get
             {
                 // Null when the preset has no list.
-                string value = listBasePreset.List?.SubtitleMotionType;
-                return value;
+                return listBasePreset.List?.SubtitleMotionType;
             }
             set
             {
@@ -215,8 +214,7 @@ namespace Tizen.TV.FLUX.Component
             get
             {
                 // False when there is no list, which matches the bindable default.
-                bool value = listBasePreset.List != null ? listBasePreset.List.StateSelectEnabled : false;
-                return value;
+                return listBasePreset.List != null ? listBasePreset.List.StateSelectEnabled : false;
             }
             set
             {

@@ -1284,10 +1284,10 @@ namespace Tizen.TV.FLUX.Component
         /// </summary>
         private void LayoutNoDeleteItem(int childCount)
         {
-            int flag = 1;
+            int direction = 1;
             if (shouldReverseLayout)
             {
-                flag = -1;
+                direction = -1;
             }
 
             float pos = !shouldReverseLayout ? orientationHelper.GetItemStart(GetChildAt(0)) : orientationHelper.GetItemEnd(GetChildAt(0));
@@ -1306,7 +1306,7 @@ namespace Tizen.TV.FLUX.Component
 
                 if (prev != null && (orientation == VERTICAL || prev.ItemType != ScrollableItem.Type.TYPE_NONE))
                 {
-                    pos += orientationHelper.GetItemSpacing() * flag;
+                    pos += orientationHelper.GetItemSpacing() * direction;
                 }
 
                 c.Padding.Top = c.Padding.Bottom = c.Padding.Right = c.Padding.Left = 0;
@@ -1324,7 +1324,7 @@ namespace Tizen.TV.FLUX.Component
 
                     if (c.ItemType != ScrollableItem.Type.TYPE_NONE)
                     {
-                        pos += c.Rect.Width * flag;
+                        pos += c.Rect.Width * direction;
                     }
                 }
                 else

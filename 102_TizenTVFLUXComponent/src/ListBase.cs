@@ -2670,8 +2670,7 @@ namespace Tizen.TV.FLUX.Component
         {
             // The search starts from the first child only. This assumes the list content is
             // Children[0] and that at least one child exists.
-            View view = AutoFocusAlgorithm.Instance.FindFocusableSiblingsFluxView(Children[0], direction, originView);
-            return view;
+            return AutoFocusAlgorithm.Instance.FindFocusableSiblingsFluxView(Children[0], direction, originView);
         }
 
         /// <summary>

@@ -277,7 +277,7 @@ namespace Tizen.TV.FLUX.Component
 
                     if (propertyDic.TryGetValue("ShowOnlyFocused", out object titletextShow))
                     {
-                        if ((titletextShow is bool flag ? flag : false))
+                        if ((titletextShow is bool showOnlyFocused ? showOnlyFocused : false))
                         {
                             return null;
                         }

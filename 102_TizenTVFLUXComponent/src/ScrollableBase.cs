@@ -717,9 +717,7 @@ namespace Tizen.TV.FLUX.Component
                         // In edit mode arrow keys move the item, not focus.
                         if (editModeEnabled)
                         {
-                            bool ret;
-                            ret = MoveItem(key.KeyPressedName);
-                            return ret;
+                            return MoveItem(key.KeyPressedName);
                         }
 
                         // The result is kept because OnKey uses it to decide whether held keys
@@ -930,14 +928,14 @@ namespace Tizen.TV.FLUX.Component
                     arrowManager.UpdatePosition(focusedItem, info.EditIndicatorGap, layout.CanScrollHorizontally());
                 }
 
-                bool flag = false;
+                bool layoutRTL = false;
                 // Horizontal right-to-left lists flip arrow meaning.
                 if (layout.CanScrollHorizontally() && layout.IsLayoutRTL())
                 {
-                    flag = true;
+                    layoutRTL = true;
                 }
 
-                arrowManager.UpdateMovingArrows(focusedItem, destItemIndex, bridge.GetItemCount(focusedItem.GroupIndex), flag);
+                arrowManager.UpdateMovingArrows(focusedItem, destItemIndex, bridge.GetItemCount(focusedItem.GroupIndex), layoutRTL);
             }
         }
 

@@ -577,8 +577,7 @@ namespace Tizen.TV.FLUX.Component
                 return newFocusItem;
             }
 
-            ScrollableItem item = FindFirstCompleteVisibleItem();
-            return item;
+            return FindFirstCompleteVisibleItem();
         }
 
         /**
@@ -903,8 +902,7 @@ namespace Tizen.TV.FLUX.Component
 
         public ScrollableItem GetLoadedItem(int groupIndex, int itemIndex)
         {
-            ScrollableItem item = childHelper?.GetItem(groupIndex, itemIndex, ScrollableItem.Type.TYPE_ITEM_VIEW);
-            return item;
+            return childHelper?.GetItem(groupIndex, itemIndex, ScrollableItem.Type.TYPE_ITEM_VIEW);
         }
 
         public ScrollableItem GetItem(int groupIndex, int itemIndex)
