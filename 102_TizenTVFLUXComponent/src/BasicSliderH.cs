@@ -276,7 +276,7 @@ namespace Tizen.TV.FLUX.Component
         }, defaultValueCreator: (bindable) =>
         {
             var slider = bindable as BasicSliderH;
-            return (object)slider.privateTitleLeftWidth;
+            return slider.privateTitleLeftWidth;
         });
 
         /// <summary>
@@ -367,7 +367,7 @@ namespace Tizen.TV.FLUX.Component
         }, defaultValueCreator: (bindable) =>
         {
             var slider = bindable as BasicSliderH;
-            return (object)slider.privateTitleRightWidth;
+            return slider.privateTitleRightWidth;
         });
 
         /// <summary>
@@ -411,7 +411,7 @@ namespace Tizen.TV.FLUX.Component
         }, defaultValueCreator: (bindable) =>
         {
             var slider = bindable as BasicSliderH;
-            return (object)slider.privateTooltipPositionType;
+            return slider.privateTooltipPositionType;
         });
 
         /// <summary>

@@ -274,7 +274,7 @@ namespace Tizen.TV.FLUX.Component
         {
             // Validity is checked against the live counts, so these checks follow the current
             // source.
-            if (groupIndex >= 0 && groupIndex < (int)GetGroupCount())
+            if (groupIndex >= 0 && groupIndex < GetGroupCount())
             {
                 return true;
             }
@@ -283,7 +283,7 @@ namespace Tizen.TV.FLUX.Component
 
         private bool IsValidItemIndex(int groupIndex, int itemIndex)
         {
-            if (itemIndex >= 0 && itemIndex < (int)GetItemCount(groupIndex))
+            if (itemIndex >= 0 && itemIndex < GetItemCount(groupIndex))
             {
                 return true;
             }

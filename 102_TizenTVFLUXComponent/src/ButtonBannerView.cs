@@ -289,7 +289,7 @@ namespace Tizen.TV.FLUX.Component
             {
                 item.UnitPositionX = posX;
                 // The gap is skipped only while posX is still zero, which is the first item.
-                item.UnitPositionX += posX == Constant.INT_ZERO ? Constant.INT_ZERO : (int)itemGap;
+                item.UnitPositionX += posX == Constant.INT_ZERO ? Constant.INT_ZERO : itemGap;
 
                 item.UnitSizeHeight = DisplayMetrics.Instance.PixelToUnit((int)SizeHeight);
                 posX = item.UnitPositionX + item.UnitSizeWidth;
@@ -448,7 +448,7 @@ namespace Tizen.TV.FLUX.Component
                     }
 
                     item.UnitPositionX = (posX1 - item.UnitSizeWidth);
-                    item.UnitPositionX -= (int)itemGap;
+                    item.UnitPositionX -= itemGap;
                     posX1 = item.UnitPositionX;
                     if (item.UnitPositionX + offset > Constant.INT_ZERO)
                     {
@@ -487,7 +487,7 @@ namespace Tizen.TV.FLUX.Component
                     }
 
                     item.UnitPositionX = (posX1);
-                    item.UnitPositionX = item.UnitPositionX + (int)itemGap;
+                    item.UnitPositionX = item.UnitPositionX + itemGap;
 
                     posX1 = item.UnitPositionX + item.UnitSizeWidth;
                     if (item.UnitPositionX + offset < base.UnitSizeWidth)

@@ -446,7 +446,7 @@ namespace Tizen.TV.FLUX.Component
             // null check on the view.
             if (itemPressedEventHandler != null)
             {
-                itemPressedEventHandler(this, (int)galleryBannerView.FocusedItemIndex);
+                itemPressedEventHandler(this, galleryBannerView.FocusedItemIndex);
             }
         }
 

@@ -1576,7 +1576,7 @@ namespace Tizen.TV.FLUX.Component
                     }
                     else
                     {
-                        imageTilePreset.AdditionalInfo3.SizeWidth = (int)(additionalAreaWidth / 2);
+                        imageTilePreset.AdditionalInfo3.SizeWidth = additionalAreaWidth / 2;
                     }
                 }
                 else if (imageTilePreset.AdditionalInfo3.LayoutParam.ItemAlign == Aligns.BottomCenter)
@@ -1587,7 +1587,7 @@ namespace Tizen.TV.FLUX.Component
 
             if (imageTilePreset.AdditionalInfo4 != null)
             {
-                imageTilePreset.AdditionalInfo4.SizeWidth = (int)(additionalAreaWidth / 2);
+                imageTilePreset.AdditionalInfo4.SizeWidth = additionalAreaWidth / 2;
             }
         }
 

@@ -185,7 +185,7 @@ namespace Tizen.TV.FLUX.Component
             pinBoxUIPlateFocusedIndex = 0;
             // The total number of boxes is rows times columns; 2 rows of 3 gives 6 slots. A row or
             // column count of 0 gives an empty array.
-            pinBoxCount = (uint)(pinBoxRowCount * pinBoxCountPerRow);
+            pinBoxCount = pinBoxRowCount * pinBoxCountPerRow;
             inputtedPins = new int[pinBoxCount];
             for (int i = 0; i < pinBoxCount; i++)
             {

@@ -206,7 +206,7 @@ namespace Tizen.TV.FLUX.Component
         {
             if (value != null)
             {
-                Interop.Actor.InternalSetPropertyString((global::System.Runtime.InteropServices.HandleRef)this.SwigCPtr, TextBox.Property.TEXT, value);
+                Interop.Actor.InternalSetPropertyString(this.SwigCPtr, TextBox.Property.TEXT, value);
             }
         }
 
@@ -214,7 +214,7 @@ namespace Tizen.TV.FLUX.Component
         {
             if (value != null)
             {
-                Interop.Actor.InternalSetPropertyString((global::System.Runtime.InteropServices.HandleRef)this.SwigCPtr, TextBox.Property.FontFamily, value);
+                Interop.Actor.InternalSetPropertyString(this.SwigCPtr, TextBox.Property.FontFamily, value);
             }
         }
 
@@ -222,7 +222,7 @@ namespace Tizen.TV.FLUX.Component
         {
             if (value != null)
             {
-                Interop.Actor.InternalSetPropertyVector4((global::System.Runtime.InteropServices.HandleRef)this.SwigCPtr, TextBox.Property.TextColor, Color.getCPtr(value));
+                Interop.Actor.InternalSetPropertyVector4(this.SwigCPtr, TextBox.Property.TextColor, Color.getCPtr(value));
             }
         }
 
@@ -230,7 +230,7 @@ namespace Tizen.TV.FLUX.Component
         {
             if (value.HasValue)
             {                
-                Interop.Actor.InternalSetPropertyFloat((global::System.Runtime.InteropServices.HandleRef)this.SwigCPtr, TextBox.Property.PointSize, (float)value);
+                Interop.Actor.InternalSetPropertyFloat(this.SwigCPtr, TextBox.Property.PointSize, (float)value);
             }
         }
 
@@ -238,7 +238,7 @@ namespace Tizen.TV.FLUX.Component
         {
             if (value.HasValue)
             {
-                Interop.Actor.InternalSetPropertyFloat((global::System.Runtime.InteropServices.HandleRef)this.SwigCPtr, TextBox.Property.PixelSize, (float)value);
+                Interop.Actor.InternalSetPropertyFloat(this.SwigCPtr, TextBox.Property.PixelSize, (float)value);
             }
         }
 
@@ -246,7 +246,7 @@ namespace Tizen.TV.FLUX.Component
         {
             if (value != null)
             {
-                Tizen.NUI.Object.SetProperty((global::System.Runtime.InteropServices.HandleRef)this.SwigCPtr, TextBox.Property.SHADOW, Tizen.NUI.TextShadow.ToPropertyValue(value));
+                Tizen.NUI.Object.SetProperty(this.SwigCPtr, TextBox.Property.SHADOW, Tizen.NUI.TextShadow.ToPropertyValue(value));
             }
         }
 
@@ -301,7 +301,7 @@ namespace Tizen.TV.FLUX.Component
             defaultValueCreator: (BindableObject bindable) =>
             {
                 TextBox textBox = (TextBox)bindable;
-                return Interop.Actor.InternalGetPropertyString((global::System.Runtime.InteropServices.HandleRef)textBox.SwigCPtr, TextBox.Property.TEXT);
+                return Interop.Actor.InternalGetPropertyString(textBox.SwigCPtr, TextBox.Property.TEXT);
             });
 
         /// <summary> FontFamilyProperty </summary>
@@ -324,7 +324,7 @@ namespace Tizen.TV.FLUX.Component
             defaultValueCreator: (BindableObject bindable) =>
             {
                 TextBox textBox = (TextBox)bindable;
-                return Interop.Actor.InternalGetPropertyString((global::System.Runtime.InteropServices.HandleRef)textBox.SwigCPtr, TextBox.Property.FontFamily);
+                return Interop.Actor.InternalGetPropertyString(textBox.SwigCPtr, TextBox.Property.FontFamily);
             });
 
         /// <summary> PointSizeProperty </summary>
@@ -335,13 +335,13 @@ namespace Tizen.TV.FLUX.Component
                 TextBox textBox = (TextBox)bindable;
                 if (newValue != null)
                 {
-                    Interop.Actor.InternalSetPropertyFloat((global::System.Runtime.InteropServices.HandleRef)textBox.SwigCPtr, TextBox.Property.PointSize, (float)newValue);
+                    Interop.Actor.InternalSetPropertyFloat(textBox.SwigCPtr, TextBox.Property.PointSize, (float)newValue);
                 }
             }
             , defaultValueCreator: (BindableObject bindable) =>
             {
                 TextBox textBox = (TextBox)bindable;
-                return Interop.Actor.InternalGetPropertyFloat((global::System.Runtime.InteropServices.HandleRef)textBox.SwigCPtr, TextBox.Property.PointSize);
+                return Interop.Actor.InternalGetPropertyFloat(textBox.SwigCPtr, TextBox.Property.PointSize);
             });
 
         /// <summary> MultiLineProperty </summary>
@@ -352,13 +352,13 @@ namespace Tizen.TV.FLUX.Component
                 TextBox textBox = (TextBox)bindable;
                 if (newValue != null)
                 {
-                    Interop.Actor.InternalSetPropertyBool((global::System.Runtime.InteropServices.HandleRef)textBox.SwigCPtr, TextBox.Property.MultiLine, (bool)newValue);
+                    Interop.Actor.InternalSetPropertyBool(textBox.SwigCPtr, TextBox.Property.MultiLine, (bool)newValue);
                 }
             }
             , defaultValueCreator: (BindableObject bindable) =>
             {
                 TextBox textBox = (TextBox)bindable;
-                return Interop.Actor.InternalGetPropertyBool((global::System.Runtime.InteropServices.HandleRef)textBox.SwigCPtr, TextBox.Property.MultiLine);
+                return Interop.Actor.InternalGetPropertyBool(textBox.SwigCPtr, TextBox.Property.MultiLine);
             });
 
         /// <summary> HorizontalAlignmentProperty </summary>
@@ -373,13 +373,13 @@ namespace Tizen.TV.FLUX.Component
                     // The native alignment is stored as the enum's description string, and the
                     // getter converts back from it.
                     description = global::Tizen.NUI.EnumHelper.GetDescription((HorizontalAlignment)newValue);
-                    Interop.Actor.InternalSetPropertyString((global::System.Runtime.InteropServices.HandleRef)textBox.SwigCPtr, TextBox.Property.HorizontalAlignment, description);
+                    Interop.Actor.InternalSetPropertyString(textBox.SwigCPtr, TextBox.Property.HorizontalAlignment, description);
                 }
             }
             , defaultValueCreator: (BindableObject bindable) =>
             {
                 TextBox textBox = (TextBox)bindable;
-                string alignmentValue = Interop.Actor.InternalGetPropertyString((global::System.Runtime.InteropServices.HandleRef)textBox.SwigCPtr, Property.HorizontalAlignment);
+                string alignmentValue = Interop.Actor.InternalGetPropertyString(textBox.SwigCPtr, Property.HorizontalAlignment);
                 return Tizen.NUI.EnumHelper.GetValueByDescription<HorizontalAlignment>(alignmentValue);
             });
 
@@ -393,13 +393,13 @@ namespace Tizen.TV.FLUX.Component
                 if (newValue != null)
                 {
                     description = global::Tizen.NUI.EnumHelper.GetDescription((VerticalAlignment)newValue);
-                    Interop.Actor.InternalSetPropertyString((global::System.Runtime.InteropServices.HandleRef)textBox.SwigCPtr, TextBox.Property.VerticalAlignment, description);
+                    Interop.Actor.InternalSetPropertyString(textBox.SwigCPtr, TextBox.Property.VerticalAlignment, description);
                 }
             }
             , defaultValueCreator: (BindableObject bindable) =>
             {
                 TextBox textBox = (TextBox)bindable;
-                string alignmentValue = Interop.Actor.InternalGetPropertyString((global::System.Runtime.InteropServices.HandleRef)textBox.SwigCPtr, Property.VerticalAlignment);
+                string alignmentValue = Interop.Actor.InternalGetPropertyString(textBox.SwigCPtr, Property.VerticalAlignment);
                 return Tizen.NUI.EnumHelper.GetValueByDescription<VerticalAlignment>(alignmentValue);
             });
 
@@ -441,13 +441,13 @@ namespace Tizen.TV.FLUX.Component
                 TextBox textBox = (TextBox)bindable;
                 if (newValue != null)
                 {
-                    Interop.Actor.InternalSetPropertyBool((global::System.Runtime.InteropServices.HandleRef)textBox.SwigCPtr, TextBox.Property.EnableMarkup, (bool)newValue);
+                    Interop.Actor.InternalSetPropertyBool(textBox.SwigCPtr, TextBox.Property.EnableMarkup, (bool)newValue);
                 }
             }
             , defaultValueCreator: (BindableObject bindable) =>
             {
                 TextBox textBox = (TextBox)bindable;
-                return Interop.Actor.InternalGetPropertyBool((global::System.Runtime.InteropServices.HandleRef)textBox.SwigCPtr, TextBox.Property.EnableMarkup);
+                return Interop.Actor.InternalGetPropertyBool(textBox.SwigCPtr, TextBox.Property.EnableMarkup);
             });
         
 
@@ -459,13 +459,13 @@ namespace Tizen.TV.FLUX.Component
                 TextBox textBox = (TextBox)bindable;
                 if (newValue != null)
                 {
-                    Interop.Actor.InternalSetPropertyBool((global::System.Runtime.InteropServices.HandleRef)textBox.SwigCPtr, TextBox.Property.EnableAutoScroll, (bool)newValue);
+                    Interop.Actor.InternalSetPropertyBool(textBox.SwigCPtr, TextBox.Property.EnableAutoScroll, (bool)newValue);
                 }
             }
             , defaultValueCreator: (BindableObject bindable) =>
             {
                 TextBox textBox = (TextBox)bindable;
-                return Interop.Actor.InternalGetPropertyBool((global::System.Runtime.InteropServices.HandleRef)textBox.SwigCPtr, TextBox.Property.EnableAutoScroll);
+                return Interop.Actor.InternalGetPropertyBool(textBox.SwigCPtr, TextBox.Property.EnableAutoScroll);
             });
 
         /// <summary> AutoScrollSpeedProperty </summary>
@@ -476,13 +476,13 @@ namespace Tizen.TV.FLUX.Component
                 TextBox textBox = (TextBox)bindable;
                 if (newValue != null)
                 {
-                    Interop.Actor.InternalSetPropertyInt((global::System.Runtime.InteropServices.HandleRef)textBox.SwigCPtr, TextBox.Property.AutoScrollSpeed, (int)newValue);
+                    Interop.Actor.InternalSetPropertyInt(textBox.SwigCPtr, TextBox.Property.AutoScrollSpeed, (int)newValue);
                 }
             }
             , defaultValueCreator: (BindableObject bindable) =>
             {
                 TextBox textBox = (TextBox)bindable;
-                return Interop.Actor.InternalGetPropertyInt((global::System.Runtime.InteropServices.HandleRef)textBox.SwigCPtr, TextBox.Property.AutoScrollSpeed);
+                return Interop.Actor.InternalGetPropertyInt(textBox.SwigCPtr, TextBox.Property.AutoScrollSpeed);
             });
 
         /// <summary> AutoScrollLoopCountProperty </summary>
@@ -493,13 +493,13 @@ namespace Tizen.TV.FLUX.Component
                 TextBox textBox = (TextBox)bindable;
                 if (newValue != null)
                 {
-                    Interop.Actor.InternalSetPropertyInt((global::System.Runtime.InteropServices.HandleRef)textBox.SwigCPtr, TextBox.Property.AutoScrollLoopCount, (int)newValue);
+                    Interop.Actor.InternalSetPropertyInt(textBox.SwigCPtr, TextBox.Property.AutoScrollLoopCount, (int)newValue);
                 }
             }
             , defaultValueCreator: (BindableObject bindable) =>
             {
                 TextBox textBox = (TextBox)bindable;
-                return Interop.Actor.InternalGetPropertyInt((global::System.Runtime.InteropServices.HandleRef)textBox.SwigCPtr, TextBox.Property.AutoScrollLoopCount);
+                return Interop.Actor.InternalGetPropertyInt(textBox.SwigCPtr, TextBox.Property.AutoScrollLoopCount);
             });
 
         /// <summary> AutoScrollGapProperty </summary>
@@ -510,13 +510,13 @@ namespace Tizen.TV.FLUX.Component
                 TextBox textBox = (TextBox)bindable;
                 if (newValue != null)
                 {
-                    Interop.Actor.InternalSetPropertyFloat((global::System.Runtime.InteropServices.HandleRef)textBox.SwigCPtr, TextBox.Property.AutoScrollGap, (float)newValue);
+                    Interop.Actor.InternalSetPropertyFloat(textBox.SwigCPtr, TextBox.Property.AutoScrollGap, (float)newValue);
                 }
             }
             , defaultValueCreator: (BindableObject bindable) =>
             {
                 TextBox textBox = (TextBox)bindable;
-                return Interop.Actor.InternalGetPropertyFloat((global::System.Runtime.InteropServices.HandleRef)textBox.SwigCPtr, TextBox.Property.AutoScrollGap);
+                return Interop.Actor.InternalGetPropertyFloat(textBox.SwigCPtr, TextBox.Property.AutoScrollGap);
             });
 
         /// <summary> AutoScrollLoopDelayProperty </summary>
@@ -527,13 +527,13 @@ namespace Tizen.TV.FLUX.Component
                 TextBox textBox = (TextBox)bindable;
                 if (newValue != null)
                 {
-                    Interop.Actor.InternalSetPropertyFloat((global::System.Runtime.InteropServices.HandleRef)textBox.SwigCPtr, TextBox.Property.AutoScrollLoopDelay, (float)newValue);
+                    Interop.Actor.InternalSetPropertyFloat(textBox.SwigCPtr, TextBox.Property.AutoScrollLoopDelay, (float)newValue);
                 }
             }
             , defaultValueCreator: (BindableObject bindable) =>
             {
                 TextBox textBox = (TextBox)bindable;
-                return Interop.Actor.InternalGetPropertyFloat((global::System.Runtime.InteropServices.HandleRef)textBox.SwigCPtr, TextBox.Property.AutoScrollLoopDelay);
+                return Interop.Actor.InternalGetPropertyFloat(textBox.SwigCPtr, TextBox.Property.AutoScrollLoopDelay);
             });
 
         /// <summary> LineWrapModeProperty </summary>
@@ -544,12 +544,12 @@ namespace Tizen.TV.FLUX.Component
                 TextBox textBox = (TextBox)bindable;
                 if (newValue != null)
                 {
-                    Interop.Actor.InternalSetPropertyInt((global::System.Runtime.InteropServices.HandleRef)textBox.SwigCPtr, TextBox.Property.LineWrapMode, (int)newValue);
+                    Interop.Actor.InternalSetPropertyInt(textBox.SwigCPtr, TextBox.Property.LineWrapMode, (int)newValue);
                 }
             }, defaultValueCreator: (BindableObject bindable) =>
             {
                 TextBox textBox = (TextBox)bindable;
-                return (global::Tizen.NUI.LineWrapMode)Interop.Actor.InternalGetPropertyInt((global::System.Runtime.InteropServices.HandleRef)textBox.SwigCPtr, TextBox.Property.LineWrapMode);
+                return (global::Tizen.NUI.LineWrapMode)Interop.Actor.InternalGetPropertyInt(textBox.SwigCPtr, TextBox.Property.LineWrapMode);
             });
 
         /// <summary> ShadowOffsetProperty </summary>
@@ -609,14 +609,14 @@ namespace Tizen.TV.FLUX.Component
                 TextBox textBox = (TextBox)bindable;
                 if (newValue != null)
                 {
-                    Object.SetProperty((global::System.Runtime.InteropServices.HandleRef)textBox.SwigCPtr, TextBox.Property.FontStyle, new global::Tizen.NUI.PropertyValue((PropertyMap)newValue));
+                    Object.SetProperty(textBox.SwigCPtr, TextBox.Property.FontStyle, new global::Tizen.NUI.PropertyValue((PropertyMap)newValue));
                 }
             }
             , defaultValueCreator: (BindableObject bindable) =>
             {
                 TextBox textBox = (TextBox)bindable;
                 PropertyMap map = new PropertyMap();
-                Object.GetProperty((global::System.Runtime.InteropServices.HandleRef)textBox.SwigCPtr, TextBox.Property.FontStyle).Get(map);
+                Object.GetProperty(textBox.SwigCPtr, TextBox.Property.FontStyle).Get(map);
                 return map;
             });
 
@@ -629,13 +629,13 @@ namespace Tizen.TV.FLUX.Component
                 TextBox textBox = (TextBox)bindable;
                 if (newValue != null)
                 {
-                    Interop.Actor.InternalSetPropertyInt((global::System.Runtime.InteropServices.HandleRef)textBox.SwigCPtr, TextBox.Property.LineSpacing, (int)newValue);
+                    Interop.Actor.InternalSetPropertyInt(textBox.SwigCPtr, TextBox.Property.LineSpacing, (int)newValue);
                 }
             }
             , defaultValueCreator: (BindableObject bindable) =>
             {
                 TextBox textBox = (TextBox)bindable;
-                return Interop.Actor.InternalGetPropertyInt((global::System.Runtime.InteropServices.HandleRef)textBox.SwigCPtr, TextBox.Property.LineSpacing);
+                return Interop.Actor.InternalGetPropertyInt(textBox.SwigCPtr, TextBox.Property.LineSpacing);
             });
 
 
@@ -647,14 +647,14 @@ namespace Tizen.TV.FLUX.Component
                 TextBox textBox = (TextBox)bindable;
                 if (newValue != null)
                 {
-                    Object.SetProperty((global::System.Runtime.InteropServices.HandleRef)textBox.SwigCPtr, TextBox.Property.UNDERLINE, new global::Tizen.NUI.PropertyValue((PropertyMap)newValue));
+                    Object.SetProperty(textBox.SwigCPtr, TextBox.Property.UNDERLINE, new global::Tizen.NUI.PropertyValue((PropertyMap)newValue));
                 }
             }
             , defaultValueCreator: (BindableObject bindable) =>
             {
                 TextBox textBox = (TextBox)bindable;
                 PropertyMap map = new PropertyMap();
-                Object.GetProperty((global::System.Runtime.InteropServices.HandleRef)textBox.SwigCPtr, TextBox.Property.UNDERLINE).Get(map);
+                Object.GetProperty(textBox.SwigCPtr, TextBox.Property.UNDERLINE).Get(map);
                 return map;
             });
 
@@ -666,14 +666,14 @@ namespace Tizen.TV.FLUX.Component
                 TextBox textBox = (TextBox)bindable;
                 if (newValue != null)
                 {
-                    Object.SetProperty((global::System.Runtime.InteropServices.HandleRef)textBox.SwigCPtr, TextBox.Property.SHADOW, new global::Tizen.NUI.PropertyValue((PropertyMap)newValue));
+                    Object.SetProperty(textBox.SwigCPtr, TextBox.Property.SHADOW, new global::Tizen.NUI.PropertyValue((PropertyMap)newValue));
                 }
             }
             , defaultValueCreator: (BindableObject bindable) =>
             {
                 TextBox textBox = (TextBox)bindable;
                 PropertyMap map = new PropertyMap();
-                Object.GetProperty((global::System.Runtime.InteropServices.HandleRef)textBox.SwigCPtr, TextBox.Property.SHADOW).Get(map);
+                Object.GetProperty(textBox.SwigCPtr, TextBox.Property.SHADOW).Get(map);
                 return map;
             });
 
@@ -698,7 +698,7 @@ namespace Tizen.TV.FLUX.Component
             {
                 TextBox textBox = (TextBox)bindable;
                 PropertyMap map = new PropertyMap();
-                Object.GetProperty((global::System.Runtime.InteropServices.HandleRef)textBox.SwigCPtr, TextBox.Property.SHADOW).Get(map);
+                Object.GetProperty(textBox.SwigCPtr, TextBox.Property.SHADOW).Get(map);
                 // An empty native shadow map is reported as no shadow (null).
                 return map.Empty() ? null : new Tizen.NUI.TextShadow(map);
             });
@@ -712,13 +712,13 @@ namespace Tizen.TV.FLUX.Component
                 TextBox textBox = (TextBox)bindable;
                 if (newValue != null)
                 {
-                    Interop.Actor.InternalSetPropertyString((global::System.Runtime.InteropServices.HandleRef)textBox.SwigCPtr, TextBox.Property.EMBOSS, (string)newValue);
+                    Interop.Actor.InternalSetPropertyString(textBox.SwigCPtr, TextBox.Property.EMBOSS, (string)newValue);
                 }
             }
             , defaultValueCreator: (BindableObject bindable) =>
             {
                 TextBox textBox = (TextBox)bindable;
-                return Interop.Actor.InternalGetPropertyString((global::System.Runtime.InteropServices.HandleRef)textBox.SwigCPtr, TextBox.Property.EMBOSS);
+                return Interop.Actor.InternalGetPropertyString(textBox.SwigCPtr, TextBox.Property.EMBOSS);
             });
 
 
@@ -730,14 +730,14 @@ namespace Tizen.TV.FLUX.Component
                 TextBox textBox = (TextBox)bindable;
                 if (newValue != null)
                 {
-                    Object.SetProperty((global::System.Runtime.InteropServices.HandleRef)textBox.SwigCPtr, TextBox.Property.OUTLINE, new global::Tizen.NUI.PropertyValue((PropertyMap)newValue));
+                    Object.SetProperty(textBox.SwigCPtr, TextBox.Property.OUTLINE, new global::Tizen.NUI.PropertyValue((PropertyMap)newValue));
                 }
             }
             , defaultValueCreator: (BindableObject bindable) =>
             {
                 TextBox textBox = (TextBox)bindable;
                 PropertyMap map = new PropertyMap();
-                Object.GetProperty((global::System.Runtime.InteropServices.HandleRef)textBox.SwigCPtr, TextBox.Property.OUTLINE).Get(map);
+                Object.GetProperty(textBox.SwigCPtr, TextBox.Property.OUTLINE).Get(map);
                 return map;
             });
 
@@ -761,7 +761,7 @@ namespace Tizen.TV.FLUX.Component
             , defaultValueCreator: (BindableObject bindable) =>
             {
                 TextBox textBox = (TextBox)bindable;
-                return Interop.Actor.InternalGetPropertyFloat((global::System.Runtime.InteropServices.HandleRef)textBox.SwigCPtr, TextBox.Property.PixelSize);
+                return Interop.Actor.InternalGetPropertyFloat(textBox.SwigCPtr, TextBox.Property.PixelSize);
             });
 
 
@@ -773,13 +773,13 @@ namespace Tizen.TV.FLUX.Component
                 TextBox textBox = (TextBox)bindable;
                 if (newValue != null)
                 {
-                    Interop.Actor.InternalSetPropertyBool((global::System.Runtime.InteropServices.HandleRef)textBox.SwigCPtr, TextBox.Property.ELLIPSIS, (bool)newValue);
+                    Interop.Actor.InternalSetPropertyBool(textBox.SwigCPtr, TextBox.Property.ELLIPSIS, (bool)newValue);
                 }
             }
             , defaultValueCreator: (BindableObject bindable) =>
             {
                 TextBox textBox = (TextBox)bindable;
-                return Interop.Actor.InternalGetPropertyBool((global::System.Runtime.InteropServices.HandleRef)textBox.SwigCPtr, TextBox.Property.ELLIPSIS);
+                return Interop.Actor.InternalGetPropertyBool(textBox.SwigCPtr, TextBox.Property.ELLIPSIS);
             });
 
 
@@ -791,12 +791,12 @@ namespace Tizen.TV.FLUX.Component
                 TextBox textBox = (TextBox)bindable;
                 if (newValue != null)
                 {
-                    Interop.Actor.InternalSetPropertyInt((global::System.Runtime.InteropServices.HandleRef)textBox.SwigCPtr, TextBox.Property.EllipsisPosition, (int)newValue);
+                    Interop.Actor.InternalSetPropertyInt(textBox.SwigCPtr, TextBox.Property.EllipsisPosition, (int)newValue);
                 }
             }, defaultValueCreator: (BindableObject bindable) =>
             {
                 TextBox textBox = (TextBox)bindable;
-                return (global::Tizen.NUI.EllipsisPosition)Interop.Actor.InternalGetPropertyInt((global::System.Runtime.InteropServices.HandleRef)textBox.SwigCPtr, TextBox.Property.EllipsisPosition);
+                return (global::Tizen.NUI.EllipsisPosition)Interop.Actor.InternalGetPropertyInt(textBox.SwigCPtr, TextBox.Property.EllipsisPosition);
             });
 
 
@@ -808,13 +808,13 @@ namespace Tizen.TV.FLUX.Component
                 TextBox textBox = (TextBox)bindable;
                 if (newValue != null)
                 {
-                    Interop.Actor.InternalSetPropertyInt((global::System.Runtime.InteropServices.HandleRef)textBox.SwigCPtr, TextBox.Property.AutoScrollStopMode, (int)newValue);
+                    Interop.Actor.InternalSetPropertyInt(textBox.SwigCPtr, TextBox.Property.AutoScrollStopMode, (int)newValue);
                 }
             }
             , defaultValueCreator: (BindableObject bindable) =>
             {
                 TextBox textBox = (TextBox)bindable;
-                string alignmentValue = Interop.Actor.InternalGetPropertyString((global::System.Runtime.InteropServices.HandleRef)textBox.SwigCPtr, Property.AutoScrollStopMode);
+                string alignmentValue = Interop.Actor.InternalGetPropertyString(textBox.SwigCPtr, Property.AutoScrollStopMode);
                 return global::Tizen.NUI.EnumHelper.GetValueByDescription<AutoScrollStopMode>(alignmentValue);
             });
 
@@ -826,12 +826,12 @@ namespace Tizen.TV.FLUX.Component
                 TextBox textBox = (TextBox)bindable;
                 if (newValue != null)
                 {
-                    Interop.Actor.InternalSetPropertyInt((global::System.Runtime.InteropServices.HandleRef)textBox.SwigCPtr, TextBox.Property.VerticalLineAlignment, (int)newValue);
+                    Interop.Actor.InternalSetPropertyInt(textBox.SwigCPtr, TextBox.Property.VerticalLineAlignment, (int)newValue);
                 }
             }, defaultValueCreator: (BindableObject bindable) =>
             {
                 TextBox textBox = (TextBox)bindable;
-                return (global::Tizen.NUI.VerticalLineAlignment)Interop.Actor.InternalGetPropertyInt((global::System.Runtime.InteropServices.HandleRef)textBox.SwigCPtr, TextBox.Property.VerticalLineAlignment);
+                return (global::Tizen.NUI.VerticalLineAlignment)Interop.Actor.InternalGetPropertyInt(textBox.SwigCPtr, TextBox.Property.VerticalLineAlignment);
             });
 
         /// <summary> MatchSystemLanguageDirectionProperty</summary>
@@ -842,13 +842,13 @@ namespace Tizen.TV.FLUX.Component
                 TextBox textBox = (TextBox)bindable;
                 if (newValue != null)
                 {
-                    Interop.Actor.InternalSetPropertyBool((global::System.Runtime.InteropServices.HandleRef)textBox.SwigCPtr, TextBox.Property.MatchSystemLanguageDirection, (bool)newValue);
+                    Interop.Actor.InternalSetPropertyBool(textBox.SwigCPtr, TextBox.Property.MatchSystemLanguageDirection, (bool)newValue);
                 }
             }
             , defaultValueCreator: (BindableObject bindable) =>
             {
                 TextBox textBox = (TextBox)bindable;
-                return Interop.Actor.InternalGetPropertyBool((global::System.Runtime.InteropServices.HandleRef)textBox.SwigCPtr, TextBox.Property.MatchSystemLanguageDirection);
+                return Interop.Actor.InternalGetPropertyBool(textBox.SwigCPtr, TextBox.Property.MatchSystemLanguageDirection);
             });
 
         /// <summary> TextFitProperty</summary>
@@ -859,14 +859,14 @@ namespace Tizen.TV.FLUX.Component
                 TextBox textBox = (TextBox)bindable;
                 if (newValue != null)
                 {
-                    Object.SetProperty((global::System.Runtime.InteropServices.HandleRef)textBox.SwigCPtr, TextBox.Property.TextFit, new global::Tizen.NUI.PropertyValue((PropertyMap)newValue));
+                    Object.SetProperty(textBox.SwigCPtr, TextBox.Property.TextFit, new global::Tizen.NUI.PropertyValue((PropertyMap)newValue));
                 }
             }
             , defaultValueCreator: (BindableObject bindable) =>
             {
                 TextBox textBox = (TextBox)bindable;
                 PropertyMap map = new PropertyMap();
-                Object.GetProperty((global::System.Runtime.InteropServices.HandleRef)textBox.SwigCPtr, TextBox.Property.TextFit).Get(map);
+                Object.GetProperty(textBox.SwigCPtr, TextBox.Property.TextFit).Get(map);
                 return map;
             });
 
@@ -878,13 +878,13 @@ namespace Tizen.TV.FLUX.Component
                 TextBox textBox = (TextBox)bindable;
                 if (newValue != null)
                 {
-                    Interop.Actor.InternalSetPropertyFloat((global::System.Runtime.InteropServices.HandleRef)textBox.SwigCPtr, TextBox.Property.MinLineSize, (float)newValue);
+                    Interop.Actor.InternalSetPropertyFloat(textBox.SwigCPtr, TextBox.Property.MinLineSize, (float)newValue);
                 }
             }
             , defaultValueCreator: (BindableObject bindable) =>
             {
                 TextBox textBox = (TextBox)bindable;
-                return Interop.Actor.InternalGetPropertyFloat((global::System.Runtime.InteropServices.HandleRef)textBox.SwigCPtr, TextBox.Property.MinLineSize);
+                return Interop.Actor.InternalGetPropertyFloat(textBox.SwigCPtr, TextBox.Property.MinLineSize);
             });
 
 
@@ -896,13 +896,13 @@ namespace Tizen.TV.FLUX.Component
                 TextBox textBox = (TextBox)bindable;
                 if (newValue != null)
                 {
-                    Interop.Actor.InternalSetPropertyFloat((global::System.Runtime.InteropServices.HandleRef)textBox.SwigCPtr, TextBox.Property.FontSizeScale, (float)newValue);
+                    Interop.Actor.InternalSetPropertyFloat(textBox.SwigCPtr, TextBox.Property.FontSizeScale, (float)newValue);
                 }
             }
             , defaultValueCreator: (BindableObject bindable) =>
             {
                 TextBox textBox = (TextBox)bindable;
-                return Interop.Actor.InternalGetPropertyFloat((global::System.Runtime.InteropServices.HandleRef)textBox.SwigCPtr, TextBox.Property.FontSizeScale);
+                return Interop.Actor.InternalGetPropertyFloat(textBox.SwigCPtr, TextBox.Property.FontSizeScale);
             });
 
 

@@ -765,7 +765,7 @@ namespace Tizen.TV.FLUX.Component
         /// </summary>
         internal uint NormalStrokeWidth
         {
-            get => mainPlate != null ? (uint)mainPlate.NormalStrokeWidth : 0;
+            get => mainPlate != null ? mainPlate.NormalStrokeWidth : 0;
 
             set
             {
