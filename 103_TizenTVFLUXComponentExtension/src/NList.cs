@@ -2068,8 +2068,7 @@ namespace Tizen.TV.FLUX.Component.Extension
                     UnbindGroupTitle(groupIndex, true);
                     UnbindGroupDivider(groupIndex);
                     var next = GroupItemCount.ContainsKey(groupIndex + 1) ? GroupItemCount[groupIndex + 1] < 1 : true;
-                    var previous = next;
-                    if (previous)
+                    if (next)
                     {
                         UnbindGroupDivider(groupIndex - 1);
                     }

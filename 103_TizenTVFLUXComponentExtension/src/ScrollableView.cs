@@ -609,9 +609,9 @@ namespace Tizen.TV.FLUX.Component.Extension
             get => uiDirection;
             private set
             {
-                var flag = (uiDirection != value);
+                var changed = (uiDirection != value);
                 uiDirection = value;
-                if (flag)
+                if (changed)
                 {
                     int tmp = ListPadding.Right;
                     ListPadding.Right = ListPadding.Left;
@@ -904,9 +904,8 @@ namespace Tizen.TV.FLUX.Component.Extension
         private bool OutWindow(float x, float width)
         {
             // Uses the animated scroll value, so the result changes while a scroll runs.
-            bool flag = (x + renderCore.scrollPosition.curr > containerRight + BufferSize)
+            return (x + renderCore.scrollPosition.curr > containerRight + BufferSize)
                             || ((containerLeft - BufferSize) > (x + width + renderCore.scrollPosition.curr));
-            return flag;
         }
         private bool CompletelyVisible(float x, float width)
         {
@@ -1368,7 +1367,7 @@ namespace Tizen.TV.FLUX.Component.Extension
             if (PushbackEnabled)
             {
                 ScrollableItem focusItem = RENDER.Items.ElementAtOrDefault(CurrentFocusIndex);
-                bool btemp = RENDER.GroupItems.TryGetValue((int)(groupIndex + 1), out ScrollableItem rightGroupItem);
+                bool btemp = RENDER.GroupItems.TryGetValue(groupIndex + 1, out ScrollableItem rightGroupItem);
                 if (btemp && rightGroupItem != null && focusItem?.GroupIndex <= groupIndex)
                 {
                     float offset = rightGroupItem.ItemRect.curr.X;
@@ -2132,7 +2131,7 @@ namespace Tizen.TV.FLUX.Component.Extension
             var first = RENDER.Items.ElementAtOrDefault(firstIndex);
             // Unwraps the ring end so the walk can pass the end of the list. Example: 10 items,
             // lastIndex 3, start 7: maxLinear is 13, visiting 7, 8, 9, 0, 1, 2, 3.
-            var maxLinear = lastIndex < checkLinearIndex ? (int)lastIndex + RENDER.Items.Count : (int)lastIndex;
+            var maxLinear = lastIndex < checkLinearIndex ? lastIndex + RENDER.Items.Count : lastIndex;
 
             while (t <= maxLinear)
             {
