@@ -398,7 +398,7 @@ namespace Tizen.TV.FLUX.Component
             if (propertyDic.Count != 0)
             {
                 item.ItemView.SetProperty(propertyDic);
-                if (propertyDic.TryGetValue("UnitSizeHeight", out object value))
+                if (propertyDic.TryGetValue("UnitSizeHeight", out _))
                 {
                     item.ItemView.LayoutParam.HeightResizePolicy = ResizePolicyTypes.Fixed;
                 }
@@ -407,7 +407,7 @@ namespace Tizen.TV.FLUX.Component
                     item.ItemView.LayoutParam.HeightResizePolicy = ResizePolicyTypes.MatchParent;
                 }
 
-                if (propertyDic.TryGetValue("UnitSizeWidth", out object value1))
+                if (propertyDic.TryGetValue("UnitSizeWidth", out _))
                 {
                     item.ItemView.LayoutParam.WidthResizePolicy = ResizePolicyTypes.Fixed;
                 }
@@ -498,7 +498,7 @@ namespace Tizen.TV.FLUX.Component
             if (propertyDic.Count != 0)
             {
                 item.ItemView.SetProperty(propertyDic);
-                if (propertyDic.TryGetValue("UnitSizeHeight", out object value))
+                if (propertyDic.TryGetValue("UnitSizeHeight", out _))
                 {
                     item.ItemView.LayoutParam.HeightResizePolicy = ResizePolicyTypes.Fixed;
                 }
@@ -507,7 +507,7 @@ namespace Tizen.TV.FLUX.Component
                     item.ItemView.LayoutParam.HeightResizePolicy = ResizePolicyTypes.MatchParent;
                 }
 
-                if (propertyDic.TryGetValue("UnitSizeWidth", out object value1))
+                if (propertyDic.TryGetValue("UnitSizeWidth", out _))
                 {
                     item.ItemView.LayoutParam.WidthResizePolicy = ResizePolicyTypes.Fixed;
                 }

@@ -1413,10 +1413,10 @@ namespace Tizen.TV.FLUX.Component
             // its cells.
             if (FixedScrollEnabled == false)
             {
-                ScrollableBase item1 = item?.GetParent() as ScrollableBase;
-                if (item1 != null)
+                ScrollableBase parentList = item?.GetParent() as ScrollableBase;
+                if (parentList != null)
                 {
-                    for (Container parent = item1.GetParent(); parent != null && parent != scrollViewPreset.ViewArea; parent = parent.GetParent())
+                    for (Container parent = parentList.GetParent(); parent != null && parent != scrollViewPreset.ViewArea; parent = parent.GetParent())
                     {
                         if (parent is ListH)
                         {
@@ -1442,14 +1442,14 @@ namespace Tizen.TV.FLUX.Component
 
         private Container GetItemContainer(View item)
         {
-            ScrollableBase item1 = item?.GetParent() as ScrollableBase;
+            ScrollableBase parentList = item?.GetParent() as ScrollableBase;
 
-            if (item1 == null)
+            if (parentList == null)
             {
                 return null;
             }
 
-            Container container = item1.GetParent();
+            Container container = parentList.GetParent();
             // When no ListH is found, this yields ViewArea, or null if the chain ends. Only a
             // ListH result counts in IsNextFocusedItemInSameContainer.
             for (; container != null && container != scrollViewPreset.ViewArea; container = container.GetParent())
