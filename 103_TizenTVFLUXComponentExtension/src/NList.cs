@@ -2135,14 +2135,14 @@ namespace Tizen.TV.FLUX.Component.Extension
             };
 
 
-            if (tmpDict.TryGetValue("MainColorChip", out object value1))
+            if (tmpDict.TryGetValue("MainColorChip", out object mainColorChip))
             {
-                divider.MainColorChip = value1 as string;
+                divider.MainColorChip = mainColorChip as string;
             }
 
-            if (tmpDict.TryGetValue("SubColorChip", out object value2))
+            if (tmpDict.TryGetValue("SubColorChip", out object subColorChip))
             {
-                divider.SubColorChip = value2 as string;
+                divider.SubColorChip = subColorChip as string;
             }
 
             scrollableView.Add(divider);
