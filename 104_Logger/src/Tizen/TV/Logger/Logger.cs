@@ -47,7 +47,7 @@ namespace Tizen.TV.Logger
                 catch (IOException) { sAppLabel = ""; } // a host without a security module has no label: the check runs unlabelled
                 sAppUid = Cynara.GetUid();
                 // Only a result of 2 counts as allowed; any other value denies access.
-                if (Cynara.CynaraCheck(sAppLabel, uid, sAppUid, privilege) != 2)
+                if (Cynara.CynaraCheck(sAppLabel, uid, sAppUid, privilege) != (int)Cynara.CynaraResult.CYNARA_API_ACCESS_ALLOWED)
                 {
                     throw new MethodAccessException(privilege);
                 }
@@ -136,7 +136,7 @@ namespace Tizen.TV.Logger
             int nativeResult = Interop.Logger.AddEventLogSync(serviceName, eventName, category, description);
             // The native result doubles as the error code, and 1 maps to LoggerError.None.
             errorCode = (LoggerError)nativeResult;
-            if (nativeResult != 1)
+            if (nativeResult != (int)LoggerError.None)
             {
                 Log.Error(Tag, "Call native [AddEventLogSync] failed!");
                 throw new LoggerException("Call native [AddEventLogSync] failed!", errorCode);
