@@ -1367,8 +1367,8 @@ namespace Tizen.TV.FLUX.Component.Extension
             if (PushbackEnabled)
             {
                 ScrollableItem focusItem = RENDER.Items.ElementAtOrDefault(CurrentFocusIndex);
-                bool btemp = RENDER.GroupItems.TryGetValue(groupIndex + 1, out ScrollableItem rightGroupItem);
-                if (btemp && rightGroupItem != null && focusItem?.GroupIndex <= groupIndex)
+                bool hasRightGroup = RENDER.GroupItems.TryGetValue(groupIndex + 1, out ScrollableItem rightGroupItem);
+                if (hasRightGroup && rightGroupItem != null && focusItem?.GroupIndex <= groupIndex)
                 {
                     float offset = rightGroupItem.ItemRect.curr.X;
                     posX += offset;
