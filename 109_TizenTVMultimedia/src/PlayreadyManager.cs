@@ -173,11 +173,11 @@ namespace Tizen.TV.Multimedia
             SetDataParam param;
             param.param1 = psshData;
             param.param2 = new IntPtr(length);
-            var array = new byte[length];
-            Marshal.Copy(psshData, array, 0, length);
+            var psshBytes = new byte[length];
+            Marshal.Copy(psshData, psshBytes, 0, length);
 
             // This Base64 copy is used only for the error log.
-            var strPsshData = Convert.ToBase64String(array);
+            var strPsshData = Convert.ToBase64String(psshBytes);
             // Unlike the license path, param1 passes the native pointer straight through instead
             // of a new copy of the data.
             var ptrResult = Marshal.AllocHGlobal(Marshal.SizeOf<SetDataParam>(param));
@@ -191,7 +191,7 @@ namespace Tizen.TV.Multimedia
             catch (Exception ex)
             {
                 Log.Error(DRMManager.LogTag, "PSSH Data : " +
-                        Convert.ToBase64String(array));
+                        Convert.ToBase64String(psshBytes));
                 throw ex;
             }
             finally
