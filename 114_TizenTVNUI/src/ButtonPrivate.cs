@@ -318,7 +318,7 @@ namespace Tizen.TV.NUI
             if (clickCallbacks != null)
             {
                 TNLog.I($"[{Name}] enter into button ClickHandler");
-                clickCallbacks((object)this, _eventArgs);
+                clickCallbacks(this, _eventArgs);
             }
         }
 

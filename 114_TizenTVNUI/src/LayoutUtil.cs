@@ -190,7 +190,7 @@ namespace Tizen.TV.NUI
         /// Sets the view's LayoutingRequired flag. If the view has no such property, this only
         /// logs.
         /// </summary>
-        public static void SetLayoutingRequired(View view, bool flag)
+        public static void SetLayoutingRequired(View view, bool required)
         {
             if (view == null)
                 return;
@@ -200,7 +200,7 @@ namespace Tizen.TV.NUI
                 PropertyInfo po = view.GetType().GetProperty("LayoutingRequired", BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.SetProperty);
                 if (po != null)
                 {
-                    po.SetValue(view, flag);
+                    po.SetValue(view, required);
                 }
                 else
                 {

@@ -697,12 +697,12 @@ namespace Tizen.TV.NUI
         /// </summary>
         public bool IsFocusInFirstItem()
         {
-            bool flag = false;
+            bool isInFirstItem = false;
             if (curFocusGroupIndex == 0 && curFocusItemIndex == 0)
             {
-                flag = true;
+                isInFirstItem = true;
             }
-            return flag;
+            return isInFirstItem;
         }
 
         /// <summary>
