@@ -926,7 +926,7 @@ namespace Tizen.TV.NUI
                 PositionUsesPivotPoint = true,
                 PivotPoint = Tizen.NUI.PivotPoint.TopCenter,
                 ParentOrigin = Tizen.NUI.ParentOrigin.TopCenter,
-                Size2D = new Size2D(flexpopupAttrs.BgImageAttributes.MinimumSize.Width, (int)topPaddingHeight),
+                Size2D = new Size2D(flexpopupAttrs.BgImageAttributes.MinimumSize.Width, topPaddingHeight),
 
 
             };

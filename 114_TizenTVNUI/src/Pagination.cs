@@ -312,8 +312,8 @@ namespace Tizen.TV.NUI
                                 indicator.Size = newAttrs.IndicatorSize;
                             }
                             lastAttrs.IndicatorSize = newAttrs.IndicatorSize;
-                            indicatorWidth = (float)newAttrs.IndicatorSize.Width;
-                            indicatorHeight = (float)newAttrs.IndicatorSize.Height;
+                            indicatorWidth = newAttrs.IndicatorSize.Width;
+                            indicatorHeight = newAttrs.IndicatorSize.Height;
                         }
                     }
                     if (newAttrs.IndicatorGap != null)
@@ -417,8 +417,8 @@ namespace Tizen.TV.NUI
             indicatorFocusOutAni.FPS = attrs.IndicatorFocusOutFPS ?? 60;
             if (!ReferenceEquals(attrs.IndicatorSize, null))
             {
-                indicatorWidth = (float)attrs.IndicatorSize.Width;
-                indicatorHeight = (float)attrs.IndicatorSize.Height;
+                indicatorWidth = attrs.IndicatorSize.Width;
+                indicatorHeight = attrs.IndicatorSize.Height;
             }
             if (attrs.IndicatorGap != null)
             {

@@ -259,7 +259,7 @@ namespace Tizen.TV.NUI
                 return;
             }
 
-            ImageAttributes toStateImgAttr = (ImageAttributes)bgImgAttr[(int)toState];
+            ImageAttributes toStateImgAttr = bgImgAttr[(int)toState];
             if (toStateImgAttr == null)
             {
                 TNLog.I("Target state background image attribute is null");

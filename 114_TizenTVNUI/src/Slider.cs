@@ -508,7 +508,7 @@ namespace Tizen.TV.NUI
         /// </summary>
         /// <param name="attrs"> attributes for initialize slider.</param>
         /// <since_tizen> 3 </since_tizen>
-        public Slider(Attributes attrs = null) : base((Control.Attributes)attrs, "Slider")
+        public Slider(Attributes attrs = null) : base(attrs, "Slider")
         {
             TNLog.D("Create with attributes");
 
@@ -828,7 +828,7 @@ namespace Tizen.TV.NUI
                     return new Size(indicatorSize.Width, indicatorSize.Height, 0);
                 }
 
-                return (Size)sliderAttrs.IndicatorSize;
+                return sliderAttrs.IndicatorSize;
             }
             set
             {
@@ -884,7 +884,7 @@ namespace Tizen.TV.NUI
                     return new Size(thumbSize.Width, thumbSize.Height, 0);
                 }
 
-                return (Size)sliderAttrs.ThumbSize;
+                return sliderAttrs.ThumbSize;
             }
             set
             {
@@ -909,7 +909,7 @@ namespace Tizen.TV.NUI
                     return bgTrackColor;
                 }
 
-                return (Color)sliderAttrs.BgTrackColor;
+                return sliderAttrs.BgTrackColor;
             }
             set
             {
@@ -940,7 +940,7 @@ namespace Tizen.TV.NUI
                     return slidedTrackColor;
                 }
 
-                return (Color)sliderAttrs.SlidedTrackColor;
+                return sliderAttrs.SlidedTrackColor;
             }
             set
             {
@@ -969,7 +969,7 @@ namespace Tizen.TV.NUI
                     return loadingTrackColor;
                 }
 
-                return (Color)sliderAttrs.LoadingTrackColor;
+                return sliderAttrs.LoadingTrackColor;
             }
             set
             {
@@ -1444,63 +1444,63 @@ namespace Tizen.TV.NUI
                     // The handler is removed before disposal so that a late touch cannot run
                     // ChangeValueByTouch on disposed views.
                     bgTrack.TouchEvent -= OnTouchEvent;
-                    trackRootView.Remove((View)bgTrack);
+                    trackRootView.Remove(bgTrack);
                     bgTrack.Dispose();
                     bgTrack = null;
                 }
 
                 if (loadingTrack != null)
                 {
-                    trackRootView.Remove((View)loadingTrack);
+                    trackRootView.Remove(loadingTrack);
                     loadingTrack.Dispose();
                     loadingTrack = null;
                 }
 
                 if (slidedTrack != null)
                 {
-                    trackRootView.Remove((View)slidedTrack);
+                    trackRootView.Remove(slidedTrack);
                     slidedTrack.Dispose();
                     slidedTrack = null;
                 }
 
                 if (thumbImage != null)
                 {
-                    trackRootView.Remove((View)thumbImage);
+                    trackRootView.Remove(thumbImage);
                     thumbImage.Dispose();
                     thumbImage = null;
                 }
 
                 if (tooltip != null)
                 {
-                    trackRootView.Remove((View)tooltip);
+                    trackRootView.Remove(tooltip);
                     tooltip.Dispose();
                     tooltip = null;
                 }
 
                 if (textTopLeft != null)
                 {
-                    trackRootView.Remove((View)textTopLeft);
+                    trackRootView.Remove(textTopLeft);
                     textTopLeft.Dispose();
                     textTopLeft = null;
                 }
 
                 if (textTopRight != null)
                 {
-                    trackRootView.Remove((View)textTopRight);
+                    trackRootView.Remove(textTopRight);
                     textTopRight.Dispose();
                     textTopRight = null;
                 }
 
                 if (textBottomLeft != null)
                 {
-                    trackRootView.Remove((View)textBottomLeft);
+                    trackRootView.Remove(textBottomLeft);
                     textBottomLeft.Dispose();
                     textBottomLeft = null;
                 }
 
                 if (textBottomRight != null)
                 {
-                    trackRootView.Remove((View)textBottomRight);
+                    trackRootView.Remove(textBottomRight);
                     textBottomRight.Dispose();
                     textBottomRight = null;
                 }
@@ -1534,14 +1534,14 @@ namespace Tizen.TV.NUI
 
             if (lowIndicatorImageView != null)
             {
-                lowIndicatorRootView.Remove((View)lowIndicatorImageView);
+                lowIndicatorRootView.Remove(lowIndicatorImageView);
                 lowIndicatorImageView.Dispose();
                 lowIndicatorImageView = null;
             }
 
             if (lowIndicatorTextView != null)
             {
-                lowIndicatorRootView.Remove((View)lowIndicatorTextView);
+                lowIndicatorRootView.Remove(lowIndicatorTextView);
                 lowIndicatorTextView.Dispose();
                 lowIndicatorTextView = null;
             }
@@ -1555,14 +1555,14 @@ namespace Tizen.TV.NUI
 
             if (highIndicatorImageView != null)
             {
-                highIndicatorRootView.Remove((View)highIndicatorImageView);
+                highIndicatorRootView.Remove(highIndicatorImageView);
                 highIndicatorImageView.Dispose();
                 highIndicatorImageView = null;
             }
 
             if (highIndicatorTextView != null)
             {
-                highIndicatorRootView.Remove((View)highIndicatorTextView);
+                highIndicatorRootView.Remove(highIndicatorTextView);
                 highIndicatorTextView.Dispose();
                 highIndicatorTextView = null;
             }

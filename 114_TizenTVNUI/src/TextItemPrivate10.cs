@@ -24,7 +24,7 @@ namespace Tizen.TV.NUI
             // The Optional normal type of WhiteMultiline01_Expand takes its own image, border and
             // size, and returns early. Because of the return, the colour step at the end is
             // skipped, so the background colour last set stays in place.
-            if ((int)curState == (int)CurrentState.Normal && type == TypeState.WhiteMultiline01_Expand &&
+            if (curState == CurrentState.Normal && type == TypeState.WhiteMultiline01_Expand &&
                 normalType == NormalTypes.Optional)
             {
                 if (textItemAttrs.normalOptionalURL != null)

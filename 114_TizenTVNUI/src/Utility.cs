@@ -72,9 +72,9 @@ namespace Tizen.TV.NUI
 
             // Each channel is masked to one byte and scaled to the range 0 to 1. For example,
             // 0xFF8000 gives r = 1.0, g = 128/255 ≈ 0.502 and b = 0.0.
-            b = (float)((float)((hex) & 0x000000FF) / 255.0f);
-            g = (float)((float)((hex >> 8) & 0x000000FF) / 255.0f);
-            r = (float)((float)((hex >> 16) & 0x000000FF) / 255.0f);
+            b = (float)((hex) & 0x000000FF) / 255.0f;
+            g = (float)((hex >> 8) & 0x000000FF) / 255.0f;
+            r = (float)((hex >> 16) & 0x000000FF) / 255.0f;
 
             return new Tizen.NUI.Color(r, g, b, a);
         }
