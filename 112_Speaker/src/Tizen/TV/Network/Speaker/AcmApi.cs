@@ -498,13 +498,13 @@ namespace Tizen.TV.Network.Speaker
             {
                 Marshal.FreeHGlobal(pListInfo);
                 returnListInfo = new NetSpkListInfo[1];
-                returnListInfo[0].m_nID = (int)0;
-                returnListInfo[0].m_nSelected = (int)0;
-                returnListInfo[0].m_nUpdate = (int)0;
+                returnListInfo[0].m_nID = 0;
+                returnListInfo[0].m_nSelected = 0;
+                returnListInfo[0].m_nUpdate = 0;
                 returnListInfo[0].m_strListName = "";
-                returnListInfo[0].m_nType = (int)0;
+                returnListInfo[0].m_nType = 0;
                 returnListInfo[0].m_strSpeakerType = "";
-                returnListInfo[0].m_nSpeakerCount = (int)0;
+                returnListInfo[0].m_nSpeakerCount = 0;
                 return returnListInfo;
             }
 
