@@ -101,7 +101,7 @@ namespace Tizen.TV.NUI
         private const string moreKey = "more_key";
 
         //private means the settings key of the saved pins
-        private static readonly SystemSettingsKey pinKey = (SystemSettingsKey)10168;
+        private static readonly SystemSettingsKey pinKey = SystemSettingsKey.SYSTEM_SETTINGS_KEY_MENU_SYSTEM_CHANGE_PIN;
 
         //private means animations
         private AnimationPlayer[] selectedAniArray = null;
@@ -554,7 +554,7 @@ namespace Tizen.TV.NUI
                     timer.Start();
                 }
             }
-            TVWindow.GrabKey(Window.Instance, "XF86More", (TVKeyGrabModes)2);
+            TVWindow.GrabKey(Window.Instance, "XF86More", TVKeyGrabModes.Exclusive);
         }
 
         /// <summary>
@@ -573,7 +573,7 @@ namespace Tizen.TV.NUI
                 timer.Stop();
             }
 
-            TVWindow.UnGrabKey(Window.Instance, "XF86More", (TVKeyGrabModes)2);
+            TVWindow.UnGrabKey(Window.Instance, "XF86More", TVKeyGrabModes.Exclusive);
         }
 
         /// <summary>
@@ -606,7 +606,7 @@ namespace Tizen.TV.NUI
             if (type == DisposeTypes.Explicit)
             {
                 HideNumberPad();
-                TVWindow.UnGrabKey(Window.Instance, "XF86More", (TVKeyGrabModes)2);
+                TVWindow.UnGrabKey(Window.Instance, "XF86More", TVKeyGrabModes.Exclusive);
 
                 Window.Instance.KeyEvent -= OnKeyEventFromWindow;
 
