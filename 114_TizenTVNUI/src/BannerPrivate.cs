@@ -985,8 +985,7 @@ namespace Tizen.TV.NUI
         private void Appear(bool flagAni = true, float opacityStart = 0f, float opacityEnd = 1f, float scaleStart = 0.96f, float scaleEnd = 1f)
         {
             // Initialize at the first time on OnFocus
-            bool b = PreAppear();
-            if (!b)
+            if (!PreAppear())
             {
                 return;
             }
