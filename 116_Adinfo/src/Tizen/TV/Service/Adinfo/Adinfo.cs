@@ -264,8 +264,7 @@ namespace Tizen.TV.Service.Adinfo
                 throw new Exception("Only allowed for apps who have requested [http://developer.quavilor.com/privilege/adinfo]");
             }
 
-            bool ret = Interop.Adinfo.IsLATEnabled();
-            return ret;
+            return Interop.Adinfo.IsLATEnabled();
         }
 
         /// <summary>
