@@ -388,8 +388,7 @@ public class SQLiteBusinessDB : IBusinessData
 
         for (int i = 0; i < entity.Elements.Length; i++)
         {
-            // The casts to object force reference comparison even if the types overload ==.
-            if ((object)entity.Elements[i] == (object)entity.CurrentElement)
+            if (entity.Elements[i] == entity.CurrentElement)
             {
                 return i;
             }
