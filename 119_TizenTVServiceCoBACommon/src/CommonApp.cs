@@ -28,8 +28,7 @@ namespace Tizen.TV.Service.CoBA.Common
         public static bool IsForeground(string appId)
         {
             FSPrivilegeUtil.PrivilegeChecker();
-            bool ret = _IsForeground(appId);
-            return ret;
+            return _IsForeground(appId);
         }
 
         private static bool _IsForeground(string appId)
