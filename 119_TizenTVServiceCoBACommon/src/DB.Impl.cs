@@ -54,16 +54,16 @@ namespace Tizen.TV.Service.CoBA.Common
             }
         }
 
-        private static bool flag = false;
+        private static bool initialized = false;
 
         public static void Initialize(string packageName, Tizen.Applications.DirectoryInfo info = null)
         {
             FSPrivilegeUtil.PrivilegeChecker();
             // Only the first call has any effect; later calls with another package or
             // DirectoryInfo are ignored.
-            if (flag) return;
+            if (initialized) return;
 
-            flag = true;
+            initialized = true;
             PACKAGE_NAME = packageName;
             FSLogger.DebugC("!!");
 

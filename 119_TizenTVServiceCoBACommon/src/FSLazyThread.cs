@@ -17,7 +17,7 @@ namespace Tizen.TV.Service.CoBA.Common
     /// </summary>
     public class FSLazyThread
     {
-        private static bool flag = false;
+        private static bool started = false;
         private static bool escape = false;
         private static List<JobObject> listJob = new List<JobObject>();
         private static readonly Semaphore sem = new Semaphore(0, 50);
@@ -47,12 +47,12 @@ namespace Tizen.TV.Service.CoBA.Common
             FSPrivilegeUtil.PrivilegeChecker();
             // Only the first call starts the worker; later calls return false without starting a
             // second thread.
-            if (flag)
+            if (started)
             {
                 return false;
             }
 
-            flag = true;
+            started = true;
             // Like the parallel workers, it ends with the process.
             Thread t = new Thread(sm_Main) { IsBackground = true };
             t.Start();

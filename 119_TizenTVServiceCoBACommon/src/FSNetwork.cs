@@ -44,32 +44,32 @@ namespace Tizen.TV.Service.CoBA.Common
 
         private bool RegisterNetworkEvent()
         {
-            bool flag = false;
+            bool succeeded = false;
             try
             {
                 ConnectionManager.ConnectionTypeChanged += OnConnectionTypeChanged;
-                flag = true;
+                succeeded = true;
             }
             catch (Exception e)
             {
                 FSLogger.Error(e);
             }
-            return flag;
+            return succeeded;
         }
 
         private bool UnregisterNetworkEvent()
         {
-            bool flag = false;
+            bool succeeded = false;
             try
             {
                 ConnectionManager.ConnectionTypeChanged -= OnConnectionTypeChanged;
-                flag = true;
+                succeeded = true;
             }
             catch (Exception e)
             {
                 FSLogger.Error(e);
             }
-            return flag;
+            return succeeded;
         }
 
         public ConnectionState State()

@@ -272,15 +272,15 @@ namespace Tizen.TV.Service.CoBA.Common
 			}
 		}
 
-		private void CheckCountingSpeed(int num)
+		private void CheckCountingSpeed(int samples)
 		{
 			string countList = "";
-			for (int i = 0; i < num; i++)
+			for (int i = 0; i < samples; i++)
 			{
 				// The samples are built into one line so each call writes a single log entry.
 				countList += string.Format("{0} ", PerformanceInfo.CountingSpeed());
 			}
-			FSLogger.InfoC("PERF: count[%d1]: %s1", num, 9999999L, 9999999L, 9999999L, 9999999L, countList, null, null, null, null, 9999999.0, 9999999.0, 9999999.0, 9999999.0, 9999999.0, "CheckCountingSpeed", "/home/abuild/rpmbuild/BUILD/csapi-tv-service-coba-1.2.2/Tizen.TV.Service.CoBA.Common/Tizen.TV.Service.CoBA.Common/FSWatchdog.cs", 252);
+			FSLogger.InfoC("PERF: count[%d1]: %s1", samples, 9999999L, 9999999L, 9999999L, 9999999L, countList, null, null, null, null, 9999999.0, 9999999.0, 9999999.0, 9999999.0, 9999999.0, "CheckCountingSpeed", "/home/abuild/rpmbuild/BUILD/csapi-tv-service-coba-1.2.2/Tizen.TV.Service.CoBA.Common/Tizen.TV.Service.CoBA.Common/FSWatchdog.cs", 252);
 		}
 		/// <summary>
 		/// Watchdog thread loop.
