@@ -66,7 +66,7 @@ namespace Tizen.TV.Service.CoBA.Core
     {
       if (string.IsNullOrEmpty(str))
         return;
-      FSLogger.DebugC("before:%s1 / now:%s2", (object) this.beforeInref, (object) str);
+      FSLogger.DebugC("before:%s1 / now:%s2", this.beforeInref, str);
       // Values not listed here leave inReference unchanged.
       switch (str)
       {
@@ -93,14 +93,14 @@ namespace Tizen.TV.Service.CoBA.Core
       if (this.beforeInref == "resume" && str == "resume")
         this.inReference = "rtkey";
       this.beforeInref = str;
-      FSLogger.DebugC("KPI inReference:%s1", (object) this.inReference);
+      FSLogger.DebugC("KPI inReference:%s1", this.inReference);
     }
 
     public void SetExtraReference(string str)
     {
       if (string.IsNullOrEmpty(str))
         return;
-      FSLogger.DebugC("KPI extraReference:%s1", (object) str);
+      FSLogger.DebugC("KPI extraReference:%s1", str);
       this.extraReference = str;
     }
 
@@ -112,7 +112,7 @@ namespace Tizen.TV.Service.CoBA.Core
       KPILogger instance = Singleton<KPILogger>.GetInstance();
       if (instance == null)
         return;
-      instance = (KPILogger) null;
+      instance = null;
     }
 
     internal void SetHideReason(string reason, Component clickedComp = null)
@@ -132,10 +132,9 @@ namespace Tizen.TV.Service.CoBA.Core
 
     void IConfigStrListener.OnChange(FSConfigAdapter.StrKey key, string changedValue)
     {
-      FSConfigAdapter.StrKey strKey = key;
-      if (strKey != FSConfigAdapter.StrKey.Menu_Name)
+      if (key != FSConfigAdapter.StrKey.Menu_Name)
         return;
-      FSLogger.DebugC("%s1, %s2", (object) this.currentPage, (object) changedValue);
+      FSLogger.DebugC("%s1, %s2", this.currentPage, changedValue);
       // Only a transition into or out of the media page counts; moves between two other pages, or
       // repeats of the same page, send nothing.
       if (this.currentPage == "d/media.category" && changedValue != "d/media.category")
@@ -153,7 +152,7 @@ namespace Tizen.TV.Service.CoBA.Core
       // Impression rows are sent here only when UG is not supported; the send runs on a worker
       // thread so the hide path is not held up.
       if (!Singleton<ContentKPIManager>.GetInstance().IsUGSupported())
-        FSParallelThread.Task((WorkerTask) (o =>
+        FSParallelThread.Task(o =>
         {
           try
           {
@@ -163,11 +162,11 @@ namespace Tizen.TV.Service.CoBA.Core
           {
             FSLogger.Exception(ex);
           }
-          return (object) null;
-        }), (object) null, false, 5000);
+          return null;
+        }, null, false, 5000);
       // The hide event is queued through the event manager rather than sent inline; it reads
       // hideReason and selectedComp, which SetHideReason may have set just before.
-      FSEventManager.Send<FSEventManager.Object>((FSEventManager.FunctionCallback<FSEventManager.Object>) (o => this.SendHideKPIEvent("d/media.category")), (FSEventManager.Object) null, FSEventManager.Priority.IGNORE_NOW, nameof (HideMedia));
+      FSEventManager.Send<FSEventManager.Object>(o => this.SendHideKPIEvent("d/media.category"), null, FSEventManager.Priority.IGNORE_NOW, nameof (HideMedia));
     }
 
     void IAdditionalConfigStrListener.OnChange(string key, string changedValue)
@@ -179,7 +178,7 @@ namespace Tizen.TV.Service.CoBA.Core
 
     void OnBPIListener.OnBPIEvent(BPIEvent e)
     {
-      FSLogger.DebugC("[Event Received] %s1", (object) FSLogger.GetEnumName((Enum) e));
+      FSLogger.DebugC("[Event Received] %s1", FSLogger.GetEnumName((Enum) e));
       string str = "";
       switch (e)
       {
@@ -197,7 +196,7 @@ namespace Tizen.TV.Service.CoBA.Core
           this.barReference = str;
           // A data reset records the current page as the bar reference and forgets the selected
           // category.
-          this.selectedCategoryComp = (Component) null;
+          this.selectedCategoryComp = null;
           break;
         case BPIEvent.MAIN_CATEGORY_SHOW:
           this.SendHideSideBarEvent();
@@ -213,9 +212,9 @@ namespace Tizen.TV.Service.CoBA.Core
     {
       if (!this.IsKPISupport)
         return;
-      bool flag = Singleton<Disclaimer>.GetInstance().IsDisclaimerAgreeDefault();
-      FSLogger.DebugC("agreed : %s1", flag ? (object) "T" : (object) "F");
-      if (!flag)
+      bool agreed = Singleton<Disclaimer>.GetInstance().IsDisclaimerAgreeDefault();
+      FSLogger.DebugC("agreed : %s1", agreed ? "T" : "F");
+      if (!agreed)
       {
         FSLogger.DebugC("KPI block duo to not agreed.");
       }
@@ -228,12 +227,12 @@ namespace Tizen.TV.Service.CoBA.Core
         }
         else
         {
-          FSLogger.DebugC("%s1, %s2 KPILogger Send", (object) serviceName, (object) FSLogger.GetEnumName((Enum) data.TcName));
-          string str2;
+          FSLogger.DebugC("%s1, %s2 KPILogger Send", serviceName, FSLogger.GetEnumName((Enum) data.TcName));
+          string entryPoint;
           // InReference is always overwritten from the entry-point config here, so the value built
           // by SetInReference is not what gets sent.
-          FSConfigAdapter.GetInstance().GetConfigStr("memory/eden/home_entrypoint", out str2);
-          data.InReference = str2;
+          FSConfigAdapter.GetInstance().GetConfigStr("memory/eden/home_entrypoint", out entryPoint);
+          data.InReference = entryPoint;
           data.ExtraReference = this.extraReference;
           data.ugTargetGruop = this.targetGroup;
           string eventName;
@@ -262,35 +261,35 @@ namespace Tizen.TV.Service.CoBA.Core
 
     private void SendEvent(string eventName, string category, string desc, string serviceName = null)
     {
-      FSParallelThread.Task((WorkerTask) (o =>
+      FSParallelThread.Task(o =>
       {
-        FSLogger.DebugC("SendEvent %s1 Run", (object) eventName);
+        FSLogger.DebugC("SendEvent %s1 Run", eventName);
         try
         {
           // A missing service name falls back to the year-prefixed smarthub name.
           if (string.IsNullOrEmpty(serviceName))
             serviceName = KPILogger.SERVICE_NAME;
-          FSLogger.DebugC("serviceName:%s1 / eventName:%s2 / category:%s3", (object) serviceName, (object) eventName, (object) category);
-          FSLogger.DebugC("desc:%s1", (object) desc);
+          FSLogger.DebugC("serviceName:%s1 / eventName:%s2 / category:%s3", serviceName, eventName, category);
+          FSLogger.DebugC("desc:%s1", desc);
           Tizen.TV.Logger.Logger.AddEventLogSync(serviceName, eventName, category, desc);
         }
         catch (LoggerException ex)
         {
-          FSLogger.DebugC("MESSAGE %s1", (object) ex.Message);
+          FSLogger.DebugC("MESSAGE %s1", ex.Message);
         }
         catch (Exception ex)
         {
           FSLogger.Exception(ex);
         }
-        return (object) null;
-      }), (object) null, false, 5000);
+        return null;
+      }, null, false, 5000);
     }
 
     private void SendShowKPIEvent()
     {
       if (FSSystemProperty.IsSidebarMode)
         return;
-      FSParallelThread.Task((WorkerTask) (o =>
+      FSParallelThread.Task(o =>
       {
         try
         {
@@ -301,7 +300,7 @@ namespace Tizen.TV.Service.CoBA.Core
             // Rechecked on the worker thread because the page may have changed since the task was
             // queued.
             if (str != "d/media.category")
-              return (object) null;
+              return null;
             this.lastShowTime = DateTime.Now;
             KPIManager.SendShowMedia();
           }
@@ -310,8 +309,8 @@ namespace Tizen.TV.Service.CoBA.Core
         {
           FSLogger.Exception(ex);
         }
-        return (object) null;
-      }), (object) null, false, 5000);
+        return null;
+      }, null, false, 5000);
     }
 
     private void SendImpressionEvent()
@@ -323,36 +322,36 @@ namespace Tizen.TV.Service.CoBA.Core
           return;
         foreach (KeyValuePair<string, ContentKPIManager.SendData> keyValuePair in impressionData)
         {
-          FSLogger.DebugC("%s1 %s2 %s3 %s4 %s5", (object) keyValuePair.Key, (object) keyValuePair.Value.groupPos, (object) keyValuePair.Value.groupTitle, (object) keyValuePair.Value.contentPos, (object) keyValuePair.Value.contentTitles);
-          KPIData data1 = new KPIData();
-          data1.TcName = KPIData.TcNameType.CONTENT_IMPRESSION_HOME;
-          data1.GroupTitle = keyValuePair.Value.groupTitle;
-          data1.GroupPos = keyValuePair.Value.groupPos;
-          data1.ContentPos = keyValuePair.Value.contentPos;
+          FSLogger.DebugC("%s1 %s2 %s3 %s4 %s5", keyValuePair.Key, keyValuePair.Value.groupPos, keyValuePair.Value.groupTitle, keyValuePair.Value.contentPos, keyValuePair.Value.contentTitles);
+          KPIData contentData = new KPIData();
+          contentData.TcName = KPIData.TcNameType.CONTENT_IMPRESSION_HOME;
+          contentData.GroupTitle = keyValuePair.Value.groupTitle;
+          contentData.GroupPos = keyValuePair.Value.groupPos;
+          contentData.ContentPos = keyValuePair.Value.contentPos;
           // Cuts off the trailing "|" separator and anything after it, e.g. "1|2|3|" becomes
           // "1|2|3".
-          int num5 = data1.ContentPos.LastIndexOf('|');
-          if (num5 != -1)
-            data1.ContentPos = data1.ContentPos.Substring(0, num5);
+          int contentPosEnd = contentData.ContentPos.LastIndexOf('|');
+          if (contentPosEnd != -1)
+            contentData.ContentPos = contentData.ContentPos.Substring(0, contentPosEnd);
           // The same KPIData object is reused for the next event, so fields set for the first send
           // stay set for the second.
-          this.Send(data1);
-          data1.TcName = KPIData.TcNameType.VW_CONTENT_IMPRESSION_HOME;
-          data1.ContentTitles = keyValuePair.Value.contentTitles;
-          int num6 = data1.ContentTitles.LastIndexOf('|');
-          if (num6 != -1)
-            data1.ContentTitles = data1.ContentTitles.Substring(0, num6);
+          this.Send(contentData);
+          contentData.TcName = KPIData.TcNameType.VW_CONTENT_IMPRESSION_HOME;
+          contentData.ContentTitles = keyValuePair.Value.contentTitles;
+          int contentTitlesEnd = contentData.ContentTitles.LastIndexOf('|');
+          if (contentTitlesEnd != -1)
+            contentData.ContentTitles = contentData.ContentTitles.Substring(0, contentTitlesEnd);
           // Titles are capped at 50 characters after the trailing separator is removed.
-          int length = data1.ContentTitles.Length > 50 ? 50 : data1.ContentTitles.Length;
-          data1.ContentTitles = data1.ContentTitles.Substring(0, length);
-          this.Send(data1);
-          KPIData data3 = new KPIData();
-          data3.TcName = KPIData.TcNameType.GROUP_IMPRESSION_HOME;
+          int length = contentData.ContentTitles.Length > 50 ? 50 : contentData.ContentTitles.Length;
+          contentData.ContentTitles = contentData.ContentTitles.Substring(0, length);
+          this.Send(contentData);
+          KPIData groupData = new KPIData();
+          groupData.TcName = KPIData.TcNameType.GROUP_IMPRESSION_HOME;
           // The fields start unset on a new KPIData, so += here yields just the row's title and
           // position.
-          data3.GroupTitle += keyValuePair.Value.groupTitle;
-          data3.GroupPos += keyValuePair.Value.groupPos;
-          this.Send(data3);
+          groupData.GroupTitle += keyValuePair.Value.groupTitle;
+          groupData.GroupPos += keyValuePair.Value.groupPos;
+          this.Send(groupData);
         }
       }
       catch (Exception ex)
@@ -374,7 +373,7 @@ namespace Tizen.TV.Service.CoBA.Core
         if (fsPowerManager.PowerState() == FSPowerManager.State.INSTANT_OFF)
         {
           this.hideReason = "Instant off";
-          this.selectedComp = (Component) null;
+          this.selectedComp = null;
         }
         if (this.hideReason == null)
           FSLogger.DebugC("hideReason null");
@@ -384,11 +383,11 @@ namespace Tizen.TV.Service.CoBA.Core
           return;
         // A show time earlier than productYear is treated as an unset or bad clock, so the
         // duration is reported as 0 instead of a huge value.
-        double num = this.lastShowTime.Year >= KPILogger.productYear ? DateTime.Now.Subtract(this.lastShowTime).TotalSeconds : 0.0;
-        FSLogger.DebugC("F/S is HIDE (reason %s1, duration launcher %f1", (object) this.hideReason, (object) num);
-        KPIManager.SendHideMedia((int) num, this.hideReason, this.selectedComp);
+        double duration = this.lastShowTime.Year >= KPILogger.productYear ? DateTime.Now.Subtract(this.lastShowTime).TotalSeconds : 0.0;
+        FSLogger.DebugC("F/S is HIDE (reason %s1, duration launcher %f1", this.hideReason, duration);
+        KPIManager.SendHideMedia((int) duration, this.hideReason, this.selectedComp);
         this.hideReason = "External";
-        this.selectedComp = (Component) null;
+        this.selectedComp = null;
         PreviewManager.GetInstance().ClearMemory();
       }
     }
@@ -397,7 +396,7 @@ namespace Tizen.TV.Service.CoBA.Core
     {
       if (!FSSystemProperty.IsSidebarMode)
         return;
-      FSParallelThread.Task((WorkerTask) (o =>
+      FSParallelThread.Task(o =>
       {
         try
         {
@@ -407,15 +406,15 @@ namespace Tizen.TV.Service.CoBA.Core
             // Reset after sending so a later bar hide with no reason set is reported as
             // "External".
             this.barHideReason = "External";
-            this.selectedCategoryComp = (Component) null;
+            this.selectedCategoryComp = null;
           }
         }
         catch (Exception ex)
         {
           FSLogger.Exception(ex);
         }
-        return (object) null;
-      }), (object) null, false, 5000);
+        return null;
+      }, null, false, 5000);
     }
 
     /// <summary>
