@@ -98,7 +98,7 @@ namespace Tizen.TV.Service.CoBA.Core
 
         public void OnAppControlReceived(AppControlEventArgs e)
         {
-            FSLogger.DebugC("OnAppControlReceive: %s1,%s2", 9999999L, 9999999L, 9999999L, 9999999L, 9999999L, e.CallerAppId, ((object)e).ToString(), null, null, null, 9999999.0, 9999999.0, 9999999.0, 9999999.0, 9999999.0, "OnAppControlReceived", "/home/abuild/rpmbuild/BUILD/csapi-tv-service-coba-1.2.2/Tizen.TV.Service.CoBA.Core/Tizen.TV.Service.CoBA.Core/CoBA/CoBAMain.cs", 107);
+            FSLogger.DebugC("OnAppControlReceive: %s1,%s2", 9999999L, 9999999L, 9999999L, 9999999L, 9999999L, e.CallerAppId, e.ToString(), null, null, null, 9999999.0, 9999999.0, 9999999.0, 9999999.0, 9999999.0, "OnAppControlReceived", "/home/abuild/rpmbuild/BUILD/csapi-tv-service-coba-1.2.2/Tizen.TV.Service.CoBA.Core/Tizen.TV.Service.CoBA.Core/CoBA/CoBAMain.cs", 107);
             bool iconUpdated = false;
             bool addToHome = false;
             bool tncShow = false;

@@ -294,7 +294,7 @@ namespace Tizen.TV.Service.CoBA.Core
         {
             // The object casts force reference comparison, so any == overload on the type is not
             // used.
-            return m_control?.listComponent?.Find((Component item) => (object)item == (object)comp);
+            return m_control?.listComponent?.Find((Component item) => item == comp);
         }
 
         public Component Child(string id)
@@ -333,7 +333,7 @@ namespace Tizen.TV.Service.CoBA.Core
             {
                 foreach (Component listComp in m_control.listComponent)
                 {
-                    if ((object)listComp == (object)comp)
+                    if (listComp == comp)
                     {
                         return position;
                     }
@@ -1046,7 +1046,7 @@ namespace Tizen.TV.Service.CoBA.Core
                     foreach (var o in c.m_control.listComponent)
                     {
                         FSLogger.DebugC("    COMP ID:%s1", 9999999L, 9999999L, 9999999L, 9999999L, 9999999L, o.ID);
-                        if ((object)o == (object)this)
+                        if (o == this)
                         {
                             find = 1;
                         }

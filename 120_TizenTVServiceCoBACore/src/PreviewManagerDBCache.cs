@@ -255,7 +255,7 @@ namespace Tizen.TV.Service.CoBA.Core
           string[] keys = { key };
           foreach (string str in keys)
           {
-            string iValue = (string)obj.Value<string>(str);
+            string iValue = obj.Value<string>(str);
             DebugC("PARSING: %s1  by id:%s2, key:%s3, data:%s4", str, id, key, iValue);
             // An empty string counts as not found, so value is left unchanged and false is
             // returned.
