@@ -185,7 +185,7 @@ namespace Tizen.TV.Service.CoBA.Core
 
         private class IconResult : FSFileDownloader.FSResult
         {
-            private int flag = 0;
+            private int resultCount = 0;
             string storeId = "";
             string focused = "";
             string unfocused = "";
@@ -200,9 +200,9 @@ namespace Tizen.TV.Service.CoBA.Core
             /// </summary>
             public override void OnFSResult(FSDLResult result, FSDownloadManager.FSUrl url)
             {
-                flag++;
+                resultCount++;
                 FSLogger.DebugC("OnFSResult %s1, %s2, %s3, %d1", url.srcUrl, url.fullfilename,
-                    FSLogger.GetEnumName(result), flag);
+                    FSLogger.GetEnumName(result), resultCount);
                 if (url.fullfilename.Contains("104X104.png") || url.fullfilename.Contains("208X208.png"))
                 {
                     unfocused = url.fullfilename;
@@ -211,7 +211,7 @@ namespace Tizen.TV.Service.CoBA.Core
                 {
                     focused = url.fullfilename;
                 }
-                if (flag == 2)
+                if (resultCount == 2)
                 {
                     FSEventManager.Send<FSEventManager.Object>(obj =>
                     {

@@ -22,7 +22,7 @@ namespace Tizen.TV.Service.CoBA.Core
         private class RestoreIconResult : FSFileDownloader.FSResult
         {
 
-            private int flag = 0;
+            private int resultCount = 0;
             private string storeId = "";
             private IUpdateIcon updater = null;
 
@@ -34,12 +34,12 @@ namespace Tizen.TV.Service.CoBA.Core
             }
             public override void OnFSResult(FSDLResult result, FSDownloadManager.FSUrl url)
             {
-                flag++;
-                FSLogger.Debug("OnFSResult {0}, {1}, {2}, {3}", url.srcUrl, url.fullfilename, FSLogger.GetEnumName(result), flag);
+                resultCount++;
+                FSLogger.Debug("OnFSResult {0}, {1}, {2}, {3}", url.srcUrl, url.fullfilename, FSLogger.GetEnumName(result), resultCount);
                 // The tile is refreshed only on the third callback, because DownloadIcon builds
                 // three Icon slots sharing this one result object; the count covers every outcome
                 // reported, not only successes.
-                if (flag == 3)
+                if (resultCount == 3)
                 {
                     // Reads the paths from the shared static IconDic, so the entry for storeId
                     // must already be present when the third callback arrives.

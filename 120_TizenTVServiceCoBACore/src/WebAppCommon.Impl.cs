@@ -408,19 +408,19 @@ namespace Tizen.TV.Service.CoBA.Core
 
                 foreach (string k in keys)
                 {
-                    bool flag = false;
+                    bool fetch = false;
                     lock (autolock)
                     {
                         // An entry already filled by GetInstalledApp is not fetched again. Failed
                         // lookups are not stored, so GetInstalledApp tries them again later.
                         if(!dicAppInfo.ContainsKey(k))
                         {
-                            flag = true;
+                            fetch = true;
                         }
                     }
 
                     ApplicationInfo app = null;
-                    if (flag)
+                    if (fetch)
                     {
                         try
                         {
@@ -487,13 +487,13 @@ namespace Tizen.TV.Service.CoBA.Core
             {
                 public IChangedWebAppListener listener;
                 public string storeId;
-                public bool flag;
+                public bool isExist;
 
-                public AppObj(IChangedWebAppListener listener, string storeId, bool flag)
+                public AppObj(IChangedWebAppListener listener, string storeId, bool isExist)
                 {
                     this.listener = listener;
                     this.storeId = storeId;
-                    this.flag = flag;
+                    this.isExist = isExist;
                 }
             }
             #endregion Method implement
@@ -552,8 +552,8 @@ namespace Tizen.TV.Service.CoBA.Core
                     string storeId = item.Key;
                     // The existence check is made per store id. This method only passes it into
                     // AppObj, and the callback carries no arguments.
-                    bool flag = FSWebApp.CheckExistApp(storeId);
-                    FSLogger.DebugC("============> isExist:%s1", flag ? "T" : "F");
+                    bool isExist = FSWebApp.CheckExistApp(storeId);
+                    FSLogger.DebugC("============> isExist:%s1", isExist ? "T" : "F");
 
                     foreach (WeakReference<IChangedWebAppListener> item2 in item.Value.listHandler)
                     {
@@ -562,7 +562,7 @@ namespace Tizen.TV.Service.CoBA.Core
                         if (notice != null)
                         {
                             noticeList.Add(
-                                new AppObj(notice, storeId, flag)
+                                new AppObj(notice, storeId, isExist)
                             );
                         }
                     }
@@ -674,8 +674,8 @@ namespace Tizen.TV.Service.CoBA.Core
                     if (!flagUSBApp)
                         continue;
 
-                    bool flag = FSWebApp.CheckExistApp(storeId);
-                    FSLogger.InfoC("%s1============> isExist:%s2", storeId, flag ? "T" : "F");
+                    bool isExist = FSWebApp.CheckExistApp(storeId);
+                    FSLogger.InfoC("%s1============> isExist:%s2", storeId, isExist ? "T" : "F");
 
                     foreach (WeakReference<IChangedWebAppListener> item2 in item.Value.listHandler)
                     {
@@ -684,7 +684,7 @@ namespace Tizen.TV.Service.CoBA.Core
                         if (notice != null)
                         {
                             noticeList.Add(
-                                new AppObj(notice, storeId, flag)
+                                new AppObj(notice, storeId, isExist)
                             );
                         }
                     }
@@ -692,7 +692,7 @@ namespace Tizen.TV.Service.CoBA.Core
 
                 foreach (AppObj item in noticeList)
                 {
-                    item.listener.OnChangedUSBApp(item.storeId, item.flag);
+                    item.listener.OnChangedUSBApp(item.storeId, item.isExist);
                 }
             }
 
@@ -716,20 +716,20 @@ namespace Tizen.TV.Service.CoBA.Core
                             { 
                                 string storeId = item.Key;
 
-                                bool flag = false;
-                                flag = FSWebApp.IsLocked(storeId);
+                                bool isLocked = false;
+                                isLocked = FSWebApp.IsLocked(storeId);
 
                                 FSLogger.DebugC("storeId:%s1, flag:%s2 / item.Value.islocked:%s3",
                                     storeId,
-                                    flag ? "T" : "F",
+                                    isLocked ? "T" : "F",
                                     item.Value.islocked ? "T" : "F"
                                 );
 
                                 // 상태가 바뀐 것이 없으면 그냥 무시.
-                                if (item.Value.islocked == flag)
+                                if (item.Value.islocked == isLocked)
                                     continue;
 
-                                item.Value.islocked = flag;
+                                item.Value.islocked = isLocked;
                                 
                                 foreach (WeakReference<IChangedWebAppListener> item2 in item.Value.listHandler)
                                 {
@@ -738,11 +738,11 @@ namespace Tizen.TV.Service.CoBA.Core
                                     if (listener != null)
                                     {
                                         // The callback is queued through FSEventManager. storeId
-                                        // and flag are loop locals, so each queued callback keeps
+                                        // and isLocked are loop locals, so each queued callback keeps
                                         // its own values.
                                         FSEventManager.Send(delegate (FSEventManager.Object obj)
                                         {
-                                            listener.OnChangedLockApp(storeId, flag);
+                                            listener.OnChangedLockApp(storeId, isLocked);
                                         },
                                         null,
                                         FSEventManager.Priority.High);
