@@ -668,7 +668,7 @@ namespace Tizen.TV.Service.CoBA.Core.Manager
                         }
                     }, null, TIMEOUT_MSEC);
 
-                    if (ret != 1)
+                    if (ret != TryReturn.TVS_TRY_OK)
                     {
                         FSLogger.ErrorC($"[{FSLogger.GetEnumName(interestSource.Type)}] Cannot get current source type from GetCurrentSourceInfo!!! result : {ret}");
                         return false;

@@ -337,7 +337,7 @@ namespace Tizen.TV.Service.CoBA.Core.Manager
                         }
                     }, null);
 
-                    if (ret != 1)
+                    if (ret != Tizen.TV.Broadcast.TVService.Types.TryReturn.TVS_TRY_OK)
                     {
                         this.ERROR("[checking source: {0}] GetCurrentSourceInfo failed.  result : {1}", source.GetEnumName(), ret);
                     }

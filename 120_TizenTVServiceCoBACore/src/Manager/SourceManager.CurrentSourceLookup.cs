@@ -379,7 +379,7 @@ namespace Tizen.TV.Service.CoBA.Core.Manager
                     // For broadcast sources, _GetCurrentSource is asked again and must return 1.
                     // Any other result falls back to previousSourceID. The refreshed source is not
                     // used after this point.
-                    if ((result = _GetCurrentSource(out source)) != 1)
+                    if ((result = _GetCurrentSource(out source)) != TryReturn.TVS_TRY_OK)
                     {
                         FSLogger.Error("Faield to get current source type from GetCurrentSourceInfo!!!");
                         sourceID = previousSourceID;
