@@ -41,9 +41,9 @@ namespace Tizen.TV.Service.CoBA.Core
       {
         if (!this.IsKPISupport)
           return;
-        BPIFactory.GetInstance().RegisterEvent((OnBPIListener) this);
-        FSConfigAdapter.GetInstance().RegisterConfigStrChanged(FSConfigAdapter.StrKey.Menu_Name, (IConfigStrListener) this);
-        FSConfigAdapter.GetInstance().RegisterConfigStrChanged(KPILogger.ugVconf, (IAdditionalConfigStrListener) this);
+        BPIFactory.GetInstance().RegisterEvent(this);
+        FSConfigAdapter.GetInstance().RegisterConfigStrChanged(FSConfigAdapter.StrKey.Menu_Name, this);
+        FSConfigAdapter.GetInstance().RegisterConfigStrChanged(KPILogger.ugVconf, this);
         // An empty or missing value is replaced by the literal "null" so the target group field is
         // never empty.
         FSConfigAdapter.GetInstance().GetConfigStr(KPILogger.ugVconf, out this.targetGroup);
@@ -57,9 +57,9 @@ namespace Tizen.TV.Service.CoBA.Core
     {
       if (!this.IsKPISupport)
         return;
-      BPIFactory.GetInstance().UnregisterEvent((OnBPIListener) this);
-      FSConfigAdapter.GetInstance().UnregisterConfigStrChanged(FSConfigAdapter.StrKey.Menu_Name, (IConfigStrListener) this);
-      FSConfigAdapter.GetInstance().UnregisterConfigStrChanged(KPILogger.ugVconf, (IAdditionalConfigStrListener) this);
+      BPIFactory.GetInstance().UnregisterEvent(this);
+      FSConfigAdapter.GetInstance().UnregisterConfigStrChanged(FSConfigAdapter.StrKey.Menu_Name, this);
+      FSConfigAdapter.GetInstance().UnregisterConfigStrChanged(KPILogger.ugVconf, this);
     }
 
     public void SetInReference(string str)
@@ -178,7 +178,7 @@ namespace Tizen.TV.Service.CoBA.Core
 
     void OnBPIListener.OnBPIEvent(BPIEvent e)
     {
-      FSLogger.DebugC("[Event Received] %s1", FSLogger.GetEnumName((Enum) e));
+      FSLogger.DebugC("[Event Received] %s1", FSLogger.GetEnumName(e));
       string str = "";
       switch (e)
       {
@@ -227,7 +227,7 @@ namespace Tizen.TV.Service.CoBA.Core
         }
         else
         {
-          FSLogger.DebugC("%s1, %s2 KPILogger Send", serviceName, FSLogger.GetEnumName((Enum) data.TcName));
+          FSLogger.DebugC("%s1, %s2 KPILogger Send", serviceName, FSLogger.GetEnumName(data.TcName));
           string entryPoint;
           // InReference is always overwritten from the entry-point config here, so the value built
           // by SetInReference is not what gets sent.
