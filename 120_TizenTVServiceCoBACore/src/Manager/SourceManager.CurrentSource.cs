@@ -459,7 +459,7 @@ namespace Tizen.TV.Service.CoBA.Core.Manager
                     {
                         if (((object[])context.param)[0] is CurrentSourceEvent handler)
                         {
-                            handler((object)context.userdata, ((object[])context.param)[1] as CurrentSourceEventArgs);
+                            handler(context.userdata, ((object[])context.param)[1] as CurrentSourceEventArgs);
                         }
                     }, new FSEventManager.Object(this, new object[] { eventHandler, e }), FSEventManager.Priority.Normal);
                 }
