@@ -251,8 +251,7 @@ namespace Tizen.TV.Service.CoBA.Core
                 FSLogger.ErrorC("Invalid Parent : %s1", parent.ID);
                 return null;
             }
-            var comp = Singleton<ComponentManager>.GetInstance().Instance(id, parent);
-            return comp;
+            return Singleton<ComponentManager>.GetInstance().Instance(id, parent);
         }
 
 

@@ -717,8 +717,7 @@ namespace Tizen.TV.Service.CoBA.Core
                     perfJson.id = ID;
                     perfJson.title = entryTitle != null ? entryTitle.ToString() : null;
 
-                    string jsonString = Newtonsoft.Json.JsonConvert.SerializeObject(perfJson);
-                    return jsonString;
+                    return Newtonsoft.Json.JsonConvert.SerializeObject(perfJson);
                 }
             }
             catch (Exception e)
