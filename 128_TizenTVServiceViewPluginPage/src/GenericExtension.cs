@@ -14,17 +14,17 @@ namespace Tizen.TV.Service.ViewPlugin.Page
         /// </summary>
         private static int FindCommonLengthImpl<T>(this IReadOnlyList<T> self, IReadOnlyList<T> that, Func<T, T, bool> equals, Func<IReadOnlyList<T>, int, T> listAccessor)
         {
-            int num = Math.Min(self.Count, that.Count);
-            for (int i = 0; i < num; i++)
+            int length = Math.Min(self.Count, that.Count);
+            for (int i = 0; i < length; i++)
             {
-                T t = listAccessor(self, i);
-                T arg = listAccessor(that, i);
-                if (!equals(t, arg))
+                T selfItem = listAccessor(self, i);
+                T thatItem = listAccessor(that, i);
+                if (!equals(selfItem, thatItem))
                 {
                     return i;
                 }
             }
-            return num;
+            return length;
         }
 
 
@@ -63,11 +63,11 @@ namespace Tizen.TV.Service.ViewPlugin.Page
 
         internal static LinkedListNode<T> Find<T>(this LinkedList<T> list, Predicate<T> predicate)
         {
-            for (LinkedListNode<T> linkedListNode = list.First; linkedListNode != null; linkedListNode = linkedListNode.Next)
+            for (LinkedListNode<T> node = list.First; node != null; node = node.Next)
             {
-                if (predicate(linkedListNode.Value))
+                if (predicate(node.Value))
                 {
-                    return linkedListNode;
+                    return node;
                 }
             }
             return null;
@@ -87,14 +87,14 @@ namespace Tizen.TV.Service.ViewPlugin.Page
             while (next != parent && next != null)
             {
                 // A view without a View parent contributes 0 for the origin term.
-                int num = (int)((next.GetParent() as View)?.SizeWidth * next.ParentOrigin.X).GetValueOrDefault();
-                int num2 = (int)((next.GetParent() as View)?.SizeHeight * next.ParentOrigin.Y).GetValueOrDefault();
-                int num3 = next.PositionUsesPivotPoint ? ((int)((float)next.PivotPoint.X * next.SizeWidth)) : 0;
-                int num4 = next.PositionUsesPivotPoint ? ((int)((float)next.PivotPoint.Y * next.SizeHeight)) : 0;
-                int num5 = num + next.Position2D.X - num3;
-                int num6 = num2 + next.Position2D.Y - num4;
-                x += num5;
-                y += num6;
+                int originX = (int)((next.GetParent() as View)?.SizeWidth * next.ParentOrigin.X).GetValueOrDefault();
+                int originY = (int)((next.GetParent() as View)?.SizeHeight * next.ParentOrigin.Y).GetValueOrDefault();
+                int pivotX = next.PositionUsesPivotPoint ? ((int)(next.PivotPoint.X * next.SizeWidth)) : 0;
+                int pivotY = next.PositionUsesPivotPoint ? ((int)(next.PivotPoint.Y * next.SizeHeight)) : 0;
+                int offsetX = originX + next.Position2D.X - pivotX;
+                int offsetY = originY + next.Position2D.Y - pivotY;
+                x += offsetX;
+                y += offsetY;
                 next = next.GetParent() as View;
             }
             return new Position2D(x, y);
@@ -107,14 +107,14 @@ namespace Tizen.TV.Service.ViewPlugin.Page
             FluxView next = self;
             while (next != parent && next != null)
             {
-                int num = (int)((next.GetParent() as FluxView)?.UnitSizeWidth * next.ParentOrigin.X).GetValueOrDefault();
-                int num2 = (int)((next.GetParent() as FluxView)?.UnitSizeHeight * next.ParentOrigin.Y).GetValueOrDefault();
-                int num3 = next.PositionUsesPivotPoint ? ((int)((float)next.PivotPoint.X * next.UnitSizeWidth)) : 0;
-                int num4 = next.PositionUsesPivotPoint ? ((int)((float)next.PivotPoint.Y * next.UnitSizeHeight)) : 0;
-                int num5 = num + next.UnitPositionX - num3;
-                int num6 = num2 + next.UnitPositionY - num4;
-                x += num5;
-                y += num6;
+                int originX = (int)((next.GetParent() as FluxView)?.UnitSizeWidth * next.ParentOrigin.X).GetValueOrDefault();
+                int originY = (int)((next.GetParent() as FluxView)?.UnitSizeHeight * next.ParentOrigin.Y).GetValueOrDefault();
+                int pivotX = next.PositionUsesPivotPoint ? ((int)(next.PivotPoint.X * next.UnitSizeWidth)) : 0;
+                int pivotY = next.PositionUsesPivotPoint ? ((int)(next.PivotPoint.Y * next.UnitSizeHeight)) : 0;
+                int offsetX = originX + next.UnitPositionX - pivotX;
+                int offsetY = originY + next.UnitPositionY - pivotY;
+                x += offsetX;
+                y += offsetY;
                 next = next.GetParent() as FluxView;
             }
             return new UnitPosition(x, y);
@@ -134,11 +134,11 @@ namespace Tizen.TV.Service.ViewPlugin.Page
                 {
                     // GetRelatePosition sums pixel positions, so the value is converted to units
                     // before being compared with unit sizes.
-                    int num = DisplayMetrics.Instance.PixelToUnit((int)relatePosition.Y);
-                    int num2 = num + self.UnitSizeHeight;
+                    int top = DisplayMetrics.Instance.PixelToUnit((int)relatePosition.Y);
+                    int bottom = top + self.UnitSizeHeight;
                     relatePosition.Dispose();
                     relatePosition = null;
-                    if (num2 >= 0 && num <= screen.UnitSizeHeight)
+                    if (bottom >= 0 && top <= screen.UnitSizeHeight)
                     {
                         return true;
                     }
