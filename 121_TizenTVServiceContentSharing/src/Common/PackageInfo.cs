@@ -15,7 +15,7 @@ namespace Tizen.TV.Service.ContentSharing.Common
       public static string DataPath { get; private set; } = null;
       public static string ShareDataPath { get; private set; } = null;
       public static string TempShareDataPath { get; private set; } = null;
-      private static bool flag = false;
+      private static bool initialized = false;
 
       /// <summary>
       /// Runs only once per process; later calls return at once, even with a different package
@@ -25,9 +25,9 @@ namespace Tizen.TV.Service.ContentSharing.Common
 void
 Initialize(string packageName)
       {
-        if (flag) return;
+        if (initialized) return;
 
-        flag = true;
+        initialized = true;
 
         PackageName = packageName;
 

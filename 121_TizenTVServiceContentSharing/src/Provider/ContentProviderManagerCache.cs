@@ -153,9 +153,9 @@ namespace Tizen.TV.Service.ContentSharing.Provider
         
         public bool IsEmpty()
         {
-            bool flag = dic == null || dic?.Count == 0;
-            FSLogger.Info(string.Format("[CoSS] IsEmpty:{0}", flag));
-            return flag;
+            bool isEmpty = dic == null || dic?.Count == 0;
+            FSLogger.Info(string.Format("[CoSS] IsEmpty:{0}", isEmpty));
+            return isEmpty;
         }
     }
 }
