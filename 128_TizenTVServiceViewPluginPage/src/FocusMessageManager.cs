@@ -156,14 +156,14 @@ namespace Tizen.TV.Service.ViewPlugin.Page
         {
             if (e.Message.TryGetItem("message", out string message))
             {
-                e.Message.TryGetItem("param", out string item2);
+                e.Message.TryGetItem("param", out string param);
                 e.Message.TryGetItem("syncCount", out string syncCountStr);
 
                 if( e.Remote == null) {
-                    FSLogger.DebugC("[%d1][%s1] [e.Remote is null -->] %s2 : %s3", d1: LastFocusToAppCount, s1: syncCountStr, s2: message, s3: item2);
+                    FSLogger.DebugC("[%d1][%s1] [e.Remote is null -->] %s2 : %s3", d1: LastFocusToAppCount, s1: syncCountStr, s2: message, s3: param);
                 }
                 else {
-                    FSLogger.DebugC("[%d1][%s1] [%s2 -->] %s3 : %s4", d1: LastFocusToAppCount, s1: syncCountStr, s2: e.Remote.AppId, s3: message, s4: item2);
+                    FSLogger.DebugC("[%d1][%s1] [%s2 -->] %s3 : %s4", d1: LastFocusToAppCount, s1: syncCountStr, s2: e.Remote.AppId, s3: message, s4: param);
                 }
 
                 // A FocusToApp without a parsable syncCount is not filtered and is always passed
@@ -183,7 +183,7 @@ namespace Tizen.TV.Service.ViewPlugin.Page
                 {
                     Message = message,
                     ApplicationId = e.Remote?.AppId,
-                    Param = item2
+                    Param = param
                 };
 
                 FocusMessageEvent?.Invoke(this, focuseMessageEventArgs);
