@@ -136,18 +136,18 @@ namespace SmartView
 			{
 				return;
 			}
-			bool flag = false;
+			bool added = false;
 			lock (services) {
 				if (!services.Contains(service))
 				{
 					services.Add(service);
-					flag = true;
+					added = true;
 				}
 			}
 
 			// Listener is called outside the lock and only for a newly added service, so a
 			// repeated report of the same service does not call OnFound again.
-			if (flag && SearchListener != null)
+			if (added && SearchListener != null)
 			{
 				Log.Fatal(LogTag, $"on found call for {service.Uri}");
 				SearchListener.OnFound(service);
@@ -268,17 +268,17 @@ namespace SmartView
 			{
 				return;
 			}
-			bool flag = false;
+			bool added = false;
 			lock (TVListOnlyBle)
 			{
 				if (!TVListOnlyBle.Contains(nameOfTV))
 				{
 					TVListOnlyBle.Add(nameOfTV);
-					flag = true;
+					added = true;
 				}
 			}
 			// Called outside the lock and only for a name seen for the first time.
-			if (flag && SearchListener != null)
+			if (added && SearchListener != null)
 			{
 				SearchListener.OnFoundOnlyBLE(nameOfTV);
 			}
