@@ -17,59 +17,52 @@ namespace Tizen.TV.System.Videoenhancer
         public static int CsVeSetAgingPattern(VideoenhancerEnum.VEPPIPanelAgingPattern_k VEPPIPanelAgingPattern)
         {
             Log.Info("Tag", "Public CsVeSetAgingPattern " + VEPPIPanelAgingPattern + " ");
-            int ret = (int)Interop.Videoenhancer.CsVeSetAgingPattern(VEPPIPanelAgingPattern);
-            return ret;
+            return Interop.Videoenhancer.CsVeSetAgingPattern(VEPPIPanelAgingPattern);
         }
         public static int CsVeGetPanelConfigType(VideoenhancerEnum.VEPPIOptionType_k option, out int value)
         {
             Log.Info("Tag", "Public CsVeGetPanelConfigType " + option + " ");
-            int ret = (int)Interop.Videoenhancer.CsVeGetPanelConfigType(option, out value);
-            return ret;
+            return Interop.Videoenhancer.CsVeGetPanelConfigType(option, out value);
         }
         public static int CsVeSetFrcPattern(VideoenhancerEnum.VEPPIFRCPatternType_k frcpattern, int on_off)
         {
-            Log.Info("Tag", "Public CsVeSetFrcPattern " + frcpattern + " [on_off]" + (int)on_off + " ");
-            int ret = (int)Interop.Videoenhancer.CsVeSetFrcPattern(frcpattern,on_off);
-            return ret;
+            Log.Info("Tag", "Public CsVeSetFrcPattern " + frcpattern + " [on_off]" + on_off + " ");
+            return Interop.Videoenhancer.CsVeSetFrcPattern(frcpattern,on_off);
         }
         public static int CsVeSetFactoryOnoff(int on_off)
         {
-            Log.Info("Tag", "Public CsVeSetFactoryOnoff " + (int)on_off + " ");
-            int ret = (int)Interop.Videoenhancer.CsVeSetFactoryOnoff(on_off);
-            return ret;
+            Log.Info("Tag", "Public CsVeSetFactoryOnoff " + on_off + " ");
+            return Interop.Videoenhancer.CsVeSetFactoryOnoff(on_off);
         }
         public static int CsVeSetLimitBrightMode(int on_off)
         {
-            Log.Info("Tag", "Ambient Shop mode " + (int)on_off + " ");
-            int ret = (int)Interop.Videoenhancer.CsVeSetLimitBrightMode(on_off);
-            return ret;
+            Log.Info("Tag", "Ambient Shop mode " + on_off + " ");
+            return Interop.Videoenhancer.CsVeSetLimitBrightMode(on_off);
         }
         public static int CsVeSetLightContentsInfo(int limit_lux)
         {
-            Log.Info("Tag", "light contents lux: " + (int)limit_lux + " ");
-            int ret = (int)Interop.Videoenhancer.CsVeSetLightContentsInfo(limit_lux);
-            return ret;
+            Log.Info("Tag", "light contents lux: " + limit_lux + " ");
+            return Interop.Videoenhancer.CsVeSetLightContentsInfo(limit_lux);
         }
         /// <summary>
         /// The status is logged after the call because the native side fills it.
         /// </summary>
         public static int CsVeGetSensorDetected(out int status)
         {
-            int ret = (int)Interop.Videoenhancer.CsVeGetSensorDetected(out status);
-            Log.Info("Tag", "sensor detected: " + (int)status + " ");
+            int ret = Interop.Videoenhancer.CsVeGetSensorDetected(out status);
+            Log.Info("Tag", "sensor detected: " + status + " ");
             return ret;
         }
         public static int CsVeGetColorsensorInfo(out VideoenhancerEnum.VEPPIColorSensorInfo_t status)
         {
-            int ret = (int)Interop.Videoenhancer.CsVeGetColorsensorInfo(out status);
-            Log.Info("Tag", "sensor Lux: " + (int)status.iLux + " CCT:"+ (int)status.iCCT);
+            int ret = Interop.Videoenhancer.CsVeGetColorsensorInfo(out status);
+            Log.Info("Tag", "sensor Lux: " + status.iLux + " CCT:"+ status.iCCT);
             return ret;
         }
         public static int CsVeSetLifestyleEnhance(VideoenhancerEnum.VEPPILifeStyleType_k app_type_info)
         {
             Log.Info("Tag", "App type is: " + app_type_info + " ");
-            int ret = (int)Interop.Videoenhancer.CsVeSetLifestyleEnhance(app_type_info);
-            return ret;
+            return Interop.Videoenhancer.CsVeSetLifestyleEnhance(app_type_info);
         }
         /// <summary>
         /// The log reads entries 3 to 5, so userinfo needs at least 6 elements. With fewer,
@@ -77,8 +70,8 @@ namespace Tizen.TV.System.Videoenhancer
         /// </summary>
         public static int CsVeSetFrameCurveInfo(VideoenhancerEnum.VEPPIFrameUserBacklightParam_t[] userinfo, int osdrange)
         {
-            int ret = (int)Interop.Videoenhancer.CsVeSetFrameCurveInfo(userinfo, osdrange);
-            Log.Info("Tag", " controlOSD:" + (int)userinfo[3].osd_level + " controlOSD:" + (int)userinfo[4].osd_level + " controlOSD:" + (int)userinfo[5].osd_level);
+            int ret = Interop.Videoenhancer.CsVeSetFrameCurveInfo(userinfo, osdrange);
+            Log.Info("Tag", " controlOSD:" + userinfo[3].osd_level + " controlOSD:" + userinfo[4].osd_level + " controlOSD:" + userinfo[5].osd_level);
             return ret;
         }
         /// <summary>
@@ -90,7 +83,7 @@ namespace Tizen.TV.System.Videoenhancer
             IntPtr Pntr = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(VideoenhancerEnum.VEPPIFrameUserBacklightParam_t)) * 21);
             int AllocedSize = (Marshal.SizeOf(typeof(VideoenhancerEnum.VEPPIFrameUserBacklightParam_t)) * 21);
             Log.Info("Tag", "allocated size is " + AllocedSize);
-            int ret = (int)Interop.Videoenhancer.CsVeSetFrameBacklight(controlOSD, out Pntr);
+            int ret = Interop.Videoenhancer.CsVeSetFrameBacklight(controlOSD, out Pntr);
             // On a null pointer, newuserinfo is left as the caller passed it and only the native
             // code is returned.
             if (Pntr == IntPtr.Zero)
