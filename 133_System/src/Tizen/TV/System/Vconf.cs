@@ -90,10 +90,10 @@ namespace Tizen.TV.System
                     Interop.CommonBridge.free_native_data(ptr);
                     return "";
                 }
-                byte[] array = new byte[len];
-                Marshal.Copy(ptr, array, 0, len);
+                byte[] bytes = new byte[len];
+                Marshal.Copy(ptr, bytes, 0, len);
                 Interop.CommonBridge.free_native_data(ptr);
-                return Encoding.UTF8.GetString(array);
+                return Encoding.UTF8.GetString(bytes);
             }
 
         public delegate void VconfCallBack(IntPtr node, IntPtr userData);

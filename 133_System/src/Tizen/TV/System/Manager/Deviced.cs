@@ -884,9 +884,9 @@ namespace Tizen.TV.System.Manager
 
             if (len == 0)
                 return "invalid length";
-            byte[] array = new byte[len];
-            Marshal.Copy(ptr, array, 0, len);
-            return Encoding.UTF8.GetString(array);
+            byte[] bytes = new byte[len];
+            Marshal.Copy(ptr, bytes, 0, len);
+            return Encoding.UTF8.GetString(bytes);
         }
 
         private static int GetBootInfoHandle(out IntPtr info)

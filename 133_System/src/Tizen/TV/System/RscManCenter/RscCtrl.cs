@@ -74,9 +74,9 @@ namespace Tizen.TV.System.RscManCenter
                 len++;
             if (len == 0)
                 return "";
-            byte[] array = new byte[len];
-            global::System.Runtime.InteropServices.Marshal.Copy(ptr, array, 0, len);
-            return global::System.Text.Encoding.UTF8.GetString(array);
+            byte[] bytes = new byte[len];
+            global::System.Runtime.InteropServices.Marshal.Copy(ptr, bytes, 0, len);
+            return global::System.Text.Encoding.UTF8.GetString(bytes);
         }
         internal RscZone(IntPtr zPtr)
         {

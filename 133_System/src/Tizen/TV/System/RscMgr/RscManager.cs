@@ -108,9 +108,9 @@ namespace Tizen.TV.System.RscMgr
             // An empty string is returned without allocating a zero-length array.
             if (len == 0)
                 return "";
-            byte[] array = new byte[len];
-            Marshal.Copy(ptr, array, 0, len);
-            return global::System.Text.Encoding.UTF8.GetString(array);
+            byte[] bytes = new byte[len];
+            Marshal.Copy(ptr, bytes, 0, len);
+            return global::System.Text.Encoding.UTF8.GetString(bytes);
         }
 
         /// <summary>
