@@ -95,8 +95,8 @@ namespace Tizen.TV.Service.Wizard.Core.Utils
             bool nPResult = false;
             try
             {
-                nResult = (bool)global::Tizen.TV.System.Config.system_info.GetCustomBoolean("com.quavilor/featureconf/iwb_support");
-                nPResult = (bool)global::Tizen.TV.System.Config.system_info.GetCustomBoolean("com.quavilor/featureconf/pensee_support");
+                nResult = global::Tizen.TV.System.Config.system_info.GetCustomBoolean("com.quavilor/featureconf/iwb_support");
+                nPResult = global::Tizen.TV.System.Config.system_info.GetCustomBoolean("com.quavilor/featureconf/pensee_support");
                 FSLogger.Error(string.Format("iwb_support= {0}, pensee_support = {1}", nResult, nPResult), MethodInfo.GetCurrentMethod().Name);
                 // A device that supports both IWB and PenSee is not treated as being in IWB mode.
                 if (nResult == true && nPResult == false)
@@ -116,7 +116,7 @@ namespace Tizen.TV.Service.Wizard.Core.Utils
             bool nResult = false;
             try
             {
-                nResult = (bool)global::Tizen.TV.System.Config.system_info.GetCustomBoolean("com.quavilor/featureconf/pensee_support");
+                nResult = global::Tizen.TV.System.Config.system_info.GetCustomBoolean("com.quavilor/featureconf/pensee_support");
                 FSLogger.Error(string.Format("com.quavilor/featureconf/pensee_support value is {0}", nResult), MethodInfo.GetCurrentMethod().Name);
             }
             catch (Exception e)
@@ -132,7 +132,7 @@ namespace Tizen.TV.Service.Wizard.Core.Utils
             bool nResult = false;
             try
             {
-                nResult = (bool)global::Tizen.TV.System.Config.system_info.GetCustomBoolean("com.quavilor/featureconf/display_rotator_supported");
+                nResult = global::Tizen.TV.System.Config.system_info.GetCustomBoolean("com.quavilor/featureconf/display_rotator_supported");
             }
             catch (Exception e)
             {
@@ -149,7 +149,7 @@ namespace Tizen.TV.Service.Wizard.Core.Utils
             bool nResult = false;
             try
             {
-                nResult = (bool)global::Tizen.TV.System.Config.system_info.GetCustomBoolean("com.quavilor/featureconf/product.rotation_accessory_support");
+                nResult = global::Tizen.TV.System.Config.system_info.GetCustomBoolean("com.quavilor/featureconf/product.rotation_accessory_support");
             }
             catch (Exception e)
             {
@@ -166,7 +166,7 @@ namespace Tizen.TV.Service.Wizard.Core.Utils
             bool bSupported = false;
             try
             {
-                bSupported = (bool)global::Tizen.TV.System.Config.system_info.GetCustomBoolean("com.quavilor/featureconf/product.b2b_option_support");
+                bSupported = global::Tizen.TV.System.Config.system_info.GetCustomBoolean("com.quavilor/featureconf/product.b2b_option_support");
             }
             catch (Exception e)
             {
@@ -182,7 +182,7 @@ namespace Tizen.TV.Service.Wizard.Core.Utils
             bool nResult = false;
             try
             {
-                nResult = (bool)global::Tizen.TV.System.Config.system_info.GetCustomBoolean("com.quavilor/featureconf/projector_feature_support");
+                nResult = global::Tizen.TV.System.Config.system_info.GetCustomBoolean("com.quavilor/featureconf/projector_feature_support");
             }
             catch (Exception e)
             {
@@ -197,7 +197,7 @@ namespace Tizen.TV.Service.Wizard.Core.Utils
             bool nResult = false;
             try
             {
-                nResult = (bool)global::Tizen.TV.System.Config.system_info.GetCustomBoolean("com.quavilor/featureconf/product.smart_monitor_feature_support");
+                nResult = global::Tizen.TV.System.Config.system_info.GetCustomBoolean("com.quavilor/featureconf/product.smart_monitor_feature_support");
             }
             catch (Exception e)
             {
@@ -212,7 +212,7 @@ namespace Tizen.TV.Service.Wizard.Core.Utils
             bool nResult = false;
             try
             {
-                nResult = (bool)global::Tizen.TV.System.Config.system_info.GetCustomBoolean("com.quavilor/featureconf/mbr_support");
+                nResult = global::Tizen.TV.System.Config.system_info.GetCustomBoolean("com.quavilor/featureconf/mbr_support");
             }
             catch (Exception e)
             {
@@ -245,7 +245,7 @@ namespace Tizen.TV.Service.Wizard.Core.Utils
             bool nResult = false;
             try
             {
-                nResult = (bool)global::Tizen.TV.System.Config.system_info.GetCustomBoolean("com.quavilor/featureconf/autodetection.mvpd_support");
+                nResult = global::Tizen.TV.System.Config.system_info.GetCustomBoolean("com.quavilor/featureconf/autodetection.mvpd_support");
             }
             catch (Exception e)
             {
@@ -292,7 +292,7 @@ namespace Tizen.TV.Service.Wizard.Core.Utils
 
                 // supportCES is stored in a static field, but within this class it is read only by
                 // the check just below.
-                supportCES = (bool)global::Tizen.TV.System.Config.system_info.GetBoolean(global::Tizen.TV.System.Config.SystemInfoKeye.FLAG_SUPPORT_CES);
+                supportCES = global::Tizen.TV.System.Config.system_info.GetBoolean(global::Tizen.TV.System.Config.SystemInfoKeye.FLAG_SUPPORT_CES);
                 FSLogger.Error(string.Format("value[{0}]", supportCES), MethodInfo.GetCurrentMethod().Name);
 
                 if (supportCES == true)
@@ -331,7 +331,7 @@ namespace Tizen.TV.Service.Wizard.Core.Utils
             bool nResult = false;
             try
             {
-                nResult = (bool)global::Tizen.TV.System.Config.system_info.GetCustomBoolean("com.quavilor/featureconf/bt_profile_bt_smart_control");
+                nResult = global::Tizen.TV.System.Config.system_info.GetCustomBoolean("com.quavilor/featureconf/bt_profile_bt_smart_control");
             }
             catch (Exception e)
             {
@@ -355,14 +355,14 @@ namespace Tizen.TV.Service.Wizard.Core.Utils
 
                 try
                 {
-                    nResult1 = (bool)global::Tizen.TV.System.Config.system_info.GetCustomBoolean("com.quavilor/featureconf/cx_core_ir_one_remote");
+                    nResult1 = global::Tizen.TV.System.Config.system_info.GetCustomBoolean("com.quavilor/featureconf/cx_core_ir_one_remote");
                     FSLogger.Info(string.Format("com.quavilor/featureconf/cx_core_ir_one_remote, nResult = {0}", nResult1), MethodInfo.GetCurrentMethod().Name);
 
                     // cx_core_ir_blasting is read only when cx_core_ir_one_remote is false,
                     // because either flag on its own is enough to return true.
                     if (nResult1 == false)
                     {
-                        nResult2 = (bool)global::Tizen.TV.System.Config.system_info.GetCustomBoolean("com.quavilor/featureconf/cx_core_ir_blasting");
+                        nResult2 = global::Tizen.TV.System.Config.system_info.GetCustomBoolean("com.quavilor/featureconf/cx_core_ir_blasting");
                         FSLogger.Info(string.Format("option = com.quavilor/featureconf/cx_core_ir_blasting, bCxCoreIrBlasting = {0}", nResult2), MethodInfo.GetCurrentMethod().Name);
                     }
                 }
@@ -387,7 +387,7 @@ namespace Tizen.TV.Service.Wizard.Core.Utils
             bool nResult = false;
             try
             {
-                nResult = (bool)global::Tizen.TV.System.Config.system_info.GetCustomBoolean("com.quavilor/featureconf/serif_tv");
+                nResult = global::Tizen.TV.System.Config.system_info.GetCustomBoolean("com.quavilor/featureconf/serif_tv");
             }
             catch (Exception e)
             {
@@ -469,7 +469,7 @@ namespace Tizen.TV.Service.Wizard.Core.Utils
             bool nResult = false;
             try
             {
-                nResult = (bool)global::Tizen.TV.System.Config.system_info.GetCustomBoolean("com.quavilor/featureconf/frame_portrait_mode_support");
+                nResult = global::Tizen.TV.System.Config.system_info.GetCustomBoolean("com.quavilor/featureconf/frame_portrait_mode_support");
             }
             catch (Exception e)
             {
