@@ -68,8 +68,8 @@ namespace Tizen.TV.Service.ViewPlugin
                     // the state table keeps it transparent in Normal and opaque in NormalFocused.
                     MyFluxView.Add(indicator);
                     indicator.Hide();
-                    indicator.State.ChangeStatePropertyValue(StateUtility.Normal, "Opacity", (object)0.0f);
-                    indicator.State.ChangeStatePropertyValue(StateUtility.NormalFocused, "Opacity", (object)1.0f);
+                    indicator.State.ChangeStatePropertyValue(StateUtility.Normal, "Opacity", 0.0f);
+                    indicator.State.ChangeStatePropertyValue(StateUtility.NormalFocused, "Opacity", 1.0f);
                 }
                 if (indicatorAnimation == null)
                 {
