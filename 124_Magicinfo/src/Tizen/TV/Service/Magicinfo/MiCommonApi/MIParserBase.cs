@@ -78,7 +78,7 @@ namespace Tizen.TV.Service.Magicinfo.MiCommonApi
         public string id
         {
             get{
-                StringBuilder file_id = new StringBuilder("", (int)(256));
+                StringBuilder file_id = new StringBuilder("", 256);
                 Interop.MICommonApis.mi_common_get_file_id(MISchFile_Unmanaged_Ptr, file_id);
                 return file_id.ToString();
             }
@@ -86,7 +86,7 @@ namespace Tizen.TV.Service.Magicinfo.MiCommonApi
         public string name
         {
             get{
-                StringBuilder file_name = new StringBuilder("", (int)(256));
+                StringBuilder file_name = new StringBuilder("", 256);
                 Interop.MICommonApis.mi_common_get_file_name(MISchFile_Unmanaged_Ptr, file_name);
                 return file_name.ToString();
             }
@@ -157,7 +157,7 @@ namespace Tizen.TV.Service.Magicinfo.MiCommonApi
         public string name
         {
             get{
-                StringBuilder playlist_name = new StringBuilder("", (int)(256));
+                StringBuilder playlist_name = new StringBuilder("", 256);
                 Interop.MICommonApis.mi_common_get_playlist_name(MISchPlayList_Unmanaged_Ptr, playlist_name);
                 return playlist_name.ToString();
             }
@@ -196,7 +196,7 @@ namespace Tizen.TV.Service.Magicinfo.MiCommonApi
         public string repeat
         {
             get{
-                StringBuilder repeat = new StringBuilder("", (int)(256));
+                StringBuilder repeat = new StringBuilder("", 256);
                 Interop.MICommonApis.mi_common_get_frame_schedule_repeat(MISchFrameSchedule_Unmanaged_Ptr, repeat);
                 return repeat.ToString();
             }
@@ -281,7 +281,7 @@ namespace Tizen.TV.Service.Magicinfo.MiCommonApi
         public string frame_name
         {
             get{
-                StringBuilder frame_name = new StringBuilder("", (int)(256));
+                StringBuilder frame_name = new StringBuilder("", 256);
                 Interop.MICommonApis.mi_common_get_frame_name(MISchFrame_Unmanaged_Ptr, frame_name);
                 return frame_name.ToString();
             }
@@ -323,7 +323,7 @@ namespace Tizen.TV.Service.Magicinfo.MiCommonApi
         public string channel_name
         {
             get{
-                StringBuilder channel_name = new StringBuilder("", (int)(256));
+                StringBuilder channel_name = new StringBuilder("", 256);
                 Interop.MICommonApis.mi_common_get_channel_name(MISchChannel_Unmanaged_Ptr, channel_name);
                 return channel_name.ToString();
             }
@@ -331,7 +331,7 @@ namespace Tizen.TV.Service.Magicinfo.MiCommonApi
         public string channel_description
         {
             get{
-                StringBuilder channel_desc = new StringBuilder("", (int)(256));
+                StringBuilder channel_desc = new StringBuilder("", 256);
                 Interop.MICommonApis.mi_common_get_channel_description(MISchChannel_Unmanaged_Ptr, channel_desc);
                 return channel_desc.ToString();
             }
@@ -376,7 +376,7 @@ namespace Tizen.TV.Service.Magicinfo.MiCommonApi
         public string program_name
         {
             get{
-                StringBuilder program_name = new StringBuilder("", (int)(256));
+                StringBuilder program_name = new StringBuilder("", 256);
                 Interop.MICommonApis.mi_common_get_program_name(MISchGlobal_Unmanaged_Ptr, program_name);
                 return program_name.ToString();
             }

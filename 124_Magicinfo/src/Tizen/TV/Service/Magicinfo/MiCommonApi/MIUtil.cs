@@ -12,7 +12,7 @@ namespace Tizen.TV.Service.Magicinfo.MiCommonApi
         /// </summary>
         public static bool CheckLocalSchedule(ref string localSchedulePath)
         {
-            StringBuilder file_path = new StringBuilder("", (int)(256));
+            StringBuilder file_path = new StringBuilder("", 256);
             bool result = Interop.MICommonApis.mi_common_check_local_schedule(file_path);
 
             if (!result)
@@ -31,7 +31,7 @@ namespace Tizen.TV.Service.Magicinfo.MiCommonApi
         /// </summary>
         public static bool CheckDeployedSchFilePath(ref string output, string usbpath="")
         {
-            StringBuilder local_sch_file_path = new StringBuilder("", (int)(256));
+            StringBuilder local_sch_file_path = new StringBuilder("", 256);
             bool result = Interop.MICommonApis.mi_common_check_deployed_sch_filepath(local_sch_file_path, usbpath);
             output =local_sch_file_path.ToString();
 

@@ -32,7 +32,7 @@ namespace Tizen.TV.Service.Magicinfo.MiCommonApi
             if (prog.Program_Unmanaged_Ptr != System.IntPtr.Zero)
             {
                 Log.Info(MICommonDef.LogTag, "Program_Unmanaged_Ptr is not NULL ");
-                StringBuilder str = new StringBuilder("", (int)(1024 * 256));
+                StringBuilder str = new StringBuilder("", 1024 * 256);
 
                 bool result = Interop.MICommonApis.mi_common_xml_cretate_xml_interface(prog.Program_Unmanaged_Ptr, filepath, str, (int)mode);
                 xml = str.ToString();
@@ -113,7 +113,7 @@ namespace Tizen.TV.Service.Magicinfo.MiCommonApi
                     }
                     Interop.MICommonApis.mi_common_xml_add_channel_to_program(program_ptr, Channelptr);
                 }
-                StringBuilder str = new StringBuilder("", (int)(1024 * 256));
+                StringBuilder str = new StringBuilder("", 1024 * 256);
                 bool result = Interop.MICommonApis.mi_common_xml_cretate_xml_interface(program_ptr, filepath, str, (int)mode);
                 xml = str.ToString();
                 return result;
@@ -138,7 +138,7 @@ namespace Tizen.TV.Service.Magicinfo.MiCommonApi
         public void SetUnManagedPtr(System.IntPtr ptr)
         {
             File_Unmanaged_Ptr = ptr;
-            StringBuilder name_str = new StringBuilder("", (int)(256));
+            StringBuilder name_str = new StringBuilder("", 256);
             Interop.MICommonApis.mi_common_xml_get_file_name(File_Unmanaged_Ptr, name_str);
             name = name_str.ToString();
         }
@@ -166,7 +166,7 @@ namespace Tizen.TV.Service.Magicinfo.MiCommonApi
             file = new stFile();
             System.IntPtr file_ptr = Interop.MICommonApis.mi_common_xml_get_content_file(Content_Unmanaged_Ptr);
             file.SetUnManagedPtr(file_ptr);
-            StringBuilder id = new StringBuilder("", (int)(256));
+            StringBuilder id = new StringBuilder("", 256);
             Interop.MICommonApis.mi_common_xml_get_content_id(Content_Unmanaged_Ptr, id);
             content_id = id.ToString();
             duration = Interop.MICommonApis.mi_common_xml_get_content_duration(Content_Unmanaged_Ptr);
