@@ -202,12 +202,12 @@ namespace Tizen.TV.System.Information
 
             // Each result is read at a fixed stride. For example, with a 12 byte struct, entry 2
             // starts 24 bytes past tempHandle.
-            int size2 = Marshal.SizeOf(typeof(ProcessMemoryInfoS));
+            int structSize = Marshal.SizeOf(typeof(ProcessMemoryInfoS));
             // The loop trusts size; info must hold at least size elements, and
             // tempHandle is read only when ret reports success.
             for (int i = 0; i < size; i++)
             {
-                info[i] = (ProcessMemoryInfoS)Marshal.PtrToStructure(tempHandle + size2 * i, typeof(ProcessMemoryInfoS));
+                info[i] = (ProcessMemoryInfoS)Marshal.PtrToStructure(tempHandle + structSize * i, typeof(ProcessMemoryInfoS));
             }
             Marshal.FreeHGlobal(tempHandle);
             return ret;
@@ -254,10 +254,10 @@ namespace Tizen.TV.System.Information
             {
                 return ret;
             }
-            int size2 = Marshal.SizeOf(typeof(ProcessCpuUsageS));
+            int structSize = Marshal.SizeOf(typeof(ProcessCpuUsageS));
             for (int i = 0; i < size; i++)
             {
-                usage[i] = (ProcessCpuUsageS)Marshal.PtrToStructure(tempHandle + size2 * i, typeof(ProcessCpuUsageS));
+                usage[i] = (ProcessCpuUsageS)Marshal.PtrToStructure(tempHandle + structSize * i, typeof(ProcessCpuUsageS));
             }
             Marshal.FreeHGlobal(tempHandle);
             return ret;
