@@ -322,7 +322,7 @@ namespace Tizen.TV.Service.ViewPlugin.Page
                 {
                     if (dataList[e.ItemIndex]?.IsShowLoading ?? false)
                     {
-                        ViewEventHandler.GetInstance().SendViewEvent(ViewEvent.SHOW_LOADING, new ViewEventArgs((object)SelectedTile, ViewPriority.BANNER_SCREEN));
+                        ViewEventHandler.GetInstance().SendViewEvent(ViewEvent.SHOW_LOADING, new ViewEventArgs(SelectedTile, ViewPriority.BANNER_SCREEN));
                     }
                     // The tile is told first, then the item's own Selected action runs.
                     OnItemClicked?.Invoke();

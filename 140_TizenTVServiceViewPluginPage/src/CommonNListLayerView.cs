@@ -47,9 +47,9 @@ internal class CommonNListLayerView : NListBaseLayerView
             FSLogger.DebugC("{0}.onShowTimer", tag);
             try
             {
-                // flag starts true, so when the window is unfocused the body runs once. It repeats
+                // keyEventsPending starts true, so when the window is unfocused the body runs once. It repeats
                 // only while the window is focused and CheckNotArrivedKeyEvent returned false.
-                bool flag = true;
+                bool keyEventsPending = true;
                 do {
                     // Re-evaluated on every pass so the tick rate follows the current focus state.
                     SetOnShowTimerInterval();
@@ -57,8 +57,8 @@ internal class CommonNListLayerView : NListBaseLayerView
                     {
                         // While key events are still pending, wait for a later tick instead of
                         // reporting the layer as shown.
-                        flag = KeyChecker.GetInstance().CheckNotArrivedKeyEvent();
-                        if (flag)
+                        keyEventsPending = KeyChecker.GetInstance().CheckNotArrivedKeyEvent();
+                        if (keyEventsPending)
                             return true;
                         // Focus is moving between the collection and the scroll; wait until it
                         // settles.
@@ -74,7 +74,7 @@ internal class CommonNListLayerView : NListBaseLayerView
                         FSLogger.DebugC("CurrentState.IsFocused != {0}", FSLogger.GetEnumName(FocusState.Type));
                         return true;
                     }
-                } while (!flag);
+                } while (!keyEventsPending);
             }
             catch (global::System.Exception e)
             {

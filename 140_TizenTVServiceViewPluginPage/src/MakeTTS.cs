@@ -221,8 +221,7 @@ namespace Tizen.TV.Service.ViewPlugin.Page
         private static int StringToInt(string str)
         {            try
             {
-                int num = int.Parse(str, NumberStyles.Any, CultureInfo.InvariantCulture);
-                return num;
+                return int.Parse(str, NumberStyles.Any, CultureInfo.InvariantCulture);
             }
             catch (Exception)
             {                FSLogger.ErrorC("%s1 is not in the correct format", 9999999, 9999999, 9999999, 9999999, 9999999, str);
