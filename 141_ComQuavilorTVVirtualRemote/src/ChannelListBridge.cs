@@ -126,8 +126,7 @@ namespace Com.Quavilor.TV.VirtualRemote
         {
             // Reports zero groups after Clear has set the data to null; GetItemCount has no such
             // check.
-            int result = mDatas == null ? 0 : mDatas.Count;
-            return result;
+            return mDatas == null ? 0 : mDatas.Count;
         }
         public override int GetItemCount(int groupIndex)
         {

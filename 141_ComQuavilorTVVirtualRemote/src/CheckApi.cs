@@ -806,8 +806,7 @@ namespace Com.Quavilor.TV.VirtualRemote
             }
             else if (Mbr.IsSupported() && Mbr.GetActivityIndex() != MbrActivityIndex.ACTIVITY_INDEX_INVALID)
             {
-                bool TRUE_VALUE = Mbr.IsSupportedKeycode(mbrkeycode);
-                if (TRUE_VALUE)
+                if (Mbr.IsSupportedKeycode(mbrkeycode))
                 {
                     return true;
                 }
