@@ -143,8 +143,7 @@ namespace Tizen.Tv.App.CoBA.VRView.NUI
 
         public override int GetGroupCount()
         {
-            int mCount = (mDatas != null) ? mDatas.Count : 0;
-            return mCount;
+            return (mDatas != null) ? mDatas.Count : 0;
         }
 
         /// <summary>

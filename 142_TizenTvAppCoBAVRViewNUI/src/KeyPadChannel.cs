@@ -130,12 +130,12 @@ namespace Tizen.Tv.App.CoBA.VRView.NUI
         private int DisplayChannelList(int eachCount = 5)
         {
             CommLogger.Error(string.Format("Filter Count is: {0}", channelList.Count));
-            int num = StartIndex + eachCount - 1;
+            int eachEndIndex = StartIndex + eachCount - 1;
             // Items are loaded in batches, one batch per timer tick. Only the first batch
             // (StartIndex 0) goes into displayList and builds the ChannelList view. Every later
             // batch starts at eachCount or more and is appended with AddData. Example: eachCount 6
             // and 14 channels load 0-5, then 6-11, then 12-13, returning 6, 12 and 18.
-            for (int i = StartIndex; i <= num && i < channelList.Count; i++)
+            for (int i = StartIndex; i <= eachEndIndex && i < channelList.Count; i++)
             {
                 if (StartIndex == 0)
                 {
@@ -156,7 +156,7 @@ namespace Tizen.Tv.App.CoBA.VRView.NUI
 
             // StartIndex is shared with DisplayFilterList, so only one of the two batch timers
             // should run at a time.
-            StartIndex = num + 1;
+            StartIndex = eachEndIndex + 1;
             return StartIndex;
         }
 
@@ -174,7 +174,7 @@ namespace Tizen.Tv.App.CoBA.VRView.NUI
 
         private bool OnDisplayChannelListTimedEvent(object sender, Timer.TickEventArgs e)
         {
-            int num = 0;
+            int endIndex = 0;
 
             if (displayList == null)
             {
@@ -185,16 +185,16 @@ namespace Tizen.Tv.App.CoBA.VRView.NUI
             // The batch size depends on the TV mode: 10 items per tick in TVPlus, 6 otherwise.
             if (TvSourceMgr.CurrentTVMode == TvSourceMgr.TvMode.TVPlus)
             {
-                num = DisplayChannelList(10);
+                endIndex = DisplayChannelList(10);
             }
             else
             {
-                num = DisplayChannelList(6);
+                endIndex = DisplayChannelList(6);
             }
 
             // Returning false stops the timer after the last batch. Only then are the exit
             // countdown, the count change and the "list created" notice sent.
-            if (num >= channelList.Count)
+            if (endIndex >= channelList.Count)
             {
                 OnEndDisplayChannelListTimer();
                 ExitTimer.Instance.OnStartTimer(ResourceDef.ExitSeconds, ExitTimer.TimerExitType.NORMAL_EXIT);
@@ -701,8 +701,8 @@ namespace Tizen.Tv.App.CoBA.VRView.NUI
                 listLayout.Show();
                 listBaseLayout.UpdateLayout();
             }
-            int num = StartIndex + eachCount - 1;
-            for (int i = StartIndex; i <= num && i < filterList.Count; i++)
+            int eachEndIndex = StartIndex + eachCount - 1;
+            for (int i = StartIndex; i <= eachEndIndex && i < filterList.Count; i++)
             {
                 if (StartIndex == 0)
                 {
@@ -719,7 +719,7 @@ namespace Tizen.Tv.App.CoBA.VRView.NUI
             {
                 channelListH.ResetData(displayList);
             }
-            StartIndex = num + 1;
+            StartIndex = eachEndIndex + 1;
             return StartIndex;
         }
 
@@ -733,9 +733,9 @@ namespace Tizen.Tv.App.CoBA.VRView.NUI
 
             // Filtered results load 7 per tick. When they finish, the input-exit countdown starts
             // instead of the normal one.
-            int num = DisplayFilterList(7);
-            CommLogger.Error(string.Format("Default List Timer Come In {0},{1}!!", num, filterList.Count));
-            if (num >= filterList.Count)
+            int endIndex = DisplayFilterList(7);
+            CommLogger.Error(string.Format("Default List Timer Come In {0},{1}!!", endIndex, filterList.Count));
+            if (endIndex >= filterList.Count)
             {
                 OnEndDefaultTimer();
                 ExitTimer.Instance.OnStartTimer(ResourceDef.InputSeconds, ExitTimer.TimerExitType.MBR_INPUT_EXIT);

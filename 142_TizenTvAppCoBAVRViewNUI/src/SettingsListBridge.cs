@@ -450,8 +450,7 @@ namespace Tizen.Tv.App.CoBA.VRView.NUI
 
         public override int GetGroupCount()
         {
-            int num = mDatas != null ? mDatas.Count : 0;
-            return num;
+            return mDatas != null ? mDatas.Count : 0;
         }
 
         public void ChangeData(int group, int itemIndex)
