@@ -1031,13 +1031,13 @@ namespace Com.Quavilor.TV.VirtualRemote
                 {
                     curBtn = createIconButton(parent, elm.PlaneType, elm.PlanePreset,
                         elm.IconPreset, elm.Name, elm.Width, elm.Height,
-                        XmlParse.Instance.LocalImgPath + elm.Image, elm.FocusScale, (float)Convert.ToSingle(elm.Scale, enUS), 7, 7);
+                        XmlParse.Instance.LocalImgPath + elm.Image, elm.FocusScale, Convert.ToSingle(elm.Scale, enUS), 7, 7);
                 }
                 else
                 {
                     curBtn = createIconButton(parent, elm.PlaneType, elm.PlanePreset,
                         elm.IconPreset, elm.Name, elm.Width, elm.Height,
-                        XmlParse.Instance.LocalImgPath + elm.Image1, elm.FocusScale, (float)Convert.ToSingle(elm.Scale, enUS), 7, 7);
+                        XmlParse.Instance.LocalImgPath + elm.Image1, elm.FocusScale, Convert.ToSingle(elm.Scale, enUS), 7, 7);
                 }
             }
             else if (elm.Type == ResourceDef.BtnTypeDone)
@@ -1055,12 +1055,12 @@ namespace Com.Quavilor.TV.VirtualRemote
                 if (elm.Type == ResourceDef.BtnTypeImg || elm.Type == ResourceDef.BtnTypeImgChg)
                 {
                     curBtn = createIconButton(parent, elm.PlaneType, elm.PlanePreset, elm.IconPreset, elm.Name, elm.Width, elm.Height,
-                        XmlParse.Instance.LocalImgPath + elm.Image, elm.FocusScale, (float)Convert.ToSingle(elm.Scale, enUS), elm.ImageWidth, elm.ImageHeight);
+                        XmlParse.Instance.LocalImgPath + elm.Image, elm.FocusScale, Convert.ToSingle(elm.Scale, enUS), elm.ImageWidth, elm.ImageHeight);
                 }
                 else
                 {
                     curBtn = createIconTextButton(parent, elm.PlaneType, elm.PlanePreset, elm.IconPreset, elm.Name, elm.Width, elm.Height,
-                        elm.Title, XmlParse.Instance.LocalImgPath + elm.Image, elm.TextWidth, elm.TextHeight, elm.TextSize, elm.FocusScale, (float)Convert.ToSingle(elm.Scale, enUS), elm.ImageWidth, elm.ImageHeight);
+                        elm.Title, XmlParse.Instance.LocalImgPath + elm.Image, elm.TextWidth, elm.TextHeight, elm.TextSize, elm.FocusScale, Convert.ToSingle(elm.Scale, enUS), elm.ImageWidth, elm.ImageHeight);
                 }
             }
             else

@@ -24,7 +24,7 @@ namespace Com.Quavilor.TV.VirtualRemote
 
                 return false;
             }
-            else if (((int)TvSourceMgr.CurrentTVMode == 0) ||  // TVPlus
+            else if ((TvSourceMgr.CurrentTVMode == TvSourceMgr.TvMode.TVPlus) ||
                      (TvSourceMgr.CurrentTVMode == TvSourceMgr.TvMode.STB))
             {
                 // For TVPlus and STB a minor is shown only when it is positive.
@@ -142,7 +142,7 @@ namespace Com.Quavilor.TV.VirtualRemote
             bool minorExist = false;
             string majorString = major.ToString();
 
-            if (((int)TvSourceMgr.CurrentTVMode == 0) ||  // TVPlus
+            if ((TvSourceMgr.CurrentTVMode == TvSourceMgr.TvMode.TVPlus) ||
                 (TvSourceMgr.CurrentTVMode == TvSourceMgr.TvMode.STB))
             {
                 if (ChannelNumber.CheckValidMinor((Int16)minor))

@@ -830,7 +830,7 @@ namespace Com.Quavilor.TV.VirtualRemote
                 isAddOpAniFinishHaddle = true;
                 opAni.Finished += OnProgressFinished;
             }
-            opAni.AnimateTo(layout, "Opacity", (float)progress);
+            opAni.AnimateTo(layout, "Opacity", progress);
             opAni.Play();
         }
 
