@@ -1513,14 +1513,14 @@ namespace Tizen.Tv.App.CoBA.VRView.NUI{
                         // FormatException.
                         btnOrigin = createIconButton(parent, elm.PlaneType, elm.PlanePreset, elm.IconPreset, elm.Name,
                                                pad_w, pad_h, XmlParse.Instance.LocalImgPath + ((elm.Type == btn.BtnTypeImgAction && dir != TypeDef.Direction.Bottom) ? elm.Image1 : elm.Image), elm.FocusScale,
-                                               (float)System.Convert.ToSingle(elm.Scale, CultureInfo.InvariantCulture),
+                                               System.Convert.ToSingle(elm.Scale, CultureInfo.InvariantCulture),
                                                img_w, img_h);
                     }
                     else
                     {
                         btnOrigin = createIconTextButton(parent, elm.PlaneType, elm.PlanePreset, elm.IconPreset, elm.Name, pad_w, pad_h, elm.Title,
                         XmlParse.Instance.LocalImgPath + elm.Image, elm.TextWidth, elm.TextHeight, elm.TextSize, elm.FocusScale,
-                        (float)System.Convert.ToSingle(elm.Scale, CultureInfo.InvariantCulture), img_w, img_h, textAlign);
+                        System.Convert.ToSingle(elm.Scale, CultureInfo.InvariantCulture), img_w, img_h, textAlign);
                     }
                 }
                 else
