@@ -110,7 +110,7 @@ namespace Tizen.TV.Service.ViewPlugin.Page
             if (this.LastFocusItemIndex < this.tileViewList.Count)
             {
                 this.LayerFocusGained();
-                this.Tile_FocusGained(this.tileViewList[(int)this.LastFocusItemIndex]);
+                this.Tile_FocusGained(this.tileViewList[this.LastFocusItemIndex]);
             }
         }
 
@@ -118,7 +118,7 @@ namespace Tizen.TV.Service.ViewPlugin.Page
         {
             if (this.LastFocusItemIndex < this.tileViewList.Count)
             {
-                this.Tile_FocusLost(this.tileViewList[(int)this.LastFocusItemIndex]);
+                this.Tile_FocusLost(this.tileViewList[this.LastFocusItemIndex]);
             }
 
             // This re-arms the entry announcement for the next time the banner gains focus.
@@ -203,12 +203,12 @@ namespace Tizen.TV.Service.ViewPlugin.Page
             {
                 if (this.banner.HasFocus())
                 {
-                    this.Tile_FocusLost(this.tileViewList[(int)this.LastFocusItemIndex]);
+                    this.Tile_FocusLost(this.tileViewList[this.LastFocusItemIndex]);
                 }
 
                 if (this.DisplayedOnScreen)
                 {
-                    TileViewModel viewModel = this.vm.GetTileViewModel(this.tileViewList[(int)this.LastFocusItemIndex].GroupIndex, this.tileViewList[(int)this.LastFocusItemIndex].ItemIndex);
+                    TileViewModel viewModel = this.vm.GetTileViewModel(this.tileViewList[this.LastFocusItemIndex].GroupIndex, this.tileViewList[this.LastFocusItemIndex].ItemIndex);
                     this.TileVisibilityChanged(viewModel?.Tile, false);
                 }
             }
@@ -220,12 +220,12 @@ namespace Tizen.TV.Service.ViewPlugin.Page
             {
                 if (this.banner.HasFocus() == true)
                 {
-                    this.Tile_FocusGained(this.tileViewList[(int)this.LastFocusItemIndex]);
+                    this.Tile_FocusGained(this.tileViewList[this.LastFocusItemIndex]);
                 }
 
                 if (this.DisplayedOnScreen)
                 {
-                    TileViewModel viewModel = this.vm.GetTileViewModel(this.tileViewList[(int)this.LastFocusItemIndex].GroupIndex, this.tileViewList[(int)this.LastFocusItemIndex].ItemIndex);
+                    TileViewModel viewModel = this.vm.GetTileViewModel(this.tileViewList[this.LastFocusItemIndex].GroupIndex, this.tileViewList[this.LastFocusItemIndex].ItemIndex);
                     this.TileVisibilityChanged(viewModel?.Tile, true);
                 }
             }
