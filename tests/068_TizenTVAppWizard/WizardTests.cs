@@ -86,7 +86,7 @@ namespace Tests.P068
             }
         }
 
-        // Job 1: the native wizard reports its loaded pages and then its moves; the wizard follows
+        // The native wizard reports its loaded pages and then its moves; the wizard follows
         // them to the next page of the config and back; going back from the first page exits.
         [Fact]
         public void NativePageMovesGoNextAndBackAndExitBeforeTheFirstPage()
@@ -144,7 +144,7 @@ namespace Tests.P068
             }
         }
 
-        // Job 1 and 3: the commands an activity sends: a given page, the step indicator's text, a KPI
+        // The commands an activity sends: a given page, the step indicator's text, a KPI
         // log (held until the default disclaimer is agreed), the others, and exit.
         [Fact]
         public void ActivityCommandsReachTheWizard()
@@ -205,7 +205,7 @@ namespace Tests.P068
             Assert.Contains("BGM destroy success!", log);
         }
 
-        // Job 2: the hotplug activity is loaded from its package's built DLL (through the registry)
+        // The hotplug activity is loaded from its package's built DLL (through the registry)
         // and shows its scanning page.
         [Fact]
         public void HotplugActivityShowsItsScanningPage()
@@ -229,7 +229,7 @@ namespace Tests.P068
             return plug + "\n" + found;
         }
 
-        // Job 2: one set-top box with a codeset is set up through MBR; its tile and the Complete and
+        // One set-top box with a codeset is set up through MBR; its tile and the Complete and
         // Cancel buttons show; Complete goes to the next page (past the last: exit), Cancel exits the
         // hotplug after its timer.
         [Theory]
@@ -247,7 +247,7 @@ namespace Tests.P068
             Assert.Contains("> Command : terminate_wizard", log);
         }
 
-        // Job 2: a port with no device fails; Setup launches the MBR app (listed in the registry) and
+        // A port with no device fails; Setup launches the MBR app (listed in the registry) and
         // the hotplug exits after its timer.
         [Fact]
         public void FailedDetectionSetupLaunchesTheMbrApp()
@@ -263,7 +263,7 @@ namespace Tests.P068
             Assert.Contains("> Command : exit_app", log);
         }
 
-        // Job 2: two set-top boxes bring the choice popup with their detected names; choosing the first
+        // Two set-top boxes bring the choice popup with their detected names; choosing the first
         // tile stores its HDMI source and name as the MBR plug-and-play source (vconf db/mbr/pnpsource).
         [Fact]
         public void MultipleSetTopBoxesChoicePopupStoresTheChosenSource()
@@ -279,7 +279,7 @@ namespace Tests.P068
             Assert.DoesNotContain("text=\"Unknown\"", popup);
         }
 
-        // Job 3: XF86Exit exits any wizard but the OOBE (PNP_SETUP) one.
+        // XF86Exit exits any wizard but the OOBE (PNP_SETUP) one.
         [Theory]
         [InlineData("SAMPLE_SETUP", true)]
         [InlineData("PNP_SETUP", false)]
@@ -291,7 +291,7 @@ namespace Tests.P068
             Assert.Equal(!exits, log.Contains("Window title"));
         }
 
-        // Job 3: a type with no built-in config (network setup) starts on the config its launch gives.
+        // A type with no built-in config (network setup) starts on the config its launch gives.
         [Fact]
         public void TypeWithoutBuiltInConfigStartsOnTheGivenOne()
         {
@@ -300,7 +300,7 @@ namespace Tests.P068
             Assert.Contains("Window title", screen);
         }
 
-        // Job 3: "exitApp" on the WizardPort message port invokes "terminate_wizard", which ends
+        // "exitApp" on the WizardPort message port invokes "terminate_wizard", which ends
         // the program before it reads the next line.
         [Fact]
         public void ExitAppMessageTerminatesTheWizard()
