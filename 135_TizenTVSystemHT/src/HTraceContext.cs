@@ -43,6 +43,37 @@ namespace Tizen.TV.System.HT
         }
 
         /// <summary>
+        /// Looks up this context's file and line in the shared unique-key list and appends it when
+        /// absent. The site number is the key's index in the shared list plus one. If the key is
+        /// absent, the loop ends with the count equal to the list length, and that is the index
+        /// the appended key gets. With two sites known, a new site becomes number 3. The lookup
+        /// and the add run under a lock on the list.
+        /// </summary>
+        private uint FindOrAddSite(out bool newLine)
+        {
+            newLine = true;
+            uint uniquCount = 0;
+            lock (uniqueList)
+            {
+                foreach (UniqueKey uniqueKey in uniqueList)
+                {
+                    if (uniqueKey.lineNum == callerLineNumber && uniqueKey.filePath == callerFileName)
+                    {
+                        newLine = false;
+                        break;
+                    }
+                    uniquCount++;
+                }
+
+                if (newLine)
+                {
+                    uniqueList.Add(new UniqueKey(callerLineNumber, callerFileName));
+                }
+            }
+            return uniquCount;
+        }
+
+        /// <summary>
         /// Sends one scope record whose payload maps each argument's position to its ToString text.
         /// A null argument throws before anything reaches the bridge.
         /// </summary>
@@ -61,29 +92,8 @@ namespace Tizen.TV.System.HT
             // This and the other HGlobal buffers handed to the bridge are never freed here.
             IntPtr paramValueResult = Marshal.StringToHGlobalAnsi(paramValue);
 
-            bool newLine = true;
-            uint uniquCount = 0;
-            // The site number is the key's index in the shared list plus one. If the key is
-            // absent, the loop ends with the count equal to the list length, and that is the index
-            // the appended key gets. With two sites known, a new site becomes number 3. The lookup
-            // and the add run under a lock on the list.
-            lock (uniqueList)
-            {
-                foreach (UniqueKey uniqueKey in uniqueList)
-                {
-                    if (uniqueKey.lineNum == callerLineNumber && uniqueKey.filePath == callerFileName)
-                    {
-                        newLine = false;
-                        break;
-                    }
-                    uniquCount++;
-                }
-
-                if (newLine)
-                {
-                    uniqueList.Add(new UniqueKey(callerLineNumber, callerFileName));
-                }
-            }
+            bool newLine;
+            uint uniquCount = FindOrAddSite(out newLine);
 
             // The site number must be computed before the add and sent as count plus one, so a
             // first-seen site and its later repeats both report the same number.
@@ -111,25 +121,8 @@ namespace Tizen.TV.System.HT
                 string traceParam = JsonSerializer.Serialize(traceParamData, options);
 
                 // unique log id
-                bool newLine = true;
-                uint uniquCount = 0;
-                lock (uniqueList)
-                {
-                    foreach (UniqueKey uniqueKey in uniqueList)
-                    {
-                        if (uniqueKey.lineNum == callerLineNumber && uniqueKey.filePath == callerFileName)
-                        {
-                            newLine = false;
-                            break;
-                        }
-                        uniquCount++;
-                    }
-
-                    if (newLine)
-                    {
-                        uniqueList.Add(new UniqueKey(callerLineNumber, callerFileName));
-                    }
-                }
+                bool newLine;
+                uint uniquCount = FindOrAddSite(out newLine);
                 // The fifth-from-last argument is the number of output values. It is 0 here
                 // because this overload has no outputs.
                 HistoryTrace_Bridge.htrace_bridge_begin(uniquCount + 1, newLine,
@@ -182,25 +175,8 @@ namespace Tizen.TV.System.HT
                 string param = JsonSerializer.Serialize(jsonData, options);
 
                 // unique log id
-                bool newLine = true;
-                uint uniquCount = 0;
-                lock (uniqueList)
-                {
-                    foreach (UniqueKey uniqueKey in uniqueList)
-                    {
-                        if (uniqueKey.lineNum == callerLineNumber && uniqueKey.filePath == callerFileName)
-                        {
-                            newLine = false;
-                            break;
-                        }
-                        uniquCount++;
-                    }
-
-                    if (newLine)
-                    {
-                        uniqueList.Add(new UniqueKey(callerLineNumber, callerFileName));
-                    }
-                }
+                bool newLine;
+                uint uniquCount = FindOrAddSite(out newLine);
                 HistoryTrace_Bridge.htrace_bridge_begin(uniquCount + 1, newLine,
                     Marshal.StringToHGlobalAnsi(callerFileName), callerLineNumber,
                      Marshal.StringToHGlobalAnsi(callerFunc), 0, Marshal.StringToHGlobalAnsi(param.ToString()));
@@ -253,25 +229,8 @@ namespace Tizen.TV.System.HT
                 string param = JsonSerializer.Serialize(jsonData, options);
 
                 // unique log id
-                bool newLine = true;
-                uint uniquCount = 0;
-                lock (uniqueList)
-                {
-                    foreach (UniqueKey uniqueKey in uniqueList)
-                    {
-                        if (uniqueKey.lineNum == callerLineNumber && uniqueKey.filePath == callerFileName)
-                        {
-                            newLine = false;
-                            break;
-                        }
-                        uniquCount++;
-                    }
-
-                    if (newLine)
-                    {
-                        uniqueList.Add(new UniqueKey(callerLineNumber, callerFileName));
-                    }
-                }
+                bool newLine;
+                uint uniquCount = FindOrAddSite(out newLine);
                 HistoryTrace_Bridge.htrace_bridge_begin(uniquCount + 1, newLine,
                                         Marshal.StringToHGlobalAnsi(callerFileName), callerLineNumber,
                                         Marshal.StringToHGlobalAnsi(callerFunc), 1, Marshal.StringToHGlobalAnsi(param.ToString()));
@@ -333,25 +292,8 @@ namespace Tizen.TV.System.HT
 
 
                 // unique log id
-                bool newLine = true;
-                uint uniquCount = 0;
-                lock (uniqueList)
-                {
-                    foreach (UniqueKey uniqueKey in uniqueList)
-                    {
-                        if (uniqueKey.lineNum == callerLineNumber && uniqueKey.filePath == callerFileName)
-                        {
-                            newLine = false;
-                            break;
-                        }
-                        uniquCount++;
-                    }
-
-                    if (newLine)
-                    {
-                        uniqueList.Add(new UniqueKey(callerLineNumber, callerFileName));
-                    }
-                }
+                bool newLine;
+                uint uniquCount = FindOrAddSite(out newLine);
                 HistoryTrace_Bridge.htrace_bridge_begin(uniquCount + 1, newLine,
                        Marshal.StringToHGlobalAnsi(callerFileName), callerLineNumber,
                         Marshal.StringToHGlobalAnsi(callerFunc), 2, Marshal.StringToHGlobalAnsi(param.ToString()));
@@ -414,25 +356,8 @@ namespace Tizen.TV.System.HT
                 string param = JsonSerializer.Serialize(jsonData, options);
 
                 // unique log id
-                bool newLine = true;
-                uint uniquCount = 0;
-                lock (uniqueList)
-                {
-                    foreach (UniqueKey uniqueKey in uniqueList)
-                    {
-                        if (uniqueKey.lineNum == callerLineNumber && uniqueKey.filePath == callerFileName)
-                        {
-                            newLine = false;
-                            break;
-                        }
-                        uniquCount++;
-                    }
-
-                    if (newLine)
-                    {
-                        uniqueList.Add(new UniqueKey(callerLineNumber, callerFileName));
-                    }
-                }
+                bool newLine;
+                uint uniquCount = FindOrAddSite(out newLine);
                 HistoryTrace_Bridge.htrace_bridge_begin(uniquCount + 1, newLine,
                       Marshal.StringToHGlobalAnsi(callerFileName), callerLineNumber,
                        Marshal.StringToHGlobalAnsi(callerFunc), 3, Marshal.StringToHGlobalAnsi(param.ToString()));
@@ -486,25 +411,8 @@ namespace Tizen.TV.System.HT
 
 
                 // unique log id
-                bool newLine = true;
-                uint uniquCount = 0;
-                lock (uniqueList)
-                {
-                    foreach (UniqueKey uniqueKey in uniqueList)
-                    {
-                        if (uniqueKey.lineNum == callerLineNumber && uniqueKey.filePath == callerFileName)
-                        {
-                            newLine = false;
-                            break;
-                        }
-                        uniquCount++;
-                    }
-
-                    if (newLine)
-                    {
-                        uniqueList.Add(new UniqueKey(callerLineNumber, callerFileName));
-                    }
-                }
+                bool newLine;
+                uint uniquCount = FindOrAddSite(out newLine);
 
                 HistoryTrace_Bridge.htrace_bridge_begin(uniquCount + 1, newLine,
                     Marshal.StringToHGlobalAnsi(callerFileName), callerLineNumber,
@@ -552,25 +460,8 @@ namespace Tizen.TV.System.HT
 
 
                 // unique log id
-                bool newLine = true;
-                uint uniquCount = 0;
-                lock (uniqueList)
-                {
-                    foreach (UniqueKey uniqueKey in uniqueList)
-                    {
-                        if (uniqueKey.lineNum == callerLineNumber && uniqueKey.filePath == callerFileName)
-                        {
-                            newLine = false;
-                            break;
-                        }
-                        uniquCount++;
-                    }
-
-                    if (newLine)
-                    {
-                        uniqueList.Add(new UniqueKey(callerLineNumber, callerFileName));
-                    }
-                }
+                bool newLine;
+                uint uniquCount = FindOrAddSite(out newLine);
                 HistoryTrace_Bridge.htrace_bridge_begin(uniquCount + 1, newLine,
                       Marshal.StringToHGlobalAnsi(callerFileName), callerLineNumber,
                        Marshal.StringToHGlobalAnsi(callerFunc), 1, Marshal.StringToHGlobalAnsi(inParamStr.ToString()));
@@ -616,25 +507,8 @@ namespace Tizen.TV.System.HT
 
 
                 // unique log id
-                bool newLine = true;
-                uint uniquCount = 0;
-                lock (uniqueList)
-                {
-                    foreach (UniqueKey uniqueKey in uniqueList)
-                    {
-                        if (uniqueKey.lineNum == callerLineNumber && uniqueKey.filePath == callerFileName)
-                        {
-                            newLine = false;
-                            break;
-                        }
-                        uniquCount++;
-                    }
-
-                    if (newLine)
-                    {
-                        uniqueList.Add(new UniqueKey(callerLineNumber, callerFileName));
-                    }
-                }
+                bool newLine;
+                uint uniquCount = FindOrAddSite(out newLine);
                 HistoryTrace_Bridge.htrace_bridge_begin(uniquCount + 1, newLine,
                       Marshal.StringToHGlobalAnsi(callerFileName), callerLineNumber,
                        Marshal.StringToHGlobalAnsi(callerFunc), 1, Marshal.StringToHGlobalAnsi(inParamStr.ToString()));
@@ -683,25 +557,8 @@ namespace Tizen.TV.System.HT
                 inParamData[1] = out2;
 
                 // unique log id
-                bool newLine = true;
-                uint uniquCount = 0;
-                lock (uniqueList)
-                {
-                    foreach (UniqueKey uniqueKey in uniqueList)
-                    {
-                        if (uniqueKey.lineNum == callerLineNumber && uniqueKey.filePath == callerFileName)
-                        {
-                            newLine = false;
-                            break;
-                        }
-                        uniquCount++;
-                    }
-
-                    if (newLine)
-                    {
-                        uniqueList.Add(new UniqueKey(callerLineNumber, callerFileName));
-                    }
-                }
+                bool newLine;
+                uint uniquCount = FindOrAddSite(out newLine);
                 HistoryTrace_Bridge.htrace_bridge_begin(uniquCount + 1, newLine,
                        Marshal.StringToHGlobalAnsi(callerFileName), callerLineNumber,
                         Marshal.StringToHGlobalAnsi(callerFunc), 2, Marshal.StringToHGlobalAnsi(inParamStr.ToString()));
