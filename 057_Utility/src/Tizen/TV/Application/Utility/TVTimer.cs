@@ -160,12 +160,12 @@ namespace Tizen.TV.Application.Utility
         /// <since_tizen> 3 </since_tizen>
         internal TVTimer(IntPtr itemPointer)
         {
-            // The handle does not own the item. LoadItem runs first, so any of its exceptions
-            // propagate out of the constructor.
+            // The handle does not own the item. Any exception of LoadItem propagates out of the
+            // constructor.
             timerHandle = new SafeTimerHandle(itemPointer, false);
-            LoadItem();
             // Items received from native code are never freed by Dispose.
             isNeedFreeHandle = false;
+            LoadItem();
         }
 
         /// <summary>
