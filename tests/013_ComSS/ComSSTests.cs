@@ -17,6 +17,13 @@ namespace Tests.P013
         }
 
         [Fact]
+        public void TargetGroupTagsReachTheCaller()
+        {
+            new ComSSAPI().GetTargetGroupTagAll(out string tags);
+            Assert.Equal("", tags);
+        }
+
+        [Fact]
         public void MissingTargetGroupTagCarriesTheNativeCode()
         {
             var ex = Assert.Throws<ComSSAPIException>(() => new ComSSAPI().GetTargetGroupTagbyService("p013", out _));

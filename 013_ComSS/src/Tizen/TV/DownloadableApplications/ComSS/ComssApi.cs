@@ -173,13 +173,11 @@ namespace Tizen.TV.DownloadableApplications.ComSS
 		/// <summary>
 		/// Get target group tag all.
 		/// </summary>
-		/// <param name="targetGroupTagAll">parameter that receives the target group tags</param>
+		/// <param name="targetGroupTagAll">out parameter that receives the target group tags</param>
 		/// <exception cref="ComSSAPIException">Thrown if input failed.</exception>
-		public void GetTargetGroupTagAll(string targetGroupTagAll)
+		public void GetTargetGroupTagAll(out string targetGroupTagAll)
 		{
 			Log.Info(Tag, "ComssGetTargetGroupTagAll in");
-			// The tag string the native call returns lands in the local parameter and is seen only
-			// by the log line below. The caller's argument is not changed.
 			int ret = Interop.COMSSAPI.ComssGetTargetGroupTagAll(out targetGroupTagAll);
 			if (ret != 0)
 			{
