@@ -45,7 +45,7 @@ namespace Tizen.TV.System.DisplayRotator
 
             if(Cynara.CynaraInitialize(false) != 0)
             {
-                throw new Exception("Cynara Initialization Fail");
+                throw new global::System.MethodAccessException(privilege);
             }
             string smackLabel;
             try { smackLabel = File.ReadAllText("/proc/self/attr/current"); }
