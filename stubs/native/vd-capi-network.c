@@ -35,20 +35,22 @@ int wifi_get_enable_vd(int *state)
 
 static pthread_mutex_t vdnet_lock = PTHREAD_MUTEX_INITIALIZER;
 static unsigned vdnet_wifi_async_generation;
+static unsigned vdnet_connection_async_generation;
 
 struct vdnet_pending {
     vdnet_result_cb callback;
     void *user_data;
+    unsigned *generation_of;
     unsigned generation;
 };
 
-static void *vdnet_wifi_online_answer(void *arg)
+static void *vdnet_online_answer(void *arg)
 {
     struct vdnet_pending *pending = arg;
     int current;
     usleep(100000);
     pthread_mutex_lock(&vdnet_lock);
-    current = pending->generation == vdnet_wifi_async_generation;
+    current = pending->generation == *pending->generation_of;
     pthread_mutex_unlock(&vdnet_lock);
     if (current)
         pending->callback(0, pending->user_data);
@@ -56,7 +58,7 @@ static void *vdnet_wifi_online_answer(void *arg)
     return NULL;
 }
 
-int wifi_get_is_online_async(void *connection, vdnet_result_cb callback, void *user_data)
+static int vdnet_online_async(unsigned *generation_of, void *connection, vdnet_result_cb callback, void *user_data)
 {
     pthread_t thread;
     struct vdnet_pending *pending;
@@ -65,14 +67,35 @@ int wifi_get_is_online_async(void *connection, vdnet_result_cb callback, void *u
     pending = malloc(sizeof(*pending));
     pending->callback = callback;
     pending->user_data = user_data;
+    pending->generation_of = generation_of;
     pthread_mutex_lock(&vdnet_lock);
-    pending->generation = vdnet_wifi_async_generation;
+    pending->generation = *generation_of;
     pthread_mutex_unlock(&vdnet_lock);
-    if (pthread_create(&thread, NULL, vdnet_wifi_online_answer, pending) != 0) {
+    if (pthread_create(&thread, NULL, vdnet_online_answer, pending) != 0) {
         free(pending);
         return VDNET_INVALID_PARAMETER;
     }
     pthread_detach(thread);
+    return VDNET_NONE;
+}
+
+int wifi_get_is_online_async(void *connection, vdnet_result_cb callback, void *user_data)
+{
+    return vdnet_online_async(&vdnet_wifi_async_generation, connection, callback, user_data);
+}
+
+int connection_get_is_online_async(void *connection, vdnet_result_cb callback, void *user_data)
+{
+    return vdnet_online_async(&vdnet_connection_async_generation, connection, callback, user_data);
+}
+
+int connection_unset_async_cb(void *connection)
+{
+    if (!connection)
+        return VDNET_INVALID_PARAMETER;
+    pthread_mutex_lock(&vdnet_lock);
+    vdnet_connection_async_generation++;
+    pthread_mutex_unlock(&vdnet_lock);
     return VDNET_NONE;
 }
 

@@ -43,6 +43,29 @@ namespace Tests.P019
         }
 
         [Fact]
+        public void OnlineCheckStillReachesTheHandlerLeftAfterAnotherUnsubscribes()
+        {
+            using (var first = new ManualResetEventSlim())
+            using (var second = new ManualResetEventSlim())
+            {
+                EventHandler<IsOnlineAsyncStateChangedEventArgs> leaving = (s, e) => first.Set();
+                EventHandler<IsOnlineAsyncStateChangedEventArgs> staying = (s, e) => second.Set();
+                NetworkAPIs.IsOnlineAsyncStateEventArgs += leaving;
+                Assert.True(first.Wait(TimeSpan.FromSeconds(5)));
+                NetworkAPIs.IsOnlineAsyncStateEventArgs += staying;
+                NetworkAPIs.IsOnlineAsyncStateEventArgs -= leaving;
+                try
+                {
+                    Assert.True(second.Wait(TimeSpan.FromSeconds(5)));
+                }
+                finally
+                {
+                    NetworkAPIs.IsOnlineAsyncStateEventArgs -= staying;
+                }
+            }
+        }
+
+        [Fact]
         public void RejectedDnsServerBecomesArgumentException()
         {
             NetworkAPIs.NetworkChangeDNS("8.8.4.4", 0);

@@ -252,10 +252,10 @@ namespace Tizen.TV.Network.TVConnection
                     if (EvIsOnlineAsyncStateEventArgs == null)
                     {
                         Log.Error(Globals.LogTag, " Deregistering Callback ()");
+                        UnregisterIsOnlineAsyncStateChangedEventCb();
                     }
                     else
                         Log.Error(Globals.LogTag, "Multiple registrations happened ");
-                    UnregisterIsOnlineAsyncStateChangedEventCb();
                 }
             }
         }
