@@ -1,6 +1,6 @@
 /* Stand-in for the TV's encoder library (libcapi-encoder-tv.so.0): keeps the settings and the
- * state of each encoder handle and calls the state-changed callback on start and stop.
- * It encodes nothing. */
+ * state of each encoder handle and calls the state-changed callback on start and stop, and
+ * lists the input and encoder types it takes. It encodes nothing. */
 #include <stdlib.h>
 
 #define ENCODER_ERROR_NONE 0
@@ -107,6 +107,27 @@ int encoder_set_bitrate_ex(tv_encoder *encoder, int stream_id, int bitrate)
     if (!encoder || stream_id < 0 || bitrate <= 0)
         return ENCODER_ERROR_INVALID_PARAMETER;
     encoder->bitrate = bitrate;
+    return ENCODER_ERROR_NONE;
+}
+
+/* The lists hold every type there is: both input types (system, user) for H.264, the one
+ * encoder type H.264. */
+static struct { int count; int type[2]; } encoder_input_types = { 2, { 0, 1 } };
+static struct { int count; int type[1]; } encoder_types = { 1, { 0 } };
+
+int encoder_get_input_type_list(tv_encoder *encoder, int type, void **list)
+{
+    if (!encoder || type != 0 || !list)
+        return ENCODER_ERROR_INVALID_PARAMETER;
+    *list = &encoder_input_types;
+    return ENCODER_ERROR_NONE;
+}
+
+int encoder_get_type_list(tv_encoder *encoder, void **list)
+{
+    if (!encoder || !list)
+        return ENCODER_ERROR_INVALID_PARAMETER;
+    *list = &encoder_types;
     return ENCODER_ERROR_NONE;
 }
 

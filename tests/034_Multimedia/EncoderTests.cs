@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Runtime.InteropServices;
 using Tizen.TV.Multimedia;
 using Xunit;
 
@@ -40,6 +41,22 @@ namespace Tests.P034
             encoder.Start();
             var twice = Assert.Throws<InvalidOperationException>(() => encoder.Start());
             Assert.Contains("InvalidState", twice.Message);
+        }
+
+        [Fact]
+        public void TypeListsReadBackTheirEntries()
+        {
+            using var encoder = new Encoder();
+            encoder.Create();
+            encoder.GetInputTypeList(EncoderType.H264, out nint inputs);
+            var inputList = Marshal.PtrToStructure<InputTypeList>(inputs);
+            Assert.Equal(2, inputList.count);
+            Assert.Equal(new[] { EncoderInputType.System, EncoderInputType.User }, inputList.type);
+
+            encoder.GetTypeList(EncoderType.H264, out nint types);
+            var typeList = Marshal.PtrToStructure<TypeList>(types);
+            Assert.Equal(1, typeList.count);
+            Assert.Equal(new[] { EncoderType.H264 }, typeList.type);
         }
 
         [Fact]

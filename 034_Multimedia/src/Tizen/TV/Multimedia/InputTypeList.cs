@@ -15,6 +15,7 @@ namespace Tizen.TV.Multimedia
         /// <summary>
         /// Marshaled as a sequential struct; count gives how many entries of type are valid.
         /// </summary>
-        private EncoderInputType[] type;
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 2)]
+        public EncoderInputType[] type;
     }
 }

@@ -13,8 +13,9 @@ namespace Tizen.TV.Multimedia
         /// </summary>
         public int count;
         /// <summary>
-        /// count gives how many entries of type are valid; the array field is private.
+        /// count gives how many entries of type are valid.
         /// </summary>
-        private EncoderType[] type;
+        [MarshalAs(UnmanagedType.ByValArray, SizeConst = 1)]
+        public EncoderType[] type;
     }
 }
