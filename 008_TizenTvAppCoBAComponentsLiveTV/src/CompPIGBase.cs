@@ -245,9 +245,10 @@ namespace Tizen.Tv.App.CoBA.Components.LiveTV
 
         protected void SetTimeFocus(string focusTime, ref PIGInfo info)
         {
-            // A null or non-numeric focusTime makes int.Parse throw. NumberStyles.Any accepts
-            // signs, spaces and separators, e.g. " 1,200" parses to 1200.
-            info.TimeFocus = int.Parse(focusTime, NumberStyles.Any, CultureInfo.InvariantCulture);
+            // A null or non-numeric focusTime gives 0. NumberStyles.Any accepts signs, spaces and
+            // separators, e.g. " 1,200" parses to 1200.
+            int.TryParse(focusTime, NumberStyles.Any, CultureInfo.InvariantCulture, out int timeFocus);
+            info.TimeFocus = timeFocus;
         }
 
         protected void SetRecentType(ref PIGInfo info)

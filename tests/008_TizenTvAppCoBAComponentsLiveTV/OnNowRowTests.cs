@@ -1,8 +1,12 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using Newtonsoft.Json.Linq;
+using Tizen.Applications;
+using Tizen.Applications.RPCPort;
 using Tizen.TV.System.Config;
 using Tests.P071;
 using Xunit;
@@ -63,8 +67,14 @@ namespace Tests.P008
                 ["TV_SOURCES"] = "13=HDMI1",
             };
             List<(string id, string json, long parent, long uid)> rows = null;
+            var output = new ConcurrentQueue<string>();
             HomeWorkTests.RunService("Com.Quavilor.TV.Home.Media.dll", Db, 1000, env, input =>
-                rows = HomeWorkTests.WaitForRows(Db, r => r.Exists(row => row.id == "s/livetv.recent_pig@Recent" && row.json.Contains("HDMI1"))));
+            {
+                rows = HomeWorkTests.WaitForRows(Db, r => r.Exists(row => row.id == "s/livetv.recent_pig@Recent" && row.json.Contains("HDMI1")));
+                // The view reports the tile's select with a focus time that is no number.
+                ViewSendsCommonEvent("com.quavilor.tv.home.media", "s/livetv.recent_pig@Recent", "click", "abc");
+                SpinWait.SpinUntil(() => output.Any(line => line?.Contains("CompPIGRecent.SendSelectKPI(PIGInfo") == true), 10000);
+            }, output);
 
             // The tile is written at once and updated with the source the TV reports.
             var layer = Assert.Single(rows, r => r.id == "s/livetv.pig_layer@Recent");
@@ -72,6 +82,42 @@ namespace Tests.P008
             Assert.Equal("HDMI1", (string)tile["title"]);
             Assert.Equal(13, (int)tile["extension"]["source_type"]);
             Assert.True((bool)tile["extension"]["is_recent"]);
+            // The tile still sends its select KPI (with a focus time of 0).
+            Assert.Contains(output, line => line?.Contains("CompPIGRecent.SendSelectKPI(PIGInfo") == true);
+            Assert.DoesNotContain(output, line => line?.Contains("FormatException") == true);
+        }
+
+        // The view (011's Edenview) sends the service's presentation port a common event (a parcel as 119's CustomIPC
+        // proxy writes it: SendAsync (5), the function, the encoded bundle), as 139's SendSelectKPI sends a select.
+        private static void ViewSendsCommonEvent(string appId, string compID, string clickType, string focusTime)
+        {
+            using (var view = new View())
+            using (var bundle = new Bundle())
+            using (var parcel = new Parcel())
+            {
+                view.Connect(appId);
+                Assert.True(view.Connected.Wait(10000), "no connection to the service");
+                bundle.AddItem("type", "SelectKPI");
+                bundle.AddItem("compID", compID);
+                bundle.AddItem("clickType", clickType);
+                bundle.AddItem("focusTime", focusTime);
+                parcel.WriteInt(5);
+                parcel.WriteString("CommonEvent");
+                parcel.WriteString(bundle.Encode());
+                parcel.Send(view.MainPort);
+                Thread.Sleep(500);
+            }
+        }
+
+        private class View : ProxyBase
+        {
+            internal readonly ManualResetEventSlim Connected = new ManualResetEventSlim();
+            internal Port MainPort => Port;
+            internal void Connect(string appId) => Connect(appId, "DGB_STUB");
+            protected override void OnConnectedEvent(string endPoint, string portName, Port port) => Connected.Set();
+            protected override void OnDisconnectedEvent(string endPoint, string portName) { }
+            protected override void OnReceivedEvent(string endPoint, string portName) { }
+            protected override void OnRejectedEvent(string endPoint, string portName) { }
         }
     }
 }
