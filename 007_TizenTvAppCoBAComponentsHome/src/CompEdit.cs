@@ -27,10 +27,9 @@ namespace Tizen.Tv.App.CoBA.Components.Home
         /// </summary>
         private int popupCount = 0;
         /// <summary>
-        /// COUNT_PATH is never assigned in the shown code, so the read and write below go through a
-        /// null path and land in their catch blocks.
+        /// The file in the app's data folder that keeps popupCount from run to run.
         /// </summary>
-        private readonly string COUNT_PATH;
+        private readonly string COUNT_PATH = DB.PATH_DATA + ".editCountCache";
         /// <summary>
         /// Cached after the first launcher update so the system-info lookup runs only once; null
         /// means not yet read.

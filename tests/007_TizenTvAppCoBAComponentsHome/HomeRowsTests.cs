@@ -61,6 +61,9 @@ namespace Tests.P007
             new AppManager().Install(new InstallControl("p007.one"), (id, type, progress, error, userData) => { });
             Singleton<LauncherListManager>.GetInstance().SetLauncherList("Media", new[] { "d/webapp@p007.one", "d/webapp@p007.two" });
 
+            // The edit button's hint has not been shown on this TV yet (its count is kept in the app's data folder).
+            Array.ForEach(Directory.GetFiles(DB.PATH_DATA, ".editCountCache*"), File.Delete);
+
             Component tab = manager.Instance("d/media.category");
             Assert.Equal("CompHome", tab.GetType().Assembly.GetName().Name);
             tab.LoadDepth = 3;
@@ -75,6 +78,36 @@ namespace Tests.P007
                 Thread.Sleep(20);
             }
             Assert.Equal(new[] { "d/webapp@p007.one", "d/webapp@p007.two" }, layer.ChildAll().Select(c => c.ID));
+
+            // The edit button (the app list's root is the tab) opens the last tile's menu with its hint; the hints left
+            // are kept for the next start.
+            AppListManager.GetInstance().SetRootComponent(tab);
+            string left = null;
+            try
+            {
+                Component edit = tab.Child("d/launcher").Child("d/launcher.edit.layer").Child("d/edit");
+                edit.OnSelected(edit.CurrentElement);
+                for (int i = 0; i < 250 && left != "4"; i++)
+                {
+                    Thread.Sleep(20);
+                    try
+                    {
+                        using (var reader = new FSStreamReader(DB.PATH_DATA + ".editCountCache"))
+                        {
+                            left = reader.ReadLine();
+                        }
+                    }
+                    catch (Exception)
+                    {
+                    }
+                }
+            }
+            finally
+            {
+                // The root the app list starts with.
+                AppListManager.GetInstance().SetRootComponent(manager.Instance("s/firstscreen"));
+            }
+            Assert.Equal("4", left);
 
             // Its tile's launch first asks for the Smart Hub setup (its terms are not agreed on this TV): the setup
             // wizard is launched (the platform stand-in has no such app here and refuses it) and the app waits.
