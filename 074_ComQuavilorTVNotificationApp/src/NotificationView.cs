@@ -88,8 +88,8 @@ namespace Com.Quavilor.TV.NotificationApp
                 viewMgr.NotificationUpdated -= OnNotificationUpdated;
                 viewMgr.NotificationDeleted -= OnNotificationDeleted;
             }
-            State = InstanceState.Destroyed;
             RemoveDim();
+            State = InstanceState.Destroyed;
             OnDestroy(hint);
             if (viewMgr.GetView(Name) != null)
             {
