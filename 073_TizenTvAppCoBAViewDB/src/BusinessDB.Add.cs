@@ -189,6 +189,7 @@ namespace Tizen.Tv.App.CoBA.ViewDB
                 parentOldChildCnt = parentEntity.Children.Count;
             }
 
+            ImplEntity implEntity = null;
             try
             {
                 // A rejected entity returns null before any database or state change is made.
@@ -228,7 +229,7 @@ namespace Tizen.Tv.App.CoBA.ViewDB
                 FSLogger.DebugC("ParentUID(%d1) / ParentChildCount(%d2) => SortedListCount(%d3) / SortedList(%s1)"
                     , parentEntity.UID, parentOldChildCnt, sortedEntityList.Count, 9999999, 9999999, sortedStr);
 
-                ImplEntity implEntity = new ImplEntity()
+                implEntity = new ImplEntity()
                 {
                     Parent = parentEntity,
                     entity = entity
@@ -334,6 +335,7 @@ namespace Tizen.Tv.App.CoBA.ViewDB
             {
                 FSLogger.ErrorC("[Exception] New EntityID(%s1) / ParentUID(%d1) / ChildCount(%d2)",
                     (parent as ImplEntity).UID, parentOldChildCnt, 9999999, 9999999, 9999999, entity?.ID);
+                parentEntity.Children?.Remove(implEntity);
                 throw e;
             }
         }

@@ -26,6 +26,7 @@ namespace Tizen.Tv.App.CoBA.ViewDB
             int _parentUID = (parent as ImplEntity).UID;
             // -1 stands for "no previous" in logs and in the UID comparison below.
             int _prevUID = (previous as ImplEntity)?.UID ?? -1;
+            ImplEntity newEntity = null;
             try
             {
                 // Must run before IsParentChange so the state manager compares against this call's
@@ -35,7 +36,7 @@ namespace Tizen.Tv.App.CoBA.ViewDB
                      _parentUID, _prevUID, 9999999L, 9999999L, 9999999L, entity?.ID, (parent as ImplEntity).entity?.ID, (previous as ImplEntity)?.entity?.ID);
 
                 ImplEntity parentEntity = (parent as ImplEntity);
-                ImplEntity newEntity = new ImplEntity() { Parent = parentEntity, entity = entity };
+                newEntity = new ImplEntity() { Parent = parentEntity, entity = entity };
 
                 // Checked before the item joins parentEntity.Children, so a rejected duplicate
                 // leaves the in-memory tree as it was.
@@ -77,6 +78,7 @@ namespace Tizen.Tv.App.CoBA.ViewDB
                         {
                             FSLogger.Exception(new Exception(string.Format("No Child Entities & Previous Not Null: EntityID({0}) => ParentUID({1}) / PreviousUID({2})",
                                 entity?.ID, _parentUID, _prevUID)));
+                            parentEntity.Children.Remove(newEntity);
                             return null;
                         }
 
@@ -214,6 +216,7 @@ namespace Tizen.Tv.App.CoBA.ViewDB
                             // Exception case: Prev UID not match all entity_child_list
                             FSLogger.Exception(new Exception(string.Format("Failed to insert entity: ParentUID({0}) / EntityID({1}) / PreviousUID({2})",
                                 _parentUID, entity?.ID, _prevUID)));
+                            parentEntity.Children.Remove(newEntity);
                             return null;
                         }
                     }
@@ -250,6 +253,7 @@ namespace Tizen.Tv.App.CoBA.ViewDB
             {
                 FSLogger.ErrorC("[Exception] ParentUID(%d1) / PreviousUID(%d2) / EntityID(%s1)", _parentUID, _prevUID, 9999999L, 9999999L, 9999999L, entity?.ID);
                 FSLogger.Exception(e);
+                (parent as ImplEntity).Children?.Remove(newEntity);
             }
             return null;
         }
