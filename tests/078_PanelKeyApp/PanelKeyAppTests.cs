@@ -13,6 +13,7 @@ using Tizen.TV.FLUX;
 using Tizen.TV.Service.SourceList;
 using Tizen.TV.System;
 using Tizen.TV.System.DisplayRotator;
+using Tizen.TV.System.Information;
 using Tizen.TV.System.Manager;
 using Xunit;
 
@@ -105,6 +106,22 @@ namespace Tests.P078
 
             Assert.Contains("TextBox name=\"_componentsTextBoxC_TextBoxSingleLine_01_40AB8CFF\" text=\"TV_UP_DOWN_CHANNEL\"", five);
             Assert.Contains("GuidanceToControlMenuEx", one);
+        }
+
+        [Fact]
+        public void GuidanceOnAnInputWithoutChannelsSpeaksTheVolumeHintAndNoChannelHint()
+        {
+            // DisplayPort has no channels: the guide shows only the volume hint, and the screen reader says the same.
+            SystemSettings.SetValueBool(SystemSettingsKey.AccessibilityTtsEnabled, true);
+            int before = CurrentSource();
+            SourceList.SetSourceDetectedNameAndDeviceType((int)Source.DP, "DisplayPort", 0, -1);
+            SourceList.ChangeSource((int)Source.DP);
+            string output = RunModel(Five, "screen\n", "cmd=start");
+            SystemSettings.SetValueBool(SystemSettingsKey.AccessibilityTtsEnabled, false);
+            if (before >= 0) SourceList.ChangeSource(before);
+
+            Assert.Contains("GuidanceForPanelButtonsSourcePCEx", output);
+            Assert.Contains("TV_SID_PANELKEY_CBOCT_PANEL_BUTTONS_GUIDE, TV_SID_MOVE_LEFT_RIGHT_ADJUST_VOLUME TV_SID_PANELKEY_CBOCT_PRESS_PANEL_BUTTONS_ACCESS_CONTROL_MENU", output);
         }
 
         [Fact]

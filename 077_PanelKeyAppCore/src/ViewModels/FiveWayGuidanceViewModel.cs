@@ -56,14 +56,14 @@ namespace PanelKeyApp.Core.ViewModels
                 // others say the panel-buttons guide.
                 sb.Append(_sysMgr.IsSmartMonitor() ? Resources.TV_SID_CONTROL_MENU : Resources.TV_SID_PANELKEY_CBOCT_PANEL_BUTTONS_GUIDE);
                 sb.Append(", ");
-                sb.Append(Resources.TV_SID_MOVE_UP_DOWN_CHANGE_CHANNELS);
-                // The volume sentence is spoken only when the channel can change, even though the
-                // volume cases below never check this.
+                // The channel sentence is spoken only when the channel can change, as the guide
+                // shows the channel hint and the channel cases below send keys only then.
                 if (CanChangeChannel())
                 {
+                    sb.Append(Resources.TV_SID_MOVE_UP_DOWN_CHANGE_CHANNELS);
                     sb.Append(" ");
-                    sb.Append(Resources.TV_SID_MOVE_LEFT_RIGHT_ADJUST_VOLUME);
                 }
+                sb.Append(Resources.TV_SID_MOVE_LEFT_RIGHT_ADJUST_VOLUME);
                 sb.Append(" ");
                 sb.Append(Resources.TV_SID_PANELKEY_CBOCT_PRESS_PANEL_BUTTONS_ACCESS_CONTROL_MENU);
                 return sb.ToString();
