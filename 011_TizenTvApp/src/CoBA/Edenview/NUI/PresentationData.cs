@@ -1,9 +1,11 @@
 using Newtonsoft.Json.Linq;
 using System;
+using System.Collections;
 using System.Collections.Generic;
+using System.Formats.Nrbf;
 using System.Globalization;
 using System.IO;
-using System.Runtime.Serialization.Formatters.Binary;
+using System.Reflection;
 using System.Text.Json;
 using System.Threading;
 using Tizen.Applications;
@@ -1865,9 +1867,10 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
                 using (new CheckTime("Deserialize Notified Data, " + process + "'s Notified UID(" + UID + ")"))
                 {
                         MemoryStream stream = new MemoryStream(dataArray);
-                        var deserializer = new BinaryFormatter();
                         stream.Seek(0, SeekOrigin.Begin);
-                        entityDataList = (List<EntityData>)deserializer.Deserialize(stream);
+                        // The sender writes the list with BinaryFormatter; the NRBF reader reads those bytes without
+                        // making the types they name, and only the list's own classes are built from them.
+                        entityDataList = (List<EntityData>)FromRecord(NrbfDecoder.DecodeClassRecord(stream), typeof(List<EntityData>));
                 }
 
                 if (entityDataList != null && entityDataList.Count > 0)
@@ -1902,6 +1905,44 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
                 FSLogger.Exception(e);
             }
             return null;
+        }
+
+        /// <summary>
+        /// Builds an object of the given type from a record of the NRBF reader: a List's items, an enum's value, or the
+        /// class's fields (its base classes' under "Base+field", as BinaryFormatter names them); primitives as they are.
+        /// </summary>
+        private static object FromRecord(object value, Type type)
+        {
+            if (!(value is ClassRecord record))
+            {
+                return value is PrimitiveTypeRecord primitive ? primitive.Value : value;
+            }
+            if (type.IsEnum)
+            {
+                return Enum.ToObject(type, record.GetRawValue("value__"));
+            }
+            object result = Activator.CreateInstance(type);
+            if (result is IList list)
+            {
+                SerializationRecord[] items = ((SZArrayRecord<SerializationRecord>)record.GetArrayRecord("_items")).GetArray();
+                for (int i = 0; i < record.GetInt32("_size"); i++)
+                {
+                    list.Add(FromRecord(items[i], type.GetGenericArguments()[0]));
+                }
+                return result;
+            }
+            for (Type declaring = type; declaring != typeof(object); declaring = declaring.BaseType)
+            {
+                foreach (FieldInfo field in declaring.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    string name = declaring == type ? field.Name : declaring.Name + "+" + field.Name;
+                    if (record.HasMember(name))
+                    {
+                        field.SetValue(result, FromRecord(record.GetRawValue(name), field.FieldType));
+                    }
+                }
+            }
+            return result;
         }
 
         public void Received(string process, string funcName, Bundle data)
