@@ -101,6 +101,17 @@ namespace Tests.P011
         }
 
         [Fact]
+        public void MultiviewKeyWithATileId_FocusesTheMenuPage()
+        {
+            string output = Run("hold Shift_L 20000", "focus", "hold Shift_L 2000",
+                "launch FocusToSystemByKey=multiview_key FocusTileID=s/setting.layer.more", "hold Shift_L 4000", "screen", "quit");
+
+            // The key's request names a settings tile by its id: the menu page (072's stand-in for the partial UI) takes the focus.
+            Assert.Contains("systemPageLayout", output);
+            Assert.Matches("FSNList name=\"\\[LayerView_\\d\\]\\.list\" .* focused", output.Substring(output.IndexOf("systemPageLayout")));
+        }
+
+        [Fact]
         public void Back_InTheMediaPage_HidesTheHomeAndItsPage()
         {
             string output = Run("hold Shift_L 20000", "focus", "hold Shift_L 2000", "screen", "XF86Back", "hold Shift_L 3000", "screen", "quit");

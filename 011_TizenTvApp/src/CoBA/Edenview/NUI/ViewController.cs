@@ -689,11 +689,13 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
                 case "source_key":
                 case "no_sign_popup":
                     // The source key and the no-signal popup both open the source list; the focus
-                    // tile is only honoured for these and settings, while the android menu and
+                    // tile is only honoured for these, multiview and settings, while the android menu and
                     // quick setting keys always use the priority order.
                     return SetFocusToSystem(false, "s/source", "s/source.layer", focusTile);
                 case "multiview_key":
-                    return ViewEventHandler.GetInstance().SendViewEvent(ViewEvent.FocusToPartialUI, new ViewEventArgs(false, focusTile));
+                    // The handler takes the tile itself: the one of the given id, or none (the default focus).
+                    return ViewEventHandler.GetInstance().SendViewEvent(ViewEvent.FocusToPartialUI, new ViewEventArgs(false,
+                        string.IsNullOrWhiteSpace(focusTile) ? null : NewPageModel.GetInstance().GetTile(focusTile)));
                 case "settings":
                     return SetFocusToSystem(false, GUIDef.SETTING_TILE_ID, "s/setting.layer", focusTile);
                 case "androidmenu_key": // fall-through
