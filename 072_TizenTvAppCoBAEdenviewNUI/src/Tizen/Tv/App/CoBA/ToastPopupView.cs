@@ -391,32 +391,32 @@ namespace Tizen.Tv.App.CoBA
                     {
                         if (txtBox != null)
                         {
-                            txtBox.Dispose();
                             txtBox.Unparent();
+                            txtBox.Dispose();
                             txtBox = null;
                         }
                         if (layoutText != null)
                         {
-                            layoutText.Dispose();
                             layoutText.Unparent();
+                            layoutText.Dispose();
                             layoutText = null;
                         }
                         if (imgBox != null)
                         {
-                            imgBox.Dispose();
                             imgBox.Unparent();
+                            imgBox.Dispose();
                             imgBox = null;
                         }
                         if (layoutIcon != null)
                         {
-                            layoutIcon.Dispose();
                             layoutIcon.Unparent();
+                            layoutIcon.Dispose();
                             layoutIcon = null;
                         }
                         if (layoutBG != null)
                         {
-                            layoutBG.Dispose();
                             layoutBG.Unparent();
+                            layoutBG.Dispose();
                             layoutBG = null;
                         }
                     }
