@@ -300,13 +300,11 @@ namespace Tizen.Tv.App.CoBA.Edenview.NUI
             switch (e.EventType)
             {
                 case PopupBase.EventTypes.Select:
-                    // Hide runs before the focused index is read; popupObject is the sender and is
-                    // still referenced, so its FocusedButtonIndex stays readable after this
-                    // instance drops its own field.
-                    Hide();
                     // When the sender is not a PopupBase the index falls back to 0, which is
-                    // handled as Cancel, so nothing is written.
+                    // handled as Cancel, so nothing is written. It is read before Hide disposes
+                    // the popup.
                     int focusedButtonIndex = popupObject != null ? popupObject.FocusedButtonIndex : 0;
+                    Hide();
 
                     if (focusedButtonIndex == 0)
                     {
