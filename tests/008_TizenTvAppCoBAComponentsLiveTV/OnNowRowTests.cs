@@ -5,9 +5,8 @@ using System.IO;
 using System.Linq;
 using System.Threading;
 using Newtonsoft.Json.Linq;
-using Tizen.Applications;
-using Tizen.Applications.RPCPort;
 using Tizen.TV.System.Config;
+using Tests.P069;
 using Tests.P071;
 using Xunit;
 
@@ -72,7 +71,8 @@ namespace Tests.P008
             {
                 rows = HomeWorkTests.WaitForRows(Db, r => r.Exists(row => row.id == "s/livetv.recent_pig@Recent" && row.json.Contains("HDMI1")));
                 // The view reports the tile's select with a focus time that is no number.
-                ViewSendsCommonEvent("com.quavilor.tv.home.media", "s/livetv.recent_pig@Recent", "click", "abc");
+                HomeMediaTests.ViewSends("com.quavilor.tv.home.media", "CommonEvent",
+                    ("type", "SelectKPI"), ("compID", "s/livetv.recent_pig@Recent"), ("clickType", "click"), ("focusTime", "abc"));
                 SpinWait.SpinUntil(() => output.Any(line => line?.Contains("CompPIGRecent.SendSelectKPI(PIGInfo") == true), 10000);
             }, output);
 
@@ -85,39 +85,6 @@ namespace Tests.P008
             // The tile still sends its select KPI (with a focus time of 0).
             Assert.Contains(output, line => line?.Contains("CompPIGRecent.SendSelectKPI(PIGInfo") == true);
             Assert.DoesNotContain(output, line => line?.Contains("FormatException") == true);
-        }
-
-        // The view (011's Edenview) sends the service's presentation port a common event (a parcel as 119's CustomIPC
-        // proxy writes it: SendAsync (5), the function, the encoded bundle), as 139's SendSelectKPI sends a select.
-        private static void ViewSendsCommonEvent(string appId, string compID, string clickType, string focusTime)
-        {
-            using (var view = new View())
-            using (var bundle = new Bundle())
-            using (var parcel = new Parcel())
-            {
-                view.Connect(appId);
-                Assert.True(view.Connected.Wait(10000), "no connection to the service");
-                bundle.AddItem("type", "SelectKPI");
-                bundle.AddItem("compID", compID);
-                bundle.AddItem("clickType", clickType);
-                bundle.AddItem("focusTime", focusTime);
-                parcel.WriteInt(5);
-                parcel.WriteString("CommonEvent");
-                parcel.WriteString(bundle.Encode());
-                parcel.Send(view.MainPort);
-                Thread.Sleep(500);
-            }
-        }
-
-        private class View : ProxyBase
-        {
-            internal readonly ManualResetEventSlim Connected = new ManualResetEventSlim();
-            internal Port MainPort => Port;
-            internal void Connect(string appId) => Connect(appId, "DGB_STUB");
-            protected override void OnConnectedEvent(string endPoint, string portName, Port port) => Connected.Set();
-            protected override void OnDisconnectedEvent(string endPoint, string portName) { }
-            protected override void OnReceivedEvent(string endPoint, string portName) { }
-            protected override void OnRejectedEvent(string endPoint, string portName) { }
         }
     }
 }

@@ -67,9 +67,11 @@ namespace Tests.P069
             Assert.Contains("\"focused_icon\":\"" + System.AppContext.BaseDirectory + "apps/test.webapp/", tile.json);
         }
 
+        internal static void ViewSends(string appId, string function, string param) => ViewSends(appId, function, ("1st_param", param));
+
         // The view (011's Edenview) connects to the presentation's port of the service and sends it a function
         // (a parcel as 119's CustomIPC proxy writes it: SendAsync (5), the function, the encoded bundle).
-        internal static void ViewSends(string appId, string function, string param)
+        internal static void ViewSends(string appId, string function, params (string key, string value)[] items)
         {
             using (var view = new View())
             using (var bundle = new Bundle())
@@ -77,7 +79,10 @@ namespace Tests.P069
             {
                 view.Connect(appId);
                 Assert.True(view.Connected.Wait(10000), "no connection to the service");
-                bundle.AddItem("1st_param", param);
+                foreach (var (key, value) in items)
+                {
+                    bundle.AddItem(key, value);
+                }
                 parcel.WriteInt(5);
                 parcel.WriteString(function);
                 parcel.WriteString(bundle.Encode());
