@@ -118,6 +118,24 @@ namespace Tests.P096
 
             Assert.Equal(7, received.GetMajor());
         }
+
+        [Fact]
+        public void Utf8TextSurvivesTheTreeFormat()
+        {
+            ServiceData sent = new ServiceData();
+            sent.Set(ServiceDataTag.DefaultAuthority, new StringUTF8Wrapper("crid://ä.example"));
+
+            ServiceData received = new ServiceData();
+            using (Formatter formatter = new Formatter())
+            {
+                formatter.Serialize(new TagAttribute((short)ServiceData.Tag.Tree), sent);
+                byte[] bytes = formatter.GetInputStream();
+                formatter.SerOutputStream(bytes, 0, bytes.Length);
+                formatter.Deserialize(received);
+            }
+
+            Assert.Equal("crid://ä.example", received.Get(ServiceDataTag.DefaultAuthority));
+        }
     }
 
     public class SignalTests

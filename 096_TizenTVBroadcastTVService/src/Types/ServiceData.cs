@@ -293,8 +293,8 @@ namespace Tizen.TV.Broadcast.TVService.Types
         }
 
         /// <summary>
-        /// Only Int32, enums, Int64/UInt64, String and Byte are written. Any other stored type is
-        /// logged and silently skipped.
+        /// Only Int32, enums, Int64/UInt64, String, StringUTF8Wrapper and Byte are written. Any other
+        /// stored type is logged and silently skipped.
         /// </summary>
         private void WriteItem(System.Collections.DictionaryEntry entry)
         {
@@ -327,7 +327,7 @@ namespace Tizen.TV.Broadcast.TVService.Types
                     serializer.WriteHeader(Formatter.TreeNodeType.LeafVariable, new TagAttribute((short)entry.Key));
                     int pos_prehead = serializer.GetStreamPosition();
                     serializer.WriteDummyLength();
-                    serializer.WriteStringUTF8(entry.Value as String);
+                    serializer.WriteStringUTF8((entry.Value as StringUTF8Wrapper).Str);
                     serializer.Writelenth(pos_prehead, serializer.GetStreamLength() - pos_prehead - 4);
                 }
                 else if (type.Name == "Byte")
