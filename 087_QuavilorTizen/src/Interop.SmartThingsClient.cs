@@ -231,7 +231,7 @@ internal static partial class Interop
         internal static extern int GetFiles(IntPtr handle, string deviceId, string resUri, string queryId, FileCallback cb, IntPtr userData);
 
         [DllImport(Libraries.SmartThingsClientPath, EntryPoint = "smartthings_client_file_get_details")]
-        internal static extern int FileGetDetails(IntPtr fileHandle, out string fileName, out byte fileData, int fileSize);
+        internal static extern int FileGetDetails(IntPtr fileHandle, out string fileName, out IntPtr fileData, out int fileSize);
 
         [DllImport(Libraries.SmartThingsClientPath, EntryPoint = "smartthings_client_file_destroy")]
         internal static extern int FileDestroy(IntPtr fileHandle);

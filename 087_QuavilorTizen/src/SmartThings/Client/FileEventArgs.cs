@@ -18,7 +18,7 @@ namespace Quavilor.Tizen.SmartThings.Client
 		/// <summary>
 		/// File Data for temporary storage.
 		///</summary>
-		public byte FileData;
+		public byte[] FileData;
 		/// <summary>
 		/// File Data size.
 		///</summary>
@@ -28,11 +28,10 @@ namespace Quavilor.Tizen.SmartThings.Client
 		/// Only the constructor is internal; the public fields can still be changed freely by any
 		/// holder of the struct.
 		/// </summary>
-		internal TransferFileData(string fileName, byte fileData, int fileSize)
+		internal TransferFileData(string fileName, byte[] fileData, int fileSize)
 		{
 			FileName = fileName;
-			// FileData is a single byte, not a buffer, so it cannot hold file content; FileSize is
-			// stored as given and is not checked against it.
+			// FileData holds the file content copied from the agent; FileSize is its length.
 			FileData = fileData;
 			FileSize = fileSize;
 		}

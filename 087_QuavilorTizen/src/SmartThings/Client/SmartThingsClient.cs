@@ -797,15 +797,18 @@ namespace Quavilor.Tizen.SmartThings.Client
                 for (int i = 0; i< filesCnt; i++)
                 {
                     string fileName = string.Empty;
-                    byte fileExist = new byte();
+                    IntPtr fileData = IntPtr.Zero;
                     int fullFileSize = 0;
-                    ret = Interop.SmartThingsClient.FileGetDetails(fileHandle, out fileName, out fileExist, fullFileSize);
+                    ret = Interop.SmartThingsClient.FileGetDetails(fileHandle, out fileName, out fileData, out fullFileSize);
                     if (ret != 0)
                     {
                         Log.Error("SC_CSAPI", "Failed to get files");
                         throw SmartThingsClientError.GetException(ret);
                     }
-                    TransferFileData single = new TransferFileData(fileName, fileExist, fullFileSize);
+                    byte[] fileContent = new byte[fullFileSize];
+                    if (fullFileSize > 0)
+                        Marshal.Copy(fileData, fileContent, 0, fullFileSize);
+                    TransferFileData single = new TransferFileData(fileName, fileContent, fullFileSize);
                     transferFiles.Add(single);
                 }
 
@@ -821,12 +824,12 @@ namespace Quavilor.Tizen.SmartThings.Client
             if (ret != 0)
             {
                 // FileAlreadyExist is not an error to the caller. FileReceived fires at once with
-                // one entry that has an empty name, a zero exist flag and size 0, and no exception
+                // one entry that has an empty name, no data and size 0, and no exception
                 // is thrown.
                 if (ret == (int)SmartThingsClientErrorCode.ErrorFileAlreadyExist)
                 {
                     List<TransferFileData> filesInfo = new List<TransferFileData>();
-                    TransferFileData xfd = new TransferFileData("", 0, 0);
+                    TransferFileData xfd = new TransferFileData("", new byte[0], 0);
                     filesInfo.Add(xfd);
                     FileEventArgs e = new FileEventArgs(filesInfo);
                     _receivedFile?.Invoke(null, e);
