@@ -839,9 +839,8 @@ namespace Quavilor.Tizen.SmartThings.Client
 			{
 				try
 				{
-					// SetResult throws if the timeout has already canceled the task; the catch
-					// then tries SetException, which throws again in the same situation.
-					tcs.SetResult(result);
+					// TrySetResult does nothing if the timeout has already canceled the task.
+					tcs.TrySetResult(result);
 				}
 				catch(Exception e)
 				{

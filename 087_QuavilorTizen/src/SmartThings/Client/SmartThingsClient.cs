@@ -1138,8 +1138,9 @@ namespace Quavilor.Tizen.SmartThings.Client
                         Log.Info("SC_CSAPI", "Fail to move devices [" + result + "]");
                     }
                     // The task completes normally for any result code. A non-zero result is only
-                    // logged, so the caller does not see the failure as an exception.
-                    tcs.SetResult(result);
+                    // logged, so the caller does not see the failure as an exception. TrySetResult
+                    // does nothing if the timeout has already canceled the task.
+                    tcs.TrySetResult(result);
                 }
                 catch (Exception e)
                 {
