@@ -57,12 +57,12 @@ namespace Quavilor.Tizen.SmartThings.Client
         {
             Log.Debug(SmartThingsClientError.LogTag, "AppLaunchCondition Destructor ");
             // The finalizer releases the handle created in the constructor. The class has no
-            // Dispose, so the handle lives until garbage collection.
+            // Dispose, so the handle lives until garbage collection. A failure is only logged: an
+            // exception thrown here would end the process.
             int error = Interop.SmartThingsClient.AppLaunchConditionDestroy(_handle);
             if (error != (int)SmartThingsClientErrorCode.ErrorNone)
             {
                 Log.Error(SmartThingsClientError.LogTag, "Failed to AppLaunchConditionCreate");
-                throw SmartThingsClientError.GetException(error);
             }
 
         }
