@@ -1,7 +1,7 @@
 /* Stand-in for the TV's smart-home client agent library (libsmartthings-client). Connecting
  * succeeds and is reported to the connection callback from the agent's own thread, as the agent
  * does; no account is signed in here, so the client state is "signed out", there is no user or
- * token, and the device, group and scene lists are empty. The agent keeps the app launch
+ * token, and the device, group, scene and accessory lists are empty. The agent keeps the app launch
  * conditions added to it (app id, device, resource, property name/type/value and bundle) and
  * answers whether one is added. */
 #include <pthread.h>
@@ -124,6 +124,16 @@ int smartthings_client_get_ui_metadata(void *handle, const char *vid, char **ui_
     if (ui_metadata)
         *ui_metadata = NULL;
     return handle && vid && ui_metadata ? ST_ERROR_NO_DATA : ST_ERROR_INVALID_PARAMETER;
+}
+
+typedef void (*st_accessory_list_cb)(int result, const char *accessory_list, void *user_data);
+
+int smartthings_client_get_accessory_list(void *handle, st_accessory_list_cb cb, void *user_data)
+{
+    if (!handle || !cb)
+        return ST_ERROR_INVALID_PARAMETER;
+    cb(ST_ERROR_NONE, "", user_data);
+    return ST_ERROR_NONE;
 }
 
 int smartthings_client_app_launch_condition_create(struct st_condition **condition)

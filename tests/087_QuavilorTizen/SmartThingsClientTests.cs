@@ -19,6 +19,13 @@ namespace Tests.P087
             Assert.Throws<System.InvalidOperationException>(() => SmartThingsClient.GetDevice("p087-device"));
         }
 
+        [Fact]
+        public async Task AccessoryListCompletesWhenTheAgentAnswers()
+        {
+            await SmartThingsClient.ConnectAsync();
+            Assert.Equal("", await SmartThingsClient.GetAccessoryListAsync().WaitAsync(System.TimeSpan.FromSeconds(5)));
+        }
+
         private static AppLaunchCondition Condition(string value)
         {
             return new AppLaunchCondition

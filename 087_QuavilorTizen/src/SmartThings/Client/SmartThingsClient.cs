@@ -852,6 +852,10 @@ namespace Quavilor.Tizen.SmartThings.Client
             {
                 if (result != 0)
                 {
+                    tcs?.SetException(SmartThingsClientError.GetException(result));
+                }
+                else
+                {
                     tcs?.SetResult(accessoryList);
                 }
             };
