@@ -26,6 +26,16 @@ namespace Tests.P087
             Assert.Equal("", await SmartThingsClient.GetAccessoryListAsync().WaitAsync(System.TimeSpan.FromSeconds(5)));
         }
 
+        [Fact]
+        public void GroupUpdateDropsADeviceNoLongerListed()
+        {
+            var group = new Group();
+            group.AddDeviceList(new[] { "a", "b" }, 2);
+            group.AddUpdateDeviceList(new[] { "b", "c" }, 2, out string removed);
+            Assert.Equal("a", removed);
+            Assert.Equal(new[] { "b", "c" }, group.DeviceList);
+        }
+
         private static AppLaunchCondition Condition(string value)
         {
             return new AppLaunchCondition

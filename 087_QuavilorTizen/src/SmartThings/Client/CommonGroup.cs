@@ -92,9 +92,9 @@ namespace Quavilor.Tizen.SmartThings.Client
                 _deviceList.Add(deviceList[i]);
             }
 
-            // Distinct keeps the first occurrence in order. For example, [a,b] plus [b,c] becomes
-            // [a,b,c].
-            _deviceList = _deviceList.Distinct().ToList();
+            // Devices the update no longer lists are dropped, and Distinct keeps the first
+            // occurrence in order. For example, [a,b] updated with [b,c] becomes [b,c].
+            _deviceList = _deviceList.Where(deviceList.Contains).Distinct().ToList();
         }
     }
 }
