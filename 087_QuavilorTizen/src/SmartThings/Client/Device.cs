@@ -861,11 +861,14 @@ namespace Quavilor.Tizen.SmartThings.Client
 			}
 
 			// A timeout surfaces here as TaskCanceledException. In that case the Dispose below is
-			// skipped, and the native result code is never checked, so any result value counts as
-			// success.
-			await tcs.Task.ConfigureAwait(false);
+			// skipped. A failure the agent reports is thrown as its exception.
+			int result = await tcs.Task.ConfigureAwait(false);
 
 			cancelSource.Dispose();
+			if (result != (int)SmartThingsClientErrorCode.ErrorNone)
+			{
+				throw SmartThingsClientError.GetException(result);
+			}
 		}
 #endregion
 

@@ -1141,9 +1141,9 @@ namespace Quavilor.Tizen.SmartThings.Client
                     {
                         Log.Info("SC_CSAPI", "Fail to move devices [" + result + "]");
                     }
-                    // The task completes normally for any result code. A non-zero result is only
-                    // logged, so the caller does not see the failure as an exception. TrySetResult
-                    // does nothing if the timeout has already canceled the task.
+                    // The task completes normally for any result code; a non-zero result is thrown
+                    // after the await. TrySetResult does nothing if the timeout has already canceled
+                    // the task.
                     tcs.TrySetResult(result);
                 }
                 catch (Exception e)
@@ -1173,8 +1173,12 @@ namespace Quavilor.Tizen.SmartThings.Client
                 throw SmartThingsClientError.GetException(ret);
             }
 
-            await tcs.Task.ConfigureAwait(false);
+            int result = await tcs.Task.ConfigureAwait(false);
             cts.Dispose();
+            if (result != (int)SmartThingsClientErrorCode.ErrorNone)
+            {
+                throw SmartThingsClientError.GetException(result);
+            }
         }
     }
 }
