@@ -369,10 +369,9 @@ namespace Tizen.TV.FLUX.Component
         /// <param name="count">A number of adding the item.</param>
         public void NotifyDataAdded(int groupIndex, int count = 1)
         {
-            // The insert position is the group's count at the moment of this call. So it matters
-            // whether the new items are already in the data. For example, a group of 5 gains 2: if
-            // the data still reports 5, the index is 5; if it already reports 7, the index is 7.
-            NotifyDataInserted(groupIndex, GetItemCount(groupIndex) , count);
+            // The items are already in the data, so they start at the group's count less the count
+            // added. For example, a group of 5 gains 2: the data reports 7 and the index is 5.
+            NotifyDataInserted(groupIndex, GetItemCount(groupIndex) - count, count);
         }
 
         /// <summary>

@@ -427,8 +427,8 @@ namespace Tizen.TV.FLUX.Component
                         data.TextMarkupEnabled = TextMarkupEnabled;
                         dataList.Add(data);
                     }
-                    // The bridge is told about value.Count new items starting at index 0, even
-                    // when the items were appended after existing ones.
+                    // The bridge is told about value.Count new items in group 0, after the
+                    // existing ones.
                     bridge?.NotifyDataAdded(0, value.Count);
                     updateFocusable();
                 }
