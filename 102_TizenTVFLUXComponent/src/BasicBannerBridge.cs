@@ -26,7 +26,7 @@ namespace Tizen.TV.FLUX.Component {
         /// Detaches only the component; the banner item itself is left to the caller.
         /// </summary>
         public override void UnbindBannerItem(int index, BannerItem BannerItem) {
-            BannerItem.Remove(itemList[index]);
+            BannerItem.ItemArea.Detach(itemList[index]);
         }
 
         public override void FocusGainedBannerItem(int index, BannerItem bannerItem) {

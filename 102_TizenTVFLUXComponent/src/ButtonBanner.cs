@@ -367,9 +367,8 @@ namespace Tizen.TV.FLUX.Component
 
             public override void UnbindBannerItem(int index, BannerItem BannerItem)
             {
-                // Removes the child from the BannerItem itself, while BindBannerItem attached it
-                // to ItemArea.
-                BannerItem.Remove(itemList[index]);
+                // Detaches the child from ItemArea, where BindBannerItem attached it.
+                BannerItem.ItemArea.Detach(itemList[index]);
             }
 
             public void AddItem(ComponentBase item)

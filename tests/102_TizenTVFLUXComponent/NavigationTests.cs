@@ -342,5 +342,29 @@ namespace Tests.P102
                 header.Dispose();
             }
         }
+
+        [Fact]
+        public void AButtonBannerWithMoreItemsThanItsViewsHostsEachItemOnceAfterAMove()
+        {
+            ComponentEntry.Initialize();
+            ButtonBanner banner = new ButtonBanner("P_ButtonBanner_01") { UnitSizeWidth = 100, UnitSizeHeight = 40 };
+            var slides = new List<Slide>();
+            for (int i = 0; i < 22; i++)
+            {
+                slides.Add(new Slide());
+                banner.AddItem(slides[i]);
+            }
+            banner.UpdateLayout();
+            Shown(banner, null);
+            try
+            {
+                PressAndSettle("Right");
+                Assert.Equal(20, slides.Count(s => s.GetParent() != null));
+            }
+            finally
+            {
+                Close(banner);
+            }
+        }
     }
 }
