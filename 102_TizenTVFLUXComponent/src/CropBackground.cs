@@ -25,11 +25,10 @@ namespace Tizen.TV.FLUX.Component
 
             var size = image.NaturalSize2D;
 
-            // With no natural size or a zero-sized background there is nothing to crop; the URL is
-            // cleared and no size or pixel area is set.
+            // With no natural size or a zero-sized background there is nothing to crop; no size or
+            // pixel area is set, and the URL is kept for the next draw.
             if (size == null || size.Width == 0 || size.Height == 0 || SizeWidth.Equals(0f) || SizeHeight.Equals(0f))
             {
-                imageURL = null;
                 return;
             }
 

@@ -53,5 +53,26 @@ namespace Tests.P102
             Assert.Contains(root, layer.Children);
             Assert.Same(root, body.Parent.Parent);
         }
+
+        [Fact]
+        public void ACropBackgroundDrawnBeforeItHasAHeightShowsItsImageOnceItHasOne()
+        {
+            string path = Path.Combine(Path.GetTempPath(), "p102_crop_" + Guid.NewGuid().ToString("N") + ".gif");
+            File.WriteAllBytes(path, new byte[] { (byte)'G', (byte)'I', (byte)'F', (byte)'8', (byte)'9', (byte)'a', 10, 0, 20, 0 });
+            try
+            {
+                var background = new CropBackground(path);
+
+                background.UnitSizeWidth = 40;
+                background.UnitSizeHeight = 30;
+
+                Assert.Equal(path, background.image.ResourceUrl);
+                Assert.Equal(background.SizeHeight, background.image.SizeHeight);
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
     }
 }
