@@ -94,16 +94,16 @@ namespace Tizen.TV.FLUX.Component
 
             if (motionType == "Appear_A")
             {
-                // The Disappear motion fades this whole control out, so its opacity is restored
-                // before the children animate in.
-                Opacity = 1f;
-
                 // A running fade-out is stopped first. Otherwise it would keep fading the control
                 // while the appear motion runs.
                 if (disappearAni != null && disappearAni.State == FluxAnimationPlayer.States.Playing)
                 {
                     disappearAni.Stop(FluxAnimationPlayer.EndActions.StopFinal);
                 }
+
+                // The Disappear motion fades this whole control out, so its opacity is restored
+                // before the children animate in.
+                Opacity = 1f;
 
                 if (appearAni == null)
                 {

@@ -104,5 +104,16 @@ namespace Tests.P102
             list.RemoveData(0);
             Assert.Equal(1, list.SelectItemIndex);
         }
+
+        [Fact]
+        public void AnAppearDuringTheDisappearFadeLeavesTheListShown()
+        {
+            ComponentEntry.Initialize();
+            ListH list = new ListH { UnitSizeWidth = 60, UnitSizeHeight = 10, ItemTemplate = new Tizen.NUI.Binding.DataTemplate(typeof(Component)), ItemsSource = new List<string> { "a", "b" } };
+            list.UpdateLayout();
+            list.PlayMotion("Disappear");
+            list.PlayMotion("Appear_A");
+            Assert.Equal(1f, list.Opacity);
+        }
     }
 }
