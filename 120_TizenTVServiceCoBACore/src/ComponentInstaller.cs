@@ -7,8 +7,8 @@ namespace Tizen.TV.Service.CoBA.Core
     internal class ComponentInstaller
     {
         /// <summary>
-        /// One cached answer shared by all package ids. Once set, any id gets the first result
-        /// until a successful install or uninstall clears it.
+        /// One cached answer, for the package id last asked. Once set, that id gets it until a
+        /// successful install or uninstall clears it; another id asks the package manager again.
         /// </summary>
         /// <summary>
         /// File extension of a component package (a TPK).
@@ -17,6 +17,7 @@ namespace Tizen.TV.Service.CoBA.Core
 
         internal static bool existsCache = false;
         internal static bool existsPackage = false;
+        internal static string existsId = null;
 
         public static bool ExistComponentByPackageId(string packageId)
         {
@@ -26,7 +27,7 @@ namespace Tizen.TV.Service.CoBA.Core
             {
                 FSLogger.DebugC("existsCache:%s1", existsCache ? "T" : "F");
 
-                if (existsCache)
+                if (existsCache && existsId == packageId)
                 {
                     return existsPackage;
                 }
@@ -44,6 +45,7 @@ namespace Tizen.TV.Service.CoBA.Core
             }
 
             existsCache = true;
+            existsId = packageId;
             return existsPackage;
         }
 

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Tizen.Applications;
 using Tizen.TV.Service.CoBA.Common;
 using Tizen.TV.Service.CoBA.Core;
 using Xunit;
@@ -78,6 +79,14 @@ namespace Tests.P120
 
             Assert.Equal(new[] { "p120.cmd.a:1" }, first.Got);
             Assert.Equal(new[] { "p120.cmd.b:2" }, second.Got);
+        }
+
+        [Fact]
+        public void InstallerAnswersEachPackageIdForItself()
+        {
+            ComponentInstaller.existsCache = false;
+            Assert.True(ComponentInstaller.ExistComponentByPackageId(ApplicationRegistry.CurrentApplicationId));
+            Assert.False(ComponentInstaller.ExistComponentByPackageId("p120.absent"));
         }
     }
 }
