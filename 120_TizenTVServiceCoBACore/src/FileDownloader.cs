@@ -113,6 +113,11 @@ namespace Tizen.TV.Service.CoBA.Core
             {
 
             }
+
+            public override void OnFSResult(Service.CoBA.Common.FSDLResult result, Service.CoBA.Common.FSDownloadManager.FSUrl url)
+            {
+                OnResult((Ret)result, DownloadManager.ConvertToUrl(url));
+            }
         }
     }
 }

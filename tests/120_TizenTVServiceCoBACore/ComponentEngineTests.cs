@@ -1,4 +1,7 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Threading.Tasks;
 using Tizen.Applications;
 using Tizen.TV.Service.CoBA.Common;
 using Tizen.TV.Service.CoBA.Core;
@@ -26,6 +29,16 @@ namespace Tests.P120
             public void OnCommand(string command, Dictionary<string, string> values, ServiceManager.ReplyCallback callback)
             {
                 Got.Add(command + ":" + values["v"]);
+            }
+        }
+
+        private sealed class LegacyResult : FileDownloader.Result
+        {
+            public readonly TaskCompletionSource<Ret> Got = new TaskCompletionSource<Ret>();
+
+            public override void OnResult(Ret result, DownloadManager.Url url)
+            {
+                Got.TrySetResult(result);
             }
         }
 
@@ -87,6 +100,18 @@ namespace Tests.P120
             ComponentInstaller.existsCache = false;
             Assert.True(ComponentInstaller.ExistComponentByPackageId(ApplicationRegistry.CurrentApplicationId));
             Assert.False(ComponentInstaller.ExistComponentByPackageId("p120.absent"));
+        }
+
+        [Fact]
+        public void LegacyDownloadOutcomeReachesOnResult()
+        {
+            var url = new DownloadManager.Url("p120", "p120.key", "http://127.0.0.1:1/none.png");
+            url.fullfilename = Path.Combine(Path.GetTempPath(), "p120-" + Guid.NewGuid().ToString("N") + ".png");
+            var handler = new LegacyResult();
+            new FileDownloader().DownloadInBackground(url, handler);
+
+            Assert.True(handler.Got.Task.Wait(30000));
+            Assert.Equal(FileDownloader.Result.Ret.DownloadFail, handler.Got.Task.Result);
         }
     }
 }
