@@ -7,6 +7,7 @@ using System.Threading;
 using Tizen.Applications;
 using Tizen.TV.Service.ContentSharing;
 using Tizen.TV.Service.ContentSharing.Cache;
+using Tizen.TV.Service.ContentSharing.Common;
 using Tizen.TV.Service.ContentSharing.Resolver;
 using Xunit;
 
@@ -97,6 +98,16 @@ namespace Tests.P121
             Assert.True(restarted.Set("thumbnail", "clip", file));
             Thread.Sleep(300);
             Assert.Equal(5, restarted.CurrentCacheSize[CacheStrategy.NodeType.Default]);
+        }
+
+        [Fact]
+        public void LocalCacheInfo_InAClientWithACachePath_IsUnderThatPath()
+        {
+            // A provider loaded in the app (standalone mode) asks for its cache in the app's data, under the path it gives.
+            PackageInfo.Initialize("org.example.coss-client");
+            var config = new UserConfigurationInfo { CacheMode = CacheMode.PrivateNone, CachePath = "thumbs", UseDefaultCachePath = false };
+            Assert.True(Helper.GetLocalCacheInfo("example.folder", config, out string path, out long size));
+            Assert.Equal(Path.GetFullPath(PackageInfo.DataPath + "/thumbs"), path);
         }
 
         [Fact]

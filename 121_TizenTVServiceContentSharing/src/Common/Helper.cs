@@ -75,9 +75,9 @@ namespace Tizen.TV.Service.ContentSharing.Common
             var cacheMode = userConfigurationInfo.CacheMode;
             // An explicit providerCachePath overrides the configured CachePath.
             var mountPath = providerCachePath ?? userConfigurationInfo.CachePath;
-            // The mount subfolder is added only in Standalone mode. The coss/<ID> subfolder is
+            // The mount subfolder is added only in a client (Standalone mode). The coss/<ID> subfolder is
             // added in Service mode or when the default cache path is requested.
-            var usePackageNamePath = !string.IsNullOrEmpty(mountPath) && PackageInfo.RuntimeMode == RuntimeMode.Standalone;
+            var usePackageNamePath = !string.IsNullOrEmpty(mountPath) && PackageInfo.RuntimeMode == RuntimeMode.Client;
             var useCoSSPrefixPath = PackageInfo.RuntimeMode == RuntimeMode.Service || userConfigurationInfo.UseDefaultCachePath;
 
             switch (cacheMode)
