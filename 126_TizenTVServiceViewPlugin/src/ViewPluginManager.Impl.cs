@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Threading;
 using System.Threading.Tasks;
 using System.Security;
 using System.Collections.Generic;
@@ -118,8 +119,8 @@ namespace Tizen.TV.Service.ViewPlugin
         /// </summary>
         internal void LoadViewPluginDlls()
         {
-            // Locks on this instance so that whole loads do not run at the same time. LoadDll
-            // takes the same lock again when merging, which C# monitors allow on the same thread.
+            // Locks on this instance so that whole loads do not run at the same time, except while
+            // one waits below for its package fibers, whose LoadDll takes the lock to merge.
             lock (this)
             {
                 try
@@ -146,16 +147,27 @@ namespace Tizen.TV.Service.ViewPlugin
                                 // The asynchronous query is blocked on through Task.Run, so this
                                 // method stays synchronous.
                                 IEnumerable<ApplicationInfo> apps = Task.Run(() => ApplicationManager.GetInstalledApplicationsAsync(filter)).Result;
+                                int loading = 0;
 
                                 foreach(ApplicationInfo app in apps)
                                 {
-                                    // Each package is loaded on its own fiber. The cache
-                                    // comparison below may therefore run before those loads have
-                                    // finished.
+                                    // Each package is loaded on its own fiber. The wait below
+                                    // lets go of the lock until every load has merged, so the
+                                    // cache comparison sees all of them.
+                                    loading++;
                                     FiberFactory.Create(async (Fiber f) => {
                                         FSLogger.InfoC("AppID = %s1", app.PackageId);
                                         LoadExtViewPluginDlls(app.PackageId);
+                                        lock (this)
+                                        {
+                                            loading--;
+                                            Monitor.PulseAll(this);
+                                        }
                                     }).Run();
+                                }
+                                while (loading > 0)
+                                {
+                                    Monitor.Wait(this);
                                 }
                             }
                             catch (Exception e)

@@ -142,5 +142,21 @@ namespace Tests.P126
             video.Set("{\"type\":\"HomeVideoPreview\",\"title\":\"News\"}");
             Assert.True(manager.Update(null, videoPlugin, video));
         }
+
+        [Fact]
+        public void SyncStartSavesTheLoadedPluginsInItsCache()
+        {
+            // A manager of its own with no cache saved yet: its start saves the versions of the plug-ins it loaded.
+            DB.Initialize("org.tizen.p126");
+            System.IO.Directory.CreateDirectory(DB.PATH_DATA);
+            System.IO.File.Delete(DB.PATH_DATA + "vp.cache.1");
+            System.IO.File.Delete(DB.PATH_DATA + "vp.cache.2");
+            var manager = (ViewPluginManager)System.Activator.CreateInstance(typeof(ViewPluginManager), true);
+            manager.Init(null, true);
+            using (var reader = new FSStreamReader(DB.PATH_DATA + "vp.cache"))
+            {
+                Assert.Contains("\"AppsRoundPreview\"", reader.ReadToEnd());
+            }
+        }
     }
 }
