@@ -73,7 +73,8 @@ namespace Tests.P096
     {
         /// <summary>
         /// A service's data goes to the service and comes back through the library's tree format:
-        /// numbers, flags and enums as fixed leaves, the id as 64 bits and the name as UTF-16.
+        /// numbers, flags and enums as fixed leaves, the id as 64 bits, the name as UTF-16 and a
+        /// text held in a StringUTF8Wrapper as UTF-8.
         /// </summary>
         [Fact]
         public void ServiceDataRoundTripsThroughTheTreeFormat()
@@ -84,6 +85,7 @@ namespace Tests.P096
             sent.SetLockedMode(LockedMode.Time);
             sent.SetServiceId(0x1_0000_0002UL);
             sent.SetServiceName("Kanal Ä");
+            sent.Set(ServiceDataTag.DefaultAuthority, new StringUTF8Wrapper("crid://ä.example"));
 
             ServiceData received = new ServiceData();
             using (Formatter formatter = new Formatter())
@@ -99,6 +101,7 @@ namespace Tests.P096
             Assert.Equal(LockedMode.Time, received.GetLockedMode());
             Assert.Equal(0x1_0000_0002UL, received.GetServiceId());
             Assert.Equal("Kanal Ä", received.GetServiceName());
+            Assert.Equal("crid://ä.example", received.Get(ServiceDataTag.DefaultAuthority));
         }
 
         [Fact]
@@ -117,24 +120,6 @@ namespace Tests.P096
             }
 
             Assert.Equal(7, received.GetMajor());
-        }
-
-        [Fact]
-        public void Utf8TextSurvivesTheTreeFormat()
-        {
-            ServiceData sent = new ServiceData();
-            sent.Set(ServiceDataTag.DefaultAuthority, new StringUTF8Wrapper("crid://ä.example"));
-
-            ServiceData received = new ServiceData();
-            using (Formatter formatter = new Formatter())
-            {
-                formatter.Serialize(new TagAttribute((short)ServiceData.Tag.Tree), sent);
-                byte[] bytes = formatter.GetInputStream();
-                formatter.SerOutputStream(bytes, 0, bytes.Length);
-                formatter.Deserialize(received);
-            }
-
-            Assert.Equal("crid://ä.example", received.Get(ServiceDataTag.DefaultAuthority));
         }
     }
 

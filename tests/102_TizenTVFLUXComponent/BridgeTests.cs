@@ -73,24 +73,15 @@ namespace Tests.P102
             Assert.Equal(Bridge.ItemEventTypes.Reset, Assert.Single(events).EventType);
         }
 
-        private class Rows : Bridge
-        {
-            internal readonly List<string> Items = new List<string> { "a", "b", "c" };
-            public override Component OnCreateItemView(string viewType) => new Component();
-            public override void OnBindItemView(Component itemView, int groupIndex, int itemIndex) { }
-            public override void OnDestroyItemView(Component itemView) { }
-            public override int GetGroupCount() => 1;
-            public override int GetItemCount(int groupIndex) => Items.Count;
-        }
-
         [Fact]
         public void ItemsAppendedToTheDataAreReportedAsInsertedAtTheGroupsOldEnd()
         {
-            var bridge = new Rows();
+            var items = new List<string> { "a", "b", "c" };
+            var bridge = new BindableBridge { ItemsSource = items };
             var events = new List<Bridge.ItemEventArgs>();
             bridge.ItemEvent += (s, e) => events.Add(e);
 
-            bridge.Items.AddRange(new[] { "d", "e" });
+            items.AddRange(new[] { "d", "e" });
             bridge.NotifyDataAdded(0, 2);
 
             Assert.Equal(new[] { 0, 3, 2, 0 }, Assert.Single(events).param);
