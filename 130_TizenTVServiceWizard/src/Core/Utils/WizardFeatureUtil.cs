@@ -529,7 +529,7 @@ namespace Tizen.TV.Service.Wizard.Core.Utils
             // The value is logged before the comparison, whether the read succeeded or not.
             FSLogger.Info(string.Format("dtvType:{0}", dtvType), MethodInfo.GetCurrentMethod().Name);
 
-            return (dtvType == (int)global::Tizen.TV.System.Config.SystemInfoKeye.DTV_TYPE_CODE) ? true : false;
+            return (dtvType == (int)global::Tizen.TV.System.Config.SystemInfoDtvTypeE.SystemInfoDtvTypeDvb) ? true : false;
         }
     }
 
