@@ -115,7 +115,7 @@ namespace Tizen.TV.SPhysics
 					}
 					m_attr.Duration = attr.Duration;
 				}
-			else if(attr.AnimationType == SPhysicsAnimationType.Bezier){
+			if(attr.AnimationType == SPhysicsAnimationType.Bezier){
 				if(attr.ControlPointX1 < 0 || attr.ControlPointY1 < 0 || attr.ControlPointX2 < 0 || attr.ControlPointY2 < 0)
 				{
 					throw new ArgumentException("SPhysicsAttribute.ControlPoints can't be negative!!!");
@@ -191,7 +191,7 @@ namespace Tizen.TV.SPhysics
 					return SPhysicsErrorCode.InvalidArgument;
 				}
 				// m_attr is updated field by field only after the group's check passes, so a
-				// rejected call leaves the stored values unchanged.
+				// rejected group's fields keep their stored values.
 				m_attr.Damping = attr.Damping;
 				m_attr.Frequency = attr.Frequency;
 			}
@@ -214,7 +214,7 @@ namespace Tizen.TV.SPhysics
 				// at construction, because Modify never copies them.
 				m_attr.Duration = attr.Duration;
 			}
-			else if(attr.AnimationType == SPhysicsAnimationType.Bezier){
+			if(attr.AnimationType == SPhysicsAnimationType.Bezier){
 				if(attr.ControlPointX1 < 0 || attr.ControlPointY1 < 0 || attr.ControlPointX2 < 0 || attr.ControlPointY2 < 0)
 				{
 					throw new ArgumentException("SPhysicsAttribute.ControlPoints can't be negative!!!");

@@ -46,12 +46,27 @@ namespace Tests.P132
             motion.Delete();
         }
 
+        // A modified Bezier motion keeps easing along its control points: with (0,1) and (0,1) it stands at 87.5% an eighth of the way through.
+        [Fact]
+        public void ModifiedBezierMotionKeepsItsControlPoints()
+        {
+            var attr = new SPhysicsAttribute { AnimationType = SPhysicsAnimationType.Bezier, ToX = 100, Duration = 1, ControlPointY1 = 1, ControlPointY2 = 1 };
+            var motion = new SPhysicsMotion(attr);
+            attr.Duration = 2;
+            Assert.Equal(SPhysicsErrorCode.NoError, motion.Modify(attr));
+            motion.Play();
+            motion.Update(0.25f);
+            Assert.Equal(87.5f, motion.GetX(), 1);
+            motion.Delete();
+        }
+
         [Fact]
         public void AttributesAreCheckedForTheirType()
         {
             Assert.Throws<ArgumentException>(() => new SPhysicsMotion(new SPhysicsAttribute { AnimationType = SPhysicsAnimationType.Snap, Damping = -1 }));
             Assert.Throws<ArgumentException>(() => new SPhysicsMotion(new SPhysicsAttribute { AnimationType = SPhysicsAnimationType.Bounce, Force = -1 }));
             Assert.Throws<ArgumentException>(() => new SPhysicsMotion(new SPhysicsAttribute { AnimationType = (SPhysicsAnimationType)99 }));
+            Assert.Throws<ArgumentException>(() => new SPhysicsMotion(new SPhysicsAttribute { AnimationType = SPhysicsAnimationType.Bezier, Duration = 1, ControlPointY1 = -1 }));
 
             var motion = new SPhysicsMotion(new SPhysicsAttribute { AnimationType = SPhysicsAnimationType.Linear, ToX = 10, Duration = 1 });
             Assert.Equal(SPhysicsErrorCode.InvalidArgument, motion.Modify(new SPhysicsAttribute { AnimationType = SPhysicsAnimationType.Snap }));
