@@ -254,10 +254,10 @@ namespace Tizen.TV.Service.ViewPlugin
                 FSLogger.InfoC($"CurrentPortaitMode = {(currentPortraitMode ? "T" : "F")}");
 
                 // Landscape splits the 228-unit tile into 107 for the video on the left and 121
-                // for the info column on the right. Portrait splits 129 into 58 and 65. Keep each
+                // for the info column on the right. Portrait splits 123 into 58 and 65. Keep each
                 // split equal to the total so the horizontal bgLayout fits exactly.
-                MyFluxView.UnitSize = currentPortraitMode ? new UnitSize(129, viewHeight_Portrait): new UnitSize(228, viewHeight);
-                bgLayout.UnitSize = currentPortraitMode ? new UnitSize(129, viewHeight_Portrait) : new UnitSize(228, viewHeight);
+                MyFluxView.UnitSize = currentPortraitMode ? new UnitSize(123, viewHeight_Portrait): new UnitSize(228, viewHeight);
+                bgLayout.UnitSize = currentPortraitMode ? new UnitSize(123, viewHeight_Portrait) : new UnitSize(228, viewHeight);
                
                 leftLayout.UnitSize = currentPortraitMode ? new UnitSize(58, viewHeight_Portrait) : new UnitSize(107, viewHeight);
                 media.UnitSize = currentPortraitMode ? new UnitSize(58, viewHeight_Portrait) : new UnitSize(107, viewHeight);
@@ -424,7 +424,7 @@ namespace Tizen.TV.Service.ViewPlugin
         {
             // This must return the same totals that UpdateSize gives MyFluxView for the current
             // orientation.
-            return currentPortraitMode ? new UnitSize(129, viewHeight_Portrait) : new UnitSize(228, viewHeight);
+            return currentPortraitMode ? new UnitSize(123, viewHeight_Portrait) : new UnitSize(228, viewHeight);
         }
 
         public override string Doxygen()
