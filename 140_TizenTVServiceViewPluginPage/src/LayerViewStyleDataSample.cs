@@ -97,8 +97,7 @@ namespace Tizen.TV.Service.ViewPlugin.Page
             layer_style = layerStyle;
             list_top_padding = 5;
             item_gap = 5;
-            // Differs from the small variant, which uses 64.
-            expected_width = 24;
+            expected_width = 64;
             portrait_title_font_size = 24;
             portrait_layer_height = 45;
             portrait_list_top_padding = 4;
@@ -110,8 +109,8 @@ namespace Tizen.TV.Service.ViewPlugin.Page
     }
 
     /// <summary>
-    /// Preset for the smallcontent styles; apart from expected_width and the portrait sizes it
-    /// matches the bigcontent preset, and bigContent is not read.
+    /// Preset for the smallcontent styles; apart from the portrait sizes it matches the
+    /// bigcontent preset, and bigContent is not read.
     /// </summary>
     public class MediaSmallContentLineDetail : LayerDetail
     {
