@@ -494,7 +494,7 @@ namespace Tizen.TV.Service.ViewPlugin.Page
         }
 
         /// <summary>
-        /// Under RTL "Left" lowers the index; under LTR "Left" raises it, and any other direction
+        /// Under RTL "Left" raises the index; under LTR "Left" lowers it, and any other direction
         /// does the opposite.
         /// </summary>
         internal int GetNextItemIndex(int itemIndex, string direction)
@@ -502,11 +502,11 @@ namespace Tizen.TV.Service.ViewPlugin.Page
             int nextItemIndex = itemIndex;
             if (SystemProperty.Instance.UIDirection == UIDirection.RTL)  // right to left
             {
-                nextItemIndex += (direction == "Left" ? -1 : 1);
+                nextItemIndex += (direction == "Left" ? 1 : -1);
             }
             else  // left to right
             {
-                nextItemIndex += (direction == "Left" ? 1 : -1);
+                nextItemIndex += (direction == "Left" ? -1 : 1);
             }
             return nextItemIndex;
         }

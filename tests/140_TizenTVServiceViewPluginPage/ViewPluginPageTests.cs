@@ -142,6 +142,51 @@ namespace Tests.P140
         }
 
         [Fact]
+        public void MovedTileGoesToTheSideOfTheArrowPressed()
+        {
+            OnHome(manager =>
+            {
+                var model = NewPageModel.GetInstance();
+                var root = new PageEntity("s/firstscreen", "{\"type\":\"MultiMediaLayer\"}");
+                Tile rootTile = model.AddItem(null, root);
+                var parent = new Tizen.TV.FLUX.Component.Layout();
+                Window.Instance.GetDefaultLayer().Add(parent);
+                ViewPluginPageBase page = manager.Create(parent, rootTile);
+                page.Start();
+                manager.Show(page, false);
+                model.EnableUiUpdate();
+                var layer = new PageEntity("launcher1", "{\"type\":\"layer\",\"title\":\"Apps\",\"extension\":{\"layer_type\":\"applist\"}}");
+                model.AddItem(root, layer);
+                var row = new PageEntity("row1", "{\"type\":\"row\",\"title\":\"Row\"}");
+                Tile rowTile = model.AddItem(layer, row);
+                var items = new List<Tile>();
+                for (int i = 0; i < 3; i++)
+                {
+                    items.Add(model.AddItem(row, new PageEntity("item" + i, "{\"type\":\"AppsRoundPreview\",\"title\":\"Item" + i + "\"}")));
+                }
+                manager.SetFocus(page, "default");
+                TestInput.Frames(1500);
+                page.SetFocus(true, null, false);
+                TestInput.Frames(500);
+                // The first tile's Move asks the page to move it (the home then keeps its moving state); Right carries it
+                // one slot right and Return drops it there.
+                Assert.True(page.RequestMove(items[0]));
+                bool moving = CurrentState.MovingState;
+                CurrentState.MovingState = true;
+                TestInput.Press("Right");
+                TestInput.Frames(300);
+                TestInput.Press("Return");
+                TestInput.Frames(300);
+                CurrentState.MovingState = moving;
+                Assert.Equal(new[] { "item1", "item0", "item2" }, model.GetChildren(rowTile).Select(tile => tile.ID));
+                page.Stop(false);
+                manager.Hide(page);
+                manager.Destroy(page);
+                TestInput.Frames(100);
+            });
+        }
+
+        [Fact]
         public void TopFullBannerSelectsTheFocusedTileAfterAnEarlierTileLeaves()
         {
             OnHome(manager =>
