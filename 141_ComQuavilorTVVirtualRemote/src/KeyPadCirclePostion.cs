@@ -286,9 +286,8 @@ namespace Com.Quavilor.TV.VirtualRemote
                 case "Down":
                 case "Left":
                 case "Right":
-                    // On arrow release, currentFocus still holds the arrow's button set on
-                    // key-down. It is pressed again, then focus returns to the centre.
-                    EventMgr.Instance.OnKeyPressedEvent(currentFocus);
+                    // The arrow's button was pressed on key-down; on release focus returns to
+                    // the centre.
                     DisplayHighlight(XmlParse.Instance.CircLayoutMV.Center);
                     break;
                 case "Return":

@@ -34,7 +34,7 @@ namespace Tests.P141
             {
                 // A set-top box (MBR device 0) on HDMI1, the TV's source: the option pad is the MBR one. Its Home goes to the
                 // box (MBR key index 63), its Red to the TV; the CEC option pad sends Tools; the colour, secure and playback
-                // circles send the key in the arrow's direction (Up: Red, 1; Left: rewind, on press and on release).
+                // circles send the key in the arrow's direction once per tap (Up: Red, 1; Left: rewind).
                 Dictionary<string, string> settings = Settings(keyLog);
                 settings["TV_SOURCES"] = "13=HDMI1";
                 settings["TV_MBR_ACTIVITIES"] = "13=0";
@@ -43,7 +43,7 @@ namespace Tests.P141
                     "launch type=HDMI_CEC", Wait, "Return", "launch type=color", Wait, "Up", "launch type=secret", Wait, "Up",
                     "launch type=playback", Wait, "Left");
                 Assert.Equal(new[] { "63 0" }, Lines(mbrLog));
-                Assert.Equal(new[] { "406 0", "406 1", "601 0", "601 1", "406 0", "406 1", "10 0", "10 1", "176 0", "176 1", "176 0", "176 1" }, Lines(keyLog));
+                Assert.Equal(new[] { "406 0", "406 1", "601 0", "601 1", "406 0", "406 1", "10 0", "10 1", "176 0", "176 1" }, Lines(keyLog));
             }
             finally
             {
@@ -63,7 +63,7 @@ namespace Tests.P141
                 Dictionary<string, string> settings = Settings(keyLog);
                 settings["TV_CEC_ACTIVE_SOURCE"] = cecActiveSource;
                 TestInput.RunProgram(Program, new[] { "type=playback" }, settings, Wait, "Right");
-                Assert.Equal(shown ? new[] { "171 0", "171 1", "171 0", "171 1" } : new string[0], Lines(keyLog));
+                Assert.Equal(shown ? new[] { "171 0", "171 1" } : new string[0], Lines(keyLog));
             }
             finally
             {
