@@ -72,33 +72,33 @@ namespace Com.Quavilor.TV.VirtualRemote
                         CommLogger.Error(ex.Message.ToString(), CommLogger.GetFileName(),CommLogger.GetMethodName(),CommLogger.GetLineNumber());
                     }
                 }
+
+                // The list is queried while navi is open; it is disposed when the using block ends.
+                System.Collections.Generic.List<ServiceData> list = new System.Collections.Generic.List<ServiceData>();
+
+                try
+                {
+                    if (navi != null)
+                        navi.GetServiceList(SetCriteria(chType), list, current_tvmode, ServiceListType.Navigable, false);
+                }
+                catch (Exception ex)
+                {
+                    CommLogger.Error(ex.Message.ToString(), CommLogger.GetFileName(), CommLogger.GetMethodName(), CommLogger.GetLineNumber());
+
+                    return null;
+                }
+
+                // An empty result returns null, as does an exception; callers therefore never receive
+                // an empty list.
+                if (list.Count == 0)
+                {
+                    CommLogger.Debug("Can't get Service for "+chType.ToString(),CommLogger.GetFileName(),
+                    CommLogger.GetMethodName(),CommLogger.GetLineNumber());
+                    return null;
+                }
+
+                return list;
             }
-
-            // navi is disposed after the using block but is still used here for the list query.
-            System.Collections.Generic.List<ServiceData> list = new System.Collections.Generic.List<ServiceData>();
-
-            try
-            {
-                if (navi != null)
-                    navi.GetServiceList(SetCriteria(chType), list, current_tvmode, ServiceListType.Navigable, false);
-            }
-            catch (Exception ex)
-            {
-                CommLogger.Error(ex.Message.ToString(), CommLogger.GetFileName(), CommLogger.GetMethodName(), CommLogger.GetLineNumber());
-
-                return null;
-            }
-
-            // An empty result returns null, as does an exception; callers therefore never receive
-            // an empty list.
-            if (list.Count == 0)
-            {
-                CommLogger.Debug("Can't get Service for "+chType.ToString(),CommLogger.GetFileName(),
-                CommLogger.GetMethodName(),CommLogger.GetLineNumber());
-                return null;
-            }
-
-            return list;
         }
     }
 }
