@@ -85,28 +85,28 @@ namespace Tizen.Tv.App.CoBA.VRView.NUI
 
                     }
                 }
-            }
-            var channels = new List<ServiceData>();
-            try
-            {
-                if (serviceNavi != null)
+                var channels = new List<ServiceData>();
+                try
                 {
-                    // The TV mode read earlier selects which list the tuner returns.
-                    serviceNavi.GetServiceList(SetCriteria(chType), channels, tvMode, ServiceListType.Idle);
+                    if (serviceNavi != null)
+                    {
+                        // The TV mode read earlier selects which list the tuner returns.
+                        serviceNavi.GetServiceList(SetCriteria(chType), channels, tvMode, ServiceListType.Idle);
+                    }
                 }
-            }
-            catch (Exception e)
-            {
-                CommLogger.Error(e.Message ?? "");
-                return null;
-            }
+                catch (Exception e)
+                {
+                    CommLogger.Error(e.Message ?? "");
+                    return null;
+                }
 
-            if (channels.Count == 0)
-            {
-                CommLogger.Debug("Can't get Service for " + chType.ToString());
-                return null;
+                if (channels.Count == 0)
+                {
+                    CommLogger.Debug("Can't get Service for " + chType.ToString());
+                    return null;
+                }
+                return channels;
             }
-            return channels;
         }
 
     }
