@@ -160,19 +160,19 @@ namespace Com.Quavilor.TV.VirtualRemote
 										serviceFinderApi.GetServiceIDByLiveChannel(LiveContentActivity.Dvb, attr, out serviceID);
 										CommLogger.Info(string.Format("GetServiceIDByLiveChannel IN [{0}], out [{1}]", attr.ChannelName, serviceID));
 
-										using (IServiceNavigation serviceNavigation = TVServiceAPI.Instance().CreateServiceNavigation(Profile.DVB, 0))
+										using (IService service = TVServiceAPI.Instance().CreateService())
 										{
 											CriteriaHelper criteriaHelper = new CriteriaHelper();
 											criteriaHelper.Fetch(ServiceData.FetchType.MAJOR);
 											criteriaHelper.Fetch(ServiceData.FetchType.MINOR);
 											criteriaHelper.Fetch(ServiceData.FetchType.SERVICE_ID);
+											criteriaHelper.Where(ServiceData.WhereType.SERVICE_ID, serviceID);
 
-											// serviceData is freshly built and never filled from
-											// serviceID or the criteria, so the numbers read here
-											// are whatever a blank ServiceData reports.
+											// serviceData is filled with the numbers of the service
+											// that serviceID names.
 											using (ServiceData serviceData = new ServiceData())
 											{
-												if (null != serviceData)
+												if (TryReturn.TVS_TRY_OK == service.FindService(criteriaHelper, serviceData))
 												{
 													Major = serviceData.GetMajor();
 													Minor = serviceData.GetMinor();
