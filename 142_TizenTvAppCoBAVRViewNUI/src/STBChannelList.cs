@@ -177,7 +177,7 @@ namespace Tizen.Tv.App.CoBA.VRView.NUI
 
                                     //Most channel gets more relevant value through TVService API
 
-                                    using (IServiceNavigation serviceNavi = TVServiceAPI.Instance().CreateServiceNavigation(Profile.TV, 0))
+                                    using (IService service = TVServiceAPI.Instance().CreateService())
 
                                     {
 
@@ -188,10 +188,11 @@ namespace Tizen.Tv.App.CoBA.VRView.NUI
                                         criteria.Fetch(ChannelDataItem.CHANNEL_DATA_MINOR_NUMBER);
 
                                         criteria.Fetch(ChannelDataItem.CHANNEL_DATA_SERVICE_ID);
+                                        criteria.Where(ChannelDataItem.CHANNEL_DATA_SERVICE_ID, tmpLong);
 
                                         using (ServiceData myService = new ServiceData())
                                         {
-                                            if (myService != null)
+                                            if (service.FindService(criteria, myService) == TryReturn.TVS_TRY_OK)
                                             {
                                                 major = myService.GetMajor();
                                                 minor = myService.GetMinor();
