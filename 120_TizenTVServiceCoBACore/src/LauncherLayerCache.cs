@@ -59,8 +59,8 @@ namespace Tizen.TV.Service.CoBA.Core
 		}
 
 		/// <summary>
-		/// Returns the moved id, or null when from is past the end. An invalid to is logged and
-		/// swallowed, and the item has already been removed from the list by then.
+		/// Returns the moved id, or null when from or to is past the end (the list is then left as
+		/// it was).
 		/// </summary>
 		public String Move(int from, int to)
 		{
@@ -71,7 +71,7 @@ namespace Tizen.TV.Service.CoBA.Core
 			String target = null;
 			try
 			{
-				if (from < applist.Count)
+				if (from < applist.Count && to >= 0 && to < applist.Count)
 				{
 					target = applist[from];
 					FSLogger.DebugC("MoveComponent from:%d1, to:%d2, id:%s1", from, to, target, null, null, null);

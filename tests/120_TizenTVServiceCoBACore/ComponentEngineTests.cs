@@ -103,6 +103,18 @@ namespace Tests.P120
         }
 
         [Fact]
+        public void LauncherMoveToAPlacePastTheEndKeepsTheList()
+        {
+            var cache = new LauncherLayerCache(".p120LauncherCache");
+            cache.Clear();
+            cache.Add("p120.a");
+            cache.Add("p120.b");
+
+            Assert.Null(cache.Move(0, 2));
+            Assert.Equal(new[] { "p120.a", "p120.b" }, cache.Components());
+        }
+
+        [Fact]
         public void LegacyDownloadOutcomeReachesOnResult()
         {
             var url = new DownloadManager.Url("p120", "p120.key", "http://127.0.0.1:1/none.png");
