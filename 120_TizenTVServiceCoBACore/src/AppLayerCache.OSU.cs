@@ -96,10 +96,19 @@ namespace Tizen.TV.Service.CoBA.Core
         private void GetStoreIdByRunTitle(String oldId)
         {
             FSLogger.DebugC("Call API: %s1, %s2", oldId, runTitles[oldId]);
-            // When offline, it returns without a request, so numOfCall is never decreased for this
-            // id and FinishRestore is not reached.
+            // When offline, no request goes out: the id keeps its app and counts as answered, so
+            // the last answer still finishes the restore and downloads the icons.
             if (!FSNetworkUtil.FlagNetworkConnected())
             {
+                FSEventManager.Send<FSEventManager.Object>(
+                    obj =>
+                    {
+                        if (--numOfCall == 0)
+                        {
+                            Singleton<OSUpgradeUtil>.GetInstance().FinishRestore();
+                            new DownloadRestoredIcon().RequestDownloadRestoredIcon(applist);
+                        }
+                    }, null);
                 return;
             }
 
