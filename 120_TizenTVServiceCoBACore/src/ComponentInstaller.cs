@@ -128,6 +128,8 @@ namespace Tizen.TV.Service.CoBA.Core
             if (eventState == PackageEventState.Completed)
             {
                 FSLogger.DebugC("%s1 Delete Completed!!!!!!!!!!!!!!!!!!!!!", packageId);
+                // A query made while the uninstall ran may have cached the package as present.
+                existsCache = false;
             }
         }
     }
