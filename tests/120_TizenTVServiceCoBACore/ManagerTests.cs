@@ -1,8 +1,10 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Threading;
 using Tizen.TV.Service.CoBA.Core.Manager;
+using Tizen.TV.System;
 using Xunit;
 using PlatformSourceList = Tizen.TV.Service.SourceList.SourceList;
 
@@ -12,6 +14,16 @@ namespace Tests.P120
     {
         // The file the platform's source service makes when it is up (a literal path of the code).
         private const string SourceServiceReady = "/run/user/5001/source_service_ready";
+
+        private sealed class CurrentListener : ICurrentSource
+        {
+            public readonly BlockingCollection<bool> Got = new BlockingCollection<bool>();
+
+            public void OnCurrentSourceChanged(bool changed)
+            {
+                Got.Add(changed);
+            }
+        }
 
         private static SourceManager StartSourceManager()
         {
@@ -45,6 +57,23 @@ namespace Tests.P120
             sources.GetSourceInfo("AV2", out SourceInfo info);
             Assert.Equal(name, info.DetectedName);
             sources.UnregisterEventHandler(handler);
+        }
+
+        [Fact]
+        public void UsbWithoutAMountPathIsNotTheCurrentSourceOfAnotherUsb()
+        {
+            Engine.StartThreads();
+            const string viewer = "p120.usb.viewer";
+            var listener = new CurrentListener();
+            var monitor = new CurrentSourceMonitor("USB/sdb1.disk", new List<string> { viewer }, listener);
+            Vconf.SetString("memory/appfw/current_fullscreen_appid", viewer);
+            Vconf.SetString("memory/visualcontroller/vs_top_app_id", viewer);
+            Vconf.SetString("memory/eden/source/current_source", "{\"source_type\":\"usb\",\"mount_path\":\"sdb1\"}");
+            Assert.True(listener.Got.TryTake(out bool current, 30000) && current);
+
+            Vconf.SetString("memory/eden/source/current_source", "usb");
+            Assert.True(listener.Got.TryTake(out current, 10000) && !current);
+            monitor.Dispose();
         }
 
         [Fact]

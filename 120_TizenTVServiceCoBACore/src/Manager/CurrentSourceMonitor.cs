@@ -619,9 +619,10 @@ namespace Tizen.TV.Service.CoBA.Core.Manager
                     case "USB":
                         currentSource = (SourceType)Enum.Parse(typeof(SourceType), current_source, true);
                         // The trailing dot stops a prefix match. For example, mount path "sda1"
-                        // gives "sda1.", which doesn't match a UID containing "sda10.".
+                        // gives "sda1.", which doesn't match a UID containing "sda10.". Without a
+                        // mount path only the uuid can match.
                         string mountPath = micdev_name + "." ;
-                        ret = (interestSource.Type == currentSource) ? ((interestSource.UID == uuid) || interestSource.UID.Contains(mountPath)) : false;
+                        ret = (interestSource.Type == currentSource) ? ((interestSource.UID == uuid) || (!string.IsNullOrEmpty(micdev_name) && interestSource.UID.Contains(mountPath))) : false;
                         break;
 
                     case "REMOTEWORKSPACE":
