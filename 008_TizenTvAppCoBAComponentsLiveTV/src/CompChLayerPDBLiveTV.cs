@@ -111,8 +111,8 @@ namespace Tizen.Tv.App.CoBA.Components.LiveTV
 
         /// <summary>
         /// Releases, in turn, the essential list (multiview only), the SectionID listener, the RF
-        /// service-list handler and the tile timer. Each step uses the same condition that guarded
-        /// its registration.
+        /// service-list handler or the multiview source-list handler, and the tile timer. Each step
+        /// uses the same condition that guarded its registration.
         /// </summary>
         public override void OnExit()
         {
@@ -132,6 +132,11 @@ namespace Tizen.Tv.App.CoBA.Components.LiveTV
             if (Param.Source == ParamSource.RF)
             {
                 Singleton<TVServiceManager>.GetInstance().UnregisterServiceListChangedHandler(this);
+            }
+            else if (Param.GetExtraActionType() == ActionType.MultiviewRequest)
+            {
+                SourceManager.GetInstance().UnregisterEventHandler(delegateSourceListChangedEvent);
+                delegateSourceListChangedEvent = null;
             }
 
             tileUpdateTimer?.Destroy();
