@@ -541,9 +541,10 @@ namespace Tizen.TV.NUI
 
             // Example: text 500 wide with the default margins gives 500 + 44 + 44 = 588.
             float naturalSizeWidth = textContent.NaturalSize.Width + toastPopupAttrs.LeftMargin + toastPopupAttrs.RightMargin;
-            // Skipped when the width is zero or unchanged. A width below MinSize2D is raised by
-            // UpdateSize, and the label keeps its natural width, centered.
-            if (naturalSizeWidth != 0 && toastPopupAttrs.Size.Width != naturalSizeWidth)
+            // Skipped when the width is zero or both the stored and the shown width already equal
+            // it. A width below MinSize2D is raised by UpdateSize, and the label keeps its natural
+            // width, centered.
+            if (naturalSizeWidth != 0 && (toastPopupAttrs.Size.Width != naturalSizeWidth || base.SizeWidth != naturalSizeWidth))
             {
                 toastPopupAttrs.Size.Width = naturalSizeWidth;
                 UpdateSize();

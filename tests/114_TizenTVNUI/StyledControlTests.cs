@@ -73,5 +73,27 @@ namespace Tests.P114
                 item.Dispose();
             }
         }
+
+        [Fact]
+        public void ToastPopupTakesItsTextWidthAgainWhenNaturalWidthIsTurnedBackOn()
+        {
+            var attrs = ToastPopupStyle.Instance.GetAttr("C_PopupToast_White", null, false, EnlargeType.TextOnly, false) as ToastPopup.Attributes;
+            var toast = new ToastPopup(attrs);
+            Window.Instance.Add(toast);
+            try
+            {
+                toast.Text = "The recording is saved to the USB storage device";
+                toast.IsNaturalWidth = true;
+                float natural = toast.Size.Width;
+                Assert.True(natural > 326);
+                toast.IsNaturalWidth = false;
+                toast.IsNaturalWidth = true;
+                Assert.Equal(natural, toast.Size.Width);
+            }
+            finally
+            {
+                toast.Dispose();
+            }
+        }
     }
 }
