@@ -23,8 +23,8 @@ namespace Tizen.TV.Service.Magicinfo.MiCommonApi
 
         /// <summary>
         /// An existing native program is serialized directly; otherwise a native object tree is
-        /// built from the managed fields first, and the output XML is limited to 262144 characters
-        /// (1024 * 256).
+        /// built from the managed fields first and released once it is written. The output XML is
+        /// limited to 262144 characters (1024 * 256).
         /// </summary>
         public static bool createXMLInterface(ref stProgram prog, string filepath, ref string xml, write_location mode)
         {
@@ -116,6 +116,7 @@ namespace Tizen.TV.Service.Magicinfo.MiCommonApi
                 StringBuilder str = new StringBuilder("", 1024 * 256);
                 bool result = Interop.MICommonApis.mi_common_xml_cretate_xml_interface(program_ptr, filepath, str, (int)mode);
                 xml = str.ToString();
+                Interop.MICommonApis.mi_common_delete_program_object_memory(program_ptr);
                 return result;
             }
         }
