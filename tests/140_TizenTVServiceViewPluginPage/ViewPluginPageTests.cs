@@ -80,6 +80,25 @@ namespace Tests.P140
             SynchronizationContext.SetSynchronizationContext(previous);
         }
 
+        // A media page started and shown on the home, holding one layer of the given type with one row, to which the
+        // caller adds the tiles.
+        private static (NewPageModel, ViewPluginPageBase, PageEntity) PageWithRow(ViewPluginPageManager manager, string layerId, string layerType)
+        {
+            var model = NewPageModel.GetInstance();
+            var root = new PageEntity("s/firstscreen", "{\"type\":\"MultiMediaLayer\"}");
+            var parent = new Tizen.TV.FLUX.Component.Layout();
+            Window.Instance.GetDefaultLayer().Add(parent);
+            ViewPluginPageBase page = manager.Create(parent, model.AddItem(null, root));
+            page.Start();
+            manager.Show(page, false);
+            model.EnableUiUpdate();
+            var layer = new PageEntity(layerId, "{\"type\":\"layer\",\"title\":\"" + layerId + "\",\"extension\":{\"layer_type\":\"" + layerType + "\"}}");
+            model.AddItem(root, layer);
+            var row = new PageEntity("row1", "{\"type\":\"row\",\"title\":\"Row\"}");
+            model.AddItem(layer, row);
+            return (model, page, row);
+        }
+
         [Fact]
         public void PagePluginIsLoadedFromItsPackageAndShowsItsLayers()
         {
@@ -146,19 +165,8 @@ namespace Tests.P140
         {
             OnHome(manager =>
             {
-                var model = NewPageModel.GetInstance();
-                var root = new PageEntity("s/firstscreen", "{\"type\":\"MultiMediaLayer\"}");
-                Tile rootTile = model.AddItem(null, root);
-                var parent = new Tizen.TV.FLUX.Component.Layout();
-                Window.Instance.GetDefaultLayer().Add(parent);
-                ViewPluginPageBase page = manager.Create(parent, rootTile);
-                page.Start();
-                manager.Show(page, false);
-                model.EnableUiUpdate();
-                var layer = new PageEntity("launcher1", "{\"type\":\"layer\",\"title\":\"Apps\",\"extension\":{\"layer_type\":\"applist\"}}");
-                model.AddItem(root, layer);
-                var row = new PageEntity("row1", "{\"type\":\"row\",\"title\":\"Row\"}");
-                Tile rowTile = model.AddItem(layer, row);
+                (NewPageModel model, ViewPluginPageBase page, PageEntity row) = PageWithRow(manager, "launcher1", "applist");
+                Tile rowTile = model.GetTile(row);
                 var items = new List<Tile>();
                 for (int i = 0; i < 3; i++)
                 {
@@ -191,19 +199,7 @@ namespace Tests.P140
         {
             OnHome(manager =>
             {
-                var model = NewPageModel.GetInstance();
-                var root = new PageEntity("s/firstscreen", "{\"type\":\"MultiMediaLayer\"}");
-                Tile rootTile = model.AddItem(null, root);
-                var parent = new Tizen.TV.FLUX.Component.Layout();
-                Window.Instance.GetDefaultLayer().Add(parent);
-                ViewPluginPageBase page = manager.Create(parent, rootTile);
-                page.Start();
-                manager.Show(page, false);
-                model.EnableUiUpdate();
-                var layer = new PageEntity("banner1", "{\"type\":\"layer\",\"title\":\"Banner\",\"extension\":{\"layer_type\":\"topfullbanner\"}}");
-                model.AddItem(root, layer);
-                var row = new PageEntity("row1", "{\"type\":\"row\",\"title\":\"Row\"}");
-                model.AddItem(layer, row);
+                (NewPageModel model, ViewPluginPageBase page, PageEntity row) = PageWithRow(manager, "banner1", "topfullbanner");
                 var selected = new List<string>();
                 var items = new List<PageEntity>();
                 for (int i = 0; i < 3; i++)
