@@ -69,6 +69,23 @@ namespace Tests.P126
             return false;
         }
 
+        private static FluxView Named(View view, string name)
+        {
+            if (view is FluxView found && found.Name == name)
+            {
+                return found;
+            }
+            for (uint i = 0; i < view.ChildCount; i++)
+            {
+                FluxView inner = Named(view.GetChildAt(i), name);
+                if (inner != null)
+                {
+                    return inner;
+                }
+            }
+            return null;
+        }
+
         private static bool Until(System.Func<bool> done)
         {
             var clock = Stopwatch.StartNew();
@@ -141,6 +158,15 @@ namespace Tests.P126
             ViewPluginBase videoPlugin = manager.Create(null, video, videoParent);
             video.Set("{\"type\":\"HomeVideoPreview\",\"title\":\"News\"}");
             Assert.True(manager.Update(null, videoPlugin, video));
+
+            // Its video top banner, laid out in portrait, is filled by its video and info columns.
+            Assert.True(Until(() => manager.Verification("TopBannerVideoView")));
+            var bannerParent = new FluxView();
+            Window.Instance.GetDefaultLayer().Add(bannerParent);
+            Assert.NotNull(manager.Create(null, new AppTile("{\"type\":\"TopBannerVideoView\",\"title\":\"Setup\"}"), bannerParent, 0, true));
+            FluxView banner = Named(bannerParent, "TopBannerLayout");
+            Assert.Equal(banner.UnitSizeWidth, Named(banner, "leftLayout").UnitSizeWidth + Named(banner, "rightLayout").UnitSizeWidth);
+            Assert.Equal(bannerParent.UnitSizeWidth, banner.UnitSizeWidth);
         }
 
         [Fact]
