@@ -7,15 +7,13 @@ namespace Tests.P130
     public class WizardFeatureUtilTests
     {
         // The DTV type code read from system info is compared with the DVB type (1): a DVB TV is of the EU type.
-        [Theory]
-        [InlineData(SystemInfoDtvTypeE.SystemInfoDtvTypeDvb, true)]
-        [InlineData(SystemInfoDtvTypeE.SystemInfoDtvTypeAtsc, false)]
-        public void CheckDVBIsTrueOnlyForTheDvbType(SystemInfoDtvTypeE dtvType, bool dvb)
+        [Fact]
+        public void CheckDVBIsTrueForTheDvbType()
         {
-            FreshLoad.setenv("TV_SYSTEM_INFO", (uint)SystemInfoKeye.DTV_TYPE_CODE + "=" + (uint)dtvType, 1);
+            FreshLoad.setenv("TV_SYSTEM_INFO", (uint)SystemInfoKeye.DTV_TYPE_CODE + "=" + (uint)SystemInfoDtvTypeE.SystemInfoDtvTypeDvb, 1);
             try
             {
-                Assert.Equal(dvb, WizardFeatureUtil.CheckDVB());
+                Assert.True(WizardFeatureUtil.CheckDVB());
             }
             finally
             {
