@@ -832,11 +832,12 @@ namespace Quavilor.Tizen.SmartThings.Client
 			CancellationToken token = cancelSource.Token;
 			token.Register(() => tcs.TrySetCanceled());
 
-			// A single static field holds this delegate. An overlapping call replaces it, so only
-			// the newest delegate stays reachable from managed code while the earlier native
-			// request may still be pending.
+			// A single static field holds the newest delegate. An overlapping call replaces it, so
+			// each delegate is also held by its own handle until the agent answers it.
+			GCHandle callbackHandle = default;
 			_deviceNickChangedCallback = (result, userData) =>
 			{
+				callbackHandle.Free();
 				try
 				{
 					// TrySetResult does nothing if the timeout has already canceled the task.
@@ -849,13 +850,15 @@ namespace Quavilor.Tizen.SmartThings.Client
 				}
 			};
 
+			callbackHandle = GCHandle.Alloc(_deviceNickChangedCallback);
 			int ret = Interop.SmartThingsClient.ChangeDeviceNick(SmartThingsClientHandle.Instance.Handle, _id, nick, _deviceNickChangedCallback, IntPtr.Zero);
 
-			// On a synchronous failure, the token source is disposed here because the await and
-			// its later Dispose never run.
+			// On a synchronous failure, the handle is freed and the token source disposed here
+			// because no answer comes and the await and its later Dispose never run.
 			if (ret != (int)SmartThingsClientErrorCode.ErrorNone)
 			{
 				Log.Error("SC_CSAPI", "Failed to change device nick");
+				callbackHandle.Free();
 				cancelSource.Dispose();
 				throw SmartThingsClientError.GetException(ret);
 			}
