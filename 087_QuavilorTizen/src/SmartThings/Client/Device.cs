@@ -65,8 +65,8 @@ namespace Quavilor.Tizen.SmartThings.Client
 		);
 
 		/// <summary>
-		/// These callbacks are static but are reassigned by every Device constructor, so the most
-		/// recently created Device's lambda is the one passed to native calls. They capture no
+		/// These callbacks are static and set by the first Device constructor only, so a later
+		/// Device leaves the delegate a pending native request holds in place. They capture no
 		/// instance state, so any instance raises the same static events.
 		/// </summary>
 		private static Interop.SmartThingsClient.RemoteRepresentationCallback _remoteRepresentationCallback = null;
@@ -179,7 +179,7 @@ namespace Quavilor.Tizen.SmartThings.Client
 
 			// Assigned here rather than at declaration so the static field holds a live delegate
 			// before any Get/SetRemoteRepresentation call passes it to native code.
-			_remoteRepresentationCallback = (result, rcsRep, resUri, rcsDataType, ocfErrorCode, pluginCBName, userData) =>
+			_remoteRepresentationCallback ??= (result, rcsRep, resUri, rcsDataType, ocfErrorCode, pluginCBName, userData) =>
 			{
 				Log.Info("SC_CSAPI", "######### Receive Remote Representation Callback ##########");
 				var e = new RemoteRepresentationEventArgs()
@@ -194,7 +194,7 @@ namespace Quavilor.Tizen.SmartThings.Client
 				_remoteRepresentation?.Invoke(null, e);
 			};
 
-			_remoteAttributesCallback = (result, attr, resUri, rcsDataType, ocfErrorCode, pluginCBName, userData) =>
+			_remoteAttributesCallback ??= (result, attr, resUri, rcsDataType, ocfErrorCode, pluginCBName, userData) =>
 			{
 				Log.Info("SC_CSAPI", "######### Receive Remote Attributes Callback ##########");
 				var e = new RemoteAttributesEventArgs()
