@@ -301,7 +301,6 @@ namespace Quavilor.Tizen.SmartThings.Client
             remove
             {
                 _receivedFile -= value;
-                _receivedFileCallback = null;
             }
         }
 
