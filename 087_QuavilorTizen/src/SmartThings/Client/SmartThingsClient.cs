@@ -267,7 +267,6 @@ namespace Quavilor.Tizen.SmartThings.Client
             remove
             {
                 _shpDevicePeerToken -= value;
-                _shpDevicePeerTokenCallback = null;
             }
         }
 
