@@ -250,7 +250,6 @@ namespace Quavilor.Tizen.SmartThings.Client
             remove
             {
                 _activateSHPMigration -= value;
-                _activateSHPMigrationCallback = null;
             }
         }
 
@@ -283,7 +282,6 @@ namespace Quavilor.Tizen.SmartThings.Client
             remove
             {
                 _thirdPartyNotification -= value;
-                _thirdPartyNotificationCallback = null;
             }
         }
 
