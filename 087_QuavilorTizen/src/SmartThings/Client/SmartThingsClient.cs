@@ -844,8 +844,12 @@ namespace Quavilor.Tizen.SmartThings.Client
         {
             Log.Info("SC_CSAPI","GetAccessoryListAsync called ");
             var tcs = new TaskCompletionSource<string>();
+            // An overlapping call replaces the static field, so each delegate is also held by its
+            // own handle until the agent answers it.
+            GCHandle callbackHandle = default;
             _accessoryListCallback = (result, accessoryList, userData) =>
             {
+                callbackHandle.Free();
                 if (result != 0)
                 {
                     tcs?.SetException(SmartThingsClientError.GetException(result));
@@ -856,10 +860,12 @@ namespace Quavilor.Tizen.SmartThings.Client
                 }
             };
 
+            callbackHandle = GCHandle.Alloc(_accessoryListCallback);
             int ret = Interop.SmartThingsClient.GetAccessoryList(SmartThingsClientHandle.Instance.Handle, _accessoryListCallback, IntPtr.Zero);
             if (ret != 0)
             {
                 Log.Error("SC_CSAPI", "Failed to get accessory list");
+                callbackHandle.Free();
 
                 throw SmartThingsClientError.GetException(ret);
             }
@@ -1124,8 +1130,12 @@ namespace Quavilor.Tizen.SmartThings.Client
             // TrySetCanceled is used because the callback may already have completed the task, and
             // the timeout must not throw in that case.
             cts.Token.Register(() => tcs.TrySetCanceled());
+            // An overlapping call replaces the static field, so each delegate is also held by its
+            // own handle until the agent answers it.
+            GCHandle callbackHandle = default;
             _moveDevicesCallback = (result, userData) =>
             {
+                callbackHandle.Free();
                 Log.Info("SC_CSAPI", "Enter MoveDevicesCallback");
                 try
                 {
@@ -1151,6 +1161,7 @@ namespace Quavilor.Tizen.SmartThings.Client
             // devicesIds is enumerated twice, by ToArray and by Count. The count passed must match
             // the array length, so a sequence that changes between the two calls breaks that
             // pairing.
+            callbackHandle = GCHandle.Alloc(_moveDevicesCallback);
             int ret = Interop.SmartThingsClient.MoveDevices(SmartThingsClientHandle.Instance.Handle,
                                                     devicesIds.ToArray(),
                                                     devicesIds.Count(),
@@ -1163,8 +1174,9 @@ namespace Quavilor.Tizen.SmartThings.Client
                 Log.Error("SC_CSAPI",
                     "Failed to call the MoveDevices method [" + ret + "]");
 
-                // The timer source is disposed before throwing because the await below is never
-                // reached on this path.
+                // The handle is freed and the timer source disposed before throwing because no
+                // answer comes and the await below is never reached on this path.
+                callbackHandle.Free();
                 cts.Dispose();
                 throw SmartThingsClientError.GetException(ret);
             }
