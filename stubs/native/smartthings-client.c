@@ -119,6 +119,12 @@ int smartthings_client_get_device_detail(void *handle, const char *device_id, vo
 int smartthings_client_get_group(void *handle, const char *group_id, void **group) { return st_no_item(handle, group_id, group); }
 int smartthings_client_get_scene(void *handle, const char *scene_id, void **scene) { return st_no_item(handle, scene_id, scene); }
 
+/* Subscribing to a device's resources fails the same way: the device is not known. */
+int smartthings_client_subscribe(void *handle, const char *device_id, const char *uris, const char *plugin_cb_name, void *cb, void *user_data)
+{
+    return handle && device_id && uris && cb ? ST_ERROR_NO_DATA : ST_ERROR_INVALID_PARAMETER;
+}
+
 int smartthings_client_get_ui_metadata(void *handle, const char *vid, char **ui_metadata)
 {
     if (ui_metadata)

@@ -36,6 +36,15 @@ namespace Tests.P087
             Assert.Equal(new[] { "b", "c" }, group.DeviceList);
         }
 
+        [Fact]
+        public async Task DeviceSubscribeRefusedByTheAgentIsAskedAgainOnRetry()
+        {
+            await SmartThingsClient.ConnectAsync();
+            var device = new Device();
+            Assert.Throws<System.InvalidOperationException>(() => device.Subscribe("[\"/capability/switch/main/0\"]", null));
+            Assert.Throws<System.InvalidOperationException>(() => device.Subscribe("[\"/capability/switch/main/0\"]", null));
+        }
+
         private static AppLaunchCondition Condition(string value)
         {
             return new AppLaunchCondition

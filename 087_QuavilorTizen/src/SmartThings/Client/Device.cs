@@ -500,9 +500,8 @@ namespace Quavilor.Tizen.SmartThings.Client
 				return;
 			}
 
-			// The string is recorded before the native call. If that call then fails, the entry
-			// stays, and retrying the same string returns early without subscribing again until
-			// Unsubscribe removes it.
+			// The string is recorded before the native call and dropped again if that call fails,
+			// so retrying the same string subscribes again.
 			_subscribedFlag.Add(uris);
 
 			// The static field is set at declaration, so this branch only runs if something has
@@ -541,6 +540,7 @@ namespace Quavilor.Tizen.SmartThings.Client
 			if (ret != (int)SmartThingsClientErrorCode.ErrorNone)
 			{
 				Log.Debug("SC_CSAPI", "Fail to Subscribe");
+				_subscribedFlag.Remove(uris);
 				throw SmartThingsClientError.GetException(ret);
 			}
 		}
