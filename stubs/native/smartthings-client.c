@@ -3,7 +3,8 @@
  * does; no account is signed in here, so the client state is "signed out", there is no user or
  * token, and the device, group, scene and accessory lists are empty. The agent keeps the app launch
  * conditions added to it (app id, device, resource, property name/type/value and bundle) and
- * answers whether one is added. */
+ * answers whether one is added. It keeps the connection and sign-in callbacks set last; the agent's
+ * side of them (a status change, a sign-in change) is played through tvnative_smartthings_emit_*. */
 #include <pthread.h>
 #include <stdint.h>
 #include <stdlib.h>
@@ -21,6 +22,7 @@ char *tvnative_strdup(const char *s);
 #define ST_MAX_CONDITIONS 64
 
 typedef void (*st_connection_cb)(int result, int connection_state, void *user_data);
+typedef void (*st_sign_in_cb)(int is_signed_in, void *user_data);
 
 struct st_condition {
     char *field[ST_CONDITION_FIELDS];
@@ -30,6 +32,10 @@ static pthread_mutex_t st_lock = PTHREAD_MUTEX_INITIALIZER;
 static int st_handle_token;
 static struct st_condition *st_added[ST_MAX_CONDITIONS];
 static int st_added_count;
+static st_connection_cb st_connection;
+static void *st_connection_data;
+static st_sign_in_cb st_sign_in;
+static void *st_sign_in_data;
 
 struct st_connect_call {
     st_connection_cb cb;
@@ -50,6 +56,8 @@ int smartthings_client_connect(void **handle, st_connection_cb cb, void *user_da
     if (!handle || !cb)
         return ST_ERROR_INVALID_PARAMETER;
     *handle = &st_handle_token;
+    st_connection = cb;
+    st_connection_data = user_data;
     struct st_connect_call *call = malloc(sizeof(*call));
     call->cb = cb;
     call->user_data = user_data;
@@ -64,12 +72,43 @@ int smartthings_client_disconnect(void *handle)
     return handle == &st_handle_token ? ST_ERROR_NONE : ST_ERROR_INVALID_PARAMETER;
 }
 
-/* Callbacks of changes that never come here (no account, so no sign-in and no lists). */
-int smartthings_client_set_sign_in_state_changed_cb(void *handle, void *cb, void *user_data) { return handle ? ST_ERROR_NONE : ST_ERROR_INVALID_PARAMETER; }
-int smartthings_client_unset_sign_in_state_changed_cb(void *handle) { return handle ? ST_ERROR_NONE : ST_ERROR_INVALID_PARAMETER; }
+/* Callbacks of changes that come here only when played through tvnative_smartthings_emit_*. */
+int smartthings_client_set_sign_in_state_changed_cb(void *handle, st_sign_in_cb cb, void *user_data)
+{
+    if (!handle || !cb)
+        return ST_ERROR_INVALID_PARAMETER;
+    st_sign_in = cb;
+    st_sign_in_data = user_data;
+    return ST_ERROR_NONE;
+}
+
+int smartthings_client_unset_sign_in_state_changed_cb(void *handle)
+{
+    st_sign_in = NULL;
+    return handle ? ST_ERROR_NONE : ST_ERROR_INVALID_PARAMETER;
+}
+
 int smartthings_client_set_device_detail_list_updated_cb(void *handle, void *cb, void *user_data) { return handle ? ST_ERROR_NONE : ST_ERROR_INVALID_PARAMETER; }
 int smartthings_client_set_group_list_updated_cb(void *handle, void *cb, void *user_data) { return handle ? ST_ERROR_NONE : ST_ERROR_INVALID_PARAMETER; }
 int smartthings_client_set_scene_list_updated_cb(void *handle, void *cb, void *user_data) { return handle ? ST_ERROR_NONE : ST_ERROR_INVALID_PARAMETER; }
+
+/* The connection changes to state: -1 when nothing has connected. */
+int tvnative_smartthings_emit_connection(int state)
+{
+    if (!st_connection)
+        return -1;
+    st_connection(ST_ERROR_NONE, state, st_connection_data);
+    return 0;
+}
+
+/* The account signs in or out: 1 when a sign-in callback was set and told, else 0. */
+int tvnative_smartthings_emit_sign_in(int signed_in)
+{
+    if (!st_sign_in)
+        return 0;
+    st_sign_in(signed_in, st_sign_in_data);
+    return 1;
+}
 
 int smartthings_client_is_signed_in(void *handle, int *is_signed_in)
 {

@@ -1,3 +1,6 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.InteropServices;
 using System.Threading.Tasks;
 using Quavilor.Tizen.SmartThings.Client;
 using Xunit;
@@ -71,6 +74,34 @@ namespace Tests.P087
             SmartThingsClient.RemoveAppLaunchCondition(Condition("open"));
             Assert.False(SmartThingsClient.IsAppLaunchConditionAdded(Condition("open")));
             Assert.Throws<System.InvalidOperationException>(() => SmartThingsClient.RemoveAppLaunchCondition(Condition("open")));
+        }
+
+        // The agent's side: a connection status change, a sign-in change.
+        private const string Agent = "libsmartthings-client.so";
+
+        [DllImport(Agent, EntryPoint = "tvnative_smartthings_emit_connection")]
+        private static extern int AgentReportsConnection(int state);
+
+        [DllImport(Agent, EntryPoint = "tvnative_smartthings_emit_sign_in")]
+        private static extern int AgentReportsSignIn(bool signedIn);
+
+        [Fact]
+        public async Task ASignOutAfterTheConnectionDroppedReachesTheHandler()
+        {
+            await SmartThingsClient.ConnectAsync();
+            var seen = new List<bool>();
+            EventHandler<SignInStatusEventArgs> handler = (s, e) => seen.Add(e.IsSignedIn);
+            SmartThingsClient.SignInStatusChanged += handler;
+            try
+            {
+                Assert.Equal(0, AgentReportsConnection((int)ConnectionStatus.Disconnected));
+                Assert.Equal(1, AgentReportsSignIn(false));
+            }
+            finally
+            {
+                SmartThingsClient.SignInStatusChanged -= handler;
+            }
+            Assert.Equal(new[] { false }, seen);
         }
     }
 }

@@ -113,7 +113,7 @@ namespace Quavilor.Tizen.SmartThings.Client
                     _isSignedIn = isSignedIn;
                     // On sign-out the cached devices, groups and scenes are dropped so no data
                     // from the previous account stays visible.
-                    if (!isSignedIn)
+                    if (!isSignedIn && _instance != null)
                     {
                         _instance.RemoveAllDevices();
                         _instance.RemoveAllGroups();
