@@ -3,8 +3,9 @@
  * does; no account is signed in here, so the client state is "signed out", there is no user or
  * token, and the device, group, scene and accessory lists are empty. The agent keeps the app launch
  * conditions added to it (app id, device, resource, property name/type/value and bundle) and
- * answers whether one is added. It keeps the connection and sign-in callbacks set last; the agent's
- * side of them (a status change, a sign-in change) is played through tvnative_smartthings_emit_*. */
+ * answers whether one is added. It keeps the connection, sign-in and file callbacks set last; the
+ * agent's side of them (a status change, a sign-in change, files arriving whose details it can't hand
+ * over) is played through tvnative_smartthings_emit_*. */
 #include <pthread.h>
 #include <stdint.h>
 #include <stdlib.h>
@@ -23,6 +24,7 @@ char *tvnative_strdup(const char *s);
 
 typedef void (*st_connection_cb)(int result, int connection_state, void *user_data);
 typedef void (*st_sign_in_cb)(int is_signed_in, void *user_data);
+typedef void (*st_file_cb)(int result, void *file, int files_count, const char *ocf_error, void *user_data);
 
 struct st_condition {
     char *field[ST_CONDITION_FIELDS];
@@ -36,6 +38,10 @@ static st_connection_cb st_connection;
 static void *st_connection_data;
 static st_sign_in_cb st_sign_in;
 static void *st_sign_in_data;
+static st_file_cb st_file;
+static void *st_file_data;
+static int st_file_token;
+static int st_files_held;
 
 struct st_connect_call {
     st_connection_cb cb;
@@ -92,6 +98,36 @@ int smartthings_client_set_device_detail_list_updated_cb(void *handle, void *cb,
 int smartthings_client_set_group_list_updated_cb(void *handle, void *cb, void *user_data) { return handle ? ST_ERROR_NONE : ST_ERROR_INVALID_PARAMETER; }
 int smartthings_client_set_scene_list_updated_cb(void *handle, void *cb, void *user_data) { return handle ? ST_ERROR_NONE : ST_ERROR_INVALID_PARAMETER; }
 
+/* A request for a device's files is taken; the files arrive through tvnative_smartthings_emit_files. */
+int smartthings_client_get_files(void *handle, const char *device_id, const char *res_uri, const char *query_id, st_file_cb cb, void *user_data)
+{
+    if (!handle || !cb)
+        return ST_ERROR_INVALID_PARAMETER;
+    st_file = cb;
+    st_file_data = user_data;
+    return ST_ERROR_NONE;
+}
+
+/* The files handed over here have no details the agent can give. */
+int smartthings_client_file_get_details(void *file, char **file_name, void **file_data, int *file_size)
+{
+    if (file_name)
+        *file_name = NULL;
+    if (file_data)
+        *file_data = NULL;
+    if (file_size)
+        *file_size = 0;
+    return file && file_name && file_data && file_size ? ST_ERROR_NO_DATA : ST_ERROR_INVALID_PARAMETER;
+}
+
+int smartthings_client_file_destroy(void *file)
+{
+    if (file != &st_file_token)
+        return ST_ERROR_INVALID_PARAMETER;
+    st_files_held--;
+    return ST_ERROR_NONE;
+}
+
 /* The connection changes to state: -1 when nothing has connected. */
 int tvnative_smartthings_emit_connection(int state)
 {
@@ -108,6 +144,18 @@ int tvnative_smartthings_emit_sign_in(int signed_in)
         return 0;
     st_sign_in(signed_in, st_sign_in_data);
     return 1;
+}
+
+/* The last file request is answered with result and, when it is 0, a file handle holding count files:
+ * answers how many handles the callback left undestroyed, or -1 when no request was made. */
+int tvnative_smartthings_emit_files(int result, int count)
+{
+    if (!st_file)
+        return -1;
+    if (result == ST_ERROR_NONE)
+        st_files_held++;
+    st_file(result, result == ST_ERROR_NONE ? &st_file_token : NULL, count, "", st_file_data);
+    return st_files_held;
 }
 
 int smartthings_client_is_signed_in(void *handle, int *is_signed_in)

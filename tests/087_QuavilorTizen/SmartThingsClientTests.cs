@@ -76,7 +76,7 @@ namespace Tests.P087
             Assert.Throws<System.InvalidOperationException>(() => SmartThingsClient.RemoveAppLaunchCondition(Condition("open")));
         }
 
-        // The agent's side: a connection status change, a sign-in change.
+        // The agent's side: a connection status change, a sign-in change, the answer to a file request.
         private const string Agent = "libsmartthings-client.so";
 
         [DllImport(Agent, EntryPoint = "tvnative_smartthings_emit_connection")]
@@ -84,6 +84,9 @@ namespace Tests.P087
 
         [DllImport(Agent, EntryPoint = "tvnative_smartthings_emit_sign_in")]
         private static extern int AgentReportsSignIn(bool signedIn);
+
+        [DllImport(Agent, EntryPoint = "tvnative_smartthings_emit_files")]
+        private static extern int AgentAnswersFiles(int result, int count);
 
         [Fact]
         public async Task ASignOutAfterTheConnectionDroppedReachesTheHandler()
@@ -102,6 +105,27 @@ namespace Tests.P087
                 SmartThingsClient.SignInStatusChanged -= handler;
             }
             Assert.Equal(new[] { false }, seen);
+        }
+
+        // Neither answer has files to hand on: the handle is released and nothing is thrown back into the agent.
+        [Fact]
+        public async Task FilesThatCantBeReadAreReleasedAndAFailedRequestIsOnlyLogged()
+        {
+            await SmartThingsClient.ConnectAsync();
+            var seen = new List<FileEventArgs>();
+            EventHandler<FileEventArgs> handler = (s, e) => seen.Add(e);
+            SmartThingsClient.FileReceived += handler;
+            try
+            {
+                SmartThingsClient.GetFiles("p087-camera", "/capability/image/main/0", "p087-query");
+                Assert.Equal(0, AgentAnswersFiles(0, 1));
+                Assert.Equal(0, AgentAnswersFiles(-61, 0));
+            }
+            finally
+            {
+                SmartThingsClient.FileReceived -= handler;
+            }
+            Assert.Empty(seen);
         }
     }
 }

@@ -784,7 +784,7 @@ namespace Quavilor.Tizen.SmartThings.Client
                 if (result != 0)
                 {
                     Log.Error("SC_CSAPI", "Failed to get files");
-                    throw SmartThingsClientError.GetException(result);
+                    return;
                 }
                 int ret = 0;
                 List<TransferFileData> transferFiles = new List<TransferFileData>();
@@ -799,7 +799,8 @@ namespace Quavilor.Tizen.SmartThings.Client
                     if (ret != 0)
                     {
                         Log.Error("SC_CSAPI", "Failed to get files");
-                        throw SmartThingsClientError.GetException(ret);
+                        Interop.SmartThingsClient.FileDestroy(fileHandle);
+                        return;
                     }
                     byte[] fileContent = new byte[fullFileSize];
                     if (fullFileSize > 0)
