@@ -89,6 +89,27 @@ namespace Tests.P087
         private static extern int AgentAnswersFiles(int result, int count);
 
         [Fact]
+        public async Task SignInChangesStillReachAHandlerAfterAnotherUnsubscribes()
+        {
+            await SmartThingsClient.ConnectAsync();
+            var seen = new List<bool>();
+            EventHandler<SignInStatusEventArgs> staying = (s, e) => seen.Add(e.IsSignedIn);
+            EventHandler<SignInStatusEventArgs> leaving = (s, e) => { };
+            SmartThingsClient.SignInStatusChanged += staying;
+            SmartThingsClient.SignInStatusChanged += leaving;
+            SmartThingsClient.SignInStatusChanged -= leaving;
+            try
+            {
+                Assert.Equal(1, AgentReportsSignIn(true));
+            }
+            finally
+            {
+                SmartThingsClient.SignInStatusChanged -= staying;
+            }
+            Assert.Equal(new[] { true }, seen);
+        }
+
+        [Fact]
         public async Task ASignOutAfterTheConnectionDroppedReachesTheHandler()
         {
             await SmartThingsClient.ConnectAsync();

@@ -136,6 +136,8 @@ namespace Quavilor.Tizen.SmartThings.Client
             remove
             {
                 _signInStatusChanged -= value;
+                if (_signInStatusChanged != null)
+                    return;
                 _signInStateChangedCallback = null;
 
                 int ret = Interop.SmartThingsClient.UnsetSignInStateChangeCB(SmartThingsClientHandle.Instance.Handle);
@@ -172,6 +174,8 @@ namespace Quavilor.Tizen.SmartThings.Client
             remove
             {
                 _uiMetadataUpdated -= value;
+                if (_uiMetadataUpdated != null)
+                    return;
                 _uiMetadataUpdatedCallback = null;
 
                 int ret = Interop.SmartThingsClient.UnsetUIMetadataUpdatedCB(SmartThingsClientHandle.Instance.Handle);
@@ -209,6 +213,8 @@ namespace Quavilor.Tizen.SmartThings.Client
             remove
             {
                 _notificationReceived -= value;
+                if (_notificationReceived != null)
+                    return;
                 _notificationReceivedCallback = null;
 
                 int ret = Interop.SmartThingsClient.UnsetNotificationCB(SmartThingsClientHandle.Instance.Handle);
