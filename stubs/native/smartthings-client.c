@@ -3,9 +3,9 @@
  * does; no account is signed in here, so the client state is "signed out", there is no user or
  * token, and the device, group, scene and accessory lists are empty. The agent keeps the app launch
  * conditions added to it (app id, device, resource, property name/type/value and bundle) and
- * answers whether one is added. It keeps the connection, sign-in and file callbacks set last; the
- * agent's side of them (a status change, a sign-in change, files arriving whose details it can't hand
- * over) is played through tvnative_smartthings_emit_*. */
+ * answers whether one is added. It keeps the connection, sign-in, group list and file callbacks set last;
+ * the agent's side of them (a status change, a sign-in change, a deleted group, files arriving whose
+ * details it can't hand over) is played through tvnative_smartthings_emit_*. */
 #include <pthread.h>
 #include <stdint.h>
 #include <stdlib.h>
@@ -24,6 +24,7 @@ char *tvnative_strdup(const char *s);
 
 typedef void (*st_connection_cb)(int result, int connection_state, void *user_data);
 typedef void (*st_sign_in_cb)(int is_signed_in, void *user_data);
+typedef void (*st_group_list_cb)(int noti_type, int group_type, void *group, int size, const char *group_id, void *user_data);
 typedef void (*st_file_cb)(int result, void *file, int files_count, const char *ocf_error, void *user_data);
 
 struct st_condition {
@@ -38,6 +39,8 @@ static st_connection_cb st_connection;
 static void *st_connection_data;
 static st_sign_in_cb st_sign_in;
 static void *st_sign_in_data;
+static st_group_list_cb st_group_list;
+static void *st_group_list_data;
 static st_file_cb st_file;
 static void *st_file_data;
 static int st_file_token;
@@ -94,9 +97,25 @@ int smartthings_client_unset_sign_in_state_changed_cb(void *handle)
     return handle ? ST_ERROR_NONE : ST_ERROR_INVALID_PARAMETER;
 }
 
+int smartthings_client_set_group_list_updated_cb(void *handle, st_group_list_cb cb, void *user_data)
+{
+    if (!handle || !cb)
+        return ST_ERROR_INVALID_PARAMETER;
+    st_group_list = cb;
+    st_group_list_data = user_data;
+    return ST_ERROR_NONE;
+}
+
+int smartthings_client_unset_group_list_updated_cb(void *handle)
+{
+    st_group_list = NULL;
+    return handle ? ST_ERROR_NONE : ST_ERROR_INVALID_PARAMETER;
+}
+
 int smartthings_client_set_device_detail_list_updated_cb(void *handle, void *cb, void *user_data) { return handle ? ST_ERROR_NONE : ST_ERROR_INVALID_PARAMETER; }
-int smartthings_client_set_group_list_updated_cb(void *handle, void *cb, void *user_data) { return handle ? ST_ERROR_NONE : ST_ERROR_INVALID_PARAMETER; }
+int smartthings_client_unset_device_detail_list_updated_cb(void *handle) { return handle ? ST_ERROR_NONE : ST_ERROR_INVALID_PARAMETER; }
 int smartthings_client_set_scene_list_updated_cb(void *handle, void *cb, void *user_data) { return handle ? ST_ERROR_NONE : ST_ERROR_INVALID_PARAMETER; }
+int smartthings_client_unset_scene_list_updated_cb(void *handle) { return handle ? ST_ERROR_NONE : ST_ERROR_INVALID_PARAMETER; }
 
 /* A request for a device's files is taken; the files arrive through tvnative_smartthings_emit_files. */
 int smartthings_client_get_files(void *handle, const char *device_id, const char *res_uri, const char *query_id, st_file_cb cb, void *user_data)
@@ -143,6 +162,15 @@ int tvnative_smartthings_emit_sign_in(int signed_in)
     if (!st_sign_in)
         return 0;
     st_sign_in(signed_in, st_sign_in_data);
+    return 1;
+}
+
+/* A group is deleted (notification type 3, group type 1): 1 when a group list callback was set and told, else 0. */
+int tvnative_smartthings_emit_group_deleted(const char *group_id)
+{
+    if (!st_group_list)
+        return 0;
+    st_group_list(3, 1, NULL, 0, group_id, st_group_list_data);
     return 1;
 }
 

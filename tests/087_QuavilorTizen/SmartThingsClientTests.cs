@@ -76,7 +76,7 @@ namespace Tests.P087
             Assert.Throws<System.InvalidOperationException>(() => SmartThingsClient.RemoveAppLaunchCondition(Condition("open")));
         }
 
-        // The agent's side: a connection status change, a sign-in change, the answer to a file request.
+        // The agent's side: a connection status change, a sign-in change, a deleted group, the answer to a file request.
         private const string Agent = "libsmartthings-client.so";
 
         [DllImport(Agent, EntryPoint = "tvnative_smartthings_emit_connection")]
@@ -84,6 +84,9 @@ namespace Tests.P087
 
         [DllImport(Agent, EntryPoint = "tvnative_smartthings_emit_sign_in")]
         private static extern int AgentReportsSignIn(bool signedIn);
+
+        [DllImport(Agent, EntryPoint = "tvnative_smartthings_emit_group_deleted")]
+        private static extern int AgentDeletesGroup(string groupId);
 
         [DllImport(Agent, EntryPoint = "tvnative_smartthings_emit_files")]
         private static extern int AgentAnswersFiles(int result, int count);
@@ -126,6 +129,27 @@ namespace Tests.P087
                 SmartThingsClient.SignInStatusChanged -= handler;
             }
             Assert.Equal(new[] { false }, seen);
+        }
+
+        [Fact]
+        public async Task EachCacheUpdateReachesEachSubscriberOnce()
+        {
+            await SmartThingsClient.ConnectAsync();
+            var seen = new List<string>();
+            EventHandler<SmartThingsClientEventArgs> first = (s, e) => seen.Add("first " + e.Id);
+            EventHandler<SmartThingsClientEventArgs> second = (s, e) => seen.Add("second " + e.Id);
+            SmartThingsClient.SmartThingsClientEvent += first;
+            SmartThingsClient.SmartThingsClientEvent += second;
+            try
+            {
+                Assert.Equal(1, AgentDeletesGroup("p087-group"));
+            }
+            finally
+            {
+                SmartThingsClient.SmartThingsClientEvent -= first;
+                SmartThingsClient.SmartThingsClientEvent -= second;
+            }
+            Assert.Equal(new[] { "first p087-group", "second p087-group" }, seen);
         }
 
         // Neither answer has files to hand on: the handle is released and nothing is thrown back into the agent.

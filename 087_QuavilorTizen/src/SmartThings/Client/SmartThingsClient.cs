@@ -83,13 +83,14 @@ namespace Quavilor.Tizen.SmartThings.Client
         public static event EventHandler<ConnectionStatusEventArgs> ConnectionChanged;
 
         /// <summary>
-        /// Adding a handler wires cache update events from _instance to this public event. Removing
-        /// a handler leaves that wiring in place.
+        /// Adding a handler wires cache update events from _instance to this public event, in place of
+        /// the wiring an earlier add made. Removing a handler leaves that wiring in place.
         /// </summary>
         public static event EventHandler<SmartThingsClientEventArgs> SmartThingsClientEvent
         {
             add
             {
+                UnRegisterEvent();
                 RegisterEvent();
                 _smartThingsClientEvent += value;
             }
