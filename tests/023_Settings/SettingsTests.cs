@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Runtime.CompilerServices;
 using Tizen.TV.Service.Settings;
 using Xunit;
 using SettingsApi = Tizen.TV.Service.Settings.Settings;
@@ -79,6 +80,28 @@ namespace Tests.P023
             SettingsApi.GetItemPathEnableAsync("p023-async", cb);
 
             Assert.Equal(new[] { (false, "p023-async"), (true, "p023-async") }, answers);
+        }
+
+        [Fact]
+        public void AnsweredAsyncLookupsLetGoOfTheirCallbacks()
+        {
+            WeakReference[] answered = AskBothAsyncLookupsOnce();
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+            GC.Collect();
+            Assert.All(answered, a => Assert.False(a.IsAlive));
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static WeakReference[] AskBothAsyncLookupsOnce()
+        {
+            var visible = new List<bool>();
+            var enabled = new List<bool>();
+            SettingsApi.GetItemVisibleAsync("p023-kept", (result, menuID) => visible.Add(result));
+            SettingsApi.GetItemPathEnableAsync("p023-kept", (result, menuID) => enabled.Add(result));
+            Assert.Equal(new[] { true }, visible);
+            Assert.Equal(new[] { true }, enabled);
+            return new[] { new WeakReference(visible), new WeakReference(enabled) };
         }
 
         [Fact]

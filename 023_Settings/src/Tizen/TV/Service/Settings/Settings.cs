@@ -96,11 +96,12 @@ namespace Tizen.TV.Service.Settings
         }
 
         /// <summary>
-        /// These statics hold a reference to the last callback passed in, so the delegate stays
-        /// reachable while native code may still call it.
+        /// These statics hold each callback passed in until its answer arrives, so the delegate stays
+        /// reachable while native code may still call it; as events, they take answers arriving on
+        /// another thread safely.
         /// </summary>
-        private static OnCompleteGetItemVisibleAsync RefOnCompleteGetItemVisibleAsyncCallback;
-        private static OnCompleteGetItemPathEnableAsync RefOnCompleteGetItemPathEnableAsyncCallback;
+        private static event OnCompleteGetItemVisibleAsync RefOnCompleteGetItemVisibleAsyncCallback;
+        private static event OnCompleteGetItemPathEnableAsync RefOnCompleteGetItemPathEnableAsyncCallback;
 
         public static bool GetItemEnable(string menuID, out bool bItemEnable)
         {
@@ -178,13 +179,13 @@ namespace Tizen.TV.Service.Settings
             {
                 throw new UnauthorizedAccessException("Required permission was not declared");
             }
-            // Removing before adding keeps at most one copy of the same delegate in the kept list
-            // when a caller asks repeatedly.
-            RefOnCompleteGetItemVisibleAsyncCallback -= onCompleteGetItemVisibleAsync;
-            RefOnCompleteGetItemVisibleAsyncCallback += onCompleteGetItemVisibleAsync;
+            // The kept callback takes itself out of the list when its answer arrives.
+            OnCompleteGetItemVisibleAsync cb = null;
+            cb = (result, id) => { RefOnCompleteGetItemVisibleAsyncCallback -= cb; onCompleteGetItemVisibleAsync(result, id); };
+            RefOnCompleteGetItemVisibleAsyncCallback += cb;
             // The result arrives later on the callback; no user data is passed, so the callback
             // gets only the result and menu ID.
-            Interop.SettingsAPI.CSharpGetItemVisibleAsync(menuID, onCompleteGetItemVisibleAsync, IntPtr.Zero);
+            Interop.SettingsAPI.CSharpGetItemVisibleAsync(menuID, cb, IntPtr.Zero);
         }
 
         public static void GetItemPathEnableAsync(string menuID, OnCompleteGetItemPathEnableAsync onCompleteGetItemPathEnableAsync)
@@ -193,9 +194,10 @@ namespace Tizen.TV.Service.Settings
             {
                 throw new UnauthorizedAccessException("Required permission was not declared");
             }
-            RefOnCompleteGetItemPathEnableAsyncCallback -= onCompleteGetItemPathEnableAsync;
-            RefOnCompleteGetItemPathEnableAsyncCallback += onCompleteGetItemPathEnableAsync;
-            Interop.SettingsAPI.CSharpGetItemPathEnableAsync(menuID, onCompleteGetItemPathEnableAsync, IntPtr.Zero);
+            OnCompleteGetItemPathEnableAsync cb = null;
+            cb = (result, id) => { RefOnCompleteGetItemPathEnableAsyncCallback -= cb; onCompleteGetItemPathEnableAsync(result, id); };
+            RefOnCompleteGetItemPathEnableAsyncCallback += cb;
+            Interop.SettingsAPI.CSharpGetItemPathEnableAsync(menuID, cb, IntPtr.Zero);
         }
 
         public static bool GetItemDataList(string menuID, out List<string> vDataList)
