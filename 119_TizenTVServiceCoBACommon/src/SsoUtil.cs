@@ -33,7 +33,8 @@ namespace Tizen.TV.Service.CoBA.Common
         });
         ct.ThrowIfCancellationRequested();
         // Cancellation only wakes the wait; the check after the wait turns it into an exception.
-        ct.Register(() => {
+        // The registration is dropped when the request ends, before the event is disposed.
+        using CancellationTokenRegistration registration = ct.Register(() => {
           timeout.Set();
         });
         Sso.Sso.RequestAuthcode(clientID, "", cb, IntPtr.Zero);

@@ -3,6 +3,7 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Threading;
+using System.Threading.Tasks;
 using Tizen.Applications;
 using Tizen.TV.Service.CoBA.Common;
 using Tizen.TV.Service.CoBA.Common.CustomIPC.Proxy;
@@ -81,6 +82,20 @@ namespace Tests.P119
             FSLazyThread.RegisterJob(o => { lock (ran) ran.Add((int)o); done.Set(); }, 2);
             Assert.True(done.Wait(5000));
             Assert.Equal(new[] { 1, 2 }, ran);
+        }
+
+        [Fact]
+        public void AnAuthCodeRequestLeavesNothingOnTheCallersToken()
+        {
+            var getAuthCode = typeof(FSConfigAdapter).Assembly.GetType("Tizen.TV.Service.CoBA.Common.SsoUtil").GetMethod("GetAuthCodeAsync");
+            using (var cts = new CancellationTokenSource())
+            {
+                // The sign-in stand-in answers at once with no code.
+                var request = (Task<string>)getAuthCode.Invoke(null, new object[] { "p119.client", cts.Token });
+                Assert.Equal("failed to get auth code", Assert.Throws<AggregateException>(() => request.Wait()).InnerException.Message);
+                // Cancelling the caller's token later must not reach the finished request.
+                cts.Cancel();
+            }
         }
     }
 
