@@ -29,7 +29,8 @@ namespace Tizen.TV.Service.CoBA.Common
             FSLogger.ErrorC("cb %d1 %s1", result, responseData);
           res = result;
           authCode = responseData;
-          timeout.Set();
+          // An answer after the timeout or a cancel finds the event disposed; nobody waits for it.
+          try { timeout.Set(); } catch (ObjectDisposedException) { }
         });
         ct.ThrowIfCancellationRequested();
         // Cancellation only wakes the wait; the check after the wait turns it into an exception.
