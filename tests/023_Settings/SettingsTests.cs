@@ -70,6 +70,13 @@ namespace Tests.P023
         }
 
         [Fact]
+        public void AnItemWithNoDataListAnswersFalse()
+        {
+            Assert.False(SettingsApi.GetItemDataList("p023-nolist", out List<string> list));
+            Assert.Empty(list);
+        }
+
+        [Fact]
         public void AsyncEnableLookupAnswersOnItsCallback()
         {
             var answers = new List<(bool, string)>();

@@ -209,7 +209,7 @@ namespace Tizen.TV.Service.Settings
 
             // Same 512-capacity buffer and trailing ';' convention as GetDisabledItemsList.
             StringBuilder returnedMenuList = new StringBuilder(512); 
-            Interop.SettingsAPI.CSharpGetItemDataList(menuID, returnedMenuList);
+            bool ret = Interop.SettingsAPI.CSharpGetItemDataList(menuID, returnedMenuList);
 
             string testString = returnedMenuList.ToString();
             string[] stringSplit = testString.Split(';');
@@ -225,9 +225,7 @@ namespace Tizen.TV.Service.Settings
             }
 
             vDataList = datalist;
-            // Always returns true; the native call's result is not checked, so an empty list is
-            // the only sign of failure.
-            return true;
+            return ret;
         }
 
         public static bool GetItemDataListEnable(string menuID, string value, out bool bEnable)
