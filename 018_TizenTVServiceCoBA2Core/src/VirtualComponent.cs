@@ -44,7 +44,7 @@ namespace Tizen.TV.Service.CoBA2.Core
             }
             return comp;
         }
-        public static void Destroy(Component comp)
+        public static Task Destroy(Component comp)
         {
             FSPrivilegeUtil.PrivilegeChecker();
             if (!CheckMainThread())
@@ -53,10 +53,10 @@ namespace Tizen.TV.Service.CoBA2.Core
             }
             FSLogger.DebugC(comp?.ID);
             startTime = startTime = FSLogger.CurrentTime();
-            DestroyChild(comp);
+            return DestroyChild(comp);
         }
 
-        private static async void DestroyChild(Component comp)
+        private static async Task DestroyChild(Component comp)
         {
             if (comp.m_control != null)
             {
@@ -69,10 +69,11 @@ namespace Tizen.TV.Service.CoBA2.Core
                         await Task.Delay(500);
                         startTime = FSLogger.CurrentTime();
                     }
-                    DestroyChild(child);
+                    await DestroyChild(child);
                 }
             }
-            // OnExit on this component is reached only after its child list has been walked.
+            // OnExit on this component is reached only after every child's subtree has exited,
+            // pauses included.
             comp.OnExit();
             comp = null;
         }

@@ -213,4 +213,50 @@ namespace Tests.P018
             Assert.Contains(presentation.Added, added => added.id == "p018.unknown@one");
         }
     }
+
+    // BPIFactory's presentation is process-wide: these run with the other tests that set it.
+    [Collection("Cynara grants")]
+    public class VirtualComponentTests
+    {
+        // A component in a tree of its own, noting when it exits; a slow one takes a while to.
+        private sealed class Part : Component
+        {
+            private readonly List<string> exited;
+            private readonly int ms;
+
+            public Part(Component parent, string id, List<string> exited, int ms = 0) : base(parent, "p018.part", id)
+            {
+                this.exited = exited;
+                this.ms = ms;
+                m_control = new ComponentControl(this);
+                parent?.m_control.listComponent.Add(this);
+            }
+
+            public override void OnExit()
+            {
+                Thread.Sleep(ms);
+                lock (exited)
+                {
+                    exited.Add(InstanceID);
+                }
+                base.OnExit();
+            }
+        }
+
+        [Fact]
+        public void DestroyExitsEveryChildBeforeItsParentAlsoAcrossAPause()
+        {
+            BPIFactory.SetInstance(new Tests.P120.TreePresentation());
+            var exited = new List<string>();
+            var root = new Part(null, "root", exited);
+            var row = new Part(root, "row", exited);
+            new Part(row, "slow", exited, 20); // past the 10 ms window: the teardown pauses before the next one
+            new Part(row, "last", exited);
+
+            VirtualComponent.Destroy(root);
+
+            Assert.True(SpinWait.SpinUntil(() => { lock (exited) { return exited.Count == 4; } }, 5000));
+            Assert.Equal(new[] { "slow", "last", "row", "root" }, exited);
+        }
+    }
 }
