@@ -324,7 +324,7 @@ namespace Tizen.TV.DownloadableApplications
             AppNotSupport,
 
             /// <summary>
-            /// The run title is not known (yet): asked again.
+            /// The run title is not known.
             /// </summary>
             APP_STATUS_INVALID_RUNTITLE,
         }

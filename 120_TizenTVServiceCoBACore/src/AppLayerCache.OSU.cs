@@ -93,12 +93,13 @@ namespace Tizen.TV.Service.CoBA.Core
             }
         }
 
-        private void GetStoreIdByRunTitle(String oldId)
+        private void GetStoreIdByRunTitle(String oldId, bool ask = true)
         {
             FSLogger.DebugC("Call API: %s1, %s2", oldId, runTitles[oldId]);
-            // When offline, no request goes out: the id keeps its app and counts as answered, so
-            // the last answer still finishes the restore and downloads the icons.
-            if (!FSNetworkUtil.FlagNetworkConnected())
+            // When offline, or after an invalid run title, no request goes out: the id keeps its
+            // app and counts as answered, so the last answer still finishes the restore and
+            // downloads the icons.
+            if (!ask || !FSNetworkUtil.FlagNetworkConnected())
             {
                 FSEventManager.Send<FSEventManager.Object>(
                     obj =>
@@ -124,13 +125,13 @@ namespace Tizen.TV.Service.CoBA.Core
         private void RequestStoreIdNotify(String storeId, AppManager.AppStatus appStatus, String eTag, IntPtr userData)
         {
             string oldId = global::System.Runtime.InteropServices.Marshal.PtrToStringAnsi(userData);
+            global::System.Runtime.InteropServices.Marshal.FreeHGlobal(userData);
 
             FSLogger.ErrorC("oldId: %s1, newId: %s2, %s3", oldId, storeId, FSLogger.GetEnumName(appStatus));
-            // An invalid run title is requested again with no limit on the number of tries.
+            // An invalid run title is not asked again without end: its app stays as it is.
             if (appStatus == AppManager.AppStatus.APP_STATUS_INVALID_RUNTITLE)
             {
-                /* Retry */
-                GetStoreIdByRunTitle(oldId);
+                GetStoreIdByRunTitle(oldId, false);
                 return;
             }
             else
