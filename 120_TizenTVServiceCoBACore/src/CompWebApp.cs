@@ -163,6 +163,8 @@ namespace Tizen.TV.Service.CoBA.Core
 
             WebAppCommon.GetInstance().UnregisterListenerByStoreId(InstanceID, this);
             previewManager.UnregisterContentStatusListener(this, InstanceID);
+            AppSyncManager.GetInstance().UnregisterAppSyncListener(InstanceID, this);
+            usbAppCheckTimer?.Stop(true);
         }
          
         public override void OnSelected(Element element)
