@@ -10,8 +10,8 @@ namespace Tizen.Tv.App.FirstScreen.Common.Manager
 
         /// <summary>
         /// Removes every entry with no references that all ICheckRemoveHandlers allow. It then
-        /// deletes any file in IMAGE_PATH that no referenced entry points to, including files of
-        /// unreferenced entries that a handler kept.
+        /// deletes any file in IMAGE_PATH that no referenced entry, nor any entry that a handler
+        /// kept, points to.
         /// </summary>
         public void RemoveUnnecessaryImage()
         {
@@ -63,6 +63,17 @@ namespace Tizen.Tv.App.FirstScreen.Common.Manager
                         if ( flagRemove )
                         {
                             RemoveImage(removeKey);
+                        }
+                        else
+                        {
+                            lock (tsLock)
+                            {
+                                ImageObject kept;
+                                if (hashs.TryGetValue(removeKey, out kept))
+                                {
+                                    existUriMapping[kept.uri] = "";
+                                }
+                            }
                         }
                     }
                     foreach (ICheckRemoveHandler handler in listCheckRemove)
