@@ -40,15 +40,14 @@ namespace Tizen.TV.FLUX.Component
             {
                 // The getter returns the float in string form, which may not match the text that
                 // was set. For example, "2.10" reads back as "2.1".
-                return PolicyManager.Instance.Version.ToString();
+                return PolicyManager.Instance.Version.ToString(CultureInfo.InvariantCulture);
             }
             set
             {
 
                 // A value that does not parse is ignored and the current policy version is kept.
-                // Parsing follows the current culture, so the decimal separator expected depends
-                // on the device locale.
-                if (float.TryParse(value, NumberStyles.Float, CultureInfo.CurrentCulture, out float versionValue))
+                // The version is read with a dot separator whatever the device locale.
+                if (float.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out float versionValue))
                 {
                     PolicyManager.Instance.Version = versionValue;
                 }

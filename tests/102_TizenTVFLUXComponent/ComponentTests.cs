@@ -1,3 +1,4 @@
+using System.Globalization;
 using Tizen.NUI;
 using Tizen.TV.FLUX.Component;
 using Xunit;
@@ -42,6 +43,28 @@ namespace Tests.P102
             finally
             {
                 FocusManager.Instance.ClearFocus();
+            }
+        }
+
+        [Fact]
+        public void ARuleVersionWithADotIsTakenOnADeviceWhoseLocaleWritesACommaDecimal()
+        {
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo comma = (CultureInfo)CultureInfo.InvariantCulture.Clone();
+            comma.NumberFormat.NumberDecimalSeparator = ",";
+            comma.NumberFormat.NumberGroupSeparator = ".";
+            CultureInfo.CurrentCulture = comma;
+            try
+            {
+                ComponentEntry.ResponsiveRuleMinimumVersion = "2.5";
+
+                Assert.Equal(2.5f, PolicyManager.Instance.Version);
+                Assert.Equal("2.5", ComponentEntry.ResponsiveRuleMinimumVersion);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+                PolicyManager.Instance.Version = 1.0f;
             }
         }
     }
