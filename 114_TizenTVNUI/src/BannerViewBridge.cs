@@ -625,13 +625,12 @@ namespace Tizen.TV.NUI
             if (bannerData != null)
             {
                 // The Clear event goes out before the storage is emptied, so handlers still see
-                // the old items. The outer list is emptied in place, so any other holder of it,
-                // such as the caller that gave it to the constructor, sees it empty too. The inner
-                // group lists are left as they are.
+                // the old items. The storage is let go of rather than emptied in place, so the
+                // caller that gave it to the constructor keeps its groups.
                 DataChangeEventArgs e = new DataChangeEventArgs();
                 e.ChangeType = DataChangeEventType.Clear;
                 OnDataChangeEvent(this, e, sendEvent);
-                bannerData.Clear();
+                bannerData = new List<List<object>>();
             }
         }
         /// <summary>
@@ -651,8 +650,7 @@ namespace Tizen.TV.NUI
         public void Reset(List<List<object>> objects, bool sendEvent = true)
         {
             // Clear always sends its event here; sendEvent governs only the Reset event. Handlers
-            // of Clear see the old data and handlers of Reset see the new. Passing the very list
-            // already held empties it before it is reattached.
+            // of Clear see the old data and handlers of Reset see the new.
             Clear(true);
             bannerData = objects;
             DataChangeEventArgs e = new DataChangeEventArgs();

@@ -618,10 +618,10 @@ namespace Tizen.TV.NUI
                 DataChangeEventArgs args = new DataChangeEventArgs();
                 args.ChangeType = DataChangeEventType.Clear;
                 OnDataChangeEvent(this, args, sendEvent);
-                // This empties the outer list itself, so afterwards the group count is 0. Add,
-                // Insert and RemoveItems then log a warning for every group index until data is
-                // set again by Reset.
-                gridData.Clear();
+                // This lets go of the list held, rather than emptying the caller's, so afterwards
+                // the group count is 0. Add, Insert and RemoveItems then log a warning for every
+                // group index until data is set again by Reset.
+                gridData = new List<List<object>>();
             }
         }
 
@@ -638,9 +638,9 @@ namespace Tizen.TV.NUI
             // Clear() runs with its default sendEvent, so listeners get a Clear event even when
             // sendEvent is false. Only the Reset event below follows sendEvent.
             Clear();
-            // Clear has already emptied the list held before, which is the same list object a
-            // constructor or earlier Reset was given. The new list is stored by reference, so
-            // later changes the caller makes to it show up here.
+            // Clear has already let go of the list held before, leaving the list a constructor or
+            // earlier Reset was given as it is. The new list is stored by reference, so later
+            // changes the caller makes to it show up here.
             gridData = objects;
             DataChangeEventArgs args = new DataChangeEventArgs();
             args.ChangeType = DataChangeEventType.Reset;

@@ -942,12 +942,12 @@ namespace Tizen.TV.NUI
             if (gridData != null)
             {
                 // The Clear event goes out before the storage is emptied, so handlers still see
-                // the old items. The outer list is emptied in place, so any other holder of it
-                // sees it empty too, while the inner group lists are left as they are.
+                // the old items. The storage is let go of rather than emptied in place, so the
+                // caller that gave it keeps its groups.
                 DataChangeEventArgs e = new DataChangeEventArgs();
                 e.ChangeType = DataChangeEventType.Clear;
                 OnDataChangeEvent(this, e, sendEvent);
-                gridData.Clear();
+                gridData = new List<List<object>>();
             }
         }
         /// <summary>
@@ -967,8 +967,7 @@ namespace Tizen.TV.NUI
         public void Reset(List<List<object>> objects, bool sendEvent = true)
         {
             // Clear always sends its event here; sendEvent governs only the Reset event. Handlers
-            // of Clear see the old data and handlers of Reset see the new. Passing the very list
-            // already held empties it before it is reattached.
+            // of Clear see the old data and handlers of Reset see the new.
             Clear(true);
             gridData = objects;
             DataChangeEventArgs e = new DataChangeEventArgs();

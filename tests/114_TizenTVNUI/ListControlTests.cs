@@ -102,6 +102,10 @@ namespace Tests.P114
             {
             }
 
+            public CardBridge(List<List<object>> groups) : base(groups)
+            {
+            }
+
             public override View GetItemView(int groupIndex, int itemIndex) => new View();
             public override Size GetNormalSize(int groupIndex, int itemIndex) => new Size(200, 120);
             public override Size GetFocusedSize(int groupIndex, int itemIndex) => new Size(240, 144);
@@ -192,6 +196,41 @@ namespace Tests.P114
                 FocusManager.Instance.ClearFocus();
                 banner.Dispose();
             }
+        }
+
+        private class SlideBridge : BannerViewBridge
+        {
+            public SlideBridge(List<List<object>> groups) : base(groups)
+            {
+            }
+
+            public override View GetItemView(int groupIndex, int itemIndex) => new View();
+            public override Size GetNormalSize(int groupIndex, int itemIndex) => new Size(600, 400);
+            public override void UpdateItem(int groupIndex, int itemIndex, View view) { }
+            public override void FocusChange(int groupIndex, int itemIndex, View view, bool flagFocused, bool bSelected = false) { }
+            public override void UnloadItem(int groupIndex, int itemIndex, View view) { }
+        }
+
+        [Fact]
+        public void ABridgeResetWithTheListItWasGivenAndTheCallerEditedTakesTheEditedItems()
+        {
+            var slides = new List<List<object>> { new List<object> { "A" } };
+            var cards = new List<List<object>> { new List<object> { "A" } };
+            var tiles = new List<List<object>> { new List<object> { 1 } };
+            var slideBridge = new SlideBridge(slides);
+            var cardBridge = new CardBridge(cards);
+            var tileBridge = new TileBridge(tiles);
+            slides.Add(new List<object> { "B", "C" });
+            cards.Add(new List<object> { "B", "C" });
+            tiles.Add(new List<object> { 2, 3 });
+
+            slideBridge.Reset(slides);
+            cardBridge.Reset(cards);
+            tileBridge.Reset(tiles);
+
+            Assert.Equal((2, 3), (slides.Count, slideBridge.GetTotalCount()));
+            Assert.Equal((2, 3), (cards.Count, cardBridge.GetTotalCount()));
+            Assert.Equal((2, 3), (tiles.Count, tileBridge.GetTotalCount()));
         }
 
         private class TileBridge : GridBridge
