@@ -158,15 +158,14 @@ namespace Tizen.TV.Multimedia.Aifw.Core
         {
             try
             {
-                // Every exception is swallowed here; callers see an empty list and a count of 0
-                // instead of an error.
+                // A failure is logged and passed on to the caller, so it is not taken for an
+                // image with no faces.
                 Run_(input_buffer, buffersize, width, height, channel, out outputs, out nb_outputs);
             }
             catch (Exception e)
             {
                 Log.Error(LogTag, "ex : " + e.Message);
-                outputs = new List<Box>();
-                nb_outputs = 0;
+                throw;
             }
         }
 
