@@ -247,6 +247,33 @@ namespace Tests.P074
             Assert.Contains("text=\"At eleven\"", screens[1]);
             Assert.DoesNotContain("NotificationBannerView", screens[2]);
         }
+
+        [Fact]
+        public void AProgressUpdateWithANewButtonLabelRelabelsTheShownBanner()
+        {
+            var notification = new Notification { Title = "Copying", Content = "Files", Tag = "copy", IsVisible = true, Progress = new Notification.ProgressType(ProgressCategory.Percent, 30, 100) };
+            var style = new Notification.ActiveStyle();
+            style.AddButtonAction(new Notification.ButtonAction { Text = "Pause", Action = new AppControl(), Index = ButtonIndex.First });
+            notification.AddStyle(style);
+            string output = Run(new string[0], () =>
+            {
+                NotificationManager.Post(notification);
+                // The same one button, relabelled: the banner is updated in place, not redrawn.
+                MainLoop.AddTimer(2500, () =>
+                {
+                    style.AddButtonAction(new Notification.ButtonAction { Text = "Resume", Action = new AppControl(), Index = ButtonIndex.First });
+                    notification.Progress = new Notification.ProgressType(ProgressCategory.Percent, 40, 100);
+                    NotificationManager.Update(notification);
+                    return false;
+                });
+            }, "screen", "", "", "screen");
+
+            string[] screens = Screens(output);
+            Assert.Contains("text=\"Pause\"", screens[0]);
+            Assert.Contains("updateInfo", output);
+            Assert.Contains("text=\"Resume\"", screens[1]);
+            Assert.DoesNotContain("text=\"Pause\"", screens[1]);
+        }
     
         [Fact]
         public void VoiceOpenShowsTheCenterCloseRemovesItAndALocaleChangeSetsTheTextCulture()

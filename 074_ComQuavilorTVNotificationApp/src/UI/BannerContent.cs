@@ -223,6 +223,8 @@ namespace Com.Quavilor.TV.NotificationApp.UI
                 updateLayoutNeeded = true;
             }
 
+            UpdateButton(notification);
+
             if (Timestamp != null)
             {
                 UpdateTimestamp(notification.CreateTime);
@@ -884,6 +886,7 @@ namespace Com.Quavilor.TV.NotificationApp.UI
             {
                 ClearButtons();
                 CreateButton(notification);
+                RootLayout.Add(buttonLayout);
             }
             else
             {
